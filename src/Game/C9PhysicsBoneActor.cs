@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Zensator.Game
+{
+    //--------------------------------------------------------------------
+    public class C9PhysicsBoneActor
+    {
+    }
+}

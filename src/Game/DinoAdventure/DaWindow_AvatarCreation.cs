@@ -1,0 +1,110 @@
+using VelsaRo;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Zensator.Game.DinoAdventure
+{
+	public class DaWindow_AvatarCreation : JWindow_base
+	{
+		[Serializable]
+		public class NSetting
+		{
+			public GameObject Contents;
+
+			public InputField Name;
+			public Button CreateButton;
+
+			public JGuiTouchRotator GuiTouchRotator;
+
+			public GameObject LoadingRoot;
+			public Transform LoadingIcon;
+			public Text LoadingText;
+		}
+		public NSetting Setting = new NSetting();
+
+		private int _avatarType = 0; // 0:남 1:여자
+		private int _avatarStyle = 0;
+		private int _avatarHairColor   = 0;
+
+        public void OnEnable()
+        {
+			Setting.Name.text = "";
+			Setting.LoadingRoot.SetActive(false);
+			OnClick_SelectAvatar(0);
+		}
+        public void Update()
+        {
+			if(Setting.LoadingRoot.activeSelf )
+            {
+				Setting.LoadingIcon.Rotate(0, 0, Time.deltaTime * 50, Space.Self);	
+            }
+        }
+
+		public async void OnClick_SelectAvatar(int avatarType)
+		{
+			_avatarType = avatarType;
+
+			Setting.LoadingRoot.SetActive(true);
+			Setting.GuiTouchRotator.Target = JScene_Lobby.ClientInstance.Setting.AvatarRoot.transform;
+			await JScene_Lobby.ClientInstance.LoadAvatarAsync(ToAvatarKey(avatarType));
+			Setting.LoadingRoot.SetActive(false);
+		}
+
+		public void OnClick_SelectStyle(int style)
+		{
+			_avatarStyle = style;
+			OnClick_SelectAvatar(_avatarType);
+		}
+
+		public void OnClick_SelectHairColor(int colorType)
+		{
+			_avatarHairColor = colorType;
+			OnClick_SelectAvatar(_avatarType);
+		}
+
+		public async void OnClick_CreateAvatar()
+		{
+			Setting.CreateButton.interactable = false;
+			JNetDataCenter dataCenter = JNetDataCenter.ClientInstance;
+			JNetData_AvatarDetail newAvatar = (await JGameNetClient.NewAvatarAsync(new JNetData_NewAvatar() {
+				UserID = dataCenter.UserID,
+				AvatarKey = ToAvatarKey(_avatarType),
+				Name = Setting.Name.text,
+				Style = _avatarStyle,
+				HairColor = _avatarHairColor,
+			})).Item2;
+
+			if(newAvatar == null )
+            {
+				JWindow_MessageBox.Open(eMessageBoxType.OK, $"Error New Avatar.");
+				return;
+			}
+			dataCenter.NetAvatarDetails.Add( newAvatar );
+			dataCenter.SetMyAvatar(newAvatar);
+			dataCenter.NetUser.ActiveAvatarID = newAvatar.AvatarID;
+
+			var result = await JGameNetClient.GuardAvatarListAsync(dataCenter.UserID);
+            if(result.Item1 != "")
+            {
+				return;
+            }
+			dataCenter.NetGuardAvatars = result.Item2;
+
+			CloseWindow(true);
+
+			await DaRoot.Instance.EnterVillage(newAvatar);
+        }
+
+		public void SetLoadingProgress(float progress)
+		{
+		}
+
+        public int ToAvatarKey(int avatarType)
+        {
+			return avatarType == 0 ? DaBase.AvatarKey_RedKnight : DaBase.AvatarKey_Woman;
+        }
+
+    }
+
+}

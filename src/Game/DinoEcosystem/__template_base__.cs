@@ -1,0 +1,10 @@
+using VelsaRo;
+using UnityEngine;
+
+namespace Zensator.Game.DinoEcosystem
+{
+    public class __template_base__ : JEntity
+    {
+    }
+
+}

@@ -1,0 +1,6 @@
+namespace Zensator.Game.DreamCity
+{
+	public class __template_base__ : UnityEngine.MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Zensator;
+using Zensator.Network;
+using UnityEngine;
+using UnityEngine.Rendering;
+using UnityEngine.UI;
+
+namespace Zensator.Game.DreamCity
+{
+    public class __template_base__2 : MonoBehaviour
+    {
+        
+    }
+}

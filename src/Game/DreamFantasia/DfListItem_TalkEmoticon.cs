@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Zensator.Game.DreamFantasia
+{
+    public class DfListItem_TalkEmoticon : JListItem_base
+    {
+        public Image Icon;
+        
+        
+        public void Initialize(string iconName)
+        {
+        }
+        
+        public void OnClick_ListItem()
+        {
+            Debug.Log("OnClick_ListItem");
+        }
+    }
+}

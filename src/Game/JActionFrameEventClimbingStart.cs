@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Xml;
+
+using Zensator.LitJson;
+using Zensator.Network;
+
+using PlayNCSDK;
+
+using UnityEngine;
+
+namespace Zensator.Game
+{
+    /// <summary>
+    /// Start-of-climb marker with no fields of its own. Empty class names are labelled
+    /// "JActionFrameEventOpenChest" for the base load.
+    /// </summary>
+    public class JActionFrameEventClimbingStart : JActionFrameEvent
+    {
+        #region
+        public override eActionScriptFrameEventType FrameEventType => eActionScriptFrameEventType.WallClimbingStart;
+        #endregion
+
+        public override bool LoadXML(XmlNode pXmlNode, List<string> lstPreloadEffect, List<string> lstPreloadSound, string pszClassName)
+        {
+            if (!base.LoadXML(pXmlNode, lstPreloadEffect, lstPreloadSound, string.IsNullOrEmpty(pszClassName) ? "JActionFrameEventOpenChest" : pszClassName))
+                return false;
+
+            return true;
+        }
+    }
+}

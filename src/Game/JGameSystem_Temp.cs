@@ -1,0 +1,6 @@
+namespace Zensator.Game
+{
+    public class JGameSystem_Temp : JEntity
+    {
+    }
+}

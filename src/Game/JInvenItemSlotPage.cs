@@ -1,0 +1,9 @@
+namespace Zensator.Game
+{
+	/// <summary>
+	/// Placeholder with no members of its own.
+	/// </summary>
+	public class JInvenItemSlotPage : JObject
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Zensator.Game.JOne
+{
+	public class JListItem_Chat : JListItem_base
+	{
+
+	}
+}

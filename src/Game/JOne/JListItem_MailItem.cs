@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using Zensator.Net.Protocol;
+using Zensator.Net.Protocol.ContentServer.Mail;
+
+namespace Zensator.Game.JOne
+{
+	/// <summary>
+	/// List item with no members of its own.
+	/// </summary>
+	public class JListItem_MailItem : JListItem_base
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Zensator.Net.Protocol.ContentServer.Item;
+using Zensator.GameMasterParams;
+
+namespace Zensator.Game.JOne
+{
+	/// <summary>
+	/// Window class with no members of its own.
+	/// </summary>
+	public class JWindow_Inventory2 : JWindow_base
+	{
+	}
+}

@@ -1,0 +1,13 @@
+namespace Zensator.Game
+{
+    public class JPhysics : UnityEngine.Physics
+    {
+        
+        /// <summary>
+        /// Empty constructor; this type only inherits the static members of UnityEngine.Physics.
+        /// </summary>
+        public JPhysics()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Zensator.Game.MetaCampus
+{
+	public class DfBase : JGameBase
+	{
+		public static string SceneName_Village = "MetaCampusVillage";
+
+		public static int ToAvatarKey(eAvatarType avatarType)
+		{
+			return (new int[]{ 
+				22000110
+				,22000120
+				,22000210
+				,22000220
+				,22000230
+				,22000240
+				,22000250
+			})[(int)avatarType];
+		}
+	}
+}

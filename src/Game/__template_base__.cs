@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Zensator.Game
+{
+	public class __template_base__ : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace Zensator
+{
+    public class JMailSystem : JObject
+    {
+        public override void Awake()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Zensator
+{
+    public class TestEntity : JEntity
+    {
+        public override void Awake()
+        {
+            base.Awake();
+        }
+    }
+}
