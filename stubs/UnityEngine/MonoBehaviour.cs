@@ -1,0 +1,165 @@
+// Stand-in for UnityEngine's MonoBehaviour (the engine is not available here): a script component whose Awake,
+// OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and OnApplicationQuit are found by name and called by
+// reflection from the frame loop, as the engine does; coroutines and Invoke run on the same loop.
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        /// <summary>The engine messages a script class declares (looked up once per class).</summary>
+        internal sealed class Messages
+        {
+            public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
+        }
+
+        static readonly ConcurrentDictionary<Type, Messages> s_messages = new ConcurrentDictionary<Type, Messages>();
+
+        internal static Messages MessagesOf(Type type)
+        {
+            return s_messages.GetOrAdd(type, t => new Messages
+            {
+                Awake = FindMessage(t, "Awake"),
+                OnEnable = FindMessage(t, "OnEnable"),
+                Start = FindMessage(t, "Start"),
+                Update = FindMessage(t, "Update"),
+                LateUpdate = FindMessage(t, "LateUpdate"),
+                OnDisable = FindMessage(t, "OnDisable"),
+                OnDestroy = FindMessage(t, "OnDestroy"),
+                OnApplicationQuit = FindMessage(t, "OnApplicationQuit"),
+            });
+        }
+
+        /// <summary>The most derived parameterless instance method of that name, public or not, below MonoBehaviour.</summary>
+        static MethodInfo FindMessage(Type type, string name)
+        {
+            for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                var m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (m != null) return m;
+            }
+            return null;
+        }
+
+        internal Messages m_messages;
+        internal bool m_awoken;
+        internal bool m_enabledState;
+        internal bool m_started;
+        internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+
+        internal Messages messages => m_messages ??= MessagesOf(GetType());
+
+        /// <summary>Calls an engine message, logging (not throwing) what the script throws, as the engine does.</summary>
+        internal object InvokeSafe(MethodInfo method, object[] args = null)
+        {
+            try
+            {
+                return method.Invoke(this, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e, this);
+            }
+            return null;
+        }
+
+        internal override void SyncState()
+        {
+            var go = m_gameObject;
+            if (go == null || go.m_isAsset) return;
+            bool active = !m_destroyed && !m_destroying && !go.m_destroyed && !go.m_destroying && go.activeInHierarchy;
+            if (active && !m_awoken)
+            {
+                m_awoken = true;
+                EngineLoop.Register(this);
+                if (messages.Awake != null) InvokeSafe(messages.Awake);
+                // Awake may have deactivated or destroyed the object
+                active = !m_destroyed && !m_destroying && !go.m_destroyed && !go.m_destroying && go.activeInHierarchy;
+            }
+            bool enabledNow = active && enabled;
+            if (enabledNow == m_enabledState) return;
+            m_enabledState = enabledNow;
+            if (enabledNow)
+            {
+                if (messages.OnEnable != null) InvokeSafe(messages.OnEnable);
+            }
+            else
+            {
+                if (messages.OnDisable != null) InvokeSafe(messages.OnDisable);
+            }
+            if (!active) StopAllCoroutines();
+        }
+
+        internal override void NotifyDestroy()
+        {
+            StopAllCoroutines();
+            EngineLoop.CancelInvokes(this);
+            if (m_awoken && messages.OnDestroy != null) InvokeSafe(messages.OnDestroy);
+        }
+
+        // ---- coroutines ----
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (m_gameObject == null || !m_gameObject.activeInHierarchy || m_destroyed)
+            {
+                Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(this, routine);
+            m_coroutines.Add(co);
+            EngineLoop.AddCoroutine(co);
+            co.Advance();
+            return co;
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
+            {
+                Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
+                return null;
+            }
+            return StartCoroutine((IEnumerator)method.Invoke(this, null));
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine == null) return;
+            routine.Stop();
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (var co in m_coroutines.ToArray())
+                if (co.m_routine == routine) co.Stop();
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (var co in m_coroutines.ToArray()) co.Stop();
+        }
+
+        // ---- delayed calls ----
+
+        /// <summary>Calls the named method after <paramref name="time"/> seconds (scaled time).</summary>
+        public void Invoke(string methodName, float time)
+        {
+            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (method == null)
+            {
+                Debug.LogError($"Trying to Invoke method: {GetType().Name}.{methodName} couldn't be called.");
+                return;
+            }
+            EngineLoop.AddInvoke(this, method, time);
+        }
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}

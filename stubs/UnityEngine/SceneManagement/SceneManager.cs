@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.SceneManagement.SceneManager (the engine is not available here): the repository holds no
+// scenes, so loading a scene gives an empty one: at the end of the frame every object is destroyed except those kept
+// with DontDestroyOnLoad.
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        static readonly List<(string name, AsyncOperation op)> s_pending = new List<(string, AsyncOperation)>();
+
+        /// <summary>Loads the named scene at the end of the current frame.</summary>
+        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            var op = new AsyncOperation();
+            s_pending.Add((sceneName, op));
+            return op;
+        }
+
+        internal static void RunPendingLoad()
+        {
+            if (s_pending.Count == 0) return;
+            var pending = s_pending.ToArray();
+            s_pending.Clear();
+            foreach (var (name, op) in pending)
+            {
+                foreach (var go in GameObject.SceneObjects())
+                    if (!go.m_destroyed && go.transform.parent == null && !go.m_dontDestroyOnLoad)
+                        go.DestroyNow();
+                Debug.Log($"Scene '{name}' loaded (empty: no scene data in this build).");
+                op.Complete();
+            }
+        }
+
+        internal static void Reset() => s_pending.Clear();
+    }
+}

@@ -1,0 +1,298 @@
+// Stand-in for UnityEngine's Transform and RectTransform (the engine is not available here): position, rotation and
+// scale relative to a parent, with the world values computed through the real parent/child hierarchy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space
+    {
+        World = 0,
+        Self = 1
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Vector3 m_localPosition = Vector3.zero;
+        internal Quaternion m_localRotation = Quaternion.identity;
+        internal Vector3 m_localScale = Vector3.one;
+        internal Transform m_parent;
+        internal readonly List<Transform> m_children = new List<Transform>();
+
+        protected Transform() { }
+
+        // ---- local values ----
+
+        public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
+        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value.normalized; }
+        public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
+
+        public Vector3 localEulerAngles
+        {
+            get => m_localRotation.eulerAngles;
+            set => m_localRotation = Quaternion.Euler(value);
+        }
+
+        // ---- world values ----
+
+        public Vector3 position
+        {
+            get => m_parent == null ? m_localPosition : m_parent.localToWorldMatrix.MultiplyPoint3x4(m_localPosition);
+            set => m_localPosition = m_parent == null ? value : m_parent.worldToLocalMatrix.MultiplyPoint3x4(value);
+        }
+
+        public Quaternion rotation
+        {
+            get => m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation;
+            set => m_localRotation = (m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value).normalized;
+        }
+
+        public Vector3 eulerAngles
+        {
+            get => rotation.eulerAngles;
+            set => rotation = Quaternion.Euler(value);
+        }
+
+        /// <summary>World scale, ignoring the skew a rotated, non-uniformly scaled parent would give.</summary>
+        public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
+
+        public Vector3 forward
+        {
+            get => rotation * Vector3.forward;
+            set => rotation = Quaternion.LookRotation(value);
+        }
+
+        public Vector3 right
+        {
+            get => rotation * Vector3.right;
+            set => rotation = Quaternion.FromToRotation(Vector3.right, value);
+        }
+
+        public Vector3 up
+        {
+            get => rotation * Vector3.up;
+            set => rotation = Quaternion.FromToRotation(Vector3.up, value);
+        }
+
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                var local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
+                return m_parent == null ? local : m_parent.localToWorldMatrix * local;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
+
+        public Vector3 TransformPoint(Vector3 position) => localToWorldMatrix.MultiplyPoint3x4(position);
+        public Vector3 InverseTransformPoint(Vector3 position) => worldToLocalMatrix.MultiplyPoint3x4(position);
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
+        {
+            this.position = position;
+            this.rotation = rotation;
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        }
+
+        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        {
+            var q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
+            else rotation = q * rotation;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        {
+            if (relativeTo == Space.Self) localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var dir = worldPosition - position;
+            if (dir.sqrMagnitude > 1E-12f) rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+
+        // ---- hierarchy ----
+
+        public Transform parent
+        {
+            get => m_parent;
+            set => SetParent(value, true);
+        }
+
+        public Transform root
+        {
+            get
+            {
+                var t = this;
+                while (t.m_parent != null) t = t.m_parent;
+                return t;
+            }
+        }
+
+        public int childCount => m_children.Count;
+
+        public Transform GetChild(int index)
+        {
+            if (index < 0 || index >= m_children.Count) throw new UnityException("Transform child out of bounds");
+            return m_children[index];
+        }
+
+        public void SetParent(Transform parent) => SetParent(parent, true);
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (parent == m_parent) return;
+            for (var p = parent; p != null; p = p.m_parent)
+                if (p == this) { Debug.LogError("Cannot make a transform a child of itself or of its children."); return; }
+
+            Vector3 worldPos = position;
+            Quaternion worldRot = rotation;
+            Vector3 worldScale = lossyScale;
+            bool wasActive = m_gameObject.activeInHierarchy;
+
+            DetachFromParent();
+            m_parent = parent;
+            parent?.m_children.Add(this);
+
+            if (worldPositionStays)
+            {
+                position = worldPos;
+                rotation = worldRot;
+                var ps = parent == null ? Vector3.one : parent.lossyScale;
+                m_localScale = new Vector3(Div(worldScale.x, ps.x), Div(worldScale.y, ps.y), Div(worldScale.z, ps.z));
+            }
+            if (wasActive != m_gameObject.activeInHierarchy) m_gameObject.SyncHierarchy();
+        }
+
+        static float Div(float a, float b) => b == 0f ? a : a / b;
+
+        internal void DetachFromParent()
+        {
+            m_parent?.m_children.Remove(this);
+            m_parent = null;
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (var t = this; t != null; t = t.m_parent)
+                if (t == parent) return true;
+            return false;
+        }
+
+        /// <summary>Finds a descendant by name, or by a path such as "Child/GrandChild".</summary>
+        public Transform Find(string n)
+        {
+            if (n == null) return null;
+            Transform current = this;
+            foreach (var part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var child in current.m_children)
+                    if (child.name == part) { next = child; break; }
+                if (next == null) return null;
+                current = next;
+            }
+            return current;
+        }
+
+        public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
+
+        public void SetSiblingIndex(int index)
+        {
+            if (m_parent == null) return;
+            m_parent.m_children.Remove(this);
+            m_parent.m_children.Insert(Mathf.Clamp(index, 0, m_parent.m_children.Count), this);
+        }
+
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public IEnumerator GetEnumerator() => new List<Transform>(m_children).GetEnumerator();
+
+        /// <summary>AddComponent&lt;RectTransform&gt;: replaces the object's plain Transform, keeping its place in the hierarchy.</summary>
+        internal static RectTransform MakeRect(GameObject go)
+        {
+            if (go.m_transform is RectTransform existing) return existing;
+            var old = go.m_transform;
+            var rect = new RectTransform();
+            rect.m_gameObject = go;
+            rect.m_localPosition = old.m_localPosition;
+            rect.m_localRotation = old.m_localRotation;
+            rect.m_localScale = old.m_localScale;
+            rect.m_parent = old.m_parent;
+            if (old.m_parent != null) old.m_parent.m_children[old.m_parent.m_children.IndexOf(old)] = rect;
+            foreach (var child in old.m_children)
+            {
+                child.m_parent = rect;
+                rect.m_children.Add(child);
+            }
+            old.m_children.Clear();
+            old.m_parent = null;
+            go.m_components[go.m_components.IndexOf(old)] = rect;
+            go.m_transform = rect;
+            old.m_destroyed = true;
+            return rect;
+        }
+    }
+
+    /// <summary>Stand-in for UnityEngine's RectTransform: a Transform with a UI rectangle (anchors, pivot, size).</summary>
+    public sealed class RectTransform : Transform
+    {
+        internal RectTransform() { }
+
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+
+        public Vector2 anchoredPosition
+        {
+            get => new Vector2(m_localPosition.x, m_localPosition.y);
+            set => m_localPosition = new Vector3(value.x, value.y, m_localPosition.z);
+        }
+
+        /// <summary>The rectangle in local space: sizeDelta plus the anchors' share of the parent's size, placed by the pivot.</summary>
+        public Rect rect
+        {
+            get
+            {
+                Vector2 size = sizeDelta;
+                if (m_parent is RectTransform p)
+                {
+                    var ps = p.rect.size;
+                    size += new Vector2((anchorMax.x - anchorMin.x) * ps.x, (anchorMax.y - anchorMin.y) * ps.y);
+                }
+                return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
+            }
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+}
