@@ -152,6 +152,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             s_context.RunPending();
+            Animator.UpdateAll(Time.deltaTime);
             CallAll(m => m.LateUpdate);
             RunCoroutines(true);
             RunDestroys();
@@ -246,6 +247,8 @@ namespace UnityEngine
             s_lastFrameClock = -1;
             Time.Reset();
             Input.ResetAll();
+            Animator.ResetAll();
+            Resources.Reset();
             SceneManager.Reset();
         }
     }
