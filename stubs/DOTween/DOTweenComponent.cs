@@ -1,0 +1,37 @@
+// Stand-in for DOTween's updater: a hidden "[DOTween]" object, made on the first tween and kept
+// across scene loads, that steps every running tween in its Update by Time.deltaTime.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public class DOTweenComponent : MonoBehaviour
+    {
+        static DOTweenComponent _instance;
+
+        readonly List<Tween> _tweens = new List<Tween>();
+
+        internal static void Add(Tween tween)
+        {
+            if (_instance == null)
+            {
+                var go = new GameObject("[DOTween]");
+                DontDestroyOnLoad(go);
+                _instance = go.AddComponent<DOTweenComponent>();
+            }
+            _instance._tweens.Add(tween);
+        }
+
+        void Update()
+        {
+            // Tweens added while stepping (e.g. from a callback) wait for the next frame.
+            var running = _tweens.ToArray();
+            float dt = Time.deltaTime;
+            foreach (var tween in running)
+            {
+                if (!tween.Step(dt))
+                    _tweens.Remove(tween);
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.EventSystems' handler interfaces (the engine is not available here): a
+// component implementing one receives that pointer event for its object.
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+}
