@@ -5,9 +5,22 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
+    public struct Scene
+    {
+        internal Scene(string name) { this.name = name; }
+
+        public string name { get; }
+
+        public bool IsValid() => name != null;
+    }
+
     public static class SceneManager
     {
         static readonly List<(string name, AsyncOperation op)> s_pending = new List<(string, AsyncOperation)>();
+        static Scene s_activeScene = new Scene("");
+
+        /// <summary>The loaded scene of that name, or an invalid scene.</summary>
+        public static Scene GetSceneByName(string name) => s_activeScene.name == name ? s_activeScene : default;
 
         /// <summary>Loads the named scene at the end of the current frame.</summary>
         public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
@@ -29,11 +42,16 @@ namespace UnityEngine.SceneManagement
                 foreach (var go in GameObject.SceneObjects())
                     if (!go.m_destroyed && go.transform.parent == null && !go.m_dontDestroyOnLoad)
                         go.DestroyNow();
+                s_activeScene = new Scene(name);
                 Debug.Log($"Scene '{name}' loaded (empty: no scene data in this build).");
                 op.Complete();
             }
         }
 
-        internal static void Reset() => s_pending.Clear();
+        internal static void Reset()
+        {
+            s_pending.Clear();
+            s_activeScene = new Scene("");
+        }
     }
 }
