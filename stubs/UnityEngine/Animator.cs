@@ -69,6 +69,13 @@ namespace UnityEngine
         public float normalizedTime => m_NormalizedTime;
         public float length => m_Length;
         public bool loop => m_Loop;
+
+        /// <summary>Whether the state is the one named (short name or "Layer.Name" path).</summary>
+        public bool IsName(string name)
+        {
+            int hash = Animator.StringToHash(name);
+            return hash == m_Name || hash == m_FullPath;
+        }
     }
 
     public sealed class Animator : Behaviour

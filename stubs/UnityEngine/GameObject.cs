@@ -153,6 +153,21 @@ namespace UnityEngine
             return default;
         }
 
+        public Component GetComponentInChildren(Type type, bool includeInactive = false)
+        {
+            if (includeInactive || activeInHierarchy)
+            {
+                var c = GetComponent(type);
+                if (c != null) return c;
+            }
+            foreach (var child in m_transform.m_children.ToArray())
+            {
+                var c = child.m_gameObject.GetComponentInChildren(type, includeInactive);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
