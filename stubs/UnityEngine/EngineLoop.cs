@@ -1,7 +1,8 @@
 // Stand-in for the engine's player loop (the engine is not available here): the host's API to run frames. A frame
 // runs pending Starts, Update, Invoke timers, coroutines, the continuations posted to the main thread's
 // SynchronizationContext, LateUpdate, end-of-frame coroutines, then the Destroy calls that fell due, then a pending
-// scene load.
+// scene load. Step and every engine callback run under the loop's SynchronizationContext, so what scripts await
+// resumes inside a later Step, on the thread that runs the loop.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -89,18 +90,17 @@ namespace UnityEngine
 
         internal static float RealtimeSinceStartup => (float)s_clock.Elapsed.TotalSeconds;
 
-        /// <summary>Makes the calling thread the main thread and installs its SynchronizationContext.</summary>
-        internal static void EnsureInstalled()
+        /// <summary>Makes the loop's context current (engine callbacks and Step run under it); returns the one to restore.</summary>
+        internal static SynchronizationContext Enter()
         {
-            if (s_mainThread == null) s_mainThread = Thread.CurrentThread;
-            if (Thread.CurrentThread == s_mainThread && SynchronizationContext.Current != s_context)
-                SynchronizationContext.SetSynchronizationContext(s_context);
+            var previous = SynchronizationContext.Current;
+            if (previous != s_context) SynchronizationContext.SetSynchronizationContext(s_context);
+            return previous;
         }
 
-        static void Install()
+        internal static void Exit(SynchronizationContext previous)
         {
-            s_mainThread = Thread.CurrentThread;
-            SynchronizationContext.SetSynchronizationContext(s_context);
+            if (previous != s_context) SynchronizationContext.SetSynchronizationContext(previous);
         }
 
         internal static void Register(MonoBehaviour behaviour) => s_behaviours.Add(behaviour);
@@ -126,8 +126,20 @@ namespace UnityEngine
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {
-            Install();
+            s_mainThread = Thread.CurrentThread;
+            var previous = Enter();
+            try
+            {
+                RunFrame();
+            }
+            finally
+            {
+                Exit(previous);
+            }
+        }
 
+        static void RunFrame()
+        {
             double now = s_clock.Elapsed.TotalSeconds;
             float delta = FrameTime > 0f ? FrameTime : (s_lastFrameClock < 0 ? 0.02f : (float)Math.Min(now - s_lastFrameClock, Time.maximumDeltaTime));
             s_lastFrameClock = now;
@@ -216,7 +228,12 @@ namespace UnityEngine
                     if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
                 }
             }
-            if (s_quit) Shutdown();
+            if (s_quit)
+            {
+                var previous = Enter();
+                try { Shutdown(); }
+                finally { Exit(previous); }
+            }
         }
 
         /// <summary>What the engine does when the player quits: OnApplicationQuit on every script, then every object is destroyed.</summary>
@@ -236,8 +253,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the loop's state (for tests).</summary>
         public static void Reset()
         {
-            Install();
-            DestroyAll();
+            var previous = Enter();
+            try { DestroyAll(); }
+            finally { Exit(previous); }
             s_behaviours.Clear();
             s_coroutines.Clear();
             s_invokes.Clear();

@@ -32,7 +32,6 @@ namespace UnityEngine
         /// <summary>Engine-side creation: an asset (prefab) object is kept out of the scene and gets no callbacks.</summary>
         internal GameObject(string name, bool isAsset, Type transformType)
         {
-            EngineLoop.EnsureInstalled();
             this.name = name;
             m_isAsset = isAsset;
             m_transform = (Transform)Activator.CreateInstance(transformType, true);

@@ -56,6 +56,8 @@ namespace UnityEngine
         /// <summary>Calls an engine message, logging (not throwing) what the script throws, as the engine does.</summary>
         internal object InvokeSafe(MethodInfo method, object[] args = null)
         {
+            // what the script awaits resumes on the frame loop, whoever called
+            var previous = EngineLoop.Enter();
             try
             {
                 return method.Invoke(this, args);
@@ -63,6 +65,10 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException ?? e, this);
+            }
+            finally
+            {
+                EngineLoop.Exit(previous);
             }
             return null;
         }
