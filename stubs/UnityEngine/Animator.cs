@@ -65,7 +65,6 @@ namespace UnityEngine
         internal bool m_Loop;
 
         public int fullPathHash => m_FullPath;
-        public int shortNameHash => m_Name;
         public float normalizedTime => m_NormalizedTime;
         public float length => m_Length;
         public bool loop => m_Loop;
@@ -87,7 +86,6 @@ namespace UnityEngine
         readonly Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
         AnimatorStateInfo m_current;
         AnimatorStateInfo? m_pending;
-        bool m_registered;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController { name = "Blank" };
         public float speed { get; set; } = 1f;
@@ -109,11 +107,8 @@ namespace UnityEngine
 
         internal override void SyncState()
         {
-            if (!m_registered && m_gameObject != null && !m_gameObject.m_isAsset)
-            {
-                m_registered = true;
+            if (m_gameObject != null && !m_gameObject.m_isAsset && !s_animators.Contains(this))
                 s_animators.Add(this);
-            }
         }
 
         internal override void NotifyDestroy() => s_animators.Remove(this);

@@ -15,9 +15,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 
-        public Material(Shader shader) { this.shader = shader; }
-
-        public Shader shader { get; set; }
+        public Material(Shader shader) { }
 
         public void SetFloat(string name, float value) => m_floats[name] = value;
     }
@@ -51,12 +49,9 @@ namespace UnityEngine
     {
         readonly byte[] m_bytes;
 
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
-
         internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 
         public string text => Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF');
-        public byte[] bytes => (byte[])m_bytes.Clone();
 
         public override string ToString() => text;
     }

@@ -27,8 +27,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
 
@@ -47,9 +45,9 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
-        public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
-        public float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
+        int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
+        int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
+        float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
 
         float TanHalfFov => Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Coroutine and yield instructions (the engine is not available here): an IEnumerator run
-// step by step by the frame loop; what it yields says when it resumes.
+// step by step by the frame loop; what it yields says when it resumes (null: next frame; WaitForSeconds; WaitForEndOfFrame;
+// a Coroutine or an AsyncOperation: when done; an IEnumerator runs nested).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +12,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
-        internal readonly IEnumerator m_routine;
         readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal bool m_done;
 
@@ -23,7 +23,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
-            m_routine = routine;
             m_stack.Push(routine);
         }
 
@@ -66,7 +65,7 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    Debug.LogException(e, m_owner);
+                    Debug.Write("Exception: ", e, m_owner);
                     Stop();
                     return;
                 }
@@ -100,33 +99,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    /// <summary>A yield instruction that keeps the coroutine waiting while keepWaiting is true (checked once a frame).</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-
-        public override bool keepWaiting => m_Predicate();
-    }
-
     /// <summary>A background operation (scene or resource load, unload) that completes on the frame loop.</summary>
     public class AsyncOperation : YieldInstruction
     {
@@ -135,8 +107,6 @@ namespace UnityEngine
 
         public bool isDone => m_isDone;
         public float progress => m_isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Debug (the engine is not available here): log calls write to the console (warnings and
-// errors to standard error); drawing calls draw nothing.
+// errors to standard error).
 using System;
 
 namespace UnityEngine
@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         static readonly object s_lock = new object();
 
-        static void Write(string level, object message, Object context)
+        internal static void Write(string level, object message, Object context)
         {
             string text = message == null ? "Null" : message.ToString();
             if (!ReferenceEquals(context, null)) text += " (" + context.name + ")";
@@ -20,30 +20,9 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write(null, message, null);
-        public static void Log(object message, Object context) => Write(null, message, context);
         public static void LogFormat(string format, params object[] args) => Write(null, string.Format(format, args), null);
         public static void LogWarning(object message) => Write("Warning: ", message, null);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message, context);
-        public static void LogWarningFormat(string format, params object[] args) => Write("Warning: ", string.Format(format, args), null);
         public static void LogError(object message) => Write("Error: ", message, null);
-        public static void LogError(object message, Object context) => Write("Error: ", message, context);
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args), null);
         public static void LogException(Exception exception) => Write("Exception: ", exception, null);
-        public static void LogException(Exception exception, Object context) => Write("Exception: ", exception, context);
-
-        public static void Assert(bool condition)
-        {
-            if (!condition) Write("Assertion failed", "", null);
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition) Write("Assertion failed: ", message, null);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
     }
 }

@@ -88,8 +88,6 @@ namespace UnityEngine
         /// <summary>Whether Application.Quit was called (Run stops at the end of that frame).</summary>
         public static bool IsQuitting => s_quit;
 
-        internal static float RealtimeSinceStartup => (float)s_clock.Elapsed.TotalSeconds;
-
         /// <summary>Makes the loop's context current (engine callbacks and Step run under it); returns the one to restore.</summary>
         internal static SynchronizationContext Enter()
         {

@@ -227,21 +227,11 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in s_sceneObjects)
                 if (go.m_tag == tag && go.activeInHierarchy && !go.m_destroyed) return go;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in s_sceneObjects)
-                if (go.m_tag == tag && go.activeInHierarchy && !go.m_destroyed) list.Add(go);
-            return list.ToArray();
         }
 
         // ---- destruction ----

@@ -1,7 +1,7 @@
 // Stand-in for the engine's object copying behind Object.Instantiate (the engine is not available here): a GameObject
 // is copied with its children and components; the copies get the originals' serialized fields (public or
 // [SerializeField], not [NonSerialized]), with references into the copied hierarchy pointed at the copies, as the
-// engine's serializer does. Components of the engine stand-in itself are copied field by field.
+// engine's serializer does. Components of the engine stand-in itself keep their plain settings.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,8 +70,8 @@ namespace UnityEngine
             {
                 if (c is Transform || !c.IsAlive) continue;
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                go.AttachComponent(copy);
                 if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
+                go.AttachComponent(copy);
                 map[c] = copy;
             }
 
@@ -116,12 +116,15 @@ namespace UnityEngine
             bool engineType = type.Assembly == typeof(Object).Assembly;
             foreach (var f in Fields(type))
             {
-                if (f.IsLiteral || (f.IsInitOnly && !engineType)) continue;
+                if (f.IsLiteral || f.IsInitOnly) continue;
                 if (engineType)
                 {
-                    // the engine's own components keep all their state, with hierarchy references mapped
-                    var v = f.GetValue(src);
-                    f.SetValue(dst, v is Object o && map.TryGetValue(o, out var mapped) ? mapped : v);
+                    // the engine's own components keep their settings (values, strings, asset and hierarchy references);
+                    // what they build at run time (lists, dictionaries, listeners) starts fresh in the copy
+                    var t = f.FieldType;
+                    if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                        || (t.IsArray && (t.GetElementType().IsValueType || typeof(Object).IsAssignableFrom(t.GetElementType()))))
+                        f.SetValue(dst, CopyValue(f.GetValue(src), t, map, depth));
                 }
                 else if (IsSerialized(f))
                 {

@@ -64,7 +64,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e, this);
+                Debug.Write("Exception: ", e.InnerException ?? e, this);
             }
             finally
             {
@@ -86,6 +86,7 @@ namespace UnityEngine
                 // Awake may have deactivated or destroyed the object
                 active = !m_destroyed && !m_destroying && !go.m_destroyed && !go.m_destroying && go.activeInHierarchy;
             }
+            if (!active && m_coroutines.Count > 0) StopAllCoroutines();
             bool enabledNow = active && enabled;
             if (enabledNow == m_enabledState) return;
             m_enabledState = enabledNow;
@@ -97,7 +98,6 @@ namespace UnityEngine
             {
                 if (messages.OnDisable != null) InvokeSafe(messages.OnDisable);
             }
-            if (!active) StopAllCoroutines();
         }
 
         internal override void NotifyDestroy()
@@ -124,27 +124,26 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        /// <summary>Starts the named IEnumerator method of this script, passing it <paramref name="value"/> if it takes one parameter.</summary>
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
+            MethodInfo method = null;
+            for (var t = GetType(); t != null && method == null; t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == methodName && m.GetParameters().Length <= 1 && typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { method = m; break; }
+            if (method == null)
             {
                 Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
+            var routine = (IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
+            return StartCoroutine(routine);
         }
 
         public void StopCoroutine(Coroutine routine)
         {
             if (routine == null) return;
             routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in m_coroutines.ToArray())
-                if (co.m_routine == routine) co.Stop();
         }
 
         public void StopAllCoroutines()
@@ -165,7 +164,5 @@ namespace UnityEngine
             }
             EngineLoop.AddInvoke(this, method, time);
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -36,8 +36,6 @@ namespace UnityEngine
             set { m_name = value ?? ""; }
         }
 
-        public int GetInstanceID() => m_instanceId;
-
         /// <summary>Shallow copy with a new instance id (Instantiate of a non-GameObject object).</summary>
         internal Object CloneShallow()
         {
@@ -81,8 +79,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => ObjectCloner.Clone(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         // ---- destruction ----
@@ -99,8 +95,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             obj.DestroyNow();
         }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 
         /// <summary>Engine-side destruction; GameObject and Component override it to run OnDisable/OnDestroy.</summary>
         internal virtual void DestroyNow()

@@ -23,6 +23,8 @@ namespace UnityEngine
         static readonly string[] s_imageExtensions = { ".png", ".jpg", ".jpeg", ".tga", ".bmp" };
         static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
         static readonly Dictionary<string, Type> s_componentTypes = new Dictionary<string, Type>();
+        static string s_foldersOf;
+        static List<string> s_folders;
 
         public static Object Load(string path) => Load(path, typeof(Object));
 
@@ -75,9 +77,15 @@ namespace UnityEngine
         static string FindFile(string path)
         {
             string dataPath = Application.dataPath;
-            if (!Directory.Exists(dataPath)) return null;
+            if (s_foldersOf != dataPath)
+            {
+                s_folders = Directory.Exists(dataPath)
+                    ? new List<string>(Directory.EnumerateDirectories(dataPath, "Resources", SearchOption.AllDirectories))
+                    : new List<string>();
+                s_foldersOf = dataPath;
+            }
             string name = Path.GetFileName(path);
-            foreach (var dir in Directory.EnumerateDirectories(dataPath, "Resources", SearchOption.AllDirectories))
+            foreach (var dir in s_folders)
             {
                 string folder = Path.Combine(dir, Path.GetDirectoryName(path) ?? "");
                 if (!Directory.Exists(folder)) continue;
@@ -194,7 +202,11 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            lock (s_loaded) s_loaded.Clear();
+            lock (s_loaded)
+            {
+                s_loaded.Clear();
+                s_foldersOf = null;
+            }
         }
     }
 }

@@ -7,12 +7,10 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float realtimeSinceStartup => EngineLoop.RealtimeSinceStartup;
+        internal const float maximumDeltaTime = 0.3333333f;
 
         public static float timeScale
         {
@@ -24,14 +22,13 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = unscaledDelta;
-            unscaledTime += unscaledDelta;
             deltaTime = unscaledDelta * s_timeScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             s_timeScale = 1f;
         }

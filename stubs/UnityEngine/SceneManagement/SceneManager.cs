@@ -10,8 +10,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { this.name = name; }
 
         public string name { get; }
-
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -23,8 +21,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByName(string name) => s_activeScene.name == name ? s_activeScene : default;
 
         /// <summary>Loads the named scene at the end of the current frame.</summary>
-        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
-
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();
