@@ -181,9 +181,10 @@ namespace BestHTTP
 
         #region IEnumerator (yield/await the request until it is done)
 
-        public HTTPRequest Current => this;
+        // A waiting coroutine yields null each frame.
+        public HTTPRequest Current => null;
 
-        object IEnumerator.Current => this;
+        object IEnumerator.Current => null;
 
         public bool MoveNext()
         {

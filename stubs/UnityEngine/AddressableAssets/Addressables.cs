@@ -65,11 +65,6 @@ namespace UnityEngine.AddressableAssets
             Later(() =>
             {
                 AsyncOperation load = SceneManager.LoadSceneAsync(name);
-                if (load == null)
-                {
-                    operation.Complete(null, $"Addressables: no scene for key '{key}'");
-                    return;
-                }
                 load.completed += _ => operation.Complete(new SceneInstance(SceneManager.GetSceneByName(name)));
             });
             return new AsyncOperationHandle<SceneInstance>(operation);

@@ -7,7 +7,7 @@ namespace UnityEngine.Networking
     {
         internal void Finish()
         {
-            // TODO(core API): mark the AsyncOperation done and raise completed.
+            Complete();
         }
     }
 }

@@ -39,7 +39,8 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             }
         }
 
-        object IEnumerator.Current => Result;
+        // A waiting coroutine yields null each frame.
+        object IEnumerator.Current => null;
 
         bool IEnumerator.MoveNext() => !IsDone;
 
