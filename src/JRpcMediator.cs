@@ -87,7 +87,7 @@ namespace Zensator
             // 是Rpc调用
             switch (rpc_request.ReplicationType)
             {
-                case eRpcReplicationType.None:
+                case eReplicationType.Function:
                 {
                     var method_info = receiver.FindMethod(rpc_request.FunctionName);
                     if (method_info != null)

@@ -51,6 +51,17 @@ namespace Zensator
         UMP,
     }
 
+    /// <summary>
+    /// Message codes of the engine's own messages. Game messages use their own numbers from 1000
+    /// up; SimpleMessage carries a string name ahead of the payload.
+    /// </summary>
+    public enum eNetMessageCode
+    {
+        Rpc_Request = 1,
+        Rpc_Response,
+        SimpleMessage,
+    }
+
     public enum eNetMulticastType
     {
         None,
@@ -61,8 +72,8 @@ namespace Zensator
 
     /// <summary>
     /// FieldServer aliases Server (2), so the two cannot be told apart at run time. Max (3) is not
-    /// the last member: Others is 4, All is 8 and Unknown is 0x4FFFFFFF. Code that loops up to Max
-    /// skips those three.
+    /// the last member: Others is 4, All is 8, ProjectMine is 16 and Unknown is 0x4FFFFFFF. Code
+    /// that loops up to Max skips those four.
     /// </summary>
     public enum eNetPeerType
     {
@@ -73,6 +84,7 @@ namespace Zensator
         Max,
         Others,
         All = 8,
+        ProjectMine = 16,
         Unknown = 0x4FFFFFFF,
     }
 
@@ -101,6 +113,21 @@ namespace Zensator
         PersistentScene,
     }
 
+    public enum eNetSendResult
+    {
+        Sent,
+        FailedNotConnected,
+    }
+
+    /// <summary>
+    /// Stop is the default, so a new server can start.
+    /// </summary>
+    public enum eNetServerState
+    {
+        Stop,
+        Running,
+    }
+
     public enum eNetSyncMode
     {
         Snapshot,
@@ -114,6 +141,7 @@ namespace Zensator
         Multi_TcpOneServer,
         Multi_TcpTwoServer,
         Multi_WebContent_TcpFieldServer,
+        DedicatedDefaultSpawn,
         Max,
     }
 

@@ -64,9 +64,9 @@ namespace Zensator.Network
 
 			DisconnectAll();
 
+            _server_state = eNetServerState.Stop;
 			if(_tcp_listener != null) _tcp_listener.Stop();
             OnStopServer();
-            _server_state = eNetServerState.Stop;
 
 			JLogger.Write("[Server] Stop Complete.");
 		}
@@ -96,7 +96,7 @@ namespace Zensator.Network
 				var tcp_client = MakeNetClient(net_client);
 				tcp_client.MessageDispatcher = this.MessageDispatcher;
                 tcp_client.ParentPeer = this;
-				InitializeNetChannelLoop(true, true);
+				tcp_client.InitializeNetChannelLoop(true, true);
 
 				// Connections is added to on the main thread, where the connect event also fires.
 				JScheduler.Instance.AddMainThreadCommand(()=> 

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace Zensator.Network
+{
+    /// <summary>
+    /// One outgoing message, already framed: int32 body size, int32 message code, payload. It is
+    /// immutable, so the same message can be sent to many peers.
+    /// </summary>
+    public class JNetMessage
+    {
+        public readonly byte[] Buffer;
+
+        JNetMessage(byte[] buffer)
+        {
+            Buffer = buffer;
+        }
+
+        public static JNetMessage Make(eNetMessageCode code, Action<BinaryWriter> fun_write)
+        {
+            return make((int)code, fun_write);
+        }
+
+        /// <summary>
+        /// A message named by a string; the receiver finds its handler by that name
+        /// (RegisterSimpleMessageHandler).
+        /// </summary>
+        public static JNetMessage MakeSimple(string name, Action<BinaryWriter> fun_write)
+        {
+            return make((int)eNetMessageCode.SimpleMessage, writer =>
+            {
+                writer.Write(name);
+                fun_write?.Invoke(writer);
+            });
+        }
+
+        static JNetMessage make(int code, Action<BinaryWriter> fun_write)
+        {
+            var stream = JMemoryPool.GetMemoryStream();
+            using (var writer = new BinaryWriter(stream, Encoding.UTF8, true))
+            {
+                writer.Write(0);
+                writer.Write(code);
+                fun_write?.Invoke(writer);
+                writer.Flush();
+
+                // The size placeholder is filled once the payload is written.
+                int body_size = (int)stream.Length - 4;
+                stream.Position = 0;
+                writer.Write(body_size);
+            }
+
+            var message = new JNetMessage(stream.ToArray());
+            JMemoryPool.ReturnMemoryStream(stream);
+            return message;
+        }
+    }
+}
