@@ -1,11 +1,12 @@
 using System;
 using System.Buffers.Binary;
+using System.Threading.Tasks;
 
 namespace Zensator.Network
 {
     /// <summary>
-    /// Receive side of a peer: ReadLoop runs on its own thread until Stop and posts every message
-    /// to the peer's MessageDispatcher.
+    /// Receive side of a peer: ReadLoop reads until Stop (or the socket closes) and posts every
+    /// message to the peer's MessageDispatcher. It holds no thread while waiting for data.
     /// </summary>
     public abstract class JNetReceiveChannel_base
     {
@@ -22,7 +23,7 @@ namespace Zensator.Network
             _net_peer = net_peer;
         }
 
-        public abstract void ReadLoop();
+        public abstract Task ReadLoop();
 
         public void Stop()
         {

@@ -1,11 +1,12 @@
 using System.Collections.Concurrent;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace Zensator.Network
 {
     /// <summary>
-    /// Send side of a peer: SendMessage queues from any thread, WriteLoop writes on its own thread
-    /// until Stop.
+    /// Send side of a peer: SendMessage queues from any thread, WriteLoop writes until Stop. The
+    /// loop holds no thread while the queue is empty.
     /// </summary>
     public abstract class JNetSendChannel_base
     {
@@ -37,7 +38,7 @@ namespace Zensator.Network
             _send_signal.Release();
         }
 
-        public void WriteLoop()
+        public async Task WriteLoop()
         {
             while (_running)
             {
@@ -46,12 +47,12 @@ namespace Zensator.Network
                     write_message();
                     if (_send_interval > 0)
                     {
-                        Thread.Sleep(_send_interval);
+                        await Task.Delay(_send_interval);
                     }
                 }
                 else
                 {
-                    _send_signal.Wait();
+                    await _send_signal.WaitAsync();
                 }
             }
 

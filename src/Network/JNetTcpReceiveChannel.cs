@@ -1,5 +1,6 @@
 using System;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 
 namespace Zensator.Network
 {
@@ -15,7 +16,7 @@ namespace Zensator.Network
         /// <summary>
         /// Reads length-prefixed frames until the stream ends or fails, then reports the drop.
         /// </summary>
-        public override void ReadLoop()
+        public override async Task ReadLoop()
         {
             NetworkStream net_stream = _tcp_peer.NetStream;
             byte[] header = new byte[8];
@@ -24,7 +25,7 @@ namespace Zensator.Network
             {
                 while (_running && net_stream != null)
                 {
-                    if (!read_fully(net_stream, header, header.Length))
+                    if (!await read_fully(net_stream, header, header.Length))
                         break;
 
                     if (!read_header(header, 0, out int payload_size, out int code))
@@ -34,7 +35,7 @@ namespace Zensator.Network
                     }
 
                     byte[] payload = new byte[payload_size];
-                    if (!read_fully(net_stream, payload, payload_size))
+                    if (!await read_fully(net_stream, payload, payload_size))
                         break;
 
                     post_message(_tcp_peer, code, payload);
@@ -54,12 +55,12 @@ namespace Zensator.Network
         /// <summary>
         /// False when the remote side closed the stream before size bytes arrived.
         /// </summary>
-        static bool read_fully(NetworkStream net_stream, byte[] buffer, int size)
+        static async Task<bool> read_fully(NetworkStream net_stream, byte[] buffer, int size)
         {
             int offset = 0;
             while (offset < size)
             {
-                int read = net_stream.Read(buffer, offset, size - offset);
+                int read = await net_stream.ReadAsync(buffer, offset, size - offset);
                 if (read <= 0)
                     return false;
                 offset += read;

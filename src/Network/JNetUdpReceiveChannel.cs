@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 
 namespace Zensator.Network
 {
@@ -18,17 +19,16 @@ namespace Zensator.Network
         /// peer FindSendPeer gives for its source (a listener keeps one sub-peer per endpoint).
         /// Ends when the socket is closed.
         /// </summary>
-        public override void ReadLoop()
+        public override async Task ReadLoop()
         {
             UdpClient udp_client = _udp_peer._udp_client;
 
             while (_running && udp_client != null)
             {
-                IPEndPoint remote_end_point = null;
-                byte[] datagram;
+                UdpReceiveResult received;
                 try
                 {
-                    datagram = udp_client.Receive(ref remote_end_point);
+                    received = await udp_client.ReceiveAsync();
                 }
                 catch (SocketException)
                 {
@@ -42,6 +42,8 @@ namespace Zensator.Network
                     break;
                 }
 
+                byte[] datagram = received.Buffer;
+                IPEndPoint remote_end_point = received.RemoteEndPoint;
                 if (datagram.Length < 8
                     || !read_header(datagram, 0, out int payload_size, out int code)
                     || payload_size != datagram.Length - 8)
