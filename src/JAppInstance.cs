@@ -124,7 +124,7 @@ namespace Zensator
                     await JSingleton<JWindowManager>.Instance.FadeOutAsync();
                 }
 
-                var ao = await SceneManager.LoadSceneAsync(scene_name);
+                var ao = await UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(scene_name);
                 // Progress is reported each frame and once more after completion. One more frame
                 // is awaited before JScene.ClientInstance is read for the new scene.
                 while (false == ao.isDone)

@@ -49,7 +49,7 @@ namespace Zensator
         {
             get
             {
-                if (_assetType == eAssetType.Addressable)
+                if (_assetType == eAssetType.AddressableAsset)
                     return _addressable_handle.IsValid() && _addressable_handle.IsDone;
 
                 return _implAsset != null;
@@ -76,7 +76,7 @@ namespace Zensator
                 // mismatched T throws InvalidCastException.
                 asset = (T)Convert.ChangeType(_implAsset, typeof(T));
             }
-            else if (_assetType == eAssetType.Addressable)
+            else if (_assetType == eAssetType.AddressableAsset)
                 throw new System.Exception("[JAsset.Load] Not Available AddressableAsset");
             else if (_assetType == eAssetType.RawBinary)
             {
@@ -120,7 +120,7 @@ namespace Zensator
                 _implAsset = await op;
                 asset = (T)Convert.ChangeType(_implAsset, typeof(T));
             }
-            else if (_assetType == eAssetType.Addressable)
+            else if (_assetType == eAssetType.AddressableAsset)
             {
                 try
                 {
@@ -165,7 +165,7 @@ namespace Zensator
         /// </summary>
         public float GetLoadProgress()
         {
-            if (AssetType == eAssetType.Addressable)
+            if (AssetType == eAssetType.AddressableAsset)
                 return _addressable_handle.IsDone ? 1 : _addressable_handle.PercentComplete;
 
             return 0;
@@ -175,7 +175,7 @@ namespace Zensator
         /// </summary>
         public bool IsLoadDone()
         {
-            if (AssetType == eAssetType.Addressable)
+            if (AssetType == eAssetType.AddressableAsset)
                 return _addressable_handle.IsDone;
 
             return false;
@@ -207,7 +207,7 @@ namespace Zensator
 
             if (AssetType == eAssetType.UnityResources)
                 return GameObject.Instantiate((GameObject)_implAsset, pos, rot, parent);
-            else if (AssetType == eAssetType.Addressable)
+            else if (AssetType == eAssetType.AddressableAsset)
                 throw new System.Exception($"[JAsset.Instantiate] Not Available AddressableAsset (Sync)");
             else if (AssetType == eAssetType.JBinary)
             {
@@ -227,7 +227,7 @@ namespace Zensator
             {
                 if (AssetType == eAssetType.UnityResources)
                     return Instantiate(pos, rot, parent);
-                else if (AssetType == eAssetType.Addressable)
+                else if (AssetType == eAssetType.AddressableAsset)
                     return GameObject.Instantiate(_addressable_handle.Result as UnityEngine.Object, pos, rot, parent) as UnityEngine.GameObject;
                 else if (AssetType == eAssetType.JBinary)
                     return Instantiate(pos, rot, parent);

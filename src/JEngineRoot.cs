@@ -1,10 +1,7 @@
 using UnityEngine;
-using Zensator.Serialization;
 using Zensator.Network;
 using Zensator;
 using System;
-using Zensator.Event;
-using Zensator.Util;
 
 namespace Zensator
 {

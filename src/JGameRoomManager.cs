@@ -71,7 +71,7 @@ namespace Zensator
 			RpcResponse(room);
 		}
 
-		public void RpcCS_AddRoom(long room_guid)
+		public void RpcCS_RemoveRoom(long room_guid)
 		{
 			var result = RemoveRoom(room_guid);
 			RpcResponse(result);

@@ -13,7 +13,7 @@ namespace Zensator
             base.Awake();
             NetData.SceneType = eSceneType.InstanceGame;
 
-            if (eNetArchitectureType.DedicatedDefaultSpawn == JEngineRoot.Instance.NetSetting.NetworkArchitectureType)
+            if (eNetworkArchitectureType.DedicatedDefaultSpawn == JEngineRoot.Instance.NetSetting.NetworkArchitectureType)
             {
                 AppMode.Setting.AutoCreatePawn = true;
             }

@@ -2,9 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using Zensator;
 using Zensator.Network;
-using Zensator.Event;
-using Zensator.Util;
-using Zensator.ReplicationProperties;
 
 namespace Zensator
 {
@@ -260,13 +257,13 @@ namespace Zensator
 
                 public virtual void OnFrame_Movement(string sequence_id)
                 {
-                        eNetworkRole currentRole = NetRole;
+                        eNetRole currentRole = NetRole;
                 }
 
                 public virtual void OnFrame_ExecuteEvent(string event_name)
                 {
                         // Roles ordered below AutonomousProxy never raise frame events.
-                        if (NetRole < eNetworkRole.AutonomousProxy)
+                        if (NetRole < eNetRole.AutonomousProxy)
                                 return;
                         JEventHandler.ExecuteEvent(Pawn.gameObject, event_name);
                 }

@@ -378,7 +378,7 @@ namespace Zensator
         {
             // Only roles at or above ROLE_AUTHORITY fire the event. This relies on the enum's
             // numeric ordering.
-            if (NetRole < ENETROLE.ROLE_AUTHORITY)
+            if (NetRole < eNetRole.Authority)
                 return;
             
             JEventHandler.ExecuteEvent(Pawn.gameObject, event_name);

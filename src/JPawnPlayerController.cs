@@ -1,7 +1,5 @@
 using UnityEngine;
 using Zensator;
-using Zensator.Util;
-using Zensator.Event;
 using Zensator.Network;
 
 namespace Zensator

@@ -1,10 +1,7 @@
 using UnityEngine;
-using Zensator.Serialization;
 using DG.Tweening;
 using Zensator.Network;
 using Zensator;
-using Zensator.Event;
-using Zensator.Util;
 
 namespace Zensator
 {

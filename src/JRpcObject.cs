@@ -1,5 +1,4 @@
 using Zensator.Network;
-using Zensator.UINodeSystem;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,5 @@
 #region namespaces
 
-using CW.Common;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

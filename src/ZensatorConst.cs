@@ -114,6 +114,7 @@ namespace Zensator
         Multi_TcpOneServer,
         Multi_TcpTwoServer,
         Multi_WebContent_TcpFieldServer,
+        DedicatedDefaultSpawn,
         Max,
     }
 
