@@ -14,7 +14,7 @@ namespace Zensator
     /// with Deserialize&lt;T&gt; in the order written. The reader names the type it expects:
     /// - primitives and strings are written as BinaryWriter writes them (null string as ""), so a
     ///   string can also be read with BinaryReader.ReadString; enums as their number, DateTime as
-    ///   DateTime.ToBinary, TimeSpan as ticks, Type as its name;
+    ///   DateTime.ToBinary, Type as its name;
     /// - a struct is its instance fields in declaration order;
     /// - any other object starts with a byte, 0 for null, else 1 and the object's own type name,
     ///   so a subclass comes back as itself when its base type is asked for. Then: arrays and
@@ -80,10 +80,6 @@ namespace Zensator
             else if (type == typeof(DateTime))
             {
                 writer.Write(((DateTime)value).ToBinary());
-            }
-            else if (type == typeof(TimeSpan))
-            {
-                writer.Write(((TimeSpan)value).Ticks);
             }
             else if (typeof(Type).IsAssignableFrom(type))
             {
@@ -182,10 +178,6 @@ namespace Zensator
             if (type == typeof(DateTime))
             {
                 return DateTime.FromBinary(reader.ReadInt64());
-            }
-            if (type == typeof(TimeSpan))
-            {
-                return new TimeSpan(reader.ReadInt64());
             }
             if (typeof(Type).IsAssignableFrom(type))
             {
