@@ -41,7 +41,8 @@ namespace Zensator
                 if (_root == null)
                 {
                     var go = new GameObject("JWindowManager");
-                    go.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+                    // A Canvas added from code draws as a screen-space overlay.
+                    go.AddComponent<Canvas>();
                     Object.DontDestroyOnLoad(go);
                     _root = go.transform;
                 }
@@ -287,8 +288,8 @@ namespace Zensator
 
             rect.anchorMin = Vector2.zero;
             rect.anchorMax = Vector2.one;
-            rect.offsetMin = Vector2.zero;
-            rect.offsetMax = Vector2.zero;
+            rect.sizeDelta = Vector2.zero;
+            rect.anchoredPosition = Vector2.zero;
         }
     }
 }
