@@ -41,7 +41,7 @@ namespace Zensator
                 if (_root == null)
                 {
                     var go = new GameObject("JWindowManager");
-                    // A Canvas added from code draws as a screen-space overlay.
+                    // The screen canvas every window and the curtain hang under.
                     go.AddComponent<Canvas>();
                     Object.DontDestroyOnLoad(go);
                     _root = go.transform;
