@@ -21,8 +21,8 @@ namespace Zensator
 
             if (null != colorBytes)
             {
-                // colorBytes must be exactly width*height*4 bytes, for example 2*2*4 = 16; the
-                // flipY flag has no effect.
+                // colorBytes must be exactly width*height*4 bytes, for example 2*2*4 = 16; flipY
+                // makes the first row of bytes the top row.
                 LoadTexture(texture, colorBytes, true);
             }
 
@@ -50,6 +50,13 @@ namespace Zensator
         public static void LoadTexture(Texture2D texture, byte[] colorBytes, bool flipY = true)
         {
             texture.LoadRawTextureData(colorBytes);
+            if (flipY)
+            {
+                var colors = texture.GetPixels32();
+                var flipped = new Color32[colors.Length];
+                FlipY(colors, flipped, texture.width, texture.height);
+                texture.SetPixels32(flipped);
+            }
             texture.Apply();
         }
 
@@ -325,11 +332,10 @@ namespace Zensator
             }
 
             byte[] colorBytes = System.IO.File.ReadAllBytes(path);
-            // 64 is only a starting size; LoadRawTextureData expects raw bytes matching that size
-            // and format, not an encoded file.
+            // 64 is only a starting size; LoadImage decodes the PNG/JPG file and takes its size.
             Texture2D texture = new Texture2D(64, 64);
 
-            texture.LoadRawTextureData(colorBytes);
+            texture.LoadImage(colorBytes);
             texture.Apply();
 
             return texture;

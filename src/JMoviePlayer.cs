@@ -204,10 +204,9 @@ namespace Zensator
 
             // render mode - texture
             _unity_player.renderMode = VideoRenderMode.RenderTexture;
-            // Sized from uvRect, which is normally 0..1, so (int) gives a 1x1 texture unless
-            // uvRect is set in pixels.
-            _unity_player.targetTexture = new RenderTexture((int)ui_image.uvRect.width, (int)ui_image.uvRect.height, 24);
-            _unity_player.isLooping = Loop;
+            // Sized from the output image's rectangle.
+            _unity_player.targetTexture = new RenderTexture((int)((RectTransform)ui_image.transform).rect.width, (int)((RectTransform)ui_image.transform).rect.height, 24);
+            _unity_player.isLooping = _looping;
 
             // Kept hidden until playback has produced frames, to avoid showing a blank texture.
             _output_image.enabled = false;
@@ -268,13 +267,6 @@ namespace Zensator
 
             _output_image.texture = _unity_player.texture;
             _unity_player.Play();
-
-            // Waits until playback ends, so the ready event and _playing are only set after a full
-            // pass.
-            while (_unity_player.isPlaying)
-            {
-                yield return null;
-            }
 
             _playing = true;
 

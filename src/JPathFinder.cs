@@ -63,8 +63,7 @@ namespace Zensator {
         _navmesh_seeker = gameObject.AddComponent<Seeker>();
       }
 
-      if (RVOSimulator.active != null)
-        _controller = gameObject.AddComponent<RVOController>();
+      _controller = GetComponent<RVOController>();
     }
 
     public void FindPath(Vector3 target_pos, Action<Path> onPathComplete = null) {
@@ -96,9 +95,9 @@ namespace Zensator {
       if (_infront_start_position) {
         _current_waypoint = 0;
         // Skips up to the first five waypoints that are not in front of the agent, so it does not
-        // turn back towards points behind it.
+        // turn back towards points behind it; the last waypoint (the destination) is never skipped.
         while (_current_waypoint < 5) {
-          if (_current_waypoint >= _path.vectorPath.Count || JUtil.InFront(transform, _path.vectorPath[_current_waypoint]))
+          if (_current_waypoint >= _path.vectorPath.Count - 1 || JUtil.InFront(transform, _path.vectorPath[_current_waypoint]))
             break;
           ++_current_waypoint;
         }

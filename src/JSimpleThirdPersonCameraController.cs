@@ -41,7 +41,7 @@ namespace Zensator
 
             // Closes the fraction deltaTime*_smooth_speed of the remaining gap each frame. At 60
             // fps that is 3/60 = 0.05, so 5%.
-            cam_tr.localPosition = Vector3.Lerp(cam_tr.localPosition, new_position, Time.deltaTime * _smooth_speed);
+            cam_tr.localPosition = Vector3.Lerp(cam_tr.localPosition, new_position, Time.deltaTime * _smooth_speed) + getCurrentShakePosition();
             // Aimed from the target position rather than the current one, so the view settles as
             // the position arrives.
             var new_rotation = Quaternion.LookRotation(Anchor.position - new_position);

@@ -25,7 +25,7 @@ namespace Zensator
             // last facing.
             if (_move_direction != Vector3.zero)
             {
-                EntityTransform.RotateTowards(_move_direction, Time.deltaTime * Pawn.RotSpeed);
+                EntityTransform.RotateTowards(EntityTransform.Position + _move_direction, Time.deltaTime * Pawn.RotSpeed);
             }
         }
 

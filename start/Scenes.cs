@@ -1,7 +1,12 @@
 // What each program's scene holds: the root component and the settings its inspector would hold.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Zensator;
 
 namespace Start
@@ -11,6 +16,13 @@ namespace Start
         static readonly Dictionary<string, Func<StartOptions, Component>> _scenes = new Dictionary<string, Func<StartOptions, Component>>
         {
             { "EngineServer", EngineServer },
+            { "Touch", Touch },
+            { "ImageHelper", ImageHelper },
+            { "MoviePlayer", MoviePlayer },
+            { "ThirdPerson", ThirdPerson },
+            { "PathFinder", PathFinder },
+            { "SyncMovement", SyncMovement },
+            { "EngineTest", EngineTest },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;
@@ -37,6 +49,289 @@ namespace Start
             {
                 if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
             });
+        }
+
+        // The host's hand: its steps run on the frame loop, and the program quits when they are done.
+        static HostScript Host(Func<HostScript, Task> steps)
+        {
+            var host = new GameObject("Host").AddComponent<HostScript>();
+            host.Steps = steps;
+            return host;
+        }
+
+        static void Log(string line) => Console.WriteLine(line);
+
+        // JInputSystem turns the mouse into touch events; the host touches the screen (each --touch "x,y x,y ...":
+        // press at the first point, drag through the others, let go at the last; one point is a click).
+        static Component Touch(StartOptions options)
+        {
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            var input = CreateRoot<JInputSystem>("InputSystem", null);
+            foreach (var name in new[] { JEvents.OnTouchDown, JEvents.OnTouchDrag, JEvents.OnTouchUp, JEvents.OnTouchClick })
+                JEventHandler.RegisterEvent(name, (Action)(() => Log($"[Touch] {name} at {input.MousePosition} moved {input.MouseMovement}")));
+
+            var touches = options.Touches.Count > 0 ? options.Touches : new List<Vector2[]>
+            {
+                new[] { new Vector2(100, 100), new Vector2(140, 100), new Vector2(180, 120) },
+                new[] { new Vector2(300, 200) },
+            };
+            Host(async host =>
+            {
+                foreach (var points in touches)
+                    await host.Touch(points);
+            });
+            return input;
+        }
+
+        // JImageHelper loads an image (--image, else the self-test's picture), crops its middle, turns it, flips it and
+        // saves the results as PNG and JPG into --out (else ImageHelper in the temporary folder).
+        static Component ImageHelper(StartOptions options)
+        {
+            string image = options.Image ?? Path.Combine(Application.dataPath, "Resources/Test/TestImage.png");
+            string output = options.Out ?? Path.Combine(Path.GetTempPath(), "ImageHelper");
+            return Host(async host =>
+            {
+                Directory.CreateDirectory(output);
+                var source = JImageHelper.LoadRuntimeImage(image);
+                if (source == null)
+                {
+                    Log("[Image] cannot read " + image);
+                    return;
+                }
+                Log($"[Image] loaded {image} {source.width}x{source.height}");
+
+                var crop = JImageHelper.CropTexture(source, source.width / 4, source.height / 4, source.width / 2, source.height / 2);
+                var rotated = JImageHelper.RotateTextureCW(crop);
+                // The texture's rows read back as bytes are bottom row first: made into a texture as image bytes (top
+                // row first, flipped in) they come out upside down.
+                byte[] bytes = null;
+                var flipped = JImageHelper.MakeTextureRGBA(crop.width, crop.height, JImageHelper.Color32ArrayToByteArray(crop.GetPixels32(), ref bytes));
+                var mirror = new Color32[crop.width * crop.height];
+                JImageHelper.RotateImage(crop.GetPixels32(), mirror, crop.width, crop.height, eImageOrientationType.FlipHorizontal);
+                var mirrored = JImageHelper.MakeTextureRGBA(crop.width, crop.height);
+                mirrored.SetPixels32(mirror);
+
+                Save("crop.png", crop);
+                Save("rotated.png", rotated);
+                Save("flipped.png", flipped);
+                Save("mirrored.jpg", mirrored);
+                await Task.CompletedTask;
+            });
+
+            void Save(string name, Texture2D texture)
+            {
+                string path = Path.Combine(output, name);
+                if (name.EndsWith(".png")) JImageHelper.SavePNG(texture, path);
+                else JImageHelper.SaveJPG(texture, path);
+                Color32 bottomLeft = texture.GetPixel(0, 0), topLeft = texture.GetPixel(0, texture.height - 1);
+                Log($"[Image] saved {path} {texture.width}x{texture.height} bottom-left {bottomLeft} top-left {topLeft}");
+            }
+        }
+
+        // JMoviePlayer plays a video (--video, a path under StreamingAssets) into a RawImage through the stand-in's video
+        // player and raises its ready event.
+        static Component MoviePlayer(StartOptions options)
+        {
+            var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
+            var screen = new GameObject("Screen", typeof(RectTransform)).AddComponent<RawImage>();
+            screen.transform.SetParent(canvas.transform, false);
+            screen.GetComponent<RectTransform>().sizeDelta = new Vector2(320, 180);
+
+            var player = CreateRoot<JMoviePlayer>("MoviePlayer", root =>
+            {
+                root._output_image = screen;
+                root._video_path = options.Video ?? "Test/TestMovie.mp4";
+                root._auto_play = true;
+            });
+            bool ready = false;
+            player._event_ready = () =>
+            {
+                ready = true;
+                Log($"[Movie] ready: {player._video_path} on a {screen.texture.width}x{screen.texture.height} texture, playing {player.IsPlaying}, shown {screen.enabled}");
+            };
+            Host(async host =>
+            {
+                await host.Until(() => ready, 10f);
+                await host.Frames(30);
+                Log($"[Movie] playing {player.IsPlaying}, looping {player.Loop}");
+            });
+            return player;
+        }
+
+        // A pawn moved by JThirdPersonActorController from the keys the host holds (--keys, e.g. "WD"), a
+        // JSimpleThirdPersonCameraController following it, then a camera shake.
+        static Component ThirdPerson(StartOptions options)
+        {
+            new GameObject("PlayerInput").AddComponent<JPlayerInput>();
+            var pawnObject = new GameObject("Pawn");
+            pawnObject.SetActive(false);
+            var pawn = pawnObject.AddComponent<JPawn>();
+            var controller = pawnObject.AddComponent<JThirdPersonActorController>();
+
+            var camera = CreateRoot<JSimpleThirdPersonCameraController>("CameraController", root =>
+            {
+                root.gameObject.AddComponent<Camera>();
+                root.Character = pawnObject;
+            });
+            pawnObject.SetActive(true);
+
+            var keys = (options.Keys ?? "W").Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k.ToString().ToUpperInvariant())).ToArray();
+            Host(async host =>
+            {
+                await host.Frames(1);
+                camera.ResetPosition();
+                Log($"[ThirdPerson] pawn {pawn.Position} camera {camera.transform.position}");
+                await host.HoldKeys(keys, 60, i =>
+                {
+                    if (i % 15 == 14)
+                        Log($"[ThirdPerson] keys {options.Keys ?? "W"}: pawn {pawn.Position} facing {pawn.ForwardDirection} camera {camera.transform.position}");
+                });
+                await host.Frames(120);
+                Vector3 rest = camera.transform.position;
+                Log($"[ThirdPerson] stopped: pawn {pawn.Position} camera {rest} ({(rest - pawn.Position)} from the pawn)");
+
+                camera.ShakePosition(0.5f, 0.3f);
+                float largest = 0f;
+                for (int i = 0; i < 40; i++)
+                {
+                    await host.Frames(1);
+                    largest = Mathf.Max(largest, (camera.transform.position - rest).magnitude);
+                }
+                Log($"[ThirdPerson] shake: the camera moved up to {largest:F3} from its place and came back to {(camera.transform.position - rest).magnitude:F3}");
+            });
+            return pawn;
+        }
+
+        // JPathFinder asks the pathfinding stand-in for a path to --target (else 100,0,50) and walks it.
+        static Component PathFinder(StartOptions options)
+        {
+            var finder = CreateRoot<JPathFinder>("PathFinder", null);
+            var target = options.Target ?? new Vector3(100, 0, 50);
+            bool arrived = false;
+            JEventHandler.RegisterEvent(finder.gameObject, "OnPath_Completed", (Action<bool>)(found => Log($"[PathFinder] path found {found}: {string.Join(" ", finder.PathPoints)}")));
+            JEventHandler.RegisterEvent(finder.gameObject, "OnPath_Arrived", (Action)(() => arrived = true));
+            Host(async host =>
+            {
+                finder.FindPath(target);
+                int frame = 0;
+                await host.Until(() =>
+                {
+                    if (++frame % 30 == 0) Log($"[PathFinder] at {finder.Position}");
+                    return arrived;
+                });
+                Log($"[PathFinder] arrived at {finder.Position}, {Vector3.Distance(finder.Position, target):F2} from {target}");
+            });
+            return finder;
+        }
+
+        // A remote pawn moved by JSyncMovement from the states a remote client sends (the host sends one every 0.2 s of a
+        // walk at 4 units a second, turning at 30 degrees a second).
+        static Component SyncMovement(StartOptions options)
+        {
+            var pawn = CreateRoot<JPawn>("RemotePawn", null);
+            var sync = new JSyncMovement(pawn.transform, JSyncMovement.eInterpolationType.Time, JSyncMovement.eRotationType.Angle);
+            Host(async host =>
+            {
+                float sent = -1f, start = Time.time;
+                while (Time.time - start < 2f)
+                {
+                    float t = Time.time - start;
+                    if (sent < 0f || t - sent >= sync._sync_duration)
+                    {
+                        sent = t;
+                        sync._sync_angle = 30f * t;
+                        sync._sync_position = new Vector3(4f * t, 0f, 0f);
+                        Log($"[SyncMovement] received {sync._sync_position} angle {sync._sync_angle:F1}");
+                    }
+                    sync.Update();
+                    if (Time.frameCount % 3 == 0) Log($"[SyncMovement] pawn at {pawn.Position} turned {pawn.transform.eulerAngles.y:F1}");
+                    await host.Frames(1);
+                }
+            });
+            return pawn;
+        }
+
+        // The engine's self-test: TestJEngine runs its TestRunAll on Awake; the host then runs its other checks one
+        // after another, as they would be run from the editor, and then works the character viewer test scene
+        // (TestScene_CharacterViwerManager and TestScene_CameraController) from the keyboard and mouse.
+        static Component EngineTest(StartOptions options)
+        {
+            // Assets named without a type come from Resources.
+            JAssetManager.DefaultAssetType = Zensator.eAssetType.UnityResources;
+            var test = CreateRoot<Zensator.Tests.TestJEngine>("TestJEngine", null);
+            var viewer = CharacterViewer();
+            var camera = viewer.MainCamera.transform;
+            Host(async host =>
+            {
+                await host.Frames(30);
+                await test.TestRunAll_Assets();
+                test.TestSerialization_NetData();
+                test.TestSerialization_NormalGameObject();
+                test.TestSerialization_JActor();
+                test.TestSerialization_GameInstance();
+                // TestSerialization_Prefabs, _Prefabs2 and _HierPrefabs instantiate the editor's test prefabs
+                // (TestSerializationActor, TestSerializationHierActor), which are not in the repository.
+                Log("[EngineTest] skipped TestSerialization_Prefabs, _Prefabs2, _HierPrefabs: their prefabs are not in the repository");
+                await test.TestSerialization_LoadServerPrefabs();
+
+                Log($"[Viewer] showing {Shown()}, camera at {camera.position} angles {camera.eulerAngles}");
+                foreach (var key in new[] { KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.LeftArrow })
+                {
+                    await host.HoldKeys(new[] { key }, 1);
+                    Log($"[Viewer] {key}: showing {Shown()}, camera at {camera.position} angles {camera.eulerAngles}");
+                }
+                await host.HoldKeys(new[] { KeyCode.W }, 30);
+                Log($"[Viewer] W: camera at {camera.position}");
+                await host.HoldKeys(new[] { KeyCode.Return }, 1);
+                Log($"[Viewer] Return: camera at {camera.position}");
+                await host.HoldKeys(new[] { KeyCode.P, KeyCode.O }, 1);
+                Log($"[Viewer] P, O: info shown {viewer.ViewerInfo.activeSelf}, list shown {viewer.ChLst_ScrollView.activeSelf}, {viewer.ChLst_Content.transform.childCount} list items");
+            });
+            return test;
+
+            string Shown()
+            {
+                for (int i = 0; i < viewer.ChLst.transform.childCount; i++)
+                    if (viewer.ChLst.transform.GetChild(i).gameObject.activeSelf) return viewer.ChLst.transform.GetChild(i).name;
+                return "nothing";
+            }
+        }
+
+        // The character viewer test scene: a camera, the models (children of ChLst, one shown at a time), the model
+        // list (an item template with a Text, cloned into the content) and the info panel.
+        static TestScene_CharacterViwerManager CharacterViewer()
+        {
+            var mainCamera = new GameObject("Main Camera");
+            mainCamera.tag = "MainCamera";
+            mainCamera.SetActive(false);
+            mainCamera.AddComponent<Camera>();
+            mainCamera.AddComponent<TestScene_CameraController>().MainCamera = mainCamera;
+
+            var models = new GameObject("ChLst");
+            foreach (var name in new[] { "1.Crusader", "2.VampireQueen", "5.DemonDragon" })
+            {
+                var model = new GameObject(name);
+                model.transform.SetParent(models.transform, false);
+                model.SetActive(false);
+            }
+            var scrollView = new GameObject("ChLst_ScrollView", typeof(RectTransform));
+            var content = new GameObject("ChLst_Content", typeof(RectTransform));
+            content.transform.SetParent(scrollView.transform, false);
+            var item = new GameObject("ChLst_Item", typeof(RectTransform));
+            item.SetActive(false);
+            new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(item.transform, false);
+
+            var viewer = CreateRoot<TestScene_CharacterViwerManager>("CharacterViewer", root =>
+            {
+                root.ChLst = models;
+                root.ChLst_ScrollView = scrollView;
+                root.ChLst_Content = content;
+                root.ChLst_Item = item;
+                root.MainCamera = mainCamera;
+                root.ViewerInfo = new GameObject("ViewerInfo");
+            });
+            mainCamera.SetActive(true);
+            return viewer;
         }
     }
 }

@@ -1,6 +1,9 @@
 // The command line of the host: the program's name and the settings its scene would hold.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
 
 namespace Start
 {
@@ -9,6 +12,12 @@ namespace Start
         public string Name;
         public int Frames = -1;
         public int Port;
+        public List<Vector2[]> Touches = new List<Vector2[]>();
+        public string Image;
+        public string Out;
+        public string Video;
+        public string Keys;
+        public Vector3? Target;
 
         public static StartOptions Parse(string[] args)
         {
@@ -22,10 +31,19 @@ namespace Start
                 {
                     case "--frames": options.Frames = int.Parse(value); ++i; break;
                     case "--port": options.Port = int.Parse(value); ++i; break;
+                    case "--touch": options.Touches.Add(value.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => { var v = Numbers(p); return new Vector2(v[0], v[1]); }).ToArray()); ++i; break;
+                    case "--image": options.Image = value; ++i; break;
+                    case "--out": options.Out = value; ++i; break;
+                    case "--video": options.Video = value; ++i; break;
+                    case "--keys": options.Keys = value; ++i; break;
+                    case "--target": { var v = Numbers(value); options.Target = new Vector3(v[0], v[1], v[2]); ++i; break; }
                     default: return null;
                 }
             }
             return options;
         }
+
+        // "x,y[,z]"
+        static float[] Numbers(string text) => text.Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
     }
 }

@@ -21,13 +21,13 @@ namespace Zensator.Tests
 
         public static void AreEqual(object expected, object actual, string message = "")
         {
-            if (!expected.Equals(actual)) 
+            if (!Equals(expected, actual)) 
                 JLogger.WriteError("[Assert] [AreEqual]{0}", message);
         }
 
         public static void AreNotEqual(object expected, object actual, string message = "")
         {
-            if (expected.Equals(actual)) 
+            if (Equals(expected, actual)) 
                 JLogger.WriteError("[Assert] [AreNotEqual]{0}", message);
         }
 
@@ -154,8 +154,8 @@ namespace Zensator.Tests
             JLogger.Write("[Serialization] [Memory]" + memory.Length);
 
             var loaded = JFastSerialization.DeserializeFromMemory<TestNetData>(memory);
-            JLogger.Write("[Deserialization] [NetData]D1={0},D2={1},D3={2},D4={3}", 0, loaded._data1, loaded._data2, loaded._data4, loaded._data3[1]);
-            JLogger.Write("[Deserialization] [NetData]D1={0},D2={1}", 0, loaded.NestedNetData1[0].Prop1, loaded.NestedNetData2["ss"].Prop1);
+            JLogger.Write("[Deserialization] [NetData]D1={0},D2={1},D3={2},D4={3}", loaded._data1, loaded._data2, loaded._data4, loaded._data3[1]);
+            JLogger.Write("[Deserialization] [NetData]D1={0},D2={1}", loaded.NestedNetData1[0].Prop1, loaded.NestedNetData2["ss"].Prop1);
         }
 
         public void TestSerialization_NormalGameObject()

@@ -168,6 +168,15 @@ namespace UnityEngine
             return data;
         }
 
+        /// <summary>Takes the size and pixels of PNG/JPG file bytes (ImageConversion.LoadImage); false when they are not an image.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            var image = Decode(data);
+            if (image == null) return false;
+            base.width = image.width; base.height = image.height; format = TextureFormat.RGBA32; m_pixels = image.m_pixels;
+            return true;
+        }
+
         /// <summary>A texture decoded from PNG/JPG file bytes, or null when they are not an image.</summary>
         internal static Texture2D Decode(byte[] fileBytes)
         {
