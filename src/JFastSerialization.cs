@@ -464,7 +464,7 @@ namespace Zensator
                     Serialize(writer, count);
                     foreach (var val in list)
                     {
-                        Serialize(writer, val);
+                        Serialize(writer, val, val == null ? JUtil.GetCollectionType(class_type) : null);
                     }
                 }
                 else
@@ -479,7 +479,7 @@ namespace Zensator
         {
             if (type.IsEnum)//枚举
             {
-                return reader.ReadInt32();
+                return Enum.ToObject(type, reader.ReadInt32());
             }
             else if (JReflection.ReadMethods.TryGetValue(type, out var mi))//普通类型
             {
@@ -589,7 +589,7 @@ namespace Zensator
                 }
                 else if (obj.GetType().IsClass)
                 {
-                    DeserializeFieldsProperties(file.BinaryReader, class_type, obj);
+                    deserializeClassCommon(file.BinaryReader, class_type, obj, null);
                 }
                 else//自定义struct
                 {

@@ -9,6 +9,8 @@ namespace Start
         public string Name;
         public int Frames = -1;
         public int Port;
+        public string Url;
+        public string File;
 
         public static StartOptions Parse(string[] args)
         {
@@ -22,6 +24,8 @@ namespace Start
                 {
                     case "--frames": options.Frames = int.Parse(value); ++i; break;
                     case "--port": options.Port = int.Parse(value); ++i; break;
+                    case "--url": options.Url = value; ++i; break;
+                    case "--file": options.File = value; ++i; break;
                     default: return null;
                 }
             }

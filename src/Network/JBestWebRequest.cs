@@ -248,7 +248,7 @@ namespace Zensator.Network
                 {
                     FileStream fs = req.Tag as FileStream;
                     if (fs == null)
-                        req.Tag = fs = new FileStream(fileOutputPath, FileMode.Append);
+                        req.Tag = fs = new FileStream(fileOutputPath, FileMode.Create);
 
                     fs.Write(dataFragment, 0, dataFragmentLength);
                 }

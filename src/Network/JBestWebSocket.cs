@@ -15,9 +15,9 @@ namespace Zensator.Network
         {
             WebSocket webSocket;
 
-            Uri uri = new Uri("wss://echo.websocket.org");
+            Uri uri = new Uri(url);
 
-            webSocket = new WebSocket(uri);
+            _webSocket = webSocket = new WebSocket(uri);
             // Handlers are attached before Open, so no early event is missed.
             webSocket.OnOpen += OnWebSocketOpen;
             webSocket.OnMessage += OnMessageReceived;

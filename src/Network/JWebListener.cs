@@ -29,8 +29,6 @@ namespace Zensator.Network
                 JLogger.Write("Server Start Fail.");
                 JLogger.Write("Please check administrator rights or port numbers.");
                 JLogger.Write(e.ToString());
-                // Blocks until console input arrives before reporting failure.
-                Console.Read();
                 return false;
             }
             Task.Run(() =>
