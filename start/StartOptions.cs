@@ -13,11 +13,12 @@ namespace Start
         public int Frames = -1;
         public int Port;
         public List<Vector2[]> Touches = new List<Vector2[]>();
-        public string Image;
         public string Out;
         public string Video;
         public string Keys;
         public Vector3? Target;
+        public string Url;
+        public string File;
 
         public static StartOptions Parse(string[] args)
         {
@@ -32,11 +33,12 @@ namespace Start
                     case "--frames": options.Frames = int.Parse(value); ++i; break;
                     case "--port": options.Port = int.Parse(value); ++i; break;
                     case "--touch": options.Touches.Add(value.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => { var v = Numbers(p); return new Vector2(v[0], v[1]); }).ToArray()); ++i; break;
-                    case "--image": options.Image = value; ++i; break;
                     case "--out": options.Out = value; ++i; break;
                     case "--video": options.Video = value; ++i; break;
                     case "--keys": options.Keys = value; ++i; break;
                     case "--target": { var v = Numbers(value); options.Target = new Vector3(v[0], v[1], v[2]); ++i; break; }
+                    case "--url": options.Url = value; ++i; break;
+                    case "--file": options.File = value; ++i; break;
                     default: return null;
                 }
             }
