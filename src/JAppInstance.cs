@@ -108,8 +108,8 @@ namespace Zensator
         }
 
         /// <summary>
-        /// Dispatches on the scene manager's setting type. Returns true in every case, even when
-        /// the manager is missing and no branch runs.
+        /// Dispatches on the scene manager's setting type. Returns true in every case but a
+        /// GameObject scene that is not found, even when the manager is missing and no branch runs.
         /// </summary>
         public virtual async Task<bool> ChangeScene(string scene_name, Action fun_changed = null, Action<float> fun_progress = null, bool use_fade = false)
         {
@@ -182,8 +182,11 @@ namespace Zensator
             {
                 var scene = JSceneManager.Instance.FindScene(scene_name);
                 // The JScene overload handles fade and fun_changed, so map data loads after the
-                // fade-in. It still loads if that overload returned false.
-                await ChangeScene(scene, fun_changed, fun_progress, use_fade);
+                // fade-in. It still loads if that overload returned false for an active scene.
+                if (false == await ChangeScene(scene, fun_changed, fun_progress, use_fade) && null == scene)
+                {
+                    return false;
+                }
                 await OnSceneChanged_LoadAllMapDatas(_activeScene, fun_progress);
             }
 

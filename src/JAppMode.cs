@@ -96,7 +96,7 @@ namespace Zensator
             // The old controller is deactivated before the new one is activated.
             if (null != prev_controller)
             {
-                prev_controller.SetActive(false, prev_controller);
+                prev_controller.gameObject.SetActive(false);
             }
             if (null == unity_camera)
             {

@@ -71,10 +71,8 @@ namespace Zensator
 
             if (_assetType == eAssetType.UnityResources)
             {
-                _implAsset = Resources.Load<UnityEngine.Object>(_assetName);
-                // Convert.ChangeType requires the target type to match or be convertible; a
-                // mismatched T throws InvalidCastException.
-                asset = (T)Convert.ChangeType(_implAsset, typeof(T));
+                _implAsset = Resources.Load(_assetName, typeof(T));
+                asset = (T)_implAsset;
             }
             else if (_assetType == eAssetType.AddressableAsset)
                 throw new System.Exception("[JAsset.Load] Not Available AddressableAsset");
@@ -116,9 +114,9 @@ namespace Zensator
             T asset = default(T);
             if (_assetType == eAssetType.UnityResources)
             {
-                var op = Resources.LoadAsync<UnityEngine.Object>(_assetName);
+                var op = Resources.LoadAsync(_assetName, typeof(T));
                 _implAsset = await op;
-                asset = (T)Convert.ChangeType(_implAsset, typeof(T));
+                asset = (T)_implAsset;
             }
             else if (_assetType == eAssetType.AddressableAsset)
             {

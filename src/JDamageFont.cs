@@ -395,16 +395,14 @@ namespace Zensator
         public IEnumerator AlphaChange(bool IsOpacity)
         {
             float alpha = (IsOpacity) ? 0f : 1f;
-            // The rate always works out to 1/50 = 0.02 per frame, whatever _visible_time is, so a
-            // full fade takes about 50 frames rather than VisibleTime.
-            float rate = (float)(_visible_time / (_visible_time * 50f));
 
             while (true)
             {
                 Color c = _text.color;
                 // Fading in starts from 0 and fading out starts from 1, whatever the current alpha
-                // is.
-                alpha += (IsOpacity) ? rate : -rate;
+                // is; a full fade takes VisibleTime.
+                float rate = Time.deltaTime / _visible_time;
+                alpha = Mathf.Clamp01(alpha + ((IsOpacity) ? rate : -rate));
 
                 _text.color = new Color(c.r, c.g, c.b, alpha);
                 // The shadow and outline alpha track the text so that the edges do not linger
@@ -412,8 +410,7 @@ namespace Zensator
                 _shadow.effectColor = new Color(_shadow.effectColor.r, _shadow.effectColor.g, _shadow.effectColor.b, alpha);
                 _outline.effectColor = new Color(_outline.effectColor.r, _outline.effectColor.g, _outline.effectColor.b, alpha);
 
-                // The loop ends once alpha reaches 1 or 0. Alpha can step slightly past the end,
-                // e.g. about 1.0000001 after fifty 0.02 steps.
+                // The loop ends once alpha reaches 1 or 0.
                 if (alpha >= 1f || alpha <= 0f)
                     break;
 
@@ -426,11 +423,10 @@ namespace Zensator
             Vector3 minus_scale = transform.localScale;
             Vector3 plus_scale = Vector3.zero;
 
-            // The step is 0.02 per frame, so growing from 0 to 1 takes about 50 frames.
-            float rate = (float)(_visible_time / (_visible_time * 50f));
-
             while (true)
             {
+                // Growing from 0 to 1 (or shrinking by 1) takes VisibleTime.
+                float rate = Time.deltaTime / _visible_time;
                 if (IsPlus)
                 {
                     plus_scale += new Vector3(rate, rate, rate);

@@ -69,10 +69,9 @@ namespace Zensator
                 foreach (JHeadUpDisplay hud in _huds)
                 {
                     float distance = (hud.transform.position - camera_position).magnitude;
-                    // Alpha rises from 0 at _fadeDistance to 1 at two units beyond it. With 10,
-                    // for example, a label 11 units away gets alpha 0.5, so nearby labels are
-                    // hidden and farther ones are shown.
-                    float value = Mathf.InverseLerp(_fadeDistance, _fadeDistance + 2.0f, distance);
+                    // Alpha falls from 1 at _fadeDistance to 0 at two units beyond it. With 10,
+                    // for example, a label 11 units away gets alpha 0.5.
+                    float value = Mathf.InverseLerp(_fadeDistance + 2.0f, _fadeDistance, distance);
                     hud.SetAlpha(value);
                 }
             }

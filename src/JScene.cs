@@ -10,7 +10,7 @@ namespace Zensator
         public UnityEngine.Camera MainCamera;
         [SerializeField]
         protected JAppMode _appMode;
-        protected Dictionary<string, GameObject> _groupGameObjects;
+        protected Dictionary<string, GameObject> _groupGameObjects = new Dictionary<string, GameObject>();
 
         public override string Name 
             { get => NetData == null ? base.Name : NetData.Name; }

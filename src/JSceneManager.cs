@@ -83,7 +83,7 @@ namespace Zensator
 
         protected virtual void InitializeAllScenes()
         {
-            if (JEngineBase.IsNetClient && GameObjectSceneSetting.AutoSearch && eSceneSettingType.UnityScene == SceneType)
+            if (JEngineBase.IsNetClient && GameObjectSceneSetting.AutoSearch && eSceneSettingType.GameObject == SceneType)
             {
                 collect_scenes();
             }

@@ -43,9 +43,9 @@ namespace UnityEngine
         }
 
         /// <summary>Loads at once; the request is already done when it is returned.</summary>
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
+        public static ResourceRequest LoadAsync(string path, Type type)
         {
-            var request = new ResourceRequest { m_asset = Load(path, typeof(T)) };
+            var request = new ResourceRequest { m_asset = Load(path, type) };
             request.Complete();
             return request;
         }
@@ -102,7 +102,7 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
-                Type componentType = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? type : ComponentTypeNamed(name);
+                Type componentType = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? type : ComponentTypeNamed(Path.GetFileNameWithoutExtension(name));
                 var prefab = new GameObject(name, true, typeof(Transform));
                 if (componentType != null) prefab.AddComponent(componentType);
                 foreach (var c in prefab.m_components.ToArray()) FillReferences(c, prefab, 0);
