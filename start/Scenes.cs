@@ -12,7 +12,7 @@ using Zensator.Network;
 
 namespace Start
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         static readonly Dictionary<string, Func<StartOptions, Component>> _scenes = new Dictionary<string, Func<StartOptions, Component>>
         {
@@ -29,6 +29,10 @@ namespace Start
             { "WebDownload", WebDownload },
             { "WebSocket", WebSocketClient },
             { "Serialization", Serialization },
+            { "SceneChange", SceneChange },
+            { "AssetLoad", AssetLoad },
+            { "Hud", Hud },
+            { "Windows", UiWindows },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

@@ -19,6 +19,7 @@ namespace Start
         public Vector3? Target;
         public string Url;
         public string File;
+        public string Scene = "Field";
 
         public static StartOptions Parse(string[] args)
         {
@@ -39,6 +40,7 @@ namespace Start
                     case "--target": { var v = Numbers(value); options.Target = new Vector3(v[0], v[1], v[2]); ++i; break; }
                     case "--url": options.Url = value; ++i; break;
                     case "--file": options.File = value; ++i; break;
+                    case "--scene": options.Scene = value; ++i; break;
                     default: return null;
                 }
             }
