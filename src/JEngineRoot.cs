@@ -120,6 +120,7 @@ namespace Zensator
                         NewDefaultEntity(ref Managers.SceneManager, this);
                         NewDefaultEntity(ref Managers.UserManager, this);
                         NewDefaultEntity(ref Managers.SoundManager, this);
+                        NewDefaultEntity(ref Managers.GameRoomManager, this);
                 }
 
                 public virtual JScene CreateScene(eSceneType sceneType)
@@ -220,6 +221,7 @@ namespace Zensator
                         public JRpcMediator RpcMediator;
                         public JUserManager UserManager;
                         public JSoundManager SoundManager;
+                        public JGameRoomManager GameRoomManager;
                 }
 
                 public class NCustomEvents

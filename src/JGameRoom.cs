@@ -8,7 +8,7 @@ namespace Zensator
 	public class JGameRoom : JEntity
 	{
 		[JSerializeField]
-		private JNetData_GameRoom _net_room = new JNetData_GameRoom();
+		private JNetData_GameRoom _net_room = new JNetData_GameRoom() { Guid = JUtil.CreateUniqueId() };
 
 		public JNetData_GameRoom NetRoom { get { return _net_room; } }
 
@@ -27,6 +27,8 @@ namespace Zensator
 
 		public void OnDeserialized(System.IO.BinaryReader reader)
 		{
+			// Awake registered the room under a Guid of its own; the data brought the server's.
+			ResetGuid(RoomGuid, true);
 			JGameRoomManager.Instance.AddRoom(this);
 			JAppInstance.ClientInstance.MyGameRoom = this;
 		}
@@ -37,15 +39,17 @@ namespace Zensator
 		{
 			// user -> netdata 생성
 			user.NetRoomUser.UserGuid = user.Guid;
-			user.NetRoomUser.UserName = user.Name;
+			user.NetRoomUser.UserName = user.Nickname;
 			user.NetRoomUser.RoomGuid = RoomGuid;
 
 			// server
-			RoomUsers.Add(user);
+			NetRoom.AddUser(user.NetRoomUser);
 			if (net_message)
 			{
 				this.RpcRequest(JRpcTargetMask.Make(eNetPeerType.All), "RpcMultiSC_AddRoomUser", user.NetRoomUser);
 			}
+			// The new user gets the room, itself included, by the spawn that follows.
+			RoomUsers.Add(user);
 		}
 
 		internal bool RemoveUser(JUser user, bool net_message)
@@ -55,6 +59,7 @@ namespace Zensator
 			user.NetRoomUser.RoomGuid = 0L;
 
 			// server
+			NetRoom.RemoveUser(user.NetRoomUser);
 			_room_users.Remove(user);
 			if (remove_result && net_message)
 			{
@@ -74,6 +79,17 @@ namespace Zensator
 
 			return RemoveUser(user, net_message);
 		}
+
+		/// <summary>
+		/// On the server the room's messages (its RpcMultiSC_ calls) go to the users in the room.
+		/// </summary>
+		public override JNetSendResult NetSendMessage(JObject sender, eNetPeerType targetPeer, eNetMulticastType multicastType, Zensator.Network.JNetMessage message)
+		{
+			if (!JEngineBase.IsNetServer) return base.NetSendMessage(sender, targetPeer, multicastType, message);
+
+			_room_users.ForEach(u => u.NetSendMessage(message));
+			return new JNetSendResult(sender, null, eNetSendResult.Sent);
+		}
 		#endregion
 
 		#region Rpc
@@ -84,6 +100,7 @@ namespace Zensator
 
 		public void RpcCS_RoomStart()
 		{
+			NetRoom.RoomState = eNetRoomState.InGame;
 			this.RpcRequest(JRpcTargetMask.Make(eNetPeerType.All), "RpcMultiSC_RoomStart");
 		}
 

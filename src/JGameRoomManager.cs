@@ -13,6 +13,7 @@ namespace Zensator
 
 		public override void Awake()
 		{
+			Guid = -4;
 			base.Awake();
 			Instance = this;
 		}
@@ -21,6 +22,8 @@ namespace Zensator
 		{		
 			var room = NewEntity<JGameRoom>();
 			room.Name = name;
+			room.NetRoom.RoomName = name;
+			room.NetRoom.MapName = map_name;
 
 			return AddRoom(room);
 		}
@@ -68,7 +71,7 @@ namespace Zensator
 		public void RpcCS_AddRoom(string room_name, string map_name)
 		{
 			var room = MakeRoom(room_name, map_name);
-			RpcResponse(room);
+			RpcResponse(room.NetRoom);
 		}
 
 		public void RpcCS_RemoveRoom(long room_guid)

@@ -28,6 +28,7 @@ namespace Zensator
             _selectedMark.SetActive(true);
 
             Selected = this;
+            JAppInstance.ClientInstance.SelectedNetRoom = NetData;
         }
     }
 }

@@ -14,9 +14,11 @@ namespace Zensator
     {
         /// <summary>
         /// The attribute targets the auto-property's backing field, keeping Guid out of
-        /// [Serializable] binary formatting.
+        /// [Serializable] binary formatting. JSerializeField keeps it in JFastSerialization's
+        /// stream, whose AllFields does not reach a base class's private backing field.
         /// </summary>
         [field: NonSerialized]
+        [JSerializeField]
         public virtual long Guid { get; set; }
         public virtual object Clone()
         {

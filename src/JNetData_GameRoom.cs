@@ -14,12 +14,8 @@ namespace Zensator
 		public int UserCount;
 	}
 
-	public class JNetData_GameRoom : JNetData
+	public class JNetData_GameRoom : JNetData_GameRoomBase
 	{
-		public string RoomName;
-		public string MapName;
-		public eNetRoomState RoomState;
-		public eNetRoomType NetRoomType;
 		public JNetData_ServerInfo ServerInfo;
 
 		public List<JNetData_GameRoomUser> Users { get; set; } = new List<JNetData_GameRoomUser>();

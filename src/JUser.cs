@@ -107,6 +107,7 @@ namespace Zensator
         {
             NewDefaultEntity(ref _appInstance, this);
             _appInstance.MyUser = this;
+            if (JEngineBase.IsNetClient) JAppInstance.ClientInstance = _appInstance;
         }
         public void NetSync()
         {

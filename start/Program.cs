@@ -15,7 +15,7 @@ namespace Start
             var options = StartOptions.Parse(args);
             if (options == null)
             {
-                Console.Error.WriteLine("usage: start NAME [--port N] [--frames N]");
+                Console.Error.WriteLine("usage: start NAME [--port N] [--server-port N] [--frames N]");
                 Console.Error.WriteLine("NAME: " + string.Join(", ", Scenes.Names));
                 return 2;
             }

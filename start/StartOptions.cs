@@ -9,6 +9,7 @@ namespace Start
         public string Name;
         public int Frames = -1;
         public int Port;
+        public int ServerPort;
 
         public static StartOptions Parse(string[] args)
         {
@@ -22,6 +23,7 @@ namespace Start
                 {
                     case "--frames": options.Frames = int.Parse(value); ++i; break;
                     case "--port": options.Port = int.Parse(value); ++i; break;
+                    case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     default: return null;
                 }
             }

@@ -119,11 +119,13 @@ namespace UnityEngine
                 if (f.IsLiteral || f.IsInitOnly) continue;
                 if (engineType)
                 {
-                    // the engine's own components keep their settings (values, strings, asset and hierarchy references);
-                    // what they build at run time (lists, dictionaries, listeners) starts fresh in the copy
+                    // the engine's own components keep their settings (values, strings, asset and hierarchy references,
+                    // [SerializeField] lists such as a dropdown's options); what they build at run time (other lists,
+                    // dictionaries, listeners) starts fresh in the copy
                     var t = f.FieldType;
                     if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                        || (t.IsArray && (t.GetElementType().IsValueType || typeof(Object).IsAssignableFrom(t.GetElementType()))))
+                        || (t.IsArray && (t.GetElementType().IsValueType || typeof(Object).IsAssignableFrom(t.GetElementType())))
+                        || f.IsDefined(typeof(SerializeField), false))
                         f.SetValue(dst, CopyValue(f.GetValue(src), t, map, depth));
                 }
                 else if (IsSerialized(f))

@@ -102,7 +102,7 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
-                Type componentType = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? type : ComponentTypeNamed(name);
+                Type componentType = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? type : ComponentTypeNamed(Path.GetFileNameWithoutExtension(name));
                 var prefab = new GameObject(name, true, typeof(Transform));
                 if (componentType != null) prefab.AddComponent(componentType);
                 foreach (var c in prefab.m_components.ToArray()) FillReferences(c, prefab, 0);
