@@ -17,6 +17,9 @@ namespace Start
         static readonly Dictionary<string, Func<StartOptions, Component>> _scenes = new Dictionary<string, Func<StartOptions, Component>>
         {
             { "EngineServer", EngineServer },
+            { "EngineLobby", EngineLobby },
+            { "UdpServer", UdpServer },
+            { "UdpClient", UdpClient },
             { "Touch", Touch },
             { "ImageHelper", ImageHelper },
             { "MoviePlayer", MoviePlayer },
@@ -57,6 +60,7 @@ namespace Start
         {
             return CreateRoot<JServerRoot>("EngineServer", root =>
             {
+                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_TcpOneServer;
                 if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
             });
         }

@@ -20,6 +20,7 @@ namespace Start
         public string Url;
         public string File;
         public string Scene = "Field";
+        public int ServerPort;
 
         public static StartOptions Parse(string[] args)
         {
@@ -41,6 +42,7 @@ namespace Start
                     case "--url": options.Url = value; ++i; break;
                     case "--file": options.File = value; ++i; break;
                     case "--scene": options.Scene = value; ++i; break;
+                    case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     default: return null;
                 }
             }
