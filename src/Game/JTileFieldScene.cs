@@ -26,8 +26,8 @@ namespace Zensator.Game
         public override bool IsTileMap => true;
 
         /// <summary>
-        /// AddPawn, RemovePawn and ClearPawns are not overridden here, so this group is filled only
-        /// through inherited or outside code.
+        /// Filled by AddPawn, RemovePawn and ClearPawns below, which only keep the group and the
+        /// pawns' CurrentField; nothing is sent on the network.
         /// </summary>
         protected JGamePawnGroup _pawnGroup = new JGamePawnGroup();
 
@@ -55,6 +55,45 @@ namespace Zensator.Game
             // as a tile field.
             NetData.SceneType = eSceneType.TileField;
             base.Awake();
+        }
+
+        public override bool AddPawn(JPawn newPawn, bool netSync = false)
+        {
+            var pawn = newPawn as JGamePawn;
+            if (pawn == null || pawn.CurrentField == this)
+                return false;
+            pawn.CurrentField?.RemovePawn(pawn, netSync, false);
+            pawn.CurrentField = this;
+            _pawnGroup.Add(pawn);
+            JEventHandler.ExecuteEvent(JGameEvents.OnField_PawnAdded, pawn);
+            return true;
+        }
+
+        public override bool RemovePawn(JPawn pawn, bool netSync = false, bool destroy = false)
+        {
+            var gamePawn = pawn as JGamePawn;
+            if (gamePawn == null)
+                return false;
+            JEventHandler.ExecuteEvent(JGameEvents.OnField_PawnRemoved, gamePawn);
+            _pawnGroup.Remove(gamePawn);
+            gamePawn.CurrentField = null;
+            if (destroy)
+                gamePawn.Destroy();
+            return true;
+        }
+
+        public override void ClearPawns(bool destroy = false)
+        {
+            foreach (var pawn in GamePawns)
+            {
+                if (pawn == null)
+                    continue;
+                pawn.CurrentField = null;
+                JEventHandler.ExecuteEvent(JGameEvents.OnField_PawnRemoved, pawn);
+                if (destroy)
+                    pawn.Destroy();
+            }
+            _pawnGroup.Clear();
         }
 
         public override JGamePawn FindGamePawn(long guid)
