@@ -30,6 +30,13 @@ namespace Zensator
         public Vector3 _relative_position;
         public Vector3 _relative_rotation;
 
+        // Projectile (an effect launched by JEffectManager.LaunchProjectileAsync)
+        public eProjectileMovementType _projectileMovementType;
+        /// <summary>
+        /// Units per second.
+        /// </summary>
+        public float _projectileSpeed;
+
         // Sound
         public string _sound_name;
         public float _sound_volume;

@@ -26,6 +26,22 @@ namespace Zensator
         }
 
         /// <summary>
+        /// Reports a data or setup error found while loading; level 0 is a warning, anything
+        /// higher an error.
+        /// </summary>
+        public static void SetError(int level, string message)
+        {
+            if (level <= 0)
+            {
+                Debug.LogWarning("[Error] " + message);
+            }
+            else
+            {
+                Debug.LogError("[Error:" + level + "] " + message);
+            }
+        }
+
+        /// <summary>
         /// There is no message box window here; the message goes to the log as a warning.
         /// </summary>
         public static void ShowMessageBox(string message, eMessageBoxType type = eMessageBoxType.OK)

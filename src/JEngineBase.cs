@@ -1,3 +1,5 @@
+using Zensator.Network;
+
 namespace Zensator
 {
     /// <summary>
@@ -28,6 +30,46 @@ namespace Zensator
         /// True when web requests are answered by an in-process content server.
         /// </summary>
         public static bool IsVirtualContentServer { get; set; }
+
+        /// <summary>
+        /// Playing against a server (not single mode), so state changes have to be sent.
+        /// </summary>
+        public static bool IsNetworkMode { get { return !IsSingleMode; } }
+
+        /// <summary>
+        /// How pawns are kept in step over the network (JEngineRoot copies its setting here).
+        /// </summary>
+        public static eNetSyncMode NetSyncMode { get; set; }
+
+        /// <summary>
+        /// Snapshot mode: the server simulates and sends world snapshots, clients send input.
+        /// </summary>
+        public static bool IsNetSyncSnapshot { get { return NetSyncMode == eNetSyncMode.Snapshot; } }
+
+        /// <summary>
+        /// Event mode: the side with authority over a pawn simulates it and sends its events.
+        /// </summary>
+        public static bool IsNetSyncEvent { get { return NetSyncMode == eNetSyncMode.EventSync; } }
+
+        public static bool IsNetServerSyncEvent { get { return IsNetServer && IsNetSyncEvent; } }
+
+        /// <summary>
+        /// The client side of a synced game: the side that shows animations and their frame
+        /// events.
+        /// </summary>
+        public static bool IsNetClientSync { get { return IsNetClient; } }
+
+        public static string ContentServerUrl { get { return JWebBase.BaseUrl; } }
+
+        /// <summary>
+        /// Folder of data written at run time, such as binary (.jbn) exports of avatars.
+        /// </summary>
+        public static string TempDataPath { get; set; } = "Assets/JOne/Data";
+
+        /// <summary>
+        /// Scale from distances in data tables to scene units.
+        /// </summary>
+        public static float _game_distance_ratio = 1.0f;
 
         /// <summary>
         /// A release build guards the server update with a catch-all; a development build lets

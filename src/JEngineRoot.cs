@@ -73,6 +73,7 @@ namespace Zensator
                         // Single mode covers both the Single architecture and a virtual field
                         // server.
                         JEngineBase.IsSingleMode = NetSetting.NetworkArchitectureType == eNetworkArchitectureType.Single || NetSetting.UsingVirtualFieldServer;
+                        JEngineBase.NetSyncMode = NetSetting.NetSyncMode;
 
                         // These values are copied only here, during Awake. Later edits to the
                         // settings are not picked up.
@@ -172,6 +173,7 @@ namespace Zensator
                 public class NNetworkSetting
                 {
                         public eNetworkArchitectureType NetworkArchitectureType;
+                        public eNetSyncMode NetSyncMode;
                         public bool UsingVirtualFieldServer;
 
                         public float SimulationMinLag;

@@ -46,6 +46,36 @@ namespace Zensator
         {
             RegisterEvent(target, eventName, (Delegate)handler);
         }
+
+        public static void RegisterEvent<T1>(string eventName, Action<T1> handler)
+        {
+            RegisterEvent(eventName, (Delegate)handler);
+        }
+
+        public static void RegisterEvent<T1>(object target, string eventName, Action<T1> handler)
+        {
+            RegisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void RegisterEvent<T1, T2>(object target, string eventName, Action<T1, T2> handler)
+        {
+            RegisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void RegisterEvent<T1, T2, T3>(object target, string eventName, Action<T1, T2, T3> handler)
+        {
+            RegisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void RegisterEvent<T1, T2, T3, T4>(object target, string eventName, Action<T1, T2, T3, T4> handler)
+        {
+            RegisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void RegisterEvent<T1, T2, T3, T4, T5>(object target, string eventName, Action<T1, T2, T3, T4, T5> handler)
+        {
+            RegisterEvent(target, eventName, (Delegate)handler);
+        }
         #endregion
 
         #region Unregister
@@ -100,6 +130,42 @@ namespace Zensator
         {
             UnregisterEvent(target, eventName, (Delegate)handler);
         }
+
+        /// <summary>
+        /// Removes one registration of the handler from the global event.
+        /// </summary>
+        public static void UnregisterEvent<T1>(string eventName, Action<T1> handler)
+        {
+            lock (_sync)
+            {
+                remove(_globalEvents, eventName, handler);
+            }
+        }
+
+        public static void UnregisterEvent<T1>(object target, string eventName, Action<T1> handler)
+        {
+            UnregisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void UnregisterEvent<T1, T2>(object target, string eventName, Action<T1, T2> handler)
+        {
+            UnregisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void UnregisterEvent<T1, T2, T3>(object target, string eventName, Action<T1, T2, T3> handler)
+        {
+            UnregisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void UnregisterEvent<T1, T2, T3, T4>(object target, string eventName, Action<T1, T2, T3, T4> handler)
+        {
+            UnregisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void UnregisterEvent<T1, T2, T3, T4, T5>(object target, string eventName, Action<T1, T2, T3, T4, T5> handler)
+        {
+            UnregisterEvent(target, eventName, (Delegate)handler);
+        }
         #endregion
 
         #region Execute
@@ -138,6 +204,66 @@ namespace Zensator
         public static void ExecuteEvent<T>(object target, string eventName, T arg)
         {
             ExecuteEvent(target, eventName, new object[] { arg });
+        }
+
+        public static void ExecuteEvent<T1, T2>(string eventName, T1 arg1, T2 arg2)
+        {
+            ExecuteEvent(eventName, new object[] { arg1, arg2 });
+        }
+
+        public static void ExecuteEvent<T1, T2, T3>(string eventName, T1 arg1, T2 arg2, T3 arg3)
+        {
+            ExecuteEvent(eventName, new object[] { arg1, arg2, arg3 });
+        }
+
+        public static void ExecuteEvent<T1, T2, T3, T4>(string eventName, T1 arg1, T2 arg2, T3 arg3, T4 arg4)
+        {
+            ExecuteEvent(eventName, new object[] { arg1, arg2, arg3, arg4 });
+        }
+
+        public static void ExecuteEvent<T1, T2>(object target, string eventName, T1 arg1, T2 arg2)
+        {
+            ExecuteEvent(target, eventName, new object[] { arg1, arg2 });
+        }
+
+        public static void ExecuteEvent<T1, T2, T3>(object target, string eventName, T1 arg1, T2 arg2, T3 arg3)
+        {
+            ExecuteEvent(target, eventName, new object[] { arg1, arg2, arg3 });
+        }
+
+        public static void ExecuteEvent<T1, T2, T3, T4>(object target, string eventName, T1 arg1, T2 arg2, T3 arg3, T4 arg4)
+        {
+            ExecuteEvent(target, eventName, new object[] { arg1, arg2, arg3, arg4 });
+        }
+
+        /// <summary>
+        /// Raises a global event meant for the network side: the handlers that the net layer
+        /// registers under these names send it on (to the server, or from the server to its
+        /// clients). Raised like ExecuteEvent, so a local listener of the name gets it as well.
+        /// </summary>
+        public static void ExecuteNetworkEvent(string eventName, params object[] args)
+        {
+            ExecuteEvent(eventName, args);
+        }
+
+        public static void ExecuteNetworkEvent<T1>(string eventName, T1 arg1)
+        {
+            ExecuteEvent(eventName, new object[] { arg1 });
+        }
+
+        public static void ExecuteNetworkEvent<T1, T2>(string eventName, T1 arg1, T2 arg2)
+        {
+            ExecuteEvent(eventName, new object[] { arg1, arg2 });
+        }
+
+        public static void ExecuteNetworkEvent<T1, T2, T3>(string eventName, T1 arg1, T2 arg2, T3 arg3)
+        {
+            ExecuteEvent(eventName, new object[] { arg1, arg2, arg3 });
+        }
+
+        public static void ExecuteNetworkEvent<T1, T2, T3, T4, T5>(string eventName, T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5)
+        {
+            ExecuteEvent(eventName, new object[] { arg1, arg2, arg3, arg4, arg5 });
         }
         #endregion
 

@@ -18,8 +18,10 @@ namespace Zensator
         public static string OnPawnControllerAttached = "OnPawnControllerAttached";
         public static string OnAppModeInitialized =     "OnAppModeInitialized";
 
-        // Assets
+        // Assets and data
         public static string OnGameObjectAssetLoaded =  "OnGameObjectAssetLoaded";
+        // Raised globally after the data tables are loaded again (cached rows must be looked up anew)
+        public static string OnReloadDataInfo =         "OnReloadDataInfo";
 
         // Touch input
         public static string OnTouchDown =              "OnTouchDown";

@@ -12,6 +12,23 @@ namespace Zensator
         protected bool _isPlay;
 
         public bool IsPlay => _isPlay;
+        public float Duration => _duration;
+        /// <summary>
+        /// Play time elapsed so far.
+        /// </summary>
+        public float CurrentTime => _currentTime;
+        /// <summary>
+        /// Play time left until the event runs, never below 0.
+        /// </summary>
+        public float RemainingTime => _duration > _currentTime ? _duration - _currentTime : 0f;
+
+        /// <summary>
+        /// Moves the elapsed time to time, keeping the duration.
+        /// </summary>
+        public void SetTime(float time)
+        {
+            _currentTime = time;
+        }
 
         /// <summary>
         /// Rewinds the elapsed time and sets a new duration. A playing event keeps playing.

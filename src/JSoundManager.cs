@@ -26,9 +26,37 @@ namespace Zensator
         /// <summary>
         /// Plays the clip in 3D at position: full volume up to minDistance, fading out up to
         /// maxDistance. The clip is loaded through JAssetManager and kept cached by name, so the
-        /// same sound is loaded once. Returns null, with nothing played, when no clip has that name.
+        /// same sound is loaded once. loopNum is how many times the clip repeats after its first
+        /// play. Returns null, with nothing played, when no clip has that name.
         /// </summary>
-        public async Task<AudioClip> PlayEffectAsync(string soundName, Vector3 position, float minDistance, float maxDistance, float volume)
+        public async Task<AudioClip> PlayEffectAsync(string soundName, Vector3 position, float minDistance, float maxDistance, float volume, int loopNum = 0)
+        {
+            return await playAsync(soundName, position, true, minDistance, maxDistance, volume, loopNum);
+        }
+
+        /// <summary>
+        /// Plays the clip at position with the default distances (full volume up to 1, silent
+        /// from 500).
+        /// </summary>
+        public void PlayEffect(string soundName, Vector3 position)
+        {
+            playAsync(soundName, position, true, 1f, 500f, 1f, 0).WrapErrors();
+        }
+
+        public void PlayEffect(string soundName, Vector3 position, float minDistance, float maxDistance, float volume, int loopNum)
+        {
+            playAsync(soundName, position, true, minDistance, maxDistance, volume, loopNum).WrapErrors();
+        }
+
+        /// <summary>
+        /// Plays the clip without a position (2D), as heard by the local player.
+        /// </summary>
+        public void PlayEffect(string soundName, float volume, int loopNum)
+        {
+            playAsync(soundName, Vector3.zero, false, 1f, 500f, volume, loopNum).WrapErrors();
+        }
+
+        private async Task<AudioClip> playAsync(string soundName, Vector3 position, bool spatial, float minDistance, float maxDistance, float volume, int loopNum)
         {
             var clip = await JAssetManager.LoadAsync<AudioClip>(soundName, true);
             if (clip == null)
@@ -44,12 +72,13 @@ namespace Zensator
             var source = go.AddComponent<AudioSource>();
             source.clip = clip;
             source.volume = volume;
-            source.spatialBlend = 1f;
+            source.spatialBlend = spatial ? 1f : 0f;
             source.minDistance = minDistance;
             source.maxDistance = maxDistance;
             source.Play();
 
-            _playingEffects.Add((source, Time.time + clip.length));
+            // The source is kept for every repeat of the clip.
+            _playingEffects.Add((source, Time.time + clip.length * (Mathf.Max(0, loopNum) + 1)));
             return clip;
         }
 

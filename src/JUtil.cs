@@ -2,11 +2,15 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Zensator.Utility;
 using Random = System.Random;
 
 namespace Zensator
@@ -31,6 +35,16 @@ namespace Zensator
         public static long CreateUniqueId()
         {
             return Interlocked.Increment(ref _uniqueIndex);
+        }
+
+        private static int _uniqueIndex32;
+
+        /// <summary>
+        /// Next 32-bit id of this process (thread-safe), counting up from 1.
+        /// </summary>
+        public static int CreateUniqueId32()
+        {
+            return Interlocked.Increment(ref _uniqueIndex32);
         }
 
         /// <summary>
@@ -65,7 +79,7 @@ namespace Zensator
         /// A vector on the ground plane with x in [-xRange, xRange], z in [-zRange, zRange] and
         /// y 0; normalized to a direction when asked.
         /// </summary>
-        public static Vector3 RandomVectorXZ(float xRange, float zRange, bool normalize)
+        public static Vector3 RandomVectorXZ(float xRange, float zRange, bool normalize = false)
         {
             float x, z;
             lock (_random)
@@ -75,6 +89,252 @@ namespace Zensator
             }
             var v = new Vector3(x, 0, z);
             return normalize ? v.normalized : v;
+        }
+
+        /// <summary>
+        /// RandomVectorXZ with the same range on x and z.
+        /// </summary>
+        public static Vector3 RandomVectorXZ(float range, bool normalize = false)
+        {
+            return RandomVectorXZ(range, range, normalize);
+        }
+
+        /// <summary>
+        /// A number from min to max.
+        /// </summary>
+        public static float RandomRange(float min, float max)
+        {
+            lock (_random)
+            {
+                return (float)(min + _random.NextDouble() * (max - min));
+            }
+        }
+
+        /// <summary>
+        /// A point inside the collider's world bounds.
+        /// </summary>
+        public static Vector3 RandomRange(Collider collider)
+        {
+            var bounds = collider.bounds;
+            var min = bounds.min;
+            var max = bounds.max;
+            return new Vector3(RandomRange(min.x, max.x), RandomRange(min.y, max.y), RandomRange(min.z, max.z));
+        }
+
+        /// <summary>
+        /// True with the given chance (0.2 is one time in five).
+        /// </summary>
+        public static bool RandomRate(float rate)
+        {
+            lock (_random)
+            {
+                return _random.NextDouble() < rate;
+            }
+        }
+
+        /// <summary>
+        /// With the given chance a count from min to max (both included), otherwise 0.
+        /// </summary>
+        public static int RandomRate(int min, int max, float rate)
+        {
+            return RandomRate(rate) ? RandomRange(min, max) : 0;
+        }
+        #endregion
+
+        #region Math
+        public const float DegreesToRadians = Mathf.PI / 180.0f;
+        public const float RadiansToDegree = 180.0f / Mathf.PI;
+
+        public static bool InRange(float value, float min, float max)
+        {
+            return min <= value && value <= max;
+        }
+
+        /// <summary>
+        /// True when frame lies from startFrame to endFrame, both included.
+        /// </summary>
+        public static bool InRangeFrame(int startFrame, int endFrame, int frame)
+        {
+            return startFrame <= frame && frame <= endFrame;
+        }
+
+        public static float Lerp(float from, float to, float t)
+        {
+            return Mathf.Lerp(from, to, t);
+        }
+
+        /// <summary>
+        /// Where value lies between from and to, as 0 to 1 (clamped); 0 when from equals to.
+        /// </summary>
+        public static float InverseLerp(float from, float to, float value)
+        {
+            return from == to ? 0f : Mathf.Clamp01((value - from) / (to - from));
+        }
+
+        public static bool InLayerMask(int layerMask, int layer)
+        {
+            return (layerMask & (1 << layer)) != 0;
+        }
+
+        /// <summary>
+        /// Reads the index-th number (counted from 1) of a list separated by spaces, commas or
+        /// semicolons into value. value is left as it was when there is no such number.
+        /// </summary>
+        public static bool Sscanf<T>(string text, int index, ref T value)
+        {
+            if (string.IsNullOrEmpty(text) || index < 1)
+            {
+                return false;
+            }
+            var tokens = text.Split(new[] { ' ', ',', ';', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (tokens.Length < index)
+            {
+                return false;
+            }
+            try
+            {
+                value = (T)Convert.ChangeType(tokens[index - 1], typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+                return true;
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+        }
+
+        public static float DistanceXZ(Vector3 a, Vector3 b)
+        {
+            return Mathf.Sqrt(DistanceXZSquare(a, b));
+        }
+
+        public static float DistanceXZSquare(Vector3 a, Vector3 b)
+        {
+            float x = a.x - b.x;
+            float z = a.z - b.z;
+            return x * x + z * z;
+        }
+
+        /// <summary>
+        /// Direction from one point to another, normalized when asked.
+        /// </summary>
+        public static Vector3 MakeDirection(Vector3 from, Vector3 to, bool normalize = true)
+        {
+            var direction = to - from;
+            return normalize ? direction.normalized : direction;
+        }
+
+        /// <summary>
+        /// Direction from one point to another on the ground plane (y 0).
+        /// </summary>
+        public static Vector3 MakeDirectionXZ(Vector3 from, Vector3 to, bool normalize = true)
+        {
+            var direction = to - from;
+            direction.y = 0;
+            return normalize ? direction.normalized : direction;
+        }
+
+        /// <summary>
+        /// Yaw in degrees of a direction: 0 along +z, 90 along +x.
+        /// </summary>
+        public static float Angle(Vector3 direction)
+        {
+            return Mathf.Atan2(direction.x, direction.z) * RadiansToDegree;
+        }
+
+        /// <summary>
+        /// Angle in degrees between two directions (0 to 180); 0 when either is zero.
+        /// </summary>
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            return Vector3.Angle(from, to);
+        }
+
+        /// <summary>
+        /// Yaw of direction measured from reference, clockwise seen from above, 0 to 360.
+        /// </summary>
+        public static float Angle360(Vector3 direction, Vector3 reference)
+        {
+            float angle = Angle(direction) - Angle(reference);
+            angle %= 360f;
+            return angle < 0 ? angle + 360f : angle;
+        }
+
+        /// <summary>
+        /// Ground-plane direction of a yaw in degrees (the inverse of Angle).
+        /// </summary>
+        public static Vector3 AngleToDirection(float angle)
+        {
+            float radian = angle * DegreesToRadians;
+            return new Vector3(Mathf.Sin(radian), 0, Mathf.Cos(radian));
+        }
+
+        /// <summary>
+        /// Eased value between start (time 0) and end (time 1). The curve is named by the enum
+        /// member: Ease + In, Out or InOut + Sine, Quad, Cubic, Quart, Quint, Expo, Cric (circular),
+        /// Back, Elastic or Bounce; any other name is linear.
+        /// </summary>
+        public static float GetEaseCurveValue(Enum curveType, float time, float end, float start)
+        {
+            float t = Mathf.Clamp01(time);
+            string name = curveType.ToString();
+            string curve = name.StartsWith("Ease") ? name.Substring(4) : name;
+            float eased;
+            if (curve.StartsWith("InOut"))
+            {
+                string kind = curve.Substring(5);
+                eased = t < 0.5f ? easeIn(kind, t * 2f) * 0.5f : 1f - easeIn(kind, (1f - t) * 2f) * 0.5f;
+            }
+            else if (curve.StartsWith("Out"))
+            {
+                eased = 1f - easeIn(curve.Substring(3), 1f - t);
+            }
+            else if (curve.StartsWith("In"))
+            {
+                eased = easeIn(curve.Substring(2), t);
+            }
+            else
+            {
+                eased = t;
+            }
+            return start + (end - start) * eased;
+        }
+
+        private static float easeIn(string kind, float t)
+        {
+            switch (kind)
+            {
+                case "Sine": return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
+                case "Quad": return t * t;
+                case "Cubic": return t * t * t;
+                case "Quart": return t * t * t * t;
+                case "Quint": return t * t * t * t * t;
+                case "Expo": return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
+                case "Cric":
+                case "Circ": return 1f - Mathf.Sqrt(1f - t * t);
+                case "Back": return t * t * (2.70158f * t - 1.70158f);
+                case "Elastic": return t <= 0f || t >= 1f ? t : -Mathf.Pow(2f, 10f * (t - 1f)) * Mathf.Sin((t - 1.075f) * (2f * Mathf.PI) / 0.3f);
+                case "Bounce": return 1f - bounceOut(1f - t);
+                default: return t;
+            }
+        }
+
+        private static float bounceOut(float t)
+        {
+            if (t < 1f / 2.75f) return 7.5625f * t * t;
+            if (t < 2f / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
+            if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
+            t -= 2.625f / 2.75f;
+            return 7.5625f * t * t + 0.984375f;
+        }
+
+        public static void CapsuleColliderEndCaps(CapsuleCollider capsule, Vector3 position, Quaternion rotation, out Vector3 firstEndCap, out Vector3 secondEndCap)
+        {
+            MathUtility.CapsuleColliderEndCaps(capsule, position, rotation, out firstEndCap, out secondEndCap);
+        }
+
+        public static float ColliderRadiusMultiplier(Collider collider)
+        {
+            return MathUtility.ColliderRadiusMultiplier(collider);
         }
         #endregion
 
@@ -138,6 +398,46 @@ namespace Zensator
         }
 
         /// <summary>
+        /// True when obj is a T (a T itself or a subclass of it).
+        /// </summary>
+        public static bool IsSubclassOf<T>(object obj)
+        {
+            return obj is T;
+        }
+
+        /// <summary>
+        /// Value of the enum member named text (case ignored), or defaultValue when text is empty
+        /// or names no member.
+        /// </summary>
+        public static T ParseEnum<T>(string text, T defaultValue = default) where T : struct
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return defaultValue;
+            }
+            return Enum.TryParse(text.Trim(), true, out T value) ? value : defaultValue;
+        }
+
+        /// <summary>
+        /// Deep copy through the binary serialization (public fields and settable properties).
+        /// </summary>
+        public static object Clone(object source)
+        {
+            if (null == source)
+            {
+                return null;
+            }
+            using (var stream = new MemoryStream())
+            {
+                var writer = new BinaryWriter(stream);
+                JSerialization.Serialize(writer, source);
+                writer.Flush();
+                stream.Position = 0;
+                return JSerialization.Deserialize<object>(new BinaryReader(stream));
+            }
+        }
+
+        /// <summary>
         /// Element type of an array or generic collection (List&lt;T&gt; gives T); object when the
         /// collection is not typed.
         /// </summary>
@@ -193,6 +493,34 @@ namespace Zensator
                 }
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Reads JSON into an object shaped like the anonymous-type sample (new { Id = 0L }).
+        /// </summary>
+        public static T FromJsonAnonymousType<T>(string json, T anonymousTypeObject)
+        {
+            return JsonConvert.DeserializeAnonymousType(json, anonymousTypeObject, _jsonSettings);
+        }
+
+        /// <summary>
+        /// Writes value as indented JSON to the file, replacing it.
+        /// </summary>
+        public static void SerializeJson(string path, object value)
+        {
+            File.WriteAllText(JFile.GetFullPath(path), JsonConvert.SerializeObject(value, Formatting.Indented, _jsonSettings));
+        }
+
+        /// <summary>
+        /// Reads the JSON file into T; default(T) when there is no such file.
+        /// </summary>
+        public static T DeserializeJson<T>(string path)
+        {
+            if (!JFile.Exists(path))
+            {
+                return default;
+            }
+            return FromJson<T>(JFile.ReadAllText(path));
         }
 
         /// <summary>
@@ -279,12 +607,227 @@ namespace Zensator
         }
 
         /// <summary>
+        /// New GameObject with the name, under parent when one is given (keeping its local
+        /// transform at the parent's origin).
+        /// </summary>
+        public static GameObject CreateGameObject(string name, Transform parent = null)
+        {
+            var go = new GameObject(name);
+            if (null != parent)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            return go;
+        }
+
+        /// <summary>
+        /// New GameObject with a RectTransform stretched over the whole parent (for UI roots).
+        /// </summary>
+        public static RectTransform NewRectTransform(string name, Transform parent)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            var rect = go.GetComponent<RectTransform>();
+            rect.SetParent(parent, false);
+            rect.anchorMin = Vector2.zero;
+            rect.anchorMax = Vector2.one;
+            rect.sizeDelta = Vector2.zero;
+            rect.anchoredPosition = Vector2.zero;
+            return rect;
+        }
+
+        /// <summary>
+        /// The GameObject of FindTransform(root, name), or null.
+        /// </summary>
+        public static GameObject FindGameObject(Transform root, string name)
+        {
+            var found = FindTransform(root, name);
+            return null == found ? null : found.gameObject;
+        }
+
+        /// <summary>
+        /// Puts child under parent (null parent detaches it), keeping its world transform unless
+        /// resetTransform puts it at the parent's origin.
+        /// </summary>
+        public static void SetParent(Transform parent, Transform child, bool resetTransform = false)
+        {
+            if (null == child)
+            {
+                return;
+            }
+            child.SetParent(parent, !resetTransform);
+            if (resetTransform)
+            {
+                ResetTransform(child);
+            }
+        }
+
+        public static void SetParent(Transform parent, GameObject child, bool resetTransform = false)
+        {
+            if (null != child)
+            {
+                SetParent(parent, child.transform, resetTransform);
+            }
+        }
+
+        /// <summary>
+        /// Sets the layer of the GameObject and everything under it.
+        /// </summary>
+        public static void SetLayer(GameObject go, int layer)
+        {
+            if (null == go)
+            {
+                return;
+            }
+            go.layer = layer;
+            var transform = go.transform;
+            for (int i = 0; i < transform.childCount; ++i)
+            {
+                SetLayer(transform.GetChild(i).gameObject, layer);
+            }
+        }
+
+        /// <summary>
+        /// The GameObject's component of type T (a component or an interface), or null.
+        /// </summary>
+        public static T GetComponentForType<T>(GameObject go) where T : class
+        {
+            return null == go ? null : go.GetComponent(typeof(T)) as T;
+        }
+
+        /// <summary>
+        /// Gives dst every component of src that dst has none of, with src's field values
+        /// (Transform excepted), then destroys src if asked.
+        /// </summary>
+        public static void CopyAllComponents(GameObject src, GameObject dst, bool destroySource)
+        {
+            if (null == src || null == dst)
+            {
+                return;
+            }
+            foreach (var component in src.GetComponents<Component>())
+            {
+                if (null == component || component is Transform)
+                {
+                    continue;
+                }
+                var type = component.GetType();
+                if (null != dst.GetComponent(type))
+                {
+                    continue;
+                }
+                var copy = dst.AddComponent(type);
+                for (var t = type; null != t && t != typeof(Component); t = t.BaseType)
+                {
+                    foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!field.IsNotSerialized && !field.IsInitOnly)
+                        {
+                            field.SetValue(copy, field.GetValue(component));
+                        }
+                    }
+                }
+            }
+            if (destroySource)
+            {
+                UnityEngine.Object.Destroy(src);
+            }
+        }
+
+        /// <summary>
         /// True when the point lies in front of the transform (less than 90 degrees from its
         /// forward direction).
         /// </summary>
         public static bool InFront(Transform transform, Vector3 point)
         {
             return Vector3.Dot(transform.forward, point - transform.position) > 0;
+        }
+        #endregion
+
+        #region UI
+        /// <summary>
+        /// True when the mouse is over something a raycaster of the current EventSystem hits.
+        /// </summary>
+        public static bool IsPointerOverUI()
+        {
+            var eventSystem = EventSystem.current;
+            if (null == eventSystem)
+            {
+                return false;
+            }
+            var eventData = new PointerEventData(eventSystem) { position = Input.mousePosition };
+            var results = new List<RaycastResult>();
+            eventSystem.RaycastAll(eventData, results);
+            return results.Count > 0;
+        }
+
+        /// <summary>
+        /// True while a text input field has the focus, so key presses are typing.
+        /// </summary>
+        public static bool IsAnyInputFieldFocus()
+        {
+            var selected = null == EventSystem.current ? null : EventSystem.current.currentSelectedGameObject;
+            return null != selected && null != selected.GetComponent<InputField>();
+        }
+        #endregion
+
+        #region Files
+        /// <summary>
+        /// Creates the folder and any missing parents.
+        /// </summary>
+        public static void CreateFolder(string path)
+        {
+            Directory.CreateDirectory(JFile.GetFullPath(path));
+        }
+
+        /// <summary>
+        /// Folder part of a file path, with its separator ("a/b/c.xml" gives "a/b/"); "" for a bare
+        /// file name.
+        /// </summary>
+        public static string GetFolderName(string filename)
+        {
+            if (string.IsNullOrEmpty(filename))
+            {
+                return "";
+            }
+            int index = Math.Max(filename.LastIndexOf('/'), filename.LastIndexOf('\\'));
+            return index < 0 ? "" : filename.Substring(0, index + 1);
+        }
+
+        /// <summary>
+        /// Writes value to the file in the binary serialization format. False when it cannot be
+        /// written.
+        /// </summary>
+        public static bool SerializeBinary(string path, object value)
+        {
+            try
+            {
+                using (var stream = File.Create(JFile.GetFullPath(path)))
+                using (var writer = new BinaryWriter(stream))
+                {
+                    JSerialization.Serialize(writer, value);
+                }
+                return true;
+            }
+            catch (Exception e)
+            {
+                JLogger.WriteError("[JUtil] SerializeBinary {0}: {1}", path, e.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Reads a T written by SerializeBinary; default(T) when there is no such file.
+        /// </summary>
+        public static T DeserializeBinary<T>(string path)
+        {
+            if (!JFile.Exists(path))
+            {
+                return default;
+            }
+            using (var file = JFile.OpenBinary(path))
+            {
+                return JSerialization.Deserialize<T>(file.BinaryReader);
+            }
         }
         #endregion
 

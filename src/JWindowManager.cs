@@ -102,6 +102,45 @@ namespace Zensator
         }
 
         /// <summary>
+        /// OpenWindow that can be awaited: gives the window once it is shown, or null when its
+        /// prefab cannot be loaded.
+        /// </summary>
+        public Task<T> OpenWindowAsync<T>(bool fullScreen = false) where T : JWindow_base
+        {
+            return openWindowAsync<T>(fullScreen);
+        }
+
+        /// <summary>
+        /// Shows a window made from the given prefab (set in an inspector rather than loaded by
+        /// type). A window of the prefab's window type that is already there is shown instead of
+        /// making another. Returns null when the prefab holds no window.
+        /// </summary>
+        public JWindow_base OpenWindowPrefab(GameObject prefab, bool fullScreen)
+        {
+            var prefab_window = prefab == null ? null : prefab.GetComponent<JWindow_base>();
+            if (prefab_window == null)
+            {
+                JLogger.WriteError("[JWindowManager] No window in prefab:{0}", prefab == null ? "null" : prefab.name);
+                return null;
+            }
+
+            var window_type = prefab_window.GetType();
+            var window = JObjectManager.ObjectList().OfType<JWindow_base>()
+                .FirstOrDefault(w => w != null && w != prefab_window && w.GetType() == window_type);
+            if (window == null)
+            {
+                var go = Object.Instantiate(prefab, Root);
+                go.name = window_type.Name;
+                go.transform.localPosition = Vector3.zero;
+                go.transform.localScale = Vector3.one;
+                window = go.GetComponent<JWindow_base>();
+            }
+
+            showWindow(window, fullScreen);
+            return window;
+        }
+
+        /// <summary>
         /// Closes through the window itself, so a window's own CloseWindow override runs too.
         /// </summary>
         public void CloseWindow<T>(bool destroy) where T : JWindow_base

@@ -1,4 +1,3 @@
-using Zensator.Network;
 using UnityEngine;
 
 namespace Zensator.Game
@@ -134,7 +133,39 @@ namespace Zensator.Game
             }
         }
 
+        /// <summary>
+        /// Name shown above the pawn (its net data name).
+        /// </summary>
+        public virtual string Nickname
+        {
+            get { return NetData != null ? NetData.Name : Name; }
+        }
+
+        /// <summary>
+        /// Last transform received or sent for the pawn over the network (the field keeps it to
+        /// skip updates that change nothing).
+        /// </summary>
+        public virtual Vector3 SyncPosition { get; set; }
+        public virtual float SyncRotation { get; set; }
+
+        /// <summary>
+        /// Smooths the pawn's movement between network updates; null until one is made.
+        /// </summary>
+        public virtual JNetMoveInterpolation NetMoveInterpolation
+        {
+            get { return _netMoveInterpolation; }
+            set { _netMoveInterpolation = value; }
+        }
+
         public virtual int LastInputSequenceNumber { get; set; }
+
+        /// <summary>
+        /// Distance between the two pawns' positions on the ground plane.
+        /// </summary>
+        public virtual float DistanceXZ(JGamePawn target)
+        {
+            return JUtil.DistanceXZ(Position, target.Position);
+        }
 
         public virtual void OnEnable()
         {

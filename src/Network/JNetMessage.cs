@@ -23,6 +23,38 @@ namespace Zensator.Network
         }
 
         /// <summary>
+        /// A message with a plain number as its code (the game's own message ids).
+        /// </summary>
+        public static JNetMessage Make(int code, Action<BinaryWriter> fun_write)
+        {
+            return make(code, fun_write);
+        }
+
+        /// <summary>
+        /// The arguments are written one after the other in the JSerialization format, so the
+        /// receiver reads them back with JSerialization.Deserialize&lt;T&gt; in the same order.
+        /// </summary>
+        public static JNetMessage Make(int code, params object[] args)
+        {
+            return make(code, writer => writeArgs(writer, args));
+        }
+
+        public static JNetMessage MakeSimple(string name, params object[] args)
+        {
+            return MakeSimple(name, writer => writeArgs(writer, args));
+        }
+
+        static void writeArgs(BinaryWriter writer, object[] args)
+        {
+            if (args == null)
+                return;
+            foreach (var arg in args)
+            {
+                JSerialization.Serialize(writer, arg);
+            }
+        }
+
+        /// <summary>
         /// A message named by a string; the receiver finds its handler by that name
         /// (RegisterSimpleMessageHandler).
         /// </summary>
