@@ -44,6 +44,7 @@ namespace Zensator.Game
     /// + 4096 = 4120. Physics sets every bit except Disabled and Immovable, so it includes layers
     /// not named here. There is no [Flags] attribute, so ToString on a composite prints the number.
     /// </summary>
+#if false // duplicate: eCollisionGroupMask in EDefine.cs (CCGM_* members) is the one built and used
     public enum eCollisionGroupMask
     {
         Default = 0,
@@ -62,6 +63,7 @@ namespace Zensator.Game
         GameObject = Host | Hitbox, // 4120
         Physics = ~(Disabled | Immovable), // -24577
     }
+#endif
 
     public delegate void OnTriggerEnterCollisionHandler(JTriggerCollider collider, UnityEngine.Collider collision);
 

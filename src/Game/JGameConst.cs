@@ -42,6 +42,7 @@ namespace Zensator.Game
         C9CRS_FADING,
         C9CRS_ALPHABLEDING,
         C9CRS_HIDE,
+        C9CRS_NORMAL = C9CRS_VISIBLE, // settled visible stage (JAvatarRenderer.SetVisible)
     };
 
     public enum C9ConditionCheckType
