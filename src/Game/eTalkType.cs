@@ -1,0 +1,15 @@
+namespace Zensator.Game
+{
+    /// <summary>
+    /// Chat channel of a talk message.
+    /// </summary>
+    public enum eTalkType
+    {
+        Field = 0,
+        Channel,
+        Whisper,
+        Friend,
+        Guild,
+        System,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zensator.Game
+{
+    /// <summary>
+    /// Authority of a user account.
+    /// </summary>
+    public enum eUserAuthLevel
+    {
+        USER = 0,
+    }
+}
