@@ -2,7 +2,6 @@ using System;
 
 namespace Zensator.Game
 {
-    using Zensator.Common;
 
     //////////////////////////////////////////////////////////////// Data Types
 

@@ -1,4 +1,3 @@
-using Zensator.LitJson;
 using Zensator.Network;
 
 using PlayNCSDK;

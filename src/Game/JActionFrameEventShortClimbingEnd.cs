@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
 
-using Zensator.LitJson;
 using Zensator.Network;
 
 using PlayNCSDK;

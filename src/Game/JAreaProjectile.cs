@@ -1,19 +1,8 @@
 using UnityEngine;
 
-using Zensator.LowLevel; // this is for Use JUniqueID
 #region
 
-using Zensator.Collections;
 using Zensator.Network;
-using Zensator.Util;
-using Zensator.Common;
-using Zensator.Common.UDP;
-using Zensator.Intro;
-using Zensator.UI;
-using Jacovone;
-using Jacovone.AssetMaster;
-using Jacovone.CacheSystem;
-using UnityEngine.Assertions;
 
 #endregion
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zensator.Plugin;
-using Zensator.UserInterface;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System;
 using UnityEngine;
-using Zensator.NetData;
 
 
 namespace Zensator.Game

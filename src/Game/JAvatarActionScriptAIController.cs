@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Drawing;
-using Unity.Mathematics;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Zensator;
 using Zensator.Game;
-using Zensator.LitJson;
 using Zensator.Network;
 using UnityEngine;
 using UnityEngine.UI;
-using ALINE;
 using DG.Tweening;
-using Zensator.Action;
 using Pathfinding;
 
 namespace Zensator.Game

@@ -1,4 +1,3 @@
-using Zensator.Game.Data;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Zensator.IO;
 using Zensator.Network;
-using Zensator.UnityEngineEx;
 using System;
 using System.Collections.Generic;
 using System.Linq;

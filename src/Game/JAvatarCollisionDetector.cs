@@ -1,4 +1,3 @@
-using Zensator.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ClientDataStructure;
-using Zensator.Common;
 using Zensator.Network;
-using Zensator.UI;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace Zensator.Game
 {
-    using Zensator.LitJson;
 
     /// <summary>
     /// One eased movement, which hands out the distance for each frame so that after Duration the

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Drawing;
-using JetBrains.Annotations;
-using Zensator.Util;
 using Pathfinding;
 using UnityEngine;
 

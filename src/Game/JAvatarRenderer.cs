@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zensator.TempExtension;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

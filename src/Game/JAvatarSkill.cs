@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
-using Zensator.Network.CSLib;
 using StringBuilder = System.Text.StringBuilder;
 
 namespace Zensator.Game

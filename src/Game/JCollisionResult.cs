@@ -1,4 +1,3 @@
-using ServerCommon;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FlexFramework.Excel;
-using Zensator.String;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -2,9 +2,6 @@ using UnityEngine;
 
 #region
 
-using Jacovone.CacheSystem;
-using UnityEngine.Assertions;
-using UnityEngine.Profiling;
 
 #endregion
 

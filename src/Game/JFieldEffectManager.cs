@@ -1,8 +1,6 @@
-using Zensator.Game.Data;
 
 using System;
 using System.Threading.Tasks;
-using Jacovone.CacheSystem;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -1,5 +1,4 @@
 using Zensator.Network;
-using Zensator.Scene;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -1,5 +1,3 @@
-using ALINE;
-using Curiosity.System;
 using System;
 using System.Collections.Generic;
 using System.Linq;

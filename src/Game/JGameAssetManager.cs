@@ -4,7 +4,6 @@ using BestHTTP;
 using UnityEngine;
 using System.Threading.Tasks;
 using Object = UnityEngine.Object;
-using zensator.EAS;
 
 namespace Zensator.Game
 {

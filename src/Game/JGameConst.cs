@@ -1,4 +1,3 @@
-using FluentBehaviourTree;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;

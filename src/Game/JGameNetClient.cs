@@ -1,4 +1,3 @@
-using ICSharpCode.SharpZipLib.Zip;
 using Zensator.Network;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Zensator.Network;
-using Pathfinding.Util;
 using System;
 using UnityEngine;
 

@@ -1,11 +1,9 @@
 using Zensator;
-using Zensator.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Zensator.Network;
 using Zensator.Game;
 using System;
-using Zensator.Network.Auth;
 using TMPro;
 
 namespace Zensator.Game

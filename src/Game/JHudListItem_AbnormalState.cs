@@ -1,5 +1,4 @@
 using Zensator.Network;
-using Zensator.Network.Model;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,3 @@
-using Zensator.Common;
-using Zensator.Game.Graphics;
-using Zensator.UI;
 using UnityEngine;
 
 namespace Zensator.Game

@@ -1,6 +1,4 @@
-using Kyoshin;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Zensator.Game
 {

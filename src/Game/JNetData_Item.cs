@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Zensator.Util;
-using Log4Stage;
 
 namespace Zensator.Game
 {

@@ -1,6 +1,4 @@
 using System;
-using Zensator.Util;
-using Log4Stage;
 
 namespace Zensator.Game
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using UnityEngine;
-using Zensator.Util;
 
 namespace Zensator.Game
 {

@@ -1,6 +1,4 @@
-using Zensator.GameBase;
 using Zensator.Network;
-using ServerCommon;
 using System;
 using System.Collections.Generic;
 using System.Linq;

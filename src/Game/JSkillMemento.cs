@@ -1,4 +1,3 @@
-using Zensator.Unity;
 
 namespace Zensator.Game
 {

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
-using Zensator.Network.CSLib;
 using StringBuilder = System.Text.StringBuilder;
 
 namespace Zensator.Game

@@ -1,4 +1,3 @@
-using RPGMaker.DBSystem;
 using UnityEngine;
 
 namespace Zensator.Game.Working

@@ -35,6 +35,20 @@ namespace Pathfinding.RVO
             return delta * (step / distance);
         }
 
+        /// <summary>The step from the agent's own position.</summary>
+        public Vector3 CalculateMovementDelta(float deltaTime)
+        {
+            return CalculateMovementDelta(transform.position, deltaTime);
+        }
+
+        /// <summary>A world-space vector as coordinates in the movement plane, dropping the height.</summary>
+        public Vector2 To2D(Vector3 p)
+        {
+            if (movementPlane == MovementPlane.XZ)
+                return new Vector2(p.x, p.z);
+            return new Vector2(p.x, p.y);
+        }
+
         /// <summary>A point of the movement plane, and a height above it, in world space.</summary>
         public Vector3 To3D(Vector2 p, float elevationCoordinate)
         {
