@@ -94,9 +94,21 @@ namespace BestHTTP.SignalRCore
             SendInvocation(target, args, future.Fail, message =>
             {
                 if (message.error != null)
+                {
                     future.Fail(new Exception(message.error));
-                else
-                    future.Assign((TResult)Protocol.ConvertTo(typeof(TResult), message.resultJson));
+                    return;
+                }
+                TResult result;
+                try
+                {
+                    result = (TResult)Protocol.ConvertTo(typeof(TResult), message.resultJson);
+                }
+                catch (Exception e)
+                {
+                    future.Fail(e);
+                    return;
+                }
+                future.Assign(result);
             });
             return future;
         }
@@ -198,21 +210,12 @@ namespace BestHTTP.SignalRCore
 
                     case MessageTypes.Invocation:
                         if (message.target != null && _handlers.TryGetValue(message.target, out Action<Message> handler))
-                        {
-                            try
-                            {
-                                handler(message);
-                            }
-                            catch (Exception e)
-                            {
-                                UnityEngine.Debug.LogException(e);
-                            }
-                        }
+                            Run(handler, message);
                         break;
 
                     case MessageTypes.Completion:
                         if (message.invocationId != null && _pending.Remove(message.invocationId, out Action<Message> completed))
-                            completed(message);
+                            Run(completed, message);
                         break;
 
                     case MessageTypes.Ping:
@@ -225,6 +228,19 @@ namespace BestHTTP.SignalRCore
                         _transport.Socket.Close();
                         return;
                 }
+            }
+        }
+
+        /// <summary>A handler's or callback's exception is logged and does not end the connection.</summary>
+        static void Run(Action<Message> action, Message message)
+        {
+            try
+            {
+                action(message);
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogException(e);
             }
         }
 

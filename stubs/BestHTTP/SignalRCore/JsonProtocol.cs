@@ -1,5 +1,6 @@
 // Stand-in for BestHTTP SignalRCore's JsonProtocol: the SignalR JSON hub protocol. Each message is
-// a JSON object ended by the record separator 0x1E; the argument values go through the encoder.
+// a JSON object ended by the record separator 0x1E; the arguments (as one array) and the values
+// received go through the encoder.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -25,19 +26,11 @@ namespace BestHTTP.SignalRCore
             var sb = new StringBuilder();
             sb.Append("{\"type\":").Append((int)message.type);
             if (message.invocationId != null)
-                sb.Append(",\"invocationId\":").Append(_encoder.EncodeAsText(message.invocationId));
+                sb.Append(",\"invocationId\":").Append(JsonSerializer.Serialize(message.invocationId));
             if (message.target != null)
-                sb.Append(",\"target\":").Append(_encoder.EncodeAsText(message.target));
+                sb.Append(",\"target\":").Append(JsonSerializer.Serialize(message.target));
             if (message.arguments != null)
-            {
-                sb.Append(",\"arguments\":[");
-                for (int i = 0; i < message.arguments.Length; ++i)
-                {
-                    if (i > 0) sb.Append(',');
-                    sb.Append(message.arguments[i] == null ? "null" : _encoder.EncodeAsText(message.arguments[i]));
-                }
-                sb.Append(']');
-            }
+                sb.Append(",\"arguments\":").Append(_encoder.EncodeAsText(message.arguments));
             sb.Append('}').Append(Separator);
             return sb.ToString();
         }

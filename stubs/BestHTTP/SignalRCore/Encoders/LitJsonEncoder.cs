@@ -1,4 +1,6 @@
-// Stand-in for BestHTTP SignalRCore's LitJsonEncoder: the JSON encoder backed by LitJson.
+// Stand-in for BestHTTP SignalRCore's LitJsonEncoder: the JSON encoder backed by LitJson. LitJson
+// reads and writes only objects and arrays at the top level, so a single value is read as the one
+// element of an array.
 using System;
 using LitJson;
 
@@ -13,7 +15,8 @@ namespace BestHTTP.SignalRCore.Encoders
 
         public object DecodeAs(string json, Type toType)
         {
-            return JsonMapper.ToObject(json, toType);
+            var array = (Array)JsonMapper.ToObject("[" + json + "]", toType.MakeArrayType());
+            return array.GetValue(0);
         }
     }
 }
