@@ -68,6 +68,8 @@ namespace Zensator
         All,
         Around,
         AroundWithMe,
+        Area = Around, // a client sends to the server, which spreads it around
+        NoSender = Around, // everyone around but the sender
     }
 
     /// <summary>
@@ -99,6 +101,7 @@ namespace Zensator
         Virtual,
         AutonomousProxy,
         Authority,
+        LocalAuthority = AutonomousProxy, // controlled on this machine
     }
 
     public enum eNetRoomState
@@ -117,6 +120,7 @@ namespace Zensator
     {
         Sent,
         FailedNotConnected,
+        UnknownError,
     }
 
     /// <summary>
@@ -226,6 +230,7 @@ namespace Zensator
     {
         User,
         Admin,
+        NORMAL = User,
     }
 
     public enum eWebRequestMethod

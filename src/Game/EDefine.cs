@@ -202,6 +202,7 @@ namespace Zensator.Game
         /// repeat, casting 256 back to this enum may print any of the three names.
         /// </summary>
         CCGM_CULLAABB_SHADOW = 1 << (int)eGameObjectLayer.CCG_TERRAIN, // 256
+        CCGM_GIMMICK = 1 << (int)eGameObjectLayer.CCG_CHARACTER_GMK,
     }
 
     // Object와 Avatar간의 서로의 감지 상태에 따른 결과.
@@ -763,6 +764,7 @@ namespace Zensator.Game
         Material,
         SubUse,
         Max,
+        Equipment = Equip,
     }
 
     public static class eItemGrade
@@ -846,6 +848,7 @@ namespace Zensator.Game
         CrossBow,
         Cannon,
         Max,
+        NONE = None,
     }
 
     // 아이템 옵션 중분류 타입
@@ -891,6 +894,7 @@ namespace Zensator.Game
         STCK,
         CHRG,
         Max,
+        ID_MAX_POSSESSION = Max + 1, // one per item key
     }
 
     // 장비 - 세부 카테고리
@@ -1017,7 +1021,10 @@ namespace Zensator.Game
         /// Last member, equal to 15; it is the count of real locations and the no-location marker
         /// at once.
         /// </summary>
-        C9IL_ITEM_NONE
+        C9IL_ITEM_NONE,
+        C8IL_ITEM_EXCHANGE = C9IL_ITEM_EXCHG_OTHER, // put on the other side of an exchange
+        C9IL_ITEM_WAREHOUSE = C9IL_ITEM_STORE_NORMAL, // warehouse, item tab
+        C10IL_EQUIP_WAREHOUSE = C9IL_ITEM_STORE_CASH, // warehouse, paid tab
     }
 
     public enum eInvenSlotType
@@ -1039,6 +1046,8 @@ namespace Zensator.Game
         Main,
         Paid,
         Max,
+        Item = Main,
+        MAX = Max,
     }
 
     public enum eExchangeItemCategory
@@ -1247,6 +1256,7 @@ namespace Zensator.Game
         Play,
         End,
         Lock,
+        ReadyTo = Wait, // a new field waits for its users
     }
 
     /// <summary>
@@ -1260,6 +1270,7 @@ namespace Zensator.Game
         None,
         Connected,
         Disconnected,
+        NONE = None,
     }
 
     public enum eSkillInfluence

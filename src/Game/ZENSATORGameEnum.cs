@@ -220,6 +220,7 @@ namespace Zensator.Game
         /// Max is one past the last rotation type and works as a count.
         /// </summary>
         Max,
+        LookAt, // turning is left to the chart (no per-frame rotation)
     }
     
     public enum eAIActionChartType
@@ -433,6 +434,7 @@ namespace Zensator.Game
         /// Max equals the number of entries, None included.
         /// </summary>
         Max,
+        NONE = None,
     }
     
     public enum eActionBranchExecuteType
@@ -472,6 +474,8 @@ namespace Zensator.Game
         /// None comes after Animation and Timer, so Animation is the default end condition.
         /// </summary>
         None,
+        EndAction = Animation, // ends with its animation
+        Not = Animation, // no end timer: ends with its animation
     }
     
     public enum eActionChartBranch_InputTiming
@@ -483,6 +487,7 @@ namespace Zensator.Game
         /// </summary>
         None,
         FunctionParam1,
+        Immediately = Entire, // accepted at any frame
     }
     
     public enum eActionChartBranch_ItemCheck
@@ -528,6 +533,7 @@ namespace Zensator.Game
         FlyUpRotation,
         FromAnimation,
         FromCamera,
+        None = -1, // the chart moves by no movement type
     }
     
     public enum eActionChartRotationType
@@ -651,6 +657,7 @@ namespace Zensator.Game
         Current,
         Locked,
         Bone,
+        None = Off,
     }
     
     public enum eActionScriptBowLineShowType
@@ -1085,6 +1092,7 @@ namespace Zensator.Game
         Run,
         Stop,
         Toggle,
+        Create = Set, // a new player timer
     }
     
     public enum eActionScriptVariableCompare
@@ -1191,6 +1199,7 @@ namespace Zensator.Game
     {
         SINGLE,
         TARGET_NUM,
+        SEARCH_TARGET = SINGLE, // search one target
     }
     
     public enum eActionScript_SILL_TARGET_TYPE
@@ -1214,5 +1223,6 @@ namespace Zensator.Game
         Monster,
         Neutrality,
         Environment,
+        Ally = Alliance,
     }
 }
