@@ -56,6 +56,20 @@ public static class AwaitExtensions
         return awaiter;
     }
 
+    /// <summary>
+    /// Completes once the seconds have passed on the frame loop (a coroutine that yields the
+    /// instruction, as Unity's frame loop times it).
+    /// </summary>
+    public static JAwaiter<object> GetAwaiter(this WaitForSeconds instruction)
+    {
+        return waitFor(instruction).GetAwaiter();
+    }
+
+    private static IEnumerator waitFor(YieldInstruction instruction)
+    {
+        yield return instruction;
+    }
+
     private static void whenDone(AsyncOperation operation, System.Action onDone)
     {
         if (operation.isDone)

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Reflection;
+using System.Xml;
+using Newtonsoft.Json;
 using UnityEngine;
 using Zensator;
 
@@ -201,4 +205,332 @@ public static class ExtensionMethods
     {
         JUtil.ResetTransform(transform, scale);
     }
+
+    #region Dictionaries and lists
+    /// <summary>
+    /// The value stored under key, or defaultValue when there is none.
+    /// </summary>
+    public static TValue GetValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default)
+    {
+        return dictionary.TryGetValue(key, out TValue value) ? value : defaultValue;
+    }
+
+    /// <summary>
+    /// The value stored under key; a new TValue is stored and returned when there is none.
+    /// </summary>
+    public static TValue GetOrNew<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key) where TValue : new()
+    {
+        if (!dictionary.TryGetValue(key, out TValue value))
+        {
+            value = new TValue();
+            dictionary.Add(key, value);
+        }
+        return value;
+    }
+
+    /// <summary>
+    /// Stores value under key, adding or replacing.
+    /// </summary>
+    public static void SetValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+    {
+        dictionary[key] = value;
+    }
+
+    /// <summary>
+    /// Cuts the list to count items, or fills it up to count with fill.
+    /// </summary>
+    public static void Resize<T>(this List<T> list, int count, T fill = default)
+    {
+        if (count < list.Count)
+        {
+            list.RemoveRange(count, list.Count - count);
+        }
+        else
+        {
+            while (list.Count < count)
+            {
+                list.Add(fill);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Adds item unless the list holds it already; true when it was added.
+    /// </summary>
+    public static bool AddUnique<T>(this List<T> list, T item)
+    {
+        if (list.Contains(item))
+        {
+            return false;
+        }
+        list.Add(item);
+        return true;
+    }
+
+    /// <summary>
+    /// Puts item in place of the first entry that matches, or adds it when none matches; true
+    /// when it was added.
+    /// </summary>
+    public static bool AddUnique<T>(this List<T> list, T item, Predicate<T> match)
+    {
+        int index = list.FindIndex(match);
+        if (index >= 0)
+        {
+            list[index] = item;
+            return false;
+        }
+        list.Add(item);
+        return true;
+    }
+
+    /// <summary>
+    /// The item at index, or default when the list is null or the index is out of range.
+    /// </summary>
+    public static T Get<T>(this IList<T> list, int index)
+    {
+        return null == list || index < 0 || index >= list.Count ? default : list[index];
+    }
+
+    public static bool IsNullOrEmpty<T>(this ICollection<T> collection)
+    {
+        return null == collection || collection.Count == 0;
+    }
+    #endregion
+
+    #region Xml
+    /// <summary>
+    /// The attribute's text, or "" when the node has no such attribute (or is null).
+    /// </summary>
+    public static string GetAttr(this XmlNode node, string name)
+    {
+        return node?.Attributes?[name]?.Value ?? "";
+    }
+
+    /// <summary>
+    /// Sets value to the attribute's text; false (value unchanged) when there is no such attribute.
+    /// </summary>
+    public static bool GetAttr(this XmlNode node, string name, ref string value)
+    {
+        var attribute = node?.Attributes?[name];
+        if (null == attribute)
+        {
+            return false;
+        }
+        value = attribute.Value;
+        return true;
+    }
+
+    public static bool HasAttribute(this XmlNode node, string name)
+    {
+        return null != node?.Attributes?[name];
+    }
+
+    /// <summary>
+    /// The attribute as a whole number ("12", or "12.7" cut to 12); defaultValue when it is
+    /// missing or no number.
+    /// </summary>
+    public static int GetAttrInt(this XmlNode node, string name, int defaultValue = 0)
+    {
+        int value = defaultValue;
+        node.GetAttrInt(name, ref value);
+        return value;
+    }
+
+    public static bool GetAttrInt(this XmlNode node, string name, ref int value)
+    {
+        string text = node.GetAttr(name).Trim();
+        if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int number))
+        {
+            value = number;
+            return true;
+        }
+        if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float real))
+        {
+            value = (int)real;
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The attribute as a number (invariant culture); defaultValue when it is missing or no number.
+    /// </summary>
+    public static float GetAttrFloat(this XmlNode node, string name, float defaultValue = 0f)
+    {
+        float value = defaultValue;
+        node.GetAttrFloat(name, ref value);
+        return value;
+    }
+
+    public static bool GetAttrFloat(this XmlNode node, string name, ref float value)
+    {
+        if (float.TryParse(node.GetAttr(name).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+        {
+            value = number;
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The attribute as a flag: "true"/"false" in any case, or a number (nonzero is true);
+    /// defaultValue when it is missing or neither.
+    /// </summary>
+    public static bool GetAttrBool(this XmlNode node, string name, bool defaultValue = false)
+    {
+        bool value = defaultValue;
+        node.GetAttrBool(name, ref value);
+        return value;
+    }
+
+    public static bool GetAttrBool(this XmlNode node, string name, ref bool value)
+    {
+        string text = node.GetAttr(name).Trim();
+        if (bool.TryParse(text, out bool flag))
+        {
+            value = flag;
+            return true;
+        }
+        if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+        {
+            value = number != 0f;
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The attribute as "x,y,z" (or separated by spaces or ';'); a missing component is 0.
+    /// defaultValue when the attribute is missing or holds no number.
+    /// </summary>
+    public static Vector3 GetAttrVector3(this XmlNode node, string name, Vector3 defaultValue = default)
+    {
+        Vector3 value = defaultValue;
+        node.GetAttrVector3(name, ref value);
+        return value;
+    }
+
+    public static bool GetAttrVector3(this XmlNode node, string name, ref Vector3 value)
+    {
+        var parts = node.GetAttr(name).Split(new[] { ',', ' ', ';', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        var axes = new float[3];
+        int count = 0;
+        for (int i = 0; i < parts.Length && i < 3; ++i)
+        {
+            if (float.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out axes[i]))
+            {
+                ++count;
+            }
+        }
+        if (count == 0)
+        {
+            return false;
+        }
+        value = new Vector3(axes[0], axes[1], axes[2]);
+        return true;
+    }
+
+    /// <summary>
+    /// The node's own text (its inner text), "" for null.
+    /// </summary>
+    public static string GetNodeValue(this XmlNode node)
+    {
+        return node?.InnerText ?? "";
+    }
+
+    /// <summary>
+    /// The text of the first child element named name, "" when there is none.
+    /// </summary>
+    public static string GetNodeValue(this XmlNode node, string name)
+    {
+        return node.GetChild(name).GetNodeValue();
+    }
+
+    /// <summary>
+    /// The first child element named name, or null.
+    /// </summary>
+    public static XmlNode GetChild(this XmlNode node, string name)
+    {
+        return node?.SelectSingleNode(name);
+    }
+
+    /// <summary>
+    /// The child elements named name (an empty list when there are none).
+    /// </summary>
+    public static XmlNodeList GetChilds(this XmlNode node, string name)
+    {
+        return node.SelectNodes(name);
+    }
+    #endregion
+
+    #region Vector3, binary, json, components
+    /// <summary>
+    /// The vector turned about the world Y axis by degrees (a heading, as RotationY).
+    /// </summary>
+    public static Vector3 RotateY(this Vector3 v, float degrees)
+    {
+        return Quaternion.Euler(0f, degrees, 0f) * v;
+    }
+
+    /// <summary>
+    /// The vector turned about the world X axis by radians (a pitch, as the C9 callers compute it).
+    /// </summary>
+    public static Vector3 RotateX(this Vector3 v, float radians)
+    {
+        return Quaternion.Euler(radians * Mathf.Rad2Deg, 0f, 0f) * v;
+    }
+
+    /// <summary>
+    /// The vector turned about the world Z axis by radians.
+    /// </summary>
+    public static Vector3 RotateZ(this Vector3 v, float radians)
+    {
+        return Quaternion.Euler(0f, 0f, radians * Mathf.Rad2Deg) * v;
+    }
+
+    /// <summary>
+    /// The rotation of these Euler angles in degrees.
+    /// </summary>
+    public static Quaternion ToQuaternion(this Vector3 eulerAngles)
+    {
+        return Quaternion.Euler(eulerAngles);
+    }
+
+    public static Vector3 ReadVector3(this BinaryReader reader)
+    {
+        float x = reader.ReadSingle();
+        float y = reader.ReadSingle();
+        float z = reader.ReadSingle();
+        return new Vector3(x, y, z);
+    }
+
+    /// <summary>
+    /// x, y and z as three floats (read back with ReadVector3).
+    /// </summary>
+    public static void Write(this BinaryWriter writer, Vector3 v)
+    {
+        writer.Write(v.x);
+        writer.Write(v.y);
+        writer.Write(v.z);
+    }
+
+    /// <summary>
+    /// Reads json (JSON text, or an object that is written to JSON first) as an object shaped
+    /// like anonymousTypeObject, e.g. json.FromJsonAnonymousType(new { LoginID = "" }).
+    /// Names match ignoring case; absent members keep the shape's values' defaults.
+    /// </summary>
+    public static T FromJsonAnonymousType<T>(this object json, T anonymousTypeObject)
+    {
+        string text = json as string ?? JUtil.ToJson(json);
+        return JsonConvert.DeserializeAnonymousType(text, anonymousTypeObject);
+    }
+
+    /// <summary>
+    /// The first component of the GameObject that is a T (a class or an interface), or null.
+    /// </summary>
+    public static T GetComponentForType<T>(this GameObject gameObject) where T : class
+    {
+        return gameObject.GetComponent(typeof(T)) as T;
+    }
+    #endregion
 }

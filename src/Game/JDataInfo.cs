@@ -89,7 +89,10 @@ namespace Zensator.Game
             return result;
         }
 
-        private static float ParseFloat(string text)
+        /// <summary>
+        /// One number in invariant culture ("0.5"); text that is no number gives 0.
+        /// </summary>
+        protected static float ParseFloat(string text)
         {
             return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : 0f;
         }
