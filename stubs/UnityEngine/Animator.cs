@@ -30,6 +30,29 @@ namespace UnityEngine
         RightHand = 18
     }
 
+    public enum AvatarTarget
+    {
+        Root = 0,
+        Body = 1,
+        LeftFoot = 2,
+        RightFoot = 3,
+        LeftHand = 4,
+        RightHand = 5
+    }
+
+    /// <summary>How much of the target position (per axis) and rotation MatchTarget should match.</summary>
+    public struct MatchTargetWeightMask
+    {
+        public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight)
+        {
+            this.positionXYZWeight = positionXYZWeight;
+            this.rotationWeight = rotationWeight;
+        }
+
+        public Vector3 positionXYZWeight { get; set; }
+        public float rotationWeight { get; set; }
+    }
+
     public sealed class AnimationEvent
     {
         public float time;
@@ -128,6 +151,20 @@ namespace UnityEngine
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
 
         public Transform GetBoneTransform(HumanBodyBones humanBoneId) => null;
+
+        /// <summary>Whether the rig is humanoid; with no avatar, it is not.</summary>
+        public bool isHuman => false;
+
+        /// <summary>Transitions finish on the update that starts them, so the animator is never between states.</summary>
+        public bool IsInTransition(int layerIndex) => false;
+
+        /// <summary>
+        /// Would move the character so that the body part reaches the target over the clip's time window; with no
+        /// clips and no avatar there is no body part or root motion to adjust, so nothing moves.
+        /// </summary>
+        public void MatchTarget(Vector3 matchPosition, Quaternion matchRotation, AvatarTarget targetBodyPart, MatchTargetWeightMask weightMask, float startNormalizedTime, float targetNormalizedTime = 1f)
+        {
+        }
 
         // ---- states ----
 

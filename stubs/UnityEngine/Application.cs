@@ -1,10 +1,20 @@
-// Stand-in for UnityEngine's Application (the engine is not available here): the data folders on disk and Quit,
+// Stand-in for UnityEngine's Application and RuntimePlatform (the engine is not available here): the data folders on disk,
+// the platform (the desktop player of the running system, never the editor) and Quit,
 // which ends the frame loop. dataPath is the repository's Assets/ folder unless the host sets another.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
+    public enum RuntimePlatform
+    {
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13
+    }
+
     public static class Application
     {
         static string s_dataPath;
@@ -19,6 +29,16 @@ namespace UnityEngine
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
 
         public static bool isPlaying => true;
+
+        /// <summary>A player, never the editor.</summary>
+        public static bool isEditor => false;
+
+        /// <summary>The desktop player of the operating system the program runs on.</summary>
+        public static RuntimePlatform platform =>
+            OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
+
+        /// <summary>Would open the address in the browser; there is none here, so the address is logged.</summary>
+        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url + " (no browser here)");
 
         /// <summary>Asks the frame loop to stop at the end of the current frame.</summary>
         public static void Quit() => EngineLoop.RequestQuit();

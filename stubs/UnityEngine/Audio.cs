@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's AudioClip and AudioSource (the engine is not available here): there is no sound device;
+// Stand-in for UnityEngine's AudioClip, AudioSource and AudioListener (the engine is not available here): there is no sound device;
 // a clip is a blank placeholder and a source keeps its settings and plays nothing.
 namespace UnityEngine
 {
@@ -19,5 +19,10 @@ namespace UnityEngine
         public float maxDistance { get; set; } = 500f;
 
         public void Play() { }
+    }
+
+    /// <summary>The ears of the scene; nothing is heard here.</summary>
+    public sealed class AudioListener : Behaviour
+    {
     }
 }

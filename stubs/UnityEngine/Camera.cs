@@ -30,6 +30,9 @@ namespace UnityEngine
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
 
+        /// <summary>The layers the camera would draw (bit n = layer n); all by default.</summary>
+        public int cullingMask { get; set; } = -1;
+
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
         {
@@ -47,7 +50,9 @@ namespace UnityEngine
 
         int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
-        float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
+        public float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
 
         float TanHalfFov => Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
@@ -63,6 +68,14 @@ namespace UnityEngine
             return new Vector3((ndcX + 1f) * 0.5f * pixelWidth, (ndcY + 1f) * 0.5f * pixelHeight, z);
         }
 
+        /// <summary>The ray from the near plane through pixel (x, y).</summary>
+        public Ray ScreenPointToRay(Vector3 pos)
+        {
+            Vector3 near = ScreenToWorldPoint(new Vector3(pos.x, pos.y, nearClipPlane));
+            Vector3 far = ScreenToWorldPoint(new Vector3(pos.x, pos.y, nearClipPlane + 1f));
+            return new Ray(near, far - near);
+        }
+
         /// <summary>The world point at pixel (x, y) and distance z in front of the camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
@@ -73,7 +86,4 @@ namespace UnityEngine
             return t.position + t.rotation * local;
         }
     }
-
-    /// <summary>Stand-in for UnityEngine's Collider: there is no physics engine; here it is only a parameter type.</summary>
-    public class Collider : Component { }
 }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Color and Color32 (the engine is not available here): RGBA colours as floats (0..1) and bytes.
+// Stand-in for UnityEngine's Color, Color32 and ColorUtility (the engine is not available here): RGBA colours as floats (0..1) and
+// bytes, and reading colours from HTML hex text.
 using System;
 
 namespace UnityEngine
@@ -24,6 +25,10 @@ namespace UnityEngine
         public static Color red => new Color(1f, 0f, 0f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
         public static Color magenta => new Color(1f, 0f, 1f, 1f);
+        public static Color blue => new Color(0f, 0f, 1f, 1f);
+        public static Color cyan => new Color(0f, 1f, 1f, 1f);
+        public static Color yellow => new Color(1f, 0.921568632f, 0.0156862754f, 1f);
+        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
         public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         public static Color Lerp(Color a, Color b, float t)
@@ -65,5 +70,27 @@ namespace UnityEngine
         static byte ToByte(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
 
         public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
+    }
+
+    public static class ColorUtility
+    {
+        /// <summary>Reads "#RGB", "#RGBA", "#RRGGBB" or "#RRGGBBAA" (alpha 1 when left out); false for any other text.</summary>
+        public static bool TryParseHtmlString(string htmlString, out Color color)
+        {
+            color = new Color(0f, 0f, 0f, 1f);
+            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
+            string hex = htmlString.Substring(1);
+            if (hex.Length == 3 || hex.Length == 4)
+            {
+                var wide = new System.Text.StringBuilder();
+                foreach (char ch in hex) wide.Append(ch).Append(ch);
+                hex = wide.ToString();
+            }
+            if (hex.Length != 6 && hex.Length != 8) return false;
+            if (!uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out uint value)) return false;
+            if (hex.Length == 6) value = (value << 8) | 0xFF;
+            color = new Color32((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
+            return true;
+        }
     }
 }

@@ -18,6 +18,12 @@ namespace UnityEngine
             set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
         }
 
+        public string tag
+        {
+            get { return m_gameObject.tag; }
+            set { m_gameObject.tag = value; }
+        }
+
         internal override bool IsAlive => !m_destroyed && m_gameObject != null && !m_gameObject.m_destroyed;
 
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();

@@ -99,6 +99,9 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
+    /// <summary>Resumes at the next physics step; the frame loop steps once a frame, so that is the next frame.</summary>
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
     /// <summary>A background operation (scene or resource load, unload) that completes on the frame loop.</summary>
     public class AsyncOperation : YieldInstruction
     {

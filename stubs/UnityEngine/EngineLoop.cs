@@ -266,6 +266,7 @@ namespace UnityEngine
             Animator.ResetAll();
             Resources.Reset();
             SceneManager.Reset();
+            Physics.Reset();
         }
     }
 }

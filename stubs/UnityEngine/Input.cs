@@ -9,6 +9,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
+        Tab = 9,
         Return = 13,
         Escape = 27,
         Space = 32,
@@ -16,12 +17,24 @@ namespace UnityEngine
         Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
         A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
         N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+        Keypad0 = 256,
+        KeypadEnter = 271,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
+        Insert = 277,
+        F11 = 292,
+        F12 = 293,
+        CapsLock = 301,
         RightShift = 303,
         LeftShift = 304,
+        RightControl = 305,
+        LeftControl = 306,
+        RightAlt = 307,
+        LeftAlt = 308,
+        RightCommand = 309,
+        LeftCommand = 310,
         Mouse0 = 323, Mouse1 = 324, Mouse2 = 325, Mouse3 = 326, Mouse4 = 327, Mouse5 = 328, Mouse6 = 329
     }
 

@@ -127,6 +127,46 @@ namespace UnityEngine
             return q.normalized;
         }
 
+        /// <summary>The shortest rotation that turns fromDirection into toDirection.</summary>
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 f = fromDirection.normalized, t = toDirection.normalized;
+            if (f.sqrMagnitude < Mathf.Epsilon || t.sqrMagnitude < Mathf.Epsilon) return identity;
+            float dot = Mathf.Clamp(Vector3.Dot(f, t), -1f, 1f);
+            if (dot < -0.999999f)
+            {
+                Vector3 axis = Vector3.Cross(Vector3.right, f);
+                if (axis.sqrMagnitude < 1E-6f) axis = Vector3.Cross(Vector3.up, f);
+                return AngleAxis(180f, axis);
+            }
+            return AngleAxis((float)Math.Acos(dot) * Mathf.Rad2Deg, Vector3.Cross(f, t));
+        }
+
+        /// <summary>Angle in degrees between two rotations.</summary>
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
+            return dot > 0.999999f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
+        }
+
+        /// <summary>from turned towards to by at most maxDegreesDelta degrees.</summary>
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            float angle = Angle(from, to);
+            if (angle == 0f) return to;
+            return Slerp(from, to, Math.Min(1f, maxDegreesDelta / angle));
+        }
+
+        /// <summary>The rotation as an angle in degrees about an axis.</summary>
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            Quaternion q = normalized;
+            if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
+            angle = 2f * (float)Math.Acos(Math.Min(q.w, 1f)) * Mathf.Rad2Deg;
+            float s = (float)Math.Sqrt(Math.Max(0f, 1f - q.w * q.w));
+            axis = s < 1E-6f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
+        }
+
         public static Quaternion Inverse(Quaternion q)
         {
             float n = Dot(q, q);

@@ -72,7 +72,28 @@ namespace UnityEngine
         public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
         public Vector3 TransformPoint(Vector3 position) => localToWorldMatrix.MultiplyPoint3x4(position);
+        public Vector3 InverseTransformPoint(Vector3 position) => worldToLocalMatrix.MultiplyPoint3x4(position);
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+        public Vector3 InverseTransformVector(Vector3 vector) => worldToLocalMatrix.MultiplyVector(vector);
+
+        /// <summary>Turns the transform so its forward points at worldPosition, with its up towards worldUp.</summary>
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 forward = worldPosition - position;
+            if (forward.sqrMagnitude < 1E-10f) return;
+            rotation = Quaternion.LookRotation(forward, worldUp);
+        }
+
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+        /// <summary>Rotates by Euler angles (degrees: Z, then X, then Y).</summary>
+        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
+            else rotation = q * rotation;
+        }
 
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
         {
@@ -208,6 +229,30 @@ namespace UnityEngine
         {
             get => new Vector2(m_localPosition.x, m_localPosition.y);
             set => m_localPosition = new Vector3(value.x, value.y, m_localPosition.z);
+        }
+
+        /// <summary>The lower-left corner relative to the lower-left anchor; setting it moves that corner only.</summary>
+        public Vector2 offsetMin
+        {
+            get => anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y);
+            set
+            {
+                Vector2 offset = value - offsetMin;
+                sizeDelta -= offset;
+                anchoredPosition += new Vector2(offset.x * (1f - pivot.x), offset.y * (1f - pivot.y));
+            }
+        }
+
+        /// <summary>The upper-right corner relative to the upper-right anchor; setting it moves that corner only.</summary>
+        public Vector2 offsetMax
+        {
+            get => anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y));
+            set
+            {
+                Vector2 offset = value - offsetMax;
+                sizeDelta += offset;
+                anchoredPosition += new Vector2(offset.x * pivot.x, offset.y * pivot.y);
+            }
         }
 
         /// <summary>The rectangle in local space: sizeDelta plus the anchors' share of the parent's size, placed by the pivot.</summary>

@@ -32,25 +32,11 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            var corners = new Vector3[4];
             var hits = new List<Graphic>();
             foreach (var canvas in FindObjectsOfType<Canvas>())
             {
-                if (!canvas.isActiveAndEnabled)
-                    continue;
-                foreach (var graphic in canvas.GetComponentsInChildren<Graphic>())
-                {
-                    if (!graphic.isActiveAndEnabled || !graphic.raycastTarget || hits.Contains(graphic))
-                        continue;
-                    var rect = graphic.GetComponent<RectTransform>();
-                    if (rect == null)
-                        continue;
-                    rect.GetWorldCorners(corners);
-                    Vector2 p = eventData.position;
-                    if (p.x >= Mathf.Min(corners[0].x, corners[2].x) && p.x <= Mathf.Max(corners[0].x, corners[2].x)
-                        && p.y >= Mathf.Min(corners[0].y, corners[2].y) && p.y <= Mathf.Max(corners[0].y, corners[2].y))
-                        hits.Add(graphic);
-                }
+                if (canvas.isActiveAndEnabled)
+                    GraphicRaycaster.CollectHits(canvas, eventData.position, hits);
             }
             // Children in hierarchy order draw later, on top: the last found is the topmost.
             for (int i = hits.Count - 1; i >= 0; --i)

@@ -5,11 +5,29 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
     public struct Scene
     {
         internal Scene(string name) { this.name = name; }
 
         public string name { get; }
+
+        /// <summary>The top-level objects of the scene (those kept with DontDestroyOnLoad belong to no loaded scene).</summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            var roots = new List<GameObject>();
+            if (name == null || name != SceneManager.GetActiveSceneName())
+                return roots.ToArray();
+            foreach (var go in GameObject.SceneObjects())
+                if (!go.m_destroyed && go.transform.parent == null && !go.m_dontDestroyOnLoad)
+                    roots.Add(go);
+            return roots.ToArray();
+        }
     }
 
     public static class SceneManager
@@ -27,6 +45,8 @@ namespace UnityEngine.SceneManagement
             s_pending.Add((sceneName, op));
             return op;
         }
+
+        internal static string GetActiveSceneName() => s_activeScene.name;
 
         internal static void RunPendingLoad()
         {

@@ -1,8 +1,18 @@
 // Stand-in for UnityEngine.UI.Image (the engine is not available here): a UI picture; its color and
-// fades are those of Graphic, and nothing is drawn.
+// fades are those of Graphic, and nothing is drawn; the sprite and the fill amount are kept.
 namespace UnityEngine.UI
 {
     public class Image : Graphic
     {
+        float m_FillAmount = 1f;
+
+        public Sprite sprite { get; set; }
+
+        /// <summary>How much of a filled image shows, from 0 to 1.</summary>
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
     }
 }
