@@ -1,28 +1,7 @@
-using Cysharp.Threading.Tasks;
 using log4net;
 using Zensator;
 using Zensator.Game;
 using Zensator.Network;
-using Zensator.LowPacket;
-using Zensator.Pooling;
-using Zensator.LL;
-using Zensator.Shader;
-using Zensator.UI;
-using Zensator.Quest;
-using Zensator.Social;
-using Zensator.Intrusion;
-using Zensator.Animation;
-using Zensator.DataContainer;
-using Zensator.FilePackManage;
-using Zensator.Cast;
-using Zensator.Weather;
-using Zensator.ContentsFilter;
-using Zensator.Movement;
-using Zensator.RPG;
-using Calrovex.Shader;
-using Calrovex.UI;
-using Calrovex.Surfaces;
-using Calrovex.Reflection;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -30,8 +9,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
-using UnityEngine.Rendering.Universal;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
@@ -44,6 +21,7 @@ namespace Zensator.Game
     /// + 4096 = 4120. Physics sets every bit except Disabled and Immovable, so it includes layers
     /// not named here. There is no [Flags] attribute, so ToString on a composite prints the number.
     /// </summary>
+#if false // duplicate: eCollisionGroupMask in EDefine.cs (CCGM_* members) is the one built and used
     public enum eCollisionGroupMask
     {
         Default = 0,
@@ -62,6 +40,7 @@ namespace Zensator.Game
         GameObject = Host | Hitbox, // 4120
         Physics = ~(Disabled | Immovable), // -24577
     }
+#endif
 
     public delegate void OnTriggerEnterCollisionHandler(JTriggerCollider collider, UnityEngine.Collider collision);
 
