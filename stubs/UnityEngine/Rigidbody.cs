@@ -1,7 +1,7 @@
-// Stand-in for UnityEngine's Rigidbody, ForceMode and RigidbodyConstraints (the engine is not available here): there
-// is no simulation, so a body never moves by itself. A force changes the velocity of a non-kinematic body at once (as
-// one physics step of the given mode would); MoveRotation turns the transform; the centre of mass is the object's
-// position.
+// Stand-in for UnityEngine's Rigidbody, Joint, ForceMode and RigidbodyConstraints (the engine is not available here):
+// there is no simulation, so a body never moves by itself and a joint only names the body it is connected to. A force
+// changes the velocity of a non-kinematic body at once (as one physics step of the given mode would); MoveRotation
+// turns the transform; the centre of mass is the object's position.
 using System;
 
 namespace UnityEngine
@@ -83,5 +83,11 @@ namespace UnityEngine
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
             return v;
         }
+    }
+
+    /// <summary>Links its object's rigidbody to another; nothing is simulated, so it holds nothing together.</summary>
+    public class Joint : Component
+    {
+        public Rigidbody connectedBody { get; set; }
     }
 }
