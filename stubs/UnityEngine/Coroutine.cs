@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Coroutine and yield instructions (the engine is not available here): an IEnumerator run
 // step by step by the frame loop; what it yields says when it resumes (null: next frame; WaitForSeconds; WaitForEndOfFrame;
-// a Coroutine or an AsyncOperation: when done; an IEnumerator runs nested).
+// WaitForFixedUpdate: after the next fixed step; a Coroutine or an AsyncOperation: when done; an IEnumerator runs nested).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,6 +41,8 @@ namespace UnityEngine
             {
                 case WaitForEndOfFrame _:
                     return endOfFramePhase;
+                case WaitForFixedUpdate _:
+                    return false;
                 case WaitForSeconds _:
                     return !endOfFramePhase && Time.time >= m_resumeTime && Time.frameCount >= m_resumeFrame;
                 case Coroutine other:
@@ -51,6 +53,9 @@ namespace UnityEngine
                     return !endOfFramePhase && Time.frameCount >= m_resumeFrame;
             }
         }
+
+        /// <summary>Whether the routine waits for the fixed step that is running.</summary>
+        internal bool IsReadyForFixedStep() => !m_done && m_wait is WaitForFixedUpdate;
 
         /// <summary>Runs the routine up to its next yield (nested IEnumerators run inline, as in the engine).</summary>
         internal void Advance()
@@ -99,7 +104,7 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    /// <summary>Resumes at the next physics step; the frame loop steps once a frame, so that is the next frame.</summary>
+    /// <summary>Resumes after the FixedUpdate calls of the next fixed step.</summary>
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>A background operation (scene or resource load, unload) that completes on the frame loop.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the engine's player loop (the engine is not available here): the host's API to run frames. A frame
-// runs pending Starts, Update, Invoke timers, coroutines, the continuations posted to the main thread's
+// runs pending Starts, the fixed steps that fell due (each: FixedUpdate, then the coroutines waiting for it), Update, Invoke timers, coroutines, the continuations posted to the main thread's
 // SynchronizationContext, LateUpdate, end-of-frame coroutines, then the Destroy calls that fell due, then a pending
 // scene load. Step and every engine callback run under the loop's SynchronizationContext, so what scripts await
 // resumes inside a later Step, on the thread that runs the loop.
@@ -158,6 +158,15 @@ namespace UnityEngine
                 }
             }
 
+            // as many fixed-rate steps as fit in the time passed (none, one or several a frame)
+            while (Time.BeginFixedStep())
+            {
+                CallAll(m => m.FixedUpdate);
+                if (Physics.autoSimulation) Physics.Simulate(Time.fixedDeltaTime);
+                RunFixedCoroutines();
+                Time.EndFixedStep();
+            }
+
             CallAll(m => m.Update);
             RunInvokes();
             RunCoroutines(false);
@@ -196,6 +205,14 @@ namespace UnityEngine
             var snapshot = s_coroutines.ToArray();
             foreach (var co in snapshot)
                 if (co.IsReady(endOfFrame)) co.Advance();
+            s_coroutines.RemoveAll(c => c.m_done);
+        }
+
+        static void RunFixedCoroutines()
+        {
+            var snapshot = s_coroutines.ToArray();
+            foreach (var co in snapshot)
+                if (co.IsReadyForFixedStep()) co.Advance();
             s_coroutines.RemoveAll(c => c.m_done);
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's MonoBehaviour (the engine is not available here): a script component whose Awake,
-// OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and OnApplicationQuit are found by name and called by
-// reflection from the frame loop, as the engine does; coroutines and Invoke run on the same loop.
+// OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy and OnApplicationQuit are found by name and
+// called by reflection from the frame loop, as the engine does; coroutines and Invoke run on the same loop.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -14,7 +14,7 @@ namespace UnityEngine
         /// <summary>The engine messages a script class declares (looked up once per class).</summary>
         internal sealed class Messages
         {
-            public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
+            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
         }
 
         static readonly ConcurrentDictionary<Type, Messages> s_messages = new ConcurrentDictionary<Type, Messages>();
@@ -26,6 +26,7 @@ namespace UnityEngine
                 Awake = FindMessage(t, "Awake"),
                 OnEnable = FindMessage(t, "OnEnable"),
                 Start = FindMessage(t, "Start"),
+                FixedUpdate = FindMessage(t, "FixedUpdate"),
                 Update = FindMessage(t, "Update"),
                 LateUpdate = FindMessage(t, "LateUpdate"),
                 OnDisable = FindMessage(t, "OnDisable"),
