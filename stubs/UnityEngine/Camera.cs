@@ -50,9 +50,9 @@ namespace UnityEngine
 
         int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
-        public float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
+        internal float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
+        internal float nearClipPlane => 0.3f;
+        internal float farClipPlane => 1000f;
 
         float TanHalfFov => Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 

@@ -147,14 +147,6 @@ namespace UnityEngine
         }
     }
 
-    public enum PhysicMaterialCombine
-    {
-        Average = 0,
-        Multiply = 1,
-        Minimum = 2,
-        Maximum = 3
-    }
-
     /// <summary>Friction and bounciness of a surface; the default material has friction 0.6 and no bounce.</summary>
     public class PhysicMaterial : Object
     {
@@ -165,8 +157,6 @@ namespace UnityEngine
         public float dynamicFriction { get; set; } = 0.6f;
         public float staticFriction { get; set; } = 0.6f;
         public float bounciness { get; set; }
-        public PhysicMaterialCombine frictionCombine { get; set; } = PhysicMaterialCombine.Average;
-        public PhysicMaterialCombine bounceCombine { get; set; } = PhysicMaterialCombine.Average;
     }
 
     /// <summary>A physical contact; never made here, since nothing is simulated.</summary>

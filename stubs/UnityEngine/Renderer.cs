@@ -69,8 +69,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class MeshFilter : Component
@@ -109,15 +107,7 @@ namespace UnityEngine
         Vector3[] m_Vertices = new Vector3[0];
         readonly List<int[]> m_SubMeshes = new List<int[]>();
 
-        public Vector3[] vertices
-        {
-            get { return (Vector3[])m_Vertices.Clone(); }
-            set { m_Vertices = value != null ? (Vector3[])value.Clone() : new Vector3[0]; }
-        }
-
         public int subMeshCount => m_SubMeshes.Count;
-
-        public Bounds bounds => TransformedBounds(Matrix4x4.identity);
 
         internal Bounds TransformedBounds(Matrix4x4 matrix)
         {
@@ -166,23 +156,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>One level of detail: the renderers drawn at that level.</summary>
     public struct LOD
     {
-        public float screenRelativeTransitionHeight;
         public Renderer[] renderers;
-
-        public LOD(float screenRelativeTransitionHeight, Renderer[] renderers)
-        {
-            this.screenRelativeTransitionHeight = screenRelativeTransitionHeight;
-            this.renderers = renderers;
-        }
     }
 
+    /// <summary>Levels of detail of an object; a blank group has none.</summary>
     public class LODGroup : Component
     {
         LOD[] m_LODs = new LOD[0];
 
         public LOD[] GetLODs() => (LOD[])m_LODs.Clone();
-        public void SetLODs(LOD[] lods) => m_LODs = lods != null ? (LOD[])lods.Clone() : new LOD[0];
     }
 }
