@@ -102,12 +102,12 @@ namespace Zensator.Game
                 // including the FieldID.
                 var resVal = await JBestWebRequest.PostWebMessage<JNetData_Field>("Field/New", netData);
                 // An empty error string means success.
-                if (resVal.error != "")
+                if (resVal.Result != "")
                 {
                     JLogger.WriteError($"[ERROR] InstantiateFieldAsync");
                     return null;
                 }
-                netData = resVal.res_val;
+                netData = resVal.Value;
             }
             var newGo = UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity, ServerSetting.SceneRoot);
             newGo.SetActive(true);

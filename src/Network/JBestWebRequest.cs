@@ -101,7 +101,7 @@ namespace Zensator.Network
             return JWebBase.ParseWebResponse(response);
         }
 
-        public async static Task<(string, T)> SendWebMessage<T>(eWebRequestMethod method_type,
+        public async static Task<(string Result, T Value)> SendWebMessage<T>(eWebRequestMethod method_type,
                                                                  string method_name,
                                                                  params string[] parameters)
         {
@@ -109,7 +109,7 @@ namespace Zensator.Network
             return JWebBase.ParseWebResponse<T>(response);
         }
 
-        public async static Task<(string, T)> SendWebMessage<T>(eWebRequestMethod method_type,
+        public async static Task<(string Result, T Value)> SendWebMessage<T>(eWebRequestMethod method_type,
                                                                 string method_name,
                                                                 object json)
         {
@@ -135,13 +135,13 @@ namespace Zensator.Network
             return response;
         }
 
-        public async static Task<(string, T)> GetWebMessage<T>(string method_name, params string[] parameters) where T : class
+        public async static Task<(string Result, T Value)> GetWebMessage<T>(string method_name, params string[] parameters) where T : class
         {
             var response = await SendWebMessage<T>(eWebRequestMethod.Get, method_name, parameters);
             return response;
         }
 
-        public async static Task<(string, T)> GetWebMessage<T>(string method_name, object json) where T : class
+        public async static Task<(string Result, T Value)> GetWebMessage<T>(string method_name, object json) where T : class
         {
             var response = await SendWebMessage<T>(eWebRequestMethod.Get, method_name, json);
             return response;
@@ -167,18 +167,18 @@ namespace Zensator.Network
 
             return await Send(req);
         }
-        public async static Task<(string, T)> PostWebMessage<T>(string method_name, object json)
+        public async static Task<(string Result, T Value)> PostWebMessage<T>(string method_name, object json)
         {
             return JWebBase.ParseWebResponse<T>(await PostWebMessageText(method_name, json, null));
         }
 
-        public async static Task<(string, T)> PostWebMessage<T>(string method_name, params string[] parameters)
+        public async static Task<(string Result, T Value)> PostWebMessage<T>(string method_name, params string[] parameters)
         {
             var response = await PostWebMessageText(method_name, null, parameters);
             return JWebBase.ParseWebResponse<T>(response);
         }
 
-        public async static Task<(string, T)> PostWebMessage<T>(string method_name, Action<HTTPRequest> request)
+        public async static Task<(string Result, T Value)> PostWebMessage<T>(string method_name, Action<HTTPRequest> request)
         {
             var response = await PostWebMessageText(method_name, null, null, request);
             return JWebBase.ParseWebResponse<T>(response);
