@@ -526,6 +526,14 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// True when the layer (an index 0 to 31) is one of the mask's layers.
+    /// </summary>
+    public static bool Contains(this LayerMask mask, int layer)
+    {
+        return (mask.value & (1 << layer)) != 0;
+    }
+
+    /// <summary>
     /// The first component of the GameObject that is a T (a class or an interface), or null.
     /// </summary>
     public static T GetComponentForType<T>(this GameObject gameObject) where T : class

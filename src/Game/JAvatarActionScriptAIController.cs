@@ -267,6 +267,16 @@ namespace Zensator.Game
                 ToggleObstacle(false);
         }
 
+        /// <summary>
+        /// An avatar that generates an obstacle (GenerateObstacle) is either a fixed obstacle that
+        /// other agents steer around (true) or a moving agent itself (false).
+        /// </summary>
+        protected void ToggleObstacle(bool isObstacle)
+        {
+            if (null != PathFinder)
+                PathFinder.RVOController.locked = isObstacle;
+        }
+
         //타겟 바꾸기 (여기만 치면 프로세스 컨트롤 변환.) 
         public  void ChangeTargetID(long targetID, long processID, bool bSend = true)
         {            
@@ -2993,7 +3003,7 @@ namespace Zensator.Game
 
 
                 // 90도 ~ -90도를 기준으로 선택한다.
-                float startAngle = aiActionChart.MoveType == eAIWaitWalkMoveType.COUNTER_CLOCKWISE ? 90 : -90;
+                float startAngle = aiActionChart.MoveType == eActionScriptAIAttackWailWalkType.C9AIAWWT_LEFT ? 90 : -90;
                 startAngle += JUtil.RandomRange(-90f, 90f);
 
                 vecTargetPositionToThis = vecTargetPositionToThis.RotateY(startAngle);
@@ -3429,7 +3439,7 @@ namespace Zensator.Game
         private  void runAIActionChart(C9AIActionChart_Evasion aiActionChart)
         {
             // With animation timing, movement applies only within the chart's move-speed frames.
-            if (eActionScriptSpeedApplyTimeType.Animation == aiActionChart.ApplyMoveTimeType && false == JUtil.InRangeFrame(ActiveActionChart.Movement.FrameMoveSpeedStartFrame, ActiveActionChart.Movement.FrameMoveSpeedEndFrame, AvatarAnimator.CurrentFrame))
+            if (eActionScriptMoveApplyType.SetActionFrame == aiActionChart.ApplyMoveTimeType && false == JUtil.InRangeFrame(ActiveActionChart.Movement.FrameMoveSpeedStartFrame, ActiveActionChart.Movement.FrameMoveSpeedEndFrame, AvatarAnimator.CurrentFrame))
             {
                 return;
             }

@@ -169,7 +169,7 @@ namespace Zensator.Game
 					if (target.IsSuperArmorSituation(bBreakSemi: false, bAttackerIsAI: true))
 					{
 						stunResult = 2;
-						target.ChangeActionChart("STUN", bResetCommand: true, eChangeActionPriority.Stun);
+						target.ChangeActionChart("STUN");
 						target.SetActionStatus(eAvatarActionStatus.Stun);
 					}
 					JEventHandler.ExecuteNetworkEvent(JGameEvents.OnProcessEngineParam2Type_SetStunValue, target.AvatarGuid, stunResult, fStunTime);
@@ -787,7 +787,7 @@ namespace Zensator.Game
 										hookTarget.Position = position;
 									}
 									hookTarget.AvatarStatus.DamageState = eAvatarDamageState.KNOCKDOWN;
-									hookTarget.ChangeActionChart(throwChart, bResetCommand: true, eChangeActionPriority.HookThrow);
+									hookTarget.ChangeActionChart(throwChart);
 									if (hookReturnEvent != null)
 									{
 										hookTarget.AvatarLocomotion.JumpState.FallVelocity = hookReturnEvent.FallVelocity;

@@ -562,7 +562,7 @@ namespace Zensator.Game
             if (!JEngineBase.IsNetServer && GameClientRoot.GameDebugSetting.DrawGizmo)
             {
                 DrawDebugOption.Reset();
-                var iFrameEventCount = ActiveActionChart.FrameEvents.Length;
+                var iFrameEventCount = ActiveActionChart.FrameEvents.Count;
                 for (var i = 0; i < iFrameEventCount; ++i)
                 {
                     var pActionFrameEvent = ActiveActionChart.FrameEvents[i];

@@ -15,7 +15,7 @@ namespace Zensator.Game
         public JAvatarActionScriptController AttackAllCharacterByHook(JActionFrameEventAttackHook pFrameEventAttackHook, C9HookElement pElement, bool bHookBigBos)
         {
             this._attackDamageTargetList.Clear();
-            this.m_AttackHitType = 0;
+            m_AttackHitType = 0;
             Vector3 previousElementDirection = Vector3.zero;
             Vector3 stretchVector = Vector3.zero;
             bool bStretch = false;
@@ -107,7 +107,7 @@ namespace Zensator.Game
 
         public void SetHookReturnbyCharacterID(long uidCharacterID, JActionFrameEventHookReturn pFrameEventHookReturn)
         {
-            foreach (C9HookElement item in this.m_lstHookElement)
+            foreach (C9HookElement item in m_lstHookElement)
             {
                 // Only hook elements from this attacker that are not already returning are
                 // switched. Return time is the distance divided by the current speed, for example
@@ -254,7 +254,7 @@ namespace Zensator.Game
             physicsElement.DecreaseHP(1);
             if (physicsElement.IsBreak() && physicsElement.m_pObjectScene.GetEventType() == C9ObjectEventType.COET_BREAKABLE)
             {
-                this.DestroyObjectScene(dwObjectId, fYRotation);
+                DestroyObjectScene(dwObjectId, fYRotation);
                 if (base.HasControlAuthority)
                 {
                     JEventHandler.ExecuteNetworkEvent(JGameEvents.OnNetWorkSendServerType_DestroyPhysics_Object, dwObjectId, physicsElement.m_pObjectScene.LocalPosition);
@@ -301,7 +301,7 @@ namespace Zensator.Game
 
         public void AttackContectCharacterKnockDown(JAvatarActionScriptController pPullingCharacter)
         {
-            if (pPullingCharacter.AvatarStatus.DamageStatus.m_KnockDownOtherType == eAvatarKnockDownOtherType.None || pPullingCharacter.AvatarRenderer == null || pPullingCharacter.ActionState.m_LastAttackingMeCharacterID == 0L)
+            if (pPullingCharacter.AvatarStatus.DamageStatus.m_KnockDownOtherType == eAvatarKnockDownTargetType.None || pPullingCharacter.AvatarRenderer == null || pPullingCharacter.ActionState.m_LastAttackingMeCharacterID == 0L)
             {
                 return;
             }
@@ -697,13 +697,13 @@ namespace Zensator.Game
             // are recorded only for player attackers or attackers controlled here.
             if (attacker.IsPlayerObjectType || attacker.HasControlAuthority)
             {
-                if (!this.IsFrontSide(attacker, this))
+                if (!IsFrontSide(attacker, this))
                 {
-                    JBitMask.SetMask(ref this.m_AttackHitType, 1);
+                    JBitMask.SetMask(ref m_AttackHitType, 1);
                 }
                 if (this.AvatarStatus.DamageState == eAvatarDamageState.KNOCKDOWN)
                 {
-                    JBitMask.SetMask(ref this.m_AttackHitType, 2);
+                    JBitMask.SetMask(ref m_AttackHitType, 2);
                 }
             }
         }

@@ -798,7 +798,7 @@ namespace Zensator.Game
 
         private void executeActionBranch_Movement(JActionBranch actionBranch)
         {
-            if (actionBranch.Output.MoveDirection != eActionChartBranch_InputFlag.None)
+            if (actionBranch.Output.MoveDirection != eActionScriptMoveDirection.None)
             {
                 float angle = ClientCamera.FindDirectionAngle(actionBranch.Output.MoveDirection);
 

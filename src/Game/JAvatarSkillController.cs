@@ -207,7 +207,7 @@ namespace Zensator.Game
             if (!JMessageManager.IsNetwork())
             {
                 int dwCoolTimeRate = Avatar.NetData.InstanceInfo.Skill_CoolTimeRate;
-                List<JDataInfo_Skill> skills = JGameDataInfoManager.GetDataInfos<JDataInfo_Skill>(eDataInfoType.Skill);
+                IEnumerable<JDataInfo_Skill> skills = JGameDataInfoManager.GetDataInfos<JDataInfo_Skill>(eDataInfoType.Skill);
                 foreach (var skill in skills)
                 {
                     AddLearnSkill(skill, pClassInfo.Key, dwCoolTimeRate);

@@ -26,6 +26,14 @@ namespace Zensator.Game
         }
 
         /// <summary>
+        /// A copy of the row that shares its lists and other referenced objects.
+        /// </summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        /// <summary>
         /// False when the row breaks a rule of its table; the row logs the reason.
         /// </summary>
         public virtual bool CheckValidation()

@@ -243,7 +243,7 @@ namespace Zensator.Game
         #region Binary (.jbt)
         /// <summary>
         /// Writes the whole manager (every field that is not [NonSerialized], see
-        /// JDataInfoBinary) to filename, creating its folder.
+        /// JNewSerialization) to filename, creating its folder.
         /// </summary>
         public void WriteAllBinaryDataInfos(string filename)
         {
@@ -256,7 +256,7 @@ namespace Zensator.Game
             using (var stream = File.Create(filename))
             using (var writer = new BinaryWriter(stream))
             {
-                JDataInfoBinary.Write(writer, this);
+                JNewSerialization.Serialize(writer, this);
             }
         }
 
@@ -269,7 +269,7 @@ namespace Zensator.Game
             using (var stream = File.OpenRead(filename))
             using (var reader = new BinaryReader(stream))
             {
-                return JDataInfoBinary.Read(reader);
+                return JNewSerialization.Deserialize(reader);
             }
         }
         #endregion

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zensator.Network;
 using UnityEngine;
 
@@ -39,6 +40,27 @@ namespace Zensator.Game
         public void Reset()
         {
             FieldObjectID = JUtil.CreateUniqueId(200000000);
+        }
+
+        /// <summary>
+        /// Guids of the avatars in this object's field whose bounds touch this object's bounds.
+        /// </summary>
+        public List<long> GetCollideCharacterIDList()
+        {
+            var ids = new List<long>();
+            if (null == CurrentField)
+                return ids;
+
+            Bounds bound = WorldBound;
+            foreach (JAvatar avatar in CurrentField.Avatars)
+            {
+                Bounds other = avatar.WorldBound;
+                if (bound.min.x <= other.max.x && other.min.x <= bound.max.x &&
+                    bound.min.y <= other.max.y && other.min.y <= bound.max.y &&
+                    bound.min.z <= other.max.z && other.min.z <= bound.max.z)
+                    ids.Add(avatar.Guid);
+            }
+            return ids;
         }
         #endregion
     }

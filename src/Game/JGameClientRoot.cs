@@ -232,7 +232,8 @@ namespace Zensator.Game
 
         public virtual JUser NewUser(JNetData_User netUser = null)
         {
-            JEntity.NewDefaultEntity(out JGameUser user, this);
+            JGameUser user = null;
+            JEntity.NewDefaultEntity(ref user, this);
             user.NetData = netUser;
             // A user created without an app instance builds its own game instance.
             if (null == user.AppInstance)
@@ -244,7 +245,8 @@ namespace Zensator.Game
 
         public override JUser NewUser(JNetData_UserBase netUser = null, JAppInstance appInstance = null)
         {
-            JEntity.NewDefaultEntity(out JGameUser user, this);
+            JGameUser user = null;
+            JEntity.NewDefaultEntity(ref user, this);
             // A net user of another type becomes null NetData instead of throwing.
             user.NetData = netUser as JNetData_User;
             user.AppInstance = appInstance;

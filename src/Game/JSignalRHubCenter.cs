@@ -152,13 +152,13 @@ namespace Zensator.Game
         public void OnRecvMessage(string sender, string msgType, string message)
         {
             UnityEngine.Debug.Log($"On '<color=green>Send</color>': '<color=yellow>{message}</color>'");
-            JEventHandler.ExecuteEvent("OnSignalR_RecvMessage", sender, msgType, message);
+            JEventHandler.ExecuteEvent("OnSignalR_RecvMessage", new object[] { sender, msgType, message });
         }
 
         public void OnGroupMessage(string sender, string msgType, string message)
         {
             UnityEngine.Debug.Log($"On '<color=green>Send</color>': '<color=yellow>{message}</color>'");
-            JEventHandler.ExecuteEvent("OnSignalR_GroupMessage", sender, msgType, message);
+            JEventHandler.ExecuteEvent("OnSignalR_GroupMessage", new object[] { sender, msgType, message });
         }
         
         /// <summary>

@@ -46,7 +46,7 @@ namespace Zensator.Game
         public void SetupIndicators(JAvatar avatar)
         {
             //넷유닛이 아니고, auth가 아닌애들은 
-            if (avatar.NetRole < eRole.auth_proxy)
+            if (avatar.NetRole < eNetRole.AutonomousProxy)
             {
                 return;
             }

@@ -1,4 +1,5 @@
 using BestHTTP;
+using System.Linq;
 using Zensator.Network;
 using UnityEngine;
 

@@ -9,40 +9,45 @@ using System.Runtime.CompilerServices;
 namespace Zensator.Game
 {
     /// <summary>
-    /// The binary table file (.jbt) of JDataInfoManager: an object graph dump in the manner of the
-    /// runtime's binary formatter, which keeps every instance field that is not [NonSerialized]
-    /// (public or not) and shares objects that are referenced twice.
-    /// - File: "JBT1", then the root object.
+    /// Object graph dump in the manner of the runtime's binary formatter: it keeps every instance
+    /// field that is not [NonSerialized] (public or not) and objects referenced twice come back
+    /// shared, so Deserialize gives a deep copy of what Serialize was given. Used for the binary
+    /// table file (.jbt) of JDataInfoManager and for JObjectGroup.Clone.
+    /// - Stream: "JNS1", then the root object.
     /// - Values of primitive, string, enum, DateTime or struct fields are written in place
     ///   (a struct as its fields). Everything else starts with a byte: 0 null, 1 an object
     ///   written before (its int number), 2 a new object: its type, then arrays their rank,
     ///   lengths and elements, dictionaries their count and pairs, lists their count and items,
     ///   other objects their fields.
-    /// - A type is written once as its assembly-qualified name and its field names, later as its
-    ///   number. Each object's fields go with their names and are matched by name when read: a
-    ///   field added since the file was written keeps its initial value, a field that no longer
-    ///   exists makes the file unreadable (write it again). Unity objects and delegates are
-    ///   written as null.
+    /// - A type is written once as its assembly-qualified name, later as its number. Each object's
+    ///   fields go with their names and are matched by name when read: a field added since the
+    ///   data was written keeps its initial value, a field that no longer exists makes the data
+    ///   unreadable (write it again).
+    /// - Unity objects (GameObjects, components, assets) and delegates cannot be copied this way
+    ///   and are written as null.
     /// </summary>
-    public static class JDataInfoBinary
+    public static class JNewSerialization
     {
-        private const string xMagic = "JBT1";
+        private const string xMagic = "JNS1";
 
         private const byte xNull = 0;
         private const byte xReference = 1;
         private const byte xObject = 2;
 
-        public static void Write(BinaryWriter writer, object root)
+        public static void Serialize(BinaryWriter writer, object root)
         {
             writer.Write(xMagic);
             new Writer(writer).WriteObject(root);
         }
 
-        public static object Read(BinaryReader reader)
+        /// <summary>
+        /// A new object graph read from what Serialize wrote.
+        /// </summary>
+        public static object Deserialize(BinaryReader reader)
         {
             if (reader.ReadString() != xMagic)
             {
-                throw new InvalidDataException("[JDataInfoBinary] Not a data table file");
+                throw new InvalidDataException("[JNewSerialization] Not a serialized object graph");
             }
             return new Reader(reader).ReadObject();
         }
@@ -312,7 +317,7 @@ namespace Zensator.Game
                 }
                 if (tag != xObject)
                 {
-                    throw new InvalidDataException("[JDataInfoBinary] Broken data table file");
+                    throw new InvalidDataException("[JNewSerialization] Broken object graph");
                 }
 
                 var type = readType();
@@ -399,7 +404,7 @@ namespace Zensator.Game
                 var type = Type.GetType(name) ?? findType(name);
                 if (type == null)
                 {
-                    throw new InvalidDataException("[JDataInfoBinary] Unknown type in data table file: " + name);
+                    throw new InvalidDataException("[JNewSerialization] Unknown type in serialized data: " + name);
                 }
                 _types.Add(type);
                 return type;
@@ -445,7 +450,7 @@ namespace Zensator.Game
                     string name = _reader.ReadString();
                     if (!fields.TryGetValue(name, out FieldInfo field))
                     {
-                        throw new InvalidDataException("[JDataInfoBinary] " + type.Name + " has no field " + name + "; write the data table file again");
+                        throw new InvalidDataException("[JNewSerialization] " + type.Name + " has no field " + name + "; write the data again");
                     }
                     field.SetValue(obj, ReadValue(field.FieldType));
                 }
