@@ -277,7 +277,7 @@ namespace Zensator
         /// Resets the frame counters and records clip timing. nBlendTime is a frame count,
         /// converted to time at the resolved frame rate. The method always returns true.
         /// </summary>
-        public bool ChangeAnimation(string statename, int nBlendTime, int layer)
+        public bool ChangeAnimation(string statename, int nBlendTime, int layer = 0)
         {
             m_nPreAnimationFrame = 0;
             _currentFrame = 0.0f;

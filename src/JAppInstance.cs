@@ -13,6 +13,11 @@ namespace Zensator
     {
         public static JAppInstance ClientInstance;
 
+        // The process-wide network flags, for the app instance and its subclasses.
+        public bool IsNetClient => JEngineBase.IsNetClient;
+        public bool IsNetSyncEvent => JEngineBase.IsNetSyncEvent;
+        public bool IsNetSyncSnapshot => JEngineBase.IsNetSyncSnapshot;
+
         [SerializeField] protected JScene _activeScene;
         public override JScene ActiveScene
         {

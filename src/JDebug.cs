@@ -48,5 +48,13 @@ namespace Zensator
         {
             Debug.LogWarning("[MessageBox:" + type + "] " + message);
         }
+
+        /// <summary>
+        /// A message box with a caption; logged as "[MessageBox:type] caption: message".
+        /// </summary>
+        public static void ShowMessageBox(string message, string caption, eMessageBoxType type)
+        {
+            Debug.LogWarning("[MessageBox:" + type + "] " + caption + ": " + message);
+        }
     }
 }

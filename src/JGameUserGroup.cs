@@ -35,7 +35,7 @@ namespace Zensator
 
             return false;
         }
-        public virtual bool Remove(JUser user, bool destory)
+        public virtual bool Remove(JUser user, bool destory = true)
         {
             if (user != null)
             {

@@ -37,6 +37,15 @@ namespace Zensator
             return Interlocked.Increment(ref _uniqueIndex);
         }
 
+        /// <summary>
+        /// Next id of this process counted from baseId, for ids kept in a range of their own
+        /// (field objects start at 200000000).
+        /// </summary>
+        public static long CreateUniqueId(long baseId)
+        {
+            return baseId + CreateUniqueId();
+        }
+
         private static int _uniqueIndex32;
 
         /// <summary>
@@ -496,11 +505,13 @@ namespace Zensator
         }
 
         /// <summary>
-        /// Reads JSON into an object shaped like the anonymous-type sample (new { Id = 0L }).
+        /// Reads JSON into an object shaped like the anonymous-type sample (new { Id = 0L }). JSON
+        /// given as an object (already parsed) is written out and read again.
         /// </summary>
-        public static T FromJsonAnonymousType<T>(string json, T anonymousTypeObject)
+        public static T FromJsonAnonymousType<T>(object json, T anonymousTypeObject)
         {
-            return JsonConvert.DeserializeAnonymousType(json, anonymousTypeObject, _jsonSettings);
+            var text = json as string ?? ToJson(json);
+            return JsonConvert.DeserializeAnonymousType(text, anonymousTypeObject, _jsonSettings);
         }
 
         /// <summary>
@@ -586,6 +597,14 @@ namespace Zensator
         /// <summary>
         /// Destroys every child GameObject of parent, at the end of the frame or at once.
         /// </summary>
+        public static void DestroyAllChildren(GameObject parent, bool immediate = false)
+        {
+            if (null != parent)
+            {
+                DestroyAllChildren(parent.transform, immediate);
+            }
+        }
+
         public static void DestroyAllChildren(Transform parent, bool immediate = false)
         {
             if (null == parent)
@@ -661,12 +680,25 @@ namespace Zensator
             }
         }
 
+        public static void SetParent(GameObject parent, GameObject child, bool resetTransform = false)
+        {
+            SetParent(null == parent ? null : parent.transform, child, resetTransform);
+        }
+
         public static void SetParent(Transform parent, GameObject child, bool resetTransform = false)
         {
             if (null != child)
             {
                 SetParent(parent, child.transform, resetTransform);
             }
+        }
+
+        /// <summary>
+        /// SetLayer by the layer's name.
+        /// </summary>
+        public static void SetLayer(GameObject go, string layerName)
+        {
+            SetLayer(go, LayerMask.NameToLayer(layerName));
         }
 
         /// <summary>
@@ -837,6 +869,15 @@ namespace Zensator
         public static float FrameToTime(int frame, float frameRate = DefaultFrameRate)
         {
             return frame / frameRate;
+        }
+
+        /// <summary>
+        /// Frames (with fraction) taken by time seconds at frameRate frames per second (0.5
+        /// seconds at 30 fps is 15).
+        /// </summary>
+        public static float TimeToFrame(float time, float frameRate = DefaultFrameRate)
+        {
+            return time * frameRate;
         }
     }
 }

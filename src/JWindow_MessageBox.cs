@@ -25,6 +25,14 @@ namespace Zensator
         /// <summary>
         /// eMessageBoxType.None shows no button at all, so such a box stays until code closes it.
         /// </summary>
+        /// <summary>
+        /// Shows a new message box through the window manager, with no answer awaited.
+        /// </summary>
+        public static void Open(eMessageBoxType type, string message)
+        {
+            JWindowManager.Instance.ShowMessageBox(type, message, null);
+        }
+
         public void SetMessage(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
         {
             MessageText.text = message;

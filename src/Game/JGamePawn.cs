@@ -160,6 +160,27 @@ namespace Zensator.Game
         public virtual int LastInputSequenceNumber { get; set; }
 
         /// <summary>
+        /// Casts the ray against the pawn's own solid colliders (those under it, triggers left
+        /// out). hitPoint is the nearest hit within maxDistance.
+        /// </summary>
+        public virtual bool Raycast(Ray ray, float maxDistance, out Vector3 hitPoint)
+        {
+            hitPoint = Vector3.zero;
+            float nearest = float.MaxValue;
+            bool hit = false;
+            foreach (var hitInfo in Physics.RaycastAll(ray, maxDistance, ~0, QueryTriggerInteraction.Ignore))
+            {
+                if (hitInfo.distance < nearest && hitInfo.collider.GetComponentInParent<JGamePawn>() == this)
+                {
+                    nearest = hitInfo.distance;
+                    hitPoint = hitInfo.point;
+                    hit = true;
+                }
+            }
+            return hit;
+        }
+
+        /// <summary>
         /// Distance between the two pawns' positions on the ground plane.
         /// </summary>
         public virtual float DistanceXZ(JGamePawn target)

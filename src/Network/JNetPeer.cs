@@ -112,6 +112,20 @@ namespace Zensator.Network
         }
 
         /// <summary>
+        /// Sends a message named by a string (JNetMessage.MakeSimple) with the arguments in the
+        /// JSerialization format.
+        /// </summary>
+        public eNetSendResult SendSimpleMessage(string id, params object[] args)
+        {
+            return SendMessage(JNetMessage.MakeSimple(id, args));
+        }
+
+        public eNetSendResult SendSimpleMessage(string id, Action<BinaryWriter> fun_write)
+        {
+            return SendMessage(JNetMessage.MakeSimple(id, fun_write));
+        }
+
+        /// <summary>
         /// Sends to every sub-connection except one (null excepts none).
         /// </summary>
         public void Broadcast(JNetMessage message, JNetPeer except)
