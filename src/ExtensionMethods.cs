@@ -488,6 +488,19 @@ public static class ExtensionMethods
         return Quaternion.Euler(0f, 0f, radians * Mathf.Rad2Deg) * v;
     }
 
+    public static float Distance(this Vector3 a, Vector3 b)
+    {
+        return Vector3.Distance(a, b);
+    }
+
+    /// <summary>
+    /// Reflects the vector in place off a surface with this normal (the C9 vector's Reflect).
+    /// </summary>
+    public static void Reflect(this ref Vector3 v, Vector3 normal)
+    {
+        v = Vector3.Reflect(v, normal);
+    }
+
     /// <summary>
     /// The rotation of these Euler angles in degrees.
     /// </summary>

@@ -311,7 +311,7 @@ namespace Zensator.Game
             base.OnDisable();
         }
         /// <summary>Server Use Only (from ServerSystem packets)</summary>
-        public void InitNetData(JNetData_Avatar netAvatar, JNetData_SkillInventory skillInventory, JNetData_ItemInventory itemInventory, JNetData_QuickSlot[] netQuickSlots)
+        public void InitNetData(JNetData_Avatar netAvatar, JNetData_SkillInventory skillInventory, JNetData_ItemInventory itemInventory, JNetData_QuickSlot[] netQuickSlots = null)
         {
             // The inventories and quick slots are assigned before SetNetData, so handlers of the
             // change and of OnAvatarNetDataChanged already see them.

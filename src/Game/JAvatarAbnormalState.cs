@@ -103,7 +103,7 @@ namespace Zensator.Game
         /// bDoApply false reverts the effect. bContinueSet is forwarded to ApplyProcessClient.
         /// iDamage is read only by ABS_HP.
         /// </summary>
-        public void Apply(bool bDoApply, bool bContinueSet, int iDamage)
+        public void Apply(bool bDoApply = true, bool bContinueSet = false, int iDamage = 0)
         {
             if (TargetAvatar == null)
                 return;
@@ -669,7 +669,7 @@ namespace Zensator.Game
         /// <summary>
         /// Handles client-side state effects. Apply passes RemainTime as the duration.
         /// </summary>
-        public void ApplyProcessClient(float duration, bool bDoApply, bool bContinueSet)
+        public void ApplyProcessClient(float duration, bool bDoApply = true, bool bContinueSet = false)
         {
             if (TargetAvatar == null)
                 return;

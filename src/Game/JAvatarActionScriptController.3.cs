@@ -291,7 +291,7 @@ namespace Zensator.Game
 		/// bAttackGMK before the dead, invincible and team checks, so those checks never apply to
 		/// it.
 		/// </summary>
-		public bool IsAttackable(JAvatarActionScriptController targetControl, eActionTargetType attackTargetType, bool bAttackGMK = false, bool bChackAlreadyTarget = false)
+		public bool IsAttackable(JAvatarActionScriptController targetControl, eActionTargetType attackTargetType = eActionTargetType.Enemy, bool bAttackGMK = false, bool bChackAlreadyTarget = false)
 		{
 			if (null == targetControl)
 			{

@@ -376,7 +376,7 @@ namespace Zensator.Game
             {
                 if (Avatar != null)
                 {
-                    CollisionDetector.SetRotationCalcEnable(isEnable: true);
+                    CollisionDetector.SetRotationCalcEnable(true);
                     CollisionDetector.ReSetCharacterCollisionType();
                 }
 
@@ -429,7 +429,7 @@ namespace Zensator.Game
                 {
                     AvatarLocomotion.BodyState.DamageVelocity = 0f;
                     AvatarLocomotion.BodyState.DamageAcceleration = 0f;
-                    ChangeActionChart("STUN", overlap: true, 10);
+                    ChangeActionChart("STUN", true, 10);
                 }
             }
             else
@@ -442,11 +442,11 @@ namespace Zensator.Game
                     // another chart, it blends in over 10.
                     if (ActiveActionChart.ActionName == "STUN")
                     {
-                        ChangeActionChart("STUN", overlap: true, 0);
+                        ChangeActionChart("STUN", true, 0);
                     }
                     else
                     {
-                        ChangeActionChart("STUN", overlap: true, 10);
+                        ChangeActionChart("STUN", true, 10);
                     }
                 }
 
@@ -475,7 +475,7 @@ namespace Zensator.Game
             float num = Mathf.Atan2(0f - wallContactNormal.x, wallContactNormal.z);
             AvatarLocomotion.RotationY = num;
             AvatarStatus.DamageState = eAvatarDamageState.WALLSTUN;
-            ChangeActionChart("DAMAGE_RIGID", overlap: true, 5);
+            ChangeActionChart("DAMAGE_RIGID", true, 5);
         }
 
         protected void updateDamage_WallStun()
@@ -492,7 +492,7 @@ namespace Zensator.Game
                 if (AvatarStatus.FlyState.m_bFlyWallBounded)
                 {
                     AvatarStatus.DamageState = eAvatarDamageState.KNOCKDOWN;
-                    ChangeActionChart("DAMAGE_THROW2_A", overlap: true, 10);
+                    ChangeActionChart("DAMAGE_THROW2_A", true, 10);
                     // d += 2(-d·n)n reflects the damage direction off the wall plane. For example,
                     // d=(1,0,0) against n=(-1,0,0) becomes (-1,0,0).
                     AvatarLocomotion.BodyState.DamageDirection += 2f * Vector3.Dot(-AvatarLocomotion.BodyState.DamageDirection, CollisionDetector.GetWallContactNormal()) * CollisionDetector.GetWallContactNormal();
@@ -506,12 +506,12 @@ namespace Zensator.Game
                 else
                 {
                     AvatarStatus.DamageState = eAvatarDamageState.NONE;
-                    ChangeActionChart("WAIT", overlap: true, 10);
+                    ChangeActionChart("WAIT", true, 10);
                 }
             }
             else if (AvatarAnimator.GetAnimationInfo().m_bAnimationEnd)
             {
-                ChangeActionChart("DAMAGE_RIGID", overlap: true, 5);
+                ChangeActionChart("DAMAGE_RIGID", true, 5);
             }
         }
 
@@ -536,12 +536,12 @@ namespace Zensator.Game
             {
                 num = 20;
                 AvatarStatus.DamageState = eAvatarDamageState.NONE;
-                ChangeActionChart("WAIT", overlap: true, num);
+                ChangeActionChart("WAIT", true, num);
             }
             else if (AvatarAnimator.GetAnimationInfo().m_bAnimationEnd)
             {
                 num = 20;
-                ChangeActionChart("DAMAGE_RIGID", overlap: true, num);
+                ChangeActionChart("DAMAGE_RIGID", true, num);
             }
         }
 
@@ -568,7 +568,7 @@ namespace Zensator.Game
                 JActionChart jActionChart = FindActionChart((uiActionCode == 0) ? JGameUtil.ComputeHashCode("DEAD_DOWN") : uiActionCode);
                 if (jActionChart != null)
                 {
-                    ChangeActionChart(jActionChart, overlap: true, 0);
+                    ChangeActionChart(jActionChart, true, 0);
                     AvatarStatus.DamageState = eAvatarDamageState.DEAD;
                 }
                 else
@@ -601,7 +601,7 @@ namespace Zensator.Game
                         }
                     }
 
-                    AvatarRenderer.SetDisableRenderSelfShadow(disable: true);
+                    AvatarRenderer.SetDisableRenderSelfShadow(true);
                     AvatarStatus.DamageState = eAvatarDamageState.KNOCKDOWN;
                 }
             }
@@ -610,7 +610,7 @@ namespace Zensator.Game
             {
                 AvatarRenderer.SetAnimationFreeze(bFreeze: false);
                 AvatarRenderer.SetIceRate(0f);
-                AvatarRenderer.SetRenderVelocity(bEnable: false);
+                AvatarRenderer.SetRenderVelocity(false);
             }
 
             // A child avatar removes itself from its parent's list, so the parent does not track a
@@ -848,7 +848,7 @@ namespace Zensator.Game
             {
                 Color lineColor = new Color(1f, 1f, 1f);
                 Vector3 screenMoveSpeed = new Vector3(0f, 0f, 0f);
-                AvatarRenderer.SetOnRenderOutline(lineColor, 0.1f, screenMoveSpeed, bScreenEffect: true, 2f);
+                AvatarRenderer.SetOnRenderOutline(lineColor, 0.1f, screenMoveSpeed, true, 2f);
             }
         }
 

@@ -194,7 +194,7 @@ namespace Zensator.Game
             NetworkData.m_bControlPlayerInterpolationPos = false;
             NetworkData.m_fUpdatePlayerTime = 0.0f;
         }
-        public void SetNetworkInterpolationPos(Vector3 vecPosition, float fRotation, int uiActionCode, bool bSetPos, bool bSetRot)
+        public void SetNetworkInterpolationPos(Vector3 vecPosition, float fRotation, int uiActionCode, bool bSetPos = true, bool bSetRot = true)
         {
             if (null == Avatar.NetMoveInterpolation)
                 Avatar.NetMoveInterpolation = JNetMoveInterpolation.Make(gameObject, JNetMoveInterpolation.eInterpolationType.Time, JNetMoveInterpolation.eRotationType.Quaternion, true);
@@ -754,7 +754,7 @@ namespace Zensator.Game
                 JFieldScene.ClientInstance.FindAvatarActionScriptController(ActionGrab.SourceAvatarID);
             }
         }
-        public void ThrowGrabbedAvatar(int grabAvatarIndex, JActionFrameEventThrow frameEventThrow, bool netSend, JAvatarActionScriptController detachAvatar, Matrix4x4? pMatCatchBone)
+        public void ThrowGrabbedAvatar(int grabAvatarIndex, JActionFrameEventThrow frameEventThrow = null, bool netSend = true, JAvatarActionScriptController detachAvatar = null, Matrix4x4? pMatCatchBone = null)
         {
         }
         public void UpdateGrab()

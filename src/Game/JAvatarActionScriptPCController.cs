@@ -732,7 +732,7 @@ namespace Zensator.Game
             JAvatar targetAvatar = null;
 
             // 에너미 중에서 카메라 히트 표적 찾는다
-            bool bHit = physics.RaycastShotTarget(Avatar, _shotRay, eActionTargetType.Enemy, maxDistance: 100.0f, usingShotTargetSkill: false, ignoreUntargetable: false, ref PCActionState.m_vecCrossHairLockPoint, ref targetAvatar, ref targetGamePawn);
+            bool bHit = physics.RaycastShotTarget(Avatar, _shotRay, eActionTargetType.Enemy, maxDistance: 100.0f, attackableGMK: false, exclusionInvinsibleCharacter: false, ref PCActionState.m_vecCrossHairLockPoint, ref targetAvatar, ref targetGamePawn);
 
             float distance = ActionState.m_fAttackBowShootRange;
             distance += distance * NetData.InstanceInfo.ShootRangeRate * 0.01f;
@@ -798,7 +798,7 @@ namespace Zensator.Game
             JAvatar targetAvatar = null;
 
             // 에너미 중에서 카메라 히트 표적 찾는다
-            bool bHit = FieldPhysics.RaycastShotTarget(Avatar, ShotRay, eActionTargetType.Enemy, maxDistance: 100.0f, usingShotTargetSkill: false, ignoreUntargetable: false, ref targetPoint, ref targetAvatar, ref targetGamePawn);
+            bool bHit = FieldPhysics.RaycastShotTarget(Avatar, ShotRay, eActionTargetType.Enemy, maxDistance: 100.0f, attackableGMK: false, exclusionInvinsibleCharacter: false, ref targetPoint, ref targetAvatar, ref targetGamePawn);
             // With no hit, the shot target gets targetPoint as left by the raycast, not a point
             // along the ray.
             if (!bHit)
@@ -837,7 +837,7 @@ namespace Zensator.Game
             JAvatar targetAvatar = null;
 
             // 에너미 중에서 카메라 히트 표적 찾는다
-            bool bHit = FieldPhysics.RaycastShotTarget(Avatar, _shotRay, eActionTargetType.Enemy, maxDistance: 100.0f, usingShotTargetSkill: false, ignoreUntargetable: false, ref targetPoint, ref targetAvatar, ref targetGamePawn);
+            bool bHit = FieldPhysics.RaycastShotTarget(Avatar, _shotRay, eActionTargetType.Enemy, maxDistance: 100.0f, attackableGMK: false, exclusionInvinsibleCharacter: false, ref targetPoint, ref targetAvatar, ref targetGamePawn);
             // With no hit, the target is 50 units along the pick ray.
             if (!bHit)
             {
@@ -965,7 +965,7 @@ namespace Zensator.Game
 
             if (itemData.DataInfo.IsWeapon == true)
             {
-                JEquipItem eItem = await ItemInventory.EquipItemAsync(itemData, isLocal: true, isPlaySound: true);
+                JEquipItem eItem = await ItemInventory.EquipItemAsync(itemData, true, true);
                 if (eItem != null)
                 {
                     // The equipped object may also carry a JFieldItem, which is disabled so it is

@@ -602,7 +602,7 @@ namespace Zensator.Game
 				return true;
 
 			//	다른 캐릭터 오류 난 경우
-			if (!this.ChangeAnimation(strAnimationName, nBlendTime)) {
+			if (!this.ChangeAnimation(strAnimationName, nBlendTime, 0)) {
 				JLogger.WriteError("SetAnimation Failed [{0}] !!", strAnimationName);
 				return false;
 			}
@@ -1214,7 +1214,7 @@ namespace Zensator.Game
 		/// Queues an action for UpdateFrameEvent to switch to. The blend time is written right
 		/// away.
 		/// </summary>
-		public void SetChangeFrameEventActionName(string actionName, int blendTime)
+		public void SetChangeFrameEventActionName(string actionName, int blendTime = 0)
 		{
 			FrameEventInfo.NextActionChartName = actionName;
 			AnimationState.AnimationBlendTime = blendTime;

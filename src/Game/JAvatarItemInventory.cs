@@ -331,7 +331,7 @@ namespace Zensator.Game
         /// hand has already been cleared locally and false is returned. Unlike the other methods,
         /// this one sends no Around notification.
         /// </summary>
-        public async Task<bool> DropCurrentWeapon(bool updateNetData, bool netSend)
+        public async Task<bool> DropCurrentWeapon(bool updateNetData = true, bool netSend = true)
         {
             // Both values are read before anything is cleared. With a two-hand weapon, rw and lw
             // are the same item, so NetData.UnequipItem can be called twice for it.

@@ -1187,7 +1187,7 @@ namespace Zensator.Game
         }
 
         public int SetTrailOn(bool bTrailOn,
-            string strActionName, int nIndex)
+            string strActionName, int nIndex = 0)
         {
             return 0;
         }

@@ -499,7 +499,7 @@ namespace Zensator.Game
             _learnSkillList.ForEach(s => s.ResetCoolTime());
         }
 
-        public void ComputeCoolTime(int skillCoolTimeRate, bool reset)
+        public void ComputeCoolTime(int skillCoolTimeRate, bool reset = false)
         {
             for (var i = 0; i < _learnSkillList.Count; ++i )
             {

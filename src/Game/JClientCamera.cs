@@ -290,7 +290,7 @@ namespace Zensator.Game
         }
 
 
-        public static JClientCamera Make(JAvatar targetAvatar, bool enableCamera, Camera camera)
+        public static JClientCamera Make(JAvatar targetAvatar, bool enableCamera = true, Camera camera = null)
         {
             JClientCamera clientCamera = null;
 
@@ -935,7 +935,7 @@ namespace Zensator.Game
             calculateScreenSpaceTargetPoint();
         }
 
-        public void SetClientCameraMode(eGameCameraSubMode_FieldAvatar cameraMode, float fChangeTime, float fDifferFOV = 0.0f, float fShotModeHeight = 0.0f, string pszBoneName = "", JAvatar pOtherCharacterScene = null, eEaseCurveType EaseCurveType = eEaseCurveType.EaseInQuad)
+        public void SetClientCameraMode(eGameCameraSubMode_FieldAvatar cameraMode, float fChangeTime = 0.0f, float fDifferFOV = 0.0f, float fShotModeHeight = 0.0f, string pszBoneName = "", JAvatar pOtherCharacterScene = null, eEaseCurveType EaseCurveType = eEaseCurveType.EaseInQuad)
         {
             if (null == m_pFocusCharacterScene)
             {

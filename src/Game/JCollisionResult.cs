@@ -58,7 +58,7 @@ namespace Zensator.Game
         /// <summary>
         /// SourceCollisionShape is not set here. HitPoint and Distance need it assigned before use.
         /// </summary>
-        public static JCollisionResult Create(object target, Collider targetCollider, Vector3? hitPoint)
+        public static JCollisionResult Create(object target, Collider targetCollider, Vector3? hitPoint = null)
         {
             return new JCollisionResult
             {

@@ -480,7 +480,7 @@ namespace Zensator.Game
         /// T only filters which colliders count; GamePawn is always resolved as a JGamePawn in the
         /// parent chain, whatever T is.
         /// </summary>
-        public IEnumerable<JRaycastHit> OverlapSphereAll<T>(Vector3 center, float radius, eCollisionGroupMask layerMask, bool orderByDistance) where T : MonoBehaviour
+        public IEnumerable<JRaycastHit> OverlapSphereAll<T>(Vector3 center, float radius, eCollisionGroupMask layerMask, bool orderByDistance = false) where T : MonoBehaviour
         {
             int resultLength = Physics.OverlapSphereNonAlloc(center, radius, _resultColliderBuffers, (int)layerMask);
 

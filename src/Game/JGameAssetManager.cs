@@ -119,7 +119,7 @@ namespace Zensator.Game
             // Always loads as Fighter. Only AvatarKey is taken from the action script.
             return await LoadPlayerAsync(actionScript.AvatarKey, eWeaponType.Fighter, pos, rotY);
         }
-        public static async Task<JAvatar> LoadPlayerAsync(int avatarKey, Vector3 pos, float rotY)
+        public static async Task<JAvatar> LoadPlayerAsync(int avatarKey, Vector3 pos, float rotY = 0f)
         {
             return await LoadPlayerAsync(avatarKey, eWeaponType.Fighter, pos, rotY);
         }

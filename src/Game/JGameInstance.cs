@@ -285,7 +285,7 @@ namespace Zensator.Game
             if (prevGuard != null)
             {
                 // Remove prev guard avatar on field.
-                CurrentField.RemovePawn(prevGuard, notifyToServer: true, guiLayer: true);
+                CurrentField.RemovePawn(prevGuard, netSync: true, destroy: true);
             }
 
             return newGuard;

@@ -609,7 +609,7 @@ namespace Zensator.Game
         /// <summary>
         /// Enters using the cached NetMyAvatarDetail.
         /// </summary>
-        public static Task<bool> EnterFieldAsync(string fieldName)
+        public static Task<bool> EnterFieldAsync(string fieldName = "")
         {
             return EnterFieldAsync(NetDataCenter.NetMyAvatarDetail, fieldName);
         }
@@ -986,7 +986,7 @@ namespace Zensator.Game
         /// The gold item key is applied to NetUser.Gold rather than to the inventory. Both local
         /// updates run before req_result is checked, so they happen even when the call fails.
         /// </summary>
-        public static async Task<JNetData_Item> AddStorageItem(long ownerAvatarID, int itemKey, int count, bool refreshVillageUI)
+        public static async Task<JNetData_Item> AddStorageItem(long ownerAvatarID, int itemKey, int count, bool refreshVillageUI = true)
         {
             if (!UsingContentServer)
                 return null;
@@ -1406,7 +1406,7 @@ namespace Zensator.Game
             return null;
         }
 
-        public static async Task<JNetData_UserRecord> UpdateLevel(long avatarID, int level, int exp)
+        public static async Task<JNetData_UserRecord> UpdateLevel(long avatarID, int level, int exp = 0)
         {
             if (!UsingContentServer)
                 return null;

@@ -255,7 +255,7 @@ namespace Zensator.Game
 
                     // Force-equip skips normal equip checks; the task runs unawaited and
                     // WrapErrors handles its failures.
-                    avatar.ItemInventory.EquipItemAsync(netItem.EquipItemSlot, netItem, isForceEquip: true).WrapErrors();
+                    avatar.ItemInventory.EquipItemAsync(netItem.EquipItemSlot, netItem, true, false).WrapErrors();
                 }
 
                 if (item != null)
@@ -275,7 +275,7 @@ namespace Zensator.Game
 
                 if (avatar != null)
                 {
-                    avatar.ItemInventory.UnequipItemBySlotIndex(slotIndex, isForceUnequip: true).WrapErrors();
+                    avatar.ItemInventory.UnequipItemBySlotIndex(slotIndex, true, false).WrapErrors();
                 }
             });
             

@@ -352,7 +352,7 @@ namespace Zensator.Game
         {
         }
 
-        public JFieldItem GetPickableItem(Vector3 vecPickPosition, float fDistance)
+        public JFieldItem GetPickableItem(Vector3 vecPickPosition, float fDistance = 1.0f)
         {
             return null;
         }

@@ -20,7 +20,7 @@ namespace Zensator.Game
         {
             if (method_name == "Field/New")
             {
-                var reqParams = JUtil.FromJsonAnonymousType(json, new { FieldID = 0L, ServerInfoID = 0L });
+                var reqParams = json.FromJsonAnonymousType(new { FieldID = 0L, ServerInfoID = 0L });
 
                 return Result("", NetField);
             }

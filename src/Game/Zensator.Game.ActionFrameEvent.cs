@@ -116,7 +116,7 @@ namespace Zensator.Game
 		/// When pOriginal is given, type and actionData are ignored and a shallow copy of pOriginal
 		/// is returned, so the copy has the runtime type of the original.
 		/// </summary>
-		public static JActionFrameEvent Create_FrameEvent(eActionScriptFrameEventType type, JActionScript actionData, JActionFrameEvent pOriginal)
+		public static JActionFrameEvent Create_FrameEvent(eActionScriptFrameEventType type, JActionScript actionData, JActionFrameEvent pOriginal = null)
 		{
 			JActionFrameEvent jActionFrameEvent = null;
 			if (pOriginal != null)
