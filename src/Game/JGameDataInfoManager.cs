@@ -207,6 +207,8 @@ namespace Zensator.Game
             {
                 _allDatas[i] = new Dictionary<int, JDataInfo>();
             }
+            _npcDialogs = new();
+            _npcQuests = new();
         }
         
         /// <summary>
@@ -311,9 +313,9 @@ namespace Zensator.Game
 
         public static JDataInfo_CategoryBase Find(eDataInfoType di, string name)
         {
-            // A linear scan that returns the first record with this exact name. Every record in
-            // the table must be a JDataInfo_CategoryBase, or the cast throws.
-            return AllDatas[(int)di].Values.Cast<JDataInfo_CategoryBase>().FirstOrDefault(d => d.Name == name);
+            // A linear scan that returns the first record with this exact name. Records that are
+            // not a JDataInfo_CategoryBase (quest, NPC dialog, skill group rows) have no name.
+            return AllDatas[(int)di].Values.OfType<JDataInfo_CategoryBase>().FirstOrDefault(d => d.Name == name);
         }
 
         public static Dictionary<int, JDataInfo> GetDataInfos(eDataInfoType di)
@@ -1101,7 +1103,7 @@ namespace Zensator.Game
 
         public bool IsValidNewDataKey(int iInfoType, int dwKey)
         {
-            return _allDatas[iInfoType].ContainsKey(dwKey);
+            return !_allDatas[iInfoType].ContainsKey(dwKey);
         }
 
         public bool IsValidNewDataName(eDataInfoType di, string pwszName)
