@@ -602,7 +602,7 @@ namespace Zensator.Game
 				return true;
 
 			//	다른 캐릭터 오류 난 경우
-			if (!this.ChangeAnimation(strAnimationName, nBlendTime, 0)) {
+			if (!this.ChangeAnimation(strAnimationName, nBlendTime)) {
 				JLogger.WriteError("SetAnimation Failed [{0}] !!", strAnimationName);
 				return false;
 			}
