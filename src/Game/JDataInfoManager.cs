@@ -66,9 +66,10 @@ namespace Zensator.Game
         /// Reads the rows of one sheet into new T objects, in sheet order. Each field marked
         /// [Column(n)] takes the text of column n: numbers, bool (TRUE/1), enums (name or number),
         /// int[]/List&lt;int&gt;/float[] as delimited text (JDataInfo.ParseIntArray) and Vector3 as
-        /// "x,y,z". An empty cell leaves the field as the row's constructor set it (a string field
-        /// without a value becomes ""). The header rows named by T's [Table] and rows whose bound
-        /// cells are all empty are skipped. A missing sheet gives an empty list.
+        /// "x,y,z". An empty cell leaves the field as the row's constructor set it (a string, array
+        /// or list field without a value becomes "" or empty). The header rows named by T's
+        /// [Table] and rows whose bound cells are all empty are skipped. A missing sheet gives an
+        /// empty list.
         /// </summary>
         public static List<T> LoadExcelSheet<T>(WorkBook workBook, string sheet) where T : new()
         {
@@ -135,9 +136,10 @@ namespace Zensator.Game
             string text = cell.Text.Trim();
             if (text.Length == 0)
             {
-                if (type == typeof(string) && field.GetValue(data) == null)
+                // A blank text or list cell gives "" or an empty list rather than null.
+                if (field.GetValue(data) == null && (type == typeof(string) || type.IsArray || type == typeof(List<int>) || type == typeof(List<float>)))
                 {
-                    field.SetValue(data, "");
+                    field.SetValue(data, type == typeof(string) ? "" : type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                 }
                 return;
             }
