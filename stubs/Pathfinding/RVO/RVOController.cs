@@ -1,6 +1,7 @@
 // Stand-in for the A* Pathfinding Project's RVOController (the package is not available here). With
 // no other agents to avoid, the movement it asks for is the straight step towards the target at
-// the requested speed, kept in the movement plane and never past the target.
+// the requested speed, kept in the movement plane and never past the target. A locked agent is
+// an obstacle for the others and does not move.
 using UnityEngine;
 
 namespace Pathfinding.RVO
@@ -9,6 +10,8 @@ namespace Pathfinding.RVO
     {
         Vector3 _target;
         float _speed;
+
+        public bool locked;
 
         /// <summary>The simulator's plane, or XZ when there is no simulator.</summary>
         public MovementPlane movementPlane => RVOSimulator.active != null ? RVOSimulator.active.movementPlane : MovementPlane.XZ;
@@ -21,6 +24,9 @@ namespace Pathfinding.RVO
 
         public Vector3 CalculateMovementDelta(Vector3 position, float deltaTime)
         {
+            if (locked)
+                return Vector3.zero;
+
             Vector3 delta = _target - position;
             // Movement stays in the plane; the height above it is left alone.
             if (movementPlane == MovementPlane.XZ)
