@@ -30,6 +30,13 @@ namespace UnityEngine
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
+
+        /// <summary>Fills results (cleared first) with the components of type T on this object and its active children.</summary>
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            results.AddRange(m_gameObject.GetComponentsInChildren<T>(false));
+        }
         public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
 
         // ---- engine-side lifecycle, driven by GameObject and EngineLoop ----
