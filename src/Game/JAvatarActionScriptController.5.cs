@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Zensator.IO;
 using Zensator.Network;
-using Zensator.UnityEngineEx;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -196,7 +194,7 @@ namespace Zensator.Game
             NetworkData.m_bControlPlayerInterpolationPos = false;
             NetworkData.m_fUpdatePlayerTime = 0.0f;
         }
-        public void SetNetworkInterpolationPos(Vector3 vecPosition, float fRotation, int uiActionCode, bool bSetPos, bool bSetRot)
+        public void SetNetworkInterpolationPos(Vector3 vecPosition, float fRotation, int uiActionCode, bool bSetPos = true, bool bSetRot = true)
         {
             if (null == Avatar.NetMoveInterpolation)
                 Avatar.NetMoveInterpolation = JNetMoveInterpolation.Make(gameObject, JNetMoveInterpolation.eInterpolationType.Time, JNetMoveInterpolation.eRotationType.Quaternion, true);
@@ -564,7 +562,7 @@ namespace Zensator.Game
             if (!JEngineBase.IsNetServer && GameClientRoot.GameDebugSetting.DrawGizmo)
             {
                 DrawDebugOption.Reset();
-                var iFrameEventCount = ActiveActionChart.FrameEvents.Length;
+                var iFrameEventCount = ActiveActionChart.FrameEvents.Count;
                 for (var i = 0; i < iFrameEventCount; ++i)
                 {
                     var pActionFrameEvent = ActiveActionChart.FrameEvents[i];
@@ -756,7 +754,7 @@ namespace Zensator.Game
                 JFieldScene.ClientInstance.FindAvatarActionScriptController(ActionGrab.SourceAvatarID);
             }
         }
-        public void ThrowGrabbedAvatar(int grabAvatarIndex, JActionFrameEventThrow frameEventThrow, bool netSend, JAvatarActionScriptController detachAvatar, Matrix4x4? pMatCatchBone)
+        public void ThrowGrabbedAvatar(int grabAvatarIndex, JActionFrameEventThrow frameEventThrow = null, bool netSend = true, JAvatarActionScriptController detachAvatar = null, Matrix4x4? pMatCatchBone = null)
         {
         }
         public void UpdateGrab()

@@ -1214,7 +1214,7 @@ namespace Zensator.Game
 		/// Queues an action for UpdateFrameEvent to switch to. The blend time is written right
 		/// away.
 		/// </summary>
-		public void SetChangeFrameEventActionName(string actionName, int blendTime)
+		public void SetChangeFrameEventActionName(string actionName, int blendTime = 0)
 		{
 			FrameEventInfo.NextActionChartName = actionName;
 			AnimationState.AnimationBlendTime = blendTime;

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ClientDataStructure;
-using Zensator.Common;
 using Zensator.Network;
-using Zensator.UI;
 using UnityEngine;
 
 namespace Zensator.Game
@@ -334,7 +331,7 @@ namespace Zensator.Game
         /// hand has already been cleared locally and false is returned. Unlike the other methods,
         /// this one sends no Around notification.
         /// </summary>
-        public async Task<bool> DropCurrentWeapon(bool updateNetData, bool netSend)
+        public async Task<bool> DropCurrentWeapon(bool updateNetData = true, bool netSend = true)
         {
             // Both values are read before anything is cleared. With a two-hand weapon, rw and lw
             // are the same item, so NetData.UnequipItem can be called twice for it.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zensator.TempExtension;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -1188,7 +1187,7 @@ namespace Zensator.Game
         }
 
         public int SetTrailOn(bool bTrailOn,
-            string strActionName, int nIndex)
+            string strActionName, int nIndex = 0)
         {
             return 0;
         }

@@ -4,7 +4,6 @@ using BestHTTP;
 using UnityEngine;
 using System.Threading.Tasks;
 using Object = UnityEngine.Object;
-using zensator.EAS;
 
 namespace Zensator.Game
 {
@@ -120,7 +119,7 @@ namespace Zensator.Game
             // Always loads as Fighter. Only AvatarKey is taken from the action script.
             return await LoadPlayerAsync(actionScript.AvatarKey, eWeaponType.Fighter, pos, rotY);
         }
-        public static async Task<JAvatar> LoadPlayerAsync(int avatarKey, Vector3 pos, float rotY)
+        public static async Task<JAvatar> LoadPlayerAsync(int avatarKey, Vector3 pos, float rotY = 0f)
         {
             return await LoadPlayerAsync(avatarKey, eWeaponType.Fighter, pos, rotY);
         }

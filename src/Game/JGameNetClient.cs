@@ -1,4 +1,3 @@
-using ICSharpCode.SharpZipLib.Zip;
 using Zensator.Network;
 using System;
 using System.Collections.Generic;
@@ -610,7 +609,7 @@ namespace Zensator.Game
         /// <summary>
         /// Enters using the cached NetMyAvatarDetail.
         /// </summary>
-        public static Task<bool> EnterFieldAsync(string fieldName)
+        public static Task<bool> EnterFieldAsync(string fieldName = "")
         {
             return EnterFieldAsync(NetDataCenter.NetMyAvatarDetail, fieldName);
         }
@@ -987,7 +986,7 @@ namespace Zensator.Game
         /// The gold item key is applied to NetUser.Gold rather than to the inventory. Both local
         /// updates run before req_result is checked, so they happen even when the call fails.
         /// </summary>
-        public static async Task<JNetData_Item> AddStorageItem(long ownerAvatarID, int itemKey, int count, bool refreshVillageUI)
+        public static async Task<JNetData_Item> AddStorageItem(long ownerAvatarID, int itemKey, int count, bool refreshVillageUI = true)
         {
             if (!UsingContentServer)
                 return null;
@@ -1008,8 +1007,10 @@ namespace Zensator.Game
                 NetDataCenter.NetUser.Gold += count;
 
                 // Only DinoAdventure has the village window refreshed here.
+#if GAME_DINOADVENTURE // DinoAdventure's windows are built with its folder (see Program.csproj)
                 if (refreshVillageUI && JGameBase.IsDinoAdventure)
                     Zensator.Game.DinoAdventure.DaWindow_Village.Instance.RefreshWindow();
+#endif
             }
             else if (netItem != null)
                 NetDataCenter.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);
@@ -1405,7 +1406,7 @@ namespace Zensator.Game
             return null;
         }
 
-        public static async Task<JNetData_UserRecord> UpdateLevel(long avatarID, int level, int exp)
+        public static async Task<JNetData_UserRecord> UpdateLevel(long avatarID, int level, int exp = 0)
         {
             if (!UsingContentServer)
                 return null;

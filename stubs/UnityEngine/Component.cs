@@ -18,12 +18,25 @@ namespace UnityEngine
             set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
         }
 
+        public string tag
+        {
+            get { return m_gameObject.tag; }
+            set { m_gameObject.tag = value; }
+        }
+
         internal override bool IsAlive => !m_destroyed && m_gameObject != null && !m_gameObject.m_destroyed;
 
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
+
+        /// <summary>Fills results (cleared first) with the components of type T on this object and its active children.</summary>
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            results.AddRange(m_gameObject.GetComponentsInChildren<T>(false));
+        }
         public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
 
         // ---- engine-side lifecycle, driven by GameObject and EngineLoop ----
