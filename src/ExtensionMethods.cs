@@ -431,11 +431,14 @@ public static class ExtensionMethods
     }
 
     /// <summary>
-    /// The node's own text (its inner text), "" for null.
+    /// The node's own text (its text children, not its child elements' text), trimmed; "" for null.
     /// </summary>
     public static string GetNodeValue(this XmlNode node)
     {
-        return node?.InnerText ?? "";
+        string text = "";
+        foreach (XmlNode child in node?.ChildNodes ?? (System.Collections.IEnumerable)Array.Empty<XmlNode>())
+            if (child is XmlText || child is XmlCDataSection) text += child.Value;
+        return text.Trim();
     }
 
     /// <summary>

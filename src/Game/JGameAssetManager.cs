@@ -159,10 +159,11 @@ namespace Zensator.Game
             JNetData_Item item = netData_ItemInven.GetStorageItem(0, 0);
             netData_ItemInven.SetEquipItem(eEquipItemSlot.RightHand, item);
 
+            // Made here, so driven here, as a monster made here is (Authority).
             return await LoadAvatarAsync(new JAvatarCreationOption(
                 netData_Avatar,
                 netData_SkillInven,
-                netData_ItemInven));
+                netData_ItemInven) { NetRole = eNetRole.Authority });
         }
 
         /// <summary>

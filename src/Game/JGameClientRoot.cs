@@ -105,8 +105,6 @@ namespace Zensator.Game
             // change scene until downloads finish.
             DownloadAllAssets();
 
-            // The base implementation returns null, and awaiting a null Task throws
-            // NullReferenceException, so subclasses must return a real Task.
             await preloadDefaultDatas();
         }
 
@@ -137,11 +135,11 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// Returns null by default, so an override is expected (see Awake).
+        /// Nothing to preload by default; a game's root overrides it.
         /// </summary>
         protected virtual Task preloadDefaultDatas()
         {
-            return null;
+            return Task.CompletedTask;
         }
 
         protected void registerEvents()

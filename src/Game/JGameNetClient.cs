@@ -1116,7 +1116,6 @@ namespace Zensator.Game
         {
             string result = "";
             var setting = GameClientRoot.ContentServerSetting;
-            var dataCenter = NetDataCenter;
             if (GameClientRoot.UsingContentServer)
             {
                 var webResult = await JBestWebRequest.PostWebMessage<JNetData_User>("Authentication/Login",
@@ -1127,6 +1126,7 @@ namespace Zensator.Game
                 // MyUser must be set here, because the line after it and the later calls read the
                 // user through MyUser and JNetDataCenter.
                 var user = GameClientRoot.MyUser = GameClientRoot.NewUser(webResult.Value, JGameInstance.ClientInstance);
+                var dataCenter = NetDataCenter;
                 var netUser = JNetDataCenter.ClientInstance.NetUser = MyUser.NetData as JNetData_User;
                 netUser.LoginID = loginId;
                 netUser.Password = password;

@@ -107,7 +107,8 @@ namespace UnityEngine
         readonly Dictionary<int, float> m_floats = new Dictionary<int, float>();
         readonly Dictionary<int, int> m_ints = new Dictionary<int, int>();
         readonly Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
-        AnimatorStateInfo m_current;
+        // The blank controller's default state, current from the start as in the engine: empty, so it lasts 1 second.
+        AnimatorStateInfo m_current = new AnimatorStateInfo { m_Length = 1f };
         AnimatorStateInfo? m_pending;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController { name = "Blank" };
