@@ -855,9 +855,10 @@ namespace Zensator.Game
                 {
                     return null;
                 }
-                // The boolean result is ignored, so a script that fails to parse partway is still
-                // cached and returned.
-                await actionScript.LoadXmlAsync(scriptFilename, text.text);
+                if (!await actionScript.LoadXmlAsync(scriptFilename, text.text))
+                {
+                    return null;
+                }
                 // Overwrites any existing entry with the same filename hash.
                 _actionScripts[actionScript.ActionScriptHashCode] = actionScript;
                 return actionScript;
