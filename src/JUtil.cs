@@ -70,7 +70,8 @@ namespace Zensator
         private static readonly Random _random = new Random();
 
         /// <summary>
-        /// A whole number from min to max, both included.
+        /// A whole number from min up to max, max not included (min when they are equal), as the
+        /// engine's int Random.Range: RandomRange(0, list.Count) is an index of the list.
         /// </summary>
         public static int RandomRange(int min, int max)
         {
@@ -80,7 +81,7 @@ namespace Zensator
             }
             lock (_random)
             {
-                return (int)(min + (long)(_random.NextDouble() * ((long)max - min + 1)));
+                return (int)(min + (long)(_random.NextDouble() * ((long)max - min)));
             }
         }
 
@@ -142,7 +143,7 @@ namespace Zensator
         }
 
         /// <summary>
-        /// With the given chance a count from min to max (both included), otherwise 0.
+        /// With the given chance a count from min up to max (max not included), otherwise 0.
         /// </summary>
         public static int RandomRate(int min, int max, float rate)
         {

@@ -21,6 +21,7 @@ namespace Start
         public string File;
         public string Scene = "Field";
         public int ServerPort;
+        public List<string> Finds = new List<string>();
 
         public static StartOptions Parse(string[] args)
         {
@@ -43,6 +44,7 @@ namespace Start
                     case "--file": options.File = value; ++i; break;
                     case "--scene": options.Scene = value; ++i; break;
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
+                    case "--find": options.Finds.Add(value); ++i; break;
                     default: return null;
                 }
             }

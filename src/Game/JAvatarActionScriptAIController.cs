@@ -1284,9 +1284,9 @@ namespace Zensator.Game
         
         private  bool RunExecuteRunAISpeech(JAIActionExecute_AISpeech pExecute)
         {
-            // An empty list makes the range (0, -1), and the bounds check below then rejects any
-            // index outside the list.
-            int randIdx = JUtil.RandomRange(0, pExecute.lstSpeechIndex.Count - 1);
+            // An empty list gives 0, and the bounds check below then rejects any index outside
+            // the list.
+            int randIdx = JUtil.RandomRange(0, pExecute.lstSpeechIndex.Count);
 
             if (randIdx < 0 || pExecute.lstSpeechIndex.Count <= randIdx)
                 return false;

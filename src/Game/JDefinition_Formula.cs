@@ -251,9 +251,8 @@ namespace Zensator.Game
                 {
                     slotArray.Add(shieldSlot);
                 }
-                // Count - 1 as the upper bound indicates RandomRange includes its maximum, giving
-                // each slot equal odds.
-                return slotArray[JUtil.RandomRange(0, slotArray.Count - 1)];
+                // RandomRange excludes its maximum, so Count gives each slot equal odds.
+                return slotArray[JUtil.RandomRange(0, slotArray.Count)];
             }
             return eEquipItemSlot.PS_CE_NONE;
         }
