@@ -36,6 +36,7 @@ namespace Start
             { "AssetLoad", AssetLoad },
             { "Hud", Hud },
             { "Windows", UiWindows },
+            { "ContentClient", ContentClient },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

@@ -105,8 +105,6 @@ namespace Zensator.Game
             // change scene until downloads finish.
             DownloadAllAssets();
 
-            // The base implementation returns null, and awaiting a null Task throws
-            // NullReferenceException, so subclasses must return a real Task.
             await preloadDefaultDatas();
         }
 
@@ -137,11 +135,11 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// Returns null by default, so an override is expected (see Awake).
+        /// Nothing to preload in the base; games override it.
         /// </summary>
         protected virtual Task preloadDefaultDatas()
         {
-            return null;
+            return Task.CompletedTask;
         }
 
         protected void registerEvents()
@@ -169,10 +167,13 @@ namespace Zensator.Game
                 Physics.autoSimulation = false;
             }
             // A virtual content server is installed only if no custom handler is already set, so
-            // an earlier handler is kept.
+            // an earlier handler is kept. Its test data (the user who logs in) is made here, as the
+            // games' servers make theirs in their constructors.
             if (ContentServerSetting.UsingVirtualContentServer && null == JBestWebRequest.CustomWebMessageHandler)
             {
-                JBestWebRequest.CustomWebMessageHandler = new JVirtualContentServer();
+                var virtualServer = new JVirtualContentServer();
+                virtualServer.InitializeTestNetDatas();
+                JBestWebRequest.CustomWebMessageHandler = virtualServer;
             }
         }
 

@@ -375,7 +375,7 @@ namespace Zensator.Game
         //길λ“œ νƒˆν‡΄/κ°€μž…(μ²˜λ¦¬ μ—¬λΆ€ <- 길λ“œ, νƒˆν‡΄ ν™•μΈμš©)
         public static async Task<JNetData_GuildMember> ChangeGuildMemberState(long userID, eGuildUserState userState)
         {
-            // The member list is deduplicated by GuildID, and NetMyGuild must already be loaded.
+            // The member list is deduplicated by UserID, and NetMyGuild must already be loaded.
             // The Value is returned even on failure.
             var result = await JBestWebRequest.PostWebMessage<JNetData_GuildMember>("Guild/ChangeMemberState", new
             {
@@ -384,7 +384,7 @@ namespace Zensator.Game
             });
 
             if (result.Result == "")
-                NetDataCenter.NetMyGuild.Members.AddUnique(result.Value, m => m.GuildID == result.Value.GuildID);
+                NetDataCenter.NetMyGuild.Members.AddUnique(result.Value, m => m.UserID == result.Value.UserID);
 
             return result.Value;
         }
@@ -901,8 +901,8 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// On success the item is placed at its returned slot, BuyPrice is taken from the cached
-        /// Gold, and the field server is told. On failure this returns null and changes nothing
+        /// On success the item is placed at its returned slot, BuyPrice times count is taken from the
+        /// cached Gold, and the field server is told. On failure this returns null and changes nothing
         /// locally.
         /// </summary>
         public static async Task<JNetData_Item> BuyItem(long userID, long avatarID, JNetData_StoreItem netStoreItem, int count)
@@ -924,7 +924,7 @@ namespace Zensator.Game
                 return null;
 
             NetDataCenter.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);
-            NetDataCenter.NetUser.Gold -= netStoreItem.BuyPrice;
+            NetDataCenter.NetUser.Gold -= netStoreItem.BuyPrice * count;
 
             NetSendMessage(JNetMessage.MakeSimple("C2FS_ItemBuy", netItem));
             return netItem;
@@ -1098,8 +1098,12 @@ namespace Zensator.Game
                 if (result.Result != "")
                     return result.Result;
 
-                JAppInstance.ClientInstance.NetUser = result.Value;
-                NetDataCenter.NetUser = result.Value;
+                // Before the first login there is no client instance yet to hold the user.
+                if (null != JAppInstance.ClientInstance)
+                {
+                    JAppInstance.ClientInstance.NetUser = result.Value;
+                    JNetDataCenter.ClientInstance.NetUser = result.Value;
+                }
             }
             else
                 return "NotSupported";
@@ -1116,7 +1120,6 @@ namespace Zensator.Game
         {
             string result = "";
             var setting = GameClientRoot.ContentServerSetting;
-            var dataCenter = NetDataCenter;
             if (GameClientRoot.UsingContentServer)
             {
                 var webResult = await JBestWebRequest.PostWebMessage<JNetData_User>("Authentication/Login",
@@ -1128,6 +1131,7 @@ namespace Zensator.Game
                 // user through MyUser and JNetDataCenter.
                 var user = GameClientRoot.MyUser = GameClientRoot.NewUser(webResult.Value, JGameInstance.ClientInstance);
                 var netUser = JNetDataCenter.ClientInstance.NetUser = MyUser.NetData as JNetData_User;
+                var dataCenter = NetDataCenter;
                 netUser.LoginID = loginId;
                 netUser.Password = password;
 
@@ -1349,7 +1353,7 @@ namespace Zensator.Game
             if (!UsingContentServer)
                 return null;
 
-            var result = await JBestWebRequest.GetWebMessage<JNetData_SkillInventory>("Skill/NewItemInventory", new string[] { "ownerAvatarID", ownerAvatarID.ToString() });
+            var result = await JBestWebRequest.GetWebMessage<JNetData_SkillInventory>("Skill/NewSkillInventory", new string[] { "ownerAvatarID", ownerAvatarID.ToString() });
             if (result.Result == "")
                 return result.Value;
             return null;
@@ -1366,12 +1370,12 @@ namespace Zensator.Game
             return null;
         }
 
-        public static async Task<JNetData_Item> AddSkill(long ownerAvatarID, int skillKey, int slotIndex)
+        public static async Task<JNetData_Skill> AddSkill(long ownerAvatarID, int skillKey, int slotIndex)
         {
             if (!UsingContentServer)
                 return null;
 
-            var result = await JBestWebRequest.PostWebMessage<JNetData_Item>("Skill/AddSkill", new
+            var result = await JBestWebRequest.PostWebMessage<JNetData_Skill>("Skill/AddSkill", new
             {
                 OwnerAvatarID = ownerAvatarID,
                 SkillKey = skillKey,

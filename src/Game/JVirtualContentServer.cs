@@ -44,6 +44,12 @@ namespace Zensator.Game
         public static List<JNetData_Quest> NetQuests = new List<JNetData_Quest>();
 
         /// <summary>
+        /// 테스트용 유저 기록, 퀴즈 데이타
+        /// </summary>
+        public static JNetData_UserRecord NetUserRecord;
+        public static List<JNetData_Quiz> NetQuizzes = new List<JNetData_Quiz>();
+
+        /// <summary>
         /// 테스트용 필드 서버 데이타 
         /// </summary>
         public static JNetData_ServerInfo NetServerInfo;
@@ -144,6 +150,13 @@ namespace Zensator.Game
 
             NetGuild = MakeNetGuild(NetUser.UserID);
 
+            NetUserRecord = new JNetData_UserRecord() { UserRecordID = JUniqueID.NewID(), UserID = NetUser.UserID };
+            // Answer is the number of the right view, from 1.
+            NetQuizzes.Add(new JNetData_Quiz() { QuizID = JUniqueID.NewID(), Grade = 1, QuizType = eQuizType.Normal,
+                                                 Question = "1 + 1 = ?", Views = new[] { "1", "2", "3", "4" }, Answer = 2 });
+            NetQuizzes.Add(new JNetData_Quiz() { QuizID = JUniqueID.NewID(), Grade = 1, QuizType = eQuizType.Normal,
+                                                 Question = "2 x 3 = ?", Views = new[] { "5", "6", "8", "9" }, Answer = 2 });
+
             // The server info is built first because the field stores its ServerID.
             NetServerInfo = MakeNetFieldServer(1);
             NetField = MakeNetField(NetServerInfo.ServerID);
@@ -156,8 +169,8 @@ namespace Zensator.Game
         /// This answers each request by its "Group/Action" name with ready-made data. Most handlers
         /// read their argument from parameters[1], so callers must pass at least two elements
         /// there. A failed TryParse leaves the value at 0, and most of these parsed values are not
-        /// used to pick the response. Names with no case fall through to a log line and an empty
-        /// string.
+        /// used to pick the response. Names with no case fall through to a log line and the error
+        /// status "NotImplemented:" plus the name.
         /// </summary>
         public virtual string OnMessage(eWebRequestMethod httpMethod, string method_name, object json, string[] parameters)
         {
@@ -217,15 +230,16 @@ namespace Zensator.Game
                 #region Avatar
                 case "Avatar/New":
                     {
-                        var input = json.FromJsonAnonymousType(new
+                        // The client posts the new avatar's fields (JNetData_NewAvatar) as they are.
+                        var input = new
                         {
-                            NewAvatar = (JNetData_NewAvatar)null,
-                        });
+                            NewAvatar = JUtil.FromJsonAnonymousType(json, new JNetData_NewAvatar()),
+                        };
                         // Key 21000001 picks the first template and any other key picks the
-                        // second. Only the name is replaced, so the AvatarKey in the reply is the
-                        // template's own, not the one requested.
+                        // second; the name and the key are the ones requested.
                         JNetData_AvatarDetail avatarDetail = input.NewAvatar.AvatarKey == 21000001 ? MakeTestAvatar1(input.NewAvatar.UserID) : MakeTestAvatar2(input.NewAvatar.UserID);
                         avatarDetail.Avatar.AvatarName = input.NewAvatar.Name;
+                        avatarDetail.Avatar.AvatarKey = input.NewAvatar.AvatarKey;
                         return Result(status, avatarDetail);
                     }
                 case "Avatar/Remove":
@@ -243,18 +257,18 @@ namespace Zensator.Game
                         long avatarID;
                         long.TryParse(parameters[1], out avatarID);
 
-                        // An unknown ID makes FirstOrDefault return null, and reading .Avatar then
-                        // throws NullReferenceException.
                         var avatarDetail = NetAvatars.FirstOrDefault(a => a.Avatar.AvatarID == avatarID);
+                        if (avatarDetail == null)
+                            return Result("NotFound");
                         return Result(status, avatarDetail.Avatar);
                     }
-                case "Avatar/GetDetail":
+                case "Avatar/GetAvatarDetail":
                     {
                         long avatarID;
                         long.TryParse(parameters[1], out avatarID);
-                        // An unknown ID is answered with a null payload, so the reply is the
-                        // status alone.
                         var avatarDetail = NetAvatars.FirstOrDefault(a => a.Avatar.AvatarID == avatarID);
+                        if (avatarDetail == null)
+                            return Result("NotFound");
                         return Result(status, avatarDetail);
                     }
                 case "Avatar/NewGuardAvatar":
@@ -279,9 +293,23 @@ namespace Zensator.Game
                         long.TryParse(parameters[1], out userID);
                         return Result(status, NetGuardAvatars);
                     }
-                case "Avatar/SetFormation":
+                case "Avatar/SetGuardAvatarFormation":
                     {
                         return Result(status);
+                    }
+                case "Avatar/UpdateLevel":
+                    {
+                        long avatarID;
+                        long.TryParse(parameters[1], out avatarID);
+                        int level, exp;
+                        int.TryParse(parameters[3], out level);
+                        int.TryParse(parameters[5], out exp);
+                        var avatarDetail = NetAvatars.FirstOrDefault(a => a.Avatar.AvatarID == avatarID);
+                        if (avatarDetail == null)
+                            return Result("NotFound");
+                        avatarDetail.Avatar.Level = level;
+                        avatarDetail.Avatar.Exp = exp;
+                        return Result(status, NetUserRecord);
                     }
                 #endregion
 
@@ -396,15 +424,21 @@ namespace Zensator.Game
                         {
                             ActiveAvatarID = 0L, // 인벤토리 체크용
                             StoreItemID = 0L, // 구매 목록 
-                            Count = 0L, // 아이템 수량
+                            ItemCount = 0L, // 아이템 수량
                         });
 
-                        // The reply is a fresh item with a new ID and default key. The store item,
-                        // the count and the avatar are not used.
+                        // The reply is a new item of the store item's key and the count bought,
+                        // put in the active avatar's storage, which gives its slot.
+                        var storeItem = StoreItems.FirstOrDefault(a => a.StoreItemID == input.StoreItemID);
+                        if (storeItem == null)
+                            return Result("NotFound");
                         JNetData_Item item = new()
                         {
                             ItemID = JUniqueID.NewID(),
+                            ItemKey = storeItem.ItemKey,
+                            ItemCount = input.ItemCount,
                         };
+                        NetMyAvatar.ItemInventory.AddStorageItem(item);
                         return Result(status, item);
                     }
                 case "Item/Sell":
@@ -413,8 +447,11 @@ namespace Zensator.Game
                         {
                             ActiveAvatarID = 0L,
                             ItemID = 0L,
-                            Count = 0L
+                            ItemCount = 0L
                         });
+                        if (NetMyAvatar.ItemInventory.FindStorageItem(input.ItemID) == null)
+                            return Result("NotFound");
+                        NetMyAvatar.ItemInventory.RemoveStorageItem(input.ItemID, (int)input.ItemCount);
                         return Result(status);
                     }
                 case "Item/NewItemInventory":
@@ -429,49 +466,64 @@ namespace Zensator.Game
                         long.TryParse(parameters[1], out avatarID);
                         return Result(status, NetMyAvatar.ItemInventory);
                     }
-                case "Item/AddItem":
+                case "Item/AddStorageItem":
                     {
                         var input = json.FromJsonAnonymousType(new
                         {
                             AvatarID = 0L,
                             ItemKey = 0,
+                            Count = 0,
                             SocketStateCount = 0,
                             ElementalStateCount = 0,
                         });
                         JNetData_Item item = new()
                         {
                             ItemID = JUniqueID.NewID(),
-                            ItemKey = input.ItemKey
+                            ItemKey = input.ItemKey,
+                            ItemCount = input.Count
                         };
+                        // Gold is the user's, not an item in storage (as the client counts it).
+                        if (input.ItemKey == JGameBase.GoldItemKey)
+                            NetUser.Gold += input.Count;
+                        else
+                            NetMyAvatar.ItemInventory.AddStorageItem(item);
                         return Result(status, item);
                     }
-                case "Item/GetItem":
+                case "Item/GetStorageItem":
                     {
                         long itemID;
                         long.TryParse(parameters[1], out itemID);
-                        JNetData_Item item = new()
-                        {
-                            ItemID = itemID,
-                            ItemKey = 0
-                        };
-                        return Result(status,null);
+                        var item = NetMyAvatar.ItemInventory.FindStorageItem(itemID) ?? NetMyAvatar.ItemInventory.FindEquipItem(itemID);
+                        if (item == null)
+                            return Result("NotFound");
+                        return Result(status, item);
                     }
-                case "Item/Equip":
+                case "Item/RemoveStorageItem":
+                    {
+                        long itemID;
+                        long.TryParse(parameters[1], out itemID);
+                        int itemCount;
+                        int.TryParse(parameters[3], out itemCount);
+                        if (NetMyAvatar.ItemInventory.FindStorageItem(itemID) == null)
+                            return Result("NotFound");
+                        NetMyAvatar.ItemInventory.RemoveStorageItem(itemID, itemCount);
+                        return Result(status);
+                    }
+                case "Item/UpdateEquipItemSlot":
                     {
                         var input = (JNetData_Item)json;
                         return Result(status, input);
                     }
                 case "Item/Reinforce":
                     {
-                        JNetData_Item item = new()
+                        var itemID = json.FromJsonAnonymousType(new
                         {
-                            ItemID = json.FromJsonAnonymousType(new
-                            {
-                                ItemID = 0L,
-                            }).ItemID,
-                            ItemKey = 0
-                        };
-                        return Result(status, null);
+                            ItemID = 0L,
+                        }).ItemID;
+                        var item = NetMyAvatar.ItemInventory.FindStorageItem(itemID) ?? NetMyAvatar.ItemInventory.FindEquipItem(itemID);
+                        if (item == null)
+                            return Result("NotFound");
+                        return Result(status, item);
                     }
 
                 #endregion
@@ -488,11 +540,11 @@ namespace Zensator.Game
                         var netInput = (JNetData_Friend)json;
 
                         // The friend is matched by FriendID only. A match has its State changed in
-                        // the shared list, so later GetFriends calls see the change. No match
-                        // returns the status alone.
+                        // the shared list, so later GetFriends calls see the change. No match is
+                        // a new request, added to the list.
                         var netFriend = NetFriends.Find(nf => nf.FriendID == netInput.FriendID);
                         if (netFriend == null)
-                            return Result(status);
+                            NetFriends.Add(netFriend = netInput);
 
                         netFriend.State = eUserFriendState.Request;
 
@@ -503,11 +555,11 @@ namespace Zensator.Game
                         long userFriendID;
                         long.TryParse(parameters[1], out userFriendID);
                         eUserFriendState value;
-                        Enum.TryParse(parameters[1], out value);
+                        Enum.TryParse(parameters[3], out value);
 
                         var netFriend = NetFriends.Find(nf => nf.FriendID == userFriendID);
                         if (netFriend == null)
-                            return Result(status);
+                            return Result("NotFound");
 
                         netFriend.State = value;
 
@@ -515,7 +567,15 @@ namespace Zensator.Game
                     }
                 case "UserFriend/Remove":
                     {
-                        return Result(status);
+                        var netInput = json.FromJsonAnonymousType(new
+                        {
+                            UserFriendID = 0L,
+                        });
+                        var netFriend = NetFriends.Find(nf => nf.FriendID == netInput.UserFriendID);
+                        if (netFriend == null)
+                            return Result("NotFound");
+                        NetFriends.Remove(netFriend);
+                        return Result(status, netFriend);
                     }
                 case "UserFriend/FindFriends":
                     {
@@ -523,9 +583,9 @@ namespace Zensator.Game
                         {
                             MyAvatarID = 0L,
                             CurrentDeviceID = 0L,
-                            Keyword = "",
+                            Name = "",
                         });
-                        return Result(status, NetFindFriends);
+                        return Result(status, NetFindFriends.Where(nf => nf.FriendNickname.Contains(netInput.Name ?? "")).ToList());
                     }
                 case "UserFriend/Talk":
                     {
@@ -614,9 +674,9 @@ namespace Zensator.Game
                             UserState = eGuildUserState.GuildMember,
                         });
 
-                        // An unknown UserID leaves netMember null, and setting UserState then
-                        // throws NullReferenceException.
                         var netMember = NetGuild.Members.FirstOrDefault(m => m.UserID == netInput.UserID);
+                        if (netMember == null)
+                            return Result("NotFound");
                         netMember.UserState = netInput.UserState;
                         return Result(status, netMember);
                     }
@@ -633,12 +693,109 @@ namespace Zensator.Game
                         });
                         return Result(status, NetQuests);
                     }
-                    #endregion
+                case "Quest/NewQuest":
+                    {
+                        var netQuest = JUtil.FromJsonAnonymousType(json, new JNetData_Quest());
+                        netQuest.QuestID = JUniqueID.NewID();
+                        NetQuests.Add(netQuest);
+                        return Result(status, netQuest);
+                    }
+                case "Quest/Update":
+                    {
+                        var netQuest = JUtil.FromJsonAnonymousType(json, new JNetData_Quest());
+                        var index = NetQuests.FindIndex(q => q.QuestID == netQuest.QuestID);
+                        if (index < 0)
+                            return Result("NotFound");
+                        NetQuests[index] = netQuest;
+                        return Result(status, netQuest);
+                    }
+                #endregion
+
+                #region Skill
+                case "Skill/NewSkillInventory":
+                case "Skill/GetSkillInventory":
+                    {
+                        long ownerAvatarID;
+                        long.TryParse(parameters[1], out ownerAvatarID);
+                        return Result(status, NetMyAvatar.SkillInventory);
+                    }
+                case "Skill/AddSkill":
+                    {
+                        var input = json.FromJsonAnonymousType(new
+                        {
+                            OwnerAvatarID = 0L,
+                            SkillKey = 0,
+                            SlotIndex = 0,
+                        });
+                        return Result(status, new JNetData_Skill() { SkillID = JUniqueID.NewID(), SkillKey = input.SkillKey, SkillLevel = 1 });
+                    }
+                #endregion
+
+                #region User
+                case "User/GetUserRecord":
+                    {
+                        long userID;
+                        long.TryParse(parameters[1], out userID);
+                        return Result(status, NetUserRecord);
+                    }
+                case "User/UpdateUserRecord":
+                    {
+                        NetUserRecord = JUtil.FromJsonAnonymousType(json, new JNetData_UserRecord());
+                        return Result(status, NetUserRecord);
+                    }
+                case "User/UpdateGold":
+                    {
+                        int gold;
+                        int.TryParse(parameters[3], out gold);
+                        NetUser.Gold = gold;
+                        return Result(status, NetUserRecord);
+                    }
+                #endregion
+
+                #region SchoolClass, Quiz
+                case "SchoolClass/GetOrNew":
+                    {
+                        var input = json.FromJsonAnonymousType(new
+                        {
+                            School = "",
+                            Grade = 0,
+                            Class = 0,
+                        });
+                        // Every class asked for is the one class there is, SchoolClassID.
+                        return Result(status, new JNetData_School() { SchoolClassID = SchoolClassID, School = input.School, Grade = input.Grade, Class1 = input.Class });
+                    }
+                case "SchoolClass/Get":
+                    {
+                        long schoolClassID;
+                        long.TryParse(parameters[1], out schoolClassID);
+                        if (schoolClassID != SchoolClassID)
+                            return Result("NotFound");
+                        return Result(status, new JNetData_School() { SchoolClassID = SchoolClassID });
+                    }
+                case "Quiz/RandomQuiz":
+                    {
+                        int count;
+                        int.TryParse(parameters[3], out count);
+                        return Result(status, NetQuizzes.Take(count).ToList());
+                    }
+                case "Quiz/CheckAnswer":
+                    {
+                        var input = json.FromJsonAnonymousType(new
+                        {
+                            QuizID = 0L,
+                            Answer = 0,
+                        });
+                        // The verdict is the status: "correct" or "wrong".
+                        var quiz = NetQuizzes.FirstOrDefault(q => q.QuizID == input.QuizID);
+                        if (quiz == null)
+                            return Result("NotFound");
+                        return Result(quiz.Answer == input.Answer ? "correct" : "wrong");
+                    }
+                #endregion
             }
-            // An unknown method_name is logged and answered with an empty string. That is the same
-            // text Result gives for a payload-less reply with an empty status.
+            // An unknown method_name is logged and answered with an error status.
             Debug.Log("[NotImplemented]" + method_name);
-            return "";
+            return Result("NotImplemented:" + method_name);
         }
 
         /// <summary>
@@ -1004,29 +1161,25 @@ namespace Zensator.Game
             return avatarDetail;
         }
 
+        /// <summary>
+        /// The store sells what the client lists (JGameNetClient.GetStoreItems): the Item rows
+        /// with a BuyPrice above 0, numbered from 1 in data order.
+        /// </summary>
         public void InitStoreNetItems()
         {
-            AddShopItem(12);
-            AddShopItem(235);
-            AddShopItem(236);
-            AddShopItem(237);
-            AddShopItem(238);
-            AddShopItem(239);
-            AddShopItem(240);
-            AddShopItem(241);
-            AddShopItem(1000);
-            AddShopItem(1001);
+            foreach (var dataInfo in JGameDataInfoManager.GetDataInfos<JDataInfo_Item>(eDataInfoType.Item).Where(m => m.BuyPrice > 0))
+                AddShopItem(dataInfo.Key);
         }
 
         /// <summary>
-        /// Each call appends a new store entry with a freshly generated StoreItemID, so adding the
-        /// same key twice gives two purchasable entries.
+        /// Each call appends a new store entry numbered after the last, so adding the same key
+        /// twice gives two purchasable entries.
         /// </summary>
         public void AddShopItem(int itemKey)
         {
             StoreItems.Add(new()
             {
-                StoreItemID = JUtil.CreateUniqueId(),
+                StoreItemID = StoreItems.Count + 1,
                 ItemKey = itemKey,
             });
         }
@@ -1046,15 +1199,12 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// With no payload the response is the status string alone. With a payload it is a
-        /// two-element JSON array of status then data. For example, status "" with a user gives
-        /// something like ["", {...user...}], and status "" with null gives "".
+        /// The reply is a JSON array, as the content server's: status then data, e.g.
+        /// ["", {...user...}]; with no payload the status alone, e.g. [""] or ["NotFound"].
         /// </summary>
         public static string Result(string status, object netdata = null)
         {
-            // A handler that passes null, such as Item/GetItem or Item/Reinforce, therefore
-            // returns only the status and no array.
-            if (netdata == null) return status;
+            if (netdata == null) return JUtil.ToJson(new[] { status });
             return JUtil.ToJson(new[] { status, netdata });
         }
     }
