@@ -36,7 +36,8 @@ namespace Start
             // Sign-up and login.
             Show("Authentication/SignUpCheckID", await JGameNetClient.SignUpCheckIDAsync(LoginId) ? "" : "taken");
             Show("Authentication/SignUpCheckEmail", await JGameNetClient.SignUpCheckEmailAsync(LoginId + "@example.com") ? "" : "taken");
-            Show("Authentication/SignUp", await root.SignUpAsync(new JNetData_User { LoginID = LoginId, Password = "secret", Name = LoginId, Nickname = LoginId }));
+            var newUser = new JNetData_User { LoginID = LoginId, Password = "secret", Name = LoginId, Nickname = LoginId };
+            Show("Authentication/SignUp", await root.SignUpAsync(newUser));
             var login = await root.LoginAsync(LoginId, "secret");
             var center = JNetDataCenter.ClientInstance;
             if (login != "")
@@ -57,8 +58,9 @@ namespace Start
             var avatar = await JGameNetClient.GetAvatar(avatarID);
             Show("Avatar/GetAvatar", avatar.Result, $"avatar {avatar.NetData?.AvatarID} key {avatar.NetData?.AvatarKey}");
             var detail = await JGameNetClient.GetAvatarDetail(avatarID);
-            Show("Avatar/GetAvatarDetail", detail.Result, $"{detail.NetData?.ItemInventory.AllStorageItems.Count()} items, {detail.NetData?.SkillInventory.SkillCount} skills, "
-                + $"weapon {detail.NetData?.ItemInventory.CurrentWeapon?.ItemKey}");
+            var items = detail.NetData?.ItemInventory;
+            Show("Avatar/GetAvatarDetail", detail.Result, $"{items?.AllStorageItems.Count()} items, "
+                + $"{detail.NetData?.SkillInventory.SkillCount} skills, weapon {items?.CurrentWeapon?.ItemKey}");
             var newAvatar = await JGameNetClient.NewAvatarAsync(new JNetData_NewAvatar { UserID = userID, AvatarKey = 21000001, Name = "Second" });
             Show("Avatar/New", newAvatar.Result, $"{newAvatar.NetData?.Avatar.AvatarName} key {newAvatar.NetData?.Avatar.AvatarKey}");
             Show("Avatar/Remove", await JGameNetClient.RemoveAvatarAsync(userID, "Second"));
@@ -82,11 +84,13 @@ namespace Start
             Show("UserFriend/GetFriends", await JGameNetClient.GetFriends(), Friends(center));
 
             // Mail.
-            Show("Mail/List", await JGameNetClient.GetMails(), string.Join(", ", center.NetMails.Select(m => $"{m.SenderName}: {m.Message} ({m.Items.Count} items)")));
+            var mails = await JGameNetClient.GetMails();
+            Show("Mail/List", mails, string.Join(", ", center.NetMails.Select(m => $"{m.SenderName}: {m.Message} ({m.Items.Count} items)")));
             var mail = center.NetMails.First(m => m.Items.Count > 0);
             Show("Mail/Read", await JGameNetClient.ReadMail(mail.MailID));
             Show("Mail/ReceiveItem", await JGameNetClient.ReceiveMailItem(mail.MailID));
-            var sent = await JGameNetClient.NewMail(new JNetData_Mail { SenderUserID = userID, ReceiverUserID = asking.UserID, Title = "Hi", Message = "Thanks!" });
+            var letter = new JNetData_Mail { SenderUserID = userID, ReceiverUserID = asking.UserID, Title = "Hi", Message = "Thanks!" };
+            var sent = await JGameNetClient.NewMail(letter);
             Show("Mail/NewMail", sent.Result, $"{sent.NetMail?.Title}: {sent.NetMail?.Message}");
             sent.NetMail.State = eMailState.Read;
             Show("Mail/Update", Got(await JGameNetClient.UpdateMail(sent.NetMail)));
@@ -97,11 +101,13 @@ namespace Start
             // Guild.
             Show("Guild/GetGuild", await JGameNetClient.GetMyGuild(), $"{center.NetMyGuild.Name}, {center.NetMyGuild.Members.Count} members");
             var member = await JGameNetClient.ChangeGuildMemberState(userID, eGuildUserState.DropOut);
-            Show("Guild/ChangeMemberState", Got(member), $"{member?.UserState}; members " + string.Join(", ", center.NetMyGuild.Members.Select(m => $"{m.UserID}={m.UserState}")));
+            var members = string.Join(", ", center.NetMyGuild.Members.Select(m => $"{m.UserID}={m.UserState}"));
+            Show("Guild/ChangeMemberState", Got(member), $"{member?.UserState}; members {members}");
 
             // Store: buy two of the first thing on sale, sell one of them back.
             var store = await JGameNetClient.GetStoreItems();
-            Show("(store list, from the Item rows)", Got(store), string.Join(", ", store.Select(s => $"{s.StoreItemID}:{s.ItemKey} at {s.BuyPrice}")));
+            var onSale = string.Join(", ", store.Select(s => $"{s.StoreItemID}:{s.ItemKey} at {s.BuyPrice}"));
+            Show("(store list, from the Item rows)", Got(store), onSale);
             var storeItem = await JGameNetClient.GetStoreItem(store[0].StoreItemID);
             Show("Item/GetStoreItem", Got(storeItem), $"{storeItem?.StoreItemID}:{storeItem?.ItemKey}");
             var bought = await JGameNetClient.BuyItem(userID, avatarID, storeItem, 2);
@@ -139,7 +145,8 @@ namespace Start
 
             // School class and quiz.
             var schoolClass = await JGameNetClient.GetOrNewSchoolClass("Central School", 3, 2);
-            Show("SchoolClass/GetOrNew", Got(schoolClass), $"class {schoolClass?.SchoolClassID}: {schoolClass?.School} {schoolClass?.Grade}-{schoolClass?.Class1}");
+            Show("SchoolClass/GetOrNew", Got(schoolClass),
+                $"class {schoolClass?.SchoolClassID}: {schoolClass?.School} {schoolClass?.Grade}-{schoolClass?.Class1}");
             Show("SchoolClass/Get", Got(await JGameNetClient.GetSchoolClass(schoolClass.SchoolClassID)));
             var quizzes = await JGameNetClient.GetRandomQuiz(userID, 1);
             var quiz = quizzes.Values?.FirstOrDefault();
@@ -150,11 +157,15 @@ namespace Start
             Show("User/GetUserRecord", await JGameNetClient.GetUserRecord(), $"record {center.NetUserRecord.UserRecordID}");
             center.NetUserRecord.MonsterKillCount[22000002] = 3;
             var record = await JGameNetClient.UpdateUserRecord(center.NetUserRecord);
-            Show("User/UpdateUserRecord", Got(record), $"kills {string.Join(", ", record?.MonsterKillCount.Select(k => $"{k.Key}x{k.Value}") ?? new string[0])}");
+            var kills = record?.MonsterKillCount.Select(k => $"{k.Key}x{k.Value}") ?? new string[0];
+            Show("User/UpdateUserRecord", Got(record), "kills " + string.Join(", ", kills));
             Show("User/UpdateGold", Got(await JGameNetClient.UpdateGold(center.NetUser.Gold)));
         }
 
         // Each as "user -> friend: state" (a friend asked for by ID only has no nickname yet).
-        static string Friends(JNetDataCenter center) => string.Join(", ", center.NetFriends.Select(f => $"{f.UserNickname} -> {f.FriendNickname ?? f.FriendID.ToString()}: {f.State}"));
+        static string Friends(JNetDataCenter center)
+        {
+            return string.Join(", ", center.NetFriends.Select(f => $"{f.UserNickname} -> {f.FriendNickname ?? f.FriendID.ToString()}: {f.State}"));
+        }
     }
 }

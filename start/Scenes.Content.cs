@@ -1,11 +1,7 @@
 // Scenes of the content-server calls (see Scenes.cs).
-using System;
-using System.Linq;
-using System.Threading.Tasks;
 using UnityEngine;
 using Zensator;
 using Zensator.Game;
-using Zensator.Network;
 
 namespace Start
 {
@@ -16,16 +12,23 @@ namespace Start
         // signs up, logs in and walks the JGameNetClient calls, printing each reply as "[Content] Group/Action -> ...".
         static Component ContentClient(StartOptions options)
         {
+            var root = ContentClientRoot();
+            Host(host => ContentWalk.Run(root));
+            return root;
+        }
+
+        // The content client's scene: a canvas for the HUD root, the quest system (login registers the missions through
+        // it) and the client root with its settings.
+        public static JGameClientRoot ContentClientRoot()
+        {
             var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
             new GameObject("QuestSystem").AddComponent<JQuestSystem>();
-            var root = CreateRoot<JGameClientRoot>("ContentClient", root =>
+            return CreateRoot<JGameClientRoot>("ContentClient", root =>
             {
                 root.ClientSetting.CanvasRoot = canvas;
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
             });
-            Host(host => ContentWalk.Run(root));
-            return root;
         }
     }
 }

@@ -901,9 +901,9 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// On success the item is placed at its returned slot, BuyPrice times count is taken from the
-        /// cached Gold, and the field server is told. On failure this returns null and changes nothing
-        /// locally.
+        /// On success the item is placed at its returned slot, BuyPrice times count is taken from
+        /// the cached Gold, and the field server is told. On failure this returns null and changes
+        /// nothing locally.
         /// </summary>
         public static async Task<JNetData_Item> BuyItem(long userID, long avatarID, JNetData_StoreItem netStoreItem, int count)
         {
@@ -1086,8 +1086,8 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// On success both the app instance and the data center hold the returned user. Without the
-        /// content server this returns "NotSupported".
+        /// On success both the app instance and the data center hold the returned user, if there
+        /// is one yet. Without the content server this returns "NotSupported".
         /// </summary>
         public static async Task<string> SignUp(JNetData_UserBase netUser)
         {
@@ -1098,7 +1098,7 @@ namespace Zensator.Game
                 if (result.Result != "")
                     return result.Result;
 
-                // Before the first login there is no client instance yet to hold the user.
+                // Before the first login there is no client instance yet (login makes it).
                 if (null != JAppInstance.ClientInstance)
                 {
                     JAppInstance.ClientInstance.NetUser = result.Value;
