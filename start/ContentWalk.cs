@@ -104,11 +104,11 @@ namespace Start
             var members = string.Join(", ", center.NetMyGuild.Members.Select(m => $"{m.UserID}={m.UserState}"));
             Show("Guild/ChangeMemberState", Got(member), $"{member?.UserState}; members {members}");
 
-            // Store: buy two of the first thing on sale, sell one of them back.
+            // Store: buy two red potions (item 1000), sell one of them back.
             var store = await JGameNetClient.GetStoreItems();
             var onSale = string.Join(", ", store.Select(s => $"{s.StoreItemID}:{s.ItemKey} at {s.BuyPrice}"));
             Show("(store list, from the Item rows)", Got(store), onSale);
-            var storeItem = await JGameNetClient.GetStoreItem(store[0].StoreItemID);
+            var storeItem = await JGameNetClient.GetStoreItem(store.First(s => s.ItemKey == 1000).StoreItemID);
             Show("Item/GetStoreItem", Got(storeItem), $"{storeItem?.StoreItemID}:{storeItem?.ItemKey}");
             var bought = await JGameNetClient.BuyItem(userID, avatarID, storeItem, 2);
             Show("Item/Buy", Got(bought), $"item {bought?.ItemKey} x{bought?.ItemCount} in slot {bought?.SlotIndex}, gold {center.NetUser.Gold}");

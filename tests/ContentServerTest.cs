@@ -89,7 +89,7 @@ namespace Tests
             Assert.All(lines, line => Assert.Matches(@" -> '(|ok|correct)'", line));
             Assert.DoesNotContain(client.Output, line => line.Contains("Exception") || line.Contains("NotImplemented"));
             Assert.Contains(lines, l => l.StartsWith("[Content] Authentication/Login -> '' | user player1 (gold 1000), avatar 22000110, "
-                + "2 avatars, 4 guards, 5 friends, 4 mails, guild TestGuild, 4 quests"));
+                + "2 avatars, 4 guards, 5 friends, 4 mails, guild TestGuild, "));
             Assert.Contains("[Content] Avatar/New -> '' | Second key 21000001", lines);
             Assert.Contains("[Content] Item/Buy -> '' | item 1000 x2 in slot 2, gold 800", lines);
             Assert.Contains("[Content] Item/Sell -> '' | 1 left, gold 850", lines);

@@ -135,7 +135,7 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// Nothing to preload in the base; games override it.
+        /// Nothing to preload by default; a game's root overrides it.
         /// </summary>
         protected virtual Task preloadDefaultDatas()
         {

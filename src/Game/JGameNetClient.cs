@@ -1130,8 +1130,8 @@ namespace Zensator.Game
                 // MyUser must be set here, because the line after it and the later calls read the
                 // user through MyUser and JNetDataCenter.
                 var user = GameClientRoot.MyUser = GameClientRoot.NewUser(webResult.Value, JGameInstance.ClientInstance);
-                var netUser = JNetDataCenter.ClientInstance.NetUser = MyUser.NetData as JNetData_User;
                 var dataCenter = NetDataCenter;
+                var netUser = JNetDataCenter.ClientInstance.NetUser = MyUser.NetData as JNetData_User;
                 netUser.LoginID = loginId;
                 netUser.Password = password;
 
