@@ -37,6 +37,7 @@ namespace Start
             { "Hud", Hud },
             { "Windows", UiWindows },
             { "DataTables", DataTables },
+            { "ContentClient", ContentClient },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;
