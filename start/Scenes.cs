@@ -27,6 +27,7 @@ namespace Start
             { "PathFinder", PathFinder },
             { "SyncMovement", SyncMovement },
             { "EngineTest", EngineTest },
+            { "GameTest", GameTest },
             { "WebServer", WebServer },
             { "WebClient", WebClient },
             { "WebDownload", WebDownload },

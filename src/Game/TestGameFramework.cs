@@ -79,8 +79,8 @@ namespace Zensator.Game
 			JLogger.Write("[Serialization] [Memory]" + memory.Length);
 
 			TestNetData des = JFastSerialization.DeserializeFromMemory<TestNetData>(memory);
-			JLogger.Write("[Deserialization] [NetData]D1={0},D2={1},D3={2},D4={3}", 0, des._data1, des._data2, des._data4, des._data3[1]);
-			JLogger.Write("[Deserialization] [NetData]D1={0},D2={1}", 0, des.NestedNetData1[0].Prop1, des.NestedNetData2["ss"].Prop1);
+			JLogger.Write("[Deserialization] [NetData]D1={0},D2={1},D3={2},D4={3}", des._data1, des._data2, des._data4, des._data3[1]);
+			JLogger.Write("[Deserialization] [NetData]D1={0},D2={1}", des.NestedNetData1[0].Prop1, des.NestedNetData2["ss"].Prop1);
 		}
 
 
