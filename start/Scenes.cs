@@ -38,6 +38,7 @@ namespace Start
             { "Hud", Hud },
             { "Windows", UiWindows },
             { "ContentClient", ContentClient },
+            { "DataTables", DataTables },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;
