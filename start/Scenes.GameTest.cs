@@ -1,5 +1,4 @@
 // Scene of the common game layer's self-test (see Scenes.cs).
-using System;
 using UnityEngine;
 using Zensator;
 using Zensator.Game;
