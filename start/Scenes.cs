@@ -27,6 +27,7 @@ namespace Start
             { "PathFinder", PathFinder },
             { "SyncMovement", SyncMovement },
             { "EngineTest", EngineTest },
+            { "GameTest", GameTest },
             { "WebServer", WebServer },
             { "WebClient", WebClient },
             { "WebDownload", WebDownload },
@@ -36,6 +37,8 @@ namespace Start
             { "AssetLoad", AssetLoad },
             { "Hud", Hud },
             { "Windows", UiWindows },
+            { "DataTables", DataTables },
+            { "ContentClient", ContentClient },
             { "ActionScript", ActionScript },
         };
 

@@ -167,10 +167,13 @@ namespace Zensator.Game
                 Physics.autoSimulation = false;
             }
             // A virtual content server is installed only if no custom handler is already set, so
-            // an earlier handler is kept.
+            // an earlier handler is kept. Its test data (the user who logs in) is made here, as the
+            // games' servers make theirs in their constructors.
             if (ContentServerSetting.UsingVirtualContentServer && null == JBestWebRequest.CustomWebMessageHandler)
             {
-                JBestWebRequest.CustomWebMessageHandler = new JVirtualContentServer();
+                var virtualServer = new JVirtualContentServer();
+                virtualServer.InitializeTestNetDatas();
+                JBestWebRequest.CustomWebMessageHandler = virtualServer;
             }
         }
 

@@ -375,7 +375,7 @@ namespace Zensator.Game
         //길λ“œ νƒˆν‡΄/κ°€μž…(μ²˜λ¦¬ μ—¬λΆ€ <- 길λ“œ, νƒˆν‡΄ ν™•μΈμš©)
         public static async Task<JNetData_GuildMember> ChangeGuildMemberState(long userID, eGuildUserState userState)
         {
-            // The member list is deduplicated by GuildID, and NetMyGuild must already be loaded.
+            // The member list is deduplicated by UserID, and NetMyGuild must already be loaded.
             // The Value is returned even on failure.
             var result = await JBestWebRequest.PostWebMessage<JNetData_GuildMember>("Guild/ChangeMemberState", new
             {
@@ -384,7 +384,7 @@ namespace Zensator.Game
             });
 
             if (result.Result == "")
-                NetDataCenter.NetMyGuild.Members.AddUnique(result.Value, m => m.GuildID == result.Value.GuildID);
+                NetDataCenter.NetMyGuild.Members.AddUnique(result.Value, m => m.UserID == result.Value.UserID);
 
             return result.Value;
         }
@@ -901,9 +901,9 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// On success the item is placed at its returned slot, BuyPrice is taken from the cached
-        /// Gold, and the field server is told. On failure this returns null and changes nothing
-        /// locally.
+        /// On success the item is placed at its returned slot, BuyPrice times count is taken from
+        /// the cached Gold, and the field server is told. On failure this returns null and changes
+        /// nothing locally.
         /// </summary>
         public static async Task<JNetData_Item> BuyItem(long userID, long avatarID, JNetData_StoreItem netStoreItem, int count)
         {
@@ -924,7 +924,7 @@ namespace Zensator.Game
                 return null;
 
             NetDataCenter.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);
-            NetDataCenter.NetUser.Gold -= netStoreItem.BuyPrice;
+            NetDataCenter.NetUser.Gold -= netStoreItem.BuyPrice * count;
 
             NetSendMessage(JNetMessage.MakeSimple("C2FS_ItemBuy", netItem));
             return netItem;
@@ -1086,8 +1086,8 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// On success both the app instance and the data center hold the returned user. Without the
-        /// content server this returns "NotSupported".
+        /// On success both the app instance and the data center hold the returned user, if there
+        /// is one yet. Without the content server this returns "NotSupported".
         /// </summary>
         public static async Task<string> SignUp(JNetData_UserBase netUser)
         {
@@ -1098,8 +1098,12 @@ namespace Zensator.Game
                 if (result.Result != "")
                     return result.Result;
 
-                JAppInstance.ClientInstance.NetUser = result.Value;
-                NetDataCenter.NetUser = result.Value;
+                // Before the first login there is no client instance yet (login makes it).
+                if (null != JAppInstance.ClientInstance)
+                {
+                    JAppInstance.ClientInstance.NetUser = result.Value;
+                    JNetDataCenter.ClientInstance.NetUser = result.Value;
+                }
             }
             else
                 return "NotSupported";
@@ -1349,7 +1353,7 @@ namespace Zensator.Game
             if (!UsingContentServer)
                 return null;
 
-            var result = await JBestWebRequest.GetWebMessage<JNetData_SkillInventory>("Skill/NewItemInventory", new string[] { "ownerAvatarID", ownerAvatarID.ToString() });
+            var result = await JBestWebRequest.GetWebMessage<JNetData_SkillInventory>("Skill/NewSkillInventory", new string[] { "ownerAvatarID", ownerAvatarID.ToString() });
             if (result.Result == "")
                 return result.Value;
             return null;
@@ -1366,12 +1370,12 @@ namespace Zensator.Game
             return null;
         }
 
-        public static async Task<JNetData_Item> AddSkill(long ownerAvatarID, int skillKey, int slotIndex)
+        public static async Task<JNetData_Skill> AddSkill(long ownerAvatarID, int skillKey, int slotIndex)
         {
             if (!UsingContentServer)
                 return null;
 
-            var result = await JBestWebRequest.PostWebMessage<JNetData_Item>("Skill/AddSkill", new
+            var result = await JBestWebRequest.PostWebMessage<JNetData_Skill>("Skill/AddSkill", new
             {
                 OwnerAvatarID = ownerAvatarID,
                 SkillKey = skillKey,
