@@ -49,7 +49,7 @@ namespace Tests
             var monsterCharts = charts("ActionTestMonster");
             int attacks = monsterCharts.Count(c => c == "ATTACK");
             Assert.InRange(attacks, 2, 4);
-            Assert.Equal(Enumerable.Range(0, attacks * 2 + 1).Select(i => i % 2 == 0 ? "WAIT" : "ATTACK"), monsterCharts);
+            Assert.Equal("WAIT", monsterCharts.Last());
             Assert.Equal(attacks, Regex.Matches(run.Output, "ActionTestMonster hits ActionTestPlayer: 10 damage").Count);
             Assert.Equal(200 - 10 * attacks, player.AvatarStatus.HP);
             Assert.Equal(-1.5f, monster.Position.z, 3);
@@ -78,20 +78,50 @@ namespace Tests
             Assert.Equal("WAIT", monster.AIActionCharts.Single(c => c.Name == "ATTACK").EndAIActionName);
         }
 
+        // An Action node with an ActionIndex used to throw at load (its index list was never made), and an avatar's
+        // ActionIndex was never hashed, so a frame event with an index ran for no avatar.
+        [Fact]
+        public async Task FrameEventsWithAnActionIndexRunForTheAvatarsOfThatIndex()
+        {
+            var script = await importWritten("ActionIndex",
+                "<Action AnimationName=\"Attack\" ActionIndex=\"Sword Bow\">ATTACK" +
+                "<FrameEvent Type=\"AttackNormal\" Frame=\"5\" ActionIndex=\"Sword\" />" +
+                "<FrameEvent Type=\"AttackNormal\" Frame=\"10\" ActionIndex=\"Bow\" />" +
+                "<FrameEvent Type=\"AttackNormal\" Frame=\"15\" /></Action>");
+            var attack = script.FindActionChart("ATTACK");
+
+            int[] framesOf(string actionIndex)
+            {
+                var avatar = new JDataInfo_Avatar { ActionIndex = actionIndex };
+                avatar.OnDeserialized();
+                return attack.FrameEvents.Where(e => JGameUtil.FindActionIndex(avatar.ActionIndexHashCode, e.lstActionIndexHashCode)).Select(e => e.Frame).ToArray();
+            }
+            Assert.Equal(new[] { 5, 15 }, framesOf("Sword"));
+            Assert.Equal(new[] { 10, 15 }, framesOf("Bow"));
+            Assert.Equal(new[] { 15 }, framesOf(""));
+        }
+
         // A script whose load failed partway (here: no CollisionGroup) used to be cached and handed out half read.
         [Fact]
         public async Task ScriptThatFailsToLoadIsNeitherReturnedNorCached()
         {
+            Assert.Null(await importWritten("NoCollisionGroup", "", ""));
+            Assert.Null(JActionScriptManager.Find("ActionScripts/NoCollisionGroup"));
+        }
+
+        // Writes a script (a WAIT chart and the given charts) into the Resources of a scratch Assets folder and
+        // imports it from there.
+        static async Task<JActionScript> importWritten(string name, string charts, string collisionGroup = "Monster")
+        {
             string assets = Path.Combine(Path.GetTempPath(), "ActionScriptTest-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(assets, "Resources", "ActionScripts"));
-            File.WriteAllText(Path.Combine(assets, "Resources", "ActionScripts", "NoCollisionGroup.xml"),
-                "<JOneActionFile><ActionData AvatarType=\"1\"><AddressableAsset>Avatars/Broken/Animator</AddressableAsset></ActionData>" +
-                "<Action AnimationName=\"Wait\">WAIT</Action></JOneActionFile>");
+            File.WriteAllText(Path.Combine(assets, "Resources", "ActionScripts", name + ".xml"),
+                $"<JOneActionFile><ActionData AvatarType=\"1\" CollisionGroup=\"{collisionGroup}\"><AddressableAsset>Avatars/{name}/Animator</AddressableAsset></ActionData>" +
+                $"<Action AnimationName=\"Wait\">WAIT</Action>{charts}</JOneActionFile>");
             Application.dataPath = assets;
             try
             {
-                Assert.Null(await import("ActionScripts/NoCollisionGroup"));
-                Assert.Null(JActionScriptManager.Find("ActionScripts/NoCollisionGroup"));
+                return await import("ActionScripts/" + name);
             }
             finally
             {

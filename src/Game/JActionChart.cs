@@ -515,7 +515,7 @@ namespace Zensator.Game
             public int ActionStatus;
             public int ActionAttr;
             public int Hashcode;
-            public List<int> ActionIndexHashCodes;
+            public List<int> ActionIndexHashCodes = new List<int>();
             public eActionChartAnimationLoop AnimationLoop;
             public eActionChartBranch_ItemCheck ActionCheckItem;
             public eActionChartSkillUsable UseSkillType;

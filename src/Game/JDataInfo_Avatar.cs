@@ -381,6 +381,8 @@ namespace Zensator.Game
 		public override void OnDeserialized()
 		{
 			base.OnDeserialized();
+			// Hashed as the scripts hash their ActionIndex attributes; 0 (no index) matches only unindexed events.
+			ActionIndexHashCode = string.IsNullOrEmpty(ActionIndex) ? 0 : ActionIndex.GetHashCode();
 			DefaultStat = new JNetData_AvatarStat();
 			ResistAbnormalTypeKeys = new Dictionary<int, float>();
 			int[] array = JDataInfo.ParseIntArray(TextResistAbnormalTypeKeys);
