@@ -436,8 +436,11 @@ public static class ExtensionMethods
     public static string GetNodeValue(this XmlNode node)
     {
         string text = "";
-        foreach (XmlNode child in node?.ChildNodes ?? (System.Collections.IEnumerable)Array.Empty<XmlNode>())
-            if (child is XmlText || child is XmlCDataSection) text += child.Value;
+        if (null != node)
+        {
+            foreach (XmlNode child in node.ChildNodes)
+                if (child is XmlText || child is XmlCDataSection) text += child.Value;
+        }
         return text.Trim();
     }
 

@@ -159,7 +159,7 @@ namespace Zensator.Game
             JNetData_Item item = netData_ItemInven.GetStorageItem(0, 0);
             netData_ItemInven.SetEquipItem(eEquipItemSlot.RightHand, item);
 
-            // Made here, so driven here, as a monster made here is (Authority).
+            // The player made here is driven here (Authority), as the monsters LoadMonsterAsync makes are.
             return await LoadAvatarAsync(new JAvatarCreationOption(
                 netData_Avatar,
                 netData_SkillInven,
