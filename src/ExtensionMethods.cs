@@ -206,6 +206,14 @@ public static class ExtensionMethods
         JUtil.ResetTransform(transform, scale);
     }
 
+    /// <summary>
+    /// The UI rectangle of the GameObject (its RectTransform), or null when it has none.
+    /// </summary>
+    public static RectTransform GetRectTransform(this GameObject gameObject)
+    {
+        return gameObject.GetComponent<RectTransform>();
+    }
+
     #region Dictionaries and lists
     /// <summary>
     /// The value stored under key, or defaultValue when there is none.

@@ -88,6 +88,12 @@ namespace Zensator
         public const int Whisper = 4;
         public const int Channel = 5;
         public const int World = 6;
+        public const int Normal = 7;
+        public const int Group = 8;
+        /// <summary>The chat tab that shows every line, whatever its type.</summary>
+        public const int All = 9;
+        public const int ChatType_GUILD = 10;
+        public const int ChatType_NOTICE = 11;
     }
 
     public enum eChatUserType

@@ -62,6 +62,11 @@ namespace Zensator
             RegisterEvent(target, eventName, (Delegate)handler);
         }
 
+        public static void RegisterEvent<T1, T2, T3>(string eventName, Action<T1, T2, T3> handler)
+        {
+            RegisterEvent(eventName, (Delegate)handler);
+        }
+
         public static void RegisterEvent<T1, T2, T3>(object target, string eventName, Action<T1, T2, T3> handler)
         {
             RegisterEvent(target, eventName, (Delegate)handler);
@@ -150,6 +155,14 @@ namespace Zensator
         public static void UnregisterEvent<T1, T2>(object target, string eventName, Action<T1, T2> handler)
         {
             UnregisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        public static void UnregisterEvent<T1, T2, T3>(string eventName, Action<T1, T2, T3> handler)
+        {
+            lock (_sync)
+            {
+                remove(_globalEvents, eventName, handler);
+            }
         }
 
         public static void UnregisterEvent<T1, T2, T3>(object target, string eventName, Action<T1, T2, T3> handler)

@@ -58,5 +58,22 @@ namespace Zensator
         {
             return JUtil.IsPointerOverUI();
         }
+
+        /// <summary>
+        /// True only in the frame the key went down.
+        /// </summary>
+        public virtual bool GetKeyDown(KeyCode key)
+        {
+            return Input.GetKeyDown(key);
+        }
+
+        /// <summary>
+        /// Shows the mouse cursor, free to move, or hides it and locks it to the screen centre.
+        /// </summary>
+        public virtual void SetMouseVisible(bool visible)
+        {
+            Cursor.visible = visible;
+            Cursor.lockState = visible ? CursorLockMode.None : CursorLockMode.Locked;
+        }
     }
 }

@@ -96,7 +96,7 @@ namespace Zensator
         /// A window that has to be loaded shows up once its prefab is in, a frame or more later.
         /// fullScreen stretches the window over the whole canvas.
         /// </summary>
-        public void OpenWindow<T>(bool fullScreen) where T : JWindow_base
+        public void OpenWindow<T>(bool fullScreen = false) where T : JWindow_base
         {
             openWindowAsync<T>(fullScreen).WrapErrors();
         }
@@ -108,6 +108,45 @@ namespace Zensator
         public Task<T> OpenWindowAsync<T>(bool fullScreen = false) where T : JWindow_base
         {
             return openWindowAsync<T>(fullScreen);
+        }
+
+        /// <summary>
+        /// The window of type T that is there (shown or hidden), or null.
+        /// </summary>
+        public T FindWindow<T>() where T : JWindow_base
+        {
+            return findWindow<T>();
+        }
+
+        /// <summary>
+        /// Whether a window of type T is there and shown.
+        /// </summary>
+        public bool IsOpends<T>() where T : JWindow_base
+        {
+            var window = findWindow<T>();
+            return window != null && window.IsActive;
+        }
+
+        /// <summary>
+        /// Hides the window of type T when it is shown; otherwise shows it (loading it first when
+        /// needed) at (x, y) on the canvas. Gives the window, or null when it was hidden or cannot
+        /// be loaded.
+        /// </summary>
+        public async Task<T> ToggleWindowAsync<T>(float x, float y) where T : JWindow_base
+        {
+            if (IsOpends<T>())
+            {
+                CloseWindow<T>(false);
+                return null;
+            }
+
+            var window = await openWindowAsync<T>(false);
+            var rect = window == null ? null : window.GetComponent<RectTransform>();
+            if (rect != null)
+            {
+                rect.anchoredPosition = new Vector2(x, y);
+            }
+            return window;
         }
 
         /// <summary>
@@ -169,6 +208,19 @@ namespace Zensator
             {
                 window.gameObject.SetActive(false);
             }
+        }
+
+        /// <summary>
+        /// Hangs the object straight under the window canvas, in front of every window, keeping
+        /// where it is on the screen (e.g. a drag's floating point drawn above its window).
+        /// </summary>
+        public void MoveToCanvas(Transform target)
+        {
+            if (target == null)
+                return;
+
+            target.SetParent(Root, true);
+            target.SetAsLastSibling();
         }
 
         /// <summary>

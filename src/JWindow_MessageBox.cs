@@ -28,9 +28,9 @@ namespace Zensator
         /// <summary>
         /// Shows a new message box through the window manager, with no answer awaited.
         /// </summary>
-        public static void Open(eMessageBoxType type, string message)
+        public static void Open(eMessageBoxType type, string message, Action<eMessageBoxButton> callback = null)
         {
-            JWindowManager.Instance.ShowMessageBox(type, message, null);
+            JWindowManager.Instance.ShowMessageBox(type, message, callback);
         }
 
         public void SetMessage(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)

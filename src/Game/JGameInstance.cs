@@ -15,9 +15,7 @@ using log4net.Repository.Hierarchy;
 
 using Pathfinding;
 
-#if GAME_JONE // JOne's windows are built with its folder (see Program.csproj)
 using Zensator.Game.JOne;
-#endif
 
 namespace Zensator.Game
 {
@@ -1120,11 +1118,7 @@ namespace Zensator.Game
 			if (null == avatarCon || !avatarCon.ActionScript.RenderOption.ShowCrossUI)
 				return;
 
-#if GAME_JONE
 			Image imageCrossHair = JWindow_FieldMain.Instance?.SubWindow_Common.AimCenter;
-#else
-			Image imageCrossHair = null;
-#endif
 			if ((null == ClientCamera) || (null == imageCrossHair) || (avatarCon.ActiveActionChart == null))
 				return;
 

@@ -203,10 +203,8 @@ namespace Zensator.Game
                 var prefab = JGameClientRoot.Instance.GuiSetting.WindowFieldPrefab;
                 if(null != prefab)
                     _fieldWindow = JSingleton<JWindowManager>.Instance.OpenWindowPrefab(prefab, true);
-#if GAME_JONE // JOne's windows are built with its folder (see Program.csproj)
                 else if (JGameBase.IsJOne) 
                     JSingleton<JWindowManager>.Instance.OpenWindow<JOne.JWindow_FieldMain>(true);
-#endif
             }
             StartGame();
         }

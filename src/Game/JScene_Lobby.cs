@@ -99,13 +99,11 @@ namespace Zensator.Game
                 {
                     _lobbyWindow = JSingleton<JWindowManager>.Instance.OpenWindowPrefab(Setting.WindowLoginPrefab, true);
                 }
-#if GAME_JONE // JOne's windows are built with its folder (see Program.csproj)
                 else if (JGameBase.ProjectName == eProjectName.JOne)
                 {
                     // Fallback used only when no login prefab is assigned and the project is JOne.
                     _lobbyWindow = await JSingleton<JWindowManager>.Instance.OpenWindowAsync<JOne.JWindow_LobbyLogin>(true);
                 }
-#endif
             }
             else
             {

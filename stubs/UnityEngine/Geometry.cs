@@ -12,6 +12,7 @@ namespace UnityEngine
         public float height;
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
         public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
         public float xMin => Math.Min(x, x + width);

@@ -1,4 +1,3 @@
-using Zensator.BlackDesert.Dat;
 using UIWidgets;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using Zensator.BlackDesert.Dat;
 using UIWidgets;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -45,14 +44,14 @@ namespace Zensator.Game.JOne
             if (
                 null != invenUI 
                 && null != data
-                && data.SlotType == eItemSlotType.Item
+                && data.SlotType == eInvenSlotType.Item
                 )
                 return true;
 
             if (
                 null != equipUI
                 && null != data
-                && data.SlotType == eItemSlotType.Item
+                && data.SlotType == eInvenSlotType.Item
                 &&  data is JNetData_Item
                 )
                 return true;

@@ -1,4 +1,3 @@
-using Zensator.Resource;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

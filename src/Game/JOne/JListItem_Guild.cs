@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.Net.Protocol.ContentServer.Guild;
 
 namespace Zensator.Game.JOne
 {

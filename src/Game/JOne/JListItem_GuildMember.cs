@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Zensator.Net.Protocol;
-using Zensator.Net.Protocol.ContentServer.Guild;
-using Zensator.GameMasterParams;
 
 namespace Zensator.Game.JOne
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Zensator.LocalProtocol;
-using Zensator.Net.Protocol.ContentServer.Guild;
 
 namespace Zensator.Game.JOne
 {

@@ -1,4 +1,3 @@
-using Zensator.BlackDesert.Dat;
 using UnityEngine;
 using UnityEngine.UI;
 

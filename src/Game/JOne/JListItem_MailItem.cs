@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Zensator.Net.Protocol;
-using Zensator.Net.Protocol.ContentServer.Mail;
 
 namespace Zensator.Game.JOne
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.GameMasterParams;
 
 namespace Zensator.Game.JOne
 {

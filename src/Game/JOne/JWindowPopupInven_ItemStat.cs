@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.GameMasterParams;
-using Zensator.Net.Protocol.ContentServer.Item;
 
 namespace Zensator.Game.JOne
 {

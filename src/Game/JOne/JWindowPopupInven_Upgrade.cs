@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.Net.Protocol.ContentServer.Item;
-using Zensator.GameMasterParams;
 
 namespace Zensator.Game.JOne
 {

@@ -204,7 +204,7 @@ namespace Zensator.Game.JOne
             // Assumes NetQuickSlots holds at least as many entries as the UI has slots (10).
             for (int i = 0; i < SubWindow_QuickSlotSetting.Slots.Length; ++i)
             {
-                SubWindow_QuickSlotSetting.Slots[i].SetData(netQuickSlots[i]);
+                SubWindow_QuickSlotSetting.Slots[i].SetData(netQuickSlots[i], false);
             }
         }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Zensator.GameMasterParams;
 
 namespace Zensator.Game.JOne
 {

@@ -1,5 +1,3 @@
-using AKCondition;
-using Zensator.BlackDesert.Dat;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

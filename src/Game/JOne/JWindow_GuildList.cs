@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.LocalProtocol.Error;
-using Zensator.Net.Protocol.ContentServer.Guild;
-using Zensator.GameMasterParams;
 
 namespace Zensator.Game.JOne
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Zensator.Net.Protocol.ContentServer.Item;
 
 namespace Zensator.Game.JOne
 {

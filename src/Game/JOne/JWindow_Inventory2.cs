@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Zensator.Net.Protocol.ContentServer.Item;
-using Zensator.GameMasterParams;
 
 namespace Zensator.Game.JOne
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.Net.Protocol;
-using Zensator.Net.Protocol.ContentServer.Mail;
 
 namespace Zensator.Game.JOne
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Zensator.GameMasterParams;
-using Zensator.Net.Protocol.ContentServer.Skill;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

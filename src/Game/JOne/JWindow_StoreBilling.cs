@@ -1,4 +1,3 @@
-using Zensator.BlackDesert.Dat;
 using LitJson;
 using TMPro;
 using UnityEngine;

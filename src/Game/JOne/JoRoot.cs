@@ -1,5 +1,4 @@
 using Zensator.Network;
-using Zensator.UI.Action;
 using System;
 using UnityEngine;
 namespace Zensator.Game.JOne

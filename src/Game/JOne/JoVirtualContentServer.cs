@@ -1,9 +1,4 @@
 using UnityEngine;
-using Zensator.Net.Protocol;
-using Zensator.Net.Protocol.ContentServer.Item;
-using Zensator.GameMasterParams;
-using Zensator.LocalProtocol;
-using Zensator.LocalProtocol.Cs;
 
 namespace Zensator.Game.JOne
 {

@@ -1,5 +1,3 @@
-using Zensator.BlackDesert.Dat;
-using Lightbug.CharacterControllerPro.Navigation;
 using UIWidgets;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,3 @@
-using Zensator.BlackDesert.Dat;
-using Zensator.ControlTower;
-using Zensator.J2Core;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,6 @@
-using Zensator.BlackDesert.Dat;
 using System;
-using Unity.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.ProceduralImage;
 
 namespace Zensator.Game.JOne
 {

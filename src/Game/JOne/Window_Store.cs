@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Zensator.BlackDesert.Dat;
 
 namespace Zensator.Game.JOne
 {

@@ -26,6 +26,9 @@ namespace UnityEngine.UI
             set { m_RaycastTarget = value; }
         }
 
+        /// <summary>A UI graphic always sits on a RectTransform; a plain Transform is turned into one.</summary>
+        public RectTransform rectTransform => transform as RectTransform ?? gameObject.AddComponent<RectTransform>();
+
         /// <summary>
         /// Fades the renderer alpha (which multiplies color, and is not color itself) to alpha over
         /// duration seconds. An inactive graphic, or a duration of 0, takes the alpha at once.

@@ -39,6 +39,14 @@ namespace UnityEngine.UI
             UpdateLabel();
         }
 
+        bool m_Focused;
+
+        /// <summary>Gives the field the keyboard focus, so typing goes into it (there is no keyboard here).</summary>
+        public void ActivateInputField()
+        {
+            m_Focused = true;
+        }
+
         void UpdateLabel()
         {
             if (textComponent == null)
