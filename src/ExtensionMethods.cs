@@ -206,6 +206,14 @@ public static class ExtensionMethods
         JUtil.ResetTransform(transform, scale);
     }
 
+    /// <summary>
+    /// See JUtil.DestroyAllChildren.
+    /// </summary>
+    public static void DestroyAllChildren(this Transform parent)
+    {
+        JUtil.DestroyAllChildren(parent);
+    }
+
     #region Dictionaries and lists
     /// <summary>
     /// The value stored under key, or defaultValue when there is none.
@@ -531,6 +539,22 @@ public static class ExtensionMethods
         writer.Write(v.x);
         writer.Write(v.y);
         writer.Write(v.z);
+    }
+
+    /// <summary>
+    /// The next value in the JSerialization format (JSerialization.Deserialize).
+    /// </summary>
+    public static T Deserialize<T>(this BinaryReader reader)
+    {
+        return JSerialization.Deserialize<T>(reader);
+    }
+
+    /// <summary>
+    /// value in the JSerialization format (JSerialization.Serialize).
+    /// </summary>
+    public static void Serialize(this BinaryWriter writer, object value)
+    {
+        JSerialization.Serialize(writer, value);
     }
 
     /// <summary>

@@ -656,6 +656,14 @@ namespace Zensator
         }
 
         /// <summary>
+        /// The UI rectangle of go (its transform), or null when go is not a UI object.
+        /// </summary>
+        public static RectTransform GetRectTransform(GameObject go)
+        {
+            return go.transform as RectTransform;
+        }
+
+        /// <summary>
         /// The GameObject of FindTransform(root, name), or null.
         /// </summary>
         public static GameObject FindGameObject(Transform root, string name)

@@ -102,6 +102,8 @@ namespace UnityEngine
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
 
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+
         // ---- hierarchy ----
 
         public Transform parent
@@ -230,6 +232,12 @@ namespace UnityEngine
         {
             get => new Vector2(m_localPosition.x, m_localPosition.y);
             set => m_localPosition = new Vector3(value.x, value.y, m_localPosition.z);
+        }
+
+        public Vector3 anchoredPosition3D
+        {
+            get => m_localPosition;
+            set => m_localPosition = value;
         }
 
         /// <summary>The lower-left corner relative to the lower-left anchor; setting it moves that corner only.</summary>

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Cysharp.Threading.Tasks;
 
 namespace Zensator.Game.MetaCampus
 {

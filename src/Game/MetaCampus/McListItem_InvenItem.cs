@@ -68,9 +68,9 @@ namespace Zensator.Game.MetaCampus
         {
             Debug.Log("OnClick_Equip");
             // 미리보기용 데이터에서 장비
-            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, overwriteSkin: false);
+            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, netSend: false);
             // 실제 장비
-            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, overwriteSkin: true);
+            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, netSend: true);
             McWindow_Inventory.Instance.RefreshWindow();
         }
 
@@ -78,9 +78,9 @@ namespace Zensator.Game.MetaCampus
         {
             Debug.Log("OnClick_UnEquip");
             // 미리보기용 데이터에서 장비해체
-            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, overwriteSkin: false);
+            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, netSend: false);
             // 실제 장비해체
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, overwriteSkin: true);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, netSend: true);
             McWindow_Inventory.Instance.RefreshWindow();
         }
 
@@ -94,16 +94,16 @@ namespace Zensator.Game.MetaCampus
         public async void OnClick_PutOnCostume()
         {
             Debug.Log("OnClick_PutOnCostume");
-            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, overwriteSkin: false);
-            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, overwriteSkin: true);
+            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, netSend: false);
+            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, netSend: true);
             McWindow_Inventory.Instance.RefreshWindow();
         }
 
         public async void OnClick_TakeOffCostume()
         {
             Debug.Log("OnClick_TakeOffCostume");
-            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, overwriteSkin: false);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, overwriteSkin: true);
+            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, netSend: false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, netSend: true);
             McWindow_Inventory.Instance.RefreshWindow();
         }
         #endregion

@@ -3,13 +3,8 @@ using System.Collections.Concurrent;
 using System.Threading.Tasks;
 
 using Zensator.Network;
-using Zensator.Util;
-using Zensator.UI;
 using LitJson;
 using UnityEngine;
-using Zensator.Game.Instant;
-using Zensator.Game.Virtual;
-using Zensator.Game.MetaCampus.Event;
 
 namespace Zensator.Game.MetaCampus
 {

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Zensator;
 using Zensator.Game;
-using Zensator.Game.Instant;
 using Zensator.Network;
 using LitJson;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Zensator.Game.MetaCampus
 {

@@ -99,7 +99,7 @@ namespace Zensator.Game.MetaCampus
 			dataCenter.NetGuardAvatars = avatarListResult.Item2;
 
 
-			CloseWindow(immediate: true);
+			CloseWindow(destroy: false);
 
 			// 타운으로 입장
 			await McRoot.Instance.EnterVillage(newAvatar);

@@ -278,8 +278,8 @@ namespace Zensator.Game.MetaCampus
             // The preview avatar is updated first, without loading. Then the player's own avatar
             // is updated with load and export. The window refreshes only after both awaits
             // complete.
-            await _invenAvatar.ItemInventory.UnequipItem(netItem.ItemID, needLoad: false, needExportLoadList: false);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(netItem.ItemID, needLoad: true, needExportLoadList: true);
+            await _invenAvatar.ItemInventory.UnequipItem(netItem.ItemID, updateNetData: false, netSend: false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(netItem.ItemID, updateNetData: true, netSend: true);
 
             RefreshWindow();
         }

@@ -264,7 +264,7 @@ namespace Zensator.Game.MetaCampus
 
 			// 로비로 이동한다.
 			await McNetClient.MakeDefaultGuards();
-			JWindowManager.Instance.OpenWindow<McWindow_LobbyMain>(open_immediate: true);
+			JWindowManager.Instance.OpenWindow<McWindow_LobbyMain>(true);
 			CloseWindow();
 		}
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using TMPro;
-using Cysharp.Threading.Tasks;
 
 namespace Zensator.Game.MetaCampus
 {

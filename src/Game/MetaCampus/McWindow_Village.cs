@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-using Cysharp.Threading.Tasks;
 
 namespace Zensator.Game.MetaCampus
 {

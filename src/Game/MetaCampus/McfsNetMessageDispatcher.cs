@@ -1,5 +1,4 @@
 using Zensator.Network;
-using Zensator.UI;
 using System.Linq;
 using UnityEngine;
 
