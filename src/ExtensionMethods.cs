@@ -199,19 +199,19 @@ public static class ExtensionMethods
     #endregion
 
     /// <summary>
-    /// See JUtil.ResetTransform.
-    /// </summary>
-    public static void ResetTransform(this Transform transform, bool scale = true)
-    {
-        JUtil.ResetTransform(transform, scale);
-    }
-
-    /// <summary>
     /// See JUtil.DestroyAllChildren.
     /// </summary>
     public static void DestroyAllChildren(this Transform parent)
     {
         JUtil.DestroyAllChildren(parent);
+    }
+
+    /// <summary>
+    /// See JUtil.ResetTransform.
+    /// </summary>
+    public static void ResetTransform(this Transform transform, bool scale = true)
+    {
+        JUtil.ResetTransform(transform, scale);
     }
 
     #region Dictionaries and lists

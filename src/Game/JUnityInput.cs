@@ -20,6 +20,11 @@ namespace Zensator.Game
         /// </summary>
         public bool DisableCursor { get; set; }
 
+        /// <summary>
+        /// The on-screen stick of the field windows (touch play), set when the window binds it.
+        /// </summary>
+        public Joystick VirtualJoystick;
+
         protected Vector2 _mouseMovement;
         protected Vector3 _prevMousePosition;
         protected bool _hasPrevMousePosition;
@@ -31,6 +36,21 @@ namespace Zensator.Game
             _mouseMovement = _hasPrevMousePosition ? (Vector2)(mousePosition - _prevMousePosition) : Vector2.zero;
             _prevMousePosition = mousePosition;
             _hasPrevMousePosition = true;
+        }
+
+        /// <summary>
+        /// The on-screen stick, pushed past half way, holds W/S (up/down) and A/D (left/right)
+        /// down as the keyboard would.
+        /// </summary>
+        public override bool GetKey(KeyCode key)
+        {
+            if (VirtualJoystick != null)
+            {
+                if ((key == KeyCode.W && VirtualJoystick.Vertical > 0.5f) || (key == KeyCode.S && VirtualJoystick.Vertical < -0.5f)
+                    || (key == KeyCode.D && VirtualJoystick.Horizontal > 0.5f) || (key == KeyCode.A && VirtualJoystick.Horizontal < -0.5f))
+                    return true;
+            }
+            return base.GetKey(key);
         }
 
         public virtual bool GetKeyDown(KeyCode key)
