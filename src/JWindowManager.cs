@@ -227,7 +227,7 @@ namespace Zensator
         /// Every message gets a box of its own, so a second message never takes over a box that is
         /// still waiting for an answer. callback gets the button pressed.
         /// </summary>
-        public void ShowMessageBox(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
+        public void ShowMessageBox(eMessageBoxType type, string message, Action<eMessageBoxButton> callback = null)
         {
             JLogger.Write("[MessageBox]{0}", message);
             showMessageBoxAsync(type, message, callback).WrapErrors();

@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.PlayerPrefs (the engine is not available here): string values kept by
-// key in memory and written by Save to one JSON file on disk (PlayerPrefs.json in the user's local
-// application data folder, under "unity3d"), from which the first use reads them back.
+// Stand-in for UnityEngine's PlayerPrefs (the engine is not available here): string values by key,
+// kept in memory and written to a file on disk by Save, read back from it at first use, so they
+// outlive the run. The file is PlayerPrefs.json in the user's local application-data folder
+// (Zensator/) unless the host sets filePath.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,26 +11,24 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
+        static string s_filePath;
         static Dictionary<string, string> s_values;
 
-        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", "PlayerPrefs.json");
+        public static string filePath
+        {
+            get { return s_filePath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Zensator", "PlayerPrefs.json"); }
+            set { s_filePath = value; s_values = null; }
+        }
 
-        static Dictionary<string, string> Values
+        static Dictionary<string, string> values
         {
             get
             {
                 if (s_values == null)
                 {
-                    s_values = new Dictionary<string, string>();
-                    try
-                    {
-                        if (File.Exists(FilePath))
-                            s_values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? s_values;
-                    }
-                    catch (Exception e) when (e is IOException || e is JsonException || e is UnauthorizedAccessException)
-                    {
-                        Debug.LogWarning("[PlayerPrefs] unreadable " + FilePath + ": " + e.Message);
-                    }
+                    s_values = File.Exists(filePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(filePath)) ?? new Dictionary<string, string>()
+                        : new Dictionary<string, string>();
                 }
                 return s_values;
             }
@@ -37,24 +36,18 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue)
         {
-            lock (typeof(PlayerPrefs))
-                return Values.TryGetValue(key, out var value) ? value : defaultValue;
+            return values.TryGetValue(key, out var value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
         {
-            lock (typeof(PlayerPrefs))
-                Values[key] = value;
+            values[key] = value;
         }
 
-        /// <summary>Writes every value to disk.</summary>
         public static void Save()
         {
-            lock (typeof(PlayerPrefs))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-                File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
-            }
+            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+            File.WriteAllText(filePath, JsonSerializer.Serialize(values));
         }
     }
 }
