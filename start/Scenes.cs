@@ -36,6 +36,8 @@ namespace Start
             { "AssetLoad", AssetLoad },
             { "Hud", Hud },
             { "Windows", UiWindows },
+            { "FieldServer", FieldServer },
+            { "FieldClient", FieldClient },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

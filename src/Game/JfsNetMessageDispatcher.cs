@@ -138,7 +138,7 @@ namespace Zensator.Game
                 peer.SendSimpleMessage(nameof(JNetMessageList.FS2C_LoginField), "ok");
 
             });
-            netServer.RegisterSimpleMessageHandler(nameof(JNetMessageList.C2FS_EnterFieldAvatar), async (peer, reader) =>
+            netServer.RegisterMessageHandler(1001, async (peer, reader) =>
             {
                 var user = ToUser(peer);
                 if (null == user)
