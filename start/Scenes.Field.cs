@@ -1,5 +1,7 @@
 // Scenes of the common game layer's field server and its client (see Scenes.cs).
 using System;
+using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Zensator;
 using Zensator.Game;
@@ -28,7 +30,9 @@ namespace Start
 
             var server = CreateRoot<JfsServerRoot>("FieldServer", root =>
             {
-                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_TcpTwoServer;
+                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
+                root.ContentServerSetting.UsingVirtualContentServer = true;
                 if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
                 root.Managers.SceneManager = manager;
                 fieldManager.transform.SetParent(root.transform, false);
@@ -38,16 +42,21 @@ namespace Start
         }
 
         // A client of the field server (JGameClientRoot, the generic game client) at 127.0.0.1:--server-port: its scene
-        // holds the canvas, the quest system (login registers the missions with it) and the settings: the content server answered in-process (virtual), the TCP field server.
-        // The player logs in, enters the field and prints the pawns around it. The field's Unity scene (the name the
-        // server's field gives, DinoAdventureVillage) holds a JInstanceFieldScene with its game mode and start point: the
-        // stand-in loads scenes empty, so the host puts those objects in when the scene has loaded.
+        // holds the canvas with its HUD manager, the quest system (login registers the missions with it) and the
+        // settings: the content server answered in-process (virtual), the TCP field server, event sync. The player logs
+        // in, enters the field, prints the pawns around it and stays there until stopped. The field's Unity scene (the
+        // name the server's field gives: DinoAdventureVillage) holds the field with its game mode and start point.
         static Component FieldClient(StartOptions options)
         {
+            SceneContents.Create().Add("DinoAdventureVillage", () => FieldSceneObjects("DinoAdventureVillage").gameObject);
             var client = CreateRoot<JGameClientRoot>("FieldClient", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
+                var hud = Child<JHeadUpDisplayManager>(root.ClientSetting.CanvasRoot, "Hud");
+                hud.Setting.MakingDefaultCanvas = true;
+                hud.Setting.HudPrefabs = new GameObject[0];
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
                 root.NetSetting.FieldServerIP = "127.0.0.1";
                 if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
@@ -63,26 +72,27 @@ namespace Start
                 Log("[FieldClient] login: \"" + login + "\"");
                 if (login != "") return;
 
-                var enter = JGameNetClient.EnterFieldAsync(JNetDataCenter.ClientInstance.NetMyAvatarDetail, "DinoAdventureVillage");
-                string loaded = null;
-                await host.Until(() => enter.IsCompleted || (loaded = loadedScene()) != null);
-                if (loaded != null) fieldScene(loaded);
-                bool entered = await enter;
+                bool entered = await JGameNetClient.EnterFieldAsync(JNetDataCenter.ClientInstance.NetMyAvatarDetail, "DinoAdventureVillage");
                 Log("[FieldClient] entered: " + entered);
+                if (!entered) return;
+                var field = JFieldScene.ClientInstance;
+                var mine = JGameNetClient.MyAvatar;
+                Log("[FieldClient] field " + JGameNetClient.GameInstance.MyNetScene.Name + " (scene " + field.Name + "), my avatar " + describe(mine));
+                Log("[FieldClient] pawns around: " + string.Join(", ", field.GamePawns.Where(p => p != mine).Select(describe)));
+                // A player stays in the field until the program is stopped.
+                await new TaskCompletionSource<bool>().Task;
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
+        }
 
-            // The scene that ChangeScene asked for, once it has loaded.
-            string loadedScene()
-            {
-                var name = JGameInstance.ClientInstance?.MyNetScene?.UnitySceneName;
-                return name != null && UnityEngine.SceneManagement.SceneManager.GetSceneByName(name).name == name ? name : null;
-            }
+        static string describe(JGamePawn pawn)
+        {
+            return pawn == null ? "none" : pawn.Name + "#" + pawn.NetData.GamePawnID + " (" + pawn.GetType().Name + ") at " + pawn.Position;
         }
 
         // What a field's Unity scene holds: the field (named after the scene), its game mode and the start point.
-        static JInstanceFieldScene fieldScene(string name)
+        static JInstanceFieldScene FieldSceneObjects(string name)
         {
             var go = new GameObject(name);
             go.SetActive(false);

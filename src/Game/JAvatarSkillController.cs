@@ -58,10 +58,10 @@ namespace Zensator.Game
         /// </summary>
         public JAvatarSkill CreateSkillInfo(JDataInfo_Skill diSkill, int iLevel)
         {
-            List<JDataInfo_Skill> listSkillInfo = diSkill?.SkillType.Skills;
-            // The null-conditional above keeps a null diSkill from throwing before this check
-            // reports it.
-            if (diSkill == null || listSkillInfo.Count < iLevel)
+            List<JDataInfo_Skill> listSkillInfo = diSkill?.SkillType?.Skills;
+            // The null-conditionals above keep a null diSkill, or a skill of no skill type, from
+            // throwing before this check reports it.
+            if (listSkillInfo == null || listSkillInfo.Count < iLevel)
             {
                 JLogger.WriteError("C9SkillInfo CreateSkillInfo Create error");
                 return null;

@@ -304,11 +304,11 @@ namespace Zensator.Game
 
         #region WindowField
         /// <summary>
-        /// Returns null by default; awaiting it without an override throws.
+        /// No field window in the base; games override it.
         /// </summary>
         public virtual Task OpenFieldWindow(bool village)
         {
-            return null;
+            return Task.CompletedTask;
         }
 
         public virtual void CloseFieldWindow()

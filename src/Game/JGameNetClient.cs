@@ -567,10 +567,13 @@ namespace Zensator.Game
 
             var winLoading = await JWindowManager.Instance.OpenWindowAsync<JWindow_Loading>(true);
 
-            // The bool results of these steps are not checked, so loading continues after a failed
-            // step.
-            await enterFieldImpl_ConnectFieldServer(netAvatarDetail, winLoading);
-            await enterFieldImpl_RequestEnterField(fieldName, winLoading);
+            // A failed step (no field server, login or entry refused) ends the entry.
+            if (!await enterFieldImpl_ConnectFieldServer(netAvatarDetail, winLoading)
+                || !await enterFieldImpl_RequestEnterField(fieldName, winLoading))
+            {
+                winLoading.CloseWindow();
+                return false;
+            }
 
             var netScene = GameInstance.MyNetScene;
 

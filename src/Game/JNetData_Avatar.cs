@@ -74,6 +74,7 @@ namespace Zensator.Game
         /// Looked up lazily. On first lookup an empty AvatarName is filled from DisplayName. A null
         /// lookup result throws there.
         /// </summary>
+        [JNonSerialized] // the rows are looked up by AvatarKey on each side
         public JDataInfo_Avatar DataInfo_Avatar
         {
             get {
@@ -90,6 +91,7 @@ namespace Zensator.Game
             set => _dataInfo = value;
         }
 
+        [JNonSerialized]
         public virtual JDataInfo_AvatarClass DataInfo_AvatarClass
         {
 	        get

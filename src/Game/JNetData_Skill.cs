@@ -41,6 +41,7 @@ namespace Zensator.Game
         //-------------------------------------------
         [NonSerialized] protected JDataInfo_Skill _dataInfo = null;
         public JDataInfo_Skill DataInfo => DataInfo_Skill;
+        [JNonSerialized] // the row is looked up by SkillKey on each side
         public JDataInfo_Skill DataInfo_Skill
         {
             get
