@@ -12,8 +12,10 @@ namespace Start
     public static partial class Scenes
     {
         // The generic field server (JfsServerRoot) on --port, else the code's FieldServerPort. Its scene holds the field
-        // manager (a JfsFieldManager, the root's SceneManager), the field prefabs under its ScenePrefabRoot (one
-        // disabled child a field, holding its JInstanceFieldScene) and the SceneRoot the fields are instantiated in.
+        // manager (a JfsFieldManager, the root's SceneManager) with the field prefabs under its ScenePrefabRoot (one
+        // disabled child a field, holding its JInstanceFieldScene: DinoAdventureVillage, the field InitDefaultFields
+        // opens) and the SceneRoot the fields are made in; and the settings: the web content server answered in-process
+        // (JfsVirtualContentServer answers Field/New), event sync (as its clients). Prints a line once it is ready.
         static Component FieldServer(StartOptions options)
         {
             var prefabRoot = new GameObject("ScenePrefabs");
@@ -22,22 +24,26 @@ namespace Start
             village.AddComponent<JInstanceFieldScene>();
             village.transform.SetParent(prefabRoot.transform, false);
 
-            var fieldManager = new GameObject("FieldManager");
-            fieldManager.SetActive(false);
-            var manager = fieldManager.AddComponent<JfsFieldManager>();
-            manager.ServerSetting.ScenePrefabRoot = prefabRoot.transform;
-            manager.ServerSetting.SceneRoot = new GameObject("Fields").transform;
-
             var server = CreateRoot<JfsServerRoot>("FieldServer", root =>
             {
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
                 root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
                 if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
+
+                var manager = Child<JfsFieldManager>(root, "FieldManager");
+                manager.ServerSetting.ScenePrefabRoot = prefabRoot.transform;
+                manager.ServerSetting.SceneRoot = new GameObject("Fields").transform;
                 root.Managers.SceneManager = manager;
-                fieldManager.transform.SetParent(root.transform, false);
             });
-            fieldManager.SetActive(true);
+            Host(async host =>
+            {
+                await host.Until(() => JServerBase.ServerReady, 60f);
+                var field = server.DefaultOpenField;
+                Log("[FieldServer] ready on port " + server.NetSetting.FieldServerPort + ": field " + field.FieldName + " (scene " + field.NetData.UnitySceneName + ")");
+                // It serves its clients until the program is stopped.
+                await new TaskCompletionSource<bool>().Task;
+            });
             return server;
         }
 
