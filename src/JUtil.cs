@@ -538,8 +538,9 @@ namespace Zensator
         /// JNetData is marked [JsonObject(MemberSerialization.OptIn)] but no member carries
         /// [JsonProperty], which would turn every net data into {}. Opt-in types are therefore
         /// written member by member like any other type: public fields and the properties that can
-        /// be set. Structs (Vector3 and the like) keep only settable members too, so derived values
-        /// such as normalized or magnitude are left out.
+        /// be set, but for [JNonSerialized] members (the members JSerialization writes). Structs
+        /// (Vector3 and the like) keep only settable members too, so derived values such as
+        /// normalized or magnitude are left out.
         /// </summary>
         private class NetDataContractResolver : DefaultContractResolver
         {
@@ -550,7 +551,7 @@ namespace Zensator
                     return base.CreateProperties(type, memberSerialization);
                 }
                 return base.CreateProperties(type, MemberSerialization.OptOut)
-                    .Where(p => p.Writable || p.HasMemberAttribute)
+                    .Where(p => (p.Writable || p.HasMemberAttribute) && p.AttributeProvider.GetAttributes(typeof(JNonSerialized), true).Count == 0)
                     .ToList();
             }
         }

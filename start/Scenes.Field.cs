@@ -94,7 +94,7 @@ namespace Start
 
         static string describe(JGamePawn pawn)
         {
-            return pawn == null ? "none" : pawn.Name + "#" + pawn.NetData.GamePawnID + " (" + pawn.GetType().Name + ") at " + pawn.Position;
+            return pawn == null ? "none" : pawn.Nickname + "#" + pawn.NetData.GamePawnID + " (" + pawn.GetType().Name + ") at " + pawn.Position;
         }
 
         // What a field's Unity scene holds: the field (named after the scene), its game mode and the start point.

@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+using Zensator;
+using Zensator.Game;
+using Zensator.Network;
+
+namespace Tests
+{
+    // The generic field server (FieldServer, a JfsServerRoot in its own process) and its client (FieldClient: the
+    // generic JGameClientRoot whose JGameNetClient logs in, enters the field and asks for the pawns around it).
+    public class FieldServerTest : IDisposable
+    {
+        public FieldServerTest() => reset();
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            reset();
+        }
+
+        // The client's content server is the static JVirtualContentServer with static test data that each new one
+        // appends to: both are dropped, so that the client installs one server with one user. The windows' prefabs
+        // that JAssetManager keeps (the loading window's) are let go, as they went with the frame loop's objects.
+        static void reset()
+        {
+            JAssetManager.ReleaseCachingAssets();
+            JBestWebRequest.CustomWebMessageHandler = null;
+            JVirtualContentServer.NetAvatars.Clear();
+            JVirtualContentServer.NetGuardAvatars.Clear();
+            JVirtualContentServer.NetFriends.Clear();
+            JVirtualContentServer.NetFindFriends.Clear();
+            JVirtualContentServer.NetMails.Clear();
+            JVirtualContentServer.NetQuests.Clear();
+            JVirtualContentServer.NetQuizzes.Clear();
+            JVirtualContentServer.StoreItems.Clear();
+        }
+
+        // One player is in the field; a second logs in over TCP (C2FS_LoginField answered "ok"), enters (1001 answered
+        // by FS2C_EnterFieldAvatar) and receives the first player's avatar among the pawns around it (FS2C_AroundPawns).
+        [Fact]
+        public void ClientLogsInEntersTheFieldAndReceivesThePawnsAroundIt()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("FieldServer", "--port", port.ToString());
+            server.WaitFor("[FieldServer] ready on port " + port + ": field TestField (scene DinoAdventureVillage)", 60);
+            using var first = new StartProcess("FieldClient", "--server-port", port.ToString());
+            var firstLine = first.WaitFor("[FieldClient] field ", 60);
+            var firstAvatar = Regex.Match(firstLine, @"my avatar Test Hero#(\d+)").Groups[1].Value;
+            Assert.True(firstAvatar != "", firstLine);
+            first.WaitFor("[FieldClient] pawns around: ");
+
+            using var run = new SceneRun("FieldClient", "--server-port", port.ToString());
+            try
+            {
+                Frames.RunUntil(() => run.Output.Contains("[FieldClient] pawns around:"), 60);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("the client did not get there:\n" + run.Output);
+            }
+
+            Assert.Contains("[FieldClient] entered: True", run.Output);
+            Assert.Matches(@"\[FieldClient\] pawns around: Test Hero#" + firstAvatar + @" \(JAvatar\) at \(", run.Output);
+            var field = JFieldScene.ClientInstance;
+            Assert.Equal("TestField", JGameNetClient.GameInstance.MyNetScene.Name);
+            var other = field.FindAvatar(long.Parse(firstAvatar));
+            Assert.NotNull(other);
+            Assert.NotSame(JGameNetClient.MyAvatar, other);
+            Assert.Equal(22000110, other.NetData.AvatarKey);
+            Assert.Equal(2, field.Avatars.Count());
+            Assert.Equal(2, server.Output.Count(l => l.Contains("[Network][C2FS_EnterField]User-tester")));
+        }
+
+        // With no field server at the port the entry ends at the failed connect: EnterFieldAsync answers false and the
+        // client goes on (it quits), instead of sending the entry request on no connection.
+        [Fact]
+        public void EnteringWithNoFieldServerAnswersFalse()
+        {
+            using var run = new SceneRun("FieldClient", "--server-port", StartProcess.FreePort().ToString()).UntilQuit(60);
+
+            Assert.Contains("[FieldClient] login: \"\"", run.Output);
+            Assert.Contains("[Login] Connection Fail.", run.Output);
+            Assert.Contains("[FieldClient] entered: False", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // An avatar's net data travels without its table rows: the receiver finds its own rows by key (the avatar's
+        // stats, the skill's type and level list), where copies of the rows lacked what the tables link on load.
+        [Fact]
+        public void AvatarNetDataTravelsByKeysAndFindsTheReceiversRows()
+        {
+            JGameDataInfoManager.LoadAll();
+            var detail = new JNetData_AvatarDetail
+            {
+                Avatar = new JNetData_Avatar { AvatarID = 7, AvatarKey = 22000110, Level = 1 },
+                ItemInventory = new JNetData_ItemInventory(),
+                SkillInventory = new JNetData_SkillInventory(),
+            };
+            detail.SkillInventory.AddSkill(new JNetData_Skill { SkillID = 8, SkillKey = 22000121, SkillLevelSet = 1 });
+            _ = detail.Avatar.DataInfo_Avatar;
+
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            JSerialization.Serialize(writer, detail);
+            writer.Flush();
+            stream.Position = 0;
+            var read = JSerialization.Deserialize<JNetData_AvatarDetail>(new BinaryReader(stream));
+
+            Assert.Same(JGameDataInfoManager.FindAvatar(22000110), read.Avatar.DataInfo_Avatar);
+            Assert.NotNull(read.Avatar.DataInfo_Avatar.DefaultStat);
+            read.Avatar.ComputeCharacterState(true);
+            Assert.Equal(200, read.Avatar.BaseStat.HP);
+            var skill = read.SkillInventory.FindSkillByKey(22000121);
+            Assert.Same(JGameDataInfoManager.FindSkill(22000121), skill.DataInfo_Skill);
+            Assert.Equal(1, skill.SkillLevel);
+            Assert.Equal(2f, skill.MaxCoolTime);
+        }
+
+        // A skill whose type is not in the tables cannot be made into a learnt skill: it is reported and left out.
+        [Fact]
+        public void ASkillOfNoSkillTypeIsReportedNotThrown()
+        {
+            var skills = new GameObject("Avatar").AddComponent<JAvatarSkillController>();
+
+            Assert.Null(skills.CreateSkillInfo(new JDataInfo_Skill { Key = 1, SkillTypeKey = 0, Level = 1 }, 1));
+        }
+    }
+}
