@@ -59,9 +59,9 @@ namespace Zensator.Game
         public JAvatarSkill CreateSkillInfo(JDataInfo_Skill diSkill, int iLevel)
         {
             List<JDataInfo_Skill> listSkillInfo = diSkill?.SkillType?.Skills;
-            // The null-conditionals above keep a null diSkill, or a skill of no skill type, from
-            // throwing before this check reports it.
-            if (listSkillInfo == null || listSkillInfo.Count < iLevel)
+            // The null-conditionals above keep a null diSkill, or a skill without a skill type,
+            // from throwing before this check reports it.
+            if (diSkill == null || listSkillInfo == null || listSkillInfo.Count < iLevel)
             {
                 JLogger.WriteError("C9SkillInfo CreateSkillInfo Create error");
                 return null;

@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+using Zensator.Game;
+
+namespace Tests
+{
+    public class ActionScriptTest : IDisposable
+    {
+        public ActionScriptTest() => EngineLoop.FrameTime = 1f / 60f;
+
+        public void Dispose()
+        {
+            EngineLoop.FrameTime = 0f;
+            EngineLoop.Reset();
+        }
+
+        static async Task<JActionScript> import(string filename)
+        {
+            var load = JActionScriptManager.ImportXML(filename);
+            Frames.RunUntil(() => load.IsCompleted);
+            return await load;
+        }
+
+        [Fact]
+        public void MonsterAttacksThePlayerWhoStandsRunsWhileWIsHeldAndStandsAgain()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var player = JGameInstance.ClientInstance.MyAvatar;
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
+
+            // Each avatar runs the action script its Avatar row names.
+            Assert.IsType<JAvatarActionScriptPCController>(player.ActionScriptController);
+            Assert.Equal("ActionScripts/ActionTestPlayer", player.ActionScript.Filename);
+            Assert.IsType<JAvatarActionScriptAIController>(monster.ActionScriptController);
+            Assert.Equal("ActionScripts/ActionTestMonster", monster.ActionScript.Filename);
+
+            // The player stands, runs 4 units a second forward for the second W is held, and stands again.
+            string[] charts(string avatar) => Regex.Matches(run.Output, avatar + @" \(\w+\) chart (\w+)").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "WAIT", "RUN", "WAIT" }, charts("ActionTestPlayer"));
+            Assert.InRange(player.Position.z, 3.8f, 4.3f);
+            Assert.Equal(0f, player.Position.x, 3);
+
+            // The monster attacks while the player is in its reach, one hit of 10 an attack, and waits once it is not.
+            var monsterCharts = charts("ActionTestMonster");
+            int attacks = monsterCharts.Count(c => c == "ATTACK");
+            Assert.InRange(attacks, 2, 4);
+            Assert.Equal("WAIT", monsterCharts.Last());
+            Assert.Equal(attacks, Regex.Matches(run.Output, "ActionTestMonster hits ActionTestPlayer: 10 damage").Count);
+            Assert.Equal(200 - 10 * attacks, player.AvatarStatus.HP);
+            Assert.Equal(-1.5f, monster.Position.z, 3);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // An Action, Execute or AIAction node's name used to be read with the text of its children (WAIT with its
+        // branch to RUN read as "WAIT\n\t\tRUN"), so no chart was found by its name.
+        [Fact]
+        public async Task ChartsAreNamedByTheirOwnTextNotTheirChildren()
+        {
+            var player = await import("ActionScripts/ActionTestPlayer");
+            var wait = player.FindActionChart("WAIT");
+            Assert.Equal("RUN", wait.ActionBranches.Single().TargetAction.ActionName);
+            Assert.Equal(JInputCheck.FORWARD, wait.ActionBranches.Single().InputCondition.Input);
+            Assert.Equal("WAIT", player.FindActionChart("RUN").ActionProperty.EndActionName);
+
+            var monster = await import("ActionScripts/ActionTestMonster");
+            var attack = (JActionFrameEventAttackNormal)monster.FindActionChart("ATTACK").FrameEvents.Single();
+            Assert.Equal(10, attack.Frame);
+            Assert.Equal(2f, attack.AttackRange);
+            var aiWait = monster.AIActionCharts.Single(c => c.Name == "WAIT");
+            var execute = (JAIActionExecute_RunAIAction)aiWait.Executes.Single();
+            Assert.Equal("ATTACK", execute.RunActionName);
+            Assert.Equal(3f, ((JAIActionCondition_SearchAttackTarget)execute.lstCondition.Single()).SearchRange);
+            Assert.Equal("WAIT", monster.AIActionCharts.Single(c => c.Name == "ATTACK").EndAIActionName);
+        }
+
+        // An Action node with an ActionIndex used to throw at load (its index list was never made), and an avatar's
+        // ActionIndex was never hashed, so a frame event with an index ran for no avatar.
+        [Fact]
+        public async Task FrameEventsWithAnActionIndexRunForTheAvatarsOfThatIndex()
+        {
+            var script = await importWritten("ActionIndex",
+                "<Action AnimationName=\"Attack\" ActionIndex=\"Sword Bow\">ATTACK" +
+                "<FrameEvent Type=\"AttackNormal\" Frame=\"5\" ActionIndex=\"Sword\" />" +
+                "<FrameEvent Type=\"AttackNormal\" Frame=\"10\" ActionIndex=\"Bow\" />" +
+                "<FrameEvent Type=\"AttackNormal\" Frame=\"15\" /></Action>");
+            var attack = script.FindActionChart("ATTACK");
+
+            int[] framesOf(string actionIndex)
+            {
+                var avatar = new JDataInfo_Avatar { ActionIndex = actionIndex };
+                avatar.OnDeserialized();
+                return attack.FrameEvents.Where(e => JGameUtil.FindActionIndex(avatar.ActionIndexHashCode, e.lstActionIndexHashCode)).Select(e => e.Frame).ToArray();
+            }
+            Assert.Equal(new[] { 5, 15 }, framesOf("Sword"));
+            Assert.Equal(new[] { 10, 15 }, framesOf("Bow"));
+            Assert.Equal(new[] { 15 }, framesOf(""));
+        }
+
+        // A script whose load failed partway (here: no CollisionGroup) used to be cached and handed out half read.
+        [Fact]
+        public async Task ScriptThatFailsToLoadIsNeitherReturnedNorCached()
+        {
+            Assert.Null(await importWritten("NoCollisionGroup", "", ""));
+            Assert.Null(JActionScriptManager.Find("ActionScripts/NoCollisionGroup"));
+        }
+
+        // Writes a script (a WAIT chart and the given charts) into the Resources of a scratch Assets folder and
+        // imports it from there.
+        static async Task<JActionScript> importWritten(string name, string charts, string collisionGroup = "Monster")
+        {
+            string assets = Path.Combine(Path.GetTempPath(), "ActionScriptTest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(assets, "Resources", "ActionScripts"));
+            File.WriteAllText(Path.Combine(assets, "Resources", "ActionScripts", name + ".xml"),
+                $"<JOneActionFile><ActionData AvatarType=\"1\" CollisionGroup=\"{collisionGroup}\"><AddressableAsset>Avatars/{name}/Animator</AddressableAsset></ActionData>" +
+                $"<Action AnimationName=\"Wait\">WAIT</Action>{charts}</JOneActionFile>");
+            Application.dataPath = assets;
+            try
+            {
+                return await import("ActionScripts/" + name);
+            }
+            finally
+            {
+                Application.dataPath = null;
+                Directory.Delete(assets, true);
+            }
+        }
+    }
+}
