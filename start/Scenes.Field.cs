@@ -1,11 +1,9 @@
 // Scenes of the common game layer's field server and its client (see Scenes.cs).
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using Zensator;
 using Zensator.Game;
-using Zensator.Network;
 
 namespace Start
 {

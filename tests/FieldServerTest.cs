@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 using Zensator;
@@ -72,7 +73,7 @@ namespace Tests
             Assert.NotSame(JGameNetClient.MyAvatar, other);
             Assert.Equal(22000110, other.NetData.AvatarKey);
             Assert.Equal(2, field.Avatars.Count());
-            Assert.Equal(2, server.Output.Count(l => l.Contains("[Network][C2FS_EnterField]User-tester")));
+            Assert.True(SpinWait.SpinUntil(() => server.Output.Count(l => l.Contains("[Network][C2FS_EnterField]User-tester")) == 2, 5000));
         }
 
         // With no field server at the port the entry ends at the failed connect: EnterFieldAsync answers false and the

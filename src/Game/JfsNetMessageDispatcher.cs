@@ -138,6 +138,7 @@ namespace Zensator.Game
                 peer.SendSimpleMessage(nameof(JNetMessageList.FS2C_LoginField), "ok");
 
             });
+            // JGameNetClient asks to enter as message 1001: the avatar detail, the field name, the main-avatar flag.
             netServer.RegisterMessageHandler(1001, async (peer, reader) =>
             {
                 var user = ToUser(peer);
