@@ -27,6 +27,15 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// One element picked at random (JUtil.RandomRange), or default when there is none.
+    /// </summary>
+    public static T Random<T>(this IEnumerable<T> source)
+    {
+        var list = source as IList<T> ?? new List<T>(source);
+        return list.Count == 0 ? default : list[JUtil.RandomRange(0, list.Count)];
+    }
+
+    /// <summary>
     /// Removes the key if present; true when something was removed.
     /// </summary>
     public static bool TryRemove<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
@@ -513,6 +522,14 @@ public static class ExtensionMethods
     public static Quaternion ToQuaternion(this Vector3 eulerAngles)
     {
         return Quaternion.Euler(eulerAngles);
+    }
+
+    /// <summary>
+    /// The next value in the JSerialization format (JSerialization.Deserialize).
+    /// </summary>
+    public static T Deserialize<T>(this BinaryReader reader)
+    {
+        return JSerialization.Deserialize<T>(reader);
     }
 
     public static Vector3 ReadVector3(this BinaryReader reader)

@@ -774,6 +774,50 @@ namespace Zensator
         {
             return Vector3.Dot(transform.forward, point - transform.position) > 0;
         }
+
+        /// <summary>
+        /// The world box around every renderer of the object and its children; an object that draws
+        /// nothing gives an empty box at its position.
+        /// </summary>
+        public static Bounds FindBoundingBox(GameObject go)
+        {
+            var renderers = go.GetComponentsInChildren<Renderer>();
+            if (renderers.Length == 0)
+            {
+                return new Bounds(go.transform.position, Vector3.zero);
+            }
+            Vector3 min = renderers[0].bounds.min, max = renderers[0].bounds.max;
+            foreach (var renderer in renderers)
+            {
+                min = Vector3.Min(min, renderer.bounds.min);
+                max = Vector3.Max(max, renderer.bounds.max);
+            }
+            return new Bounds((min + max) * 0.5f, max - min);
+        }
+
+        /// <summary>
+        /// Casts the camera's ray through the screen point against the colliders of the named layer
+        /// (every default layer when the name is null or empty); true with the nearest hit.
+        /// </summary>
+        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit, string layerName = null)
+        {
+            return Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, float.PositiveInfinity, raycastLayerMask(layerName));
+        }
+
+        /// <summary>
+        /// Every hit of the camera's ray through the screen point, nearest first (layers as in
+        /// RaycastScreen).
+        /// </summary>
+        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition, string layerName = null)
+        {
+            var hits = Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), float.PositiveInfinity, raycastLayerMask(layerName));
+            return hits.OrderBy(hit => hit.distance).ToArray();
+        }
+
+        static int raycastLayerMask(string layerName)
+        {
+            return string.IsNullOrEmpty(layerName) ? ~(1 << 2) : LayerMask.GetMask(layerName);
+        }
         #endregion
 
         #region UI

@@ -96,7 +96,7 @@ namespace Zensator
         /// A window that has to be loaded shows up once its prefab is in, a frame or more later.
         /// fullScreen stretches the window over the whole canvas.
         /// </summary>
-        public void OpenWindow<T>(bool fullScreen) where T : JWindow_base
+        public void OpenWindow<T>(bool fullScreen = false) where T : JWindow_base
         {
             openWindowAsync<T>(fullScreen).WrapErrors();
         }

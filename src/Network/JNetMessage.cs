@@ -12,9 +12,35 @@ namespace Zensator.Network
     {
         public readonly byte[] Buffer;
 
+        /// <summary>
+        /// The peer this message is not sent to (set by Except; JNetPeer.SendMessage skips it).
+        /// </summary>
+        public JNetPeer ExceptPeer { get; private set; }
+
         JNetMessage(byte[] buffer)
         {
             Buffer = buffer;
+        }
+
+        /// <summary>
+        /// The same message, not sent to the given peer: a broadcast of it leaves out its sender.
+        /// </summary>
+        public JNetMessage Except(JNetPeer peer)
+        {
+            return new JNetMessage(Buffer) { ExceptPeer = peer };
+        }
+
+        /// <summary>
+        /// The buffer is made at the message's exact size, so there is nothing to reserve; a message
+        /// larger than the capacity asked for is reported.
+        /// </summary>
+        public JNetMessage SetCapacity(int capacity)
+        {
+            if (Buffer.Length > capacity)
+            {
+                JLogger.WriteError("[JNetMessage] {0} bytes, over the capacity {1}", Buffer.Length, capacity);
+            }
+            return this;
         }
 
         public static JNetMessage Make(eNetMessageCode code, Action<BinaryWriter> fun_write)

@@ -101,6 +101,10 @@ namespace Zensator.Network
         /// </summary>
         public eNetSendResult SendMessage(JNetMessage message)
         {
+            if (message.ExceptPeer == this)
+            {
+                return eNetSendResult.Sent;
+            }
             var sender_channel = _sender_channel;
             if (sender_channel == null)
             {

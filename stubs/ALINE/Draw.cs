@@ -16,6 +16,9 @@ namespace Drawing
             }
         }
 
+        /// <summary>The builder for shapes shown in the game view too, not only in the editor.</summary>
+        public static CommandBuilder ingame => new CommandBuilder();
+
         public static ScopeMatrix InLocalSpace(Transform transform)
         {
             return new ScopeMatrix();

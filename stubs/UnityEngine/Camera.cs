@@ -27,6 +27,8 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
+        /// <summary>Half the view's height in world units when the camera draws orthographically.</summary>
+        public float orthographicSize { get; set; } = 5f;
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
 

@@ -85,7 +85,7 @@ namespace Zensator.Game.DreamCity
                 if (null == simUser) return;
 
                 var net_tileGroup = JSerialization.Deserialize<DcNetData_PlanTileGroup>(reader);
-                simUser.MakePlanTileGroup(net_tileGroup);
+                simUser.MakePlanTileGroup(net_tileGroup, true);
 
                 room.BroadcastNetMessage(JNetMessage.MakeSimple("FS2Noti_MakePlanTileGroup", net_tileGroup));
             });
@@ -233,7 +233,7 @@ namespace Zensator.Game.DreamCity
 
                 sender.SendSimpleMessage("FS2C_EnterGameRoom", "ok", room.NetGameRoom);
 
-                room.EnterUser(user);
+                room.EnterUser(user, true);
             });
 
             netServer.RegisterSimpleMessageHandler("C2FS_LeaveRoom", (sender, reader) =>
@@ -251,7 +251,7 @@ namespace Zensator.Game.DreamCity
                     return;
                 }
 
-                room.LeaveUser(user.UserID);
+                room.LeaveUser(user.UserID, true);
 
                 sender.SendSimpleMessage("FS2C_LeaveRoom", "ok");
             });

@@ -70,7 +70,7 @@ namespace Zensator.Game.DreamCity
 
         public DcFieldTile GetTile(Vector3 worldPosition)
         {
-            return GetTile(ToTilePosition(worldPosition.x), ToTilePosition(worldPosition.z));
+            return GetTile(DcBase.ToTilePosition(worldPosition.x), DcBase.ToTilePosition(worldPosition.z));
         }
 
 		public void ApplyRuleTile(DcFieldTile tile)

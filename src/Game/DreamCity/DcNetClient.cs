@@ -179,7 +179,7 @@ namespace Zensator.Game.DreamCity
         {
             if (UsingVirtualFieldServer)
             {
-                DcClientInstance.DreamCity.SimUser = DcClientInstance.DreamCity.MakeSimUser(simUserType);
+                DcClientInstance.DreamCity.SimUser = DcClientInstance.DreamCity.MakeSimUser(simUserType, false);
                 return true;
             }
 
@@ -189,7 +189,7 @@ namespace Zensator.Game.DreamCity
             // server stay in step.
             if (result == "ok")
             {
-                DcClientInstance.DreamCity.SimUser = DcClientInstance.DreamCity.MakeSimUser(simUserType);
+                DcClientInstance.DreamCity.SimUser = DcClientInstance.DreamCity.MakeSimUser(simUserType, false);
                 return true;
             }
             return false;
@@ -251,8 +251,8 @@ namespace Zensator.Game.DreamCity
 			if (UsingVirtualFieldServer)
 			{
 				// Offline rooms get a locally generated ID and are never sent anywhere.
-				var netRoom = new DcNetData_GameRoom() { GameRoomID = JUtil.CreateUniqueId(), RoomName = roomName, MapName = mapName };
-				DcClientInstance.NetRooms.Add(netRoom);
+				var newRoom = new DcNetData_GameRoom() { GameRoomID = JUtil.CreateUniqueId(), RoomName = roomName, MapName = mapName };
+				DcClientInstance.NetRooms.Add(newRoom);
 				return "ok";
 			}
 

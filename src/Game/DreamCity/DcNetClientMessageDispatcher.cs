@@ -54,7 +54,7 @@ namespace Zensator.Game.DreamCity
 				var netSimCharacter = JSerialization.Deserialize<DcNetData_SimCharacter>(reader);
 				// Only the owning client gets Authority over the character; all others hold a
 				// Proxy.
-				var netRole = netSimCharacter.NetworkOwnerID == DcClientInstance.NetMyUser.UserID ? eNetRole.Authority : eNetRole.Proxy;
+				var netRole = netSimCharacter.NetworkOwnerID == DcClientInstance.NetMyUser.UserID ? eNetRole.Authority : eNetRole.SimulatedProxy;
 
                 DcClientInstance.MySimUser.MakeSimCharacter(planeTileGroupID, netSimCharacter, netRole);
 			});

@@ -1,5 +1,4 @@
 using Zensator;
-using Zensator.Pooling;
 using UnityEngine;
 
 namespace Zensator.Game.DreamCity

@@ -251,7 +251,7 @@ namespace Zensator.Game.DreamCity
             // The preview model reflects validity, so invalid cells look different before they are
             // built.
             GameObject planTileModel = AssetManager.GetPlanTile(TileLayer, TileAreaType, tileCheck);
-            GameObject go = Instantiate(planTileModel, ToWorldPosition(pos), Quaternion.identity, transform);
+            GameObject go = Instantiate(planTileModel, DcBase.ToWorldPosition(pos), Quaternion.identity, transform);
             DcPlanTile planTile = go.GetOrAddComponent<DcPlanTile>();
             go.SetActive(true);
 
@@ -279,7 +279,7 @@ namespace Zensator.Game.DreamCity
             }
 
             GameObject planTileModel = AssetManager.GetPlanTile(TileLayer, TileAreaType, tileCheck);
-            GameObject go = Instantiate(planTileModel, ToWorldPosition(pos), Quaternion.identity, transform);
+            GameObject go = Instantiate(planTileModel, DcBase.ToWorldPosition(pos), Quaternion.identity, transform);
             DcPlanTile planTile = go.GetOrAddComponent<DcPlanTile>();
             go.SetActive(true);
 
@@ -466,7 +466,7 @@ namespace Zensator.Game.DreamCity
         /// </summary>
         public bool ConstructAllTiles()
         {
-            DcNetData_Background background = Background;
+            DcBackground background = Background;
             List<Vector3> pathList = new List<Vector3>();
 
             foreach (DcPlanTile planTile in _planTiles)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Zensator;
 
 namespace Zensator.Game.DreamCity
@@ -8,6 +9,10 @@ namespace Zensator.Game.DreamCity
     {
         public NSetting Setting = new NSetting();
         protected DcSimUser _activeSimUser;
+
+        // The city plays with sim users, not pawns: the list only holds what the engine adds.
+        private List<JPawn> _pawns = new List<JPawn>();
+        public override IEnumerable<JPawn> Pawns => _pawns;
 
         public DcDreamCity DreamCity
         {
@@ -35,6 +40,43 @@ namespace Zensator.Game.DreamCity
         {
             this.Setting.Window_Main.SetActive(false);
             base.OnDisable();
+        }
+
+        public override bool AddPawn(JPawn pawn, bool netSync = false)
+        {
+            if (ContainsPawn(pawn))
+            {
+                return false;
+            }
+            _pawns.Add(pawn);
+
+            return true;
+        }
+
+        public override bool RemovePawn(JPawn pawn, bool netSync = false, bool destroy = false)
+        {
+            if (false == _pawns.Remove(pawn))
+            {
+                return false;
+            }
+            if (destroy)
+            {
+                pawn.Destroy();
+            }
+
+            return true;
+        }
+
+        public override void ClearPawns(bool destroy = false)
+        {
+            if (destroy)
+            {
+                foreach (var pawn in _pawns)
+                {
+                    pawn.Destroy();
+                }
+            }
+            _pawns.Clear();
         }
 
         [Serializable]

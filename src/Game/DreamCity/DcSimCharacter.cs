@@ -215,7 +215,7 @@ namespace Zensator.Game.DreamCity
                 }
                 // Progress is 0.1 per second of frame time, so a tile needing 1.0 takes about 10
                 // seconds.
-                bool is_done = _targetPlanTile.ConstructTile(0.1f * Time.deltaTime);
+                bool is_done = _targetPlanTile.ConstructTile(0.1f * Time.deltaTime, true);
                 if (is_done)
                 {
                     this.MoveToNearestPlanTile();

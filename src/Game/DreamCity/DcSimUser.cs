@@ -232,6 +232,16 @@ namespace Zensator.Game.DreamCity
 
         private Vector2Int nowpickpos;
         private int buildsize;
+
+        /// <summary>
+        /// Outlines the buildsize x buildsize cells from the tile under the pointer, where releasing
+        /// the button places the building.
+        /// </summary>
+        public void DrawTileBoundingBox()
+        {
+            Vector3 size = new Vector3(buildsize * DcBase.TileSize, 0f, buildsize * DcBase.TileSize);
+            Drawing.Draw.ingame.WireBox(new Bounds(DcBase.ToWorldPosition(nowpickpos) + size / 2, size));
+        }
         public void UpdateTileBoundingBox()
         {
             

@@ -14,7 +14,7 @@ namespace Zensator.Game.DreamCity
             base.Awake();
             if (JEngineBase.IsNetClient)
             {
-                var window = JSingleton<JWindowManager>.Instance.OpenWindow<DcWindow_SimUserConstruction>();
+                JSingleton<JWindowManager>.Instance.OpenWindow<DcWindow_SimUserConstruction>();
             }
         }
     }

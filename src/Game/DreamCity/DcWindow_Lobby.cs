@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Zensator.UI;
 using System.IO;
 using Zensator.Network;
 using TMPro;

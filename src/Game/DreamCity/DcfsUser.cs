@@ -3,7 +3,6 @@ using Zensator.Network;
 
 #region System Namespace
 using System.IO.Compression;
-using ICSharpCode.SharpZipLib.Zip;
 #endregion
 
 namespace Zensator.Game.DreamCity
@@ -44,7 +43,7 @@ namespace Zensator.Game.DreamCity
         {
 			// Requires the user to be in a game room whose city has been started; otherwise
 			// DreamCity is null.
-			_simUser = DreamCity.MakeSimUser(simUserType);
+			_simUser = DreamCity.MakeSimUser(simUserType, false);
 			_simUser.InitServerData(this);
 		}
 		public void NetSendMessage(JNetMessage netMessage)

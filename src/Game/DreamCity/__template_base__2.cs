@@ -1,7 +1,6 @@
 using Zensator;
 using Zensator.Network;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 namespace Zensator.Game.DreamCity
