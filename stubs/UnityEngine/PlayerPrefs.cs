@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's PlayerPrefs (the engine is not available here): string settings kept between runs in one
-// file on disk (PlayerPrefs.json in Folder, which the host may set), written out on Save and on every Set.
+// Stand-in for UnityEngine.PlayerPrefs (the engine is not available here): string values kept by
+// key in memory and written by Save to one JSON file on disk (PlayerPrefs.json in the user's local
+// application data folder, under "unity3d"), from which the first use reads them back.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,16 +11,8 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, string> s_values;
-        static string s_folder;
 
-        /// <summary>Where the file lives: Zensator/ in the user's local application data folder unless the host sets another.</summary>
-        public static string Folder
-        {
-            get { return s_folder ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Zensator"); }
-            set { s_folder = value; s_values = null; }
-        }
-
-        static string FilePath => Path.Combine(Folder, "PlayerPrefs.json");
+        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", "PlayerPrefs.json");
 
         static Dictionary<string, string> Values
         {
@@ -27,9 +20,16 @@ namespace UnityEngine
             {
                 if (s_values == null)
                 {
-                    s_values = File.Exists(FilePath)
-                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
-                        : new Dictionary<string, string>();
+                    s_values = new Dictionary<string, string>();
+                    try
+                    {
+                        if (File.Exists(FilePath))
+                            s_values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? s_values;
+                    }
+                    catch (Exception e) when (e is IOException || e is JsonException || e is UnauthorizedAccessException)
+                    {
+                        Debug.LogWarning("[PlayerPrefs] unreadable " + FilePath + ": " + e.Message);
+                    }
                 }
                 return s_values;
             }
@@ -37,19 +37,24 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue)
         {
-            return Values.TryGetValue(key, out var value) ? value : defaultValue;
+            lock (typeof(PlayerPrefs))
+                return Values.TryGetValue(key, out var value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
         {
-            Values[key] = value;
-            Save();
+            lock (typeof(PlayerPrefs))
+                Values[key] = value;
         }
 
+        /// <summary>Writes every value to disk.</summary>
         public static void Save()
         {
-            Directory.CreateDirectory(Folder);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            lock (typeof(PlayerPrefs))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            }
         }
     }
 }
