@@ -532,14 +532,6 @@ public static class ExtensionMethods
         return Quaternion.Euler(eulerAngles);
     }
 
-    /// <summary>
-    /// The next value in the JSerialization format (JSerialization.Deserialize).
-    /// </summary>
-    public static T Deserialize<T>(this BinaryReader reader)
-    {
-        return JSerialization.Deserialize<T>(reader);
-    }
-
     public static Vector3 ReadVector3(this BinaryReader reader)
     {
         float x = reader.ReadSingle();
@@ -556,6 +548,14 @@ public static class ExtensionMethods
         writer.Write(v.x);
         writer.Write(v.y);
         writer.Write(v.z);
+    }
+
+    /// <summary>
+    /// The next value in the JSerialization format (JSerialization.Deserialize).
+    /// </summary>
+    public static T Deserialize<T>(this BinaryReader reader)
+    {
+        return JSerialization.Deserialize<T>(reader);
     }
 
     /// <summary>

@@ -799,7 +799,7 @@ namespace Zensator
         /// Casts the camera's ray through the screen point against the colliders of the named layer
         /// (every default layer when the name is null or empty); true with the nearest hit.
         /// </summary>
-        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit, string layerName = null)
+        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit, string layerName)
         {
             return Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, float.PositiveInfinity, raycastLayerMask(layerName));
         }
@@ -808,7 +808,7 @@ namespace Zensator
         /// Every hit of the camera's ray through the screen point, nearest first (layers as in
         /// RaycastScreen).
         /// </summary>
-        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition, string layerName = null)
+        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition, string layerName)
         {
             var hits = Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), float.PositiveInfinity, raycastLayerMask(layerName));
             return hits.OrderBy(hit => hit.distance).ToArray();
