@@ -477,6 +477,14 @@ namespace Zensator
         }
 
         /// <summary>
+        /// A web reply as the content server sends it: [status, data].
+        /// </summary>
+        public static string ToJson(string status, object data)
+        {
+            return ToJson(new object[] { status, data });
+        }
+
+        /// <summary>
         /// Parses JSON text into T. For a primitive T the plain text is also taken (so "True" or
         /// an unquoted word read back from a parsed array still converts).
         /// </summary>

@@ -1007,10 +1007,8 @@ namespace Zensator.Game
                 NetDataCenter.NetUser.Gold += count;
 
                 // Only DinoAdventure has the village window refreshed here.
-#if GAME_DINOADVENTURE // DinoAdventure's windows are built with its folder (see Program.csproj)
                 if (refreshVillageUI && JGameBase.IsDinoAdventure)
                     Zensator.Game.DinoAdventure.DaWindow_Village.Instance.RefreshWindow();
-#endif
             }
             else if (netItem != null)
                 NetDataCenter.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);

@@ -1,4 +1,3 @@
-using VelsaRo;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

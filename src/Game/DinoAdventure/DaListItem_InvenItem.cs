@@ -78,7 +78,7 @@ namespace Zensator.Game.DinoAdventure
         public async void OnClick_Use()
         {
             Debug.Log("OnClick_Use");
-            JGameClientInstance.MyAvatarItemInventory.TryUseItem(_netdata);
+            JGameClientInstance.MyAvatarItemInventory.TryUseItem(_netdata, false);
             await JGameNetClient.RemoveStorageItem(_netdata, 1);
 
             DaWindow_Inventory.Instance.RefreshWindow();
@@ -92,8 +92,8 @@ namespace Zensator.Game.DinoAdventure
         public async void OnClick_Equip()
         {
             Debug.Log("OnClick_Equip");
-            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata);
-            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata);
+            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, true);
 
             DaWindow_Inventory.Instance.RefreshWindow();
         }
@@ -104,8 +104,8 @@ namespace Zensator.Game.DinoAdventure
         public async void OnClick_UnEquip()
         {
             Debug.Log("OnClick_UnEquip");
-            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID);
+            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, true);
 
             DaWindow_Inventory.Instance.RefreshWindow();
         }
@@ -119,8 +119,8 @@ namespace Zensator.Game.DinoAdventure
         public async void OnClick_PutOnCostume()
         {
             Debug.Log("OnClick_PutOnCostume");
-            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata);
-            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata);
+            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, true);
 
             DaWindow_Inventory.Instance.RefreshWindow();
         }
@@ -128,8 +128,8 @@ namespace Zensator.Game.DinoAdventure
         public async void OnClick_TakeOffCostume()
         {
             Debug.Log("OnClick_TakeOffCostume");
-            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID);
+            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, true);
 
             DaWindow_Inventory.Instance.RefreshWindow();
         }

@@ -2,7 +2,6 @@ using Zensator.Network;
 using System;
 using System.Threading.Tasks;
 using TMPro;
-using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

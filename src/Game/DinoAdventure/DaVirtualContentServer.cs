@@ -1,5 +1,5 @@
 using Zensator.Network;
-using static Zensator.Network.JVirtualContentServer;
+using static Zensator.Game.JVirtualContentServer;
 using System.Collections.Generic;
 using UnityEngine;
 

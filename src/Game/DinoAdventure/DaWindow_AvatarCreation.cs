@@ -1,4 +1,3 @@
-using VelsaRo;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Threading.Tasks;
-using VelsaRo;
 
 namespace Zensator.Game.DinoAdventure
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using VelsaRo;
 using System.Security;
 
 namespace Zensator.Game.DinoAdventure
