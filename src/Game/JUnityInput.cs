@@ -20,11 +20,6 @@ namespace Zensator.Game
         /// </summary>
         public bool DisableCursor { get; set; }
 
-        /// <summary>
-        /// The on-screen stick of the field windows (touch play), set when the window binds it.
-        /// </summary>
-        public Joystick VirtualJoystick;
-
         protected Vector2 _mouseMovement;
         protected Vector3 _prevMousePosition;
         protected bool _hasPrevMousePosition;

@@ -10,22 +10,6 @@ namespace Zensator.Network
     /// </summary>
     public class JNetMessage
     {
-        /// <summary>
-        /// Message ids of the field traffic, the numbers the game client sends and handles
-        /// (JGameNetClient, JGameNetClientMessageDispatcher). They are plain ints, so they go
-        /// wherever a message id does.
-        /// </summary>
-        public static class eType
-        {
-            public const int C2FS_EnterField = 1001;
-            public const int C2FS_ExitField = 1002;
-            public const int BroadcastTalkData = 1003;
-            public const int Sync_Avatar_Movement = 1004;
-            public const int Sync_Avatar_ActionCode = 1005;
-            public const int BroadcastDamageData = 1006;
-            public const int FieldItemDrop = 1007;
-        }
-
         public readonly byte[] Buffer;
 
         JNetMessage(byte[] buffer)
@@ -102,6 +86,22 @@ namespace Zensator.Network
             var message = new JNetMessage(stream.ToArray());
             JMemoryPool.ReturnMemoryStream(stream);
             return message;
+        }
+
+        /// <summary>
+        /// Message ids of the field traffic, the numbers the game client sends and handles
+        /// (JGameNetClient, JGameNetClientMessageDispatcher). They are plain ints, so they go
+        /// wherever a message id does.
+        /// </summary>
+        public static class eType
+        {
+            public const int C2FS_EnterField = 1001;
+            public const int C2FS_ExitField = 1002;
+            public const int BroadcastTalkData = 1003;
+            public const int Sync_Avatar_Movement = 1004;
+            public const int Sync_Avatar_ActionCode = 1005;
+            public const int BroadcastDamageData = 1006;
+            public const int FieldItemDrop = 1007;
         }
     }
 }

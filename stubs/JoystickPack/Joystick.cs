@@ -1,13 +1,26 @@
-// Stand-in for the Joystick Pack's Joystick (the package is not available here): an on-screen stick
-// whose deflection reads as Horizontal and Vertical, each -1..1. Nothing is drawn, and the stick
-// stays centred unless something moves it.
+// Stand-in for the Joystick Pack asset's Joystick component (the package is not available here): an
+// on-screen stick whose Horizontal and Vertical axes (-1..1) report where the handle is pushed;
+// nothing is drawn and no touch device is read, so the host pushes it with Move and lets go with
+// Release.
 using UnityEngine;
 
 public class Joystick : MonoBehaviour
 {
-    protected Vector2 input = Vector2.zero;
+    Vector2 m_Input = Vector2.zero;
 
-    public float Horizontal { get { return input.x; } }
+    public float Horizontal { get { return m_Input.x; } }
+    public float Vertical { get { return m_Input.y; } }
 
-    public float Vertical { get { return input.y; } }
+    /// <summary>
+    /// Pushes the handle; a push longer than the stick's radius is cut back to length 1.
+    /// </summary>
+    public void Move(Vector2 input)
+    {
+        m_Input = input.magnitude > 1f ? input.normalized : input;
+    }
+
+    public void Release()
+    {
+        m_Input = Vector2.zero;
+    }
 }

@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine's PlayerPrefs (the engine is not available here): string values kept by
-// key, read from and saved to one JSON file on disk (path; the host may set it). Set... changes the
-// values in memory; Save writes them to the file.
+// Stand-in for UnityEngine's PlayerPrefs (the engine is not available here): string values by key,
+// kept in memory and written to a file on disk by Save, read back from it at first use, so they
+// outlive the run. The file is PlayerPrefs.json in the user's local application-data folder
+// (Zensator/) unless the host sets filePath.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,14 +11,13 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static string s_path;
+        static string s_filePath;
         static Dictionary<string, string> s_values;
 
-        /// <summary>The file the values are kept in; by default PlayerPrefs.json in the user's local application data.</summary>
-        public static string path
+        public static string filePath
         {
-            get { return s_path ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Zensator", "PlayerPrefs.json"); }
-            set { s_path = value; s_values = null; }
+            get { return s_filePath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Zensator", "PlayerPrefs.json"); }
+            set { s_filePath = value; s_values = null; }
         }
 
         static Dictionary<string, string> values
@@ -26,15 +26,15 @@ namespace UnityEngine
             {
                 if (s_values == null)
                 {
-                    s_values = File.Exists(path)
-                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) ?? new Dictionary<string, string>()
+                    s_values = File.Exists(filePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(filePath)) ?? new Dictionary<string, string>()
                         : new Dictionary<string, string>();
                 }
                 return s_values;
             }
         }
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key, string defaultValue)
         {
             return values.TryGetValue(key, out var value) ? value : defaultValue;
         }
@@ -46,8 +46,8 @@ namespace UnityEngine
 
         public static void Save()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            File.WriteAllText(path, JsonSerializer.Serialize(values));
+            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+            File.WriteAllText(filePath, JsonSerializer.Serialize(values));
         }
     }
 }

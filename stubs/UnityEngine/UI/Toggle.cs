@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.Toggle (the engine is not available here): an on/off control;
-// isOn holds its state and nothing is drawn.
+// Stand-in for UnityEngine.UI.Toggle (the engine is not available here): an on/off switch whose
+// state isOn holds; nothing is drawn.
 namespace UnityEngine.UI
 {
     public class Toggle : Selectable
