@@ -199,6 +199,14 @@ public static class ExtensionMethods
     #endregion
 
     /// <summary>
+    /// See JUtil.DestroyAllChildren.
+    /// </summary>
+    public static void DestroyAllChildren(this Transform parent)
+    {
+        JUtil.DestroyAllChildren(parent);
+    }
+
+    /// <summary>
     /// See JUtil.ResetTransform.
     /// </summary>
     public static void ResetTransform(this Transform transform, bool scale = true)
@@ -539,6 +547,22 @@ public static class ExtensionMethods
         writer.Write(v.x);
         writer.Write(v.y);
         writer.Write(v.z);
+    }
+
+    /// <summary>
+    /// The next value in the JSerialization format (JSerialization.Deserialize).
+    /// </summary>
+    public static T Deserialize<T>(this BinaryReader reader)
+    {
+        return JSerialization.Deserialize<T>(reader);
+    }
+
+    /// <summary>
+    /// value in the JSerialization format (JSerialization.Serialize).
+    /// </summary>
+    public static void Serialize(this BinaryWriter writer, object value)
+    {
+        JSerialization.Serialize(writer, value);
     }
 
     /// <summary>
