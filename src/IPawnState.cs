@@ -88,6 +88,7 @@ namespace Zensator
         public const int Whisper = 4;
         public const int Channel = 5;
         public const int World = 6;
+        public const int System = 7;
     }
 
     public enum eChatUserType

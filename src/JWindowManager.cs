@@ -96,7 +96,7 @@ namespace Zensator
         /// A window that has to be loaded shows up once its prefab is in, a frame or more later.
         /// fullScreen stretches the window over the whole canvas.
         /// </summary>
-        public void OpenWindow<T>(bool fullScreen) where T : JWindow_base
+        public void OpenWindow<T>(bool fullScreen = false) where T : JWindow_base
         {
             openWindowAsync<T>(fullScreen).WrapErrors();
         }
@@ -175,7 +175,7 @@ namespace Zensator
         /// Every message gets a box of its own, so a second message never takes over a box that is
         /// still waiting for an answer. callback gets the button pressed.
         /// </summary>
-        public void ShowMessageBox(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
+        public void ShowMessageBox(eMessageBoxType type, string message, Action<eMessageBoxButton> callback = null)
         {
             JLogger.Write("[MessageBox]{0}", message);
             showMessageBoxAsync(type, message, callback).WrapErrors();

@@ -20,5 +20,8 @@ namespace Zensator.Game
         DAGGER,
         LArmor_Shield,
         TwoHandNear,
+        TwoHand_Claw,
+        TwoHand_Knuckle,
+        TwoHand_Cannon,
     }
 }

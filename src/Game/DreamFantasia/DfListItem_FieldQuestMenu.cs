@@ -1,4 +1,3 @@
-using Zensator.Protobuf;
 using UnityEngine;
 using UnityEngine.UI;
 

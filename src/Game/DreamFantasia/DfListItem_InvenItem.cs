@@ -70,8 +70,8 @@ namespace Zensator.Game.DreamFantasia
 
             // The preview avatar in the inventory is changed first, then the player's own avatar
             // with applyToMine.
-            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata);
-            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, applyToMine : true);
+            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, true);
 
             DfWindow_Inventory.Instance.RefreshWindow();
         }
@@ -80,8 +80,8 @@ namespace Zensator.Game.DreamFantasia
         {
             Debug.Log("OnClick_UnEquip");
 
-            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, applyToMine: true);
+            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, true);
 
             DfWindow_Inventory.Instance.RefreshWindow();
         }
@@ -96,8 +96,8 @@ namespace Zensator.Game.DreamFantasia
         {
             Debug.Log("OnClick_PutOnCostume");
 
-            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata);
-            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, applyToMine: true);
+            await Window_Inventory.InvenAvatar.ItemInventory.EquipItemAsync(_netdata, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.EquipItemAsync(_netdata, true, true);
 
             DfWindow_Inventory.Instance.RefreshWindow();
         }
@@ -106,8 +106,8 @@ namespace Zensator.Game.DreamFantasia
         {
             Debug.Log("OnClick_TakeOffCostume");
 
-            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, applyToMine: true);
+            await Window_Inventory.InvenAvatar.ItemInventory.UnequipItem(_netdata.ItemID, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(_netdata.ItemID, true, true);
 
             DfWindow_Inventory.Instance.RefreshWindow();
         }
@@ -117,8 +117,8 @@ namespace Zensator.Game.DreamFantasia
             Debug.Log("OnClick_Use");
 
             // Use runs without waiting; the storage removal is awaited before both windows redraw.
-            JGameClientInstance.MyAvatarItemInventory.TryUseItem(_netdata, applyToMine: true);
-            await JGameNetClient.RemoveStorageItem(_netdata);
+            JGameClientInstance.MyAvatarItemInventory.TryUseItem(_netdata, false);
+            await JGameNetClient.RemoveStorageItem(_netdata, 1);
 
             DfWindow_Inventory.Instance.RefreshWindow();
             // The town screen may be hidden, in which case Instance is null and nothing redraws.

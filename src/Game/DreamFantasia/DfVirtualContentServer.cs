@@ -224,7 +224,7 @@ namespace Zensator.Game.DreamFantasia
         /// Answers the handled methods from local data and hands every other method to the base
         /// server.
         /// </summary>
-        public override string OnMessage(Zensator.Network.JBestWebRequest.eWebRequestMethod httpMethod, string method_name, object json, string[] parameters)
+        public override string OnMessage(eWebRequestMethod httpMethod, string method_name, object json, string[] parameters)
         {
             switch (method_name)
             {

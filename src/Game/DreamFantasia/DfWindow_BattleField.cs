@@ -1,4 +1,3 @@
-using Zensator.Proto;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -43,7 +43,7 @@ namespace Zensator.Game.DreamFantasia
 
         public void OnEnable()
         {
-            _ = RefreshFormationTab().WrapErrors();
+            RefreshFormationTab().WrapErrors();
             Window_ColleagueDetail.SetActive(false);
         }
 

@@ -92,7 +92,7 @@ namespace Zensator.Game.DreamFantasia
             _selectedAvatar = netdata;
             gameObject.SetActive(true);
             RefreshAvatarInfo();
-            _ = RefreshAvatar().WrapErrors();
+            RefreshAvatar().WrapErrors();
         }
 
         public void OnTab_Story(bool active)
@@ -139,12 +139,12 @@ namespace Zensator.Game.DreamFantasia
 
         public void OnClick_SetFormation()
         {
-            _ = SetFormationImpl(true).WrapErrors();
+            SetFormationImpl(true).WrapErrors();
         }
 
         public void OnClick_UnsetFormation()
         {
-            _ = SetFormationImpl(false).WrapErrors();
+            SetFormationImpl(false).WrapErrors();
         }
 
         public async Task SetFormationImpl(bool set)

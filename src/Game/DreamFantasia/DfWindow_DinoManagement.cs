@@ -167,7 +167,7 @@ namespace Zensator.Game.DreamFantasia
 			// The player's own avatar is loaded once and kept while the window is open.
 			if (AvatarRoot.childCount == 0)
 			{
-				await JGameInstance.ClientInstance.LoadMyAvatarAsync(AvatarRoot);
+				await JGameInstance.ClientInstance.LoadMyAvatarAsync(AvatarRoot, true);
 			}
 
 			for (int i = 0; i < 2; ++i)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DataTable;
 using System.Linq;
 
 namespace Zensator.Game.DreamFantasia

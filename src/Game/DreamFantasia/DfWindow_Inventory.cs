@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dream;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -148,7 +147,7 @@ namespace Zensator.Game.DreamFantasia
         {
             // Removes the preview avatar that RefreshCharacterInfo loaded, so reopening the window
             // does not stack copies.
-            JUtil.DestroyAllChildren(CharacterInfo.AvatarRoot, immediately: false);
+            JUtil.DestroyAllChildren(CharacterInfo.AvatarRoot, false);
 
             base.OnDisable();
         }
@@ -248,7 +247,7 @@ namespace Zensator.Game.DreamFantasia
             var invenAvatar             = JNetDataCenter.ClientInstance.NetMyAvatarDetail.ItemInventory;
             // Kept for the equip and unequip calls on list items; it is null until this load
             // finishes.
-            _invenAvatar                = await JGameInstance.ClientInstance.LoadMyAvatarAsync(CharacterInfo.AvatarRoot);
+            _invenAvatar                = await JGameInstance.ClientInstance.LoadMyAvatarAsync(CharacterInfo.AvatarRoot, true);
         }
 
         /// <summary>
@@ -302,8 +301,8 @@ namespace Zensator.Game.DreamFantasia
                 return;
 
             // Assumes RefreshCharacterInfo has finished; before then _invenAvatar is null.
-            await _invenAvatar.ItemInventory.UnequipItem(netItem.ItemID);
-            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(netItem.ItemID, applyToMine: true);
+            await _invenAvatar.ItemInventory.UnequipItem(netItem.ItemID, false, false);
+            await JGameClientInstance.MyAvatarItemInventory.UnequipItem(netItem.ItemID, true, true);
 
             RefreshWindow();
         }

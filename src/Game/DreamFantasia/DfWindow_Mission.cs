@@ -84,7 +84,7 @@ namespace Zensator.Game.DreamFantasia
 			var userID = JNetDataCenter.ClientInstance.UserID;
 			// Quests of type None appear here together with missions and achievements; learning
 			// missions get their own tab.
-			var es = JGameDataInfoManager.Instance.Quests.Where(m => { return m.QuestType == eQuestType.None || m.QuestType == eQuestType.Mission || m.QuestType == eQuestType.Achievement; });
+			var es = JGameDataInfoManager.Instance.Quests.Where(m => { return m.QuestType == eQuestType.Normal || m.QuestType == eQuestType.Mission || m.QuestType == eQuestType.Achievement; });
 			JUtil.DestroyAllChildren(Quest.ListViewRoot, false);
 			foreach (var item in es)
 			{

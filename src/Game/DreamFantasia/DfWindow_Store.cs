@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Zensator.Enum;
 
 namespace Zensator.Game.DreamFantasia
 {

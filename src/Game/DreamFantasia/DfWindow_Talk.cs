@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zensator.Protobuf;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;

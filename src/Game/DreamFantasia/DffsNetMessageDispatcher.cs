@@ -151,7 +151,7 @@ namespace Zensator.Game.DreamFantasia
 
 				JSerialization.Deserialize<long>(reader);
 				JNetData_Item net_item = JSerialization.Deserialize<JNetData_Item>(reader);
-				avatar.ItemInventory.EquipItemAsync(net_item, autoSwap: true, netsend: true).WrapErrors();
+				avatar.ItemInventory.EquipItemAsync(net_item, true, true).WrapErrors();
 			}, true);
 
 			netServer.RegisterSimpleMessageHandler("Noti_AvatarUnequipItem", async (peer, reader) =>

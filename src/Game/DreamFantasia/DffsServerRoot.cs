@@ -1,11 +1,8 @@
 using System;
 using System.Threading.Tasks;
 using Zensator.Network;
-using static Zensator.App.JAsyncTask;
-using static Zensator.Network.WebAPI;
 using UnityEngine;
 using Net.Game.DreamFantasia;
-using Zensator.UI;
 
 namespace Zensator.Game.DreamFantasia
 {
