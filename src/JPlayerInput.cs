@@ -10,6 +10,12 @@ namespace Zensator
     {
         public static JPlayerInput ClientInstance;
 
+        /// <summary>
+        /// The HUD's on-screen stick, if any: pushed past half way it holds W/S (up/down) and
+        /// A/D (left/right) down as the keyboard would.
+        /// </summary>
+        public Joystick VirtualJoystick;
+
         public override void Awake()
         {
             base.Awake();
@@ -30,6 +36,12 @@ namespace Zensator
         /// </summary>
         public virtual bool GetKey(KeyCode key)
         {
+            if (VirtualJoystick != null)
+            {
+                if ((key == KeyCode.W && VirtualJoystick.Vertical > 0.5f) || (key == KeyCode.S && VirtualJoystick.Vertical < -0.5f)
+                    || (key == KeyCode.D && VirtualJoystick.Horizontal > 0.5f) || (key == KeyCode.A && VirtualJoystick.Horizontal < -0.5f))
+                    return true;
+            }
             return Input.GetKey(key);
         }
 

@@ -20,12 +20,6 @@ namespace Zensator.Game
         /// </summary>
         public bool DisableCursor { get; set; }
 
-        /// <summary>
-        /// The on-screen stick of the field HUD (village and battle windows), set when the field
-        /// has loaded.
-        /// </summary>
-        public Joystick VirtualJoystick;
-
         protected Vector2 _mouseMovement;
         protected Vector3 _prevMousePosition;
         protected bool _hasPrevMousePosition;
