@@ -40,6 +40,8 @@ namespace Start
             { "DataTables", DataTables },
             { "ContentClient", ContentClient },
             { "ActionScript", ActionScript },
+            { "FieldServer", FieldServer },
+            { "FieldClient", FieldClient },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;
