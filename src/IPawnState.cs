@@ -94,6 +94,7 @@ namespace Zensator
         public const int All = 9;
         public const int ChatType_GUILD = 10;
         public const int ChatType_NOTICE = 11;
+        public const int System = 12;
     }
 
     public enum eChatUserType
