@@ -42,6 +42,8 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "DinoAdventure", DinoAdventure },
+            { "DinoAdventureServer", DinoAdventureServer },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

@@ -25,7 +25,7 @@ namespace Zensator.Game.DinoAdventure
             base.Awake();
             Instance = this;
 
-            JGameBase.ProjectName = eProjectName.DreamFantasia;
+            JGameBase.ProjectName = eProjectName.DinoAdventure;
             JGameDataInfoManager.LoadAll();
 
             if( ContentServerSetting.UsingVirtualContentServer == true)

@@ -1,0 +1,105 @@
+// Scenes of DinoAdventure: its client (DaRoot) and its field server (DafsServerRoot) (see Scenes.cs).
+using System.Linq;
+using System.Threading.Tasks;
+using UnityEngine;
+using Zensator;
+using Zensator.Game;
+using Zensator.Game.DinoAdventure;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        // DaRoot's scene: the root with its canvas (and the HUD root under it), the scene manager, the quest system, the game instance and the settings: the content server answered in-process (DaVirtualContentServer),
+        // the field server virtual too, unless --server-port names a DinoAdventureServer on 127.0.0.1 (then TCP, event
+        // sync). Beside them the lobby (and the DinoAdventureLobby scene the battle field returns to) holds JScene_Lobby with the login and lobby windows and the avatar root; the village
+        // scene holds the field with its game mode and start position. Prints each window as it opens.
+        static Component DinoAdventure(StartOptions options)
+        {
+            var contents = SceneContents.Create();
+            contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
+            contents.Add(DaBase.SceneName_Village, () => FieldSceneObjects(DaBase.SceneName_Village).gameObject);
+            var client = CreateRoot<DaRoot>("DaRoot", root =>
+            {
+                root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
+                root.HudSetting.HudRoot = Child<RectTransform>(root.ClientSetting.CanvasRoot, "HudRoot");
+                var hud = Child<JHeadUpDisplayManager>(root.ClientSetting.CanvasRoot, "Hud");
+                hud.Setting.MakingDefaultCanvas = true;
+                hud.Setting.HudPrefabs = new GameObject[0];
+                root.ContentServerSetting.UsingVirtualContentServer = true;
+                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
+                root.NetSetting.UsingVirtualFieldServer = options.ServerPort <= 0;
+                root.NetSetting.FieldServerIP = "127.0.0.1";
+                if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
+
+                var sceneManager = Child<JSceneManager>(root, "SceneManager");
+                sceneManager.BaseSetting.SceneType = eSceneSettingType.UnityScene;
+                root.Managers.SceneManager = sceneManager;
+                Child<JQuestSystem>(root, "QuestSystem");
+            });
+            // The player's game instance, whose data center the lobby asks whether a user is logged in; login gives it
+            // to the user.
+            CreateRoot<JGameInstance>("GameInstance", null);
+            DaLobbySceneObjects();
+            var host = Host(async host =>
+            {
+                DaWindow_LobbyLogin login = null;
+                await host.Until(() => (login = JSingleton<JWindowManager>.Instance.FindWindow<DaWindow_LobbyLogin>()) != null, 60f);
+                Log("[DinoAdventure] data: " + JGameBase.ProjectName + ", avatars " + string.Join(" ", JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Select(a => a.Key)));
+                Log("[DinoAdventure] window " + login.GetType().Name + " opened, saved login \"" + login.LoginSetting.Input_LoginID.text + "\"");
+                // A player stays until the program is stopped.
+                await new TaskCompletionSource<bool>().Task;
+            });
+            UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
+            return client;
+        }
+
+        // The lobby scene: JScene_Lobby with the login and lobby windows' prefabs and the root the lobby avatar stands on.
+        static JScene_Lobby DaLobbySceneObjects()
+        {
+            var go = new GameObject("DinoAdventureLobby");
+            go.SetActive(false);
+            var lobby = go.AddComponent<JScene_Lobby>();
+            lobby.Setting.WindowLoginPrefab = Prefab<DaWindow_LobbyLogin>().gameObject;
+            lobby.Setting.WindowLobbyPrefab = Prefab<DaWindow_LobbyMain>().gameObject;
+            lobby.Setting.AvatarRoot = Child<Transform>(lobby, "AvatarRoot").gameObject;
+            go.SetActive(true);
+            return lobby;
+        }
+
+        // DafsServerRoot's scene on --port, else the code's FieldServerPort: the field manager (a DafsFieldManager, the
+        // root's SceneManager) with the village template under FieldPrefabRoot and the FieldRoot the fields are made in;
+        // the web content server answered in-process (DafsVirtualContentServer answers Field/New), event sync. Prints a
+        // line once it is ready.
+        static Component DinoAdventureServer(StartOptions options)
+        {
+            var prefabRoot = new GameObject("FieldPrefabs");
+            var village = new GameObject(DaBase.SceneName_Village);
+            village.SetActive(false);
+            village.AddComponent<JInstanceFieldScene>();
+            village.transform.SetParent(prefabRoot.transform, false);
+
+            var server = CreateRoot<DafsServerRoot>("DafsServerRoot", root =>
+            {
+                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
+                root.ContentServerSetting.UsingVirtualContentServer = true;
+                if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
+
+                var manager = Child<DafsFieldManager>(root, "FieldManager");
+                manager.ServerSetting.FieldPrefabRoot = prefabRoot.transform;
+                manager.ServerSetting.FieldRoot = new GameObject("Fields").transform;
+                root.Managers.SceneManager = manager;
+            });
+            Host(async host =>
+            {
+                await host.Until(() => DafsServerBase.ServerReady, 60f);
+                Log("[DinoAdventureServer] ready on port " + server.NetSetting.FieldServerPort + " (project " + JGameBase.ProjectName + ")");
+                // It serves its clients until the program is stopped.
+                await new TaskCompletionSource<bool>().Task;
+            });
+            return server;
+        }
+    }
+}
