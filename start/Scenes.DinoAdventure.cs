@@ -13,12 +13,18 @@ namespace Start
         // DaRoot's scene: the root with its canvas (and the HUD root under it), the scene manager, the quest system, the game instance and the settings: the content server answered in-process (DaVirtualContentServer),
         // the field server virtual too, unless --server-port names a DinoAdventureServer on 127.0.0.1 (then TCP, event
         // sync). Beside them the lobby (and the DinoAdventureLobby scene the battle field returns to) holds JScene_Lobby with the login and lobby windows and the avatar root; the village
-        // scene holds the field with its game mode and start position. Prints each window as it opens.
+        // scene holds the field (a village) with its game mode and start position. Prints the table loaded and the login
+        // window once it is open.
         static Component DinoAdventure(StartOptions options)
         {
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
-            contents.Add(DaBase.SceneName_Village, () => FieldSceneObjects(DaBase.SceneName_Village).gameObject);
+            contents.Add(DaBase.SceneName_Village, () =>
+            {
+                var village = FieldSceneObjects(DaBase.SceneName_Village);
+                village.FieldSetting.Village = true;
+                return village.gameObject;
+            });
             var client = CreateRoot<DaRoot>("DaRoot", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");

@@ -1,0 +1,117 @@
+using System;
+using UnityEngine;
+using Xunit;
+using Zensator;
+using Zensator.Game;
+using Zensator.Game.DinoAdventure;
+using Zensator.Network;
+
+namespace Tests
+{
+    // DinoAdventure's client (the DinoAdventure start: DaRoot, its lobby and windows, DaVirtualContentServer, the virtual
+    // field server) and its field server (DinoAdventureServer: DafsServerRoot).
+    public class DinoAdventureTest : IDisposable
+    {
+        public DinoAdventureTest() => reset();
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            reset();
+        }
+
+        // The virtual content servers keep their test data in static lists that each new one appends to, and the
+        // window prefabs JAssetManager keeps went with the frame loop's objects: both are dropped.
+        static void reset()
+        {
+            JAssetManager.ReleaseCachingAssets();
+            JBestWebRequest.CustomWebMessageHandler = null;
+            JVirtualContentServer.NetAvatars.Clear();
+            JVirtualContentServer.NetGuardAvatars.Clear();
+            JVirtualContentServer.NetFriends.Clear();
+            JVirtualContentServer.NetFindFriends.Clear();
+            JVirtualContentServer.NetMails.Clear();
+            JVirtualContentServer.NetQuests.Clear();
+            JVirtualContentServer.NetQuizzes.Clear();
+            JVirtualContentServer.StoreItems.Clear();
+        }
+
+        static T window<T>() where T : JWindow_base => JSingleton<JWindowManager>.Instance.FindWindow<T>();
+
+        static string shownMessage()
+        {
+            var box = window<JWindow_MessageBox>();
+            return box != null && box.IsActive && box.MessageText.text != "" ? box.MessageText.text : null;
+        }
+
+        static void until(SceneRun run, Func<bool> done, int seconds = 60)
+        {
+            try
+            {
+                Frames.RunUntil(done, seconds);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("the client did not get there:\n" + run.Output);
+            }
+        }
+
+        // The root wakes with DinoAdventure's table loaded and the lobby opens its login window.
+        [Fact]
+        public void StartsWithItsDataAndTheLoginWindow()
+        {
+            PlayerPrefs.SetString("LoginUserID", "");
+            PlayerPrefs.SetString("LoginUserPW", "");
+            using var run = new SceneRun("DinoAdventure");
+            Frames.RunUntil(() => run.Output.Contains("[DinoAdventure] window DaWindow_LobbyLogin opened"), 60);
+
+            Assert.Contains("[DinoAdventure] data: DinoAdventure, avatars 21000001 21000002", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // An empty ID or password is refused with its message; an ID and password log in through DaVirtualContentServer
+        // and enter the village (its window opens), and the login is saved and offered by the next login window.
+        [Fact]
+        public void LogsInAndEntersTheVillage()
+        {
+            PlayerPrefs.SetString("LoginUserID", "");
+            PlayerPrefs.SetString("LoginUserPW", "");
+            using (var run = new SceneRun("DinoAdventure"))
+            {
+                DaWindow_LobbyLogin login = null;
+                Frames.RunUntil(() => (login = window<DaWindow_LobbyLogin>()) != null, 60);
+
+                login.LoginSetting.Input_LoginID.text = "";
+                login.LoginSetting.Input_Password.text = "pw";
+                login.OnClick_Login();
+                Frames.RunUntil(() => shownMessage() != null);
+                Assert.Equal("Please Enter UserID.", shownMessage());
+                window<JWindow_MessageBox>().OnClick_OK();
+
+                login.LoginSetting.Input_LoginID.text = "dino";
+                login.LoginSetting.Input_Password.text = "";
+                login.OnClick_Login();
+                Frames.RunUntil(() => shownMessage() != null);
+                Assert.Equal("Please Enter A Password.", shownMessage());
+                window<JWindow_MessageBox>().OnClick_OK();
+
+                login.LoginSetting.Input_Password.text = "rex";
+                login.OnClick_Login();
+                until(run, () => window<DaWindow_Village>() != null);
+                Assert.Equal("dino", JNetDataCenter.ClientInstance.NetUser.LoginID);
+                Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
+                Assert.NotNull(JGameNetClient.MyAvatar);
+                Assert.DoesNotContain("Exception", run.Output);
+            }
+            reset();
+
+            using (var again = new SceneRun("DinoAdventure"))
+            {
+                DaWindow_LobbyLogin login = null;
+                Frames.RunUntil(() => (login = window<DaWindow_LobbyLogin>()) != null, 60);
+                Assert.Equal("dino", login.LoginSetting.Input_LoginID.text);
+                Assert.Equal("rex", login.LoginSetting.Input_Password.text);
+            }
+        }
+    }
+}
