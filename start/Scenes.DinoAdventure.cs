@@ -10,11 +10,12 @@ namespace Start
 {
     public static partial class Scenes
     {
-        // DaRoot's scene: the root with its canvas (and the HUD root under it), the scene manager, the quest system, the game instance and the settings: the content server answered in-process (DaVirtualContentServer),
-        // the field server virtual too, unless --server-port names a DinoAdventureServer on 127.0.0.1 (then TCP, event
-        // sync). Beside them the lobby (and the DinoAdventureLobby scene the battle field returns to) holds JScene_Lobby with the login and lobby windows and the avatar root; the village
-        // scene holds the field (a village) with its game mode and start position. Prints the table loaded and the login
-        // window once it is open.
+        // DaRoot's scene: the root with its canvas (and the HUD root under it), the scene manager, the quest system, the
+        // game instance and the settings: the content server answered in-process (DaVirtualContentServer), the field
+        // server virtual too, unless --server-port names a DinoAdventureServer on 127.0.0.1 (then TCP, event sync). Beside
+        // them the lobby (also the DinoAdventureLobby scene the battle field returns to) holds JScene_Lobby with the login
+        // and lobby windows and the avatar root; the village scene holds the field (a village) with its game mode and
+        // start position. Prints the table loaded and the login window once it is open.
         static Component DinoAdventure(StartOptions options)
         {
             var contents = SceneContents.Create();

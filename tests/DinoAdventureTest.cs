@@ -12,7 +12,12 @@ namespace Tests
     // field server) and its field server (DinoAdventureServer: DafsServerRoot).
     public class DinoAdventureTest : IDisposable
     {
-        public DinoAdventureTest() => reset();
+        public DinoAdventureTest()
+        {
+            reset();
+            PlayerPrefs.SetString("LoginUserID", "");
+            PlayerPrefs.SetString("LoginUserPW", "");
+        }
 
         public void Dispose()
         {
@@ -20,10 +25,13 @@ namespace Tests
             reset();
         }
 
-        // The virtual content servers keep their test data in static lists that each new one appends to, and the
-        // window prefabs JAssetManager keeps went with the frame loop's objects: both are dropped.
+        // The virtual content servers keep their test data in static lists that each new one appends to, the window
+        // prefabs JAssetManager keeps went with the frame loop's objects, the tables load on top of those loaded before
+        // and DaRoot sets the project: all are dropped and the project is the default again. A test starts with no saved login.
         static void reset()
         {
+            JGameBase.ProjectName = eProjectName.DreamFantasia;
+            JGameDataInfoManager.Instance?.Clear();
             JAssetManager.ReleaseCachingAssets();
             JBestWebRequest.CustomWebMessageHandler = null;
             JVirtualContentServer.NetAvatars.Clear();
@@ -34,6 +42,7 @@ namespace Tests
             JVirtualContentServer.NetQuests.Clear();
             JVirtualContentServer.NetQuizzes.Clear();
             JVirtualContentServer.StoreItems.Clear();
+            DaAssetManager._icons.Clear();
         }
 
         static T window<T>() where T : JWindow_base => JSingleton<JWindowManager>.Instance.FindWindow<T>();
@@ -60,8 +69,6 @@ namespace Tests
         [Fact]
         public void StartsWithItsDataAndTheLoginWindow()
         {
-            PlayerPrefs.SetString("LoginUserID", "");
-            PlayerPrefs.SetString("LoginUserPW", "");
             using var run = new SceneRun("DinoAdventure");
             Frames.RunUntil(() => run.Output.Contains("[DinoAdventure] window DaWindow_LobbyLogin opened"), 60);
 
@@ -74,8 +81,6 @@ namespace Tests
         [Fact]
         public void LogsInAndEntersTheVillage()
         {
-            PlayerPrefs.SetString("LoginUserID", "");
-            PlayerPrefs.SetString("LoginUserPW", "");
             using (var run = new SceneRun("DinoAdventure"))
             {
                 DaWindow_LobbyLogin login = null;
@@ -97,7 +102,7 @@ namespace Tests
 
                 login.LoginSetting.Input_Password.text = "rex";
                 login.OnClick_Login();
-                until(run, () => window<DaWindow_Village>() != null);
+                until(run, () => window<DaWindow_Village>() != null && run.Output.Contains("[Quest]EnterField:" + DaBase.SceneName_Village));
                 Assert.Equal("dino", JNetDataCenter.ClientInstance.NetUser.LoginID);
                 Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
                 Assert.NotNull(JGameNetClient.MyAvatar);
@@ -112,6 +117,38 @@ namespace Tests
                 Assert.Equal("dino", login.LoginSetting.Input_LoginID.text);
                 Assert.Equal("rex", login.LoginSetting.Input_Password.text);
             }
+        }
+
+        // Sign-up needs a grade of 3-6, a class of 1-100 and matching passwords; each slip is refused with its message and
+        // nothing is asked of the content server.
+        [Fact]
+        public void SignUpRefusesAGradeOrClassOutOfRangeAndPasswordsThatDiffer()
+        {
+            using var run = new SceneRun("DinoAdventure");
+            DaWindow_LobbyLogin login = null;
+            until(run, () => (login = window<DaWindow_LobbyLogin>()) != null);
+            var form = login.SignUpSetting;
+            form.School.text = "Dino School";
+            form.Name.text = "Rex";
+            form.LoginID.text = "rex";
+            form.Password.text = "roar";
+            form.Password2.text = "roar";
+
+            foreach (var (grade, class1, password2, refusal) in new[] { ("2", "1", "roar", "Please Enter grade."), ("7", "1", "roar", "Please Enter grade."),
+                ("3", "0", "roar", "Please Enter class."), ("6", "101", "roar", "Please Enter class."), ("4", "2", "roars", "Check Password Confirm.") })
+            {
+                form.Grade.text = grade;
+                form.Class1.text = class1;
+                form.Password2.text = password2;
+                login.OnClick_SignUp();
+                until(run, () => shownMessage() != null);
+                Assert.Equal(refusal, shownMessage());
+                window<JWindow_MessageBox>().OnClick_OK();
+                Frames.RunUntil(() => shownMessage() == null);
+            }
+
+            Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
+            Assert.DoesNotContain("Exception", run.Output);
         }
     }
 }
