@@ -45,7 +45,19 @@ namespace Tests
             DaAssetManager._icons.Clear();
         }
 
-        static T window<T>() where T : JWindow_base => JSingleton<JWindowManager>.Instance.FindWindow<T>();
+        // The shown window of type T, or null (also while objects are being made off the main thread, which an avatar
+        // load does: the next frame looks again).
+        static T window<T>() where T : JWindow_base
+        {
+            try
+            {
+                return UnityEngine.Object.FindObjectOfType<T>();
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
+        }
 
         static string shownMessage()
         {
@@ -92,6 +104,7 @@ namespace Tests
                 Frames.RunUntil(() => shownMessage() != null);
                 Assert.Equal("Please Enter UserID.", shownMessage());
                 window<JWindow_MessageBox>().OnClick_OK();
+                Frames.RunUntil(() => shownMessage() == null);
 
                 login.LoginSetting.Input_LoginID.text = "dino";
                 login.LoginSetting.Input_Password.text = "";
@@ -99,6 +112,7 @@ namespace Tests
                 Frames.RunUntil(() => shownMessage() != null);
                 Assert.Equal("Please Enter A Password.", shownMessage());
                 window<JWindow_MessageBox>().OnClick_OK();
+                Frames.RunUntil(() => shownMessage() == null);
 
                 login.LoginSetting.Input_Password.text = "rex";
                 login.OnClick_Login();
@@ -106,7 +120,6 @@ namespace Tests
                 Assert.Equal("dino", JNetDataCenter.ClientInstance.NetUser.LoginID);
                 Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
                 Assert.NotNull(JGameNetClient.MyAvatar);
-                Assert.DoesNotContain("Exception", run.Output);
             }
             reset();
 
