@@ -15,7 +15,8 @@ namespace Start
         // server virtual too, unless --server-port names a DinoAdventureServer on 127.0.0.1 (then TCP, event sync). Beside
         // them the lobby (also the DinoAdventureLobby scene the battle field returns to) holds JScene_Lobby with the login
         // and lobby windows and the avatar root; the village scene holds the field (a village) with its game mode and
-        // start position. Prints the table loaded and the login window once it is open.
+        // start position. Prints the table loaded and the login window once it is open; with --login ID:PASSWORD the
+        // player logs in with them and enters the village.
         static Component DinoAdventure(StartOptions options)
         {
             var contents = SceneContents.Create();
@@ -55,6 +56,18 @@ namespace Start
                 await host.Until(() => (login = JSingleton<JWindowManager>.Instance.FindWindow<DaWindow_LobbyLogin>()) != null, 60f);
                 Log("[DinoAdventure] data: " + JGameBase.ProjectName + ", avatars " + string.Join(" ", JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Select(a => a.Key)));
                 Log("[DinoAdventure] window " + login.GetType().Name + " opened, saved login \"" + login.LoginSetting.Input_LoginID.text + "\"");
+                if (options.Login != null)
+                {
+                    // --login ID:PASSWORD: the player types them into the login window and logs in.
+                    var typed = options.Login.Split(':');
+                    login.LoginSetting.Input_LoginID.text = typed[0];
+                    login.LoginSetting.Input_Password.text = typed.Length > 1 ? typed[1] : "";
+                    login.OnClick_Login();
+                    DaWindow_Village village = null;
+                    await host.Until(() => (village = UnityEngine.Object.FindObjectOfType<DaWindow_Village>()) != null, 60f);
+                    Log("[DinoAdventure] logged in as " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", window " + village.GetType().Name
+                        + " opened in " + JGameNetClient.GameInstance.MyNetScene.UnitySceneName + ", my avatar " + describe(JGameNetClient.MyAvatar));
+                }
                 // A player stays until the program is stopped.
                 await new TaskCompletionSource<bool>().Task;
             });

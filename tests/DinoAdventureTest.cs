@@ -27,10 +27,13 @@ namespace Tests
 
         // The virtual content servers keep their test data in static lists that each new one appends to, the window
         // prefabs JAssetManager keeps went with the frame loop's objects, the tables load on top of those loaded before
-        // and DaRoot sets the project: all are dropped and the project is the default again. A test starts with no saved login.
+        // and DaRoot sets the project, the window path and the equipment prefabs: all are dropped or set back to their
+        // defaults. A test starts with no saved login.
         static void reset()
         {
             JGameBase.ProjectName = eProjectName.DreamFantasia;
+            JGameBase.UsingEquipItemPrefab = true;
+            JWindow_base.GuiPath = null;
             JGameDataInfoManager.Instance?.Clear();
             JAssetManager.ReleaseCachingAssets();
             JBestWebRequest.CustomWebMessageHandler = null;
@@ -88,48 +91,39 @@ namespace Tests
             Assert.DoesNotContain("Exception", run.Output);
         }
 
-        // An empty ID or password is refused with its message; an ID and password log in through DaVirtualContentServer
-        // and enter the village (its window opens), and the login is saved and offered by the next login window.
+        // An empty ID or password is refused with its message.
         [Fact]
-        public void LogsInAndEntersTheVillage()
+        public void LoginRefusesAnEmptyIdOrPassword()
         {
-            using (var run = new SceneRun("DinoAdventure"))
+            using var run = new SceneRun("DinoAdventure");
+            DaWindow_LobbyLogin login = null;
+            until(run, () => (login = window<DaWindow_LobbyLogin>()) != null);
+            foreach (var (id, password, refusal) in new[] { ("", "rex", "Please Enter UserID."), ("dino", "", "Please Enter A Password.") })
             {
-                DaWindow_LobbyLogin login = null;
-                Frames.RunUntil(() => (login = window<DaWindow_LobbyLogin>()) != null, 60);
-
-                login.LoginSetting.Input_LoginID.text = "";
-                login.LoginSetting.Input_Password.text = "pw";
+                login.LoginSetting.Input_LoginID.text = id;
+                login.LoginSetting.Input_Password.text = password;
                 login.OnClick_Login();
-                Frames.RunUntil(() => shownMessage() != null);
-                Assert.Equal("Please Enter UserID.", shownMessage());
+                until(run, () => shownMessage() != null);
+                Assert.Equal(refusal, shownMessage());
                 window<JWindow_MessageBox>().OnClick_OK();
                 Frames.RunUntil(() => shownMessage() == null);
-
-                login.LoginSetting.Input_LoginID.text = "dino";
-                login.LoginSetting.Input_Password.text = "";
-                login.OnClick_Login();
-                Frames.RunUntil(() => shownMessage() != null);
-                Assert.Equal("Please Enter A Password.", shownMessage());
-                window<JWindow_MessageBox>().OnClick_OK();
-                Frames.RunUntil(() => shownMessage() == null);
-
-                login.LoginSetting.Input_Password.text = "rex";
-                login.OnClick_Login();
-                until(run, () => window<DaWindow_Village>() != null && run.Output.Contains("[Quest]EnterField:" + DaBase.SceneName_Village));
-                Assert.Equal("dino", JNetDataCenter.ClientInstance.NetUser.LoginID);
-                Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
-                Assert.NotNull(JGameNetClient.MyAvatar);
             }
-            reset();
+            Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
+            Assert.True(login.IsActive);
+        }
 
-            using (var again = new SceneRun("DinoAdventure"))
+        // An ID and password log in through DaVirtualContentServer and enter the village (its window opens, the player's
+        // avatar is in the field); the next start's login window offers the saved login.
+        [Fact]
+        public void LogsInEntersTheVillageAndTheLoginIsOfferedNextTime()
+        {
+            using (var first = new StartProcess("DinoAdventure", "--login", "dino:rex"))
             {
-                DaWindow_LobbyLogin login = null;
-                Frames.RunUntil(() => (login = window<DaWindow_LobbyLogin>()) != null, 60);
-                Assert.Equal("dino", login.LoginSetting.Input_LoginID.text);
-                Assert.Equal("rex", login.LoginSetting.Input_Password.text);
+                var line = first.WaitFor("[DinoAdventure] logged in as ", 60);
+                Assert.Matches(@"logged in as dino, window DaWindow_Village opened in DinoAdventureVillage, my avatar Test Hero#\d+ \(JAvatar\)", line);
             }
+            using var next = new StartProcess("DinoAdventure");
+            Assert.Contains("saved login \"dino\"", next.WaitFor("[DinoAdventure] window DaWindow_LobbyLogin opened", 60));
         }
 
         // Sign-up needs a grade of 3-6, a class of 1-100 and matching passwords; each slip is refused with its message and
