@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Zensator;
@@ -156,6 +157,19 @@ namespace Tests
 
             Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
             Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
+        // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
+        [Fact]
+        public void ClientLogsIntoTheFieldServerOverTcpAndEntersTheVillage()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DinoAdventureServer", "--port", port.ToString());
+            server.WaitFor("[DinoAdventureServer] ready on port " + port + " (project DinoAdventure)", 60);
+            using var client = new StartProcess("DinoAdventure", "--server-port", port.ToString(), "--login", "dino:rex");
+            Assert.Contains("window DaWindow_Village opened in DinoAdventureVillage", client.WaitFor("[DinoAdventure] logged in as dino", 60));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => server.Output.Any(l => l.Contains("[Network][C2FS_EnterField]User-dino")), 5000));
         }
     }
 }
