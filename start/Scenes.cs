@@ -42,6 +42,8 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "DreamFantasia", DreamFantasia },
+            { "DreamFantasiaServer", DreamFantasiaServer },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;
