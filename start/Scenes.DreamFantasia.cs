@@ -56,8 +56,6 @@ namespace Start
                 login.LoginSetting.Input_LoginID.text = idPassword[0];
                 login.LoginSetting.Input_Password.text = idPassword.Length > 1 ? idPassword[1] : "";
                 await login.LoginAsync();
-                var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
-                if (box != null && box.IsActive) Log("[DreamFantasia] message: " + box.MessageText.text);
                 if (JNetDataCenter.ClientInstance.NetUser == null) return;
                 Log("[DreamFantasia] logged in: " + JNetDataCenter.ClientInstance.NetUser.LoginID);
 

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using Zensator;
+using Zensator.Game;
+using Zensator.Game.DreamFantasia;
+using Zensator.Network;
+
+namespace Tests
+{
+    // The game DreamFantasia: its client start (DfRoot, the lobby, DfVirtualContentServer) and its field server start
+    // (DffsServerRoot).
+    public class DreamFantasiaTest : IDisposable
+    {
+        readonly string _prefs = Path.Combine(Path.GetTempPath(), "DreamFantasiaTest-" + Guid.NewGuid().ToString("N") + ".json");
+
+        public DreamFantasiaTest()
+        {
+            reset();
+            // The saved login lives in PlayerPrefs: each test has its own file.
+            PlayerPrefs.filePath = _prefs;
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            reset();
+            File.Delete(_prefs);
+        }
+
+        // The virtual content servers keep their test data in statics that each new one appends to.
+        static void reset()
+        {
+            JAssetManager.ReleaseCachingAssets();
+            JBestWebRequest.CustomWebMessageHandler = null;
+            JVirtualContentServer.NetAvatars.Clear();
+            JVirtualContentServer.NetGuardAvatars.Clear();
+            JVirtualContentServer.NetFriends.Clear();
+            JVirtualContentServer.NetFindFriends.Clear();
+            JVirtualContentServer.NetMails.Clear();
+            JVirtualContentServer.NetQuests.Clear();
+            JVirtualContentServer.NetQuizzes.Clear();
+            JVirtualContentServer.StoreItems.Clear();
+        }
+
+        static SceneRun run(params string[] args)
+        {
+            var run = new SceneRun(new[] { "DreamFantasia" }.Concat(args).ToArray());
+            try
+            {
+                run.UntilQuit(60);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("the client did not get there:\n" + run.Output);
+            }
+            return run;
+        }
+
+        // The root wakes, loads the DreamFantasia table, and the lobby opens the login window.
+        [Fact]
+        public void StartOpensTheLoginWindow()
+        {
+            using var run = DreamFantasiaTest.run();
+            Assert.Contains("DreamFantasiaTable.xlsx", run.Output);
+            Assert.Contains("[DreamFantasia] window open: DfWindow_LobbyLogin (saved id \"\")", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+            Assert.Equal(eProjectName.DreamFantasia, JGameBase.ProjectName);
+        }
+
+        // Login through DfVirtualContentServer enters the village (the village window opens); the login is saved and
+        // offered by the login window next time.
+        [Fact]
+        public void LoginEntersTheVillageAndIsOfferedNextTime()
+        {
+            using (var first = run("--login", "test1,pw"))
+            {
+                Assert.Contains("[DreamFantasia] logged in: test1", first.Output);
+                Assert.Contains("[DreamFantasia] village: DreamFantasiaVillage, my avatar ", first.Output);
+                Assert.True(JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_Village>());
+                Assert.Same(JGameNetClient.MyAvatar, JFieldScene.ClientInstance.FindAvatar(JGameNetClient.MyAvatar.NetData.GamePawnID));
+            }
+            EngineLoop.Reset();
+            reset();
+
+            using var second = run();
+            Assert.Contains("[DreamFantasia] window open: DfWindow_LobbyLogin (saved id \"test1\")", second.Output);
+            Assert.Equal("pw", JSingleton<JWindowManager>.Instance.FindWindow<DfWindow_LobbyLogin>().LoginSetting.Input_Password.text);
+        }
+
+        // An empty ID or password is refused with its message, before any request.
+        [Theory]
+        [InlineData(",pw", "Please Enter UserID.")]
+        [InlineData("test1,", "Please Enter A Password.")]
+        public void EmptyIdOrPasswordIsRefused(string login, string message)
+        {
+            using var run = DreamFantasiaTest.run("--login", login);
+            Assert.Contains("[MessageBox]" + message, run.Output);
+            Assert.DoesNotContain("logged in", run.Output);
+            Assert.Null(JNetDataCenter.ClientInstance.NetUser);
+            Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
+        }
+
+        // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
+        [Fact]
+        public void ClientEntersTheVillageOnTheFieldServer()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamFantasiaServer", "--port", port.ToString());
+            server.WaitFor("[DreamFantasiaServer] ready on port " + port + " (project DreamFantasia)", 60);
+
+            using var client = run("--server-port", port.ToString(), "--login", "test1,pw");
+            Assert.Contains("[DreamFantasia] village: DreamFantasiaVillage", client.Output);
+            Assert.Contains("[Network][FS2Noti_Field_EnterAvatar] MyAvatar", client.Output);
+            Assert.True(SpinWait.SpinUntil(() => server.Output.Any(l => l.Contains("[Network][C2FS_EnterField]User-test1")), 5000));
+        }
+    }
+}
