@@ -14,7 +14,9 @@ namespace Start
         // instance (the net data the lobby reads), the lobby, and the settings: the web content server answered in-process (DfVirtualContentServer), the field server
         // virtual too unless --server-port names a DreamFantasiaServer on 127.0.0.1. The lobby (JScene_Lobby) holds the
         // login and lobby window prefabs and the avatar root; the village's Unity scene holds the field (a village), its
-        // game mode and start position. With --login id,password the player types them into the login window and logs in.
+        // game mode and start position. With --login id,password the player types them into the login window and logs in; with
+        // --signup school,grade,class,name,id,password,password2 it signs up instead and creates its avatar (named as its
+        // id) in the creation window the lobby window opens.
         static Component DreamFantasia(StartOptions options)
         {
             var contents = SceneContents.Create();
@@ -50,6 +52,11 @@ namespace Start
                 await host.Until(() => JScene_Lobby.ClientInstance != null && JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_LobbyLogin>(), 60f);
                 var login = JSingleton<JWindowManager>.Instance.FindWindow<DfWindow_LobbyLogin>();
                 Log("[DreamFantasia] window open: " + login.GetType().Name + " (saved id \"" + login.LoginSetting.Input_LoginID.text + "\")");
+                if (options.SignUp != null)
+                {
+                    await dfSignUpAndCreateAvatar(host, login, options.SignUp);
+                    return;
+                }
                 if (options.Login == null) return;
 
                 var idPassword = options.Login.Split(',');
@@ -67,6 +74,32 @@ namespace Start
             return client;
         }
 
+        static async Task dfSignUpAndCreateAvatar(HostScript host, DfWindow_LobbyLogin login, string signUp)
+        {
+            var fields = signUp.Split(',');
+            var form = login.SignUpSetting;
+            var inputs = new[] { form.School, form.Grade, form.Class1, form.Name, form.LoginID, form.Password, form.Password2 };
+            for (int i = 0; i < inputs.Length; i++) inputs[i].text = i < fields.Length ? fields[i] : "";
+            login.OnClick_OpenSignupWindow();
+            login.OnClick_SignUp();
+
+            var windows = JSingleton<JWindowManager>.Instance;
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>() || windows.IsOpends<DfWindow_AvatarCreation>(), 60f);
+            if (!windows.IsOpends<DfWindow_AvatarCreation>()) return;
+            Log("[DreamFantasia] signed up: " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", guards " + JNetDataCenter.ClientInstance.NetGuardAvatars.Count);
+
+            var creation = windows.FindWindow<DfWindow_AvatarCreation>();
+            // The player picks the first avatar (Elvin) and waits for its preview.
+            creation.OnClick_SelectAvatar(0);
+            await host.Until(() => !creation.Setting.LoadingRoot.activeSelf, 60f);
+            Log("[DreamFantasia] avatar creation: preview " + JScene_Lobby.ClientInstance.LobbyAvatar?.AvatarKey);
+            creation.Setting.Name.text = fields[4];
+            creation.OnClick_CreateAvatar();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>() || windows.IsOpends<DfWindow_Village>(), 60f);
+            if (!windows.IsOpends<DfWindow_Village>()) return;
+            Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(JGameNetClient.MyAvatar));
+        }
+
         // DfRoot's lobby: JScene_Lobby with the login and lobby windows it opens and the avatar root.
         static JScene_Lobby DfLobbySceneObjects()
         {
@@ -74,7 +107,16 @@ namespace Start
             go.SetActive(false);
             var lobby = go.AddComponent<JScene_Lobby>();
             lobby.Setting.WindowLoginPrefab = Prefab<DfWindow_LobbyLogin>().gameObject;
-            lobby.Setting.WindowLobbyPrefab = Prefab<DfWindow_LobbyMain>().gameObject;
+            // The lobby window's prefab (where JWindowManager loads it, under the root's GuiPath) holds the avatar creation
+            // window (made from its own prefab) as a child.
+            var lobbyMain = Resources.Load<GameObject>(JWindow_base.GuiPath.TrimEnd('/') + "/" + nameof(DfWindow_LobbyMain) + ".prefab").GetComponent<DfWindow_LobbyMain>();
+            if (lobbyMain.Window_AvatarCreation.Setting.LoadingRoot == null)
+            {
+                UnityEngine.Object.DestroyImmediate(lobbyMain.Window_AvatarCreation.gameObject);
+                var creation = UnityEngine.Object.Instantiate(Prefab<DfWindow_AvatarCreation>().gameObject, lobbyMain.transform);
+                lobbyMain.Window_AvatarCreation = creation.GetComponent<DfWindow_AvatarCreation>();
+            }
+            lobby.Setting.WindowLobbyPrefab = lobbyMain.gameObject;
             lobby.Setting.AvatarRoot = new GameObject("AvatarRoot");
             lobby.Setting.AvatarRoot.transform.SetParent(go.transform, false);
             go.SetActive(true);

@@ -17,6 +17,10 @@ namespace Tests
     {
         readonly string _prefs = Path.Combine(Path.GetTempPath(), "DreamFantasiaTest-" + Guid.NewGuid().ToString("N") + ".json");
 
+        // DfRoot sets the game's project and window prefab path for the whole process: the other tests' are put back.
+        readonly eProjectName _project = JGameBase.ProjectName;
+        readonly string _guiPath = JWindow_base.GuiPath;
+
         public DreamFantasiaTest()
         {
             reset();
@@ -29,6 +33,9 @@ namespace Tests
             EngineLoop.Reset();
             reset();
             File.Delete(_prefs);
+            PlayerPrefs.filePath = null;
+            JGameBase.ProjectName = _project;
+            JWindow_base.GuiPath = _guiPath;
         }
 
         // The virtual content servers keep their test data in statics that each new one appends to.
@@ -102,6 +109,32 @@ namespace Tests
             Assert.DoesNotContain("logged in", run.Output);
             Assert.Null(JNetDataCenter.ClientInstance.NetUser);
             Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
+        }
+
+        // Sign-up (school, grade 3-6, class 1-100, matching passwords) opens the lobby window and its avatar creation
+        // window; the avatar made there (Elvin) enters the village.
+        [Fact]
+        public void SignUpCreatesTheAvatarAndEntersTheVillage()
+        {
+            using var run = DreamFantasiaTest.run("--signup", "Dream School,4,2,Mina,mina,pw,pw");
+            Assert.Contains("[DreamFantasia] signed up: mina, guards 5", run.Output);
+            Assert.Contains("[DreamFantasia] avatar creation: preview 22000110", run.Output);
+            Assert.Contains("[DreamFantasia] village: DreamFantasiaVillage, my avatar mina#", run.Output);
+            Assert.Equal(22000110, JGameNetClient.MyAvatar.NetData.AvatarKey);
+            Assert.Equal("mina", PlayerPrefs.GetString("LoginUserID", ""));
+        }
+
+        // A grade or class out of range, or passwords that differ, are refused with their message.
+        [Theory]
+        [InlineData("Dream School,7,2,Mina,mina,pw,pw", "Please Enter grade.")]
+        [InlineData("Dream School,4,101,Mina,mina,pw,pw", "Please Enter class.")]
+        [InlineData("Dream School,4,2,Mina,mina,pw,pw2", "Check Password Confirm.")]
+        public void SignUpOutOfRangeOrPasswordsThatDifferAreRefused(string signUp, string message)
+        {
+            using var run = DreamFantasiaTest.run("--signup", signUp);
+            Assert.Contains("[MessageBox]" + message, run.Output);
+            Assert.DoesNotContain("signed up", run.Output);
+            Assert.Null(JNetDataCenter.ClientInstance.NetUser);
         }
 
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.

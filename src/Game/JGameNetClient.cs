@@ -1102,6 +1102,8 @@ namespace Zensator.Game
                 // Before the first login there is no client instance yet (login makes it).
                 if (null != JAppInstance.ClientInstance)
                 {
+                    // A lobby's game instance has no user before the first login: sign-up makes it, as login does.
+                    if (null == GameClientRoot.MyUser) GameClientRoot.MyUser = GameClientRoot.NewUser(result.Value, JGameInstance.ClientInstance);
                     JAppInstance.ClientInstance.NetUser = result.Value;
                     JNetDataCenter.ClientInstance.NetUser = result.Value;
                 }
