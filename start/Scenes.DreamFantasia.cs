@@ -108,13 +108,16 @@ namespace Start
             var lobby = go.AddComponent<JScene_Lobby>();
             lobby.Setting.WindowLoginPrefab = Prefab<DfWindow_LobbyLogin>().gameObject;
             // The lobby window's prefab (where JWindowManager loads it, under the root's GuiPath) holds the avatar creation
-            // window (made from its own prefab) as a child.
+            // window as a child.
             var lobbyMain = Resources.Load<GameObject>(JWindow_base.GuiPath.TrimEnd('/') + "/" + nameof(DfWindow_LobbyMain) + ".prefab").GetComponent<DfWindow_LobbyMain>();
-            if (lobbyMain.Window_AvatarCreation.Setting.LoadingRoot == null)
+            var creation = lobbyMain.Window_AvatarCreation;
+            if (creation.Setting.LoadingRoot == null)
             {
-                UnityEngine.Object.DestroyImmediate(lobbyMain.Window_AvatarCreation.gameObject);
-                var creation = UnityEngine.Object.Instantiate(Prefab<DfWindow_AvatarCreation>().gameObject, lobbyMain.transform);
-                lobbyMain.Window_AvatarCreation = creation.GetComponent<DfWindow_AvatarCreation>();
+                // Its settings are the objects of the creation window's own prefab, moved under it.
+                creation.Setting = Prefab<DfWindow_AvatarCreation>().Setting;
+                var st = creation.Setting;
+                foreach (var part in new Component[] { st.Contents.transform, st.Name, st.CreateButton, st.GuiTouchRotator, st.LoadingRoot.transform, st.LoadingIcon, st.LoadingText })
+                    part.transform.SetParent(creation.transform, false);
             }
             lobby.Setting.WindowLobbyPrefab = lobbyMain.gameObject;
             lobby.Setting.AvatarRoot = new GameObject("AvatarRoot");

@@ -17,9 +17,10 @@ namespace Tests
     {
         readonly string _prefs = Path.Combine(Path.GetTempPath(), "DreamFantasiaTest-" + Guid.NewGuid().ToString("N") + ".json");
 
-        // DfRoot sets the game's project and window prefab path for the whole process: the other tests' are put back.
+        // DfRoot sets the game's project, window prefab path and equipment option for the whole process: the other tests' are put back.
         readonly eProjectName _project = JGameBase.ProjectName;
         readonly string _guiPath = JWindow_base.GuiPath;
+        readonly bool _equipItemPrefab = JGameBase.UsingEquipItemPrefab;
 
         public DreamFantasiaTest()
         {
@@ -31,11 +32,16 @@ namespace Tests
         public void Dispose()
         {
             EngineLoop.Reset();
+            // The village window registers its global events without an autoRemove, so they outlive it (the engine's
+            // RegisterGlobalEvent fault); its objects are gone now, so the events' handlers go too.
+            JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
+            JEventHandler.UnregisterEvent(JGameEvents.OnFieldLoadComplete);
             reset();
             File.Delete(_prefs);
             PlayerPrefs.filePath = null;
             JGameBase.ProjectName = _project;
             JWindow_base.GuiPath = _guiPath;
+            JGameBase.UsingEquipItemPrefab = _equipItemPrefab;
         }
 
         // The virtual content servers keep their test data in statics that each new one appends to.
@@ -51,6 +57,8 @@ namespace Tests
             JVirtualContentServer.NetQuests.Clear();
             JVirtualContentServer.NetQuizzes.Clear();
             JVirtualContentServer.StoreItems.Clear();
+            // The root's preloaded icons are kept in a static that each root's preload adds to.
+            DfAssetManager._icons.Clear();
         }
 
         static SceneRun run(params string[] args)
@@ -59,6 +67,8 @@ namespace Tests
             try
             {
                 run.UntilQuit(60);
+                // What the run left posted to the loop (an async void's exception) comes out in this run, not the next.
+                for (int i = 0; i < 3; i++) EngineLoop.Step();
             }
             catch (TimeoutException)
             {
@@ -74,7 +84,7 @@ namespace Tests
             using var run = DreamFantasiaTest.run();
             Assert.Contains("DreamFantasiaTable.xlsx", run.Output);
             Assert.Contains("[DreamFantasia] window open: DfWindow_LobbyLogin (saved id \"\")", run.Output);
-            Assert.DoesNotContain("Exception", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
             Assert.Equal(eProjectName.DreamFantasia, JGameBase.ProjectName);
         }
 
@@ -122,6 +132,7 @@ namespace Tests
             Assert.Contains("[DreamFantasia] village: DreamFantasiaVillage, my avatar mina#", run.Output);
             Assert.Equal(22000110, JGameNetClient.MyAvatar.NetData.AvatarKey);
             Assert.Equal("mina", PlayerPrefs.GetString("LoginUserID", ""));
+            Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
         // A grade or class out of range, or passwords that differ, are refused with their message.
