@@ -42,6 +42,8 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "DreamCity", DreamCity },
+            { "DreamCityServer", DreamCityServer },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

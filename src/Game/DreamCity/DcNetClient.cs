@@ -56,9 +56,9 @@ namespace Zensator.Game.DreamCity
 				netMyUser.LoginID = loginId;
 				netMyUser.Password = password;
 
-				// The field connection result is not checked, so login reports success even when
-				// the field server connect or login fails.
-				await ConnectFieldServerAsync();
+				// A field server that cannot be reached or refuses the login fails the login (the
+				// virtual field server has no connection to make).
+				if (!await ConnectFieldServerAsync() && !UsingVirtualFieldServer) return "FieldServerLoginFailed";
 			}
 			else
 			{
