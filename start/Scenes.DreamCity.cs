@@ -1,5 +1,6 @@
 // Scenes of DreamCity: the client (DcRoot) and its field server (DcfsServerRoot) (see Scenes.cs).
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +12,7 @@ namespace Start
 {
     public static partial class Scenes
     {
-        // The city client: DcRoot with the client's game instance, its asset manager, its scene manager holding the lobby scene (the title/login
+        // The city client: DcRoot with the client's game instance, the input system (mouse as touches), its asset manager, its scene manager holding the lobby scene (the title/login
         // window, the room list and the room) and the city scene (the main window, camera, city), the canvas; the
         // settings: the content server answered in-process (DcVirtualContentServer), the field server over TCP at
         // 127.0.0.1:--server-port. The lobby opens its title window; with --login "id,password" the player presses to
@@ -27,6 +28,8 @@ namespace Start
                 root.ContentServerSetting.UsingVirtualContentServer = true;
 
                 Child<JGameInstance>(root, "GameInstance");
+                Child<UnityEngine.EventSystems.EventSystem>(root, "EventSystem");
+                Child<JInputSystem>(root, "InputSystem");
                 root.Manager.AssetManager = DcAssets(root);
                 var sceneManager = Child<JSceneManager>(root, "SceneManager");
                 sceneManager.BaseSetting.SceneType = eSceneSettingType.GameObject;
@@ -42,16 +45,154 @@ namespace Start
             {
                 await host.Until(() => client.AssetManager.Initialized && lobby.gameObject.activeInHierarchy, 30f);
                 Log("[DreamCity] title: press to start " + lobby.Setting.PressToStart.activeSelf + ", login page " + lobby.Setting.LoginPage.activeSelf);
-                if (options.Login == null) return;
-                await DcLogin(host, lobby, options.Login);
+                foreach (var step in options.Steps)
+                {
+                    var words = step.Split(' ', 2);
+                    if (!await DcStep(host, client, words[0], words.Length > 1 ? words[1] : "")) break;
+                }
+                // A player stays in the game until the program is stopped.
+                await new TaskCompletionSource<bool>().Task;
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
         }
 
+        // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
+        // "join name", "users N", "start", "city", "role N", "wait seconds"): works the windows as a player would and prints what they show.
+        // False when the step did not get where it should (the next steps are skipped).
+        static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
+        {
+            var lobbyScene = client.Scene_Lobby.Setting;
+            var lobby = lobbyScene.Window_Lobby;
+            var roomList = lobbyScene.Window_RoomList;
+            var room = lobbyScene.Window_Room;
+            switch (step)
+            {
+                case "login":
+                    return await DcLogin(host, lobby, arg);
+                case "pick":
+                    lobby.OnClickSelectCharacter(int.Parse(arg));
+                    lobby.OnClick_Check();
+                    Log("[DreamCity] picked character " + lobby.usercharater + ": room window " + room.gameObject.activeSelf + ", saved user " + PlayerPrefs.GetString("UserId", "") + " server " + PlayerPrefs.GetString("ServerIP", ""));
+                    return room.gameObject.activeSelf;
+                case "admin":
+                    DcClientInstance.UserAuthority = eNetClientAuthority.Admin;
+                    return true;
+                case "make":
+                {
+                    // The room list window: the room's name typed in, its map picked from the drop-down.
+                    var parts = arg.Split(',');
+                    roomList.gameObject.SetActive(true);
+                    Log("[DreamCity] room list: remove button shown " + roomList.Button_Remove.activeSelf);
+                    roomList.Input_RoomName.text = parts[0];
+                    roomList.Dropdown_MapName.value = roomList.Dropdown_MapName.options.FindIndex(o => o.text == parts[1]);
+                    roomList.OnClick_MakeRoom();
+                    bool made = await DcUntil(host, () => DcRoomItem(roomList.ListItem_RoomRoot, parts[0]) != null);
+                    Log("[DreamCity] made " + arg + ": rooms " + DcRooms());
+                    return made;
+                }
+                case "remove":
+                {
+                    roomList.gameObject.SetActive(true);
+                    var item = DcRoomItem(roomList.ListItem_RoomRoot, arg);
+                    if (item == null) return false;
+                    item.OnClick();
+                    roomList.OnClick_RemoveRoom();
+                    bool removed = await DcUntil(host, () => DcRoomItem(roomList.ListItem_RoomRoot, arg) == null);
+                    Log("[DreamCity] removed " + arg + ": " + removed + ", rooms " + DcRooms());
+                    return removed;
+                }
+                case "join":
+                {
+                    // The room window's list (refreshed until the room is in it): the room clicked, then join.
+                    roomList.gameObject.SetActive(false);
+                    room.gameObject.SetActive(true);
+                    DcListItem_Room item = null;
+                    for (int i = 0; i < 20 && (item = DcRoomItem(room.ListItem_RoomRoot, arg)) == null; i++)
+                    {
+                        room.OnClick_RefreshRoomList();
+                        await host.Frames(30);
+                    }
+                    if (item == null) return false;
+                    item.OnClick();
+                    room.OnClick_JoinRoom();
+                    await DcUntil(host, () => room.GameReady);
+                    Log("[DreamCity] joined " + arg + ": " + room.GameReady + ", start button shown " + room.GameStart.activeSelf);
+                    return room.GameReady;
+                }
+                case "users":
+                {
+                    // The room's users, refreshed until there are that many.
+                    int count = int.Parse(arg);
+                    for (int i = 0; i < 40 && room.Listitem_UserRoot.childCount < count; i++)
+                    {
+                        room.OnClick_RefreshUserList();
+                        await host.Frames(30);
+                    }
+                    var names = new System.Collections.Generic.List<string>();
+                    for (int i = 0; i < room.Listitem_UserRoot.childCount; i++)
+                        names.Add(room.Listitem_UserRoot.GetChild(i).GetComponent<DcListItem_RoomUser>().Title.text);
+                    Log("[DreamCity] room " + DcClientInstance.NetMyGameRoom.RoomName + " users: " + string.Join(", ", names));
+                    return names.Count >= count;
+                }
+                case "start":
+                    room.OnClick_StartGame();
+                    return await DcInCity(host, client);
+                case "city":
+                    return await DcInCity(host, client);
+                case "role":
+                {
+                    // The main window's role pick (eSimUserType: 1 mayor, 2 construction, 3 fire department, 4 welfare,
+                    // 5 observer), answered by the server before the sim user is made.
+                    var main = client.Scene_SimCity.Setting.Window_Main;
+                    var city = client.Scene_SimCity.DreamCity;
+                    main.OnClick_SimUserType(int.Parse(arg));
+                    bool made = await DcUntil(host, () => city.SimUser != null);
+                    Log("[DreamCity] role " + (eSimUserType)int.Parse(arg) + ": sim user " + (made ? city.SimUser.GetType().Name : "none")
+                        + ", role pick " + main.Setting.Popup_SimUserType.activeSelf + ", goal popup " + main.Setting.Popup_GameTarget.activeSelf);
+                    return made;
+                }
+                case "wait":
+                    // Stays a while (seconds) for what the others do.
+                    await host.Frames((int)(float.Parse(arg) * 60));
+                    return true;
+            }
+            Log("[DreamCity] unknown step " + step);
+            return false;
+        }
+
+        // Waits for the city scene (each client of the room enters it when the server starts the city).
+        static async Task<bool> DcInCity(HostScript host, DcRoot client)
+        {
+            var city = client.Scene_SimCity;
+            bool entered = await DcUntil(host, () => city.gameObject.activeInHierarchy && JScene.ClientInstance == city, 30f);
+            Log("[DreamCity] in the city: " + entered + ", main window " + city.Setting.Window_Main.gameObject.activeSelf
+                + ", role pick " + city.Setting.Window_Main.Setting.Popup_SimUserType.activeSelf + ", lobby window " + client.Scene_Lobby.Setting.Window_Lobby.gameObject.activeSelf);
+            return entered;
+        }
+
+        static async Task<bool> DcUntil(HostScript host, Func<bool> done, float seconds = 10f)
+        {
+            float end = Time.time + seconds;
+            while (!done() && Time.time < end) await host.Frames(1);
+            return done();
+        }
+
+        static DcListItem_Room DcRoomItem(Transform list, string name)
+        {
+            for (int i = 0; i < list.childCount; i++)
+            {
+                var item = list.GetChild(i).GetComponent<DcListItem_Room>();
+                if (item != null && item.NetData.RoomName == name) return item;
+            }
+            return null;
+        }
+
+        static string DcRooms() => string.Join(", ", DcClientInstance.NetRooms.Select(r => r.RoomName + "(" + r.MapName + ", " + r.Users.Count + " users)"));
+
         // Login: press to start, the ID and password typed into the login page, the login button; prints the page shown
         // after it (the character pick on "ok") or the message box's text.
-        static async Task DcLogin(HostScript host, DcWindow_Lobby lobby, string login)
+        static async Task<bool> DcLogin(HostScript host, DcWindow_Lobby lobby, string login)
         {
             var parts = login.Split(',');
             lobby.OnClickSetLoginPage();
@@ -65,6 +206,7 @@ namespace Start
                 Log("[DreamCity] logged in as " + DcClientInstance.NetMyUser.LoginID + ": character pick shown");
             else
                 Log("[DreamCity] login refused: " + (box == null ? "no message" : box.MessageText.text));
+            return lobby.Setting.SelectPage.activeSelf;
         }
 
         // The asset manager: the tile assets under "Tiles" (one placeholder each of road, housing, business, factory),
@@ -90,10 +232,10 @@ namespace Start
             return assets;
         }
 
-        // The lobby scene and its windows (on the canvas): the title/login window with its pages, the room list and the room.
+        // The lobby scene (named after its class, as the scene manager finds scenes by it) and its windows (on the canvas): the title/login window with its pages, the room list and the room.
         static DcScene_Lobby DcLobbyScene(JSceneManager manager, Canvas canvas)
         {
-            var scene = Child<DcScene_Lobby>(manager, "Scene_Lobby");
+            var scene = Child<DcScene_Lobby>(manager, "DcScene_Lobby");
             var lobby = Child<DcWindow_Lobby>(canvas, "Window_Lobby");
             lobby.gameObject.SetActive(false);
             var s = lobby.Setting;
@@ -120,11 +262,16 @@ namespace Start
             roomList.Button_Remove = Child<Transform>(roomList, "Button_Remove").gameObject;
             roomList.Input_RoomName = Child<InputField>(roomList, "Input_RoomName");
             roomList.Dropdown_MapName = Child<Dropdown>(roomList, "Dropdown_MapName");
+            roomList.Dropdown_MapName.options.Add(new Dropdown.OptionData { text = "Default" });
+            roomList.Dropdown_MapName.options.Add(new Dropdown.OptionData { text = "Island" });
+            roomList.ListItem_RoomPrefab = DcListItemPrefab<DcListItem_Room>("ListItem_Room");
             scene.Setting.Window_RoomList = roomList;
 
             var room = Child<DcWindow_Room>(canvas, "Window_Room");
             room.gameObject.SetActive(false);
             room.Listitem_UserRoot = Child<Transform>(room, "Users");
+            room.ListItem_UserPrefab = DcListItemPrefab<DcListItem_RoomUser>("ListItem_RoomUser");
+            room.ListItem_RoomPrefab = roomList.ListItem_RoomPrefab;
             room.ListItem_RoomRoot = Child<Transform>(room, "Rooms");
             room.ButtonStart = Child<Transform>(room, "ButtonStart").gameObject;
             room.TextRoomName = Child<Text>(room, "TextRoomName");
@@ -135,10 +282,23 @@ namespace Start
             return scene;
         }
 
+        // A list item's prefab: its title and its selection mark.
+        static GameObject DcListItemPrefab<T>(string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            var item = go.AddComponent<T>();
+            var title = Child<Text>(item, "Title");
+            var mark = Child<Transform>(item, "SelectedMark").gameObject;
+            typeof(T).GetField("Title").SetValue(item, title);
+            typeof(T).GetField("SelectedMark").SetValue(item, mark);
+            return go;
+        }
+
         // The city scene: its main window (the role pick and goal popups), the camera controller and the city.
         static DcScene_DreamCity DcCityScene(JSceneManager manager, Canvas canvas)
         {
-            var scene = Child<DcScene_DreamCity>(manager, "Scene_DreamCity");
+            var scene = Child<DcScene_DreamCity>(manager, "DcScene_DreamCity");
             var main = Child<DcWindow_Main>(canvas, "Window_Main");
             main.gameObject.SetActive(false);
             main.Setting.Popup_SimUserType = Child<Transform>(main, "Popup_SimUserType").gameObject;
@@ -146,7 +306,25 @@ namespace Start
             main.Setting.Popup_SimUserMayorVote = Child<Transform>(main, "Popup_SimUserMayorVote").gameObject;
             main.Setting.Popup_SimUserAnotherJob = Child<Transform>(main, "Popup_SimUserAnotherJob").gameObject;
             scene.Setting.Window_Main = main;
+            var camera = Child<DcCameraController>(scene, "CameraController");
+            camera.Setting = new DcCameraController.NSetting();
+            Child<Camera>(camera, "Camera");
+            scene.Setting.CameraController = camera;
+            scene.Setting.DreamCity = DcCity(scene);
             return scene;
+        }
+
+        // The city (the server's city prefab, and in the client's city scene): its tile background, its field units
+        // and the root of its sim users.
+        static DcDreamCity DcCity(Component parent)
+        {
+            var go = new GameObject("DreamCity");
+            if (parent != null) go.transform.SetParent(parent.transform, false);
+            var city = go.AddComponent<DcDreamCity>();
+            city.Setting.Background = Child<DcBackground>(city, "Background");
+            city.Setting.FieldUnitManager = Child<DcFieldUnitManager>(city, "FieldUnitManager");
+            city.Setting.SimUserRoot = Child<Transform>(city, "SimUsers");
+            return city;
         }
 
         // The city's field server: DcfsServerRoot on --port (else the code's FieldServerPort) with its asset manager,
@@ -162,10 +340,9 @@ namespace Start
                 root.Manager.AssetManager = DcAssets(root);
                 root.Manager.GameRoomManager = Child<DcfsGameRoomManager>(root, "GameRoomManager");
                 root.Manager.UserRoot = Child<Transform>(root, "Users");
-                var city = new GameObject("DreamCity");
-                city.SetActive(false);
-                city.AddComponent<DcDreamCity>();
-                root.Manager.DreamCityPrefab = city;
+                var city = DcCity(null);
+                city.gameObject.SetActive(false);
+                root.Manager.DreamCityPrefab = city.gameObject;
             });
             Host(async host =>
             {

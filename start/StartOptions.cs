@@ -22,7 +22,7 @@ namespace Start
         public string Scene = "Field";
         public int ServerPort;
         public List<string> Finds = new List<string>();
-        public string Login;
+        public List<string> Steps = new List<string>();
 
         public static StartOptions Parse(string[] args)
         {
@@ -46,7 +46,7 @@ namespace Start
                     case "--scene": options.Scene = value; ++i; break;
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     case "--find": options.Finds.Add(value); ++i; break;
-                    case "--login": options.Login = value; ++i; break;
+                    case "--step": options.Steps.Add(value); ++i; break;
                     default: return null;
                 }
             }

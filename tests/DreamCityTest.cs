@@ -14,7 +14,7 @@ namespace Tests
             int port = StartProcess.FreePort();
             using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
             server.WaitFor("[DreamCityServer] ready on port " + port, 60);
-            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--login", "mayor1,pw");
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw");
             client.WaitFor("[DreamCity] title: press to start True, login page False", 60);
             client.WaitFor("[DreamCity] login page True, server 127.0.0.1");
             client.WaitFor("[DreamCity] logged in as mayor1: character pick shown", 30);
@@ -26,8 +26,51 @@ namespace Tests
         public void LoginWithoutAFieldServerShowsItsMessage()
         {
             int port = StartProcess.FreePort();
-            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--login", "mayor1,pw");
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw");
             client.WaitFor("[DreamCity] login refused: [ERROR]FieldServerLoginFailed", 60);
+        }
+
+        // A character picked (the room window opens, the login saved); as admin, two rooms made with a name and a map
+        // from the room list, one removed (C2FS_RemoveRoom answered "ok"), the other joined; its users listed.
+        [Fact]
+        public void CharacterPickThenRoomsAreMadeRemovedAndJoined()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 2",
+                "--step", "admin", "--step", "make City1,Default", "--step", "make Spare,Island", "--step", "remove Spare",
+                "--step", "join City1", "--step", "users 1");
+            client.WaitFor("[DreamCity] picked character Character3: room window True, saved user mayor1 server 127.0.0.1", 60);
+            client.WaitFor("[DreamCity] room list: remove button shown True");
+            client.WaitFor("[DreamCity] made Spare,Island: rooms City1(Default, 0 users), Spare(Island, 0 users)");
+            client.WaitFor("[DreamCity] removed Spare: True, rooms City1(Default, 0 users)");
+            client.WaitFor("[DreamCity] joined City1: True, start button shown True");
+            client.WaitFor("[DreamCity] room City1 users: mayor1");
+        }
+
+        // Two players in a room; one starts the city: both enter DcScene_DreamCity (its main window with the role pick),
+        // and each role picked reaches the server and the other client.
+        [Fact]
+        public void StartingTheCityTakesEveryoneInAndRolesReachTheOthers()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "wait 1", "--step", "role 2");
+            mayor.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
+            builder.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
+            mayor.WaitFor("[DreamCity] in the city: True, main window True, role pick True, lobby window False", 30);
+            builder.WaitFor("[DreamCity] in the city: True, main window True, role pick True, lobby window False", 30);
+            mayor.WaitFor("[DreamCity] role Mayor: sim user DcSimUser_Mayor, role pick False, goal popup True", 30);
+            builder.WaitFor("[DreamCity] role Construction: sim user DcSimUser_Construction", 30);
+            builder.WaitFor("[FS2Noti_ChoiceSimUserType]");
+            mayor.WaitFor("[FS2Noti_ChoiceSimUserType]");
+            server.WaitFor("[C2FS_ChoiceSimUserType]");
         }
     }
 }

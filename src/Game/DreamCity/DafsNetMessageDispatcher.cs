@@ -198,7 +198,7 @@ namespace Zensator.Game.DreamCity
 
                 var ret = GameRoomManager.RemoveGameRoom(net_roomID);
 
-                sender.SendSimpleMessage("FS2C_RemoveRoom", ret);
+                sender.SendSimpleMessage("FS2C_RemoveRoom", ret ? "ok" : "NoRoom");
             });
 
             netServer.RegisterSimpleMessageHandler("C2FS_GetGameRoomDetail", (sender, reader) =>

@@ -66,6 +66,7 @@ namespace Zensator.Game.DreamCity
 			}
 			user.OnExitGameRoom();
 			_users.Remove(user);
+			_netGameRoom.RemoveUser(userID);
 
 			// The last user leaving removes the room; the leave notice is still sent afterwards,
 			// here to no one.

@@ -21,6 +21,7 @@ namespace Zensator.Game.DreamCity
                 RoomName = name,
                 MapName = map_name,
             };
+            net_room.Guid = net_room.GameRoomID;
 
             var obj = JUtil.CreateGameObject($"GameRoom-{net_room.GameRoomID}", transform);
             var world = obj.AddComponent<DcfsGameRoom>();
