@@ -152,6 +152,27 @@ namespace Start
                         + ", role pick " + main.Setting.Popup_SimUserType.activeSelf + ", goal popup " + main.Setting.Popup_GameTarget.activeSelf);
                     return made;
                 }
+                case "plan":
+                {
+                    // The mayor's window: a building zone (eTileAreaType number) picked, then the tile (x,y) pressed
+                    // and let go on the ground; the plan is confirmed and sent.
+                    var v = arg.Split(',').Select(int.Parse).ToArray();
+                    DcWindow_SimUserMayor mayor = null;
+                    await DcUntil(host, () => (mayor = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserMayor>()) != null);
+                    Log("[DreamCity] mayor window " + (mayor == null ? "missing" : "shown " + mayor.gameObject.activeInHierarchy));
+                    if (mayor == null) return false;
+                    mayor.OnClick_Building(v[0]);
+                    var camera = client.Scene_SimCity.CameraController.UnityCamera;
+                    Vector3 screen = camera.WorldToScreenPoint(DcBase.ToWorldPosition(new Vector2Int(v[1], v[2])));
+                    await host.Touch(new[] { new Vector2(screen.x, screen.y), new Vector2(screen.x, screen.y) });
+                    await host.Frames(30);
+                    Log("[DreamCity] planned " + (eTileAreaType)v[0] + " at " + v[1] + "," + v[2] + ": " + DcPlans(client));
+                    return true;
+                }
+                case "plans":
+                    await host.Frames(30);
+                    Log("[DreamCity] plans: " + DcPlans(client));
+                    return true;
                 case "wait":
                     // Stays a while (seconds) for what the others do.
                     await host.Frames((int)(float.Parse(arg) * 60));
@@ -176,6 +197,18 @@ namespace Start
             float end = Time.time + seconds;
             while (!done() && Time.time < end) await host.Frames(1);
             return done();
+        }
+
+        static string DcPlans(DcRoot client)
+        {
+            var root = client.Scene_SimCity.DreamCity.Background.transform.Find("PlanTileRoot");
+            var groups = new System.Collections.Generic.List<string>();
+            for (int i = 0; root != null && i < root.childCount; i++)
+            {
+                var group = root.GetChild(i).GetComponent<DcPlanTileGroup>();
+                if (group != null) groups.Add(group.TileAreaType + " " + group.StartTilePosition + "-" + group.EndTilePosition);
+            }
+            return groups.Count + " groups " + string.Join(", ", groups);
         }
 
         static DcListItem_Room DcRoomItem(Transform list, string name)
@@ -308,7 +341,10 @@ namespace Start
             scene.Setting.Window_Main = main;
             var camera = Child<DcCameraController>(scene, "CameraController");
             camera.Setting = new DcCameraController.NSetting();
-            Child<Camera>(camera, "Camera");
+            // Looks straight down on the middle of the 100x100-tile (1000x1000) ground.
+            var eye = Child<Camera>(camera, "Camera");
+            eye.transform.position = new Vector3(500, 800, 500);
+            eye.transform.rotation = Quaternion.Euler(90, 0, 0);
             scene.Setting.CameraController = camera;
             scene.Setting.DreamCity = DcCity(scene);
             return scene;
@@ -322,6 +358,9 @@ namespace Start
             if (parent != null) go.transform.SetParent(parent.transform, false);
             var city = go.AddComponent<DcDreamCity>();
             city.Setting.Background = Child<DcBackground>(city, "Background");
+            var ground = Child<BoxCollider>(city.Setting.Background, "Ground");
+            ground.center = new Vector3(500, -0.5f, 500);
+            ground.size = new Vector3(1000, 1, 1000);
             city.Setting.FieldUnitManager = Child<DcFieldUnitManager>(city, "FieldUnitManager");
             city.Setting.SimUserRoot = Child<Transform>(city, "SimUsers");
             return city;
