@@ -58,7 +58,7 @@ namespace Start
         }
 
         // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "wait seconds"): works the windows as a player would and prints what they show.
+        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {
@@ -154,19 +154,28 @@ namespace Start
                 }
                 case "plan":
                 {
-                    // The mayor's window: a building zone (eTileAreaType number) picked, then the tile (x,y) pressed
+                    // The mayor's window: a road or a building zone (eTileAreaType number) picked, then the tile (x,y) pressed
                     // and let go on the ground; the plan is confirmed and sent.
                     var v = arg.Split(',').Select(int.Parse).ToArray();
-                    DcWindow_SimUserMayor mayor = null;
-                    await DcUntil(host, () => (mayor = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserMayor>()) != null);
-                    Log("[DreamCity] mayor window " + (mayor == null ? "missing" : "shown " + mayor.gameObject.activeInHierarchy));
+                    var mayor = await DcMayorWindow(host);
                     if (mayor == null) return false;
-                    mayor.OnClick_Building(v[0]);
+                    if (v[0] == (int)eTileAreaType.Road) mayor.OnClick_TestRoad();
+                    else mayor.OnClick_Building(v[0]);
                     var camera = client.Scene_SimCity.CameraController.UnityCamera;
                     Vector3 screen = camera.WorldToScreenPoint(DcBase.ToWorldPosition(new Vector2Int(v[1], v[2])));
                     await host.Touch(new[] { new Vector2(screen.x, screen.y), new Vector2(screen.x, screen.y) });
                     await host.Frames(30);
                     Log("[DreamCity] planned " + (eTileAreaType)v[0] + " at " + v[1] + "," + v[2] + ": " + DcPlans(client));
+                    return true;
+                }
+                case "cancel":
+                {
+                    // The mayor's cancel: the building plan made last is deleted.
+                    var mayor = await DcMayorWindow(host);
+                    if (mayor == null) return false;
+                    mayor.OnClick_Cancle();
+                    await host.Frames(2);
+                    Log("[DreamCity] cancelled: " + DcPlans(client));
                     return true;
                 }
                 case "plans":
@@ -197,6 +206,14 @@ namespace Start
             float end = Time.time + seconds;
             while (!done() && Time.time < end) await host.Frames(1);
             return done();
+        }
+
+        static async Task<DcWindow_SimUserMayor> DcMayorWindow(HostScript host)
+        {
+            DcWindow_SimUserMayor mayor = null;
+            await DcUntil(host, () => (mayor = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserMayor>()) != null);
+            Log("[DreamCity] mayor window " + (mayor == null ? "missing" : "shown " + mayor.gameObject.activeInHierarchy));
+            return mayor;
         }
 
         static string DcPlans(DcRoot client)

@@ -73,24 +73,26 @@ namespace Tests
             server.WaitFor("[C2FS_ChoiceSimUserType]");
         }
 
-        // The mayor plans a housing zone (2x2 from tile 10,10) on the grid through the mayor window and the mouse; the
-        // confirmed plan (C2FS_MakePlanTileGroup) comes back to every client of the room.
+        // The mayor plans a road (tile 5,5), a housing zone and a business zone (2x2 from the tile) on the grid through
+        // the mayor window and the mouse; each confirmed plan (C2FS_MakePlanTileGroup) comes back to every client of the
+        // room. Cancel deletes the mayor's last building plan on the mayor's client only (it sends nothing).
         [Fact]
-        public void MayorsPlanReachesEveryClient()
+        public void MayorsPlansReachEveryClientAndCancelDeletesTheLast()
         {
             int port = StartProcess.FreePort();
             using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
             server.WaitFor("[DreamCityServer] ready on port " + port, 60);
             using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
                 "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
-                "--step", "plan 1,10,10");
+                "--step", "plan 0,5,5", "--step", "plan 1,10,10", "--step", "plan 2,20,20", "--step", "cancel");
             mayor.WaitFor("[DreamCity] joined City1: True", 60);
             using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
-                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 3", "--step", "plans");
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "plans");
             mayor.WaitFor("[DreamCity] mayor window shown True", 60);
-            mayor.WaitFor("[DreamCity] planned Housing at 10,10: 1 groups Housing (10, 10)-(12, 12)", 30);
+            mayor.WaitFor("[DreamCity] planned Housing at 10,10: 2 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12)", 30);
             server.WaitFor("[C2FS_MakePlanTile]");
-            builder.WaitFor("[DreamCity] plans: 1 groups Housing (10, 10)-(12, 12)", 30);
+            mayor.WaitFor("[DreamCity] cancelled: 2 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12)", 30);
+            builder.WaitFor("[DreamCity] plans: 3 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12), Business (20, 20)-(22, 22)", 30);
         }
     }
 }
