@@ -58,7 +58,7 @@ namespace Start
         }
 
         // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "wait seconds"): works the windows as a player would and prints what they show.
+        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "built", "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {
@@ -178,6 +178,20 @@ namespace Start
                     Log("[DreamCity] cancelled: " + DcPlans(client));
                     return true;
                 }
+                case "construct":
+                {
+                    // The construction window's "construct all": every planned tile is built (on every client).
+                    DcWindow_SimUserConstruction construction = null;
+                    await DcUntil(host, () => (construction = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserConstruction>()) != null);
+                    if (construction == null) return false;
+                    construction.OnClick_ConstructAll();
+                    await host.Frames(30);
+                    Log("[DreamCity] constructed: " + DcBuilt(client));
+                    return true;
+                }
+                case "built":
+                    Log("[DreamCity] built: " + DcBuilt(client));
+                    return true;
                 case "plans":
                     await host.Frames(30);
                     Log("[DreamCity] plans: " + DcPlans(client));
@@ -214,6 +228,15 @@ namespace Start
             await DcUntil(host, () => (mayor = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserMayor>()) != null);
             Log("[DreamCity] mayor window " + (mayor == null ? "missing" : "shown " + mayor.gameObject.activeInHierarchy));
             return mayor;
+        }
+
+        static string DcBuilt(DcRoot client)
+        {
+            var city = client.Scene_SimCity.DreamCity;
+            var area = city.Background.GetFieldTileLayer(eTileLayer.Area);
+            var tiles = area.GetComponentsInChildren<DcFieldTile>().Select(t => t.AreaType + " " + t.TilePosition);
+            var cars = city.GetComponentsInChildren<DcCarMove>().Length;
+            return string.Join(", ", tiles) + "; cars " + cars + "; plans " + DcPlans(client);
         }
 
         static string DcPlans(DcRoot client)
@@ -367,8 +390,8 @@ namespace Start
             return scene;
         }
 
-        // The city (the server's city prefab, and in the client's city scene): its tile background, its field units
-        // and the root of its sim users.
+        // The city (the server's city prefab, and in the client's city scene): its tile background (on a ground to pick
+        // tiles on), its field units, the root of its sim users and its car generator.
         static DcDreamCity DcCity(Component parent)
         {
             var go = new GameObject("DreamCity");
@@ -380,6 +403,11 @@ namespace Start
             ground.size = new Vector3(1000, 1, 1000);
             city.Setting.FieldUnitManager = Child<DcFieldUnitManager>(city, "FieldUnitManager");
             city.Setting.SimUserRoot = Child<Transform>(city, "SimUsers");
+            // The cars that drive on built roads: copies of CarSet's children (kept inactive).
+            var cars = Child<DcCarGenerate>(city, "CarGenerate");
+            cars.CarSet = Child<Transform>(cars, "CarSet").gameObject;
+            cars.CarSet.SetActive(false);
+            Child<DcCarMove>(cars.CarSet.transform, "Car_01").Route = new System.Collections.Generic.List<Vector3>();
             return city;
         }
 

@@ -94,5 +94,26 @@ namespace Tests
             mayor.WaitFor("[DreamCity] cancelled: 2 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12)", 30);
             builder.WaitFor("[DreamCity] plans: 3 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12), Business (20, 20)-(22, 22)", 30);
         }
+
+        // The mayor plans a road and a housing zone; the construction worker's "construct all" (C2FS_ConstructAllTiles)
+        // builds every planned tile on both clients, and a car starts on the built road.
+        [Fact]
+        public void ConstructAllBuildsThePlannedTilesOnEveryClient()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
+                "--step", "plan 0,5,5", "--step", "plan 1,10,10", "--step", "wait 6", "--step", "built");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "construct");
+            var built = builder.WaitFor("[DreamCity] constructed: Road (5, 5), Housing (10, 10), ", 60);
+            Assert.Contains("; cars 1;", built);
+            server.WaitFor("[C2FS_ConstructAllTiles]");
+            var seen = mayor.WaitFor("[DreamCity] built: ", 30);
+            Assert.Equal(built.Substring(built.IndexOf(": ")), seen.Substring(seen.IndexOf(": ")));
+        }
     }
 }
