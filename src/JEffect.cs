@@ -23,6 +23,13 @@ namespace Zensator
         }
 
         /// <summary>
+        /// One fixed step of the effect's own motion; effects that move by themselves override it.
+        /// </summary>
+        public virtual void FixedUpdate()
+        {
+        }
+
+        /// <summary>
         /// Called once the effect is placed. False tells the manager the effect is not usable.
         /// </summary>
         public virtual bool OnInitialized()

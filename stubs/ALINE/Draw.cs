@@ -45,6 +45,10 @@ namespace Drawing
         {
         }
 
+        public static void WireBox(Vector3 center, Vector3 size)
+        {
+        }
+
         public static void Label2D(Vector3 position, string text, float sizeInPixels, LabelAlignment alignment, Color color)
         {
         }

@@ -47,7 +47,7 @@ namespace UnityEngine
 
     public class Physics
     {
-        internal const int DefaultRaycastLayers = ~(1 << 2);
+        public const int DefaultRaycastLayers = ~(1 << 2);
         internal const int AllLayers = -1;
 
         static readonly HashSet<(Collider, Collider)> s_ignoredPairs = new HashSet<(Collider, Collider)>();

@@ -232,6 +232,12 @@ namespace UnityEngine
             set => m_localPosition = new Vector3(value.x, value.y, m_localPosition.z);
         }
 
+        public Vector3 anchoredPosition3D
+        {
+            get => m_localPosition;
+            set => m_localPosition = value;
+        }
+
         /// <summary>The lower-left corner relative to the lower-left anchor; setting it moves that corner only.</summary>
         public Vector2 offsetMin
         {

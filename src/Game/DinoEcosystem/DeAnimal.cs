@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 using System.Collections.Generic;
 using BestHTTP;
 using BestHTTP.WebSocket;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.AI;
 using System.Collections.Generic;
 using BestHTTP;
 using BestHTTP.WebSocket;

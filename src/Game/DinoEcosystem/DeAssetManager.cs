@@ -1,7 +1,4 @@
-using com.cyborgAssets.inspectorButtonPro;
 using DynamicExpresso;
-using FlexFramework.Excel.FileIO;
-using Zensator.UIControl;
 using UnityEngine;
 
 namespace Zensator.Game.DinoEcosystem

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Threading.Tasks;
 using System.IO;
-using Pathfinding.Util;
 using Pathfinding;
 using CMF;
 using System.Linq;

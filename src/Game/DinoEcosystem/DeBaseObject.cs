@@ -1,5 +1,3 @@
-using FlexFramework.Cores;
-using Zensator.Core;
 using UnityEngine;
 
 namespace Zensator.Game.DinoEcosystem

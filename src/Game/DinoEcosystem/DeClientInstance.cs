@@ -1,7 +1,3 @@
-using CleverCrow.Fluid.BTs.Trees;
-using Zensator.Firebase;
-using Zensator.UIControl;
-using Michsky.MUIP;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
-using FlexFramework.Excel.FileIO;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
-using Unity.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 

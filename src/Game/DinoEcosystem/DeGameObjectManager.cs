@@ -1,4 +1,3 @@
-using Zensator.UIControl;
 using System.Collections.Generic;
 using UnityEngine;
 

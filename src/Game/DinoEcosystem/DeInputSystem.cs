@@ -1,4 +1,3 @@
-using Zensator.UIControl;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -33,6 +33,20 @@ namespace Zensator.Game.DinoEcosystem
             return quest;
         }   
 
+        /// <summary>
+        /// Bits of NQuest.QuestTypeFlag: the event that counts (Install), the unit kind it counts
+        /// (Plant, Animal, or None for any), and IntParam when IntParams hold progress and goal.
+        /// </summary>
+        [System.Flags]
+        public enum eQuestTypeFlag
+        {
+            None = 1 << 0,
+            Install = 1 << 1,
+            Plant = 1 << 2,
+            Animal = 1 << 3,
+            IntParam = 1 << 4,
+        }
+
         public class NQuest
         {
             public bool IsComplete = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Zensator.Game.DinoEcosystem
@@ -19,6 +20,37 @@ namespace Zensator.Game.DinoEcosystem
 		public NSetting				Setting    		  = new NSetting();
 		public DeDinoWorld			DinoWorld		  { get { return this.Setting.DinoWorld; } }
 		public DeWindow_DinoWorld	Window_DinoWorld  { get { return this.Setting.Window_Main; } }
+
+		private List<JPawn>			_pawns			  = new List<JPawn>();
+		public override IEnumerable<JPawn> Pawns	  { get { return _pawns; } }
+
+		public override bool AddPawn( JPawn pawn, bool netSync = false )
+		{
+			if( ContainsPawn( pawn ) )
+				return false;
+
+			_pawns.Add( pawn );
+			return true;
+		}
+
+		public override bool RemovePawn( JPawn pawn, bool netSync = false, bool destroy = false )
+		{
+			if( false == _pawns.Remove( pawn ) )
+				return false;
+
+			if( destroy )
+				pawn.Destroy();
+
+			return true;
+		}
+
+		public override void ClearPawns( bool destroy = false )
+		{
+			if( destroy )
+				_pawns.ForEach( pawn => pawn.Destroy() );
+
+			_pawns.Clear();
+		}
 
 		public override void OnEnable()
 		{

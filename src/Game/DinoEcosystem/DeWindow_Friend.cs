@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Zensator.Networking;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;

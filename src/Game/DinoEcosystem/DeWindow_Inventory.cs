@@ -1,11 +1,9 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static UnityEngine.GraphicsBuffer;
 using System;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using Zensator.GUI;
 
 namespace Zensator.Game.DinoEcosystem
 {

@@ -1,4 +1,3 @@
-using VelsaRo;
 using UnityEngine;
 
 namespace Zensator.Game.DinoEcosystem

@@ -1,0 +1,10 @@
+namespace Zensator.Game.DinoEcosystem
+{
+	/// <summary>
+	/// FieldObject row keys the code names.
+	/// </summary>
+	public enum eFieldObjectType
+	{
+		Tile_Grass = 101,
+	}
+}

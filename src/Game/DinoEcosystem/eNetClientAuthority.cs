@@ -1,0 +1,10 @@
+namespace Zensator.Game.DinoEcosystem
+{
+	/// <summary>
+	/// What the signed-in user may do.
+	/// </summary>
+	public enum eNetClientAuthority
+	{
+		Normal = 0,
+	}
+}
