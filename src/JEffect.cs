@@ -13,10 +13,18 @@ namespace Zensator
         protected int _lifeTimeVersion;
         protected Coroutine _projectileRoutine;
 
+        /// <summary>
+        /// Seconds an effect that times itself plays for; _playTime is its clock and _pause holds it.
+        /// </summary>
+        public float AutoDestroyTime = 2f;
+        protected float _playTime;
+        protected bool _pause;
+
         public JEffectCreateOption CreateOption => _createOption;
         public JPawn OwnerPawn => _createOption?.OwnerPawn;
         public object CustomData => _createOption?.CustomData;
         public float AnimationSpeed => _createOption != null ? _createOption.AnimationSpeed : 1.0f;
+        public Vector3 TargetPosition => _createOption != null ? _createOption.TargetPosition : Position;
 
         public virtual void OnEnable()
         {

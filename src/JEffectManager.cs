@@ -30,6 +30,11 @@ namespace Zensator
         }
 
         /// <summary>
+        /// Where effects shown on the UI canvas are put.
+        /// </summary>
+        public Transform UIEffectParent;
+
+        /// <summary>
         /// The prefab is loaded through JAssetManager and kept cached by name, so the same effect
         /// is loaded once. With a parent the effect follows it, e.g. a bone. Returns null when no
         /// prefab has that name.
@@ -53,6 +58,11 @@ namespace Zensator
         /// A prefab without a T gets one added. Returns null when no prefab has that name or the
         /// effect refuses its initialization (it is destroyed then).
         /// </summary>
+        public Task<JEffect> SpawnAsync(JEffectCreateOption option)
+        {
+            return SpawnAsync<JEffect>(option);
+        }
+
         public async Task<T> SpawnAsync<T>(JEffectCreateOption option) where T : JEffect
         {
             Transform parent = option.ParentTM;

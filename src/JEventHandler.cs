@@ -47,6 +47,16 @@ namespace Zensator
             RegisterEvent(target, eventName, (Delegate)handler);
         }
 
+        public static void RegisterEvent(string eventName, Action handler)
+        {
+            RegisterEvent(eventName, (Delegate)handler);
+        }
+
+        public static void RegisterEvent<T1, T2>(string eventName, Action<T1, T2> handler)
+        {
+            RegisterEvent(eventName, (Delegate)handler);
+        }
+
         public static void RegisterEvent<T1>(string eventName, Action<T1> handler)
         {
             RegisterEvent(eventName, (Delegate)handler);
@@ -145,6 +155,25 @@ namespace Zensator
         public static void UnregisterEvent<T1>(object target, string eventName, Action<T1> handler)
         {
             UnregisterEvent(target, eventName, (Delegate)handler);
+        }
+
+        /// <summary>
+        /// Removes one registration of the handler from the global event.
+        /// </summary>
+        public static void UnregisterEvent(string eventName, Action handler)
+        {
+            lock (_sync)
+            {
+                remove(_globalEvents, eventName, handler);
+            }
+        }
+
+        public static void UnregisterEvent<T1, T2>(string eventName, Action<T1, T2> handler)
+        {
+            lock (_sync)
+            {
+                remove(_globalEvents, eventName, handler);
+            }
         }
 
         public static void UnregisterEvent<T1, T2>(object target, string eventName, Action<T1, T2> handler)

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Zensator
@@ -62,6 +63,24 @@ namespace Zensator
         public JScheduledEvent Schedule(float delay, Action action)
         {
             var ev = new JScheduledEventInst(this, delay, action);
+            ev.Play();
+            return ev;
+        }
+
+        /// <summary>
+        /// Runs action(owner) every interval seconds of game time until the returned event is
+        /// stopped. A run still awaiting when the next one is due does not hold it back.
+        /// </summary>
+        public JScheduledEvent Repeat<T>(float interval, Func<T, Task> action, T owner)
+        {
+            JScheduledEventInst ev = null;
+            ev = new JScheduledEventInst(this, interval, () =>
+            {
+                // Played again before the action runs, so the action may stop it for good.
+                ev.Reset(interval);
+                ev.Play();
+                action(owner).WrapErrors();
+            });
             ev.Play();
             return ev;
         }

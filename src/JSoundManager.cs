@@ -17,6 +17,9 @@ namespace Zensator
         /// </summary>
         protected List<(AudioSource, float)> _playingEffects = new List<(AudioSource, float)>();
 
+        protected AudioSource _bgmSource;
+        protected string _bgmName;
+
         public override void Awake()
         {
             base.Awake();
@@ -54,6 +57,51 @@ namespace Zensator
         public void PlayEffect(string soundName, float volume, int loopNum)
         {
             playAsync(soundName, Vector3.zero, false, 1f, 500f, volume, loopNum).WrapErrors();
+        }
+
+        /// <summary>
+        /// Plays the clip without a position (2D) at volume, once.
+        /// </summary>
+        public async Task<AudioClip> PlayEffectAsync(string soundName, float volume)
+        {
+            return await playAsync(soundName, Vector3.zero, false, 1f, 500f, volume, 0);
+        }
+
+        public void PlayEffect(string soundName, float volume = 1f)
+        {
+            PlayEffect(soundName, volume, 0);
+        }
+
+        /// <summary>
+        /// Plays the background music (2D, on one source of its own) in place of the track playing.
+        /// Without restart, a track of the same name that is still playing goes on as it is.
+        /// </summary>
+        public async Task<AudioClip> PlayBGMASync(string soundName, bool loop, bool restart)
+        {
+            if (!restart && _bgmName == soundName && _bgmSource != null && _bgmSource.isPlaying)
+            {
+                return _bgmSource.clip;
+            }
+
+            var clip = await JAssetManager.LoadAsync<AudioClip>(soundName, true);
+            if (clip == null)
+            {
+                JLogger.WriteWarning("[JSoundManager] No sound:{0}", soundName);
+                return null;
+            }
+
+            if (_bgmSource == null)
+            {
+                var go = new GameObject("BGM");
+                go.transform.SetParent(transform);
+                _bgmSource = go.AddComponent<AudioSource>();
+            }
+            _bgmName = soundName;
+            _bgmSource.clip = clip;
+            _bgmSource.loop = loop;
+            _bgmSource.spatialBlend = 0f;
+            _bgmSource.Play();
+            return clip;
         }
 
         private async Task<AudioClip> playAsync(string soundName, Vector3 position, bool spatial, float minDistance, float maxDistance, float volume, int loopNum)

@@ -121,6 +121,26 @@ namespace Zensator
         }
 
         /// <summary>
+        /// A vector with each of x, y and z in [-range, range].
+        /// </summary>
+        public static Vector3 RandomVector3(float range)
+        {
+            return new Vector3(RandomRange(-range, range), RandomRange(-range, range), RandomRange(-range, range));
+        }
+
+        /// <summary>
+        /// Puts the list in a random order, in place (Fisher-Yates).
+        /// </summary>
+        public static void Shuffle<T>(IList<T> list)
+        {
+            for (int i = list.Count - 1; i > 0; --i)
+            {
+                int j = RandomRange(0, i + 1);
+                (list[i], list[j]) = (list[j], list[i]);
+            }
+        }
+
+        /// <summary>
         /// A point inside the collider's world bounds.
         /// </summary>
         public static Vector3 RandomRange(Collider collider)
@@ -405,6 +425,14 @@ namespace Zensator
         public static bool IsSameType(Type type, Type other)
         {
             return null != type && null != other && type.IsAssignableFrom(other);
+        }
+
+        /// <summary>
+        /// True when obj's type is exactly T.
+        /// </summary>
+        public static bool IsSameType<T>(object obj)
+        {
+            return null != obj && obj.GetType() == typeof(T);
         }
 
         /// <summary>
@@ -777,6 +805,31 @@ namespace Zensator
         #endregion
 
         #region UI
+        /// <summary>
+        /// The nearest collider under the screen point, along the camera's ray through it.
+        /// </summary>
+        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers)
+        {
+            if (null == camera)
+            {
+                hit = default;
+                return false;
+            }
+            return Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, maxDistance, layerMask);
+        }
+
+        /// <summary>
+        /// Every collider under the screen point, along the camera's ray through it.
+        /// </summary>
+        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers)
+        {
+            if (null == camera)
+            {
+                return new RaycastHit[0];
+            }
+            return Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), maxDistance, layerMask);
+        }
+
         /// <summary>
         /// True when the mouse is over something a raycaster of the current EventSystem hits.
         /// </summary>

@@ -96,7 +96,7 @@ namespace Zensator
         /// A window that has to be loaded shows up once its prefab is in, a frame or more later.
         /// fullScreen stretches the window over the whole canvas.
         /// </summary>
-        public void OpenWindow<T>(bool fullScreen) where T : JWindow_base
+        public void OpenWindow<T>(bool fullScreen = false) where T : JWindow_base
         {
             openWindowAsync<T>(fullScreen).WrapErrors();
         }
@@ -108,6 +108,36 @@ namespace Zensator
         public Task<T> OpenWindowAsync<T>(bool fullScreen = false) where T : JWindow_base
         {
             return openWindowAsync<T>(fullScreen);
+        }
+
+        /// <summary>
+        /// OpenWindowAsync that places the window at (x, y) on the canvas.
+        /// </summary>
+        public async Task<T> OpenWindowAsync<T>(float x, float y) where T : JWindow_base
+        {
+            var window = await openWindowAsync<T>(false);
+            if (window != null)
+            {
+                placeWindow(window, x, y);
+            }
+            return window;
+        }
+
+        /// <summary>
+        /// Shows again a window that is already there, placed at (x, y) on the canvas.
+        /// </summary>
+        public void OpenWindow(JWindow_base window, float x, float y, bool fullScreen = false)
+        {
+            if (window == null)
+                return;
+
+            placeWindow(window, x, y);
+            showWindow(window, fullScreen);
+        }
+
+        public T FindWindow<T>() where T : JWindow_base
+        {
+            return findWindow<T>();
         }
 
         /// <summary>
@@ -143,7 +173,7 @@ namespace Zensator
         /// <summary>
         /// Closes through the window itself, so a window's own CloseWindow override runs too.
         /// </summary>
-        public void CloseWindow<T>(bool destroy) where T : JWindow_base
+        public void CloseWindow<T>(bool destroy = false) where T : JWindow_base
         {
             var window = findWindow<T>();
             if (window != null)
@@ -179,6 +209,11 @@ namespace Zensator
         {
             JLogger.Write("[MessageBox]{0}", message);
             showMessageBoxAsync(type, message, callback).WrapErrors();
+        }
+
+        public void ShowMessageBox(eMessageBoxType type, string message)
+        {
+            ShowMessageBox(type, message, null);
         }
 
         private async Task showMessageBoxAsync(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
@@ -287,6 +322,19 @@ namespace Zensator
             if (_curtain != null && _curtain.gameObject.activeSelf)
             {
                 _curtain.transform.SetAsLastSibling();
+            }
+        }
+
+        private static void placeWindow(JWindow_base window, float x, float y)
+        {
+            var rect = window.GetComponent<RectTransform>();
+            if (rect != null)
+            {
+                rect.anchoredPosition = new Vector2(x, y);
+            }
+            else
+            {
+                window.transform.localPosition = new Vector3(x, y, 0f);
             }
         }
 

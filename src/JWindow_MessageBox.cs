@@ -33,6 +33,14 @@ namespace Zensator
             JWindowManager.Instance.ShowMessageBox(type, message, null);
         }
 
+        /// <summary>
+        /// Open with a callback that gets the button pressed.
+        /// </summary>
+        public static void Open(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
+        {
+            JWindowManager.Instance.ShowMessageBox(type, message, callback);
+        }
+
         public void SetMessage(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
         {
             MessageText.text = message;

@@ -22,6 +22,21 @@ namespace DG.Tweening
             _instance._tweens.Add(tween);
         }
 
+        /// <summary>Kills every running tween found by id; with complete they jump to their end first.</summary>
+        internal static int Kill(object id, bool complete)
+        {
+            if (_instance == null)
+                return 0;
+
+            var found = _instance._tweens.FindAll(tween => Equals(tween.id, id));
+            foreach (var tween in found)
+            {
+                tween.Kill(complete);
+                _instance._tweens.Remove(tween);
+            }
+            return found.Count;
+        }
+
         void Update()
         {
             // Tweens added while stepping (e.g. from a callback) wait for the next frame.

@@ -23,6 +23,14 @@ namespace DG.Tweening
                 t => target.localPosition = Vector3.LerpUnclamped(start, endValue, OutQuad(t)));
         }
 
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = Vector3.zero;
+            return new Tweener(target, duration,
+                () => start = target.localScale,
+                t => target.localScale = Vector3.LerpUnclamped(start, endValue, OutQuad(t)));
+        }
+
         /// <summary>
         /// Moves to endValue while making numJumps hops, each rising jumpPower above the straight
         /// line and landing back on it.

@@ -10,5 +10,10 @@ namespace DG.Tweening
             : base(target, duration, startup, apply)
         {
         }
+
+        internal Tweener(Transform target, object id, float duration, Action startup, Action<float> apply)
+            : base(target, id, duration, startup, apply)
+        {
+        }
     }
 }

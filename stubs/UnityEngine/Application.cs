@@ -28,6 +28,15 @@ namespace UnityEngine
 
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
 
+        static string s_persistentDataPath;
+
+        /// <summary>Where the program keeps its own files between runs: a folder of the user's local data. The host may set it.</summary>
+        public static string persistentDataPath
+        {
+            get { return s_persistentDataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Zensator").Replace('\\', '/'); }
+            set { s_persistentDataPath = value?.Replace('\\', '/').TrimEnd('/'); }
+        }
+
         public static bool isPlaying => true;
 
         /// <summary>A player, never the editor.</summary>

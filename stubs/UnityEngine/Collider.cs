@@ -162,5 +162,7 @@ namespace UnityEngine
     /// <summary>A physical contact; never made here, since nothing is simulated.</summary>
     public class Collision
     {
+        /// <summary>The object hit.</summary>
+        public GameObject gameObject { get; internal set; }
     }
 }

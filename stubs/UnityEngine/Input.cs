@@ -38,6 +38,12 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1 = 324, Mouse2 = 325, Mouse3 = 326, Mouse4 = 327, Mouse5 = 328, Mouse6 = 329
     }
 
+    /// <summary>A finger on a touch screen (none is ever down here).</summary>
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+    }
+
     public static class Input
     {
         // what the host has set (read at the start of each frame)
@@ -124,6 +130,11 @@ namespace UnityEngine
         public static bool GetButtonUp(string buttonName) => !s_buttons.Contains(buttonName) && s_prevButtons.Contains(buttonName);
 
         public static Vector3 mousePosition => s_mousePosition;
+
+        /// <summary>There is no touch screen here, so no finger is ever down.</summary>
+        public static int touchCount => 0;
+
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds: no touch is down.", nameof(index));
         public static Vector2 mouseScrollDelta => s_scrollDelta;
 
         /// <summary>The default input axes: Horizontal (A/D, arrows), Vertical (W/S, arrows), Mouse X/Y (mouse movement), Mouse ScrollWheel; no smoothing.</summary>

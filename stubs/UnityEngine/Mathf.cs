@@ -28,6 +28,16 @@ namespace UnityEngine
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
+
+        /// <summary>The smallest of the values (0 when there are none).</summary>
+        public static float Min(params float[] values)
+        {
+            if (values.Length == 0) return 0f;
+            float min = values[0];
+            for (int i = 1; i < values.Length; i++)
+                if (values[i] < min) min = values[i];
+            return min;
+        }
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);

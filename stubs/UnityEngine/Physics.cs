@@ -140,6 +140,9 @@ namespace UnityEngine
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Overlap(b => BoxMeetsBounds(center, halfExtents, orientation, b), layerMask, queryTriggerInteraction).ToArray();
 
+        public static int OverlapBoxNonAlloc(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Fill(Overlap(b => BoxMeetsBounds(center, halfExtents, orientation, b), layerMask, queryTriggerInteraction), results);
+
         /// <summary>
         /// Whether the two colliders, placed at the given poses, overlap; if so, the direction (an axis) and distance
         /// to move the first one by to separate them.

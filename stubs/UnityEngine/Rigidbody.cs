@@ -42,6 +42,11 @@ namespace UnityEngine
 
         public bool isKinematic { get; set; }
 
+        public bool useGravity { get; set; } = true;
+
+        /// <summary>Kept as set; nothing turns the body.</summary>
+        public Vector3 angularVelocity { get; set; }
+
         public RigidbodyConstraints constraints { get; set; }
 
         /// <summary>The body's velocity; a frozen position axis stays 0.</summary>

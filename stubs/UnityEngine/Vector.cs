@@ -49,6 +49,7 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) { this.x = x; this.y = y; this.z = 0f; }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
@@ -136,6 +137,23 @@ namespace UnityEngine
                 currentVelocity = (output - originalTo) / Math.Max(deltaTime, 1E-06f);
             }
             return output;
+        }
+
+        /// <summary>The vector shortened to maxLength when it is longer.</summary>
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+        {
+            float sqrMag = vector.sqrMagnitude;
+            if (sqrMag > maxLength * maxLength)
+                return vector * (maxLength / (float)Math.Sqrt(sqrMag));
+            return vector;
+        }
+
+        /// <summary>The part of vector along onNormal (zero when onNormal is zero).</summary>
+        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+        {
+            float sqrMag = Dot(onNormal, onNormal);
+            if (sqrMag < Mathf.Epsilon) return zero;
+            return onNormal * (Dot(vector, onNormal) / sqrMag);
         }
 
         /// <summary>Unsigned angle in degrees between two vectors.</summary>

@@ -203,7 +203,7 @@ namespace Zensator.Game.DinoEcosystem
                             {
                                 // Progress on success uses the file name without extension, but on
                                 // failure it sends the full AssetName.
-                                var assetName = Path.GetFileNameWithoutExtension(dataInfo.AssetName);
+                                var assetName = System.IO.Path.GetFileNameWithoutExtension(dataInfo.AssetName);
                                 var groundTile = background.PickTile(mousePosition, eTileLayer.Ground);
                                 if (null != groundTile)
                                 {
@@ -266,7 +266,7 @@ namespace Zensator.Game.DinoEcosystem
                     break;
                 case eInstallType.Plant:
                     {
-                        var assetName = Path.GetFileNameWithoutExtension(dataInfo.AssetName);
+                        var assetName = System.IO.Path.GetFileNameWithoutExtension(dataInfo.AssetName);
                         var groundTile = background.PickTile(mousePosition, eTileLayer.Ground);
                         if (null != groundTile)
                         {
@@ -310,7 +310,7 @@ namespace Zensator.Game.DinoEcosystem
                     break;
                 case eInstallType.Animal:
                     {
-                        var assetName = Path.GetFileNameWithoutExtension(dataInfo.AssetName);
+                        var assetName = System.IO.Path.GetFileNameWithoutExtension(dataInfo.AssetName);
                         var groundTile = background.PickTile(mousePosition, eTileLayer.Ground);
                         if (null != groundTile)
                         {

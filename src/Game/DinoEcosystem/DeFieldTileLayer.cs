@@ -78,7 +78,7 @@ namespace Zensator.Game.DinoEcosystem
         }
         public bool                             IsEmptyTile         ( Vector3Int tilePos )   { return IsEmptyTile( tilePos.x, tilePos.y, tilePos.z ); }
 
-        public bool                             AddTile             ( DeFieldTile fieldTile, Vector3Int tilePosition, float rotY )
+        public bool                             AddTile             ( DeFieldTile fieldTile, Vector3Int tilePosition, float rotY = 0f )
         {
             if( null == fieldTile || !IsValidTile( tilePosition ) )
                 return false;

@@ -26,12 +26,12 @@ namespace Zensator.Game.DinoEcosystem
             {
                 var result = await JBestWebRequest.SendWebMessage<DeNetData_User>(eWebRequestMethod.Post, "Authentication/SignUp", netUser);
                 // Any non-empty error code is returned as is and the stored user stays unchanged.
-                if ("" != result.ErrorCode)
+                if ("" != result.Result)
                 {
-                    return result.ErrorCode;
+                    return result.Result;
                 }
 
-                DeClientInstance.NetMyUser = result.Result;
+                DeClientInstance.NetMyUser = result.Value;
             }
             else
             {
@@ -49,12 +49,12 @@ namespace Zensator.Game.DinoEcosystem
             {
                 var webResult = await JBestWebRequest.PostWebMessage<DeNetData_User>("Authentication/Login", new { LoginID = loginId, Password = password });
                 // The error code is kept in result, so success returns the empty string.
-                if ("" != (result = webResult.ErrorCode))
+                if ("" != (result = webResult.Result))
                 {
                     return result;
                 }
 
-                DeNetData_User netUser = webResult.Result;
+                DeNetData_User netUser = webResult.Value;
                 DeClientInstance.NetMyUser = netUser;
 
                 // Login id and password are copied onto the returned user after it is stored as
@@ -125,17 +125,17 @@ namespace Zensator.Game.DinoEcosystem
         static async Task<bool> getFieldServerInfo()
         {
             var result = await JBestWebRequest.GetWebMessage<JNetData_ServerInfo>("FieldServer/Get");
-            if ("" != result.ErrorCode)
+            if ("" != result.Result)
             {
                 // Shows the error box and leaves the stored field-server address unchanged.
-                JWindow_MessageBox.Open(eMessageBoxType.OK, "ERROR-" + result.ErrorCode, null);
+                JWindow_MessageBox.Open(eMessageBoxType.OK, "ERROR-" + result.Result, null);
                 return false;
             }
 
             // The returned server's address overwrites the net settings used to connect.
-            DeClientInstance.NetFieldServer = result.Result;
-            ClientRoot.NetSetting.FieldServerIP = result.Result.ServerIp;
-            ClientRoot.NetSetting.FieldServerPort = result.Result.ServerPort;
+            DeClientInstance.NetFieldServer = result.Value;
+            ClientRoot.NetSetting.FieldServerIP = result.Value.ServerIp;
+            ClientRoot.NetSetting.FieldServerPort = result.Value.ServerPort;
             return true;
         }
 
@@ -146,9 +146,9 @@ namespace Zensator.Game.DinoEcosystem
             if (ClientRoot.UsingContentServer)
             {
                 var result = await JBestWebRequest.SendWebMessage<string>(eWebRequestMethod.Post, "Authentication/CharacterNickName", characterNickName);
-                if ("" != result.ErrorCode)
+                if ("" != result.Result)
                 {
-                    return result.ErrorCode;
+                    return result.Result;
                 }
             }
             else
@@ -163,9 +163,9 @@ namespace Zensator.Game.DinoEcosystem
         {
             var result = await JBestWebRequest.PostWebMessage<JNetData_School>("SchoolClass/GetOrNew", new { School = school, Grade = grade, Class = class1 });
             // Null stands for any failure; the error code is not passed on.
-            if ("" == result.ErrorCode)
+            if ("" == result.Result)
             {
-                return result.Result;
+                return result.Value;
             }
 
             return null;
@@ -174,9 +174,9 @@ namespace Zensator.Game.DinoEcosystem
         public static async Task<JNetData_School> GetSchoolClass(long schoolClassID)
         {
             var result = await JBestWebRequest.GetWebMessage<JNetData_School>("SchoolClass/Get", "schoolClassID", schoolClassID.ToString());
-            if ("" == result.ErrorCode)
+            if ("" == result.Result)
             {
-                return result.Result;
+                return result.Value;
             }
 
             return null;

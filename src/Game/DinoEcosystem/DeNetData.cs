@@ -59,7 +59,7 @@ namespace Zensator.Game.DinoEcosystem
         /// <summary>
         /// Each entry pairs the requesting user with whether the request is accepted.
         /// </summary>
-        public List<(DeNetData_User, bool)> NetUsers = new (); // 친구요청중(수락여부)
+        public List<(DeNetData_User user, bool isClientRequest)> NetUsers = new (); // 친구요청중(수락여부)
     }
 
     [Serializable]

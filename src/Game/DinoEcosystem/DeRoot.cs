@@ -1,5 +1,6 @@
 using UnityEngine;
 using Zensator;
+using Zensator.Network;
 using System.Threading.Tasks;
 
 namespace Zensator.Game.DinoEcosystem

@@ -216,21 +216,21 @@ namespace Zensator.Game.DinoEcosystem
 
             if (true == string.IsNullOrEmpty(nickName))
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error",
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK,
                     "Please Enter Your Name.");
                 return;
             }
 
             if (-1 == _characterIndex)
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error",
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK,
                     "Please Select Character.");
                 return;
             }
 
             if (-1 == _hairColorIndex)
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error",
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK,
                     "Please Select Hair Color.");
                 return;
             }

@@ -179,7 +179,7 @@ namespace Zensator.Game.DinoEcosystem
             {
                 var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendRequest.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)_currentTab].Custom1.transform)).GetComponent<DeListItem_FriendRequest>();
                 listItem.transform.localPosition = Vector3.zero;
-                listItem.RequestType = netDatas[i].isClientRequest ? eReqType.Send : eReqType.Receive;
+                listItem.RequestType = netDatas[i].isClientRequest ? DeListItem_FriendRequest.eReqType.Send : DeListItem_FriendRequest.eReqType.Recv;
                 listItem.RefreshData(netDatas[i].user);
             }
         }

@@ -116,11 +116,11 @@ namespace Zensator.Game.DinoEcosystem
 
             if (string.IsNullOrEmpty(Setting.InputUserid.text))
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error", "Please Enter ID.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Please Enter ID.");
             }
             else if (string.IsNullOrEmpty(Setting.InputPassword.text))
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error", "Please Enter PassWord.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Please Enter PassWord.");
             }
             else
             {
@@ -164,19 +164,19 @@ namespace Zensator.Game.DinoEcosystem
 
             if (string.IsNullOrEmpty(loginId))
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error", "Please Enter ID.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Please Enter ID.");
                 return;
             }
 
             if (string.IsNullOrEmpty(password))
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error", "Please Enter PassWord 1.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Please Enter PassWord 1.");
                 return;
             }
 
             if (string.IsNullOrEmpty(passwordValid))
             {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Error", "Please Enter PassWord 2.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Please Enter PassWord 2.");
                 return;
             }
 

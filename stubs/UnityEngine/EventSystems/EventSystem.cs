@@ -29,6 +29,17 @@ namespace UnityEngine.EventSystems
             _systems.Remove(this);
         }
 
+        /// <summary>True when the mouse is over a UI graphic that the raycasters of the canvases hit.</summary>
+        public bool IsPointerOverGameObject()
+        {
+            var results = new List<RaycastResult>();
+            RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, results);
+            return results.Count > 0;
+        }
+
+        /// <summary>For a touch (pointerId); with no touch screen here, the mouse stands for it.</summary>
+        public bool IsPointerOverGameObject(int pointerId) => IsPointerOverGameObject();
+
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();

@@ -14,6 +14,9 @@ namespace UnityEngine.UI
         float _rendererAlpha = 1f;
         Coroutine _fade;
 
+        /// <summary>A UI object always has a RectTransform: the stand-in turns a plain Transform into one on first use.</summary>
+        public RectTransform rectTransform => (transform as RectTransform) ?? gameObject.AddComponent<RectTransform>();
+
         public virtual Color color
         {
             get { return m_Color; }

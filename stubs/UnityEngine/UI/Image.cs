@@ -8,6 +8,10 @@ namespace UnityEngine.UI
 
         public Sprite sprite { get; set; }
 
+        // The stand-in's sprites carry no pixels, so an image with a sprite prefers the size it has.
+        public float preferredWidth => sprite == null ? 0f : rectTransform.sizeDelta.x;
+        public float preferredHeight => sprite == null ? 0f : rectTransform.sizeDelta.y;
+
         /// <summary>How much of a filled image shows, from 0 to 1.</summary>
         public float fillAmount
         {
