@@ -27,6 +27,15 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// One element picked at random (JUtil.RandomRange), or default when there is none.
+    /// </summary>
+    public static T Random<T>(this IEnumerable<T> source)
+    {
+        var list = source as IList<T> ?? new List<T>(source);
+        return list.Count == 0 ? default : list[JUtil.RandomRange(0, list.Count)];
+    }
+
+    /// <summary>
     /// Removes the key if present; true when something was removed.
     /// </summary>
     public static bool TryRemove<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
@@ -199,11 +208,27 @@ public static class ExtensionMethods
     #endregion
 
     /// <summary>
+    /// See JUtil.DestroyAllChildren.
+    /// </summary>
+    public static void DestroyAllChildren(this Transform parent)
+    {
+        JUtil.DestroyAllChildren(parent);
+    }
+
+    /// <summary>
     /// See JUtil.ResetTransform.
     /// </summary>
     public static void ResetTransform(this Transform transform, bool scale = true)
     {
         JUtil.ResetTransform(transform, scale);
+    }
+
+    /// <summary>
+    /// The UI rectangle of the GameObject (its RectTransform), or null when it has none.
+    /// </summary>
+    public static RectTransform GetRectTransform(this GameObject gameObject)
+    {
+        return gameObject.GetComponent<RectTransform>();
     }
 
     #region Dictionaries and lists
@@ -531,6 +556,22 @@ public static class ExtensionMethods
         writer.Write(v.x);
         writer.Write(v.y);
         writer.Write(v.z);
+    }
+
+    /// <summary>
+    /// The next value in the JSerialization format (JSerialization.Deserialize).
+    /// </summary>
+    public static T Deserialize<T>(this BinaryReader reader)
+    {
+        return JSerialization.Deserialize<T>(reader);
+    }
+
+    /// <summary>
+    /// value in the JSerialization format (JSerialization.Serialize).
+    /// </summary>
+    public static void Serialize(this BinaryWriter writer, object value)
+    {
+        JSerialization.Serialize(writer, value);
     }
 
     /// <summary>

@@ -505,6 +505,14 @@ namespace Zensator
         }
 
         /// <summary>
+        /// A web reply as the content server sends it: [status, data].
+        /// </summary>
+        public static string ToJson(string status, object data)
+        {
+            return ToJson(new object[] { status, data });
+        }
+
+        /// <summary>
         /// Parses JSON text into T. For a primitive T the plain text is also taken (so "True" or
         /// an unquoted word read back from a parsed array still converts).
         /// </summary>
@@ -567,8 +575,9 @@ namespace Zensator
         /// JNetData is marked [JsonObject(MemberSerialization.OptIn)] but no member carries
         /// [JsonProperty], which would turn every net data into {}. Opt-in types are therefore
         /// written member by member like any other type: public fields and the properties that can
-        /// be set. Structs (Vector3 and the like) keep only settable members too, so derived values
-        /// such as normalized or magnitude are left out.
+        /// be set, but for [JNonSerialized] members (the members JSerialization writes). Structs
+        /// (Vector3 and the like) keep only settable members too, so derived values such as
+        /// normalized or magnitude are left out.
         /// </summary>
         private class NetDataContractResolver : DefaultContractResolver
         {
@@ -579,7 +588,7 @@ namespace Zensator
                     return base.CreateProperties(type, memberSerialization);
                 }
                 return base.CreateProperties(type, MemberSerialization.OptOut)
-                    .Where(p => p.Writable || p.HasMemberAttribute)
+                    .Where(p => (p.Writable || p.HasMemberAttribute) && p.AttributeProvider.GetAttributes(typeof(JNonSerialized), true).Count == 0)
                     .ToList();
             }
         }
@@ -681,6 +690,14 @@ namespace Zensator
             rect.sizeDelta = Vector2.zero;
             rect.anchoredPosition = Vector2.zero;
             return rect;
+        }
+
+        /// <summary>
+        /// The UI rectangle of go (its transform), or null when go is not a UI object.
+        /// </summary>
+        public static RectTransform GetRectTransform(GameObject go)
+        {
+            return go.transform as RectTransform;
         }
 
         /// <summary>
@@ -802,34 +819,66 @@ namespace Zensator
         {
             return Vector3.Dot(transform.forward, point - transform.position) > 0;
         }
+
+        /// <summary>
+        /// The world box around every renderer of the object and its children; an object that draws
+        /// nothing gives an empty box at its position.
+        /// </summary>
+        public static Bounds FindBoundingBox(GameObject go)
+        {
+            var renderers = go.GetComponentsInChildren<Renderer>();
+            if (renderers.Length == 0)
+            {
+                return new Bounds(go.transform.position, Vector3.zero);
+            }
+            Vector3 min = renderers[0].bounds.min, max = renderers[0].bounds.max;
+            foreach (var renderer in renderers)
+            {
+                min = Vector3.Min(min, renderer.bounds.min);
+                max = Vector3.Max(max, renderer.bounds.max);
+            }
+            return new Bounds((min + max) * 0.5f, max - min);
+        }
+
+        /// <summary>
+        /// Casts the camera's ray through the screen point against the colliders of the named layer
+        /// (every default layer when the name is null or empty); true with the nearest hit.
+        /// </summary>
+        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit, string layerName)
+        {
+            return Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, float.PositiveInfinity, raycastLayerMask(layerName));
+        }
+
+        /// <summary>
+        /// Every hit of the camera's ray through the screen point, nearest first (layers as in
+        /// RaycastScreen).
+        /// </summary>
+        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition, string layerName)
+        {
+            var hits = Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), float.PositiveInfinity, raycastLayerMask(layerName));
+            return hits.OrderBy(hit => hit.distance).ToArray();
+        }
+
+        /// <summary>
+        /// RaycastScreen against every default layer.
+        /// </summary>
+        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit)
+        {
+            return RaycastScreen(camera, screenPosition, out hit, null);
+        }
+
+        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition)
+        {
+            return RaycastAllScreen(camera, screenPosition, null);
+        }
+
+        static int raycastLayerMask(string layerName)
+        {
+            return string.IsNullOrEmpty(layerName) ? ~(1 << 2) : LayerMask.GetMask(layerName);
+        }
         #endregion
 
         #region UI
-        /// <summary>
-        /// The nearest collider under the screen point, along the camera's ray through it.
-        /// </summary>
-        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers)
-        {
-            if (null == camera)
-            {
-                hit = default;
-                return false;
-            }
-            return Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, maxDistance, layerMask);
-        }
-
-        /// <summary>
-        /// Every collider under the screen point, along the camera's ray through it.
-        /// </summary>
-        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers)
-        {
-            if (null == camera)
-            {
-                return new RaycastHit[0];
-            }
-            return Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), maxDistance, layerMask);
-        }
-
         /// <summary>
         /// True when the mouse is over something a raycaster of the current EventSystem hits.
         /// </summary>

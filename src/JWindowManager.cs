@@ -135,9 +135,43 @@ namespace Zensator
             showWindow(window, fullScreen);
         }
 
+        /// <summary>
+        /// The window of type T that is there (shown or hidden), or null.
+        /// </summary>
         public T FindWindow<T>() where T : JWindow_base
         {
             return findWindow<T>();
+        }
+
+        /// <summary>
+        /// Whether a window of type T is there and shown.
+        /// </summary>
+        public bool IsOpends<T>() where T : JWindow_base
+        {
+            var window = findWindow<T>();
+            return window != null && window.IsActive;
+        }
+
+        /// <summary>
+        /// Hides the window of type T when it is shown; otherwise shows it (loading it first when
+        /// needed) at (x, y) on the canvas. Gives the window, or null when it was hidden or cannot
+        /// be loaded.
+        /// </summary>
+        public async Task<T> ToggleWindowAsync<T>(float x, float y) where T : JWindow_base
+        {
+            if (IsOpends<T>())
+            {
+                CloseWindow<T>(false);
+                return null;
+            }
+
+            var window = await openWindowAsync<T>(false);
+            var rect = window == null ? null : window.GetComponent<RectTransform>();
+            if (rect != null)
+            {
+                rect.anchoredPosition = new Vector2(x, y);
+            }
+            return window;
         }
 
         /// <summary>
@@ -202,18 +236,26 @@ namespace Zensator
         }
 
         /// <summary>
+        /// Hangs the object straight under the window canvas, in front of every window, keeping
+        /// where it is on the screen (e.g. a drag's floating point drawn above its window).
+        /// </summary>
+        public void MoveToCanvas(Transform target)
+        {
+            if (target == null)
+                return;
+
+            target.SetParent(Root, true);
+            target.SetAsLastSibling();
+        }
+
+        /// <summary>
         /// Every message gets a box of its own, so a second message never takes over a box that is
         /// still waiting for an answer. callback gets the button pressed.
         /// </summary>
-        public void ShowMessageBox(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
+        public void ShowMessageBox(eMessageBoxType type, string message, Action<eMessageBoxButton> callback = null)
         {
             JLogger.Write("[MessageBox]{0}", message);
             showMessageBoxAsync(type, message, callback).WrapErrors();
-        }
-
-        public void ShowMessageBox(eMessageBoxType type, string message)
-        {
-            ShowMessageBox(type, message, null);
         }
 
         private async Task showMessageBoxAsync(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)

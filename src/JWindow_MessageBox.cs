@@ -28,15 +28,7 @@ namespace Zensator
         /// <summary>
         /// Shows a new message box through the window manager, with no answer awaited.
         /// </summary>
-        public static void Open(eMessageBoxType type, string message)
-        {
-            JWindowManager.Instance.ShowMessageBox(type, message, null);
-        }
-
-        /// <summary>
-        /// Open with a callback that gets the button pressed.
-        /// </summary>
-        public static void Open(eMessageBoxType type, string message, Action<eMessageBoxButton> callback)
+        public static void Open(eMessageBoxType type, string message, Action<eMessageBoxButton> callback = null)
         {
             JWindowManager.Instance.ShowMessageBox(type, message, callback);
         }

@@ -567,10 +567,13 @@ namespace Zensator.Game
 
             var winLoading = await JWindowManager.Instance.OpenWindowAsync<JWindow_Loading>(true);
 
-            // The bool results of these steps are not checked, so loading continues after a failed
-            // step.
-            await enterFieldImpl_ConnectFieldServer(netAvatarDetail, winLoading);
-            await enterFieldImpl_RequestEnterField(fieldName, winLoading);
+            // A failed step (no field server, login or entry refused) ends the entry.
+            if (!await enterFieldImpl_ConnectFieldServer(netAvatarDetail, winLoading)
+                || !await enterFieldImpl_RequestEnterField(fieldName, winLoading))
+            {
+                winLoading.CloseWindow();
+                return false;
+            }
 
             var netScene = GameInstance.MyNetScene;
 
@@ -1007,10 +1010,8 @@ namespace Zensator.Game
                 NetDataCenter.NetUser.Gold += count;
 
                 // Only DinoAdventure has the village window refreshed here.
-#if GAME_DINOADVENTURE // DinoAdventure's windows are built with its folder (see Program.csproj)
                 if (refreshVillageUI && JGameBase.IsDinoAdventure)
                     Zensator.Game.DinoAdventure.DaWindow_Village.Instance.RefreshWindow();
-#endif
             }
             else if (netItem != null)
                 NetDataCenter.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);

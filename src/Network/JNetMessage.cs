@@ -12,9 +12,35 @@ namespace Zensator.Network
     {
         public readonly byte[] Buffer;
 
+        /// <summary>
+        /// The peer this message is not sent to (set by Except; JNetPeer.SendMessage skips it).
+        /// </summary>
+        public JNetPeer ExceptPeer { get; private set; }
+
         JNetMessage(byte[] buffer)
         {
             Buffer = buffer;
+        }
+
+        /// <summary>
+        /// The same message, not sent to the given peer: a broadcast of it leaves out its sender.
+        /// </summary>
+        public JNetMessage Except(JNetPeer peer)
+        {
+            return new JNetMessage(Buffer) { ExceptPeer = peer };
+        }
+
+        /// <summary>
+        /// The buffer is made at the message's exact size, so there is nothing to reserve; a message
+        /// larger than the capacity asked for is reported.
+        /// </summary>
+        public JNetMessage SetCapacity(int capacity)
+        {
+            if (Buffer.Length > capacity)
+            {
+                JLogger.WriteError("[JNetMessage] {0} bytes, over the capacity {1}", Buffer.Length, capacity);
+            }
+            return this;
         }
 
         public static JNetMessage Make(eNetMessageCode code, Action<BinaryWriter> fun_write)
@@ -86,6 +112,22 @@ namespace Zensator.Network
             var message = new JNetMessage(stream.ToArray());
             JMemoryPool.ReturnMemoryStream(stream);
             return message;
+        }
+
+        /// <summary>
+        /// Message ids of the field traffic, the numbers the game client sends and handles
+        /// (JGameNetClient, JGameNetClientMessageDispatcher). They are plain ints, so they go
+        /// wherever a message id does.
+        /// </summary>
+        public static class eType
+        {
+            public const int C2FS_EnterField = 1001;
+            public const int C2FS_ExitField = 1002;
+            public const int BroadcastTalkData = 1003;
+            public const int Sync_Avatar_Movement = 1004;
+            public const int Sync_Avatar_ActionCode = 1005;
+            public const int BroadcastDamageData = 1006;
+            public const int FieldItemDrop = 1007;
         }
     }
 }

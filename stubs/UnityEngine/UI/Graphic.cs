@@ -14,9 +14,6 @@ namespace UnityEngine.UI
         float _rendererAlpha = 1f;
         Coroutine _fade;
 
-        /// <summary>A UI object always has a RectTransform: the stand-in turns a plain Transform into one on first use.</summary>
-        public RectTransform rectTransform => (transform as RectTransform) ?? gameObject.AddComponent<RectTransform>();
-
         public virtual Color color
         {
             get { return m_Color; }
@@ -28,6 +25,9 @@ namespace UnityEngine.UI
             get { return m_RaycastTarget; }
             set { m_RaycastTarget = value; }
         }
+
+        /// <summary>A UI graphic always sits on a RectTransform; a plain Transform is turned into one.</summary>
+        public RectTransform rectTransform => transform as RectTransform ?? gameObject.AddComponent<RectTransform>();
 
         /// <summary>
         /// Fades the renderer alpha (which multiplies color, and is not color itself) to alpha over

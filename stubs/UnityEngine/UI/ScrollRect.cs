@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.UI.ScrollRect (the engine is not available here): a content rectangle scrolled inside a
-// viewport; the scroll keeps a velocity that StopMovement clears. Nothing is drawn and no drag is read.
+// Stand-in for UnityEngine.UI.ScrollRect (the engine is not available here): a scroll view; content
+// is the RectTransform it scrolls inside its viewport. The scroll keeps a velocity that StopMovement
+// clears. Nothing is drawn or scrolled and no drag is read.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -8,7 +9,14 @@ namespace UnityEngine.UI
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
-        public RectTransform content;
+        [SerializeField] RectTransform m_Content;
+
+        public RectTransform content
+        {
+            get { return m_Content; }
+            set { m_Content = value; }
+        }
+
         public RectTransform viewport;
 
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
