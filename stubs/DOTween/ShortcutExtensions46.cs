@@ -20,7 +20,8 @@ namespace DG.Tweening
         public static Tweener DOText(this Text target, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
         {
             endValue = endValue ?? "";
-            // With rich text, a tag is one step, so no half-written tag is ever shown.
+            // With rich text, a tag is one step, so no half-written tag is ever shown. Split keeps the
+            // tags it splits at, so the parts alternate text, tag, text, ...
             string[] parts = richTextEnabled
                 ? Regex.Split(endValue, "(<[^>]*>)")
                 : null;
@@ -35,20 +36,20 @@ namespace DG.Tweening
                     }
 
                     int visible = 0;
-                    foreach (var part in parts)
-                        if (false == part.StartsWith("<")) visible += part.Length;
+                    for (int i = 0; i < parts.Length; i += 2)
+                        visible += parts[i].Length;
                     int shown = Mathf.Clamp(Mathf.RoundToInt(visible * t), 0, visible);
 
                     var text = new System.Text.StringBuilder();
-                    foreach (var part in parts)
+                    for (int i = 0; i < parts.Length; i++)
                     {
-                        if (part.StartsWith("<") && part.EndsWith(">"))
+                        if (1 == i % 2)
                         {
-                            text.Append(part);
+                            text.Append(parts[i]);
                             continue;
                         }
-                        int take = Mathf.Min(part.Length, shown);
-                        text.Append(part, 0, take);
+                        int take = Mathf.Min(parts[i].Length, shown);
+                        text.Append(parts[i], 0, take);
                         shown -= take;
                     }
                     target.text = text.ToString();
