@@ -121,6 +121,26 @@ namespace Zensator
         }
 
         /// <summary>
+        /// A vector with each of x, y and z in [-range, range].
+        /// </summary>
+        public static Vector3 RandomVector3(float range)
+        {
+            return new Vector3(RandomRange(-range, range), RandomRange(-range, range), RandomRange(-range, range));
+        }
+
+        /// <summary>
+        /// Puts the list in a random order, in place (Fisher-Yates).
+        /// </summary>
+        public static void Shuffle<T>(IList<T> list)
+        {
+            for (int i = list.Count - 1; i > 0; --i)
+            {
+                int j = RandomRange(0, i + 1);
+                (list[i], list[j]) = (list[j], list[i]);
+            }
+        }
+
+        /// <summary>
         /// A point inside the collider's world bounds.
         /// </summary>
         public static Vector3 RandomRange(Collider collider)
@@ -405,6 +425,14 @@ namespace Zensator
         public static bool IsSameType(Type type, Type other)
         {
             return null != type && null != other && type.IsAssignableFrom(other);
+        }
+
+        /// <summary>
+        /// True when obj's type is exactly T.
+        /// </summary>
+        public static bool IsSameType<T>(object obj)
+        {
+            return null != obj && obj.GetType() == typeof(T);
         }
 
         /// <summary>
@@ -829,6 +857,19 @@ namespace Zensator
         {
             var hits = Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), float.PositiveInfinity, raycastLayerMask(layerName));
             return hits.OrderBy(hit => hit.distance).ToArray();
+        }
+
+        /// <summary>
+        /// RaycastScreen against every default layer.
+        /// </summary>
+        public static bool RaycastScreen(Camera camera, Vector3 screenPosition, out RaycastHit hit)
+        {
+            return RaycastScreen(camera, screenPosition, out hit, null);
+        }
+
+        public static RaycastHit[] RaycastAllScreen(Camera camera, Vector3 screenPosition)
+        {
+            return RaycastAllScreen(camera, screenPosition, null);
         }
 
         static int raycastLayerMask(string layerName)
