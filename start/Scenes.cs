@@ -42,6 +42,7 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "JOne", JOne },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

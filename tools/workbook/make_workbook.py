@@ -25,6 +25,12 @@ from xml.sax.saxutils import escape
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 WORKBOOK = os.path.join("Assets", "Data", "41. DreamFantasia", "01. DataInfo", "DreamFantasiaTable.xlsx")
+# A game that loads its own workbook keeps its rows in <Game>/rows/*.json beside this script; its data folder
+# (JGameBase.DataPathPrefix) gives the path: Assets/Data/<folder>/01. DataInfo/<Game>Table.xlsx.
+GAME_FOLDERS = {"DinoAdventure": "30. DinoAdventure", "DreamFantasia": "41. DreamFantasia", "MetaCampus": "51. MetaCampus"}
+# JOne's folder and workbook name (JGameDataInfoManager.LoadAll: Data/10. JOne/01. DataInfo/JOneDataTable.xlsx).
+GAME_FOLDERS["JOne"] = "10. JOne"
+GAME_WORKBOOKS = {"JOne": "JOneDataTable.xlsx"}
 
 
 def fail(message):
@@ -54,10 +60,10 @@ def check_cell(cell, where):
     fail("%s: a cell must be a number, a string, true/false or null, not %r" % (where, cell))
 
 
-def collect_rows(headers):
-    """Sheet name -> data rows, from rows/*.json in file-name order."""
+def collect_rows(headers, rows_dir):
+    """Sheet name -> data rows, from <rows_dir>/*.json in file-name order."""
     sheets = OrderedDict()
-    for path in sorted(glob.glob(os.path.join(HERE, "rows", "*.json"))):
+    for path in sorted(glob.glob(os.path.join(rows_dir, "*.json"))):
         data = load_json(path)
         if not isinstance(data, dict):
             fail("%s: the file must hold an object {\"Sheet\": [[...], ...]}" % path)
@@ -189,11 +195,17 @@ def main():
         if len(sheet) > 31 or any(ch in sheet for ch in "[]:*?/\\"):
             fail("headers.json: %r is not a valid sheet name" % sheet)
 
-    data = collect_rows(headers)
-    sheets = OrderedDict((s, headers[s] + rows) for s, rows in data.items())
-    path = os.path.join(sys.argv[1], WORKBOOK)
-    write_xlsx(path, sheets)
-    print("make_workbook: wrote %s (%s)" % (path, ", ".join("%s %d" % (s, len(r)) for s, r in data.items()) or "no sheets"))
+    books = [(os.path.join(HERE, "rows"), WORKBOOK)]
+    for game in sorted(g for g in os.listdir(HERE) if os.path.isdir(os.path.join(HERE, g, "rows"))):
+        if game not in GAME_FOLDERS:
+            fail("%s/rows: no data folder known for the game %r (add it to GAME_FOLDERS)" % (game, game))
+        books.append((os.path.join(HERE, game, "rows"), os.path.join("Assets", "Data", GAME_FOLDERS[game], "01. DataInfo", GAME_WORKBOOKS.get(game, game + "Table.xlsx"))))
+    for rows_dir, workbook in books:
+        data = collect_rows(headers, rows_dir)
+        sheets = OrderedDict((s, headers[s] + rows) for s, rows in data.items())
+        path = os.path.join(sys.argv[1], workbook)
+        write_xlsx(path, sheets)
+        print("make_workbook: wrote %s (%s)" % (path, ", ".join("%s %d" % (s, len(r)) for s, r in data.items()) or "no sheets"))
 
 
 if __name__ == "__main__":

@@ -21,6 +21,7 @@ namespace Zensator.Game.JOne
         
         public override void Awake()
         {
+            base.Awake();
             foreach (var sub in Subwindows)
             {
                 sub.SetActive(false);

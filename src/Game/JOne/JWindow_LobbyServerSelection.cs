@@ -20,6 +20,7 @@ namespace Zensator.Game.JOne
 
         public override void Awake()
         {
+            base.Awake();
             ServerSlot = new JListItem_LobbyServerSelection[c_maxServerCount];
             for (int i = 0; i < ServerSlot.Length; ++i)
             {

@@ -23,6 +23,10 @@ namespace Zensator.Game.JOne
         {
             JGameBase.ProjectName = eProjectName.JOne;
             JWindow_base.GuiPath = JGameBase.GuiPath;
+            // The virtual content server's test data reads the tables and this root's settings, so both are
+            // in place first.
+            Instance = this;
+            loadDataInfoAll();
             // When the virtual content server is off, the handler is set to null rather than left
             // as it was.
             JBestWebRequest.CustomWebMessageHandler = ContentServerSetting.UsingVirtualContentServer ? new JoVirtualContentServer() : null;
