@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Zensator;
+using Zensator.Game;
+using Zensator.Network;
+
+namespace Tests
+{
+    // The JOne client (start JOne: JoRoot with its virtual content server, single mode): the root wakes, loads JOne's
+    // workbook and the lobby scene opens the login window, where the player logs in (--login ID:PASSWORD).
+    public class JOneTest : IDisposable
+    {
+        readonly eProjectName _projectName = JGameBase.ProjectName;
+        readonly string _guiPath = JWindow_base.GuiPath;
+        readonly string _prefs = PlayerPrefs.filePath;
+
+        public JOneTest()
+        {
+            reset();
+            // The saved login is the test's own.
+            PlayerPrefs.filePath = Path.Combine(Path.GetTempPath(), "JOneTest-" + Guid.NewGuid().ToString("N") + ".json");
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            reset();
+            File.Delete(PlayerPrefs.filePath);
+            PlayerPrefs.filePath = _prefs;
+            // JoRoot points the shared statics at JOne; the other tests' games are the default one.
+            JGameBase.ProjectName = _projectName;
+            JWindow_base.GuiPath = _guiPath;
+            JGameDataInfoManager.Instance?.Clear();
+        }
+
+        // The static virtual content server and its test data, the tables and the cached window prefabs are dropped.
+        static void reset()
+        {
+            JAssetManager.ReleaseCachingAssets();
+            JGameDataInfoManager.Instance?.Clear();
+            JBestWebRequest.CustomWebMessageHandler = null;
+            JVirtualContentServer.NetAvatars.Clear();
+            JVirtualContentServer.NetGuardAvatars.Clear();
+            JVirtualContentServer.NetFriends.Clear();
+            JVirtualContentServer.NetFindFriends.Clear();
+            JVirtualContentServer.NetMails.Clear();
+            JVirtualContentServer.NetQuests.Clear();
+            JVirtualContentServer.NetQuizzes.Clear();
+            JVirtualContentServer.StoreItems.Clear();
+        }
+
+        [Fact]
+        public void LoginWithIdAndPasswordOpensTheServerSelection()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret").UntilQuit(60);
+            Assert.Contains("[DataInfo]Loaded", run.Output);
+            Assert.Contains("JOneDataTable.xlsx", run.Output);
+            Assert.Contains("[JOne] JWindow_LobbyLogin open", run.Output);
+            Assert.Contains("[JOne] logged in as tester: server selection open", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+            Assert.Equal("tester", PlayerPrefs.GetString("LoginUserID", ""));
+        }
+
+        [Fact]
+        public void LoginWithoutPasswordIsRefusedWithItsMessage()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:").UntilQuit(60);
+            Assert.Contains("[JOne] message: Please Enter A Password.", run.Output);
+            Assert.DoesNotContain("logged in", run.Output);
+        }
+
+        [Fact]
+        public void TheLoginWindowShowsTheSavedLogin()
+        {
+            PlayerPrefs.SetString("LoginUserID", "saved-user");
+            PlayerPrefs.Save();
+            using var run = new SceneRun("JOne");
+            Frames.RunUntil(() => run.Output.Contains("[JOne] login window"), 60);
+            Assert.Contains("[JOne] login window: ID \"saved-user\" (saved)", run.Output);
+        }
+    }
+}
