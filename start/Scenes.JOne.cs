@@ -55,6 +55,22 @@ namespace Start
                                     : "[JOne] logged in as " + JGameNetClient.NetDataCenter.NetUser.LoginID + ": server selection open");
                     return;
                 }
+                if (options.SignUp != null)
+                {
+                    // The player opens the sign-up form, types the ID, an e-mail and the password twice
+                    // (--signup ID:PASSWORD) and presses Sign Up.
+                    var idPassword = options.SignUp.Split(':', 2);
+                    login.OnClick_OpenSignupWindow();
+                    login.SignUpSetting.Input_LoginID.text = idPassword[0];
+                    login.SignUpSetting.Input_Email.text = idPassword[0] + "@jone.test";
+                    login.SignUpSetting.Input_Password.text = login.SignUpSetting.Input_Password2.text = idPassword.Length > 1 ? idPassword[1] : "";
+                    login.OnClick_SignUp();
+                    await host.Until(() => JOneWindowOpen<JWindow_LobbyMain>() != null || JOneWindowOpen<JWindow_MessageBox>() != null);
+                    var box = JOneWindowOpen<JWindow_MessageBox>();
+                    Log(box != null ? "[JOne] message: " + box.MessageText.text
+                                    : "[JOne] signed up as " + JGameNetClient.NetDataCenter.NetUser.LoginID + ": lobby open");
+                    return;
+                }
                 // The player stays at the window until the program is stopped.
                 await new TaskCompletionSource<bool>().Task;
             });

@@ -9,7 +9,8 @@ using Zensator.Network;
 namespace Tests
 {
     // The JOne client (start JOne: JoRoot with its virtual content server, single mode): the root wakes, loads JOne's
-    // workbook and the lobby scene opens the login window, where the player logs in (--login ID:PASSWORD).
+    // workbook and the lobby scene opens the login window, where the player logs in (--login ID:PASSWORD)
+    // or signs up (--signup ID:PASSWORD).
     public class JOneTest : IDisposable
     {
         readonly eProjectName _projectName = JGameBase.ProjectName;
@@ -69,6 +70,16 @@ namespace Tests
             using var run = new SceneRun("JOne", "--login", "tester:").UntilQuit(60);
             Assert.Contains("[JOne] message: Please Enter A Password.", run.Output);
             Assert.DoesNotContain("logged in", run.Output);
+        }
+
+        // The engine answers a sign-up with "" (no error); the new user is signed in, saved and the lobby opens.
+        [Fact]
+        public void SignUpOpensTheLobbyAndSavesTheLogin()
+        {
+            using var run = new SceneRun("JOne", "--signup", "newbie:pw1").UntilQuit(60);
+            Assert.Contains("[JOne] signed up as newbie: lobby open", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+            Assert.Equal("newbie", PlayerPrefs.GetString("LoginUserID", ""));
         }
 
         [Fact]

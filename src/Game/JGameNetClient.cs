@@ -1102,6 +1102,9 @@ namespace Zensator.Game
                 // Before the first login there is no client instance yet (login makes it).
                 if (null != JAppInstance.ClientInstance)
                 {
+                    // A game instance held by the scene has no user until the first login: the new user becomes it.
+                    if (null == JAppInstance.ClientInstance.MyUser)
+                        GameClientRoot.MyUser = GameClientRoot.NewUser(result.Value, JGameInstance.ClientInstance);
                     JAppInstance.ClientInstance.NetUser = result.Value;
                     JNetDataCenter.ClientInstance.NetUser = result.Value;
                 }

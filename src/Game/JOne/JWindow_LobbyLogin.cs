@@ -200,7 +200,7 @@ namespace Zensator.Game.JOne
                 JWindow_MessageBox.Open(eMessageBoxType.OK, "Wrong Password");
                 return;
             }
-            if (error != "ok")
+            if (error != "")
             {
                 JWindow_MessageBox.Open(eMessageBoxType.OK, "Unknown Login Error:" + error);
                 return;
