@@ -53,6 +53,16 @@ namespace Start
                     var box = JOneWindowOpen<JWindow_MessageBox>();
                     Log(box != null ? "[JOne] message: " + box.MessageText.text
                                     : "[JOne] logged in as " + JGameNetClient.NetDataCenter.NetUser.LoginID + ": server selection open");
+                    if (box != null || options.Character == 0) return;
+
+                    // Any server (--character KEY): the lobby opens; the player picks the character of that avatar key,
+                    // which enters the field with it.
+                    JOneWindowOpen<JWindow_LobbyServerSelection>().OnClickEvent_RandomServer();
+                    var lobby = await JOneWindow<JWindow_LobbyMain>(host);
+                    lobby.EnterField(options.Character);
+                    await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
+                    var mine = JGameInstance.ClientInstance.MyAvatar;
+                    Log("[JOne] entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " (scene " + JFieldScene.ClientInstance.Name + ") with avatar " + mine.NetData.AvatarKey);
                     return;
                 }
                 if (options.SignUp != null)

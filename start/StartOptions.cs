@@ -24,6 +24,7 @@ namespace Start
         public List<string> Finds = new List<string>();
         public string Login;
         public string SignUp;
+        public int Character;
 
         public static StartOptions Parse(string[] args)
         {
@@ -49,6 +50,7 @@ namespace Start
                     case "--find": options.Finds.Add(value); ++i; break;
                     case "--login": options.Login = value; ++i; break;
                     case "--signup": options.SignUp = value; ++i; break;
+                    case "--character": options.Character = int.Parse(value); ++i; break;
                     default: return null;
                 }
             }

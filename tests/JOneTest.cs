@@ -10,7 +10,7 @@ namespace Tests
 {
     // The JOne client (start JOne: JoRoot with its virtual content server, single mode): the root wakes, loads JOne's
     // workbook and the lobby scene opens the login window, where the player logs in (--login ID:PASSWORD)
-    // or signs up (--signup ID:PASSWORD).
+    // or signs up (--signup ID:PASSWORD), then picks a character (--character KEY) that enters the field.
     public class JOneTest : IDisposable
     {
         readonly eProjectName _projectName = JGameBase.ProjectName;
@@ -80,6 +80,16 @@ namespace Tests
             Assert.Contains("[JOne] signed up as newbie: lobby open", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
             Assert.Equal("newbie", PlayerPrefs.GetString("LoginUserID", ""));
+        }
+
+        // Single mode (the virtual field server): any server, the lobby, the character 21000002 is picked and enters the
+        // field GameSetting.StartFieldName with that avatar.
+        [Fact]
+        public void PickingACharacterEntersTheFieldWithIt()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002").UntilQuit(90);
+            Assert.Contains("[JOne] JWindow_LobbyMain open", run.Output);
+            Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000002", run.Output);
         }
 
         [Fact]

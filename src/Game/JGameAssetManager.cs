@@ -538,9 +538,10 @@ namespace Zensator.Game
             else if (controllerType == eAvatarControllerType.Player)
             {
                 controller = avatar.GetOrAddEntityComponent<JAvatarActionScriptPCController>();
-                // Only the Authority role or higher sets the static PC controller instance. Each
-                // such player created replaces the previous one.
-                if (creationOption.NetRole >= eNetRole.Authority)
+                // A player controlled on this machine (LocalAuthority, the client's own avatar) or
+                // with authority sets the static PC controller instance. Each such player created
+                // replaces the previous one.
+                if (creationOption.NetRole >= eNetRole.LocalAuthority)
                     JAvatarActionScriptPCController.Instance = controller as JAvatarActionScriptPCController;
             }
 

@@ -84,7 +84,7 @@ namespace Zensator.Game.JOne
         public async void EnterField(int testAvatarKey = -1)
         {
             JLogger.ColorWrite(eLogColor.CYAN, "접속 AvatarKey : {0}", testAvatarKey);
-            await JGameNetClient.EnterFieldAsync(null, "StartFieldName", testAvatarKey);
+            await JGameNetClient.EnterFieldAsync(null, JGameClientRoot.Instance.GameSetting.StartFieldName, testAvatarKey);
             CloseWindow();
         }
     }
