@@ -1,6 +1,7 @@
 // Scenes of the JOne game (see Scenes.cs).
 using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.UI;
 using Zensator;
 using Zensator.Game;
 using Zensator.Game.JOne;
@@ -34,6 +35,15 @@ namespace Start
             });
             // The windows' prefabs (under JOne's GuiPath) hold their list-item prefabs.
             JOnePrefab<JWindow_LobbyServerSelection>().ServerLstItem = Prefab<JListItem_LobbyServerSelection>().gameObject;
+            // The field window: the HP and MP bars are images, each quick slot holds its icon and text.
+            var fieldMain = JOnePrefab<JWindow_FieldMain>();
+            fieldMain.SubWindow_PlayerInfo.Object[(int)JWindow_FieldMain.ePlayerInfo.Hp].AddComponent<Image>();
+            fieldMain.SubWindow_PlayerInfo.Object[(int)JWindow_FieldMain.ePlayerInfo.Mp].AddComponent<Image>();
+            foreach (var slot in fieldMain.SubWindow_QuickSlotSetting.Slots)
+            {
+                slot.ImageIcon = Child<Image>(slot, "Icon");
+                slot.TextInfo = Child<Text>(slot, "Info");
+            }
             SceneContents.Create().Add(client.GameSetting.StartFieldName, () => FieldSceneObjects(client.GameSetting.StartFieldName).gameObject);
             new GameObject("GameInstance").AddComponent<JGameInstance>();
             JOneLobbyScene();

@@ -90,6 +90,7 @@ namespace Tests
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002").UntilQuit(90);
             Assert.Contains("[JOne] JWindow_LobbyMain open", run.Output);
             Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000002", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
         }
 
         [Fact]
