@@ -25,7 +25,10 @@ namespace Start
                 root.HudSetting.HudRoot = Child<RectTransform>(root.ClientSetting.CanvasRoot, "HudRoot");
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
                 root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
-                root.NetSetting.UsingVirtualFieldServer = true;
+                // --server-port N: the FieldServer over TCP on 127.0.0.1:N instead of the virtual field server.
+                root.NetSetting.UsingVirtualFieldServer = options.ServerPort == 0;
+                root.NetSetting.FieldServerIP = "127.0.0.1";
+                if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
 
                 var sceneManager = Child<JSceneManager>(root, "SceneManager");
@@ -44,7 +47,9 @@ namespace Start
                 slot.ImageIcon = Child<Image>(slot, "Icon");
                 slot.TextInfo = Child<Text>(slot, "Info");
             }
-            SceneContents.Create().Add(client.GameSetting.StartFieldName, () => FieldSceneObjects(client.GameSetting.StartFieldName).gameObject);
+            // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
+            var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
+            SceneContents.Create().Add(fieldScene, () => FieldSceneObjects(fieldScene).gameObject);
             new GameObject("GameInstance").AddComponent<JGameInstance>();
             JOneLobbyScene();
             var host = Host(async host =>

@@ -93,6 +93,18 @@ namespace Tests
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // Through the FieldServer over TCP (--server-port): the character enters the server's field with it.
+        [Fact]
+        public void PickingACharacterEntersTheFieldServersField()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("FieldServer", "--port", port.ToString());
+            server.WaitFor("[FieldServer] ready on port " + port, 60);
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--server-port", port.ToString()).UntilQuit(90);
+            Assert.Contains("[LoginField] Succeed", run.Output);
+            Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
+        }
+
         [Fact]
         public void TheLoginWindowShowsTheSavedLogin()
         {
