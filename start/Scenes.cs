@@ -42,6 +42,7 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "JOne", JOne },
             { "DreamCity", DreamCity },
             { "DreamCityServer", DreamCityServer },
         };

@@ -22,6 +22,9 @@ namespace Start
         public string Scene = "Field";
         public int ServerPort;
         public List<string> Finds = new List<string>();
+        public string Login;
+        public string SignUp;
+        public int Character;
         public List<string> Steps = new List<string>();
 
         public static StartOptions Parse(string[] args)
@@ -46,6 +49,9 @@ namespace Start
                     case "--scene": options.Scene = value; ++i; break;
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     case "--find": options.Finds.Add(value); ++i; break;
+                    case "--login": options.Login = value; ++i; break;
+                    case "--signup": options.SignUp = value; ++i; break;
+                    case "--character": options.Character = int.Parse(value); ++i; break;
                     case "--step": options.Steps.Add(value); ++i; break;
                     default: return null;
                 }

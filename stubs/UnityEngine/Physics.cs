@@ -47,7 +47,7 @@ namespace UnityEngine
 
     public class Physics
     {
-        internal const int DefaultRaycastLayers = ~(1 << 2);
+        public const int DefaultRaycastLayers = ~(1 << 2);
         internal const int AllLayers = -1;
 
         static readonly HashSet<(Collider, Collider)> s_ignoredPairs = new HashSet<(Collider, Collider)>();
@@ -139,6 +139,9 @@ namespace UnityEngine
         /// <summary>The colliders whose bounds meet the box (center, half extents, orientation).</summary>
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Overlap(b => BoxMeetsBounds(center, halfExtents, orientation, b), layerMask, queryTriggerInteraction).ToArray();
+
+        public static int OverlapBoxNonAlloc(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+            => Fill(Overlap(b => BoxMeetsBounds(center, halfExtents, orientation, b), layerMask, queryTriggerInteraction), results);
 
         /// <summary>
         /// Whether the two colliders, placed at the given poses, overlap; if so, the direction (an axis) and distance
