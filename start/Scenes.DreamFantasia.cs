@@ -14,7 +14,7 @@ namespace Start
         // instance (the net data the lobby reads), the lobby, and the settings: the web content server answered in-process (DfVirtualContentServer), the field server
         // virtual too unless --server-port names a DreamFantasiaServer on 127.0.0.1. The lobby (JScene_Lobby) holds the
         // login and lobby window prefabs and the avatar root; the village's Unity scene holds the field (a village), its
-        // game mode and start position. With --login id,password the player types them into the login window and logs in; with
+        // game mode and start position. With --login id:password the player types them into the login window and logs in; with
         // --signup school,grade,class,name,id,password,password2 it signs up instead and creates its avatar (named as its
         // id) in the creation window the lobby window opens.
         static Component DreamFantasia(StartOptions options)
@@ -59,7 +59,7 @@ namespace Start
                 }
                 if (options.Login == null) return;
 
-                var idPassword = options.Login.Split(',');
+                var idPassword = options.Login.Split(':', 2);
                 login.LoginSetting.Input_LoginID.text = idPassword[0];
                 login.LoginSetting.Input_Password.text = idPassword.Length > 1 ? idPassword[1] : "";
                 await login.LoginAsync();

@@ -42,6 +42,9 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "JOne", JOne },
+            { "DreamCity", DreamCity },
+            { "DreamCityServer", DreamCityServer },
             { "DreamFantasia", DreamFantasia },
             { "DreamFantasiaServer", DreamFantasiaServer },
         };

@@ -93,7 +93,7 @@ namespace Tests
         [Fact]
         public void LoginEntersTheVillageAndIsOfferedNextTime()
         {
-            using (var first = run("--login", "test1,pw"))
+            using (var first = run("--login", "test1:pw"))
             {
                 Assert.Contains("[DreamFantasia] logged in: test1", first.Output);
                 Assert.Contains("[DreamFantasia] village: DreamFantasiaVillage, my avatar ", first.Output);
@@ -110,8 +110,8 @@ namespace Tests
 
         // An empty ID or password is refused with its message, before any request.
         [Theory]
-        [InlineData(",pw", "Please Enter UserID.")]
-        [InlineData("test1,", "Please Enter A Password.")]
+        [InlineData(":pw", "Please Enter UserID.")]
+        [InlineData("test1:", "Please Enter A Password.")]
         public void EmptyIdOrPasswordIsRefused(string login, string message)
         {
             using var run = DreamFantasiaTest.run("--login", login);
@@ -156,7 +156,7 @@ namespace Tests
             using var server = new StartProcess("DreamFantasiaServer", "--port", port.ToString());
             server.WaitFor("[DreamFantasiaServer] ready on port " + port + " (project DreamFantasia)", 60);
 
-            using var client = run("--server-port", port.ToString(), "--login", "test1,pw");
+            using var client = run("--server-port", port.ToString(), "--login", "test1:pw");
             Assert.Contains("[DreamFantasia] village: DreamFantasiaVillage", client.Output);
             Assert.Contains("[Network][FS2Noti_Field_EnterAvatar] MyAvatar", client.Output);
             Assert.True(SpinWait.SpinUntil(() => server.Output.Any(l => l.Contains("[Network][C2FS_EnterField]User-test1")), 5000));
