@@ -42,6 +42,8 @@ namespace Start
             { "ActionScript", ActionScript },
             { "FieldServer", FieldServer },
             { "FieldClient", FieldClient },
+            { "MetaCampus", MetaCampus },
+            { "MetaCampusServer", MetaCampusServer },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

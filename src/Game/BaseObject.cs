@@ -92,6 +92,7 @@ namespace Zensator.Game
                     case eProjectName.DinoAdventure: return "30. DinoAdventure";
                     case eProjectName.DinoEcosystem: return "31. DinoEcosystem";
                     case eProjectName.DreamFantasia: return "41. DreamFantasia";
+                    case eProjectName.MetaCampus: return "51. MetaCampus";
                     default: return "";
                 }
             }

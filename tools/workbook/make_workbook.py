@@ -25,6 +25,11 @@ from xml.sax.saxutils import escape
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 WORKBOOK = os.path.join("Assets", "Data", "41. DreamFantasia", "01. DataInfo", "DreamFantasiaTable.xlsx")
+# Rows folder (beside this script) -> the workbook written from it.
+WORKBOOKS = OrderedDict([
+    ("rows", WORKBOOK),
+    (os.path.join("MetaCampus", "rows"), os.path.join("Assets", "Data", "51. MetaCampus", "01. DataInfo", "MetaCampusTable.xlsx")),
+])
 
 
 def fail(message):
@@ -54,10 +59,10 @@ def check_cell(cell, where):
     fail("%s: a cell must be a number, a string, true/false or null, not %r" % (where, cell))
 
 
-def collect_rows(headers):
-    """Sheet name -> data rows, from rows/*.json in file-name order."""
+def collect_rows(headers, folder="rows"):
+    """Sheet name -> data rows, from <folder>/*.json in file-name order."""
     sheets = OrderedDict()
-    for path in sorted(glob.glob(os.path.join(HERE, "rows", "*.json"))):
+    for path in sorted(glob.glob(os.path.join(HERE, folder, "*.json"))):
         data = load_json(path)
         if not isinstance(data, dict):
             fail("%s: the file must hold an object {\"Sheet\": [[...], ...]}" % path)
@@ -189,11 +194,12 @@ def main():
         if len(sheet) > 31 or any(ch in sheet for ch in "[]:*?/\\"):
             fail("headers.json: %r is not a valid sheet name" % sheet)
 
-    data = collect_rows(headers)
-    sheets = OrderedDict((s, headers[s] + rows) for s, rows in data.items())
-    path = os.path.join(sys.argv[1], WORKBOOK)
-    write_xlsx(path, sheets)
-    print("make_workbook: wrote %s (%s)" % (path, ", ".join("%s %d" % (s, len(r)) for s, r in data.items()) or "no sheets"))
+    for folder, workbook in WORKBOOKS.items():
+        data = collect_rows(headers, folder)
+        sheets = OrderedDict((s, headers[s] + rows) for s, rows in data.items())
+        path = os.path.join(sys.argv[1], workbook)
+        write_xlsx(path, sheets)
+        print("make_workbook: wrote %s (%s)" % (path, ", ".join("%s %d" % (s, len(r)) for s, r in data.items()) or "no sheets"))
 
 
 if __name__ == "__main__":

@@ -15,7 +15,7 @@ namespace Zensator.Game.MetaCampus
         {
             base.Awake();
             Instance = this;
-            JGameBase.ProjectName = eProjectName.DreamFantasia;
+            JGameBase.ProjectName = eProjectName.MetaCampus;
             JGameDataInfoManager.LoadAll("","");
 
             if (ContentServerSetting.UsingVirtualContentServer)
@@ -76,7 +76,7 @@ namespace Zensator.Game.MetaCampus
 
         public override async Task<(string, JNetData_UserBase)> LoadUserDataAsync(string loginId, string password)
         {
-            var resUser = await JBestWebRequest.PostWebMessage<JNetData_User>("Authentication/LoadUserData", (loginId, password));
+            var resUser = await JBestWebRequest.PostWebMessage<JNetData_User>("Authentication/LoadUserData", new { LoginID = loginId, Password = password });
             return (resUser.Item1, resUser.Item2);
         }
 

@@ -1,0 +1,97 @@
+// Scenes of MetaCampus: the client (McRoot) and its field server (McfsServerRoot) (see Scenes.cs).
+using System.Linq;
+using System.Threading.Tasks;
+using UnityEngine;
+using Zensator;
+using Zensator.Game;
+using Zensator.Game.MetaCampus;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        // MetaCampus's client: McRoot with its canvas and HUD root, the scene manager and the quest system, the content
+        // server answered in-process (McVirtualContentServer), the field server virtual unless --server-port names the
+        // port of a MetaCampusServer on 127.0.0.1. The scene holds the game instance (JGameInstance); the lobby scene holds JScene_Lobby (login window McWindow_LobbyLogin,
+        // lobby window McWindow_LobbyMain, the avatar root); the village scene (MetaCampusVillage) the field, its game
+        // mode and start point. The root wakes, loads MetaCampusTable and the lobby opens the login window.
+        static Component MetaCampus(StartOptions options)
+        {
+            SceneContents.Create().Add(DfBase.SceneName_Village, () => FieldSceneObjects(DfBase.SceneName_Village).gameObject);
+            var login = Prefab<McWindow_LobbyLogin>();
+            for (int n = 0; n < login.Subwindows.Length; n++)
+                login.Subwindows[n] = Child<Transform>(login, ((McWindow_LobbyLogin.eSubWindow)n).ToString()).gameObject;
+
+            var client = CreateRoot<McRoot>("MetaCampus", root =>
+            {
+                root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
+                var hud = Child<JHeadUpDisplayManager>(root.ClientSetting.CanvasRoot, "Hud");
+                hud.Setting.MakingDefaultCanvas = true;
+                hud.Setting.HudPrefabs = new GameObject[0];
+                root.HudSetting.HudRoot = Child<RectTransform>(root.ClientSetting.CanvasRoot, "HudRoot");
+                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
+                root.NetSetting.FieldServerIP = "127.0.0.1";
+                root.NetSetting.UsingVirtualFieldServer = options.ServerPort <= 0;
+                if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
+                root.ContentServerSetting.UsingVirtualContentServer = true;
+
+                var sceneManager = Child<JSceneManager>(root, "SceneManager");
+                sceneManager.BaseSetting.SceneType = eSceneSettingType.UnityScene;
+                root.Managers.SceneManager = sceneManager;
+                Child<JQuestSystem>(root, "QuestSystem");
+            });
+            // The client's game instance (its net data center), which the lobby asks whether a user is logged in.
+            CreateRoot<JGameInstance>("GameInstance", null);
+            CreateRoot<JScene_Lobby>("MetaCampusLobby", scene =>
+            {
+                scene.Setting.WindowLoginPrefab = login.gameObject;
+                scene.Setting.WindowLobbyPrefab = Prefab<McWindow_LobbyMain>().gameObject;
+                scene.Setting.AvatarRoot = new GameObject("AvatarRoot");
+            });
+            Host(async host =>
+            {
+                await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_LobbyLogin>() != null, 10f);
+                var window = JSingleton<JWindowManager>.Instance.FindWindow<McWindow_LobbyLogin>();
+                Log("[MetaCampus] project " + JGameBase.ProjectName + ", window path " + JWindow_base.GuiPath
+                    + ", avatars in the table " + JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Count()
+                    + ", window " + (window == null ? "none" : window.name + " shown " + window.IsActive));
+                await Task.CompletedTask;
+            });
+            return client;
+        }
+
+        // MetaCampus's field server: McfsServerRoot on --port (else the code's FieldServerPort), its field manager (an
+        // McfsFieldManager, the root's SceneManager) with the field templates under FieldPrefabRoot (MetaCampusVillage)
+        // and the FieldRoot the copies are made in; the content server answered in-process (McfsVirtualContentServer).
+        static Component MetaCampusServer(StartOptions options)
+        {
+            var prefabRoot = new GameObject("FieldPrefabs");
+            var village = new GameObject(DfBase.SceneName_Village);
+            village.SetActive(false);
+            village.transform.SetParent(prefabRoot.transform, false);
+
+            var server = CreateRoot<McfsServerRoot>("MetaCampusServer", root =>
+            {
+                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
+                root.ContentServerSetting.UsingVirtualContentServer = true;
+                if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
+
+                var manager = Child<McfsFieldManager>(root, "FieldManager");
+                manager.ServerSetting.FieldPrefabRoot = prefabRoot.transform;
+                manager.ServerSetting.FieldRoot = new GameObject("Fields").transform;
+                root.Managers.SceneManager = manager;
+            });
+            Host(async host =>
+            {
+                await host.Until(() => McfsServerBase.ServerReady, 60f);
+                Log("[MetaCampusServer] ready on port " + server.NetSetting.FieldServerPort + ", project " + JGameBase.ProjectName
+                    + ", avatars in the table " + JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Count());
+                // It serves its clients until the program is stopped.
+                await new TaskCompletionSource<bool>().Task;
+            });
+            return server;
+        }
+    }
+}
