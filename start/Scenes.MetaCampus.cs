@@ -14,10 +14,16 @@ namespace Start
         // server answered in-process (McVirtualContentServer), the field server virtual unless --server-port names the
         // port of a MetaCampusServer on 127.0.0.1. The scene holds the game instance (JGameInstance); the lobby scene holds JScene_Lobby (login window McWindow_LobbyLogin,
         // lobby window McWindow_LobbyMain, the avatar root); the village scene (MetaCampusVillage) the field, its game
-        // mode and start point. The root wakes, loads MetaCampusTable and the lobby opens the login window.
+        // mode and start point. The root wakes, loads MetaCampusTable and the lobby opens the login window (its ID field
+        // offers the saved login); the player then logs in (see below) and enters the village.
         static Component MetaCampus(StartOptions options)
         {
-            SceneContents.Create().Add(DfBase.SceneName_Village, () => FieldSceneObjects(DfBase.SceneName_Village).gameObject);
+            SceneContents.Create().Add(DfBase.SceneName_Village, () =>
+            {
+                var village = FieldSceneObjects(DfBase.SceneName_Village);
+                village.FieldSetting.Village = true;
+                return village.gameObject;
+            });
             var login = Prefab<McWindow_LobbyLogin>();
             for (int n = 0; n < login.Subwindows.Length; n++)
                 login.Subwindows[n] = Child<Transform>(login, ((McWindow_LobbyLogin.eSubWindow)n).ToString()).gameObject;
@@ -56,7 +62,29 @@ namespace Start
                 Log("[MetaCampus] project " + JGameBase.ProjectName + ", window path " + JWindow_base.GuiPath
                     + ", avatars in the table " + JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Count()
                     + ", window " + (window == null ? "none" : window.name + " shown " + window.IsActive));
-                await Task.CompletedTask;
+                if (window == null) return;
+                Log("[MetaCampus] saved login offered: \"" + window.LoginSetting.Input_LoginID.text + "\"");
+
+                // The player logs in with an empty ID, then with an empty password (each refused with its message),
+                // then as --login ID,PASSWORD (else student1,secret) and enters the village.
+                var login = (options.Login ?? "student1,secret").Split(',');
+                foreach (var (id, password) in new[] { ("", "secret"), (login[0], ""), (login[0], login[1]) })
+                {
+                    window.LoginSetting.Input_LoginID.text = id;
+                    window.LoginSetting.Input_Password.text = password;
+                    Log("[MetaCampus] login \"" + id + "\" password \"" + password + "\"");
+                    await window.LoginAsync();
+                    if (id != "" && password != "") break;
+                    await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
+                    var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+                    Log("[MetaCampus] refused: " + box.MessageText.text);
+                    box.OnClick_OK();
+                }
+                await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>() != null && JGameNetClient.MyAvatar != null, 30f);
+                var mine = JGameNetClient.MyAvatar;
+                Log("[MetaCampus] entered " + JFieldScene.ClientInstance.Name + " as " + mine.Nickname + " (avatar " + mine.AvatarKey + ") of " + JNetDataCenter.ClientInstance.NetUser.LoginID
+                    + ", window McWindow_Village shown " + JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>().IsActive
+                    + ", saved login \"" + PlayerPrefs.GetString("LoginUserID", "") + "\"");
             });
             return client;
         }

@@ -22,6 +22,7 @@ namespace Start
         public string Scene = "Field";
         public int ServerPort;
         public List<string> Finds = new List<string>();
+        public string Login;
 
         public static StartOptions Parse(string[] args)
         {
@@ -45,6 +46,7 @@ namespace Start
                     case "--scene": options.Scene = value; ++i; break;
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     case "--find": options.Finds.Add(value); ++i; break;
+                    case "--login": options.Login = value; ++i; break;
                     default: return null;
                 }
             }

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Zensator;
+using Zensator.Game;
+using Zensator.Game.MetaCampus;
+using Zensator.Network;
+
+namespace Tests
+{
+    // MetaCampus's client (the MetaCampus start: McRoot with the lobby scene, McVirtualContentServer, the virtual field
+    // server) and its field server (MetaCampusServer: McfsServerRoot).
+    public class MetaCampusTest : IDisposable
+    {
+        readonly string _prefs = Path.Combine(Path.GetTempPath(), "MetaCampusTest-" + Guid.NewGuid().ToString("N") + ".json");
+
+        // McRoot sets these for the whole program; the other tests read the generic layer's.
+        readonly string _guiPath = JWindow_base.GuiPath;
+        readonly bool _usingEquipItemPrefab = JGameBase.UsingEquipItemPrefab;
+
+        public MetaCampusTest()
+        {
+            reset();
+            PlayerPrefs.filePath = _prefs;
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            reset();
+            PlayerPrefs.filePath = null;
+            File.Delete(_prefs);
+            JGameBase.ProjectName = eProjectName.DreamFantasia;
+            JWindow_base.GuiPath = _guiPath;
+            JGameBase.UsingEquipItemPrefab = _usingEquipItemPrefab;
+        }
+
+        // The content server is static with static test data that each new one appends to; the cached window prefabs
+        // went with the frame loop's objects, and so did the root's preloaded icons.
+        static void reset()
+        {
+            JAssetManager.ReleaseCachingAssets();
+            JBestWebRequest.CustomWebMessageHandler = null;
+            JVirtualContentServer.NetAvatars.Clear();
+            JVirtualContentServer.NetGuardAvatars.Clear();
+            JVirtualContentServer.NetFriends.Clear();
+            JVirtualContentServer.NetFindFriends.Clear();
+            JVirtualContentServer.NetMails.Clear();
+            JVirtualContentServer.NetQuests.Clear();
+            JVirtualContentServer.NetQuizzes.Clear();
+            JVirtualContentServer.StoreItems.Clear();
+            McAssetManager._icons.Clear();
+            // The root and the village window register these with autoRemove Disable (or none), which JObject never
+            // records, so their handlers outlive the objects.
+            foreach (var name in new[] { JGameEvents.OnAvatar_Dead, JGameEvents.OnFieldLoadComplete, JGameEvents.OnUpdateFieldUI, "OnNetEvent_Talk" })
+                JEventHandler.UnregisterEvent(name);
+        }
+
+        static string run(params string[] args)
+        {
+            using var scene = new SceneRun(args);
+            try
+            {
+                scene.UntilQuit(60);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("the client did not get there:\n" + scene.Output);
+            }
+            return scene.Output;
+        }
+
+        // The root wakes with MetaCampus's table and window path and the lobby opens the login window; an empty ID and
+        // an empty password are refused with their messages; the login enters the village with the village window; the
+        // next start offers the saved login.
+        [Fact]
+        public void LoginIsCheckedEntersTheVillageAndIsOfferedNextTime()
+        {
+            var first = run("MetaCampus", "--login", "student7,pw7");
+            Assert.Contains("51. MetaCampus/01. DataInfo/MetaCampusTable.xlsx", first);
+            Assert.Contains("[MetaCampus] project MetaCampus, window path Assets/Data/51. MetaCampus/15. Gui/Prefabs, avatars in the table ", first);
+            Assert.Contains(", window McWindow_LobbyLogin shown True", first);
+            Assert.Contains("[MetaCampus] saved login offered: \"\"", first);
+            Assert.Contains("[MetaCampus] refused: Please Enter UserID.", first);
+            Assert.Contains("[MetaCampus] refused: Please Enter A Password.", first);
+            Assert.Contains("[MetaCampus] entered MetaCampusVillage as Warrior (avatar 22000110) of student7, window McWindow_Village shown True, saved login \"student7\"", first);
+            Assert.DoesNotContain("Exception", first);
+
+            EngineLoop.Reset();
+            reset();
+            var second = run("MetaCampus", "--login", "student8,pw8");
+            Assert.Contains("[MetaCampus] saved login offered: \"student7\"", second);
+            Assert.Contains("saved login \"student8\"", second);
+            Assert.DoesNotContain("Exception", second);
+        }
+
+        // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
+        [Fact]
+        public void FieldServerLoadsItsOwnTableAndListens()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("MetaCampusServer", "--port", port.ToString());
+            server.WaitFor("[MetaCampusServer] ready on port " + port + ", project MetaCampus, avatars in the table 7", 60);
+        }
+    }
+}
