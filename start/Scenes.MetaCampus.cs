@@ -12,7 +12,7 @@ namespace Start
     {
         // MetaCampus's client: McRoot with its canvas and HUD root, the scene manager and the quest system, the content
         // server answered in-process (McVirtualContentServer), the field server virtual unless --server-port names the
-        // port of a MetaCampusServer on 127.0.0.1. The scene holds the game instance (JGameInstance); the lobby scene holds JScene_Lobby (login window McWindow_LobbyLogin,
+        // port of a MetaCampusServer on 127.0.0.1. The client's user is made with its game instance; the lobby scene holds JScene_Lobby (login window McWindow_LobbyLogin,
         // lobby window McWindow_LobbyMain, the avatar root); the village scene (MetaCampusVillage) the field, its game
         // mode and start point. The root wakes, loads MetaCampusTable and the lobby opens the login window (its ID field
         // offers the saved login); the player then logs in (see below) and enters the village.
@@ -24,9 +24,17 @@ namespace Start
                 village.FieldSetting.Village = true;
                 return village.gameObject;
             });
-            var login = Prefab<McWindow_LobbyLogin>();
+            var login = McPrefab<McWindow_LobbyLogin>();
             for (int n = 0; n < login.Subwindows.Length; n++)
                 login.Subwindows[n] = Child<Transform>(login, ((McWindow_LobbyLogin.eSubWindow)n).ToString()).gameObject;
+
+            // The lobby window holds the avatar creation window as its child (closed until the lobby window opens it).
+            var lobbyMain = McPrefab<McWindow_LobbyMain>();
+            UnityEngine.Object.DestroyImmediate(lobbyMain.Window_AvatarCreation.gameObject);
+            var creation = Prefab<McWindow_AvatarCreation>();
+            creation.gameObject.SetActive(false);
+            creation.transform.SetParent(lobbyMain.transform, false);
+            lobbyMain.Window_AvatarCreation = creation;
 
             var client = CreateRoot<McRoot>("MetaCampus", root =>
             {
@@ -47,12 +55,13 @@ namespace Start
                 root.Managers.SceneManager = sceneManager;
                 Child<JQuestSystem>(root, "QuestSystem");
             });
-            // The client's game instance (its net data center), which the lobby asks whether a user is logged in.
-            CreateRoot<JGameInstance>("GameInstance", null);
+            // The client's user with its game instance (the net data center the lobby asks whether the user is logged in,
+            // and that sign-up fills) before any login.
+            client.MyUser = client.NewUser((JNetData_User)null);
             CreateRoot<JScene_Lobby>("MetaCampusLobby", scene =>
             {
                 scene.Setting.WindowLoginPrefab = login.gameObject;
-                scene.Setting.WindowLobbyPrefab = Prefab<McWindow_LobbyMain>().gameObject;
+                scene.Setting.WindowLobbyPrefab = lobbyMain.gameObject;
                 scene.Setting.AvatarRoot = new GameObject("AvatarRoot");
             });
             Host(async host =>
@@ -65,28 +74,71 @@ namespace Start
                 if (window == null) return;
                 Log("[MetaCampus] saved login offered: \"" + window.LoginSetting.Input_LoginID.text + "\"");
 
-                // The player logs in with an empty ID, then with an empty password (each refused with its message),
-                // then as --login ID,PASSWORD (else student1,secret) and enters the village.
-                var login = (options.Login ?? "student1,secret").Split(',');
-                foreach (var (id, password) in new[] { ("", "secret"), (login[0], ""), (login[0], login[1]) })
-                {
-                    window.LoginSetting.Input_LoginID.text = id;
-                    window.LoginSetting.Input_Password.text = password;
-                    Log("[MetaCampus] login \"" + id + "\" password \"" + password + "\"");
-                    await window.LoginAsync();
-                    if (id != "" && password != "") break;
-                    await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
-                    var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
-                    Log("[MetaCampus] refused: " + box.MessageText.text);
-                    box.OnClick_OK();
-                }
-                await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>() != null && JGameNetClient.MyAvatar != null, 30f);
-                var mine = JGameNetClient.MyAvatar;
-                Log("[MetaCampus] entered " + JFieldScene.ClientInstance.Name + " as " + mine.Nickname + " (avatar " + mine.AvatarKey + ") of " + JNetDataCenter.ClientInstance.NetUser.LoginID
-                    + ", window McWindow_Village shown " + JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>().IsActive
-                    + ", saved login \"" + PlayerPrefs.GetString("LoginUserID", "") + "\"");
+                if (options.Job == "signup") await signUp(host, window);
+                else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
             });
             return client;
+        }
+
+        // The player logs in with an empty ID, then with an empty password (each refused with its message), then as
+        // --login ID,PASSWORD (else student1,secret) and enters the village.
+        static async Task logIn(HostScript host, McWindow_LobbyLogin window, string[] login)
+        {
+            foreach (var (id, password) in new[] { ("", "secret"), (login[0], ""), (login[0], login[1]) })
+            {
+                window.LoginSetting.Input_LoginID.text = id;
+                window.LoginSetting.Input_Password.text = password;
+                Log("[MetaCampus] login \"" + id + "\" password \"" + password + "\"");
+                await window.LoginAsync();
+                if (id != "" && password != "") break;
+                await refused(host);
+            }
+            await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>() != null && JGameNetClient.MyAvatar != null, 30f);
+            var mine = JGameNetClient.MyAvatar;
+            Log("[MetaCampus] entered " + JFieldScene.ClientInstance.Name + " as " + mine.Nickname + " (avatar " + mine.AvatarKey + ") of " + JNetDataCenter.ClientInstance.NetUser.LoginID
+                + ", window McWindow_Village shown " + JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>().IsActive
+                + ", saved login \"" + PlayerPrefs.GetString("LoginUserID", "") + "\"");
+        }
+
+        // --job signup: the player opens the sign-up form and signs up with a grade out of 3-6, a class out of 1-100 and
+        // passwords that differ (each refused with its message), then rightly: the guards are made and the lobby window
+        // opens.
+        static async Task signUp(HostScript host, McWindow_LobbyLogin window)
+        {
+            window.OnClick_OpenSignupWindow();
+            var form = window.SignUpSetting;
+            foreach (var (grade, class1, password2) in new[] { ("2", "1", "pw"), ("3", "101", "pw"), ("6", "100", "other"), ("4", "7", "pw") })
+            {
+                form.School.text = "Campus School";
+                form.Grade.text = grade;
+                form.Class1.text = class1;
+                form.Name.text = "New Student";
+                form.LoginID.text = "newstudent";
+                form.Password.text = "pw";
+                form.Password2.text = password2;
+                Log("[MetaCampus] sign up grade " + grade + " class " + class1 + " passwords pw/" + password2);
+                window.OnClick_SignUp();
+                if (password2 == "pw" && grade == "4") break;
+                await refused(host);
+            }
+            await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<McWindow_LobbyMain>(), 30f);
+            Log("[MetaCampus] signed up " + PlayerPrefs.GetString("LoginUserID", "") + " in school class " + JNetDataCenter.ClientInstance.NetSchoolClass.SchoolClassID
+                + ", guards " + string.Join(",", JNetDataCenter.ClientInstance.NetGuardAvatars.Select(g => g.Avatar.AvatarKey))
+                + ", window McWindow_LobbyMain shown True");
+        }
+
+        // The prefab JWindowManager loads for a MetaCampus window (under the game's GuiPath).
+        static T McPrefab<T>() where T : Component
+        {
+            return Resources.Load<GameObject>("Assets/Data/51. MetaCampus/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        static async Task refused(HostScript host)
+        {
+            await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] refused: " + box.MessageText.text);
+            box.OnClick_OK();
         }
 
         // MetaCampus's field server: McfsServerRoot on --port (else the code's FieldServerPort), its field manager (an

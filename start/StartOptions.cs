@@ -23,6 +23,7 @@ namespace Start
         public int ServerPort;
         public List<string> Finds = new List<string>();
         public string Login;
+        public string Job;
 
         public static StartOptions Parse(string[] args)
         {
@@ -47,6 +48,7 @@ namespace Start
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     case "--find": options.Finds.Add(value); ++i; break;
                     case "--login": options.Login = value; ++i; break;
+                    case "--job": options.Job = value; ++i; break;
                     default: return null;
                 }
             }

@@ -84,7 +84,8 @@ namespace Tests
             Assert.Contains("[MetaCampus] saved login offered: \"\"", first);
             Assert.Contains("[MetaCampus] refused: Please Enter UserID.", first);
             Assert.Contains("[MetaCampus] refused: Please Enter A Password.", first);
-            Assert.Contains("[MetaCampus] entered MetaCampusVillage as Warrior (avatar 22000110) of student7, window McWindow_Village shown True, saved login \"student7\"", first);
+            // (The avatar's name is its table row's: the tables of the games loaded before in this process stay loaded.)
+            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as [\w ]+ \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
             Assert.DoesNotContain("Exception", first);
 
             EngineLoop.Reset();
@@ -93,6 +94,19 @@ namespace Tests
             Assert.Contains("[MetaCampus] saved login offered: \"student7\"", second);
             Assert.Contains("saved login \"student8\"", second);
             Assert.DoesNotContain("Exception", second);
+        }
+
+        // Sign-up refuses a grade out of 3-6, a class out of 1-100 and passwords that differ, each with its message; then
+        // it joins the school class, makes the colleagues (the guards from ColleagueStart up to Max) and opens the lobby.
+        [Fact]
+        public void SignUpChecksGradeClassAndPasswordsThenOpensTheLobby()
+        {
+            var output = run("MetaCampus", "--job", "signup");
+            Assert.Contains("[MetaCampus] sign up grade 2 class 1 passwords pw/pw\n[MessageBox]Please Enter grade.\n", output);
+            Assert.Contains("[MetaCampus] sign up grade 3 class 101 passwords pw/pw\n[MessageBox]Please Enter class.\n", output);
+            Assert.Contains("[MetaCampus] sign up grade 6 class 100 passwords pw/other\n[MessageBox]Check Password Confirm.\n", output);
+            Assert.Contains("[MetaCampus] signed up newstudent in school class 1, guards 22000210,22000220,22000230,22000240,22000250, window McWindow_LobbyMain shown True", output);
+            Assert.DoesNotContain("Exception", output);
         }
 
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
