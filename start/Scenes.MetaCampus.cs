@@ -36,6 +36,11 @@ namespace Start
             creation.transform.SetParent(lobbyMain.transform, false);
             lobbyMain.Window_AvatarCreation = creation;
 
+            // The village window's minimap icon (a UI element on the minimap).
+            var villageWindow = McPrefab<McWindow_Village>();
+            villageWindow.BaseInfo.MinimapIcon = new GameObject("MinimapIcon", typeof(RectTransform));
+            villageWindow.BaseInfo.MinimapIcon.transform.SetParent(villageWindow.transform, false);
+
             var client = CreateRoot<McRoot>("MetaCampus", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
@@ -64,7 +69,7 @@ namespace Start
                 scene.Setting.WindowLobbyPrefab = lobbyMain.gameObject;
                 scene.Setting.AvatarRoot = new GameObject("AvatarRoot");
             });
-            Host(async host =>
+            var player = Host(async host =>
             {
                 await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_LobbyLogin>() != null, 10f);
                 var window = JSingleton<JWindowManager>.Instance.FindWindow<McWindow_LobbyLogin>();
@@ -75,8 +80,11 @@ namespace Start
                 Log("[MetaCampus] saved login offered: \"" + window.LoginSetting.Input_LoginID.text + "\"");
 
                 if (options.Job == "signup") await signUp(host, window);
+                else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
             });
+            // The player stays through the change to the village scene.
+            UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
             return client;
         }
 
@@ -103,7 +111,7 @@ namespace Start
         // --job signup: the player opens the sign-up form and signs up with a grade out of 3-6, a class out of 1-100 and
         // passwords that differ (each refused with its message), then rightly: the guards are made and the lobby window
         // opens.
-        static async Task signUp(HostScript host, McWindow_LobbyLogin window)
+        static async Task<McWindow_LobbyMain> signUp(HostScript host, McWindow_LobbyLogin window)
         {
             window.OnClick_OpenSignupWindow();
             var form = window.SignUpSetting;
@@ -125,6 +133,25 @@ namespace Start
             Log("[MetaCampus] signed up " + PlayerPrefs.GetString("LoginUserID", "") + " in school class " + JNetDataCenter.ClientInstance.NetSchoolClass.SchoolClassID
                 + ", guards " + string.Join(",", JNetDataCenter.ClientInstance.NetGuardAvatars.Select(g => g.Avatar.AvatarKey))
                 + ", window McWindow_LobbyMain shown True");
+            return JSingleton<JWindowManager>.Instance.FindWindow<McWindow_LobbyMain>();
+        }
+
+        // --job create: after signing up, the lobby window's avatar creation window shows the first avatar (Warrior); the
+        // player chooses the second (Girl), names it and creates it, and enters the village with it.
+        static async Task createAvatar(HostScript host, McWindow_LobbyMain lobby)
+        {
+            var creation = lobby.Window_AvatarCreation;
+            await host.Until(() => JScene_Lobby.ClientInstance.LobbyAvatar != null, 10f);
+            Log("[MetaCampus] creation window shown " + creation.IsActive + ", preview " + JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey);
+            creation.OnClick_SelectAvatar(1);
+            await host.Until(() => JScene_Lobby.ClientInstance.LobbyAvatar != null && JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey == 22000120, 10f);
+            Log("[MetaCampus] preview " + JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey);
+            creation.Setting.Name.text = "Newbie";
+            creation.OnClick_CreateAvatar();
+            await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_Village>() != null && JGameNetClient.MyAvatar != null, 30f);
+            var mine = JGameNetClient.MyAvatar;
+            Log("[MetaCampus] entered " + JFieldScene.ClientInstance.Name + " with the new avatar " + JNetDataCenter.ClientInstance.NetMyAvatar.Name + " (avatar " + mine.AvatarKey
+                + "), creation window shown " + creation.IsActive);
         }
 
         // The prefab JWindowManager loads for a MetaCampus window (under the game's GuiPath).

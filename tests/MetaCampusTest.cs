@@ -109,6 +109,18 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The lobby window opens the avatar creation window with the first avatar's preview; choosing the second changes
+        // the preview, and creating it enters the village with it.
+        [Fact]
+        public void AvatarCreationEntersTheVillageWithTheNewAvatar()
+        {
+            var output = run("MetaCampus", "--job", "create");
+            Assert.Contains("[MetaCampus] creation window shown True, preview 22000110", output);
+            Assert.Contains("[MetaCampus] preview 22000120", output);
+            Assert.Contains("[MetaCampus] entered MetaCampusVillage with the new avatar Newbie (avatar 22000120), creation window shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
