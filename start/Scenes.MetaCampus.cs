@@ -82,6 +82,7 @@ namespace Start
                 if (options.Job == "signup") await signUp(host, window);
                 else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
+                if (options.Job == "keys") await rootKeys(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -158,6 +159,24 @@ namespace Start
         static T McPrefab<T>() where T : Component
         {
             return Resources.Load<GameObject>("Assets/Data/51. MetaCampus/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        // --job keys: in the village the player presses 6 (30 experience) and then 5 (its own death: the message box,
+        // whose OK takes it back to the village).
+        static async Task rootKeys(HostScript host)
+        {
+            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
+            long exp = netAvatar.Exp;
+            await host.HoldKeys(new[] { KeyCode.Alpha6 }, 2);
+            Log("[MetaCampus] key 6: experience " + exp + " -> " + netAvatar.Exp + ", level " + netAvatar.Level);
+            var before = JGameNetClient.MyAvatar;
+            await host.HoldKeys(new[] { KeyCode.Alpha5 }, 2);
+            await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] key 5: " + box.MessageText.text);
+            box.OnClick_OK();
+            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && JSingleton<JWindowManager>.Instance.IsOpends<McWindow_Village>(), 30f);
+            Log("[MetaCampus] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, window McWindow_Village shown True");
         }
 
         static async Task refused(HostScript host)

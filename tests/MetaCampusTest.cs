@@ -121,6 +121,18 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // In the village key 6 gives 30 experience and key 5 the player's own death: its message box, whose OK enters the
+        // village again (the PC controller of the player's avatar is the one IsMyAvatar asks for).
+        [Fact]
+        public void RootKeysGiveExperienceAndReturnToTheVillage()
+        {
+            var output = run("MetaCampus", "--job", "keys");
+            Assert.Contains("[MetaCampus] key 6: experience 0 -> 30, level 1", output);
+            Assert.Contains("[MetaCampus] key 5: 마을로 복귀합니다.", output);
+            Assert.Contains("[MetaCampus] back in MetaCampusVillage with a new avatar object, window McWindow_Village shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()

@@ -92,6 +92,7 @@ namespace Zensator.Game
         /// </summary>
         public override void OnActionScriptInit()
         {
+            Instance = this;
             base.OnActionScriptInit();
 
             InitNetworkInterpolationPos(Position);
