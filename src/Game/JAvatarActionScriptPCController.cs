@@ -92,7 +92,6 @@ namespace Zensator.Game
         /// </summary>
         public override void OnActionScriptInit()
         {
-            Instance = this;
             base.OnActionScriptInit();
 
             InitNetworkInterpolationPos(Position);

@@ -25,11 +25,12 @@ from xml.sax.saxutils import escape
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 WORKBOOK = os.path.join("Assets", "Data", "41. DreamFantasia", "01. DataInfo", "DreamFantasiaTable.xlsx")
-# Rows folder (beside this script) -> the workbook written from it.
-WORKBOOKS = OrderedDict([
-    ("rows", WORKBOOK),
-    (os.path.join("MetaCampus", "rows"), os.path.join("Assets", "Data", "51. MetaCampus", "01. DataInfo", "MetaCampusTable.xlsx")),
-])
+# A game that loads its own workbook keeps its rows in <Game>/rows/*.json beside this script; its data folder
+# (JGameBase.DataPathPrefix) gives the path: Assets/Data/<folder>/01. DataInfo/<Game>Table.xlsx.
+GAME_FOLDERS = {"DinoAdventure": "30. DinoAdventure", "DreamFantasia": "41. DreamFantasia", "MetaCampus": "51. MetaCampus"}
+# JOne's folder and workbook name (JGameDataInfoManager.LoadAll: Data/10. JOne/01. DataInfo/JOneDataTable.xlsx).
+GAME_FOLDERS["JOne"] = "10. JOne"
+GAME_WORKBOOKS = {"JOne": "JOneDataTable.xlsx"}
 
 
 def fail(message):
@@ -59,10 +60,10 @@ def check_cell(cell, where):
     fail("%s: a cell must be a number, a string, true/false or null, not %r" % (where, cell))
 
 
-def collect_rows(headers, folder="rows"):
-    """Sheet name -> data rows, from <folder>/*.json in file-name order."""
+def collect_rows(headers, rows_dir):
+    """Sheet name -> data rows, from <rows_dir>/*.json in file-name order."""
     sheets = OrderedDict()
-    for path in sorted(glob.glob(os.path.join(HERE, folder, "*.json"))):
+    for path in sorted(glob.glob(os.path.join(rows_dir, "*.json"))):
         data = load_json(path)
         if not isinstance(data, dict):
             fail("%s: the file must hold an object {\"Sheet\": [[...], ...]}" % path)
@@ -194,8 +195,13 @@ def main():
         if len(sheet) > 31 or any(ch in sheet for ch in "[]:*?/\\"):
             fail("headers.json: %r is not a valid sheet name" % sheet)
 
-    for folder, workbook in WORKBOOKS.items():
-        data = collect_rows(headers, folder)
+    books = [(os.path.join(HERE, "rows"), WORKBOOK)]
+    for game in sorted(g for g in os.listdir(HERE) if os.path.isdir(os.path.join(HERE, g, "rows"))):
+        if game not in GAME_FOLDERS:
+            fail("%s/rows: no data folder known for the game %r (add it to GAME_FOLDERS)" % (game, game))
+        books.append((os.path.join(HERE, game, "rows"), os.path.join("Assets", "Data", GAME_FOLDERS[game], "01. DataInfo", GAME_WORKBOOKS.get(game, game + "Table.xlsx"))))
+    for rows_dir, workbook in books:
+        data = collect_rows(headers, rows_dir)
         sheets = OrderedDict((s, headers[s] + rows) for s, rows in data.items())
         path = os.path.join(sys.argv[1], workbook)
         write_xlsx(path, sheets)
