@@ -45,6 +45,8 @@ namespace Start
             { "JOne", JOne },
             { "DreamCity", DreamCity },
             { "DreamCityServer", DreamCityServer },
+            { "MetaCampus", MetaCampus },
+            { "MetaCampusServer", MetaCampusServer },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;
