@@ -45,6 +45,8 @@ namespace Start
             { "JOne", JOne },
             { "DreamCity", DreamCity },
             { "DreamCityServer", DreamCityServer },
+            { "MetaCampus", MetaCampus },
+            { "MetaCampusServer", MetaCampusServer },
             { "DreamFantasia", DreamFantasia },
             { "DreamFantasiaServer", DreamFantasiaServer },
         };

@@ -23,6 +23,7 @@ namespace Start
         public int ServerPort;
         public List<string> Finds = new List<string>();
         public string Login;
+        public string Job;
         public string SignUp;
         public int Character;
         public List<string> Steps = new List<string>();
@@ -50,6 +51,7 @@ namespace Start
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     case "--find": options.Finds.Add(value); ++i; break;
                     case "--login": options.Login = value; ++i; break;
+                    case "--job": options.Job = value; ++i; break;
                     case "--signup": options.SignUp = value; ++i; break;
                     case "--character": options.Character = int.Parse(value); ++i; break;
                     case "--step": options.Steps.Add(value); ++i; break;
