@@ -111,6 +111,31 @@ namespace Zensator
         }
 
         /// <summary>
+        /// OpenWindowAsync that places the window at (x, y) on the canvas.
+        /// </summary>
+        public async Task<T> OpenWindowAsync<T>(float x, float y) where T : JWindow_base
+        {
+            var window = await openWindowAsync<T>(false);
+            if (window != null)
+            {
+                placeWindow(window, x, y);
+            }
+            return window;
+        }
+
+        /// <summary>
+        /// Shows again a window that is already there, placed at (x, y) on the canvas.
+        /// </summary>
+        public void OpenWindow(JWindow_base window, float x, float y, bool fullScreen = false)
+        {
+            if (window == null)
+                return;
+
+            placeWindow(window, x, y);
+            showWindow(window, fullScreen);
+        }
+
+        /// <summary>
         /// The window of type T that is there (shown or hidden), or null.
         /// </summary>
         public T FindWindow<T>() where T : JWindow_base
@@ -182,7 +207,7 @@ namespace Zensator
         /// <summary>
         /// Closes through the window itself, so a window's own CloseWindow override runs too.
         /// </summary>
-        public void CloseWindow<T>(bool destroy) where T : JWindow_base
+        public void CloseWindow<T>(bool destroy = false) where T : JWindow_base
         {
             var window = findWindow<T>();
             if (window != null)
@@ -339,6 +364,19 @@ namespace Zensator
             if (_curtain != null && _curtain.gameObject.activeSelf)
             {
                 _curtain.transform.SetAsLastSibling();
+            }
+        }
+
+        private static void placeWindow(JWindow_base window, float x, float y)
+        {
+            var rect = window.GetComponent<RectTransform>();
+            if (rect != null)
+            {
+                rect.anchoredPosition = new Vector2(x, y);
+            }
+            else
+            {
+                window.transform.localPosition = new Vector3(x, y, 0f);
             }
         }
 

@@ -44,6 +44,13 @@ namespace Start
             { "FieldClient", FieldClient },
             { "DinoAdventure", DinoAdventure },
             { "DinoAdventureServer", DinoAdventureServer },
+            { "JOne", JOne },
+            { "DreamCity", DreamCity },
+            { "DreamCityServer", DreamCityServer },
+            { "MetaCampus", MetaCampus },
+            { "MetaCampusServer", MetaCampusServer },
+            { "DreamFantasia", DreamFantasia },
+            { "DreamFantasiaServer", DreamFantasiaServer },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

@@ -28,6 +28,9 @@ WORKBOOK = os.path.join("Assets", "Data", "41. DreamFantasia", "01. DataInfo", "
 # A game that loads its own workbook keeps its rows in <Game>/rows/*.json beside this script; its data folder
 # (JGameBase.DataPathPrefix) gives the path: Assets/Data/<folder>/01. DataInfo/<Game>Table.xlsx.
 GAME_FOLDERS = {"DinoAdventure": "30. DinoAdventure", "DreamFantasia": "41. DreamFantasia", "MetaCampus": "51. MetaCampus"}
+# JOne's folder and workbook name (JGameDataInfoManager.LoadAll: Data/10. JOne/01. DataInfo/JOneDataTable.xlsx).
+GAME_FOLDERS["JOne"] = "10. JOne"
+GAME_WORKBOOKS = {"JOne": "JOneDataTable.xlsx"}
 
 
 def fail(message):
@@ -196,7 +199,7 @@ def main():
     for game in sorted(g for g in os.listdir(HERE) if os.path.isdir(os.path.join(HERE, g, "rows"))):
         if game not in GAME_FOLDERS:
             fail("%s/rows: no data folder known for the game %r (add it to GAME_FOLDERS)" % (game, game))
-        books.append((os.path.join(HERE, game, "rows"), os.path.join("Assets", "Data", GAME_FOLDERS[game], "01. DataInfo", game + "Table.xlsx")))
+        books.append((os.path.join(HERE, game, "rows"), os.path.join("Assets", "Data", GAME_FOLDERS[game], "01. DataInfo", GAME_WORKBOOKS.get(game, game + "Table.xlsx"))))
     for rows_dir, workbook in books:
         data = collect_rows(headers, rows_dir)
         sheets = OrderedDict((s, headers[s] + rows) for s, rows in data.items())

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Threading.Tasks;
 using System.IO;
-using Pathfinding.Util;
 using Pathfinding;
 using CMF;
 using System.Linq;
@@ -204,7 +203,7 @@ namespace Zensator.Game.DinoEcosystem
                             {
                                 // Progress on success uses the file name without extension, but on
                                 // failure it sends the full AssetName.
-                                var assetName = Path.GetFileNameWithoutExtension(dataInfo.AssetName);
+                                var assetName = System.IO.Path.GetFileNameWithoutExtension(dataInfo.AssetName);
                                 var groundTile = background.PickTile(mousePosition, eTileLayer.Ground);
                                 if (null != groundTile)
                                 {
@@ -267,7 +266,7 @@ namespace Zensator.Game.DinoEcosystem
                     break;
                 case eInstallType.Plant:
                     {
-                        var assetName = Path.GetFileNameWithoutExtension(dataInfo.AssetName);
+                        var assetName = System.IO.Path.GetFileNameWithoutExtension(dataInfo.AssetName);
                         var groundTile = background.PickTile(mousePosition, eTileLayer.Ground);
                         if (null != groundTile)
                         {
@@ -311,7 +310,7 @@ namespace Zensator.Game.DinoEcosystem
                     break;
                 case eInstallType.Animal:
                     {
-                        var assetName = Path.GetFileNameWithoutExtension(dataInfo.AssetName);
+                        var assetName = System.IO.Path.GetFileNameWithoutExtension(dataInfo.AssetName);
                         var groundTile = background.PickTile(mousePosition, eTileLayer.Ground);
                         if (null != groundTile)
                         {

@@ -1,0 +1,119 @@
+using Xunit;
+
+namespace Tests
+{
+    // DreamCity: its field server (DreamCityServer, DcfsServerRoot) and its client (DreamCity, DcRoot), each in its own
+    // process, the client reaching the server over TCP on 127.0.0.1.
+    public class DreamCityTest
+    {
+        // The title's press-to-start, the ID and password through DcVirtualContentServer, then C2FS_LoginField answered
+        // "ok": the character pick is shown.
+        [Fact]
+        public void LoginReachesTheFieldServerAndShowsTheCharacterPick()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw");
+            client.WaitFor("[DreamCity] title: press to start True, login page False", 60);
+            client.WaitFor("[DreamCity] login page True, server 127.0.0.1");
+            client.WaitFor("[DreamCity] logged in as mayor1: character pick shown", 30);
+            server.WaitFor("C2FS_LoginField:");
+        }
+
+        // With no field server to reach, the login is refused and its message shown (the pick page stays hidden).
+        [Fact]
+        public void LoginWithoutAFieldServerShowsItsMessage()
+        {
+            int port = StartProcess.FreePort();
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw");
+            client.WaitFor("[DreamCity] login refused: [ERROR]FieldServerLoginFailed", 60);
+        }
+
+        // A character picked (the room window opens, the login saved); as admin, two rooms made with a name and a map
+        // from the room list, one removed (C2FS_RemoveRoom answered "ok"), the other joined; its users listed.
+        [Fact]
+        public void CharacterPickThenRoomsAreMadeRemovedAndJoined()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 2",
+                "--step", "admin", "--step", "make City1,Default", "--step", "make Spare,Island", "--step", "remove Spare",
+                "--step", "join City1", "--step", "users 1");
+            client.WaitFor("[DreamCity] picked character Character3: room window True, saved user mayor1 server 127.0.0.1", 60);
+            client.WaitFor("[DreamCity] room list: remove button shown True");
+            client.WaitFor("[DreamCity] made Spare,Island: rooms City1(Default, 0 users), Spare(Island, 0 users)");
+            client.WaitFor("[DreamCity] removed Spare: True, rooms City1(Default, 0 users)");
+            client.WaitFor("[DreamCity] joined City1: True, start button shown True");
+            client.WaitFor("[DreamCity] room City1 users: mayor1");
+        }
+
+        // Two players in a room; one starts the city: both enter DcScene_DreamCity (its main window with the role pick),
+        // and each role picked reaches the server and the other client.
+        [Fact]
+        public void StartingTheCityTakesEveryoneInAndRolesReachTheOthers()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "wait 1", "--step", "role 2");
+            mayor.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
+            builder.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
+            mayor.WaitFor("[DreamCity] in the city: True, main window True, role pick True, lobby window False", 30);
+            builder.WaitFor("[DreamCity] in the city: True, main window True, role pick True, lobby window False", 30);
+            mayor.WaitFor("[DreamCity] role Mayor: sim user DcSimUser_Mayor, role pick False, goal popup True", 30);
+            builder.WaitFor("[DreamCity] role Construction: sim user DcSimUser_Construction", 30);
+            builder.WaitFor("[FS2Noti_ChoiceSimUserType]");
+            mayor.WaitFor("[FS2Noti_ChoiceSimUserType]");
+            server.WaitFor("[C2FS_ChoiceSimUserType]");
+        }
+
+        // The mayor plans a road (tile 5,5), a housing zone and a business zone (2x2 from the tile) on the grid through
+        // the mayor window and the mouse; each confirmed plan (C2FS_MakePlanTileGroup) comes back to every client of the
+        // room. Cancel deletes the mayor's last building plan on the mayor's client only (it sends nothing).
+        [Fact]
+        public void MayorsPlansReachEveryClientAndCancelDeletesTheLast()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
+                "--step", "plan 0,5,5", "--step", "plan 1,10,10", "--step", "plan 2,20,20", "--step", "cancel");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "plans");
+            mayor.WaitFor("[DreamCity] mayor window shown True", 60);
+            mayor.WaitFor("[DreamCity] planned Housing at 10,10: 2 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12)", 30);
+            server.WaitFor("[C2FS_MakePlanTile]");
+            mayor.WaitFor("[DreamCity] cancelled: 2 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12)", 30);
+            builder.WaitFor("[DreamCity] plans: 3 groups Road (5, 5)-(5, 5), Housing (10, 10)-(12, 12), Business (20, 20)-(22, 22)", 30);
+        }
+
+        // The mayor plans a road and a housing zone; the construction worker's "construct all" (C2FS_ConstructAllTiles)
+        // builds every planned tile on both clients, and a car starts on the built road.
+        [Fact]
+        public void ConstructAllBuildsThePlannedTilesOnEveryClient()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
+                "--step", "plan 0,5,5", "--step", "plan 1,10,10", "--step", "wait 6", "--step", "built");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "construct");
+            var built = builder.WaitFor("[DreamCity] constructed: Road (5, 5), Housing (10, 10), ", 60);
+            Assert.Contains("; cars 1;", built);
+            server.WaitFor("[C2FS_ConstructAllTiles]");
+            var seen = mayor.WaitFor("[DreamCity] built: ", 30);
+            Assert.Equal(built.Substring(built.IndexOf(": ")), seen.Substring(seen.IndexOf(": ")));
+        }
+    }
+}
