@@ -21,7 +21,7 @@ namespace Zensator.Game.DreamFantasia
             var sprite = await JAssetManager.LoadIconAsync(iconName);
             if (sprite != null)
             {
-                _icons.Add(iconName, sprite);
+                _icons[iconName] = sprite;
             }
 
             return sprite;
