@@ -102,10 +102,7 @@ namespace Start
 
             var server = CreateRoot<DafsServerRoot>("DafsServerRoot", root =>
             {
-                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
-                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
-                root.ContentServerSetting.UsingVirtualContentServer = true;
-                if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
+                FieldServerSettings(root, options);
 
                 var manager = Child<DafsFieldManager>(root, "FieldManager");
                 manager.ServerSetting.FieldPrefabRoot = prefabRoot.transform;

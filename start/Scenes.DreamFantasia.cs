@@ -141,10 +141,7 @@ namespace Start
 
             var server = CreateRoot<DffsServerRoot>("DffsServerRoot", root =>
             {
-                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
-                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
-                root.ContentServerSetting.UsingVirtualContentServer = true;
-                if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
+                FieldServerSettings(root, options);
 
                 var manager = Child<DffsFieldManager>(root, "FieldManager");
                 manager.ServerSetting.FieldPrefabRoot = prefabRoot.transform;

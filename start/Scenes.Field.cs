@@ -24,10 +24,7 @@ namespace Start
 
             var server = CreateRoot<JfsServerRoot>("FieldServer", root =>
             {
-                root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
-                root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
-                root.ContentServerSetting.UsingVirtualContentServer = true;
-                if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
+                FieldServerSettings(root, options);
 
                 var manager = Child<JfsFieldManager>(root, "FieldManager");
                 manager.ServerSetting.ScenePrefabRoot = prefabRoot.transform;
@@ -43,6 +40,16 @@ namespace Start
                 await new TaskCompletionSource<bool>().Task;
             });
             return server;
+        }
+
+        // What a field server's scene sets on its root: web content server answered in-process, field server over
+        // TCP on --port (else the code's FieldServerPort), event sync (as its clients).
+        static void FieldServerSettings(JServerRoot root, StartOptions options)
+        {
+            root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
+            root.NetSetting.NetSyncMode = eNetSyncMode.EventSync;
+            root.ContentServerSetting.UsingVirtualContentServer = true;
+            if (options.Port > 0) root.NetSetting.FieldServerPort = options.Port;
         }
 
         // A client of the field server (JGameClientRoot, the generic game client) at 127.0.0.1:--server-port: its scene
