@@ -27,15 +27,7 @@ namespace Tests
         // web requests reach the network again).
         static void resetVirtualServer()
         {
-            JBestWebRequest.CustomWebMessageHandler = null;
-            JVirtualContentServer.NetAvatars.Clear();
-            JVirtualContentServer.NetGuardAvatars.Clear();
-            JVirtualContentServer.NetFriends.Clear();
-            JVirtualContentServer.NetFindFriends.Clear();
-            JVirtualContentServer.NetMails.Clear();
-            JVirtualContentServer.NetQuests.Clear();
-            JVirtualContentServer.NetQuizzes.Clear();
-            JVirtualContentServer.StoreItems.Clear();
+            Frames.ResetVirtualContentServer();
         }
 
         static T Await<T>(Task<T> task)

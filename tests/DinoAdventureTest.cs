@@ -37,15 +37,7 @@ namespace Tests
             JWindow_base.GuiPath = null;
             JGameDataInfoManager.Instance?.Clear();
             JAssetManager.ReleaseCachingAssets();
-            JBestWebRequest.CustomWebMessageHandler = null;
-            JVirtualContentServer.NetAvatars.Clear();
-            JVirtualContentServer.NetGuardAvatars.Clear();
-            JVirtualContentServer.NetFriends.Clear();
-            JVirtualContentServer.NetFindFriends.Clear();
-            JVirtualContentServer.NetMails.Clear();
-            JVirtualContentServer.NetQuests.Clear();
-            JVirtualContentServer.NetQuizzes.Clear();
-            JVirtualContentServer.StoreItems.Clear();
+            Frames.ResetVirtualContentServer();
             DaAssetManager._icons.Clear();
         }
 

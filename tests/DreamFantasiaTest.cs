@@ -48,15 +48,7 @@ namespace Tests
         static void reset()
         {
             JAssetManager.ReleaseCachingAssets();
-            JBestWebRequest.CustomWebMessageHandler = null;
-            JVirtualContentServer.NetAvatars.Clear();
-            JVirtualContentServer.NetGuardAvatars.Clear();
-            JVirtualContentServer.NetFriends.Clear();
-            JVirtualContentServer.NetFindFriends.Clear();
-            JVirtualContentServer.NetMails.Clear();
-            JVirtualContentServer.NetQuests.Clear();
-            JVirtualContentServer.NetQuizzes.Clear();
-            JVirtualContentServer.StoreItems.Clear();
+            Frames.ResetVirtualContentServer();
             // The root's preloaded icons are kept in a static that each root's preload adds to.
             DfAssetManager._icons.Clear();
         }

@@ -29,15 +29,7 @@ namespace Tests
         static void reset()
         {
             JAssetManager.ReleaseCachingAssets();
-            JBestWebRequest.CustomWebMessageHandler = null;
-            JVirtualContentServer.NetAvatars.Clear();
-            JVirtualContentServer.NetGuardAvatars.Clear();
-            JVirtualContentServer.NetFriends.Clear();
-            JVirtualContentServer.NetFindFriends.Clear();
-            JVirtualContentServer.NetMails.Clear();
-            JVirtualContentServer.NetQuests.Clear();
-            JVirtualContentServer.NetQuizzes.Clear();
-            JVirtualContentServer.StoreItems.Clear();
+            Frames.ResetVirtualContentServer();
         }
 
         // One player is in the field; a second logs in over TCP (C2FS_LoginField answered "ok"), enters (1001 answered

@@ -74,6 +74,21 @@ namespace Tests
             }
         }
 
+        // The virtual content servers keep their test data in statics that each new one appends to, and the installed
+        // handler outlives a scene: both are let go between tests.
+        public static void ResetVirtualContentServer()
+        {
+            Zensator.Network.JBestWebRequest.CustomWebMessageHandler = null;
+            Zensator.Game.JVirtualContentServer.NetAvatars.Clear();
+            Zensator.Game.JVirtualContentServer.NetGuardAvatars.Clear();
+            Zensator.Game.JVirtualContentServer.NetFriends.Clear();
+            Zensator.Game.JVirtualContentServer.NetFindFriends.Clear();
+            Zensator.Game.JVirtualContentServer.NetMails.Clear();
+            Zensator.Game.JVirtualContentServer.NetQuests.Clear();
+            Zensator.Game.JVirtualContentServer.NetQuizzes.Clear();
+            Zensator.Game.JVirtualContentServer.StoreItems.Clear();
+        }
+
         // Creates a scene's root the way the host does: loaded inactive, settings applied, then woken up.
         public static T CreateRoot<T>(Action<T> settings = null) where T : Component
         {

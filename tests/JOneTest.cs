@@ -41,15 +41,7 @@ namespace Tests
         {
             JAssetManager.ReleaseCachingAssets();
             JGameDataInfoManager.Instance?.Clear();
-            JBestWebRequest.CustomWebMessageHandler = null;
-            JVirtualContentServer.NetAvatars.Clear();
-            JVirtualContentServer.NetGuardAvatars.Clear();
-            JVirtualContentServer.NetFriends.Clear();
-            JVirtualContentServer.NetFindFriends.Clear();
-            JVirtualContentServer.NetMails.Clear();
-            JVirtualContentServer.NetQuests.Clear();
-            JVirtualContentServer.NetQuizzes.Clear();
-            JVirtualContentServer.StoreItems.Clear();
+            Frames.ResetVirtualContentServer();
         }
 
         [Fact]

@@ -41,15 +41,7 @@ namespace Tests
         static void reset()
         {
             JAssetManager.ReleaseCachingAssets();
-            JBestWebRequest.CustomWebMessageHandler = null;
-            JVirtualContentServer.NetAvatars.Clear();
-            JVirtualContentServer.NetGuardAvatars.Clear();
-            JVirtualContentServer.NetFriends.Clear();
-            JVirtualContentServer.NetFindFriends.Clear();
-            JVirtualContentServer.NetMails.Clear();
-            JVirtualContentServer.NetQuests.Clear();
-            JVirtualContentServer.NetQuizzes.Clear();
-            JVirtualContentServer.StoreItems.Clear();
+            Frames.ResetVirtualContentServer();
             McAssetManager._icons.Clear();
             // The root and the village window register these with autoRemove Disable (or none), which JObject never
             // records, so their handlers outlive the objects.
