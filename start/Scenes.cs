@@ -51,6 +51,7 @@ namespace Start
             { "MetaCampusServer", MetaCampusServer },
             { "DreamFantasia", DreamFantasia },
             { "DreamFantasiaServer", DreamFantasiaServer },
+            { "DinoEcosystem", DinoEcosystem },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

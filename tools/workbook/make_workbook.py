@@ -31,6 +31,9 @@ GAME_FOLDERS = {"DinoAdventure": "30. DinoAdventure", "DreamFantasia": "41. Drea
 # JOne's folder and workbook name (JGameDataInfoManager.LoadAll: Data/10. JOne/01. DataInfo/JOneDataTable.xlsx).
 GAME_FOLDERS["JOne"] = "10. JOne"
 GAME_WORKBOOKS = {"JOne": "JOneDataTable.xlsx"}
+# DinoEcosystem's workbook lies in no game folder (JGameDataInfoManager.LoadAll: Data/01. DataInfo/HelloLucaTable.xlsx).
+GAME_FOLDERS["DinoEcosystem"] = ""
+GAME_WORKBOOKS["DinoEcosystem"] = "HelloLucaTable.xlsx"
 
 
 def fail(message):
