@@ -58,7 +58,7 @@ namespace Start
         }
 
         // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "built", "wait seconds"): works the windows as a player would and prints what they show.
+        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "staff x,y", "workers", "built", "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {
@@ -189,6 +189,23 @@ namespace Start
                     Log("[DreamCity] constructed: " + DcBuilt(client));
                     return true;
                 }
+                case "staff":
+                {
+                    // The construction window's staffing mode, then the plan tile (x,y) clicked: a worker is sent to its
+                    // plan (the server makes it and tells every client).
+                    var v = arg.Split(',').Select(int.Parse).ToArray();
+                    DcWindow_SimUserConstruction construction = null;
+                    await DcUntil(host, () => (construction = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserConstruction>()) != null);
+                    if (construction == null) return false;
+                    construction.OnClick_Staffing();
+                    var camera = client.Scene_SimCity.CameraController.UnityCamera;
+                    Vector3 screen = camera.WorldToScreenPoint(DcBase.ToWorldPosition(new Vector2Int(v[0], v[1])) + new Vector3(DcBase.TileSize / 2, 0, DcBase.TileSize / 2));
+                    await host.Touch(new[] { new Vector2(screen.x, screen.y) });
+                    return await DcWorkers(host, client);
+                }
+                case "workers":
+                    // Waits for a worker (made by another client's staffing) and prints where it is.
+                    return await DcWorkers(host, client);
                 case "built":
                     Log("[DreamCity] built: " + DcBuilt(client));
                     return true;
@@ -228,6 +245,16 @@ namespace Start
             await DcUntil(host, () => (mayor = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserMayor>()) != null);
             Log("[DreamCity] mayor window " + (mayor == null ? "missing" : "shown " + mayor.gameObject.activeInHierarchy));
             return mayor;
+        }
+
+        // The city's workers: each one's type, net role, tile and the tile of its plan it walks to.
+        static async Task<bool> DcWorkers(HostScript host, DcRoot client)
+        {
+            var units = client.Scene_SimCity.DreamCity.FieldUnitManager;
+            bool seen = await DcUntil(host, () => units.GetComponentsInChildren<DcSimCharacter>().Length > 0);
+            var workers = units.GetComponentsInChildren<DcSimCharacter>().Select(w => ((DcNetData_SimCharacter)w.NetData).SimCharterType + " " + w.NetRole + " at " + DcBase.ToTilePosition(w.Position));
+            Log("[DreamCity] workers: " + string.Join(", ", workers));
+            return seen;
         }
 
         static string DcBuilt(DcRoot client)
@@ -297,12 +324,22 @@ namespace Start
                 Child<Transform>(tile, "Model");
             }
             assets.RuleTiles = new DcFieldRuleTile[0];
-            for (int i = 0; i < assets.PlanTiles.Length; i++) assets.PlanTiles[i] = Child<Transform>(assets, "PlanTile_" + i).gameObject;
-            for (int i = 0; i < assets.RoadPlanTiles.Length; i++) assets.RoadPlanTiles[i] = Child<Transform>(assets, "RoadPlanTile_" + i).gameObject;
+            // Plan-tile previews (kept inactive), each with a collider over its tile for picking.
+            for (int i = 0; i < assets.PlanTiles.Length; i++) assets.PlanTiles[i] = DcPlanTilePrefab(assets, "PlanTile_" + i);
+            for (int i = 0; i < assets.RoadPlanTiles.Length; i++) assets.RoadPlanTiles[i] = DcPlanTilePrefab(assets, "RoadPlanTile_" + i);
             assets.SimCharacterRoot = Child<Transform>(assets, "SimCharacters").gameObject;
             foreach (var name in new[] { "Worker_01", "Worker_02" })
-                Child<Animator>(assets.SimCharacterRoot.transform, name);
+                Child<Animator>(assets.SimCharacterRoot.transform, name).gameObject.SetActive(false);
             return assets;
+        }
+
+        static GameObject DcPlanTilePrefab(Component assets, string name)
+        {
+            var collider = Child<BoxCollider>(assets, name);
+            collider.center = new Vector3(DcBase.TileSize / 2, 0, DcBase.TileSize / 2);
+            collider.size = new Vector3(DcBase.TileSize, 1, DcBase.TileSize);
+            collider.gameObject.SetActive(false);
+            return collider.gameObject;
         }
 
         // The lobby scene (named after its class, as the scene manager finds scenes by it) and its windows (on the canvas): the title/login window with its pages, the room list and the room.

@@ -115,5 +115,29 @@ namespace Tests
             var seen = mayor.WaitFor("[DreamCity] built: ", 30);
             Assert.Equal(built.Substring(built.IndexOf(": ")), seen.Substring(seen.IndexOf(": ")));
         }
+
+        // The mayor plans a one-tile road; the construction worker staffs it (C2FS_MakeSimCharacter): a worker appears on
+        // both clients (its owner's with authority, the other's a simulated proxy), walks to the tile and builds it
+        // (C2FS_ConstructTile), and both clients show the built road.
+        [Fact]
+        public void AStaffedWorkerWalksToThePlanAndBuildsItOnEveryClient()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
+                "--step", "plan 0,5,5", "--step", "workers", "--step", "wait 16", "--step", "built");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "staff 5,5",
+                "--step", "wait 16", "--step", "built");
+            builder.WaitFor("[DreamCity] workers: Worker_01 Authority at (5, 5)", 60);
+            mayor.WaitFor("[DreamCity] workers: Worker_01 SimulatedProxy at (5, 5)", 30);
+            server.WaitFor("[C2FS_MakeSimCharacter]");
+            server.WaitFor("[C2FS_ConstructTile]", 30);
+            builder.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5)", 30);
+            mayor.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5)", 30);
+        }
     }
 }
