@@ -58,7 +58,7 @@ namespace Start
         }
 
         // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "staff x,y", "workers", "built", "wait seconds"): works the windows as a player would and prints what they show.
+        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "staff x,y", "workers", "built", "leave", "lobby", "end", "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {
@@ -124,7 +124,7 @@ namespace Start
                 {
                     // The room's users, refreshed until there are that many.
                     int count = int.Parse(arg);
-                    for (int i = 0; i < 40 && room.Listitem_UserRoot.childCount < count; i++)
+                    for (int i = 0; i < 40 && room.Listitem_UserRoot.childCount != count; i++)
                     {
                         room.OnClick_RefreshUserList();
                         await host.Frames(30);
@@ -133,7 +133,7 @@ namespace Start
                     for (int i = 0; i < room.Listitem_UserRoot.childCount; i++)
                         names.Add(room.Listitem_UserRoot.GetChild(i).GetComponent<DcListItem_RoomUser>().Title.text);
                     Log("[DreamCity] room " + DcClientInstance.NetMyGameRoom.RoomName + " users: " + string.Join(", ", names));
-                    return names.Count >= count;
+                    return names.Count == count;
                 }
                 case "start":
                     room.OnClick_StartGame();
@@ -208,6 +208,28 @@ namespace Start
                     return await DcWorkers(host, client);
                 case "built":
                     Log("[DreamCity] built: " + DcBuilt(client));
+                    return true;
+                case "leave":
+                {
+                    // The room window's leave: the room list shows again.
+                    var name = DcClientInstance.NetMyGameRoom.RoomName;
+                    room.OnClick_LeaveRoom();
+                    bool left = await DcUntil(host, () => roomList.gameObject.activeSelf && !room.gameObject.activeSelf);
+                    Log("[DreamCity] left " + name + ": room list " + roomList.gameObject.activeSelf + ", room window " + room.gameObject.activeSelf);
+                    return left;
+                }
+                case "lobby":
+                {
+                    // The main window's lobby button: back to the lobby scene and its title window.
+                    var main = client.Scene_SimCity.Setting.Window_Main;
+                    main.OnClick_Lobby();
+                    bool back = await DcUntil(host, () => JScene.ClientInstance == client.Scene_Lobby && lobby.gameObject.activeInHierarchy);
+                    Log("[DreamCity] back in the lobby: " + back + ", title window " + lobby.gameObject.activeInHierarchy + ", main window " + main.gameObject.activeInHierarchy + ", city " + client.Scene_SimCity.gameObject.activeInHierarchy);
+                    return back;
+                }
+                case "end":
+                    // Ends the room's city for everyone (DcNetClient.ForceEndDreamCity: no window calls it).
+                    DcNetClient.ForceEndDreamCity();
                     return true;
                 case "plans":
                     await host.Frames(30);

@@ -139,5 +139,41 @@ namespace Tests
             builder.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5)", 30);
             mayor.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5)", 30);
         }
+            // Two players in a room; one leaves (C2FS_LeaveRoom): the room list shows again for it, and the other's refreshed
+        // user list holds only itself.
+        [Fact]
+        public void LeavingARoomTakesTheUserOffItsList()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "users 1");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "leave");
+            builder.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
+            builder.WaitFor("[DreamCity] left City1: room list True, room window False", 30);
+            mayor.WaitFor("[DreamCity] room City1 users: mayor1", 30);
+        }
+
+        // In the city, one player goes back to the lobby (its title window, the city scene closed); the other ends the
+        // city (C2FS_ForceEndDreamCity): the end notice reaches both.
+        [Fact]
+        public void BackToTheLobbyAndEndingTheCity()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "wait 3", "--step", "end");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "lobby");
+            builder.WaitFor("[DreamCity] back in the lobby: True, title window True, main window False, city False", 60);
+            server.WaitFor("[C2FS_ForceEndDreamCity]", 30);
+            mayor.WaitFor("[Network][FS2Noti_Field_EndBattle]", 30);
+            builder.WaitFor("[Network][FS2Noti_Field_EndBattle]", 30);
+        }
     }
 }

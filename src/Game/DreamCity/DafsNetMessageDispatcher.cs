@@ -282,7 +282,7 @@ namespace Zensator.Game.DreamCity
 
                 user.GameRoom.ForceEndDreamCity();
 
-                user.GameRoom.BroadcastNetMessage(JNetMessage.MakeSimple("FS2Noti_ForceEndDreamCity"));
+                user.GameRoom.BroadcastNetMessage(JNetMessage.MakeSimple("FS2Noti_EndDreamCity"));
             });
         }
 
