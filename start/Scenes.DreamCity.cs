@@ -58,7 +58,7 @@ namespace Start
         }
 
         // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "staff x,y", "workers", "built", "leave", "lobby", "end", "wait seconds"): works the windows as a player would and prints what they show.
+        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "staff x,y", "workers", "built", "view", "pan dx,dy", "zoom wheel,frames", "leave", "lobby", "end", "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {
@@ -209,6 +209,61 @@ namespace Start
                 case "built":
                     Log("[DreamCity] built: " + DcBuilt(client));
                     return true;
+                case "view":
+                {
+                    // What the city shows: each built road's model (picked by its neighbours) and turn, the cars on the
+                    // roads (where they are now and a second later), the trees, rocks and billboards placed.
+                    var city = client.Scene_SimCity.DreamCity;
+                    var roads = city.Background.GetFieldTileLayer(eTileLayer.Area).GetComponentsInChildren<DcFieldTile>()
+                        .Where(t => t.AreaType == eTileAreaType.Road).OrderBy(t => t.TilePosition.x).ThenBy(t => t.TilePosition.y)
+                        .Select(t => t.TilePosition + " " + t.transform.GetChild(t.transform.childCount - 1).name.Replace("(Clone)", "") + " " + Mathf.RoundToInt(t.transform.GetChild(t.transform.childCount - 1).localEulerAngles.y));
+                    Log("[DreamCity] roads: " + string.Join(", ", roads));
+                    var cars = city.GetComponentsInChildren<DcCarMove>();
+                    var before = cars.Select(c => c.transform.position).ToArray();
+                    await host.Frames(60);
+                    Log("[DreamCity] cars: " + string.Join(", ", cars.Select((c, i) => before[i] + " -> " + c.transform.position)));
+                    var placed = client.Scene_SimCity.GetComponentInChildren<DcPlanEnvironment>().transform;
+                    var names = Enumerable.Range(0, placed.childCount).Select(i => placed.GetChild(i)).Where(t => t.name != "Sets").ToArray();
+                    bool inside = names.All(t => t.position.x >= 0 && t.position.x < 1000 && t.position.z >= 0 && t.position.z < 1000);
+                    Log("[DreamCity] placed: trees " + names.Count(t => t.name.StartsWith("Tree_")) + ", rocks " + names.Count(t => t.name.StartsWith("Rock_"))
+                        + ", billboards " + names.Count(t => t.name.StartsWith("Billboard")) + ", all on the ground " + inside);
+                    return true;
+                }
+                case "pan":
+                {
+                    // A right-button drag by (dx,dy) pixels, 10 pixels a frame: the camera moves over the ground.
+                    var v = arg.Split(',').Select(float.Parse).ToArray();
+                    var eye = client.Scene_SimCity.CameraController.UnityCamera.transform;
+                    var from = eye.position;
+                    var at = new Vector2(Screen.width / 2, Screen.height / 2);
+                    Input.SetMousePosition(at);
+                    await host.Frames(2);
+                    Input.SetMouseButton(1, true);
+                    await host.Frames(2);
+                    int steps = (int)Math.Ceiling(Math.Max(Math.Abs(v[0]), Math.Abs(v[1])) / 10);
+                    for (int i = 1; i <= steps; i++)
+                    {
+                        Input.SetMousePosition(at + new Vector2(v[0], v[1]) * i / steps);
+                        await host.Frames(1);
+                    }
+                    Input.SetMouseButton(1, false);
+                    await host.Frames(2);
+                    Log("[DreamCity] panned " + arg + ": camera " + from + " -> " + eye.position);
+                    return true;
+                }
+                case "zoom":
+                {
+                    // The mouse wheel turned (up > 0) for some frames: the camera's orthographic size follows.
+                    var v = arg.Split(',').Select(float.Parse).ToArray();
+                    var eye = client.Scene_SimCity.CameraController.UnityCamera;
+                    float from = eye.orthographicSize;
+                    Input.SetMouseScrollDelta(new Vector2(0, v[0]));
+                    await host.Frames((int)v[1]);
+                    Input.SetMouseScrollDelta(Vector2.zero);
+                    await host.Frames(1);
+                    Log("[DreamCity] zoomed " + arg + ": size " + from + " -> " + eye.orthographicSize);
+                    return true;
+                }
                 case "leave":
                 {
                     // The room window's leave: the room list shows again.
@@ -342,10 +397,26 @@ namespace Start
                 var tile = Child<DcFieldTile>(tiles, area + "_01");
                 tile.Setting.TileLayer = eTileLayer.Area;
                 tile.Setting.AreaType = area;
-                tile.Setting.TileType = area.ToString();
+                // The road's type is the one the mayor's road plan names ("Road1"), that of its rule tile.
+                tile.Setting.TileType = area == eTileAreaType.Road ? "Road1" : area.ToString();
                 Child<Transform>(tile, "Model");
             }
-            assets.RuleTiles = new DcFieldRuleTile[0];
+            // The road's rule tile: its models (kept under an inactive holder) picked by the road neighbours (1 up,
+            // 3 left, 4 right, 6 down), each rule turned as needed; a road with no road beside it keeps the base model.
+            var models = Child<Transform>(assets, "RoadModels");
+            models.gameObject.SetActive(false);
+            GameObject Model(string name) => Child<Transform>(models, name).gameObject;
+            DcFieldRuleTile.TilingRule Rule(string model, string neighbours) => new DcFieldRuleTile.TilingRule
+                { Comment = model, Output = Model(model), InputNeighbors = neighbours, m_RuleTransform = DcFieldRuleTile.Transform.Rotated };
+            assets.RuleTiles = new[]
+            {
+                new DcFieldRuleTile
+                {
+                    TileType = "Road1",
+                    BaseModel = Model("Road_Single"),
+                    m_TilingRules = new[] { Rule("Road_Cross", "1,3,4,6"), Rule("Road_T", "3,4,6"), Rule("Road_Corner", "1,3"), Rule("Road_Straight", "3,4"), Rule("Road_End", "4") },
+                },
+            };
             // Plan-tile previews (kept inactive), each with a collider over its tile for picking.
             for (int i = 0; i < assets.PlanTiles.Length; i++) assets.PlanTiles[i] = DcPlanTilePrefab(assets, "PlanTile_" + i);
             for (int i = 0; i < assets.RoadPlanTiles.Length; i++) assets.RoadPlanTiles[i] = DcPlanTilePrefab(assets, "RoadPlanTile_" + i);
@@ -446,6 +517,16 @@ namespace Start
             eye.transform.rotation = Quaternion.Euler(90, 0, 0);
             scene.Setting.CameraController = camera;
             scene.Setting.DreamCity = DcCity(scene);
+            // The trees, rocks and billboards placed about the city (copies of the sets' children, kept inactive).
+            var environment = Child<DcPlanEnvironment>(scene, "PlanEnvironment");
+            var sets = Child<Transform>(environment, "Sets");
+            sets.gameObject.SetActive(false);
+            environment.TreeSet = Child<Transform>(sets, "TreeSet").gameObject;
+            Child<Transform>(environment.TreeSet.transform, "Tree_01");
+            Child<Transform>(environment.TreeSet.transform, "Tree_02");
+            environment.RockSet = Child<Transform>(sets, "RockSet").gameObject;
+            Child<Transform>(environment.RockSet.transform, "Rock_01");
+            environment.Billboard = Child<Transform>(sets, "Billboard").gameObject;
             return scene;
         }
 
