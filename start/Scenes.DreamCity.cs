@@ -70,6 +70,18 @@ namespace Start
             {
                 case "login":
                     return await DcLogin(host, lobby, arg);
+                case "address":
+                {
+                    // The title's F12: the server address box shows (with the address saved last); the address typed into it.
+                    lobby.OnClickSetLoginPage();
+                    Input.SetKey(KeyCode.F12, true);
+                    await host.Frames(1);
+                    Input.SetKey(KeyCode.F12, false);
+                    await host.Frames(1);
+                    Log("[DreamCity] address box shown " + lobby.Setting.ServerIpRoot.activeSelf + ": " + lobby.Setting.InputServerIp.text);
+                    lobby.Setting.InputServerIp.text = arg;
+                    return lobby.Setting.ServerIpRoot.activeSelf;
+                }
                 case "pick":
                     lobby.OnClickSelectCharacter(int.Parse(arg));
                     lobby.OnClick_Check();

@@ -8,16 +8,17 @@ namespace Tests
     // process, the client reaching the server over TCP on 127.0.0.1.
     public class DreamCityTest
     {
-        // The title's press-to-start, the ID and password through DcVirtualContentServer, then C2FS_LoginField answered
-        // "ok": the character pick is shown.
+        // The title's press-to-start, F12's server address box (the address saved last), the ID and password through
+        // DcVirtualContentServer, then C2FS_LoginField answered "ok": the character pick is shown.
         [Fact]
         public void LoginReachesTheFieldServerAndShowsTheCharacterPick()
         {
             int port = StartProcess.FreePort();
             using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
             server.WaitFor("[DreamCityServer] ready on port " + port, 60);
-            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw");
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "address 127.0.0.1", "--step", "login mayor1,pw");
             client.WaitFor("[DreamCity] title: press to start True, login page False", 60);
+            client.WaitFor("[DreamCity] address box shown True: 127.0.0.1");
             client.WaitFor("[DreamCity] login page True, server 127.0.0.1");
             client.WaitFor("[DreamCity] logged in as mayor1: character pick shown", 30);
             server.WaitFor("C2FS_LoginField:");
