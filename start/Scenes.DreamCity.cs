@@ -352,7 +352,8 @@ namespace Start
             var area = city.Background.GetFieldTileLayer(eTileLayer.Area);
             var tiles = area.GetComponentsInChildren<DcFieldTile>().Select(t => t.AreaType + " " + t.TilePosition);
             var cars = city.GetComponentsInChildren<DcCarMove>().Length;
-            return string.Join(", ", tiles) + "; cars " + cars + "; plans " + DcPlans(client);
+            var workers = city.FieldUnitManager.GetComponentsInChildren<DcSimCharacter>().Length;
+            return string.Join(", ", tiles) + "; cars " + cars + "; plans " + DcPlans(client) + "; workers " + workers;
         }
 
         static string DcPlans(DcRoot client)

@@ -121,7 +121,7 @@ namespace Tests
 
         // The mayor plans a one-tile road; the construction worker staffs it (C2FS_MakeSimCharacter): a worker appears on
         // both clients (its owner's with authority, the other's a simulated proxy), walks to the tile and builds it
-        // (C2FS_ConstructTile), and both clients show the built road.
+        // (C2FS_ConstructTile); both clients show the built road, and the worker, with no plan tile left, is gone.
         [Fact]
         public void AStaffedWorkerWalksToThePlanAndBuildsItOnEveryClient()
         {
@@ -139,8 +139,8 @@ namespace Tests
             mayor.WaitFor("[DreamCity] workers: Worker_01 SimulatedProxy at (5, 5)", 30);
             server.WaitFor("[C2FS_MakeSimCharacter]");
             server.WaitFor("[C2FS_ConstructTile]", 30);
-            builder.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5)", 30);
-            mayor.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5)", 30);
+            builder.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5); workers 0", 30);
+            mayor.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5); workers 0", 30);
         }
             // Two players in a room; one leaves (C2FS_LeaveRoom): the room list shows again for it, and the other's refreshed
         // user list holds only itself.
