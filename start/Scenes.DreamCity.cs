@@ -57,8 +57,10 @@ namespace Start
             return client;
         }
 
-        // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "staff x,y", "workers", "built", "view", "pan dx,dy", "zoom wheel,frames", "leave", "lobby", "end", "wait seconds"): works the windows as a player would and prints what they show.
+        // One step of the player (--step "login id,password", "address ip", "pick N", "admin", "make name,map",
+        // "remove name", "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans",
+        // "construct", "staff x,y", "workers", "built", "view", "pan dx,dy", "zoom wheel,frames", "leave", "lobby", "end",
+        // "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {

@@ -178,10 +178,12 @@ namespace Tests
             mayor.WaitFor("[Network][FS2Noti_Field_EndBattle]", 30);
             builder.WaitFor("[Network][FS2Noti_Field_EndBattle]", 30);
         }
-            // The mayor plans a housing zone, then a road (an L from 5,5 to 7,7: the zone's size stays the plan size);
-        // construct all builds them. On both clients each road tile shows the model its road neighbours pick (ends,
-        // straights, the corner, turned to fit), the car drives along the road, and the trees, rocks and billboards are
-        // placed; the mayor's right-drag pans the camera over the ground and the wheel zooms it in and out.
+
+        // The mayor plans a one-tile road, a housing zone, then a road (an L from 5,5 to 7,7: the zone's size stays the
+        // plan size); construct all builds them. On both clients each road tile shows the model its road neighbours pick
+        // (ends, straights, the corner, turned to fit; the lone road its base model), a car drives along the L road, and
+        // the trees, rocks and billboards are placed; the mayor's right-drag pans the camera over the ground and the wheel
+        // zooms it in and out.
         [Fact]
         public void TheCityViewMatchesRoadsMovesCarsAndTheCamera()
         {
@@ -190,19 +192,19 @@ namespace Tests
             server.WaitFor("[DreamCityServer] ready on port " + port, 60);
             using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
                 "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
-                "--step", "plan 1,20,20", "--step", "plan 0,5,5", "--step", "wait 6", "--step", "view", "--step", "pan 100,0",
+                "--step", "plan 0,40,40", "--step", "plan 1,20,20", "--step", "plan 0,5,5", "--step", "wait 6", "--step", "view", "--step", "pan 100,0",
                 "--step", "zoom 1,1", "--step", "zoom -1,1");
             mayor.WaitFor("[DreamCity] joined City1: True", 60);
             using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
                 "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "construct", "--step", "view");
-            const string roads = "[DreamCity] roads: (5, 5) Road_End 0, (6, 5) Road_Straight 0, (7, 5) Road_Corner 0, (7, 6) Road_Straight 90, (7, 7) Road_End 90";
+            const string roads = "[DreamCity] roads: (5, 5) Road_End 0, (6, 5) Road_Straight 0, (7, 5) Road_Corner 0, (7, 6) Road_Straight 90, (7, 7) Road_End 90, (40, 40) Road_Single 0";
             builder.WaitFor(roads, 60);
             mayor.WaitFor(roads, 30);
             foreach (var client in new[] { builder, mayor })
             {
-                var cars = Regex.Match(client.WaitFor("[DreamCity] cars: ", 10), @"cars: (\(.*?\)) -> (\(.*?\))$");
-                Assert.True(cars.Success);
-                Assert.NotEqual(cars.Groups[1].Value, cars.Groups[2].Value);
+                var cars = Regex.Matches(client.WaitFor("[DreamCity] cars: ", 10), @"(\([^)]*\)) -> (\([^)]*\))");
+                Assert.Equal(2, cars.Count);
+                Assert.Contains(cars, car => car.Groups[1].Value != car.Groups[2].Value);
                 client.WaitFor("[DreamCity] placed: trees 100, rocks 100, billboards 20, all on the ground True", 10);
             }
             var pan = Regex.Match(mayor.WaitFor("[DreamCity] panned 100,0: camera (500.00, 800.00, 500.00) -> (", 20), @"-> \(([\d.]+), 800.00, 500.00\)$");
