@@ -40,6 +40,26 @@ namespace Start
             var villageWindow = McPrefab<McWindow_Village>();
             villageWindow.BaseInfo.MinimapIcon = new GameObject("MinimapIcon", typeof(RectTransform));
             villageWindow.BaseInfo.MinimapIcon.transform.SetParent(villageWindow.transform, false);
+            // Its quest menu's rows.
+            villageWindow.QuestMenu.ListViewPrefab = McPrefab<McListItem_FieldQuestMenu>().gameObject;
+
+            // The rows of the mailbox and friend window lists, and the settings window's user info lines (name, grade and
+            // class, experience, learning, correct rate), graphic quality toggles and learning bars (one per value).
+            var mailBox = McPrefab<McWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab_Mail = McPrefab<McListItem_Mail>().gameObject;
+            mailBox.ReceiveMailBox.ListViewPrefab_Item = McPrefab<McListItem_MailItem>().gameObject;
+            var friend = McPrefab<McWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = McPrefab<McListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = McPrefab<McListItem_FriendTalk>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Request = McPrefab<McListItem_FriendRequest>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = McPrefab<McListItem_FriendRecommand>().gameObject;
+            var setting = McPrefab<McWindow_GameSetting>();
+            setting.UserInfo.Infos = McChildren<UnityEngine.UI.Text>(setting, "Info", 5);
+            setting.GameSetting.GraphicOptions = McChildren<UnityEngine.UI.Toggle>(setting, "GraphicOption", 3);
+            setting.Learning.Values1 = McChildren<UnityEngine.UI.Image>(setting, "Learning", 6);
+            setting.Learning.ValueTexts1 = McChildren<UnityEngine.UI.Text>(setting, "LearningText", 6);
+            setting.Learning.Values2 = McChildren<UnityEngine.UI.Image>(setting, "CorrectRate", 6);
+            setting.Learning.ValueTexts2 = McChildren<UnityEngine.UI.Text>(setting, "CorrectRateText", 6);
 
             var client = CreateRoot<McRoot>("MetaCampus", root =>
             {
@@ -83,6 +103,7 @@ namespace Start
                 else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
                 if (options.Job == "keys") await rootKeys(host);
+                else if (options.Job == "village") await village(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -161,6 +182,12 @@ namespace Start
             return Resources.Load<GameObject>("Assets/Data/51. MetaCampus/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
         }
 
+        // count children of a window prefab, each holding a T, named name0, name1...
+        static T[] McChildren<T>(Component parent, string name, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
+        }
+
         // --job keys: in the village the player presses 6 (30 experience) and then 5 (its own death: the message box,
         // whose OK takes it back to the village).
         static async Task rootKeys(HostScript host)
@@ -177,6 +204,69 @@ namespace Start
             box.OnClick_OK();
             await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && JSingleton<JWindowManager>.Instance.IsOpends<McWindow_Village>(), 30f);
             Log("[MetaCampus] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, window McWindow_Village shown True");
+        }
+
+        // --job village: the village window shows the player's name, level, HP and experience, gold, the guard slots and
+        // the quest menu; the attack and skill buttons drive the avatar's action, the on-screen joystick pushed up runs
+        // it forward (the minimap icon follows), and the menu buttons open the other windows.
+        static async Task village(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var window = windows.FindWindow<McWindow_Village>();
+            var info = window.BaseInfo;
+            Log("[MetaCampus] village: name " + info.Name.text + ", level " + info.Level.text + ", HP " + info.HpSlider.fillAmount + ", experience " + info.ExpSlider.fillAmount
+                + ", gold " + info.Gold.text + ", diamonds " + info.Diamond.text
+                + ", guard slots " + string.Join(",", window.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
+            window.OnClick_QuestMenuOn();
+            Log("[MetaCampus] quest menu open " + window.QuestMenu.OpenRoot.activeSelf + ", no-quest message " + window.QuestMenu.NoQuestMessage.activeSelf + ": " + string.Join(", ",
+                JWindow_base.GetListItems<McListItem_FieldQuestMenu>(window.QuestMenu.ListViewRoot).Select(q => q.Title.text + (q.ProgressRoot.activeSelf ? " (in play)" : ""))));
+            window.OnClick_QuestMenuOff();
+
+            var mine = JGameNetClient.MyAvatar;
+            var controller = mine.ActionScriptPCController;
+            await host.Frames(2);
+            var from = mine.Position;
+            var minimapFrom = JUtil.GetRectTransform(info.MinimapIcon).anchoredPosition;
+            window.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            await host.Until(() => Vector3.Distance(from, mine.Position) > 0.5f, 10f);
+            Log("[MetaCampus] joystick up: " + controller.ActiveActionChart.ActionName + ", moved " + (Vector3.Distance(from, mine.Position) > 0.5f)
+                + ", minimap icon from " + minimapFrom + " up " + (JUtil.GetRectTransform(info.MinimapIcon).anchoredPosition.y > minimapFrom.y));
+            window.Command.VirtualJoystick.Release();
+            await host.Until(() => controller.ActiveActionChart.ActionName == "WAIT", 10f);
+
+            window.OnClick_Attack();
+            await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
+            Log("[MetaCampus] attack button: " + controller.ActiveActionChart.ActionName);
+            await host.Until(() => controller.ActiveActionChart.ActionName == "WAIT", 10f);
+            for (int i = 1; i <= 3; i++)
+            {
+                window.OnClick_UseSkill(i);
+                await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
+                Log("[MetaCampus] skill button " + i + ": " + controller.ActiveActionChart.ActionName);
+                await host.Until(() => controller.ActiveActionChart.ActionName == "WAIT", 10f);
+            }
+
+            window.OnClick_MenuOn();
+            Log("[MetaCampus] menu open " + info.MenuRoot.activeSelf);
+            foreach (var (button, open) in new (System.Action, System.Func<JWindow_base>)[]
+            {
+                (window.OnClick_Inventory, () => windows.FindWindow<McWindow_Inventory>()),
+                (window.OnClick_Store, () => windows.FindWindow<McWindow_Store>()),
+                (window.OnClick_Mail, () => windows.FindWindow<McWindow_MailBox>()),
+                (window.OnClick_Friend, () => windows.FindWindow<McWindow_Friend>()),
+                (window.OnClick_Mission, () => windows.FindWindow<McWindow_Mission>()),
+                (window.OnClick_Colleague, () => windows.FindWindow<McWindow_Colleague>()),
+                (window.OnClick_GameSetting, () => windows.FindWindow<McWindow_GameSetting>()),
+            })
+            {
+                button();
+                await host.Until(() => open() != null && open().IsActive, 10f);
+                await host.Frames(2);
+                Log("[MetaCampus] menu button opened " + open().name);
+                open().CloseWindow();
+                await host.Frames(1);
+            }
+            window.OnClick_MenuOff();
         }
 
         static async Task refused(HostScript host)

@@ -125,6 +125,24 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The village window shows the player's name, level, full HP, experience, gold and diamonds, empty guard slots and
+        // the quest menu; the joystick runs the avatar forward and the minimap icon follows; the attack button plays the
+        // attack and the skill buttons the skills of the fixed slots; the menu buttons open the other windows.
+        [Fact]
+        public void VillageWindowShowsThePlayerAndItsButtonsDriveTheAvatar()
+        {
+            var output = run("MetaCampus", "--job", "village", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] village: name Warrior, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
+            Assert.Contains("[MetaCampus] quest menu open True, no-quest message True: ", output);
+            Assert.Contains("[MetaCampus] joystick up: RUN, moved True, minimap icon from (125.00, 125.00) up True", output);
+            Assert.Contains("[MetaCampus] attack button: ATTACK", output);
+            for (int i = 1; i <= 3; i++)
+                Assert.Contains("[MetaCampus] skill button " + i + ": Shot0" + i, output);
+            foreach (var name in new[] { "Inventory", "Store", "MailBox", "Friend", "Mission", "Colleague", "GameSetting" })
+                Assert.Contains("[MetaCampus] menu button opened McWindow_" + name, output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
