@@ -48,6 +48,7 @@ namespace Start
             var mailBox = McPrefab<McWindow_MailBox>();
             mailBox.ReceiveMailBox.ListViewPrefab_Mail = McPrefab<McListItem_Mail>().gameObject;
             mailBox.ReceiveMailBox.ListViewPrefab_Item = McPrefab<McListItem_MailItem>().gameObject;
+            mailBox.SendMailBox.ListViewPrefab_Mail = mailBox.ReceiveMailBox.ListViewPrefab_Mail;
             var friend = McPrefab<McWindow_Friend>();
             friend.MyFriend.ListViewPrefab = McPrefab<McListItem_Friend>().gameObject;
             friend.FriendTalk.ListViewPrefab = McPrefab<McListItem_FriendTalk>().gameObject;
@@ -104,6 +105,7 @@ namespace Start
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
                 if (options.Job == "keys") await rootKeys(host);
                 else if (options.Job == "village") await village(host);
+                else if (options.Job == "mail") await mail(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -267,6 +269,65 @@ namespace Start
                 await host.Frames(1);
             }
             window.OnClick_MenuOff();
+        }
+
+        // --job mail: from the village the player opens the mailbox: the received mails are listed; it reads one, removes
+        // it (yes in the message box), lists the sent mails and reads one, writes a mail (yes) and goes to the sent tab,
+        // and removes all the received mails (yes): those holding an item stay.
+        static async Task mail(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<McWindow_MailBox>(), 10f);
+            var box = windows.FindWindow<McWindow_MailBox>();
+            System.Func<Transform, McListItem_Mail[]> rows = root => JWindow_base.GetListItems<McListItem_Mail>(root).ToArray();
+            var received = box.ReceiveMailBox.ListViewRoot_Mail;
+            await host.Until(() => rows(received).Length > 0, 10f);
+            Log("[MetaCampus] received mails: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text)));
+
+            rows(received)[1].OnClick_ListItem();
+            await host.Frames(2);
+            Log("[MetaCampus] read: title " + box.ReceiveMailBox.Title.text + ", from " + box.ReceiveMailBox.Sender.text + ", message " + box.ReceiveMailBox.Message.text
+                + ", read " + (rows(received)[1].NetData.State == eMailState.Read));
+
+            rows(received)[1].OnClick_Remove();
+            await yes(host);
+            await host.Until(() => rows(received).Length == 2, 10f);
+            Log("[MetaCampus] removed one: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text)));
+
+            box.OnTab(McWindow_MailBox.eSubWindowType.Send);
+            var sent = box.SendMailBox.ListViewRoot_Mail;
+            await host.Until(() => rows(sent).Length > 0, 10f);
+            Log("[MetaCampus] sent mails (tab shown " + box.SubWindows[1].activeSelf + "): " + string.Join(" | ", rows(sent).Select(r => r.SenderNamer.text + r.Message.text)));
+            rows(sent)[0].OnClick_ListItem();
+            Log("[MetaCampus] read sent: title " + box.SendMailBox.Title.text);
+
+            box.OnTab(McWindow_MailBox.eSubWindowType.Write);
+            box.WritePage.Message.text = "See you in the library after class";
+            box.OnClick_SendMail();
+            await yes(host);
+            await host.Until(() => box.CurrentTab == McWindow_MailBox.eSubWindowType.Send, 10f);
+            Log("[MetaCampus] wrote a mail, tab " + box.CurrentTab + (windows.IsOpends<JWindow_MessageBox>() ? ", " + windows.FindWindow<JWindow_MessageBox>().MessageText.text : ""));
+
+            // (The tab's rows are made again once the mails are fetched.)
+            box.OnTab(McWindow_MailBox.eSubWindowType.Receive);
+            await host.Frames(5);
+            await host.Until(() => rows(received).Length > 0, 10f);
+            box.OnClick_RemoveAllMails();
+            Log("[MetaCampus] remove all asked " + box.ReceiveMailBox.RemoveMessageBox.activeSelf);
+            box.OnClick_RemoveAllMessageBox_Yes();
+            await host.Frames(5);
+            await host.Until(() => rows(received).Length > 0, 10f);
+            Log("[MetaCampus] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
+        }
+
+        static async Task yes(HostScript host)
+        {
+            await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] asked: " + box.MessageText.text);
+            box.OnClick_Yes();
+            await host.Frames(1);
         }
 
         static async Task refused(HostScript host)

@@ -143,6 +143,24 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The mailbox lists the received mails; one is read (marked read) and removed after its question; the sent tab lists
+        // the player's sent mail (it listed nothing before); a written mail is sent after its question and the sent tab
+        // shows; removing all keeps only the mail that holds an item.
+        [Fact]
+        public void MailboxListsReadsRemovesAndSendsMail()
+        {
+            var output = run("MetaCampus", "--job", "mail", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
+            Assert.Contains("[MetaCampus] read: title Title, from TestUser2, message 헬로우~, read True", output);
+            Assert.Contains("[MetaCampus] asked: 선택한 메일을 삭제 하시겠습니까?\n[MetaCampus] removed one: TestUser1: 안녕~ | TestUser3: 아이템~", output);
+            Assert.Contains("[MetaCampus] sent mails (tab shown True): test1: 안녕~", output);
+            Assert.Contains("[MetaCampus] read sent: title Title", output);
+            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail, tab Send\n", output);
+            Assert.Contains("[MetaCampus] remove all asked True", output);
+            Assert.Contains("[MetaCampus] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()

@@ -43,6 +43,9 @@ namespace Zensator.Game.MetaCampus
         [System.Serializable]
         public class NSendMailBox
         {
+            public Transform    ListViewRoot_Mail;
+            public GameObject   ListViewPrefab_Mail;
+
             public Text Title;
             public Text Receiver;
             public Text SendDate;
@@ -240,14 +243,13 @@ namespace Zensator.Game.MetaCampus
             }            
         }
 
-        /// <summary>
-        /// The query is built but never enumerated, so the send list is not rebuilt here.
-        /// </summary>
         public async void RefreshSendMailBox()
         {
             long senderID = JNetDataCenter.ClientInstance.UserID;
             var receiveMails    = JNetDataCenter.ClientInstance.NetMails
                 .Where(m => m.SenderUserID == senderID);
+
+            await RefreshMailBoxs(receiveMails, false, SendMailBox.ListViewRoot_Mail, SendMailBox.ListViewPrefab_Mail);
         }
 
         public void ResetSendMailBox()
