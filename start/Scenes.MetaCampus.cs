@@ -18,12 +18,15 @@ namespace Start
         // offers the saved login); the player then logs in (see below) and enters the village.
         static Component MetaCampus(StartOptions options)
         {
-            SceneContents.Create().Add(DfBase.SceneName_Village, () =>
+            var contents = SceneContents.Create();
+            contents.Add(DfBase.SceneName_Village, () =>
             {
                 var village = FieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
                 return village.gameObject;
             });
+            // A battle field (not a village: its field window is the battle window).
+            contents.Add(McBattleField, () => FieldSceneObjects(McBattleField).gameObject);
             var login = McPrefab<McWindow_LobbyLogin>();
             for (int n = 0; n < login.Subwindows.Length; n++)
                 login.Subwindows[n] = Child<Transform>(login, ((McWindow_LobbyLogin.eSubWindow)n).ToString()).gameObject;
@@ -84,12 +87,15 @@ namespace Start
             // The client's user with its game instance (the net data center the lobby asks whether the user is logged in,
             // and that sign-up fills) before any login.
             client.MyUser = client.NewUser((JNetData_User)null);
-            CreateRoot<JScene_Lobby>("MetaCampusLobby", scene =>
+            // The lobby (also the MetaCampusLobby scene the battle field returns to).
+            System.Func<GameObject> lobbyScene = () => CreateRoot<JScene_Lobby>("MetaCampusLobby", scene =>
             {
                 scene.Setting.WindowLoginPrefab = login.gameObject;
                 scene.Setting.WindowLobbyPrefab = lobbyMain.gameObject;
                 scene.Setting.AvatarRoot = new GameObject("AvatarRoot");
-            });
+            }).gameObject;
+            contents.Add("MetaCampusLobby", lobbyScene);
+            lobbyScene();
             var player = Host(async host =>
             {
                 await host.Until(() => JSingleton<JWindowManager>.Instance.FindWindow<McWindow_LobbyLogin>() != null, 10f);
@@ -106,6 +112,7 @@ namespace Start
                 if (options.Job == "keys") await rootKeys(host);
                 else if (options.Job == "village") await village(host);
                 else if (options.Job == "mail") await mail(host);
+                else if (options.Job == "battle") await battle(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -319,6 +326,39 @@ namespace Start
             await host.Frames(5);
             await host.Until(() => rows(received).Length > 0, 10f);
             Log("[MetaCampus] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
+        }
+
+        const string McBattleField = "MetaCampusBattleField";
+
+        // --job battle: from the village the player enters the battle field: its window shows the HP of the player (its
+        // guards' bars stay as they are when it has none); the attack, skill and quick-slot buttons act; return (yes)
+        // goes back to MetaCampus's lobby, whose lobby window opens.
+        static async Task battle(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            await JGameNetClient.EnterFieldAsync(JNetDataCenter.ClientInstance.NetMyAvatarDetail, McBattleField);
+            await host.Until(() => windows.IsOpends<McWindow_BattleField>() && JGameNetClient.MyAvatar != null, 30f);
+            var window = windows.FindWindow<McWindow_BattleField>();
+            await host.Frames(2);
+            Log("[MetaCampus] battle field " + JFieldScene.ClientInstance.Name + ", village window shown " + windows.IsOpends<McWindow_Village>()
+                + ", bars: " + string.Join(", ", window.AvatarInfos.Select(i => i.Name.text + " " + i.HealthBar.fillAmount)));
+
+            var controller = JGameNetClient.MyAvatar.ActionScriptPCController;
+            window.OnClick_Attack();
+            await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
+            Log("[MetaCampus] battle attack button: " + controller.ActiveActionChart.ActionName);
+            await host.Until(() => controller.ActiveActionChart.ActionName == "WAIT", 10f);
+            window.OnClick_UseSkill(2);
+            await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
+            Log("[MetaCampus] battle skill button 2: " + controller.ActiveActionChart.ActionName);
+            await host.Until(() => controller.ActiveActionChart.ActionName == "WAIT", 10f);
+            window.OnClick_QuickSlot(0);
+            await host.Frames(2);
+
+            window.OnClick_ToLobby();
+            await yes(host);
+            await host.Until(() => windows.IsOpends<McWindow_LobbyMain>(), 30f);
+            Log("[MetaCampus] returned to " + JScene_Lobby.ClientInstance.name + ", window McWindow_LobbyMain shown True");
         }
 
         static async Task yes(HostScript host)

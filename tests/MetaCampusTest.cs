@@ -161,6 +161,21 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The battle field (a field that is not a village) opens the battle window with the player's HP bar; its attack
+        // and skill buttons act; return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
+        // empty scene here), whose lobby window opens (the lobby is there for its avatar creation as it opens).
+        [Fact]
+        public void BattleFieldWindowActsAndReturnsToTheLobby()
+        {
+            var output = run("MetaCampus", "--job", "battle", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Warrior 1, ", output);
+            Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
+            Assert.Contains("[MetaCampus] battle skill button 2: Shot02", output);
+            Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
+            Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()

@@ -30,10 +30,10 @@ namespace Zensator.Game
         public override void Awake()
         {
             base.Awake();
-            // Started without awaiting, so ClientInstance is set before the window finishes
-            // opening.
-            openLobbyWindows().WrapErrors();
+            // Set first: a window already loaded opens at once, and the lobby window's avatar
+            // creation asks for ClientInstance as it opens.
             ClientInstance = this;
+            openLobbyWindows().WrapErrors();
         }
 
         public override void OnDestroy()

@@ -61,7 +61,7 @@ namespace Zensator.Game.MetaCampus
                 }
                 // The lobby scene name is passed as a literal and must match a scene the root can
                 // load.
-                McRoot.Instance.ChangeToLobbyScene("DinoAdventureLobby").WrapErrors();
+                McRoot.Instance.ChangeToLobbyScene("MetaCampusLobby").WrapErrors();
             });
         }
 
