@@ -113,6 +113,7 @@ namespace Start
                 else if (options.Job == "village") await village(host);
                 else if (options.Job == "mail") await mail(host);
                 else if (options.Job == "battle") await battle(host);
+                else if (options.Job == "settings") await settings(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -326,6 +327,37 @@ namespace Start
             await host.Frames(5);
             await host.Until(() => rows(received).Length > 0, 10f);
             Log("[MetaCampus] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
+        }
+
+        // --job settings: from the village the player opens the settings window: the user info tab shows the avatar's
+        // name, grade and class, experience, learning and correct rate; on the game settings tab it turns the music down,
+        // the vibration on and picks the third graphic quality, and applies them; the learning tab shows its bars.
+        static async Task settings(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_GameSetting();
+            await host.Until(() => windows.IsOpends<McWindow_GameSetting>(), 10f);
+            var window = windows.FindWindow<McWindow_GameSetting>();
+            Log("[MetaCampus] settings: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ", info " + string.Join(" / ", window.UserInfo.Infos.Select(t => t.text))
+                + ", experience bar " + window.UserInfo.ExpBar.fillAmount);
+
+            window.OnTab_GameSetting(true);
+            var setting = JNetDataCenter.ClientInstance.NetGameSetting;
+            Log("[MetaCampus] game settings tab shown " + window.TabRoots[1].activeSelf + ": music " + window.GameSetting.BGMSlider.value + ", effects " + window.GameSetting.EffectSlider.value
+                + ", vibration " + window.GameSetting.Vibration.isOn + ", quality " + setting.GraphicQuality + " toggled " + window.GameSetting.GraphicOptions[setting.GraphicQuality].isOn);
+            window.GameSetting.BGMSlider.value = 0.25f;
+            window.GameSetting.Vibration.isOn = true;
+            window.GameSetting.GraphicOptions[setting.GraphicQuality].isOn = false;
+            window.GameSetting.GraphicOptions[2].isOn = true;
+            window.ApplyGameSetting();
+            Log("[MetaCampus] applied: music " + setting.BgmVolumn + ", effects " + setting.EffectVolumn + ", vibration " + setting.UsingVibration + ", quality " + setting.GraphicQuality);
+
+            window.OnTab(McWindow_GameSetting.eTab.Learning);
+            Log("[MetaCampus] learning tab shown " + window.TabRoots[2].activeSelf + ": " + string.Join(" ", window.Learning.ValueTexts1.Select(t => t.text))
+                + " | " + string.Join(" ", window.Learning.ValueTexts2.Select(t => t.text)));
+            window.OnClick_Close();
+            await host.Frames(1);
+            Log("[MetaCampus] settings closed, shown " + windows.IsOpends<McWindow_GameSetting>());
         }
 
         const string McBattleField = "MetaCampusBattleField";

@@ -176,6 +176,21 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The settings window opens on the user info tab (name, grade and class, experience, learning, correct rate); the
+        // game settings tab shows the player's settings and applies what the player changes; the learning tab shows the
+        // learning values and correct rates.
+        [Fact]
+        public void SettingsWindowShowsTheUserAndAppliesTheSettings()
+        {
+            var output = run("MetaCampus", "--job", "settings", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Warrior / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
+            Assert.Contains("[MetaCampus] game settings tab shown True: music 0, effects 0, vibration False, quality 0 toggled True", output);
+            Assert.Contains("[MetaCampus] applied: music 0.25, effects 0, vibration True, quality 2", output);
+            Assert.Contains("[MetaCampus] learning tab shown True: 0/100 0/100 0/100 0/100 0/100 0/100 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
+            Assert.Contains("[MetaCampus] settings closed, shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
