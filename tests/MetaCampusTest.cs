@@ -125,6 +125,72 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The village window shows the player's name, level, full HP, experience, gold and diamonds, empty guard slots and
+        // the quest menu; the joystick runs the avatar forward and the minimap icon follows; the attack button plays the
+        // attack and the skill buttons the skills of the fixed slots; the menu buttons open the other windows.
+        [Fact]
+        public void VillageWindowShowsThePlayerAndItsButtonsDriveTheAvatar()
+        {
+            var output = run("MetaCampus", "--job", "village", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] village: name Warrior, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
+            Assert.Contains("[MetaCampus] quest menu open True, no-quest message True: ", output);
+            Assert.Contains("[MetaCampus] joystick up: RUN, moved True, minimap icon from (125.00, 125.00) up True", output);
+            Assert.Contains("[MetaCampus] attack button: ATTACK", output);
+            for (int i = 1; i <= 3; i++)
+                Assert.Contains("[MetaCampus] skill button " + i + ": Shot0" + i, output);
+            foreach (var name in new[] { "Inventory", "Store", "MailBox", "Friend", "Mission", "Colleague", "GameSetting" })
+                Assert.Contains("[MetaCampus] menu button opened McWindow_" + name, output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The mailbox lists the received mails; one is read (marked read) and removed after its question; the sent tab lists
+        // the player's sent mail (it listed nothing before); a written mail is sent after its question and the sent tab
+        // shows; removing all keeps only the mail that holds an item.
+        [Fact]
+        public void MailboxListsReadsRemovesAndSendsMail()
+        {
+            var output = run("MetaCampus", "--job", "mail", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
+            Assert.Contains("[MetaCampus] read: title Title, from TestUser2, message 헬로우~, read True", output);
+            Assert.Contains("[MetaCampus] asked: 선택한 메일을 삭제 하시겠습니까?\n[MetaCampus] removed one: TestUser1: 안녕~ | TestUser3: 아이템~", output);
+            Assert.Contains("[MetaCampus] sent mails (tab shown True): test1: 안녕~", output);
+            Assert.Contains("[MetaCampus] read sent: title Title", output);
+            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail, tab Send\n", output);
+            Assert.Contains("[MetaCampus] remove all asked True", output);
+            Assert.Contains("[MetaCampus] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The battle field (a field that is not a village) opens the battle window with the player's HP bar; its attack
+        // and skill buttons act; return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
+        // empty scene here), whose lobby window opens (the lobby is there for its avatar creation as it opens).
+        [Fact]
+        public void BattleFieldWindowActsAndReturnsToTheLobby()
+        {
+            var output = run("MetaCampus", "--job", "battle", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Warrior 1, ", output);
+            Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
+            Assert.Contains("[MetaCampus] battle skill button 2: Shot02", output);
+            Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
+            Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The settings window opens on the user info tab (name, grade and class, experience, learning, correct rate); the
+        // game settings tab shows the player's settings and applies what the player changes; the learning tab shows the
+        // learning values and correct rates.
+        [Fact]
+        public void SettingsWindowShowsTheUserAndAppliesTheSettings()
+        {
+            var output = run("MetaCampus", "--job", "settings", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Warrior / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
+            Assert.Contains("[MetaCampus] game settings tab shown True: music 0, effects 0, vibration False, quality 0 toggled True", output);
+            Assert.Contains("[MetaCampus] applied: music 0.25, effects 0, vibration True, quality 2", output);
+            Assert.Contains("[MetaCampus] learning tab shown True: 0/100 0/100 0/100 0/100 0/100 0/100 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
+            Assert.Contains("[MetaCampus] settings closed, shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
