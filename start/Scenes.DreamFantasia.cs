@@ -1,5 +1,6 @@
 // Scenes of the game DreamFantasia: its client (DfRoot) and its field server (DffsServerRoot) (see Scenes.cs).
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using Zensator;
@@ -54,7 +55,9 @@ namespace Start
                 Log("[DreamFantasia] window open: " + login.GetType().Name + " (saved id \"" + login.LoginSetting.Input_LoginID.text + "\")");
                 if (options.SignUp != null)
                 {
-                    await dfSignUpAndCreateAvatar(host, login, options.SignUp);
+                    // The village job plays Demiman (the second avatar), whose action script runs, attacks and casts.
+                    if (!await dfSignUpAndCreateAvatar(host, login, options.SignUp, options.Job == "village" ? 1 : 0)) return;
+                    if (options.Job == "village") await dfVillage(host);
                     return;
                 }
                 if (options.Login == null) return;
@@ -74,7 +77,7 @@ namespace Start
             return client;
         }
 
-        static async Task dfSignUpAndCreateAvatar(HostScript host, DfWindow_LobbyLogin login, string signUp)
+        static async Task<bool> dfSignUpAndCreateAvatar(HostScript host, DfWindow_LobbyLogin login, string signUp, int avatar)
         {
             var fields = signUp.Split(',');
             var form = login.SignUpSetting;
@@ -85,19 +88,80 @@ namespace Start
 
             var windows = JSingleton<JWindowManager>.Instance;
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>() || windows.IsOpends<DfWindow_AvatarCreation>(), 60f);
-            if (!windows.IsOpends<DfWindow_AvatarCreation>()) return;
+            if (!windows.IsOpends<DfWindow_AvatarCreation>()) return false;
             Log("[DreamFantasia] signed up: " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", guards " + JNetDataCenter.ClientInstance.NetGuardAvatars.Count);
 
             var creation = windows.FindWindow<DfWindow_AvatarCreation>();
-            // The player picks the first avatar (Elvin) and waits for its preview.
-            creation.OnClick_SelectAvatar(0);
+            // The player waits for the first avatar's preview (Elvin, which the window shows on opening), picks the avatar
+            // (0 Elvin, 1 Demiman) and waits for its preview.
             await host.Until(() => !creation.Setting.LoadingRoot.activeSelf, 60f);
+            creation.OnClick_SelectAvatar(avatar);
+            await host.Until(() => !creation.Setting.LoadingRoot.activeSelf && JScene_Lobby.ClientInstance.LobbyAvatar?.AvatarKey == DfBase.ToAvatarKey(eAvatarType.Elvin + avatar), 60f);
             Log("[DreamFantasia] avatar creation: preview " + JScene_Lobby.ClientInstance.LobbyAvatar?.AvatarKey);
             creation.Setting.Name.text = fields[4];
             creation.OnClick_CreateAvatar();
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>() || windows.IsOpends<DfWindow_Village>(), 60f);
-            if (!windows.IsOpends<DfWindow_Village>()) return;
+            if (!windows.IsOpends<DfWindow_Village>()) return false;
             Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(JGameNetClient.MyAvatar));
+            return true;
+        }
+
+        // --job village: the village window shows the player's name, level, HP and experience, gold, guard slots and
+        // quest menu; its attack and skill buttons and its on-screen stick drive the avatar (its action-script chart and
+        // position), and its menu buttons open the other windows.
+        static async Task dfVillage(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<DfWindow_Village>();
+            var info = village.BaseInfo;
+            Log("[DreamFantasia] village window: name " + info.Name.text + ", level " + info.Level.text + ", HP " + info.HpSlider.fillAmount
+                + ", exp " + info.ExpSlider.fillAmount + ", gold " + info.Gold.text
+                + ", guard slots " + string.Join("/", village.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
+            village.OnClick_QuestMenuOn();
+            Log("[DreamFantasia] quest menu open " + village.QuestMenu.OpenRoot.activeSelf + ", rows " + village.QuestMenu.ListViewRoot.childCount
+                + ", no-quest message " + village.QuestMenu.NoQuestMessage.activeSelf);
+
+            var mine = JGameNetClient.MyAvatar;
+            string chart() => mine.ActionScriptController.ActiveActionChart?.ActionName;
+            async Task press(string button, Action click)
+            {
+                click();
+                await host.Until(() => chart() != "WAIT", 10f);
+                Log("[DreamFantasia] " + button + ": " + chart());
+                await host.Until(() => chart() == "WAIT", 10f);
+            }
+            await press("attack button", village.OnClick_Attack);
+            await press("skill button 1", () => village.OnClick_UseSkill(1));
+
+            var stick = village.Command.VirtualJoystick;
+            var from = mine.Position;
+            stick.Move(new Vector2(0f, 1f));
+            float end = Time.time + 1f;
+            await host.Until(() => Time.time >= end, 10f);
+            Log("[DreamFantasia] stick up: " + chart() + ", moved " + Vector3.Distance(from, mine.Position).ToString("F1"));
+            stick.Release();
+            await host.Until(() => chart() == "WAIT", 10f);
+            Log("[DreamFantasia] stick let go: " + chart());
+
+            await dfMenu<DfWindow_Inventory>(host, "inventory", village.OnClick_Inventory);
+            await dfMenu<DfWindow_Store>(host, "store", village.OnClick_Store);
+            await dfMenu<DfWindow_MailBox>(host, "mail", village.OnClick_Mail);
+            await dfMenu<DfWindow_Friend>(host, "friends", village.OnClick_Friend);
+            await dfMenu<DfWindow_GameSetting>(host, "settings", village.OnClick_GameSetting);
+            await dfMenu<DfWindow_Colleague>(host, "colleagues", village.OnClick_Colleague);
+            await dfMenu<DfWindow_Guild>(host, "guild", village.OnClick_Guild);
+            await dfMenu<DfWindow_Mission>(host, "missions", village.OnClick_Mission);
+        }
+
+        // A village menu button: the window it opens, which the player closes again.
+        static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            click();
+            await host.Until(() => windows.IsOpends<T>(), 10f);
+            Log("[DreamFantasia] menu " + button + ": " + typeof(T).Name + " shown");
+            windows.CloseWindow<T>();
+            await host.Frames(1);
         }
 
         // DfRoot's lobby: JScene_Lobby with the login and lobby windows it opens and the avatar root.

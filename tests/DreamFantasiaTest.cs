@@ -140,6 +140,23 @@ namespace Tests
             Assert.Null(JNetDataCenter.ClientInstance.NetUser);
         }
 
+        // The village window shows the player's name, level, full HP, experience, gold, its empty guard slots and its
+        // quest menu; the attack and skill buttons play the avatar's ATTACK and SKILL1, the on-screen stick pushed up runs
+        // it forward and letting go stops it; the menu buttons open the other windows.
+        [Fact]
+        public void VillageWindowShowsThePlayerAndDrivesTheAvatar()
+        {
+            using var run = DreamFantasiaTest.run("--signup", "Dream School,4,2,Mina,mina,pw,pw", "--job", "village");
+            Assert.Contains("[DreamFantasia] village window: name mina, level 1, HP 1, exp 0, gold 0, guard slots -/-", run.Output);
+            Assert.Contains("[DreamFantasia] quest menu open True, rows 0, no-quest message True", run.Output);
+            Assert.True(run.Output.Contains("[DreamFantasia] attack button: ATTACK") && run.Output.Contains("[DreamFantasia] skill button 1: SKILL1"), run.Output);
+            Assert.True(System.Text.RegularExpressions.Regex.IsMatch(run.Output, @"\[DreamFantasia\] stick up: RUN, moved [1-9]"), run.Output);
+            Assert.Contains("[DreamFantasia] stick let go: WAIT", run.Output);
+            foreach (var window in new[] { "inventory: DfWindow_Inventory", "store: DfWindow_Store", "mail: DfWindow_MailBox", "friends: DfWindow_Friend",
+                "settings: DfWindow_GameSetting", "colleagues: DfWindow_Colleague", "guild: DfWindow_Guild", "missions: DfWindow_Mission" })
+                Assert.Contains("[DreamFantasia] menu " + window + " shown", run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()
