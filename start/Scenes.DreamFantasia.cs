@@ -18,15 +18,26 @@ namespace Start
         // game mode and start position. With --login id:password the player types them into the login window and logs in; with
         // --signup school,grade,class,name,id,password,password2 it signs up instead and creates its avatar (named as its
         // id) in the creation window the lobby window opens.
+        const string DfBattleFieldScene = "DreamFantasiaBattleField";
+        const string DfLobbyScene = "DreamFantasiaLobby";
+
         static Component DreamFantasia(StartOptions options)
         {
             var contents = SceneContents.Create();
             contents.Add(DfBase.SceneName_Village, () =>
             {
-                var village = FieldSceneObjects(DfBase.SceneName_Village);
+                var village = dfFieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // The portal to the battle field, 8 units ahead of the start position (a box the player's avatar walks into).
+                var portal = Child<JFieldZoneTrigger_Portal>(village, "PortalToBattleField");
+                portal.FieldName = DfBattleFieldScene;
+                portal.transform.localPosition = new Vector3(0f, 0f, 8f);
+                portal.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 2f);
                 return village.gameObject;
             });
+            contents.Add(DfBattleFieldScene, () => dfFieldSceneObjects(DfBattleFieldScene).gameObject);
+            // The lobby's scene, which the battle field window's return loads.
+            contents.Add(DfLobbyScene, () => DfLobbySceneObjects().gameObject);
 
             var client = CreateRoot<DfRoot>("DfRoot", root =>
             {
@@ -48,6 +59,7 @@ namespace Start
             });
             new GameObject("GameInstance").AddComponent<JGameInstance>();
             DfLobbySceneObjects();
+            DfWindowPrefabs();
             var host = Host(async host =>
             {
                 await host.Until(() => JScene_Lobby.ClientInstance != null && JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_LobbyLogin>(), 60f);
@@ -56,8 +68,9 @@ namespace Start
                 if (options.SignUp != null)
                 {
                     // The village job plays Demiman (the second avatar), whose action script runs, attacks and casts.
-                    if (!await dfSignUpAndCreateAvatar(host, login, options.SignUp, options.Job == "village" ? 1 : 0)) return;
+                    if (!await dfSignUpAndCreateAvatar(host, login, options.SignUp, options.Job == "village" || options.Job == "battle" ? 1 : 0)) return;
                     if (options.Job == "village") await dfVillage(host);
+                    else if (options.Job == "battle") await dfBattleField(host);
                     return;
                 }
                 if (options.Login == null) return;
@@ -72,6 +85,7 @@ namespace Start
                 await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_Village>(), 60f);
                 var mine = JGameNetClient.MyAvatar;
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
+                if (options.Job == "inventory") await dfInventory(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
@@ -153,6 +167,93 @@ namespace Start
             await dfMenu<DfWindow_Mission>(host, "missions", village.OnClick_Mission);
         }
 
+        // --job battle: the player runs through the village's portal into the battle field, whose window shows the HP
+        // of the player and its guards; its attack, skill and quick-slot buttons; its return (yes in the message box) goes
+        // back to the game's lobby.
+        static async Task dfBattleField(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var stick = JSingleton<JWindowManager>.Instance.FindWindow<DfWindow_Village>().Command.VirtualJoystick;
+            stick.Move(new Vector2(0f, 1f));
+            await host.Until(() => windows.IsOpends<DfWindow_BattleField>() && JGameNetClient.MyAvatar != null, 30f);
+            stick.Release();
+            var battle = windows.FindWindow<DfWindow_BattleField>();
+            await host.Frames(2);
+            var mine = JGameNetClient.MyAvatar;
+            Log("[DreamFantasia] battle field: " + JFieldScene.ClientInstance.Name + ", village window shown " + windows.IsOpends<DfWindow_Village>()
+                + ", me " + battle.AvatarInfos[0].Name.text + " HP " + battle.AvatarInfos[0].HealthBar.fillAmount
+                + ", guards " + string.Join("/", JGameInstance.ClientInstance.MyGuards.Select(g => g == null ? "-" : g.NetData.Name)));
+
+            string chart() => mine.ActionScriptController.ActiveActionChart?.ActionName;
+            foreach (var (button, click) in new (string, Action)[] { ("attack", battle.OnClick_Attack), ("skill 1", () => battle.OnClick_UseSkill(1)) })
+            {
+                await host.Until(() => chart() == "WAIT", 10f);
+                click();
+                await host.Until(() => chart() != "WAIT", 10f);
+                Log("[DreamFantasia] battle " + button + " button: " + chart());
+            }
+            battle.OnClick_QuickSlot(0);
+            Log("[DreamFantasia] battle quick slot 0: " + (JNetDataCenter.ClientInstance.NetMyAvatarDetail.QuickSlots?[0]?.SlotElement == null ? "empty" : "used"));
+
+            battle.OnClick_ToLobby();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DreamFantasia] return: " + box.MessageText.text);
+            var lobby = JScene_Lobby.ClientInstance;
+            box.OnClick_Yes();
+            await host.Until(() => JScene_Lobby.ClientInstance != lobby && JScene_Lobby.ClientInstance != null, 30f);
+            await host.Frames(2);
+            Log("[DreamFantasia] back in " + DfLobbyScene + " (loaded " + (UnityEngine.SceneManagement.SceneManager.GetSceneByName(DfLobbyScene).name == DfLobbyScene) + "), lobby window shown " + windows.IsOpends<DfWindow_LobbyMain>()
+                + ", my avatar in a field " + (JGameNetClient.MyAvatar != null));
+        }
+
+        // --job inventory (logged in as the virtual server's test1): the village's inventory button opens the inventory
+        // on its weapon tab; the equipment tab lists the weapons in storage (the bow); the bow is equipped on the preview and
+        // on the player's avatar (the sword goes to the storage's list), then the sword again.
+        static async Task dfInventory(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<DfWindow_Inventory>() && windows.FindWindow<DfWindow_Inventory>().InvenAvatar != null, 30f);
+            var inventory = windows.FindWindow<DfWindow_Inventory>();
+            string weapons()
+            {
+                var mine = JGameClientInstance.MyAvatarItemInventory.CurrentWeapon;
+                var preview = inventory.InvenAvatar.ItemInventory.CurrentWeapon;
+                return "my avatar's weapon " + (mine == null ? "none" : mine.name) + ", preview's " + (preview == null ? "none" : preview.name);
+            }
+            Log("[DreamFantasia] inventory: tab " + inventory.CurrentTab + " (weapon info shown " + inventory.WeaponInfo.Root.activeSelf + "), gold " + inventory.BaseInfo.Gold.text + ", " + weapons());
+
+            DfListItem_InvenItem[] rows() => inventory.StorageEquipItem.ListViewRoot.GetComponentsInChildren<DfListItem_InvenItem>();
+            inventory.OnTab_EquipItem(true);
+            await host.Frames(2);
+            Log("[DreamFantasia] inventory tab " + inventory.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.ItemName.text)));
+
+            var bow = rows().First(r => r.NetData.ItemKey == 100051);
+            bow.OnClick_Equip();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.CurrentWeapon?.name == "TrainingBow", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] equip the bow: " + weapons());
+            Log("[DreamFantasia] inventory tab " + inventory.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.ItemName.text)));
+            rows().First(r => r.NetData.ItemKey == 100061).OnClick_Equip();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.CurrentWeapon?.name == "TrainingSword", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] equip the sword again: " + weapons() + "; tab " + inventory.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.ItemName.text)));
+
+            // The weapon's reinforcement: its popup, then the item quiz; a right answer reinforces the weapon.
+            inventory.OnClick_OpenWeaponReinforcePopup();
+            var popup = inventory.WeaponEvolutionPopup;
+            await host.Until(() => popup.Root.activeSelf, 10f);
+            Log("[DreamFantasia] reinforce popup: " + popup.NextItemDesc.text + ", " + popup.EvolutionButtonText.text);
+            inventory.OnClick_OpenReinforceQuiz();
+            await host.Until(() => windows.IsOpends<DfWindow_ItemQuiz>() && windows.FindWindow<DfWindow_ItemQuiz>().Setting.Question.text != "", 10f);
+            var quiz = windows.FindWindow<DfWindow_ItemQuiz>();
+            Log("[DreamFantasia] item quiz: " + quiz.Setting.Question.text + " [" + string.Join(" | ", quiz.Setting.Views.Select(v => v.text)) + "]");
+            quiz.OnClick_Answer(0);
+            await host.Until(() => quiz.ResultSetting.Root.activeSelf || windows.IsOpends<JWindow_MessageBox>(), 10f);
+            Log("[DreamFantasia] item quiz answered: right " + quiz.Setting.CorrectPopup.activeSelf + ", success popup " + quiz.ResultSetting.Root.activeSelf);
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -162,6 +263,48 @@ namespace Start
             Log("[DreamFantasia] menu " + button + ": " + typeof(T).Name + " shown");
             windows.CloseWindow<T>();
             await host.Frames(1);
+        }
+
+        // A field's scene with its ground (on the terrain layer, its top at 0) that the avatars stand and run on; they
+        // start 1 above it (their body capsule is centred on them).
+        static JInstanceFieldScene dfFieldSceneObjects(string name)
+        {
+            var field = FieldSceneObjects(name);
+            var ground = Child<BoxCollider>(field, "Ground");
+            ground.gameObject.layer = (int)eGameObjectLayer.CCG_TERRAIN;
+            ground.size = new Vector3(100f, 1f, 100f);
+            ground.center = new Vector3(0f, -0.5f, 0f);
+            field.AppMode.Setting.StartPosition.localPosition = new Vector3(0f, 1f, 0f);
+            return field;
+        }
+
+        // The window prefab JWindowManager loads (under the root's GuiPath).
+        static T DfWindowPrefab<T>() where T : JWindow_base
+        {
+            return Resources.Load<GameObject>(JWindow_base.GuiPath.TrimEnd('/') + "/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        // The blank objects an array of a prefab holds (as many as its inspector lists), under the prefab's object.
+        static GameObject[] DfChildren(Component prefab, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Child<Transform>(prefab, name + i).gameObject).ToArray();
+        }
+
+        // What the windows' prefabs point at in the inspector: the list rows' prefabs (each a prefab of its row class)
+        // and the objects their arrays hold (tab roots, row buttons).
+        static void DfWindowPrefabs()
+        {
+            DfWindowPrefab<DfWindow_Village>().QuestMenu.ListViewPrefab = Prefab<DfListItem_FieldQuestMenu>().gameObject;
+
+            var invenItem = Prefab<DfListItem_InvenItem>();
+            if (invenItem.EquipTabButtons == null || invenItem.EquipTabButtons.Length == 0)
+            {
+                invenItem.EquipTabButtons = DfChildren(invenItem, "EquipTabButton", 3);
+                invenItem.CostumeTabButtons = DfChildren(invenItem, "CostumeTabButton", 3);
+            }
+            var inventory = DfWindowPrefab<DfWindow_Inventory>();
+            inventory.StorageEquipItem.ListViewPrefab = invenItem.gameObject;
+            inventory.StorageConsumeItem.ListViewPrefab = invenItem.gameObject;
         }
 
         // DfRoot's lobby: JScene_Lobby with the login and lobby windows it opens and the avatar root.

@@ -157,6 +157,39 @@ namespace Tests
                 Assert.Contains("[DreamFantasia] menu " + window + " shown", run.Output);
         }
 
+        // Running through the village's portal enters the battle field with its window (the player's name and HP); its
+        // attack and skill buttons play the avatar's ATTACK and SKILL1, an empty quick slot does nothing, and its return
+        // (yes) loads the game's own lobby, whose lobby window opens.
+        [Fact]
+        public void BattleFieldWindowFightsAndReturnsToTheLobby()
+        {
+            using var run = DreamFantasiaTest.run("--signup", "Dream School,4,2,Mina,mina,pw,pw", "--job", "battle");
+            Assert.True(run.Output.Contains("[DreamFantasia] battle field: DreamFantasiaBattleField, village window shown False, me mina HP 1, guards -/-"), run.Output);
+            Assert.Contains("[DreamFantasia] battle attack button: ATTACK", run.Output);
+            Assert.Contains("[DreamFantasia] battle skill 1 button: SKILL1", run.Output);
+            Assert.Contains("[DreamFantasia] battle quick slot 0: empty", run.Output);
+            Assert.Contains("[DreamFantasia] return: 마을로 복귀합니다", run.Output);
+            Assert.True(run.Output.Contains("[DreamFantasia] back in DreamFantasiaLobby (loaded True), lobby window shown True, my avatar in a field False"), run.Output);
+        }
+
+        // The inventory opens on its weapon tab; its equipment tab lists the weapon in storage, which is equipped on the
+        // preview and on the player's avatar (the one it replaces goes to the list); the weapon's reinforce popup opens
+        // the item quiz, whose right answer reinforces it (the success popup).
+        [Fact]
+        public void InventoryEquipsAWeaponAndReinforcesItThroughTheItemQuiz()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "inventory");
+            Assert.True(run.Output.Contains("[DreamFantasia] inventory: tab Weapon (weapon info shown True), gold 1000, my avatar's weapon TrainingSword, preview's TrainingSword"), run.Output);
+            Assert.Contains("[DreamFantasia] inventory tab EquipItem: Training Bow\n", run.Output);
+            Assert.Contains("[DreamFantasia] equip the bow: my avatar's weapon TrainingBow, preview's TrainingBow\n[DreamFantasia] inventory tab EquipItem: Training Sword\n", run.Output);
+            Assert.Contains("[DreamFantasia] equip the sword again: my avatar's weapon TrainingSword, preview's TrainingSword; tab EquipItem: Training Bow", run.Output);
+            Assert.Contains("[DreamFantasia] reinforce popup: +20, 진화(성공률: 100%", run.Output);
+            Assert.Contains("[DreamFantasia] item quiz: 수학 문제 [보기1 | 보기2 | 보기3 | 보기4]", run.Output);
+            Assert.Contains("Item Reinforce Request", run.Output);
+            Assert.Contains("[DreamFantasia] item quiz answered: right True, success popup True", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()

@@ -57,7 +57,7 @@ namespace Zensator.Game.DreamFantasia
                 if (r == eMessageBoxButton.NO)
                     return;
 
-                DfRoot.Instance.ChangeToLobbyScene("DinoAdventureLobby").WrapErrors();
+                DfRoot.Instance.ChangeToLobbyScene("DreamFantasiaLobby").WrapErrors();
             });
         }
 
