@@ -86,6 +86,7 @@ namespace Start
                 var mine = JGameNetClient.MyAvatar;
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
                 if (options.Job == "inventory") await dfInventory(host);
+                else if (options.Job == "store") await dfStore(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
@@ -254,6 +255,89 @@ namespace Start
             Log("[DreamFantasia] item quiz answered: right " + quiz.Setting.CorrectPopup.activeSelf + ", success popup " + quiz.ResultSetting.Root.activeSelf);
         }
 
+        // --job store (logged in as test1, 1000 gold): the village's store button opens the store, whose buy tabs list
+        // the items for sale; the knight armor (5000) is refused for want of gold; the school hat (300) is bought (yes in
+        // the message box) into the storage; a red potion is sold from the sell tab; then the hat, a costume, is put on and
+        // taken off in the inventory (its head slot).
+        static async Task dfStore(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            windows.FindWindow<DfWindow_Village>().OnClick_Store();
+            await host.Until(() => windows.IsOpends<DfWindow_Store>(), 30f);
+            var store = windows.FindWindow<DfWindow_Store>();
+            DfListItem_StoreItem_Buy[] buyRows() => store.Buy.ListViewRoot.GetComponentsInChildren<DfListItem_StoreItem_Buy>();
+            // The rows a tab replaces go at the end of the frame.
+            await host.Until(() => buyRows().Length > 0, 10f);
+            for (int tab = 0; tab < (int)DfWindow_Store.eBuyTab.Max; tab++)
+            {
+                store.OnBuyTab(tab);
+                await host.Frames(2);
+                Log("[DreamFantasia] store " + (DfWindow_Store.eBuyTab)tab + ": " + string.Join(", ", buyRows().Select(r => r.ItemName.text + " " + r.Price.text)) + " (gold " + store.BaseInfo.Gold.text + ")");
+            }
+
+            async Task<string> messageBox(bool yes)
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var box = windows.FindWindow<JWindow_MessageBox>();
+                string text = box.MessageText.text;
+                if (yes) box.OnClick_Yes(); else box.OnClick_OK();
+                await host.Frames(1);
+                return text;
+            }
+            store.OnBuyTab(DfWindow_Store.eBuyTab.EquipItem);
+            await host.Frames(2);
+            buyRows().First(r => r.ItemName.text == "KnightArmor").OnClick_Item();
+            store.OnClick_Purchase();
+            Log("[DreamFantasia] buy KnightArmor: " + await messageBox(false) + " (gold " + user.Gold + ")");
+
+            store.OnBuyTab(DfWindow_Store.eBuyTab.Costume);
+            await host.Frames(2);
+            buyRows().First(r => r.ItemName.text == "SchoolHat").OnClick_Item();
+            store.OnClick_Purchase();
+            string asked = await messageBox(true);
+            await host.Until(() => !store.Buy.PopupRoot.activeSelf, 10f);
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            Log("[DreamFantasia] buy SchoolHat: " + asked + " -> gold " + store.BaseInfo.Gold.text + ", in storage " + storage.MainStorageItems.Any(i => i?.ItemKey == 100071));
+
+            store.OnTab(DfWindow_Store.eTab.Sell);
+            DfListItem_StoreItem_Sell[] sellRows() => store.Sell.ListViewRoot.GetComponentsInChildren<DfListItem_StoreItem_Sell>();
+            await host.Frames(2);
+            // The sell rows follow the storage's items.
+            var items = storage.MainStorageItems.Where(i => i != null).ToList();
+            Log("[DreamFantasia] store sell tab: " + sellRows().Length + " rows for " + string.Join(", ", items.Select(i => i.DataInfo.Name)));
+            sellRows()[items.FindIndex(i => i.ItemKey == 1000)].OnClick_Item();
+            await host.Until(() => store.Sell.Name.text == "RedPotion", 10f);
+            store.OnClick_Sell();
+            asked = await messageBox(true);
+            await host.Until(() => user.Gold != 700, 10f);
+            Log("[DreamFantasia] sell RedPotion: " + asked + " -> gold " + store.BaseInfo.Gold.text + ", in storage " + storage.MainStorageItems.Any(i => i?.ItemKey == 1000));
+            windows.CloseWindow<DfWindow_Store>();
+
+            windows.FindWindow<DfWindow_Village>().OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<DfWindow_Inventory>() && windows.FindWindow<DfWindow_Inventory>().InvenAvatar != null, 30f);
+            var inventory = windows.FindWindow<DfWindow_Inventory>();
+            inventory.OnTab_CostumeItem(true);
+            DfListItem_InvenItem[] costumes() => inventory.StorageConsumeItem.ListViewRoot.GetComponentsInChildren<DfListItem_InvenItem>();
+            await host.Until(() => costumes().Length > 0, 10f);
+            string head()
+            {
+                var mine = JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head);
+                var preview = inventory.InvenAvatar.ItemInventory.GetEquipItem(eEquipItemSlot.Head);
+                return "my avatar's head " + (mine == null ? "none" : mine.name) + ", preview's " + (preview == null ? "none" : preview.name)
+                    + ", head slot icon shown " + inventory.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf;
+            }
+            Log("[DreamFantasia] inventory costumes: " + string.Join(", ", costumes().Select(r => r.ItemName.text)) + "; " + head());
+            costumes()[0].OnClick_PutOnCostume();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) != null, 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] put on the hat: " + head());
+            costumes()[0].OnClick_TakeOffCostume();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) == null, 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] take off the hat: " + head());
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -305,6 +389,10 @@ namespace Start
             var inventory = DfWindowPrefab<DfWindow_Inventory>();
             inventory.StorageEquipItem.ListViewPrefab = invenItem.gameObject;
             inventory.StorageConsumeItem.ListViewPrefab = invenItem.gameObject;
+
+            var store = DfWindowPrefab<DfWindow_Store>();
+            store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = Prefab<DfListItem_StoreItem_Sell>().gameObject;
         }
 
         // DfRoot's lobby: JScene_Lobby with the login and lobby windows it opens and the avatar root.

@@ -190,6 +190,25 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
+        // The store lists its items by tab; an item dearer than the player's gold is refused; the bought hat costs its
+        // price and lands in the storage; a sold potion gives its sell price and leaves it; the hat, a costume, is put on
+        // and taken off (the preview's, the avatar's and the head slot) in the inventory.
+        [Fact]
+        public void StoreBuysAndSellsAndTheBoughtCostumeIsWorn()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "store");
+            Assert.True(run.Output.Contains("[DreamFantasia] store EquipItem: KnightArmor 5,000 골드 (gold 1000)\n"), run.Output);
+            Assert.Contains("[DreamFantasia] store ConsumeItem: RedPotion 100 골드, BluePotion 150 골드 (gold 1000)\n", run.Output);
+            Assert.Contains("[DreamFantasia] store Costume: SchoolHat 300 골드 (gold 1000)\n", run.Output);
+            Assert.Contains("[DreamFantasia] buy KnightArmor: 골드가 부족합니다. (gold 1000)", run.Output);
+            Assert.Contains("[DreamFantasia] buy SchoolHat: SchoolHat를(을) 구입하시겠습니까? -> gold 700, in storage True", run.Output);
+            Assert.Contains("[DreamFantasia] sell RedPotion: RedPotion를(을) 판매하시겠습니까? -> gold 750, in storage False", run.Output);
+            Assert.Contains("[DreamFantasia] inventory costumes: School Hat; my avatar's head none, preview's none, head slot icon shown False", run.Output);
+            Assert.Contains("[DreamFantasia] put on the hat: my avatar's head SchoolHat, preview's SchoolHat, head slot icon shown True", run.Output);
+            Assert.Contains("[DreamFantasia] take off the hat: my avatar's head none, preview's none, head slot icon shown False", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()
