@@ -1,5 +1,6 @@
 // Scenes of the game DreamFantasia: its client (DfRoot) and its field server (DffsServerRoot) (see Scenes.cs).
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using Zensator;
@@ -17,15 +18,26 @@ namespace Start
         // game mode and start position. With --login id:password the player types them into the login window and logs in; with
         // --signup school,grade,class,name,id,password,password2 it signs up instead and creates its avatar (named as its
         // id) in the creation window the lobby window opens.
+        const string DfBattleFieldScene = "DreamFantasiaBattleField";
+        const string DfLobbyScene = "DreamFantasiaLobby";
+
         static Component DreamFantasia(StartOptions options)
         {
             var contents = SceneContents.Create();
             contents.Add(DfBase.SceneName_Village, () =>
             {
-                var village = FieldSceneObjects(DfBase.SceneName_Village);
+                var village = dfFieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // The portal to the battle field, 8 units ahead of the start position (a box the player's avatar walks into).
+                var portal = Child<JFieldZoneTrigger_Portal>(village, "PortalToBattleField");
+                portal.FieldName = DfBattleFieldScene;
+                portal.transform.localPosition = new Vector3(0f, 0f, 8f);
+                portal.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 2f);
                 return village.gameObject;
             });
+            contents.Add(DfBattleFieldScene, () => dfFieldSceneObjects(DfBattleFieldScene).gameObject);
+            // The lobby's scene, which the battle field window's return loads.
+            contents.Add(DfLobbyScene, () => DfLobbySceneObjects().gameObject);
 
             var client = CreateRoot<DfRoot>("DfRoot", root =>
             {
@@ -47,6 +59,7 @@ namespace Start
             });
             new GameObject("GameInstance").AddComponent<JGameInstance>();
             DfLobbySceneObjects();
+            DfWindowPrefabs();
             var host = Host(async host =>
             {
                 await host.Until(() => JScene_Lobby.ClientInstance != null && JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_LobbyLogin>(), 60f);
@@ -54,7 +67,10 @@ namespace Start
                 Log("[DreamFantasia] window open: " + login.GetType().Name + " (saved id \"" + login.LoginSetting.Input_LoginID.text + "\")");
                 if (options.SignUp != null)
                 {
-                    await dfSignUpAndCreateAvatar(host, login, options.SignUp);
+                    // The village job plays Demiman (the second avatar), whose action script runs, attacks and casts.
+                    if (!await dfSignUpAndCreateAvatar(host, login, options.SignUp, options.Job == "village" || options.Job == "battle" ? 1 : 0)) return;
+                    if (options.Job == "village") await dfVillage(host);
+                    else if (options.Job == "battle") await dfBattleField(host);
                     return;
                 }
                 if (options.Login == null) return;
@@ -69,12 +85,14 @@ namespace Start
                 await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_Village>(), 60f);
                 var mine = JGameNetClient.MyAvatar;
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
+                if (options.Job == "inventory") await dfInventory(host);
+                else if (options.Job == "store") await dfStore(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
         }
 
-        static async Task dfSignUpAndCreateAvatar(HostScript host, DfWindow_LobbyLogin login, string signUp)
+        static async Task<bool> dfSignUpAndCreateAvatar(HostScript host, DfWindow_LobbyLogin login, string signUp, int avatar)
         {
             var fields = signUp.Split(',');
             var form = login.SignUpSetting;
@@ -85,19 +103,296 @@ namespace Start
 
             var windows = JSingleton<JWindowManager>.Instance;
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>() || windows.IsOpends<DfWindow_AvatarCreation>(), 60f);
-            if (!windows.IsOpends<DfWindow_AvatarCreation>()) return;
+            if (!windows.IsOpends<DfWindow_AvatarCreation>()) return false;
             Log("[DreamFantasia] signed up: " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", guards " + JNetDataCenter.ClientInstance.NetGuardAvatars.Count);
 
             var creation = windows.FindWindow<DfWindow_AvatarCreation>();
-            // The player picks the first avatar (Elvin) and waits for its preview.
-            creation.OnClick_SelectAvatar(0);
+            // The player waits for the first avatar's preview (Elvin, which the window shows on opening), picks the avatar
+            // (0 Elvin, 1 Demiman) and waits for its preview.
             await host.Until(() => !creation.Setting.LoadingRoot.activeSelf, 60f);
+            creation.OnClick_SelectAvatar(avatar);
+            await host.Until(() => !creation.Setting.LoadingRoot.activeSelf && JScene_Lobby.ClientInstance.LobbyAvatar?.AvatarKey == DfBase.ToAvatarKey(eAvatarType.Elvin + avatar), 60f);
             Log("[DreamFantasia] avatar creation: preview " + JScene_Lobby.ClientInstance.LobbyAvatar?.AvatarKey);
             creation.Setting.Name.text = fields[4];
             creation.OnClick_CreateAvatar();
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>() || windows.IsOpends<DfWindow_Village>(), 60f);
-            if (!windows.IsOpends<DfWindow_Village>()) return;
+            if (!windows.IsOpends<DfWindow_Village>()) return false;
             Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(JGameNetClient.MyAvatar));
+            return true;
+        }
+
+        // --job village: the village window shows the player's name, level, HP and experience, gold, guard slots and
+        // quest menu; its attack and skill buttons and its on-screen stick drive the avatar (its action-script chart and
+        // position), and its menu buttons open the other windows.
+        static async Task dfVillage(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<DfWindow_Village>();
+            var info = village.BaseInfo;
+            Log("[DreamFantasia] village window: name " + info.Name.text + ", level " + info.Level.text + ", HP " + info.HpSlider.fillAmount
+                + ", exp " + info.ExpSlider.fillAmount + ", gold " + info.Gold.text
+                + ", guard slots " + string.Join("/", village.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
+            village.OnClick_QuestMenuOn();
+            Log("[DreamFantasia] quest menu open " + village.QuestMenu.OpenRoot.activeSelf + ", rows " + village.QuestMenu.ListViewRoot.childCount
+                + ", no-quest message " + village.QuestMenu.NoQuestMessage.activeSelf);
+
+            var mine = JGameNetClient.MyAvatar;
+            string chart() => mine.ActionScriptController.ActiveActionChart?.ActionName;
+            async Task press(string button, Action click)
+            {
+                click();
+                await host.Until(() => chart() != "WAIT", 10f);
+                Log("[DreamFantasia] " + button + ": " + chart());
+                await host.Until(() => chart() == "WAIT", 10f);
+            }
+            await press("attack button", village.OnClick_Attack);
+            await press("skill button 1", () => village.OnClick_UseSkill(1));
+
+            var stick = village.Command.VirtualJoystick;
+            var from = mine.Position;
+            stick.Move(new Vector2(0f, 1f));
+            float end = Time.time + 1f;
+            await host.Until(() => Time.time >= end, 10f);
+            Log("[DreamFantasia] stick up: " + chart() + ", moved " + Vector3.Distance(from, mine.Position).ToString("F1"));
+            stick.Release();
+            await host.Until(() => chart() == "WAIT", 10f);
+            Log("[DreamFantasia] stick let go: " + chart());
+
+            await dfMenu<DfWindow_Inventory>(host, "inventory", village.OnClick_Inventory);
+            await dfMenu<DfWindow_Store>(host, "store", village.OnClick_Store);
+            await dfMenu<DfWindow_MailBox>(host, "mail", village.OnClick_Mail);
+            await dfMenu<DfWindow_Friend>(host, "friends", village.OnClick_Friend);
+            await dfMenu<DfWindow_GameSetting>(host, "settings", village.OnClick_GameSetting);
+            await dfMenu<DfWindow_Colleague>(host, "colleagues", village.OnClick_Colleague);
+            await dfMenu<DfWindow_Guild>(host, "guild", village.OnClick_Guild);
+            await dfMenu<DfWindow_Mission>(host, "missions", village.OnClick_Mission);
+        }
+
+        // --job battle: the player runs through the village's portal into the battle field, whose window shows the HP
+        // of the player and its guards; its attack, skill and quick-slot buttons; its return (yes in the message box) goes
+        // back to the game's lobby.
+        static async Task dfBattleField(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var stick = JSingleton<JWindowManager>.Instance.FindWindow<DfWindow_Village>().Command.VirtualJoystick;
+            stick.Move(new Vector2(0f, 1f));
+            await host.Until(() => windows.IsOpends<DfWindow_BattleField>() && JGameNetClient.MyAvatar != null, 30f);
+            stick.Release();
+            var battle = windows.FindWindow<DfWindow_BattleField>();
+            await host.Frames(2);
+            var mine = JGameNetClient.MyAvatar;
+            Log("[DreamFantasia] battle field: " + JFieldScene.ClientInstance.Name + ", village window shown " + windows.IsOpends<DfWindow_Village>()
+                + ", me " + battle.AvatarInfos[0].Name.text + " HP " + battle.AvatarInfos[0].HealthBar.fillAmount
+                + ", guards " + string.Join("/", JGameInstance.ClientInstance.MyGuards.Select(g => g == null ? "-" : g.NetData.Name)));
+
+            string chart() => mine.ActionScriptController.ActiveActionChart?.ActionName;
+            foreach (var (button, click) in new (string, Action)[] { ("attack", battle.OnClick_Attack), ("skill 1", () => battle.OnClick_UseSkill(1)) })
+            {
+                await host.Until(() => chart() == "WAIT", 10f);
+                click();
+                await host.Until(() => chart() != "WAIT", 10f);
+                Log("[DreamFantasia] battle " + button + " button: " + chart());
+            }
+            battle.OnClick_QuickSlot(0);
+            Log("[DreamFantasia] battle quick slot 0: " + (JNetDataCenter.ClientInstance.NetMyAvatarDetail.QuickSlots?[0]?.SlotElement == null ? "empty" : "used"));
+
+            battle.OnClick_ToLobby();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DreamFantasia] return: " + box.MessageText.text);
+            var lobby = JScene_Lobby.ClientInstance;
+            box.OnClick_Yes();
+            await host.Until(() => JScene_Lobby.ClientInstance != lobby && JScene_Lobby.ClientInstance != null, 30f);
+            await host.Frames(2);
+            Log("[DreamFantasia] back in " + DfLobbyScene + " (loaded " + (UnityEngine.SceneManagement.SceneManager.GetSceneByName(DfLobbyScene).name == DfLobbyScene) + "), lobby window shown " + windows.IsOpends<DfWindow_LobbyMain>()
+                + ", my avatar in a field " + (JGameNetClient.MyAvatar != null));
+        }
+
+        // --job inventory (logged in as the virtual server's test1): the village's inventory button opens the inventory
+        // on its weapon tab; the equipment tab lists the weapons in storage (the bow); the bow is equipped on the preview and
+        // on the player's avatar (the sword goes to the storage's list), then the sword again.
+        static async Task dfInventory(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<DfWindow_Inventory>() && windows.FindWindow<DfWindow_Inventory>().InvenAvatar != null, 30f);
+            var inventory = windows.FindWindow<DfWindow_Inventory>();
+            string weapons()
+            {
+                var mine = JGameClientInstance.MyAvatarItemInventory.CurrentWeapon;
+                var preview = inventory.InvenAvatar.ItemInventory.CurrentWeapon;
+                return "my avatar's weapon " + (mine == null ? "none" : mine.name) + ", preview's " + (preview == null ? "none" : preview.name);
+            }
+            Log("[DreamFantasia] inventory: tab " + inventory.CurrentTab + " (weapon info shown " + inventory.WeaponInfo.Root.activeSelf + "), gold " + inventory.BaseInfo.Gold.text + ", " + weapons());
+
+            DfListItem_InvenItem[] rows() => inventory.StorageEquipItem.ListViewRoot.GetComponentsInChildren<DfListItem_InvenItem>();
+            inventory.OnTab_EquipItem(true);
+            await host.Frames(2);
+            Log("[DreamFantasia] inventory tab " + inventory.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.ItemName.text)));
+
+            var bow = rows().First(r => r.NetData.ItemKey == 100051);
+            bow.OnClick_Equip();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.CurrentWeapon?.name == "TrainingBow", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] equip the bow: " + weapons());
+            Log("[DreamFantasia] inventory tab " + inventory.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.ItemName.text)));
+            rows().First(r => r.NetData.ItemKey == 100061).OnClick_Equip();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.CurrentWeapon?.name == "TrainingSword", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] equip the sword again: " + weapons() + "; tab " + inventory.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.ItemName.text)));
+
+            // The weapon's reinforcement: its popup, then the item quiz; a right answer reinforces the weapon.
+            inventory.OnClick_OpenWeaponReinforcePopup();
+            var popup = inventory.WeaponEvolutionPopup;
+            await host.Until(() => popup.Root.activeSelf, 10f);
+            Log("[DreamFantasia] reinforce popup: " + popup.NextItemDesc.text + ", " + popup.EvolutionButtonText.text);
+            inventory.OnClick_OpenReinforceQuiz();
+            await host.Until(() => windows.IsOpends<DfWindow_ItemQuiz>() && windows.FindWindow<DfWindow_ItemQuiz>().Setting.Question.text != "", 10f);
+            var quiz = windows.FindWindow<DfWindow_ItemQuiz>();
+            Log("[DreamFantasia] item quiz: " + quiz.Setting.Question.text + " [" + string.Join(" | ", quiz.Setting.Views.Select(v => v.text)) + "]");
+            quiz.OnClick_Answer(0);
+            await host.Until(() => quiz.ResultSetting.Root.activeSelf || windows.IsOpends<JWindow_MessageBox>(), 10f);
+            Log("[DreamFantasia] item quiz answered: right " + quiz.Setting.CorrectPopup.activeSelf + ", success popup " + quiz.ResultSetting.Root.activeSelf);
+        }
+
+        // --job store (logged in as test1, 1000 gold): the village's store button opens the store, whose buy tabs list
+        // the items for sale; the knight armor (5000) is refused for want of gold; the school hat (300) is bought (yes in
+        // the message box) into the storage; a red potion is sold from the sell tab; then the hat, a costume, is put on and
+        // taken off in the inventory (its head slot).
+        static async Task dfStore(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            windows.FindWindow<DfWindow_Village>().OnClick_Store();
+            await host.Until(() => windows.IsOpends<DfWindow_Store>(), 30f);
+            var store = windows.FindWindow<DfWindow_Store>();
+            DfListItem_StoreItem_Buy[] buyRows() => store.Buy.ListViewRoot.GetComponentsInChildren<DfListItem_StoreItem_Buy>();
+            // The rows a tab replaces go at the end of the frame.
+            await host.Until(() => buyRows().Length > 0, 10f);
+            for (int tab = 0; tab < (int)DfWindow_Store.eBuyTab.Max; tab++)
+            {
+                store.OnBuyTab(tab);
+                await host.Frames(2);
+                Log("[DreamFantasia] store " + (DfWindow_Store.eBuyTab)tab + ": " + string.Join(", ", buyRows().Select(r => r.ItemName.text + " " + r.Price.text)) + " (gold " + store.BaseInfo.Gold.text + ")");
+            }
+
+            async Task<string> messageBox(bool yes)
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var box = windows.FindWindow<JWindow_MessageBox>();
+                string text = box.MessageText.text;
+                if (yes) box.OnClick_Yes(); else box.OnClick_OK();
+                await host.Frames(1);
+                return text;
+            }
+            store.OnBuyTab(DfWindow_Store.eBuyTab.EquipItem);
+            await host.Frames(2);
+            buyRows().First(r => r.ItemName.text == "KnightArmor").OnClick_Item();
+            store.OnClick_Purchase();
+            Log("[DreamFantasia] buy KnightArmor: " + await messageBox(false) + " (gold " + user.Gold + ")");
+
+            store.OnBuyTab(DfWindow_Store.eBuyTab.Costume);
+            await host.Frames(2);
+            buyRows().First(r => r.ItemName.text == "SchoolHat").OnClick_Item();
+            store.OnClick_Purchase();
+            string asked = await messageBox(true);
+            await host.Until(() => !store.Buy.PopupRoot.activeSelf, 10f);
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            Log("[DreamFantasia] buy SchoolHat: " + asked + " -> gold " + store.BaseInfo.Gold.text + ", in storage " + storage.MainStorageItems.Any(i => i?.ItemKey == 100071));
+
+            store.OnTab(DfWindow_Store.eTab.Sell);
+            DfListItem_StoreItem_Sell[] sellRows() => store.Sell.ListViewRoot.GetComponentsInChildren<DfListItem_StoreItem_Sell>();
+            await host.Frames(2);
+            // The sell rows follow the storage's items.
+            var items = storage.MainStorageItems.Where(i => i != null).ToList();
+            Log("[DreamFantasia] store sell tab: " + sellRows().Length + " rows for " + string.Join(", ", items.Select(i => i.DataInfo.Name)));
+            sellRows()[items.FindIndex(i => i.ItemKey == 1000)].OnClick_Item();
+            await host.Until(() => store.Sell.Name.text == "RedPotion", 10f);
+            store.OnClick_Sell();
+            asked = await messageBox(true);
+            await host.Until(() => user.Gold != 700, 10f);
+            Log("[DreamFantasia] sell RedPotion: " + asked + " -> gold " + store.BaseInfo.Gold.text + ", in storage " + storage.MainStorageItems.Any(i => i?.ItemKey == 1000));
+            windows.CloseWindow<DfWindow_Store>();
+
+            windows.FindWindow<DfWindow_Village>().OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<DfWindow_Inventory>() && windows.FindWindow<DfWindow_Inventory>().InvenAvatar != null, 30f);
+            var inventory = windows.FindWindow<DfWindow_Inventory>();
+            inventory.OnTab_CostumeItem(true);
+            DfListItem_InvenItem[] costumes() => inventory.StorageConsumeItem.ListViewRoot.GetComponentsInChildren<DfListItem_InvenItem>();
+            await host.Until(() => costumes().Length > 0, 10f);
+            string head()
+            {
+                var mine = JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head);
+                var preview = inventory.InvenAvatar.ItemInventory.GetEquipItem(eEquipItemSlot.Head);
+                return "my avatar's head " + (mine == null ? "none" : mine.name) + ", preview's " + (preview == null ? "none" : preview.name)
+                    + ", head slot icon shown " + inventory.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf;
+            }
+            Log("[DreamFantasia] inventory costumes: " + string.Join(", ", costumes().Select(r => r.ItemName.text)) + "; " + head());
+            costumes()[0].OnClick_PutOnCostume();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) != null, 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] put on the hat: " + head());
+            costumes()[0].OnClick_TakeOffCostume();
+            await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) == null, 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] take off the hat: " + head());
+        }
+
+        // A village menu button: the window it opens, which the player closes again.
+        static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            click();
+            await host.Until(() => windows.IsOpends<T>(), 10f);
+            Log("[DreamFantasia] menu " + button + ": " + typeof(T).Name + " shown");
+            windows.CloseWindow<T>();
+            await host.Frames(1);
+        }
+
+        // A field's scene with its ground (on the terrain layer, its top at 0) that the avatars stand and run on; they
+        // start 1 above it (their body capsule is centred on them).
+        static JInstanceFieldScene dfFieldSceneObjects(string name)
+        {
+            var field = FieldSceneObjects(name);
+            var ground = Child<BoxCollider>(field, "Ground");
+            ground.gameObject.layer = (int)eGameObjectLayer.CCG_TERRAIN;
+            ground.size = new Vector3(100f, 1f, 100f);
+            ground.center = new Vector3(0f, -0.5f, 0f);
+            field.AppMode.Setting.StartPosition.localPosition = new Vector3(0f, 1f, 0f);
+            return field;
+        }
+
+        // The window prefab JWindowManager loads (under the root's GuiPath).
+        static T DfWindowPrefab<T>() where T : JWindow_base
+        {
+            return Resources.Load<GameObject>(JWindow_base.GuiPath.TrimEnd('/') + "/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        // The blank objects an array of a prefab holds (as many as its inspector lists), under the prefab's object.
+        static GameObject[] DfChildren(Component prefab, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Child<Transform>(prefab, name + i).gameObject).ToArray();
+        }
+
+        // What the windows' prefabs point at in the inspector: the list rows' prefabs (each a prefab of its row class)
+        // and the objects their arrays hold (tab roots, row buttons).
+        static void DfWindowPrefabs()
+        {
+            DfWindowPrefab<DfWindow_Village>().QuestMenu.ListViewPrefab = Prefab<DfListItem_FieldQuestMenu>().gameObject;
+
+            var invenItem = Prefab<DfListItem_InvenItem>();
+            if (invenItem.EquipTabButtons == null || invenItem.EquipTabButtons.Length == 0)
+            {
+                invenItem.EquipTabButtons = DfChildren(invenItem, "EquipTabButton", 3);
+                invenItem.CostumeTabButtons = DfChildren(invenItem, "CostumeTabButton", 3);
+            }
+            var inventory = DfWindowPrefab<DfWindow_Inventory>();
+            inventory.StorageEquipItem.ListViewPrefab = invenItem.gameObject;
+            inventory.StorageConsumeItem.ListViewPrefab = invenItem.gameObject;
+
+            var store = DfWindowPrefab<DfWindow_Store>();
+            store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = Prefab<DfListItem_StoreItem_Sell>().gameObject;
         }
 
         // DfRoot's lobby: JScene_Lobby with the login and lobby windows it opens and the avatar root.

@@ -140,6 +140,75 @@ namespace Tests
             Assert.Null(JNetDataCenter.ClientInstance.NetUser);
         }
 
+        // The village window shows the player's name, level, full HP, experience, gold, its empty guard slots and its
+        // quest menu; the attack and skill buttons play the avatar's ATTACK and SKILL1, the on-screen stick pushed up runs
+        // it forward and letting go stops it; the menu buttons open the other windows.
+        [Fact]
+        public void VillageWindowShowsThePlayerAndDrivesTheAvatar()
+        {
+            using var run = DreamFantasiaTest.run("--signup", "Dream School,4,2,Mina,mina,pw,pw", "--job", "village");
+            Assert.Contains("[DreamFantasia] village window: name mina, level 1, HP 1, exp 0, gold 0, guard slots -/-", run.Output);
+            Assert.Contains("[DreamFantasia] quest menu open True, rows 0, no-quest message True", run.Output);
+            Assert.True(run.Output.Contains("[DreamFantasia] attack button: ATTACK") && run.Output.Contains("[DreamFantasia] skill button 1: SKILL1"), run.Output);
+            Assert.True(System.Text.RegularExpressions.Regex.IsMatch(run.Output, @"\[DreamFantasia\] stick up: RUN, moved [1-9]"), run.Output);
+            Assert.Contains("[DreamFantasia] stick let go: WAIT", run.Output);
+            foreach (var window in new[] { "inventory: DfWindow_Inventory", "store: DfWindow_Store", "mail: DfWindow_MailBox", "friends: DfWindow_Friend",
+                "settings: DfWindow_GameSetting", "colleagues: DfWindow_Colleague", "guild: DfWindow_Guild", "missions: DfWindow_Mission" })
+                Assert.Contains("[DreamFantasia] menu " + window + " shown", run.Output);
+        }
+
+        // Running through the village's portal enters the battle field with its window (the player's name and HP); its
+        // attack and skill buttons play the avatar's ATTACK and SKILL1, an empty quick slot does nothing, and its return
+        // (yes) loads the game's own lobby, whose lobby window opens.
+        [Fact]
+        public void BattleFieldWindowFightsAndReturnsToTheLobby()
+        {
+            using var run = DreamFantasiaTest.run("--signup", "Dream School,4,2,Mina,mina,pw,pw", "--job", "battle");
+            Assert.True(run.Output.Contains("[DreamFantasia] battle field: DreamFantasiaBattleField, village window shown False, me mina HP 1, guards -/-"), run.Output);
+            Assert.Contains("[DreamFantasia] battle attack button: ATTACK", run.Output);
+            Assert.Contains("[DreamFantasia] battle skill 1 button: SKILL1", run.Output);
+            Assert.Contains("[DreamFantasia] battle quick slot 0: empty", run.Output);
+            Assert.Contains("[DreamFantasia] return: 마을로 복귀합니다", run.Output);
+            Assert.True(run.Output.Contains("[DreamFantasia] back in DreamFantasiaLobby (loaded True), lobby window shown True, my avatar in a field False"), run.Output);
+        }
+
+        // The inventory opens on its weapon tab; its equipment tab lists the weapon in storage, which is equipped on the
+        // preview and on the player's avatar (the one it replaces goes to the list); the weapon's reinforce popup opens
+        // the item quiz, whose right answer reinforces it (the success popup).
+        [Fact]
+        public void InventoryEquipsAWeaponAndReinforcesItThroughTheItemQuiz()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "inventory");
+            Assert.True(run.Output.Contains("[DreamFantasia] inventory: tab Weapon (weapon info shown True), gold 1000, my avatar's weapon TrainingSword, preview's TrainingSword"), run.Output);
+            Assert.Contains("[DreamFantasia] inventory tab EquipItem: Training Bow\n", run.Output);
+            Assert.Contains("[DreamFantasia] equip the bow: my avatar's weapon TrainingBow, preview's TrainingBow\n[DreamFantasia] inventory tab EquipItem: Training Sword\n", run.Output);
+            Assert.Contains("[DreamFantasia] equip the sword again: my avatar's weapon TrainingSword, preview's TrainingSword; tab EquipItem: Training Bow", run.Output);
+            Assert.Contains("[DreamFantasia] reinforce popup: +20, 진화(성공률: 100%", run.Output);
+            Assert.Contains("[DreamFantasia] item quiz: 수학 문제 [보기1 | 보기2 | 보기3 | 보기4]", run.Output);
+            Assert.Contains("Item Reinforce Request", run.Output);
+            Assert.Contains("[DreamFantasia] item quiz answered: right True, success popup True", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The store lists its items by tab; an item dearer than the player's gold is refused; the bought hat costs its
+        // price and lands in the storage; a sold potion gives its sell price and leaves it; the hat, a costume, is put on
+        // and taken off (the preview's, the avatar's and the head slot) in the inventory.
+        [Fact]
+        public void StoreBuysAndSellsAndTheBoughtCostumeIsWorn()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "store");
+            Assert.True(run.Output.Contains("[DreamFantasia] store EquipItem: KnightArmor 5,000 골드 (gold 1000)\n"), run.Output);
+            Assert.Contains("[DreamFantasia] store ConsumeItem: RedPotion 100 골드, BluePotion 150 골드 (gold 1000)\n", run.Output);
+            Assert.Contains("[DreamFantasia] store Costume: SchoolHat 300 골드 (gold 1000)\n", run.Output);
+            Assert.Contains("[DreamFantasia] buy KnightArmor: 골드가 부족합니다. (gold 1000)", run.Output);
+            Assert.Contains("[DreamFantasia] buy SchoolHat: SchoolHat를(을) 구입하시겠습니까? -> gold 700, in storage True", run.Output);
+            Assert.Contains("[DreamFantasia] sell RedPotion: RedPotion를(을) 판매하시겠습니까? -> gold 750, in storage False", run.Output);
+            Assert.Contains("[DreamFantasia] inventory costumes: School Hat; my avatar's head none, preview's none, head slot icon shown False", run.Output);
+            Assert.Contains("[DreamFantasia] put on the hat: my avatar's head SchoolHat, preview's SchoolHat, head slot icon shown True", run.Output);
+            Assert.Contains("[DreamFantasia] take off the hat: my avatar's head none, preview's none, head slot icon shown False", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()
