@@ -42,15 +42,59 @@ namespace Start
             var fieldMain = JOnePrefab<JWindow_FieldMain>();
             fieldMain.SubWindow_PlayerInfo.Object[(int)JWindow_FieldMain.ePlayerInfo.Hp].AddComponent<Image>();
             fieldMain.SubWindow_PlayerInfo.Object[(int)JWindow_FieldMain.ePlayerInfo.Mp].AddComponent<Image>();
-            foreach (var slot in fieldMain.SubWindow_QuickSlotSetting.Slots)
+            // Each quick slot (its index, icon and text) takes drops and drags; the slots sit in a row at the bottom
+            // right of the screen.
+            var quickSlots = fieldMain.SubWindow_QuickSlotSetting.Slots;
+            for (int i = 0; i < quickSlots.Length; ++i)
             {
+                var slot = quickSlots[i];
+                slot.SlotIndex = i;
                 slot.ImageIcon = Child<Image>(slot, "Icon");
                 slot.TextInfo = Child<Text>(slot, "Info");
+                JOneSlotUi(slot, new Vector2(1200 + 50 * i, 40));
             }
+            // What follows the pointer while a slot is dragged: its icon and text.
+            var dragInfo = fieldMain.SubWindow_Common.SlotDragInfo;
+            dragInfo.ImageIcon = Child<Image>(dragInfo, "Icon");
+            dragInfo.TextInfo = Child<Text>(dragInfo, "Info");
+            // The item tooltip is placed on the screen at the slot.
+            JOnePrefab<JWindow_InvenItemInfo>().gameObject.AddComponent<RectTransform>();
+            // The inventory's slot: its looks (empty, add, lock, item), icon and count.
+            var invenSlot = Prefab<JListItem_InvenItemSlot>();
+            JOneSlotUi(invenSlot, new Vector2(0, 0));
+            var inventory = JOnePrefab<JWindow_Inventory>();
+            inventory.InvenSlotSetting.ListItemPrefab = invenSlot.gameObject;
+            // Each tab's list lays its slots out in a grid of ten to a row.
+            var lists = inventory.InvenSlotSetting.ListItemRoots;
+            for (int i = 0; i < lists.Length; ++i)
+            {
+                var list = lists[i].gameObject.AddComponent<RectTransform>();
+                lists[i] = list;
+                list.sizeDelta = new Vector2(450, 450);
+                var grid = list.gameObject.AddComponent<GridLayoutGroup>();
+                grid.cellSize = new Vector2(40, 40);
+                grid.spacing = new Vector2(5, 5);
+            }
+            // The equipment window: one slot per equipment part, each with its empty and filled look and its icon.
+            var equipSlots = JOnePrefab<JWindow_EquipInventory>().InvenSlotSetting.NormalSlots;
+            for (int i = 0; i < equipSlots.Length; ++i)
+            {
+                var slot = equipSlots[i];
+                slot.EquipItemType = (eEquipItemSlot)i;
+                for (int look = 0; look < slot.SlotStateRoots.Length; ++look)
+                    slot.SlotStateRoots[look] = new GameObject("Look" + look);
+                for (int look = 0; look < slot.SlotStateRoots.Length; ++look)
+                    slot.SlotStateRoots[look].transform.SetParent(slot.transform, false);
+                slot.ImageItemIcon = Child<Image>(slot, "Icon");
+                JOneSlotUi(slot, new Vector2(1000, 50 * i));
+            }
+            JOneSkillWindowPrefab();
             // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
             var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
             SceneContents.Create().Add(fieldScene, () => FieldSceneObjects(fieldScene).gameObject);
             new GameObject("GameInstance").AddComponent<JGameInstance>();
+            // The UI's input hub stays through the scene changes, as the canvas under the root does.
+            UnityEngine.Object.DontDestroyOnLoad(new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject);
             JOneLobbyScene();
             var host = Host(async host =>
             {
@@ -78,6 +122,9 @@ namespace Start
                     await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
                     var mine = JGameInstance.ClientInstance.MyAvatar;
                     Log("[JOne] entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " (scene " + JFieldScene.ClientInstance.Name + ") with avatar " + mine.NetData.AvatarKey);
+                    if (options.Job == "field") await JOneFieldWindow(host);
+                    if (options.Job == "inventory") await JOneInventory(host);
+                    if (options.Job == "skills") await JOneSkills(host);
                     return;
                 }
                 if (options.SignUp != null)
@@ -101,6 +148,178 @@ namespace Start
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
+        }
+
+        // --job field: the field window shows HP and MP and FPS; the keys I, O and P open the inventory with the
+        // equipment, the skills and the status, and pressed again close them.
+        static async Task JOneFieldWindow(HostScript host)
+        {
+            var field = await JOneWindow<JWindow_FieldMain>(host);
+            await host.Frames(10);
+            var info = field.SubWindow_PlayerInfo;
+            Log("[JOne] HP " + info.InfoTexts[(int)JWindow_FieldMain.ePlayerInfo.Hp].text + " (bar " + info.HpImage.fillAmount.ToString("0.00")
+                + "), MP " + info.InfoTexts[(int)JWindow_FieldMain.ePlayerInfo.Mp].text + " (bar " + info.MpImage.fillAmount.ToString("0.00") + "), "
+                + (field.FPSDebug_Text.Game_FPS.text.StartsWith("FPS: ") ? "FPS shown" : "no FPS"));
+            foreach (var key in new[] { KeyCode.I, KeyCode.O, KeyCode.P, KeyCode.I, KeyCode.O, KeyCode.P })
+            {
+                await host.HoldKeys(new[] { key }, 2);
+                await host.Frames(5);
+                Log("[JOne] key " + key + ": inventory " + (JOneWindowOpen<JWindow_Inventory>() != null) + ", equipment " + (JOneWindowOpen<JWindow_EquipInventory>() != null)
+                    + ", skills " + (JOneWindowOpen<JWindow_SkillInventory>() != null) + ", status " + (JOneWindowOpen<JWindow_PlayerStatus>() != null));
+            }
+        }
+
+        // A slot of the inventory, equipment or quick slots: its picture (where the pointer finds it) at that place on the
+        // screen, and what lets the player drag it and drop on it.
+        static void JOneSlotUi(Component slot, Vector2 position)
+        {
+            var picture = slot.GetComponent<Image>() ?? slot.gameObject.AddComponent<Image>();
+            picture.rectTransform.sizeDelta = new Vector2(40, 40);
+            picture.rectTransform.anchoredPosition = position;
+            slot.gameObject.AddComponent<JInvenSlotDragSupport>();
+            slot.gameObject.AddComponent<JInvenSlotDropSupport>();
+        }
+
+        // The skill window: its three scroll views (each a viewport holding a list) and scroll bars, and a skill tree
+        // for the sword (the melee skills) and for the staff (the ranged skills), each slot bound to its skill's key.
+        static void JOneSkillWindowPrefab()
+        {
+            var window = JOnePrefab<JWindow_SkillInventory>();
+            for (int i = 0; i < window.TreeScrollView.Length; ++i)
+            {
+                var view = window.TreeScrollView[i].AddComponent<ScrollRect>();
+                Child<RectTransform>(Child<RectTransform>(view, "Viewport"), "List");
+                window.ContentLine_ScrollBar[i].AddComponent<Scrollbar>();
+            }
+            // The weapon dropdown lists the weapon types in order.
+            foreach (eWeaponType weaponType in System.Enum.GetValues(typeof(eWeaponType)))
+                if (weaponType >= 0) window.BaseSetting.Dropdown_ItemType.options.Add(new Dropdown.OptionData { text = weaponType.ToString() });
+            foreach (var (weaponType, firstKey) in new[] { (eWeaponType.TwoHand_Sword, 30001001), (eWeaponType.TwoHand_Staff, 30003001) })
+            {
+                var root = window.SubWindowSkillTrees[(int)weaponType].Root;
+                for (int i = 0; i < 3; ++i)
+                {
+                    // Each slot is a prefab of its own (its name, level, description, icon and the icon of an unbound slot).
+                    var slot = Resources.Load<GameObject>("JOne/SkillTree/" + (firstKey + i * 10) + "/JListItem_SkillSlot.prefab").GetComponent<JListItem_SkillSlot>();
+                    slot.transform.SetParent(root.transform, false);
+                    slot.SkillGuid = firstKey + i * 10;
+                    slot.gameObject.AddComponent<JInvenSlotDragSupport>();
+                }
+            }
+        }
+
+        // The player drags from one slot and lets go over another (at its picture's middle).
+        static void JOneDrag(Component from, Component to)
+        {
+            var corners = new Vector3[4];
+            to.GetComponent<RectTransform>().GetWorldCorners(corners);
+            var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = (corners[0] + corners[2]) / 2 };
+            var drag = from.GetComponent<JInvenSlotDragSupport>();
+            ((UnityEngine.EventSystems.IBeginDragHandler)drag).OnBeginDrag(pointer);
+            ((UnityEngine.EventSystems.IDragHandler)drag).OnDrag(pointer);
+            ((UnityEngine.EventSystems.IEndDragHandler)drag).OnEndDrag(pointer);
+        }
+
+        static string JOneQuickSlot(int index)
+        {
+            var slot = JGameInstance.ClientInstance.MyAvatar.NetQuickSlots[index];
+            var element = slot == null ? null : slot.SlotElement;
+            return element is JNetData_Item item ? "item " + item.ItemKey : element is JNetData_Skill skill ? "skill " + skill.SkillKey : "empty";
+        }
+
+        // --job inventory: the key I opens the inventory with the equipment; the tooltip of a slot, use (the potion) and equip
+        // (the bow) by double click, unequip by double clicking the equipment slot, drag the blue potion to quick slot 1
+        // (key 1 uses it) and to another slot.
+        static async Task JOneInventory(HostScript host)
+        {
+            await JOneWindow<JWindow_FieldMain>(host);
+            await host.HoldKeys(new[] { KeyCode.I }, 2);
+            var inventory = await JOneWindow<JWindow_Inventory>(host);
+            var equipment = await JOneWindow<JWindow_EquipInventory>(host);
+            await host.Frames(5);
+            var root = inventory.InvenSlotSetting.ListItemRoots[0];
+            JListItem_InvenItemSlot slotAt(int i) => root.GetChild(i).GetComponent<JListItem_InvenItemSlot>();
+            string slots()
+            {
+                var texts = new System.Collections.Generic.List<string>();
+                int locked = 0;
+                for (int i = 0; i < root.childCount; ++i)
+                {
+                    var slot = slotAt(i);
+                    int state = System.Array.FindIndex(slot.StateRoots, look => look.activeSelf);
+                    if (state == (int)JListItem_InvenItemSlot.eSlotState.Lock) ++locked;
+                    else texts.Add(slot.NetData != null ? slot.NetData.ItemKey.ToString() : ((JListItem_InvenItemSlot.eSlotState)state).ToString());
+                }
+                return string.Join(" ", texts) + " +" + locked + " locked";
+            }
+            string equipped(eEquipItemSlot part)
+            {
+                var slot = equipment.FindSlot(true, part);
+                return slot.NetData != null && slot.SlotStateRoots[1].activeSelf ? slot.NetData.ItemKey.ToString() : "empty";
+            }
+            Log("[JOne] storage: " + slots() + "; right hand " + equipped(eEquipItemSlot.RightHand));
+
+            slotAt(1).OnMouse_PointerEnter();
+            var info = await JOneWindow<JWindow_InvenItemInfo>(host);
+            await host.Frames(2);
+            Log("[JOne] tooltip: " + info.ItemNameText.text + ", sells for " + info.SellPriceText.text);
+
+            var avatar = JGameInstance.ClientInstance.MyAvatar;
+            var potion = slotAt(0).NetData;
+            slotAt(0).OnDoubleClick_Slot();
+            await host.Frames(5);
+            Log("[JOne] double click " + potion.ItemKey + ": used " + JGameInstance.ClientInstance.MyItemInventory.m_UseItemList.ContainsKey(potion.ItemKey));
+
+            slotAt(3).OnDoubleClick_Slot();
+            await host.Frames(10);
+            Log("[JOne] double click 100051: right hand " + equipped(eEquipItemSlot.RightHand) + ", storage: " + slots());
+            equipment.FindSlot(true, eEquipItemSlot.RightHand).OnDoubleClick_Slot();
+            await host.Frames(10);
+            // The inventory shows the unequipped item when it opens again.
+            await host.HoldKeys(new[] { KeyCode.I }, 2);
+            await host.HoldKeys(new[] { KeyCode.I }, 2);
+            await host.Frames(5);
+            root = JOneWindowOpen<JWindow_Inventory>().InvenSlotSetting.ListItemRoots[0];
+            Log("[JOne] double click the right hand: right hand " + equipped(eEquipItemSlot.RightHand) + ", storage: " + slots());
+
+            var quickSlot = JWindow_FieldMain.Instance.GetQuickSlot(0);
+            JOneDrag(slotAt(1), quickSlot);
+            await host.Frames(5);
+            Log("[JOne] drag 1001 to quick slot 1: quick slot 1 " + JOneQuickSlot(0) + " (" + quickSlot.TextInfo.text + "), storage: " + slots());
+            var bluePotion = slotAt(1).NetData;
+            await host.HoldKeys(new[] { KeyCode.Alpha1 }, 2);
+            await host.Frames(5);
+            Log("[JOne] key 1: " + bluePotion.ItemKey + " used " + JGameInstance.ClientInstance.MyItemInventory.m_UseItemList.ContainsKey(bluePotion.ItemKey));
+
+            JOneDrag(slotAt(1), slotAt(4));
+            await host.Frames(5);
+            Log("[JOne] drag slot 2 to slot 5: storage: " + slots());
+        }
+
+        // --job skills: the key O opens the skill window at the tree of the weapon in hand (the sword), the player picks
+        // the staff's tree and drags its first skill to quick slot 2 and its passive skill to quick slot 3 (refused).
+        static async Task JOneSkills(HostScript host)
+        {
+            await JOneWindow<JWindow_FieldMain>(host);
+            await host.HoldKeys(new[] { KeyCode.O }, 2);
+            var window = await JOneWindow<JWindow_SkillInventory>(host);
+            await host.Frames(2);
+            string tree()
+            {
+                var texts = new System.Collections.Generic.List<string>();
+                foreach (var slot in window.GetComponentsInChildren<JListItem_SkillSlot>())
+                    texts.Add(slot.SkillGuid + (slot.Image_ActiveIcon.gameObject.activeSelf ? " unbound" : " " + slot.NetData.DataInfo_Skill.eSkillType));
+                return string.Join(", ", texts);
+            }
+            Log("[JOne] skill points " + window.BaseSetting.Text_SkillPoint.text + "; tree: " + tree());
+            window.BaseSetting.Dropdown_ItemType.value = (int)eWeaponType.TwoHand_Staff;
+            window.OnDropdownWeaponType();
+            Log("[JOne] staff's tree: " + tree());
+            var slots = window.GetComponentsInChildren<JListItem_SkillSlot>();
+            JOneDrag(slots[0], JWindow_FieldMain.Instance.GetQuickSlot(1));
+            JOneDrag(slots[2], JWindow_FieldMain.Instance.GetQuickSlot(2));
+            await host.Frames(2);
+            Log("[JOne] drag " + slots[0].SkillGuid + " to quick slot 2: " + JOneQuickSlot(1) + "; drag " + slots[2].SkillGuid + " to quick slot 3: " + JOneQuickSlot(2));
         }
 
         // Waits until the window of that type is open.

@@ -97,6 +97,53 @@ namespace Tests
             Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
         }
 
+        // The field window (--job field): HP and MP with their bars and the FPS; I, O and P open the inventory with the
+        // equipment, the skills and the status, and close them when pressed again.
+        [Fact]
+        public void TheFieldWindowShowsHpMpAndItsKeysToggleTheWindows()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "field").UntilQuit(90);
+            Assert.Contains("[JOne] HP 200 / 200 (bar 1.00), MP 50 / 50 (bar 1.00), FPS shown", run.Output);
+            Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False", run.Output);
+            Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False", run.Output);
+            Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True", run.Output);
+            Assert.Contains("[JOne] key I: inventory False, equipment False, skills True, status True", run.Output);
+            Assert.Contains("[JOne] key P: inventory False, equipment False, skills False, status False", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The inventory (--job inventory): the storage slots, the tooltip, use (potion) and equip (bow) by double click,
+        // unequip by double clicking the equipment slot, an item dragged to quick slot 1 stays in its slot and key 1 uses
+        // it, an item dragged to an empty slot moves there.
+        [Fact]
+        public void TheInventoryUsesEquipsAndDragsItems()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "inventory").UntilQuit(90);
+            var output = run.Output;
+            string storage(string items) => items + string.Concat(System.Linq.Enumerable.Repeat(" Empty", 25 - items.Split(' ').Length)) + " Add +75 locked";
+            Assert.Contains("[JOne] storage: " + storage("1000 1001 Empty 100051") + "; right hand 100061", output);
+            Assert.Contains("[JOne] tooltip: Blue Potion, sells for 70", output);
+            Assert.Contains("[JOne] double click 1000: used True", output);
+            Assert.Contains("[JOne] double click 100051: right hand 100051, storage: " + storage("1000 1001 100061"), output);
+            Assert.Contains("[JOne] double click the right hand: right hand empty, storage: " + storage("1000 1001 100061 100051"), output);
+            Assert.Contains("[JOne] drag 1001 to quick slot 1: quick slot 1 item 1001 (BluePotion), storage: " + storage("1000 1001 100061 100051"), output);
+            Assert.Contains("[JOne] key 1: 1001 used True", output);
+            Assert.Contains("[JOne] drag slot 2 to slot 5: storage: " + storage("1000 Empty 100061 100051 1001"), output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The skills (--job skills): the tree of the weapon in hand with the skill points, the staff's tree picked in the
+        // dropdown; its first skill dragged to quick slot 2 is linked there, its passive skill is refused.
+        [Fact]
+        public void TheSkillWindowShowsEachWeaponsTreeAndRefusesPassiveSkillsOnQuickSlots()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "skills").UntilQuit(90);
+            Assert.Contains("[JOne] skill points 10/100; tree: 30001001 Action, 30001011 Action, 30001021 Action", run.Output);
+            Assert.Contains("[JOne] staff's tree: 30003001 Action, 30003011 Action, 30003021 Passive", run.Output);
+            Assert.Contains("[JOne] drag 30003001 to quick slot 2: skill 30003001; drag 30003021 to quick slot 3: empty", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         [Fact]
         public void TheLoginWindowShowsTheSavedLogin()
         {

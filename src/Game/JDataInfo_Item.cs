@@ -168,6 +168,9 @@ namespace Zensator.Game
 		{
 			get
 			{
+				// The middle category names an equipment part only for equipment (a potion's 0 is not HEAD).
+				if (!this.IsEquipItem)
+					return eEquipItemSlot.PS_CE_NONE;
 				switch ((eMiddleCategoryEquipItem)this.MiddleCategory)
 				{
 				case eMiddleCategoryEquipItem.HEAD:

@@ -26,11 +26,12 @@ namespace Zensator.Game.JOne
             var slotUI = GetComponent<JListItem_InvenSlot>();
             if ( null != slotUI )
             {
-                Data = slotUI.NetData;
-                // The drag info appears only when the slot allows the drag, but Data is assigned
-                // either way.
+                // A slot that refuses the drag hands on no data.
                 if ( slotUI.StartDrag())
+                {
+                    Data = slotUI.NetData;
                     ShowDragInfo();
+                }
 
             }
         }
@@ -48,20 +49,24 @@ namespace Zensator.Game.JOne
                 return;
 
             // On success the source slot takes the target's previous data (OriginalData, saved in
-            // Drop), which swaps the two slots. Skill slots keep their own data. A target that is
+            // Drop), which swaps the two slots. Skill slots, and slots dropped on a quick slot, keep
+            // their own data. A target that is
             // not a JInvenSlotDropSupport makes invenDropTarget null and throws.
             var dropTarget = FindTarget(eventData);
 
             var sourceUI = GetComponent<JListItem_InvenSlot>();
             if( dropTarget != null)
             {
+                var data = Data;
                 dropTarget.Drop(Data, eventData);
 
                 Dropped(true);
 
+                // A quick slot only links the element, so a slot dragged onto one keeps its own.
                 var invenDropTarget = dropTarget as JInvenSlotDropSupport;
+                var onQuickSlot = null != invenDropTarget.GetComponent<JListItem_QuickSlot>() && null == sourceUI as JListItem_QuickSlot;
                 if( null == sourceUI as JListItem_SkillSlot )
-                    sourceUI.SetData(invenDropTarget.OriginalData, true);
+                    sourceUI.SetData(onQuickSlot ? data : invenDropTarget.OriginalData, true);
             }
             else
             {

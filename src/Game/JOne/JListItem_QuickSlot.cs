@@ -41,8 +41,8 @@ namespace Zensator.Game.JOne
 		//
 		internal override async void SetData(JNetData_InvenSlotElement netSlot, bool updateNetData)
 		{
-			// Anything that is not a quick slot is ignored, and base.SetData is not called for it.
-			var netQuickSlot = netSlot as JNetData_QuickSlot;
+			// An item or skill dropped on the slot is linked by a quick slot of this index; nothing is ignored.
+			var netQuickSlot = netSlot as JNetData_QuickSlot ?? (netSlot == null ? null : new JNetData_QuickSlot { SlotElement = netSlot, QuickSlotIndex = SlotIndex });
 			if(netQuickSlot == null)
 				return;
 			//

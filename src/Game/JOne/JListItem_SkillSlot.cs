@@ -55,7 +55,7 @@ namespace Zensator.Game.JOne
 			}
 
 			// An unknown SkillGuid here would leave skill null for the check below.
-			var skill = JNetDataCenter.ClientInstance.NetSkillInventory.GetSkill(SkillGuid);
+			var skill = JNetDataCenter.ClientInstance.NetSkillInventory.FindSkillByKey((int)SkillGuid);
 
 			//패시브일경우 처리 안한다.
 			// 잠기지 않은 스킬이 아님

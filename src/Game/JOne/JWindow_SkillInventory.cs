@@ -84,7 +84,7 @@ namespace Zensator.Game.JOne
 			if (null == subWindow.SkillSlots)
 			{
 				Transform treeRoot = subWindow.Root.transform;
-				subWindow.SkillSlots = treeRoot.GetComponentsInChildren<JListItem_SkillSlot>();
+				subWindow.SkillSlots = treeRoot.GetComponentsInChildren<JListItem_SkillSlot>(true);
 			}
 
 			return subWindow;
@@ -106,7 +106,7 @@ namespace Zensator.Game.JOne
 
 			foreach (JListItem_SkillSlot skillSlot in skillTreeSubWindow.SkillSlots)
 			{
-				JNetData_Skill netSkillData = netSkill.GetSkill(skillSlot.SkillGuid);
+				JNetData_Skill netSkillData = netSkill.FindSkillByKey((int)skillSlot.SkillGuid);
 				skillSlot.SetData(netSkillData, false);
 			}
 		}
