@@ -19,6 +19,7 @@ namespace Start
             var client = CreateRoot<JoRoot>("JoRoot", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
+                root.ClientSetting.CanvasRoot.gameObject.AddComponent<RectTransform>();
                 var hud = Child<JHeadUpDisplayManager>(root.ClientSetting.CanvasRoot, "Hud");
                 hud.Setting.MakingDefaultCanvas = true;
                 hud.Setting.HudPrefabs = new GameObject[0];
@@ -89,6 +90,7 @@ namespace Start
                 JOneSlotUi(slot, new Vector2(1000, 50 * i));
             }
             JOneSkillWindowPrefab();
+            JOneNpcStorePrefab();
             // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
             var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
             SceneContents.Create().Add(fieldScene, () => FieldSceneObjects(fieldScene).gameObject);
@@ -125,6 +127,8 @@ namespace Start
                     if (options.Job == "field") await JOneFieldWindow(host);
                     if (options.Job == "inventory") await JOneInventory(host);
                     if (options.Job == "skills") await JOneSkills(host);
+                    if (options.Job == "status") await JOneStatus(host);
+                    if (options.Job == "stores") await JOneStores(host);
                     return;
                 }
                 if (options.SignUp != null)
@@ -206,6 +210,67 @@ namespace Start
                     slot.gameObject.AddComponent<JInvenSlotDragSupport>();
                 }
             }
+        }
+
+        // The NPC store: a toggle for each tab (buy, sell, buy back), the money to pay with (each choice's toggle holds its
+        // check mark) and the amount pad's prefab.
+        static void JOneNpcStorePrefab()
+        {
+            var store = JOnePrefab<JWindow_NpcStore>();
+            foreach (var tab in store.Toggle_Tabs) tab.AddComponent<Toggle>();
+            foreach (var money in store.UseMoney)
+                Child<RectTransform>(Child<RectTransform>(Child<RectTransform>(money.transform, "Toggle"), "Check"), "Mark");
+            var pad = Resources.Load<GameObject>("JOne/NpcStore/InputAmountPopup.prefab");
+            pad.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 300);
+            store.InputAmountPopup_Prefab = pad;
+            // No amount pad is open in the prefab.
+            store.InputAmountPopup = null;
+        }
+
+        // --job status: the key P opens the status window of the player's avatar.
+        static async Task JOneStatus(HostScript host)
+        {
+            await JOneWindow<JWindow_FieldMain>(host);
+            await host.HoldKeys(new[] { KeyCode.P }, 2);
+            var status = await JOneWindow<JWindow_PlayerStatus>(host);
+            await host.Frames(2);
+            Log("[JOne] status: " + status.HeroNameText.text + ", level " + status.LvText.text + ", HP " + status.HpText.text + ", MP " + status.MpText.text);
+        }
+
+        // --job stores: the NPC store opens; the player picks the sell, buy back and buy tabs, pays from the warehouse and
+        // opens the amount pad at an item; then the store opens at its purchase tab, and the player picks its tabs.
+        static async Task JOneStores(HostScript host)
+        {
+            await JOneWindow<JWindow_FieldMain>(host);
+            var manager = JSingleton<JWindowManager>.Instance;
+            var npcStore = await manager.OpenWindowAsync<JWindow_NpcStore>();
+            await host.Frames(2);
+            string shown() => string.Join(" ", System.Linq.Enumerable.Select(new[] { npcStore.BuyTab_ObjectList, npcStore.SellTab_ObjectList, npcStore.ReBuyTab_ObjectList },
+                tab => tab[(int)JWindow_NpcStore.eTabObjectList.SubWindow].activeSelf ? "shown" : "hidden"));
+            string checks() => string.Join(" ", System.Linq.Enumerable.Select(npcStore.UseMoney, money => money.transform.GetChild(0).Find("Check").gameObject.activeSelf ? "checked" : "unchecked"));
+            foreach (var tab in new[] { JWindow_NpcStore.eStoreTab.Sell, JWindow_NpcStore.eStoreTab.ReBuy, JWindow_NpcStore.eStoreTab.Buy })
+            {
+                npcStore.Toggle_Tabs[(int)tab].GetComponent<Toggle>().isOn = true;
+                npcStore.Change_Tab((int)tab);
+                Log("[JOne] NPC store tab " + tab + ": buy, sell, buy back " + shown() + "; inventory, warehouse money " + checks());
+            }
+            npcStore.CheckUseMyMoney((int)JWindow_NpcStore.eUseMoney.Warehouse);
+            Log("[JOne] NPC store pays from the warehouse: inventory, warehouse money " + checks());
+            var item = Child<RectTransform>(npcStore.BuyTab_ObjectList[(int)JWindow_NpcStore.eTabObjectList.Content].transform, "Item");
+            item.position = new Vector3(300, 400, 0);
+            npcStore.InputAmount(item.gameObject);
+            var pad = npcStore.InputAmountPopup;
+            Log("[JOne] amount pad under " + pad.transform.parent.name + " at " + pad.GetComponent<RectTransform>().position + " (item at " + item.position + ")");
+            npcStore.Toggle_Tabs[(int)JWindow_NpcStore.eStoreTab.Sell].GetComponent<Toggle>().isOn = true;
+            npcStore.Change_Tab((int)JWindow_NpcStore.eStoreTab.Sell);
+            await host.Frames(2);
+            Log("[JOne] NPC store tab Sell: amount pad " + (pad == null ? "closed" : "open"));
+
+            var store = await manager.OpenWindowAsync<JWindow_Store>();
+            Log("[JOne] store tab " + store._currentTab + ", " + store._currentSubTab);
+            store.OnClick_ChangeTab(3);
+            store.OnClick_ChangeSubTab(0);
+            Log("[JOne] store tab " + (int)store._currentTab + ", " + store._currentSubTab);
         }
 
         // The player drags from one slot and lets go over another (at its picture's middle).

@@ -144,6 +144,34 @@ namespace Tests
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The status window (--job status): the avatar's name, level, HP and MP.
+        [Fact]
+        public void TheStatusWindowShowsTheAvatar()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "status").UntilQuit(90);
+            Assert.Contains("[JOne] status: Test Heroine, level 1, HP 200 / 200, MP 50 / 50", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The stores (--job stores): the NPC store's tabs each show their page and keep the money's check mark, the money
+        // is paid from the warehouse, the amount pad opens below an item and closes with a change of tab; the store
+        // opens at its purchase tab and changes tabs.
+        [Fact]
+        public void TheStoresChangeTabsAndTheNpcStoreOpensItsAmountPad()
+        {
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "stores").UntilQuit(90);
+            var output = run.Output;
+            Assert.Contains("[JOne] NPC store tab Sell: buy, sell, buy back hidden shown hidden; inventory, warehouse money checked unchecked", output);
+            Assert.Contains("[JOne] NPC store tab ReBuy: buy, sell, buy back hidden hidden shown; inventory, warehouse money checked unchecked", output);
+            Assert.Contains("[JOne] NPC store tab Buy: buy, sell, buy back shown hidden hidden; inventory, warehouse money checked unchecked", output);
+            Assert.Contains("[JOne] NPC store pays from the warehouse: inventory, warehouse money unchecked checked", output);
+            Assert.Contains("[JOne] amount pad under Canvas at (300.00, 250.00, 0.00) (item at (300.00, 400.00, 0.00))", output);
+            Assert.Contains("[JOne] NPC store tab Sell: amount pad closed", output);
+            Assert.Contains("[JOne] store tab Purchase, Equipment", output);
+            Assert.Contains("[JOne] store tab 3, Equipment", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void TheLoginWindowShowsTheSavedLogin()
         {
