@@ -72,6 +72,7 @@ namespace Start
                 await new TaskCompletionSource<bool>().Task;
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
+            if (options.Watch) WatchField("DinoAdventure");
             return client;
         }
 

@@ -27,6 +27,7 @@ namespace Start
         public string SignUp;
         public int Character;
         public List<string> Steps = new List<string>();
+        public bool Watch;
 
         public static StartOptions Parse(string[] args)
         {
@@ -55,6 +56,7 @@ namespace Start
                     case "--signup": options.SignUp = value; ++i; break;
                     case "--character": options.Character = int.Parse(value); ++i; break;
                     case "--step": options.Steps.Add(value); ++i; break;
+                    case "--watch": options.Watch = true; break;
                     default: return null;
                 }
             }

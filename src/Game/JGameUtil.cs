@@ -12,12 +12,12 @@ namespace Zensator.Game {
     public class JGameUtil {
         
         /// <summary>
-        /// Uses the runtime string hash. Action names and variable names are matched by this code,
-        /// so stored codes must come from the same runtime. A null string throws.
+        /// The same code for the same string in every process (action codes travel in net messages;
+        /// the runtime string hash differs from process to process). A null string throws.
         /// </summary>
         public static int ComputeHashCode(string pSzString) {
             int nRet = 0;
-            nRet = pSzString.GetHashCode();
+            foreach (char c in pSzString) nRet = unchecked(nRet * 31 + c);
             return nRet;
         }
         

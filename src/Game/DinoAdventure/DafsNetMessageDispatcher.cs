@@ -294,7 +294,7 @@ namespace Zensator.Game.DinoAdventure
                     user.ActiveScene = nextField;
                 }
 
-                nextField.AddPawn(avatar);
+                nextField.AddPawn(avatar, true);
             });
 
             netServer.RegisterMessageHandler(JNetMessage.eType.C2FS_ExitField, (peer, reader) => // 필드 나가기 요청
