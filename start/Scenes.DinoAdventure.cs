@@ -68,11 +68,11 @@ namespace Start
                     Log("[DinoAdventure] logged in as " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", window " + village.GetType().Name
                         + " opened in " + JGameNetClient.GameInstance.MyNetScene.UnitySceneName + ", my avatar " + describe(JGameNetClient.MyAvatar));
                 }
+                if (options.Watch) await WatchField(host, "DinoAdventure");
                 // A player stays until the program is stopped.
                 await new TaskCompletionSource<bool>().Task;
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
-            if (options.Watch) WatchField("DinoAdventure");
             return client;
         }
 

@@ -69,6 +69,7 @@ namespace Start
                 await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_Village>(), 60f);
                 var mine = JGameNetClient.MyAvatar;
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
+                if (options.Watch) await WatchField(host, "DreamFantasia");
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;

@@ -44,6 +44,7 @@ namespace Tests
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             Zensator.Game.DinoAdventure.DaAssetManager._icons.Clear();
+            Zensator.Game.DreamFantasia.DfAssetManager._icons.Clear();
             foreach (var name in new[] { JGameEvents.OnAvatar_Dead, JGameEvents.OnFieldLoadComplete, JGameEvents.OnUpdateFieldUI, "OnNetEvent_Talk" })
                 JEventHandler.UnregisterEvent(name);
         }
@@ -62,9 +63,9 @@ namespace Tests
                 Server = new StartProcess(game + "Server", "--port", port.ToString());
                 Server.WaitFor("[" + game + "Server] ready on port " + port, 60);
                 First = new StartProcess(game, "--server-port", port.ToString(), "--login", "first:pw", "--watch");
-                var line = First.WaitFor("[" + game + "] logged in as first", 90);
+                var line = First.WaitFor("[" + game + "] watching in ", 90);
                 FirstAvatarID = long.Parse(Regex.Match(line, @"my avatar .*?#(\d+)").Groups[1].Value);
-                Second = new SceneRun(game, "--server-port", port.ToString(), "--login", "second:pw");
+                Second = new SceneRun(game, "--server-port", port.ToString(), "--login", "second:pw", "--watch");
                 Until(() => Mine != null && Other != null);
             }
 
@@ -114,6 +115,7 @@ namespace Tests
         // second's move reaches the first through the game's dispatcher.
         [Theory]
         [InlineData("DinoAdventure", "DinoAdventureVillage")]
+        [InlineData("DreamFantasia", "DreamFantasiaVillage")]
         public void PlayersSeeEachOtherAndAMoveReachesTheOther(string game, string village)
         {
             using var players = new TwoPlayers(game);
@@ -133,6 +135,7 @@ namespace Tests
         // talk is received, the first avatar loses HP, and the guard enters the field beside its owner.
         [Theory]
         [InlineData("DinoAdventure")]
+        [InlineData("DreamFantasia")]
         public void ActionTalkDamageEquipmentAndFormationReachTheOther(string game)
         {
             using var players = new TwoPlayers(game);
