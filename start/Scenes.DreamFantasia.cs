@@ -87,6 +87,7 @@ namespace Start
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
                 if (options.Job == "inventory") await dfInventory(host);
                 else if (options.Job == "store") await dfStore(host);
+                if (options.Watch) await WatchField(host, "DreamFantasia");
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
