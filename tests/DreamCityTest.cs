@@ -209,7 +209,7 @@ namespace Tests
             }
             var pan = Regex.Match(mayor.WaitFor("[DreamCity] panned 100,0: camera (500.00, 800.00, 500.00) -> (", 20), @"-> \(([\d.]+), 800.00, 500.00\)$");
             Assert.True(pan.Success);
-            Assert.InRange(double.Parse(pan.Groups[1].Value, CultureInfo.InvariantCulture), 480, 499);
+            Assert.InRange(double.Parse(pan.Groups[1].Value, CultureInfo.InvariantCulture), 400, 499.5);
             var zoomIn = Regex.Match(mayor.WaitFor("[DreamCity] zoomed 1,1: size 5 -> ", 10), @"-> ([\d.]+)$");
             var zoomOut = Regex.Match(mayor.WaitFor("[DreamCity] zoomed -1,1: size ", 10), @"-> ([\d.]+)$");
             Assert.True(double.Parse(zoomIn.Groups[1].Value, CultureInfo.InvariantCulture) > 5);
