@@ -142,7 +142,8 @@ namespace Tests
             builder.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5); workers 0", 30);
             mayor.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5); workers 0", 30);
         }
-            // Two players in a room; one leaves (C2FS_LeaveRoom): the room list shows again for it, and the other's refreshed
+
+        // Two players in a room; one leaves (C2FS_LeaveRoom): the room list shows again for it, and the other's refreshed
         // user list holds only itself.
         [Fact]
         public void LeavingARoomTakesTheUserOffItsList()
