@@ -83,6 +83,7 @@ namespace Start
                 else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
                 if (options.Job == "keys") await rootKeys(host);
+                if (options.Watch) await WatchField(host, "MetaCampus");
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -188,13 +189,14 @@ namespace Start
         }
 
         // MetaCampus's field server: McfsServerRoot on --port (else the code's FieldServerPort), its field manager (an
-        // McfsFieldManager, the root's SceneManager) with the field templates under FieldPrefabRoot (MetaCampusVillage)
+        // McfsFieldManager, the root's SceneManager) with the field templates under FieldPrefabRoot (MetaCampusVillage, its JInstanceFieldScene)
         // and the FieldRoot the copies are made in; the content server answered in-process (McfsVirtualContentServer).
         static Component MetaCampusServer(StartOptions options)
         {
             var prefabRoot = new GameObject("FieldPrefabs");
             var village = new GameObject(DfBase.SceneName_Village);
             village.SetActive(false);
+            village.AddComponent<JInstanceFieldScene>();
             village.transform.SetParent(prefabRoot.transform, false);
 
             var server = CreateRoot<McfsServerRoot>("MetaCampusServer", root =>

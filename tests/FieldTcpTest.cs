@@ -45,6 +45,7 @@ namespace Tests
             Frames.ResetVirtualContentServer();
             Zensator.Game.DinoAdventure.DaAssetManager._icons.Clear();
             Zensator.Game.DreamFantasia.DfAssetManager._icons.Clear();
+            Zensator.Game.MetaCampus.McAssetManager._icons.Clear();
             foreach (var name in new[] { JGameEvents.OnAvatar_Dead, JGameEvents.OnFieldLoadComplete, JGameEvents.OnUpdateFieldUI, "OnNetEvent_Talk" })
                 JEventHandler.UnregisterEvent(name);
         }
@@ -60,14 +61,26 @@ namespace Tests
             public TwoPlayers(string game)
             {
                 int port = StartProcess.FreePort();
-                Server = new StartProcess(game + "Server", "--port", port.ToString());
-                Server.WaitFor("[" + game + "Server] ready on port " + port, 60);
-                First = new StartProcess(game, "--server-port", port.ToString(), "--login", "first:pw", "--watch");
-                var line = First.WaitFor("[" + game + "] watching in ", 90);
-                FirstAvatarID = long.Parse(Regex.Match(line, @"my avatar .*?#(\d+)").Groups[1].Value);
-                Second = new SceneRun(game, "--server-port", port.ToString(), "--login", "second:pw", "--watch");
-                Until(() => Mine != null && Other != null);
+                try
+                {
+                    Server = new StartProcess(game + "Server", "--port", port.ToString());
+                    Server.WaitFor("[" + game + "Server] ready on port " + port, 60);
+                    First = new StartProcess(game, "--server-port", port.ToString(), "--login", login(game, "first"), "--watch");
+                    var line = First.WaitFor("[" + game + "] watching in ", 90);
+                    FirstAvatarID = long.Parse(Regex.Match(line, @"my avatar .*?#(\d+)").Groups[1].Value);
+                    Second = new SceneRun(game, "--server-port", port.ToString(), "--login", login(game, "second"), "--watch");
+                    Until(() => Mine != null && Other != null);
+                    Sees("[" + game + "] sees " + Mine.Nickname + "#" + Mine.AvatarID + " ");
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
+                }
             }
+
+            // MetaCampus's start takes --login ID,PASSWORD; the others ID:PASSWORD.
+            static string login(string game, string id) => id + (game == "MetaCampus" ? ",pw" : ":pw");
 
             public JAvatar Mine => JFieldScene.ClientInstance == null ? null : JGameNetClient.MyAvatar;
             public JAvatar Other => JFieldScene.ClientInstance?.FindAvatar(FirstAvatarID);
@@ -105,9 +118,9 @@ namespace Tests
 
             public void Dispose()
             {
-                Second.Dispose();
-                First.Dispose();
-                Server.Dispose();
+                Second?.Dispose();
+                First?.Dispose();
+                Server?.Dispose();
             }
         }
 
@@ -116,6 +129,7 @@ namespace Tests
         [Theory]
         [InlineData("DinoAdventure", "DinoAdventureVillage")]
         [InlineData("DreamFantasia", "DreamFantasiaVillage")]
+        [InlineData("MetaCampus", "MetaCampusVillage")]
         public void PlayersSeeEachOtherAndAMoveReachesTheOther(string game, string village)
         {
             using var players = new TwoPlayers(game);
@@ -136,6 +150,7 @@ namespace Tests
         [Theory]
         [InlineData("DinoAdventure")]
         [InlineData("DreamFantasia")]
+        [InlineData("MetaCampus")]
         public void ActionTalkDamageEquipmentAndFormationReachTheOther(string game)
         {
             using var players = new TwoPlayers(game);
@@ -161,7 +176,14 @@ namespace Tests
             mine.ItemInventory.EquipItemAsync(sword, true, true).WrapErrors();
             players.Sees(seen, " equip [100051]");
 
-            var guard = JNetDataCenter.ClientInstance.NetGuardAvatars[0].Avatar;
+            // MetaCampus's guards are its colleagues, which its sign-up makes (McNetClient.MakeDefaultGuards); the test
+            // user has none. The guard is one whose avatar is in the game's table.
+            if (game == "MetaCampus")
+            {
+                var made = Zensator.Game.MetaCampus.McNetClient.MakeDefaultGuards();
+                players.Until(() => made.IsCompleted);
+            }
+            var guard = JNetDataCenter.ClientInstance.NetGuardAvatars.Select(g => g.Avatar).First(a => JGameDataInfoManager.FindAvatar(a.AvatarKey) != null);
             JGameInstance.ClientInstance.ChangeMyGuardAvatarFormation(0, guard.AvatarID).WrapErrors();
             players.Sees("[" + game + "] sees ", "#" + guard.AvatarID + " on the ground at ");
             players.Until(() => JGameInstance.ClientInstance.MyGuards[0] != null);
