@@ -144,14 +144,15 @@ namespace Tests
             Assert.Equal(village, players.Other.CurrentField.NetData.UnitySceneName);
         }
 
-        // The second player's action, talk, damage to the first, a change of equipment and a guard put in the formation
-        // go through the server's dispatcher and reach the first player: the avatar takes the action and the item, the
-        // talk is received, the first avatar loses HP, and the guard enters the field beside its owner.
+        // The second player's action, talk, damage to the first, an item drop, a change of equipment and a guard put in the
+        // formation go through the server's dispatcher and reach the first player: the avatar takes the action, the talk
+        // is received, the first avatar loses HP, the item lies on the ground, the avatar holds the new item, and the
+        // guard enters the field beside its owner.
         [Theory]
         [InlineData("DinoAdventure")]
         [InlineData("DreamFantasia")]
         [InlineData("MetaCampus")]
-        public void ActionTalkDamageEquipmentAndFormationReachTheOther(string game)
+        public void ActionTalkDamageDropEquipmentAndFormationReachTheOther(string game)
         {
             using var players = new TwoPlayers(game);
             var mine = players.Mine;
@@ -171,6 +172,14 @@ namespace Tests
             });
             var hp = players.Sees("[" + game + "] my avatar hp ", "[" + game + "] my avatar hp 1");
             Assert.True(float.Parse(hp.Substring(hp.LastIndexOf(' ') + 1)) < players.Other.AvatarStatus.MaxHP, hp);
+
+            // An item the second player's avatar drops (message 1007, as a kill's drop is sent) lies on the first's ground.
+            mine.ActionScriptController.NetSendMessage(JNetMessage.Make(1007, new JNetData_FieldItem
+            {
+                NetItem = new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1100, ItemCount = 1, OwnerID = mine.AvatarID },
+                Position = mine.Position + new Vector3(1, 0, 1),
+            }));
+            players.Sees("[" + game + "] items on the ground [1100]");
 
             var sword = mine.NetItemInventory.MainStorageItems.First(i => i != null && i.ItemKey == 100051);
             mine.ItemInventory.EquipItemAsync(sword, true, true).WrapErrors();

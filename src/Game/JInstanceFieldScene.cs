@@ -106,9 +106,9 @@ namespace Zensator.Game
                 else if (newPawn is JFieldItem)
                 {
                     var itemData = (newPawn as JFieldItem).NetData;
-                    // Items go out as FieldObjectAppear through NetSendMessage and not through
-                    // NetBroadcast.
-                    NetSendMessage(JNetMessage.Make((int)eCommand.FieldObjectAppear, itemData));
+                    // Items go out to the field's users as FieldObjectAppear, in the form the clients
+                    // read it: the item with where it lies.
+                    NetBroadcast(JNetMessage.Make((int)eCommand.FieldObjectAppear, new JNetData_FieldItem { NetItem = itemData, Position = newPawn.Position, RotationY = newPawn.RotationY }));
                 }
             }
 
