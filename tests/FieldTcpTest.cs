@@ -170,7 +170,7 @@ namespace Tests
                 TargetAvatars = new System.Collections.Generic.List<long> { players.FirstAvatarID },
                 UseSkillKey = 30001001,
             });
-            var hp = players.Sees("[" + game + "] my avatar hp ", "[" + game + "] my avatar hp 1");
+            var hp = players.Sees("[" + game + "] my avatar hp 1");
             Assert.True(float.Parse(hp.Substring(hp.LastIndexOf(' ') + 1)) < players.Other.AvatarStatus.MaxHP, hp);
 
             // An item the second player's avatar drops (message 1007, as a kill's drop is sent) lies on the first's ground.
@@ -193,6 +193,7 @@ namespace Tests
                 players.Until(() => made.IsCompleted);
             }
             var guard = JNetDataCenter.ClientInstance.NetGuardAvatars.Select(g => g.Avatar).First(a => JGameDataInfoManager.FindAvatar(a.AvatarKey) != null);
+            Assert.NotEqual(0, guard.AvatarID);
             JGameInstance.ClientInstance.ChangeMyGuardAvatarFormation(0, guard.AvatarID).WrapErrors();
             players.Sees("[" + game + "] sees ", "#" + guard.AvatarID + " on the ground at ");
             players.Until(() => JGameInstance.ClientInstance.MyGuards[0] != null);
