@@ -45,6 +45,7 @@ namespace Tests
             Frames.ResetVirtualContentServer();
             Zensator.Game.DinoAdventure.DaAssetManager._icons.Clear();
             Zensator.Game.DreamFantasia.DfAssetManager._icons.Clear();
+            Zensator.Game.MetaCampus.McAssetManager._icons.Clear();
             foreach (var name in new[] { JGameEvents.OnAvatar_Dead, JGameEvents.OnFieldLoadComplete, JGameEvents.OnUpdateFieldUI, "OnNetEvent_Talk" })
                 JEventHandler.UnregisterEvent(name);
         }
@@ -60,14 +61,26 @@ namespace Tests
             public TwoPlayers(string game)
             {
                 int port = StartProcess.FreePort();
-                Server = new StartProcess(game + "Server", "--port", port.ToString());
-                Server.WaitFor("[" + game + "Server] ready on port " + port, 60);
-                First = new StartProcess(game, "--server-port", port.ToString(), "--login", "first:pw", "--watch");
-                var line = First.WaitFor("[" + game + "] watching in ", 90);
-                FirstAvatarID = long.Parse(Regex.Match(line, @"my avatar .*?#(\d+)").Groups[1].Value);
-                Second = new SceneRun(game, "--server-port", port.ToString(), "--login", "second:pw", "--watch");
-                Until(() => Mine != null && Other != null);
+                try
+                {
+                    Server = new StartProcess(game + "Server", "--port", port.ToString());
+                    Server.WaitFor("[" + game + "Server] ready on port " + port, 60);
+                    First = new StartProcess(game, "--server-port", port.ToString(), "--login", login(game, "first"), "--watch");
+                    var line = First.WaitFor("[" + game + "] watching in ", 90);
+                    FirstAvatarID = long.Parse(Regex.Match(line, @"my avatar .*?#(\d+)").Groups[1].Value);
+                    Second = new SceneRun(game, "--server-port", port.ToString(), "--login", login(game, "second"), "--watch");
+                    Until(() => Mine != null && Other != null);
+                    Sees("[" + game + "] sees " + Mine.Nickname + "#" + Mine.AvatarID + " ");
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
+                }
             }
+
+            // MetaCampus's start takes --login ID,PASSWORD; the others ID:PASSWORD.
+            static string login(string game, string id) => id + (game == "MetaCampus" ? ",pw" : ":pw");
 
             public JAvatar Mine => JFieldScene.ClientInstance == null ? null : JGameNetClient.MyAvatar;
             public JAvatar Other => JFieldScene.ClientInstance?.FindAvatar(FirstAvatarID);
@@ -105,9 +118,9 @@ namespace Tests
 
             public void Dispose()
             {
-                Second.Dispose();
-                First.Dispose();
-                Server.Dispose();
+                Second?.Dispose();
+                First?.Dispose();
+                Server?.Dispose();
             }
         }
 
@@ -116,6 +129,7 @@ namespace Tests
         [Theory]
         [InlineData("DinoAdventure", "DinoAdventureVillage")]
         [InlineData("DreamFantasia", "DreamFantasiaVillage")]
+        [InlineData("MetaCampus", "MetaCampusVillage")]
         public void PlayersSeeEachOtherAndAMoveReachesTheOther(string game, string village)
         {
             using var players = new TwoPlayers(game);
@@ -130,13 +144,15 @@ namespace Tests
             Assert.Equal(village, players.Other.CurrentField.NetData.UnitySceneName);
         }
 
-        // The second player's action, talk, damage to the first, a change of equipment and a guard put in the formation
-        // go through the server's dispatcher and reach the first player: the avatar takes the action and the item, the
-        // talk is received, the first avatar loses HP, and the guard enters the field beside its owner.
+        // The second player's action, talk, damage to the first, an item drop, a change of equipment and a guard put in the
+        // formation go through the server's dispatcher and reach the first player: the avatar takes the action, the talk
+        // is received, the first avatar loses HP, the item lies on the ground, the avatar holds the new item, and the
+        // guard enters the field beside its owner.
         [Theory]
         [InlineData("DinoAdventure")]
         [InlineData("DreamFantasia")]
-        public void ActionTalkDamageEquipmentAndFormationReachTheOther(string game)
+        [InlineData("MetaCampus")]
+        public void ActionTalkDamageDropEquipmentAndFormationReachTheOther(string game)
         {
             using var players = new TwoPlayers(game);
             var mine = players.Mine;
@@ -154,14 +170,30 @@ namespace Tests
                 TargetAvatars = new System.Collections.Generic.List<long> { players.FirstAvatarID },
                 UseSkillKey = 30001001,
             });
-            var hp = players.Sees("[" + game + "] my avatar hp ", "[" + game + "] my avatar hp 1");
+            var hp = players.Sees("[" + game + "] my avatar hp 1");
             Assert.True(float.Parse(hp.Substring(hp.LastIndexOf(' ') + 1)) < players.Other.AvatarStatus.MaxHP, hp);
+
+            // An item the second player's avatar drops (message 1007, as a kill's drop is sent) lies on the first's ground.
+            mine.ActionScriptController.NetSendMessage(JNetMessage.Make(1007, new JNetData_FieldItem
+            {
+                NetItem = new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1100, ItemCount = 1, OwnerID = mine.AvatarID },
+                Position = mine.Position + new Vector3(1, 0, 1),
+            }));
+            players.Sees("[" + game + "] items on the ground [1100]");
 
             var sword = mine.NetItemInventory.MainStorageItems.First(i => i != null && i.ItemKey == 100051);
             mine.ItemInventory.EquipItemAsync(sword, true, true).WrapErrors();
             players.Sees(seen, " equip [100051]");
 
-            var guard = JNetDataCenter.ClientInstance.NetGuardAvatars[0].Avatar;
+            // MetaCampus's guards are its colleagues, which its sign-up makes (McNetClient.MakeDefaultGuards); the test
+            // user has none. The guard is one whose avatar is in the game's table.
+            if (game == "MetaCampus")
+            {
+                var made = Zensator.Game.MetaCampus.McNetClient.MakeDefaultGuards();
+                players.Until(() => made.IsCompleted);
+            }
+            var guard = JNetDataCenter.ClientInstance.NetGuardAvatars.Select(g => g.Avatar).First(a => JGameDataInfoManager.FindAvatar(a.AvatarKey) != null);
+            Assert.NotEqual(0, guard.AvatarID);
             JGameInstance.ClientInstance.ChangeMyGuardAvatarFormation(0, guard.AvatarID).WrapErrors();
             players.Sees("[" + game + "] sees ", "#" + guard.AvatarID + " on the ground at ");
             players.Until(() => JGameInstance.ClientInstance.MyGuards[0] != null);
