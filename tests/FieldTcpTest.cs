@@ -158,8 +158,10 @@ namespace Tests
             var mine = players.Mine;
             var seen = "[" + game + "] sees " + mine.Nickname + "#" + mine.AvatarID + " ";
 
-            Assert.True(mine.ActionScriptController.ChangeActionChart("LEVEL_UP"));
-            players.Sees(seen, " action LEVEL_UP ");
+            // MetaCampus's player avatars (McStudent.xml) have no LEVEL_UP; they attack.
+            var action = game == "MetaCampus" ? "ATTACK" : "LEVEL_UP";
+            Assert.True(mine.ActionScriptController.ChangeActionChart(action));
+            players.Sees(seen, " action " + action + " ");
 
             JGameNetClient.SendTalk(eTalkType.Field, eTalkMessageType.Text, "hello there");
             players.Sees("[" + game + "] talk from " + JNetDataCenter.ClientInstance.NetUser.Name + ": hello there");
