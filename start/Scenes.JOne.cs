@@ -31,6 +31,13 @@ namespace Start
                 root.NetSetting.FieldServerIP = "127.0.0.1";
                 if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
+                // --url URL: the content server's address, whose hub (ClientHub) carries the rooms' messages.
+                if (options.Url != null)
+                {
+                    root.ContentServerSetting.ContentServerUrl = options.Url;
+                    root.ContentServerSetting.UsingSignalR = true;
+                    root.ContentServerSetting.UsingGameRoomList = true;
+                }
 
                 var sceneManager = Child<JSceneManager>(root, "SceneManager");
                 sceneManager.BaseSetting.SceneType = eSceneSettingType.UnityScene;
@@ -91,6 +98,13 @@ namespace Start
             }
             JOneSkillWindowPrefab();
             JOneNpcStorePrefab();
+            // The room list and the room: their list items (rooms, users, chat lines) and the maps a room is made on.
+            var roomList = JOnePrefab<JWindow_LobbyRoomList>();
+            roomList.RoomListSetting.RoomListItemPrefab = Prefab<JListItem_LobbyRoom>().gameObject;
+            roomList.NewRoomSetting.Dropdown_MapName.options.Add(new Dropdown.OptionData { text = client.GameSetting.StartFieldName });
+            var room = JOnePrefab<JWindow_LobbyRoom>();
+            room.UserListSetting.ListItemPrefab = Prefab<JListItem_LobbyRoomUser>().gameObject;
+            room.RoomChatting.ChatListItemPrefab = Prefab<JListItem_LobbyChat>().gameObject;
             // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
             var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
             SceneContents.Create().Add(fieldScene, () => FieldSceneObjects(fieldScene).gameObject);
@@ -114,6 +128,7 @@ namespace Start
                     var box = JOneWindowOpen<JWindow_MessageBox>();
                     Log(box != null ? "[JOne] message: " + box.MessageText.text
                                     : "[JOne] logged in as " + JGameNetClient.NetDataCenter.NetUser.LoginID + ": server selection open");
+                    if (box == null && options.Job == "rooms") await JOneRooms(host);
                     if (box != null || options.Character == 0) return;
 
                     // Any server (--character KEY): the lobby opens; the player picks the character of that avatar key,
@@ -210,6 +225,85 @@ namespace Start
                     slot.gameObject.AddComponent<JInvenSlotDragSupport>();
                 }
             }
+        }
+
+        // ClientHub (--port N, else 5000): the content server's hub on 127.0.0.1, which carries the rooms' messages.
+        static Component ClientHub(StartOptions options)
+        {
+            int port = options.Port > 0 ? options.Port : 5000;
+            var hub = new ContentServerHub.ClientHub(port);
+            var host = Host(async host =>
+            {
+                Log("[ClientHub] ready on port " + port);
+                await new TaskCompletionSource<bool>().Task;
+            });
+            return host;
+        }
+
+        // --job rooms (with --url, the content server's hub): at any server the player opens the room list, removes the
+        // listed room, makes a room and is in it; a guest enters, chats, the player answers, the guest leaves; the
+        // player starts the game and enters the field.
+        static async Task JOneRooms(HostScript host)
+        {
+            JOneWindowOpen<JWindow_LobbyServerSelection>().OnClickEvent_RandomServer();
+            await JOneWindow<JWindow_LobbyMain>(host);
+            var manager = JSingleton<JWindowManager>.Instance;
+            manager.OpenWindow<JWindow_LobbyRoomList>();
+            var list = await JOneWindow<JWindow_LobbyRoomList>(host);
+            var listRoot = list.RoomListSetting.RoomListItemRoot;
+            string rooms()
+            {
+                var titles = new System.Collections.Generic.List<string>();
+                foreach (var item in listRoot.GetComponentsInChildren<JListItem_LobbyRoom>()) titles.Add(item.Text_Title.text);
+                return titles.Count == 0 ? "none" : string.Join(", ", titles);
+            }
+            await host.Until(() => listRoot.GetComponentsInChildren<JListItem_LobbyRoom>().Length > 0);
+            Log("[JOne] rooms: " + rooms());
+            listRoot.GetComponentInChildren<JListItem_LobbyRoom>().OnClick_ListItem();
+            list.OnClick_RemoveRoom();
+            await host.Frames(2);
+            list.OnClick_RefreshRoomList();
+            await host.Until(() => listRoot.GetComponentsInChildren<JListItem_LobbyRoom>().Length == 0);
+            Log("[JOne] removed the selected room: rooms " + rooms());
+
+            // The hub's connection (made at login) is up before the room's group is joined.
+            var connecting = System.DateTime.UtcNow;
+            await host.Until(() => (System.DateTime.UtcNow - connecting).TotalSeconds > 2);
+            list.NewRoomSetting.Input_RoomName.text = "Tester's room";
+            list.OnClick_MakeRoom();
+            var room = await JOneWindow<JWindow_LobbyRoom>(host);
+            var users = room.UserListSetting.ListItemRoot;
+            string names()
+            {
+                var texts = new System.Collections.Generic.List<string>();
+                foreach (var item in users.GetComponentsInChildren<JListItem_LobbyRoomUser>()) texts.Add(item.Text_Title.text);
+                return string.Join(", ", texts);
+            }
+            await host.Until(() => users.GetComponentsInChildren<JListItem_LobbyRoomUser>().Length == 1);
+            var netRoom = JAppInstance.ClientInstance.MyNetGameRoom;
+            Log("[JOne] room made: " + room.RoomInfoSetting.Text_RoomName.text + " on " + room.RoomInfoSetting.Text_MapName.text + ", id " + netRoom.Guid + ", users: " + names());
+
+            await host.Until(() => users.GetComponentsInChildren<JListItem_LobbyRoomUser>().Length == 2, 60);
+            Log("[JOne] a user entered: users " + names());
+            var chat = room.RoomChatting.ChatListItemRoot;
+            string lines()
+            {
+                var texts = new System.Collections.Generic.List<string>();
+                foreach (var item in chat.GetComponentsInChildren<JListItem_LobbyChat>()) texts.Add(item.Speaker.text + ": " + item.Message.text);
+                return string.Join(" | ", texts);
+            }
+            await host.Until(() => chat.GetComponentsInChildren<JListItem_LobbyChat>().Length == 1, 60);
+            Log("[JOne] chat: " + lines());
+            room.RoomChatting.Input_Chat.text = "hi guest";
+            room.OnInput_ChatMessage();
+            await host.Until(() => chat.GetComponentsInChildren<JListItem_LobbyChat>().Length == 2, 60);
+            Log("[JOne] chat: " + lines());
+            await host.Until(() => users.GetComponentsInChildren<JListItem_LobbyRoomUser>().Length == 1, 60);
+            Log("[JOne] a user left: users " + names());
+
+            room.OnClick_StartRoom();
+            await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
+            Log("[JOne] game started: entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " with avatar " + JGameInstance.ClientInstance.MyAvatar.NetData.AvatarKey);
         }
 
         // The NPC store: a toggle for each tab (buy, sell, buy back), the money to pay with (each choice's toggle holds its

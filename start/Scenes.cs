@@ -45,6 +45,7 @@ namespace Start
             { "DinoAdventure", DinoAdventure },
             { "DinoAdventureServer", DinoAdventureServer },
             { "JOne", JOne },
+            { "ClientHub", ClientHub },
             { "DreamCity", DreamCity },
             { "DreamCityServer", DreamCityServer },
             { "MetaCampus", MetaCampus },

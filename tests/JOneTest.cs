@@ -172,6 +172,55 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // Lobby rooms (--job rooms, the content server's hub ClientHub at --url): the listed room is removed, a room is
+        // made and the player is in it; a guest (another client of the hub) enters, chats (the line comes out in the
+        // messenger's colours), the player answers (the guest gets it), the guest leaves; the game starts in the field.
+        [Fact]
+        public void LobbyRoomsListMakeRemoveChatAndStartTheGame()
+        {
+            int port = StartProcess.FreePort();
+            using var hub = new StartProcess("ClientHub", "--port", port.ToString());
+            hub.WaitFor("[ClientHub] ready on port " + port, 60);
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--job", "rooms", "--url", "http://127.0.0.1:" + port + "/api");
+            Frames.RunUntil(() => run.Output.Contains("[JOne] room made"), 60);
+            var output = run.Output;
+            Assert.Contains("[JOne] rooms: [TestRoom]()-LobbyRoom", output);
+            Assert.Contains("[JOne] removed the selected room: rooms none", output);
+            var made = output.Substring(output.IndexOf("[JOne] room made"));
+            Assert.StartsWith("[JOne] room made: Tester's room on Test_InstanceField, id ", made);
+            Assert.Contains(", users: tester", made.Split('\n')[0]);
+            string roomId = made.Split(", id ")[1].Split(',')[0];
+
+            var heard = new System.Collections.Generic.List<string>();
+            var guest = new BestHTTP.SignalRCore.HubConnection(new Uri("http://127.0.0.1:" + port + "/api/clienthub"),
+                new BestHTTP.SignalRCore.JsonProtocol(new BestHTTP.SignalRCore.Encoders.LitJsonEncoder()));
+            guest.On<string, string, string>("OnGroupMessage", (sender, type, message) => heard.Add(type + " " + message));
+            bool joined = false;
+            guest.OnConnected += connection =>
+            {
+                connection.Send("CSSyncUser", 777L);
+                connection.Invoke<string>("AddToGroup", roomId).OnSuccess(group => joined = true);
+            };
+            guest.StartConnect();
+            Frames.RunUntil(() => joined, 30);
+            guest.Send("CSGroupMessage", "Room_UserEnter", JUtil.ToJson(new JNetData_GameRoomUser { UserGuid = 777, UserName = "Guest", RoomGuid = long.Parse(roomId) }));
+            Frames.RunUntil(() => run.Output.Contains("[JOne] a user entered"), 30);
+            guest.Send("CSGroupMessage", "ChatNormal", JUtil.ToJson(new JNetData_Chat { ChatType = eChatType.Normal, ChatUserType = eChatUserType.Normal, Name = "Guest", ChatMessage = "hello" }));
+            Frames.RunUntil(() => heard.Exists(line => line.Contains("hi guest")), 30);
+            guest.Send("CSGroupMessage", "Room_UserLeave", "777");
+            run.UntilQuit(90);
+            guest.StartClose();
+
+            output = run.Output;
+            Assert.Contains("[JOne] a user entered: users tester, Guest", output);
+            Assert.Contains("[JOne] chat: <b><color=#32e2b3>Guest</color></b>: <color=#ffffff>hello</color>", output);
+            Assert.Contains("| <b><color=#32e2b3>tester</color></b>: <color=#ffffff>hi guest</color>", output);
+            Assert.Contains("[JOne] a user left: users tester", output);
+            Assert.Contains("[JOne] game started: entered field Test_InstanceField with avatar 22000110", output);
+            // (Login asks the hub for the lobby's group before the hub is connected, which the hub's client logs.)
+            Assert.DoesNotContain("\nException:", output);
+        }
+
         [Fact]
         public void TheLoginWindowShowsTheSavedLogin()
         {

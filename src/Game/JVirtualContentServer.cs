@@ -373,14 +373,16 @@ namespace Zensator.Game
                     }
                 case "GameRoom/UserList":
                     {
-                        return Result(status);
+                        // The room's users (the one test room).
+                        return Result(status, NetGameRoom?.Users ?? new List<JNetData_GameRoomUser>());
                     }
                 #endregion
 
                 #region GameRoomList
                 case "GameRoomList/List":
                     {
-                        return Result(status);
+                        // The one test room, while it is not removed.
+                        return Result(status, NetGameRoom == null ? new List<JNetData_GameRoomBase>() : new List<JNetData_GameRoomBase> { NetGameRoom });
                     }
                 case "GameRoomList/JoinRoom":
                     {
@@ -388,18 +390,31 @@ namespace Zensator.Game
                         {
                             ActiveAvatarID = 0L
                         });
+                        if (NetGameRoom == null)
+                            return "noroom";
+                        addRoomUser();
                         return Result(status, NetGameRoom);
                     }
                 case "GameRoomList/Make":
                     {
+                        // The made room, with the name and map asked for, is the test room; its maker is in it.
                         var input = json.FromJsonAnonymousType(new
                         {
-                            ActiveAvatarID = 0L
+                            RoomName = "",
+                            MapName = ""
                         });
+                        NetGameRoom = MakeNetGameRoom();
+                        NetGameRoom.RoomName = input.RoomName;
+                        NetGameRoom.MapName = input.MapName;
+                        addRoomUser();
                         return Result(status, NetGameRoom);
                     }
                 case "GameRoomList/Remove":
                     {
+                        long roomID;
+                        long.TryParse(parameters[parameters.Length - 1], out roomID);
+                        if (NetGameRoom != null && NetGameRoom.Guid == roomID)
+                            NetGameRoom = null;
                         return Result(status);
                     }
 
@@ -932,6 +947,14 @@ namespace Zensator.Game
 
 
             return guild;
+        }
+
+        // The logged-in user joins the test room once.
+        static void addRoomUser()
+        {
+            if (NetGameRoom.Users.Exists(u => u.UserGuid == NetUser.UserID))
+                return;
+            NetGameRoom.AddUser(new JNetData_GameRoomUser { UserGuid = NetUser.UserID, UserName = NetUser.Nickname });
         }
 
         public static JNetData_GameRoom MakeNetGameRoom()

@@ -162,19 +162,19 @@ namespace Zensator.Game.JOne
                 JLogger.WriteFormat("[StartRoom]IP:{0}:{1}", myNetRoom.ServerInfo.ServerIp, myNetRoom.ServerInfo.ServerPort);
                 JWindow_LobbyMain.Instance.CloseWindow();
                 this.CloseWindow();
-                JGameNetClient.EnterFieldAsync().WrapErrors();
+                JGameNetClient.EnterFieldAsync(myNetRoom.MapName).WrapErrors();
             }
             else if (msgType == @"Room_UserEnter")
             {
                 var user = JUtil.FromJson<JNetData_GameRoomUser>(message);
-                if (user.Guid == JAppInstance.ClientInstance.MyUserGuid) { return; };
+                if (user.UserGuid == JAppInstance.ClientInstance.MyUserGuid) { return; };
                 JAppInstance.ClientInstance.MyNetGameRoom.Users.Add(user);
                 UpdateRoomUserListUI();
             }
             else if (msgType == @"Room_UserLeave")
             {
                 long.TryParse(message, out long leaveUserGuid);
-                JAppInstance.ClientInstance.MyNetGameRoom.Users.RemoveAll(u => u.Guid == leaveUserGuid);
+                JAppInstance.ClientInstance.MyNetGameRoom.Users.RemoveAll(u => u.UserGuid == leaveUserGuid);
                 UpdateRoomUserListUI();
             }
             else if (msgType == @"ChatNormal")

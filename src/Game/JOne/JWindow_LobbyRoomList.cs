@@ -91,8 +91,9 @@ namespace Zensator.Game.JOne
 		}
 		public async void OnClick_RemoveRoom()
 		{
-			long guid = 1;
-			// The room id sent here is always 1, whatever room is selected.
+			if(JAppInstance.ClientInstance.SelectedNetRoom == null)
+				return;
+			long guid = JAppInstance.ClientInstance.SelectedNetRoom.Guid;
 			var result = await JBestWebRequest.SendWebMessage(eWebRequestMethod.Delete, "GameRoomList/Remove", guid.ToString());
 			if(result != "") //error
 			{
