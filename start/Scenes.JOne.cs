@@ -96,6 +96,9 @@ namespace Start
                 slot.ImageItemIcon = Child<Image>(slot, "Icon");
                 JOneSlotUi(slot, new Vector2(1000, 50 * i));
             }
+            // The minimap's icons (under JOne's Gui folder "10. Prefabs") are images.
+            foreach (var icon in new[] { "MiniMap_Player", "MiniMap_NormalMonster", "MiniMap_NamedMonster" })
+                Resources.Load<GameObject>("Assets/Data/10. JOne/15. Gui/10. Prefabs/" + icon + ".prefab").AddComponent<Image>();
             JOneSkillWindowPrefab();
             JOneNpcStorePrefab();
             // The room list and the room: their list items (rooms, users, chat lines) and the maps a room is made on.
@@ -107,7 +110,7 @@ namespace Start
             room.RoomChatting.ChatListItemPrefab = Prefab<JListItem_LobbyChat>().gameObject;
             // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
             var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
-            SceneContents.Create().Add(fieldScene, () => FieldSceneObjects(fieldScene).gameObject);
+            SceneContents.Create().Add(fieldScene, () => JOneFieldScene(fieldScene).gameObject);
             new GameObject("GameInstance").AddComponent<JGameInstance>();
             // The UI's input hub stays through the scene changes, as the canvas under the root does.
             UnityEngine.Object.DontDestroyOnLoad(new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject);
@@ -179,6 +182,13 @@ namespace Start
             Log("[JOne] HP " + info.InfoTexts[(int)JWindow_FieldMain.ePlayerInfo.Hp].text + " (bar " + info.HpImage.fillAmount.ToString("0.00")
                 + "), MP " + info.InfoTexts[(int)JWindow_FieldMain.ePlayerInfo.Mp].text + " (bar " + info.MpImage.fillAmount.ToString("0.00") + "), "
                 + (field.FPSDebug_Text.Game_FPS.text.StartsWith("FPS: ") ? "FPS shown" : "no FPS"));
+            // The field's two monsters spawn beside the player and show on the minimap.
+            var minimap = field.SubWindow_MiniMap.ObjectRoot;
+            await host.Until(() => minimap.GetComponentsInChildren<Image>().Length == 2);
+            var icons = new System.Collections.Generic.List<string>();
+            foreach (var icon in minimap.GetComponentsInChildren<Image>()) icons.Add(icon.name.Replace(".prefab(Clone)", "").Replace(".prefab", ""));
+            icons.Sort();
+            Log("[JOne] minimap: " + string.Join(", ", icons) + "; monsters " + System.Linq.Enumerable.Count(JFieldScene.ClientInstance.AIAvatars));
             foreach (var key in new[] { KeyCode.I, KeyCode.O, KeyCode.P, KeyCode.I, KeyCode.O, KeyCode.P })
             {
                 await host.HoldKeys(new[] { key }, 2);
@@ -304,6 +314,27 @@ namespace Start
             room.OnClick_StartRoom();
             await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
             Log("[JOne] game started: entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " with avatar " + JGameInstance.ClientInstance.MyAvatar.NetData.AvatarKey);
+        }
+
+        // JOne's field scene: the field with its game mode and start point, and two monster groups (MonsterGroup 1 and 2)
+        // whose areas lie beside the start point.
+        static JInstanceFieldScene JOneFieldScene(string name)
+        {
+            var field = FieldSceneObjects(name);
+            for (int group = 1; group <= 2; ++group)
+            {
+                var go = new GameObject("MonsterZone" + group);
+                go.SetActive(false);
+                go.transform.SetParent(field.transform, false);
+                go.transform.localPosition = new Vector3(10f * group, 0f, 10f);
+                var zone = go.AddComponent<JFieldZone_MonsterGroup>();
+                zone.MonsterGroupId = group;
+                zone.SpawnInterval = 1;
+                Child<BoxCollider>(zone, "Area").size = new Vector3(5f, 1f, 5f);
+                go.SetActive(true);
+                field.AddFieldZone(zone);
+            }
+            return field;
         }
 
         // The NPC store: a toggle for each tab (buy, sell, buy back), the money to pay with (each choice's toggle holds its

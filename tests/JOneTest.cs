@@ -97,13 +97,15 @@ namespace Tests
             Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
         }
 
-        // The field window (--job field): HP and MP with their bars and the FPS; I, O and P open the inventory with the
-        // equipment, the skills and the status, and close them when pressed again.
+        // The field window (--job field): HP and MP with their bars and the FPS; the minimap shows the field's two monsters
+        // (a normal and a named one); I, O and P open the inventory with the equipment, the skills and the status, and
+        // close them when pressed again.
         [Fact]
-        public void TheFieldWindowShowsHpMpAndItsKeysToggleTheWindows()
+        public void TheFieldWindowShowsHpMpTheMinimapAndItsKeysToggleTheWindows()
         {
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "field").UntilQuit(90);
             Assert.Contains("[JOne] HP 200 / 200 (bar 1.00), MP 50 / 50 (bar 1.00), FPS shown", run.Output);
+            Assert.Contains("[JOne] minimap: MiniMap_NamedMonster, MiniMap_NormalMonster; monsters 2", run.Output);
             Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False", run.Output);
             Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False", run.Output);
             Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True", run.Output);
