@@ -194,7 +194,8 @@ namespace Start
                 await host.HoldKeys(new[] { key }, 2);
                 await host.Frames(5);
                 Log("[JOne] key " + key + ": inventory " + (JOneWindowOpen<JWindow_Inventory>() != null) + ", equipment " + (JOneWindowOpen<JWindow_EquipInventory>() != null)
-                    + ", skills " + (JOneWindowOpen<JWindow_SkillInventory>() != null) + ", status " + (JOneWindowOpen<JWindow_PlayerStatus>() != null));
+                    + ", skills " + (JOneWindowOpen<JWindow_SkillInventory>() != null) + ", status " + (JOneWindowOpen<JWindow_PlayerStatus>() != null)
+                    + "; cursor " + (Cursor.visible ? "shown" : "hidden"));
             }
         }
 

@@ -99,18 +99,19 @@ namespace Tests
 
         // The field window (--job field): HP and MP with their bars and the FPS; the minimap shows the field's two monsters
         // (a normal and a named one); I, O and P open the inventory with the equipment, the skills and the status, and
-        // close them when pressed again.
+        // close them when pressed again; the cursor shows while the window just toggled is open (it stayed shown with
+        // every window closed, the field window being always open).
         [Fact]
         public void TheFieldWindowShowsHpMpTheMinimapAndItsKeysToggleTheWindows()
         {
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "field").UntilQuit(90);
             Assert.Contains("[JOne] HP 200 / 200 (bar 1.00), MP 50 / 50 (bar 1.00), FPS shown", run.Output);
             Assert.Contains("[JOne] minimap: MiniMap_NamedMonster, MiniMap_NormalMonster; monsters 2", run.Output);
-            Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False", run.Output);
-            Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False", run.Output);
-            Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True", run.Output);
-            Assert.Contains("[JOne] key I: inventory False, equipment False, skills True, status True", run.Output);
-            Assert.Contains("[JOne] key P: inventory False, equipment False, skills False, status False", run.Output);
+            Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False; cursor shown", run.Output);
+            Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False; cursor shown", run.Output);
+            Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True; cursor shown", run.Output);
+            Assert.Contains("[JOne] key I: inventory False, equipment False, skills True, status True; cursor hidden", run.Output);
+            Assert.Contains("[JOne] key P: inventory False, equipment False, skills False, status False; cursor hidden", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 

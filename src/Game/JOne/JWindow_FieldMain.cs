@@ -611,9 +611,9 @@ namespace Zensator.Game.JOne
             where T1 : JWindow_base
         {
             await JSingleton<JWindowManager>.Instance.ToggleWindowAsync<T1>(x, y);
-            // The mouse cursor shows when this field window counts as open in the window manager.
+            // The mouse cursor shows while the window just toggled is open.
             // Mouse input is handed to the PC controller only while the cursor is hidden.
-            SetMouseVisible(JSingleton<JWindowManager>.Instance.IsOpends<JWindow_FieldMain>());
+            SetMouseVisible(JSingleton<JWindowManager>.Instance.IsOpends<T1>());
         }
 
         public void SetMouseVisible(bool visible)
