@@ -189,6 +189,13 @@ namespace Start
             foreach (var icon in minimap.GetComponentsInChildren<Image>()) icons.Add(icon.name.Replace(".prefab(Clone)", "").Replace(".prefab", ""));
             icons.Sort();
             Log("[JOne] minimap: " + string.Join(", ", icons) + "; monsters " + System.Linq.Enumerable.Count(JFieldScene.ClientInstance.AIAvatars));
+            // F attacks the goblin in front: it is the target, with its name, HP and states.
+            var target = field.SubWindow_TargetInfo;
+            Input.SetKey(KeyCode.F, true);
+            await host.Until(() => target.RootGameObject.activeSelf, 10);
+            Input.SetKey(KeyCode.F, false);
+            await host.Frames(2);
+            Log("[JOne] target: " + target.TargetNameText.text + ", HP " + target.TargetHpText.text + ", states " + target.AbnormalSlots.FindAll(slot => slot.gameObject.activeSelf).Count);
             foreach (var key in new[] { KeyCode.I, KeyCode.O, KeyCode.P, KeyCode.I, KeyCode.O, KeyCode.P })
             {
                 await host.HoldKeys(new[] { key }, 2);
@@ -327,11 +334,12 @@ namespace Start
                 var go = new GameObject("MonsterZone" + group);
                 go.SetActive(false);
                 go.transform.SetParent(field.transform, false);
-                go.transform.localPosition = new Vector3(10f * group, 0f, 10f);
+                // The goblins' area is 2 in front of the start point, the chiefs' 20 to the side.
+                go.transform.localPosition = group == 1 ? new Vector3(0f, 0f, 2f) : new Vector3(20f, 0f, 10f);
                 var zone = go.AddComponent<JFieldZone_MonsterGroup>();
                 zone.MonsterGroupId = group;
                 zone.SpawnInterval = 1;
-                Child<BoxCollider>(zone, "Area").size = new Vector3(5f, 1f, 5f);
+                Child<BoxCollider>(zone, "Area").size = group == 1 ? new Vector3(0.1f, 1f, 0.1f) : new Vector3(5f, 1f, 5f);
                 go.SetActive(true);
                 field.AddFieldZone(zone);
             }

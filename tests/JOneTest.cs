@@ -98,7 +98,8 @@ namespace Tests
         }
 
         // The field window (--job field): HP and MP with their bars and the FPS; the minimap shows the field's two monsters
-        // (a normal and a named one); I, O and P open the inventory with the equipment, the skills and the status, and
+        // (a normal and a named one); F attacks the goblin in front, which the window shows as the target with its name
+        // and HP; I, O and P open the inventory with the equipment, the skills and the status, and
         // close them when pressed again; the cursor shows while the window just toggled is open (it stayed shown with
         // every window closed, the field window being always open).
         [Fact]
@@ -107,6 +108,7 @@ namespace Tests
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "field").UntilQuit(90);
             Assert.Contains("[JOne] HP 200 / 200 (bar 1.00), MP 50 / 50 (bar 1.00), FPS shown", run.Output);
             Assert.Contains("[JOne] minimap: MiniMap_NamedMonster, MiniMap_NormalMonster; monsters 2", run.Output);
+            Assert.Contains("[JOne] target: Goblin, HP 192 / 200, states 0", run.Output);
             Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False; cursor shown", run.Output);
             Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False; cursor shown", run.Output);
             Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True; cursor shown", run.Output);
