@@ -519,6 +519,12 @@ namespace Start
             JOneDrag(slots[2], JWindow_FieldMain.Instance.GetQuickSlot(2));
             await host.Frames(2);
             Log("[JOne] drag " + slots[0].SkillGuid + " to quick slot 2: " + JOneQuickSlot(1) + "; drag " + slots[2].SkillGuid + " to quick slot 3: " + JOneQuickSlot(2));
+            // Key 2 uses the skill: its action hits the goblin in front, the field window's target.
+            var target = JWindow_FieldMain.Instance.SubWindow_TargetInfo;
+            Input.SetKey(KeyCode.Alpha2, true);
+            await host.Until(() => target.RootGameObject.activeSelf, 10);
+            Input.SetKey(KeyCode.Alpha2, false);
+            Log("[JOne] key 2: target " + target.TargetNameText.text + ", HP " + target.TargetHpText.text);
         }
 
         // Waits until the window of that type is open.
