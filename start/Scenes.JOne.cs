@@ -283,6 +283,11 @@ namespace Start
             list.OnClick_RefreshRoomList();
             await host.Until(() => listRoot.GetComponentsInChildren<JListItem_LobbyRoom>().Length == 0);
             Log("[JOne] removed the selected room: rooms " + rooms());
+            // Joining the removed room (still picked) is refused with its message.
+            list.OnClick_JoinRoom();
+            await host.Until(() => JOneWindowOpen<JWindow_MessageBox>() != null);
+            Log("[JOne] join the removed room: " + JOneWindowOpen<JWindow_MessageBox>().MessageText.text);
+            JOneWindowOpen<JWindow_MessageBox>().OnClick_OK();
 
             // The hub's connection (made at login) is up before the room's group is joined.
             var connecting = System.DateTime.UtcNow;

@@ -179,7 +179,8 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
-        // Lobby rooms (--job rooms, the content server's hub ClientHub at --url): the listed room is removed, a room is
+        // Lobby rooms (--job rooms, the content server's hub ClientHub at --url): the listed room is removed (joining it
+        // then is refused), a room is
         // made and the player is in it; a guest (another client of the hub) enters, chats (the line comes out in the
         // messenger's colours), the player answers (the guest gets it), the guest leaves; the game starts in the field.
         [Fact]
@@ -193,6 +194,7 @@ namespace Tests
             var output = run.Output;
             Assert.Contains("[JOne] rooms: [TestRoom]()-LobbyRoom", output);
             Assert.Contains("[JOne] removed the selected room: rooms none", output);
+            Assert.Contains("[JOne] join the removed room: [Error] There is not exist the room-", output);
             var made = output.Substring(output.IndexOf("[JOne] room made"));
             Assert.StartsWith("[JOne] room made: Tester's room on Test_InstanceField, id ", made);
             Assert.Contains(", users: tester", made.Split('\n')[0]);

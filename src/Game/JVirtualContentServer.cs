@@ -391,7 +391,7 @@ namespace Zensator.Game
                             ActiveAvatarID = 0L
                         });
                         if (NetGameRoom == null)
-                            return "noroom";
+                            return JUtil.ToJson(new object[] { "noroom" });
                         addRoomUser();
                         return Result(status, NetGameRoom);
                     }

@@ -91,8 +91,6 @@ namespace Zensator.Game.JOne
 		}
 		public async void OnClick_RemoveRoom()
 		{
-			if(JAppInstance.ClientInstance.SelectedNetRoom == null)
-				return;
 			long guid = JAppInstance.ClientInstance.SelectedNetRoom.Guid;
 			var result = await JBestWebRequest.SendWebMessage(eWebRequestMethod.Delete, "GameRoomList/Remove", guid.ToString());
 			if(result != "") //error
