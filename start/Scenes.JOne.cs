@@ -13,7 +13,9 @@ namespace Start
         // The JOne client (JoRoot): its scene holds the canvas with the HUD manager and HUD root, the scene manager, the
         // quest system (login registers the missions with it), the game instance, the lobby scene (JScene_Lobby, which opens the login window) and the settings: the content server answered
         // in-process (JoVirtualContentServer), the virtual field server (single mode). The field's Unity scene
-        // (GameSetting.StartFieldName) holds the field with its game mode and start point.
+        // (GameSetting.StartFieldName) holds the field with its game mode and start point and two monster groups.
+        // After --login ID:PASSWORD and --character KEY, --job field|inventory|skills|status|stores runs that job in the
+        // field; --login with --job rooms (and --url of the content server whose hub ClientHub runs) the lobby rooms.
         static Component JOne(StartOptions options)
         {
             var client = CreateRoot<JoRoot>("JoRoot", root =>
