@@ -13,7 +13,9 @@ namespace Start
         // The JOne client (JoRoot): its scene holds the canvas with the HUD manager and HUD root, the scene manager, the
         // quest system (login registers the missions with it), the game instance, the lobby scene (JScene_Lobby, which opens the login window) and the settings: the content server answered
         // in-process (JoVirtualContentServer), the virtual field server (single mode). The field's Unity scene
-        // (GameSetting.StartFieldName) holds the field with its game mode and start point.
+        // (GameSetting.StartFieldName) holds the field with its game mode and start point and two monster groups.
+        // After --login ID:PASSWORD and --character KEY, --job field|inventory|skills|status|stores runs that job in the
+        // field; --login with --job rooms (and --url of the content server whose hub ClientHub runs) the lobby rooms.
         static Component JOne(StartOptions options)
         {
             var client = CreateRoot<JoRoot>("JoRoot", root =>
@@ -31,6 +33,13 @@ namespace Start
                 root.NetSetting.FieldServerIP = "127.0.0.1";
                 if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
+                // --url URL: the content server's address, whose hub (ClientHub) carries the rooms' messages.
+                if (options.Url != null)
+                {
+                    root.ContentServerSetting.ContentServerUrl = options.Url;
+                    root.ContentServerSetting.UsingSignalR = true;
+                    root.ContentServerSetting.UsingGameRoomList = true;
+                }
 
                 var sceneManager = Child<JSceneManager>(root, "SceneManager");
                 sceneManager.BaseSetting.SceneType = eSceneSettingType.UnityScene;
@@ -89,11 +98,21 @@ namespace Start
                 slot.ImageItemIcon = Child<Image>(slot, "Icon");
                 JOneSlotUi(slot, new Vector2(1000, 50 * i));
             }
+            // The minimap's icons (under JOne's Gui folder "10. Prefabs") are images.
+            foreach (var icon in new[] { "MiniMap_Player", "MiniMap_NormalMonster", "MiniMap_NamedMonster" })
+                Resources.Load<GameObject>("Assets/Data/10. JOne/15. Gui/10. Prefabs/" + icon + ".prefab").AddComponent<Image>();
             JOneSkillWindowPrefab();
             JOneNpcStorePrefab();
+            // The room list and the room: their list items (rooms, users, chat lines) and the maps a room is made on.
+            var roomList = JOnePrefab<JWindow_LobbyRoomList>();
+            roomList.RoomListSetting.RoomListItemPrefab = Prefab<JListItem_LobbyRoom>().gameObject;
+            roomList.NewRoomSetting.Dropdown_MapName.options.Add(new Dropdown.OptionData { text = client.GameSetting.StartFieldName });
+            var room = JOnePrefab<JWindow_LobbyRoom>();
+            room.UserListSetting.ListItemPrefab = Prefab<JListItem_LobbyRoomUser>().gameObject;
+            room.RoomChatting.ChatListItemPrefab = Prefab<JListItem_LobbyChat>().gameObject;
             // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
             var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
-            SceneContents.Create().Add(fieldScene, () => FieldSceneObjects(fieldScene).gameObject);
+            SceneContents.Create().Add(fieldScene, () => JOneFieldScene(fieldScene).gameObject);
             new GameObject("GameInstance").AddComponent<JGameInstance>();
             // The UI's input hub stays through the scene changes, as the canvas under the root does.
             UnityEngine.Object.DontDestroyOnLoad(new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject);
@@ -114,6 +133,7 @@ namespace Start
                     var box = JOneWindowOpen<JWindow_MessageBox>();
                     Log(box != null ? "[JOne] message: " + box.MessageText.text
                                     : "[JOne] logged in as " + JGameNetClient.NetDataCenter.NetUser.LoginID + ": server selection open");
+                    if (box == null && options.Job == "rooms") await JOneRooms(host);
                     if (box != null || options.Character == 0) return;
 
                     // Any server (--character KEY): the lobby opens; the player picks the character of that avatar key,
@@ -164,12 +184,27 @@ namespace Start
             Log("[JOne] HP " + info.InfoTexts[(int)JWindow_FieldMain.ePlayerInfo.Hp].text + " (bar " + info.HpImage.fillAmount.ToString("0.00")
                 + "), MP " + info.InfoTexts[(int)JWindow_FieldMain.ePlayerInfo.Mp].text + " (bar " + info.MpImage.fillAmount.ToString("0.00") + "), "
                 + (field.FPSDebug_Text.Game_FPS.text.StartsWith("FPS: ") ? "FPS shown" : "no FPS"));
+            // The field's two monsters spawn beside the player and show on the minimap.
+            var minimap = field.SubWindow_MiniMap.ObjectRoot;
+            await host.Until(() => minimap.GetComponentsInChildren<Image>().Length == 2);
+            var icons = new System.Collections.Generic.List<string>();
+            foreach (var icon in minimap.GetComponentsInChildren<Image>()) icons.Add(icon.name.Replace(".prefab(Clone)", "").Replace(".prefab", ""));
+            icons.Sort();
+            Log("[JOne] minimap: " + string.Join(", ", icons) + "; monsters " + System.Linq.Enumerable.Count(JFieldScene.ClientInstance.AIAvatars));
+            // F attacks the goblin in front: it is the target, with its name, HP and states.
+            var target = field.SubWindow_TargetInfo;
+            Input.SetKey(KeyCode.F, true);
+            await host.Until(() => target.RootGameObject.activeSelf, 10);
+            Input.SetKey(KeyCode.F, false);
+            await host.Frames(2);
+            Log("[JOne] target: " + target.TargetNameText.text + ", HP " + target.TargetHpText.text + ", states " + target.AbnormalSlots.FindAll(slot => slot.gameObject.activeSelf).Count);
             foreach (var key in new[] { KeyCode.I, KeyCode.O, KeyCode.P, KeyCode.I, KeyCode.O, KeyCode.P })
             {
                 await host.HoldKeys(new[] { key }, 2);
                 await host.Frames(5);
                 Log("[JOne] key " + key + ": inventory " + (JOneWindowOpen<JWindow_Inventory>() != null) + ", equipment " + (JOneWindowOpen<JWindow_EquipInventory>() != null)
-                    + ", skills " + (JOneWindowOpen<JWindow_SkillInventory>() != null) + ", status " + (JOneWindowOpen<JWindow_PlayerStatus>() != null));
+                    + ", skills " + (JOneWindowOpen<JWindow_SkillInventory>() != null) + ", status " + (JOneWindowOpen<JWindow_PlayerStatus>() != null)
+                    + "; cursor " + (Cursor.visible ? "shown" : "hidden"));
             }
         }
 
@@ -210,6 +245,112 @@ namespace Start
                     slot.gameObject.AddComponent<JInvenSlotDragSupport>();
                 }
             }
+        }
+
+        // ClientHub (--port N, else 5000): the content server's hub on 127.0.0.1, which carries the rooms' messages.
+        static Component ClientHub(StartOptions options)
+        {
+            int port = options.Port > 0 ? options.Port : 5000;
+            var hub = new ContentServerHub.ClientHub(port);
+            var host = Host(async host =>
+            {
+                Log("[ClientHub] ready on port " + port);
+                await new TaskCompletionSource<bool>().Task;
+            });
+            return host;
+        }
+
+        // --job rooms (with --url, the content server's hub): at any server the player opens the room list, removes the
+        // listed room, makes a room and is in it; a guest enters, chats, the player answers, the guest leaves; the
+        // player starts the game and enters the field.
+        static async Task JOneRooms(HostScript host)
+        {
+            JOneWindowOpen<JWindow_LobbyServerSelection>().OnClickEvent_RandomServer();
+            await JOneWindow<JWindow_LobbyMain>(host);
+            var manager = JSingleton<JWindowManager>.Instance;
+            manager.OpenWindow<JWindow_LobbyRoomList>();
+            var list = await JOneWindow<JWindow_LobbyRoomList>(host);
+            var listRoot = list.RoomListSetting.RoomListItemRoot;
+            string rooms()
+            {
+                var titles = new System.Collections.Generic.List<string>();
+                foreach (var item in listRoot.GetComponentsInChildren<JListItem_LobbyRoom>()) titles.Add(item.Text_Title.text);
+                return titles.Count == 0 ? "none" : string.Join(", ", titles);
+            }
+            await host.Until(() => listRoot.GetComponentsInChildren<JListItem_LobbyRoom>().Length > 0);
+            Log("[JOne] rooms: " + rooms());
+            listRoot.GetComponentInChildren<JListItem_LobbyRoom>().OnClick_ListItem();
+            list.OnClick_RemoveRoom();
+            await host.Frames(2);
+            list.OnClick_RefreshRoomList();
+            await host.Until(() => listRoot.GetComponentsInChildren<JListItem_LobbyRoom>().Length == 0);
+            Log("[JOne] removed the selected room: rooms " + rooms());
+            // Joining the removed room (still picked) is refused with its message.
+            list.OnClick_JoinRoom();
+            await host.Until(() => JOneWindowOpen<JWindow_MessageBox>() != null);
+            Log("[JOne] join the removed room: " + JOneWindowOpen<JWindow_MessageBox>().MessageText.text);
+            JOneWindowOpen<JWindow_MessageBox>().OnClick_OK();
+
+            // The hub's connection (made at login) is up before the room's group is joined.
+            var connecting = System.DateTime.UtcNow;
+            await host.Until(() => (System.DateTime.UtcNow - connecting).TotalSeconds > 2);
+            list.NewRoomSetting.Input_RoomName.text = "Tester's room";
+            list.OnClick_MakeRoom();
+            var room = await JOneWindow<JWindow_LobbyRoom>(host);
+            var users = room.UserListSetting.ListItemRoot;
+            string names()
+            {
+                var texts = new System.Collections.Generic.List<string>();
+                foreach (var item in users.GetComponentsInChildren<JListItem_LobbyRoomUser>()) texts.Add(item.Text_Title.text);
+                return string.Join(", ", texts);
+            }
+            await host.Until(() => users.GetComponentsInChildren<JListItem_LobbyRoomUser>().Length == 1);
+            var netRoom = JAppInstance.ClientInstance.MyNetGameRoom;
+            Log("[JOne] room made: " + room.RoomInfoSetting.Text_RoomName.text + " on " + room.RoomInfoSetting.Text_MapName.text + ", id " + netRoom.Guid + ", users: " + names());
+
+            await host.Until(() => users.GetComponentsInChildren<JListItem_LobbyRoomUser>().Length == 2, 60);
+            Log("[JOne] a user entered: users " + names());
+            var chat = room.RoomChatting.ChatListItemRoot;
+            string lines()
+            {
+                var texts = new System.Collections.Generic.List<string>();
+                foreach (var item in chat.GetComponentsInChildren<JListItem_LobbyChat>()) texts.Add(item.Speaker.text + ": " + item.Message.text);
+                return string.Join(" | ", texts);
+            }
+            await host.Until(() => chat.GetComponentsInChildren<JListItem_LobbyChat>().Length == 1, 60);
+            Log("[JOne] chat: " + lines());
+            room.RoomChatting.Input_Chat.text = "hi guest";
+            room.OnInput_ChatMessage();
+            await host.Until(() => chat.GetComponentsInChildren<JListItem_LobbyChat>().Length == 2, 60);
+            Log("[JOne] chat: " + lines());
+            await host.Until(() => users.GetComponentsInChildren<JListItem_LobbyRoomUser>().Length == 1, 60);
+            Log("[JOne] a user left: users " + names());
+
+            room.OnClick_StartRoom();
+            await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
+            Log("[JOne] game started: entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " with avatar " + JGameInstance.ClientInstance.MyAvatar.NetData.AvatarKey);
+        }
+
+        // JOne's field scene: the field with its game mode and start point, and two monster groups (MonsterGroup 1 and 2)
+        // whose areas lie beside the start point.
+        static JInstanceFieldScene JOneFieldScene(string name)
+        {
+            var field = FieldSceneObjects(name);
+            for (int group = 1; group <= 2; ++group)
+            {
+                var go = new GameObject("MonsterZone" + group);
+                go.SetActive(false);
+                go.transform.SetParent(field.transform, false);
+                // The goblins' area is 2 in front of the start point, the chiefs' 20 to the side.
+                go.transform.localPosition = group == 1 ? new Vector3(0f, 0f, 2f) : new Vector3(20f, 0f, 10f);
+                var zone = go.AddComponent<JFieldZone_MonsterGroup>();
+                zone.MonsterGroupId = group;
+                zone.SpawnInterval = 1;
+                Child<BoxCollider>(zone, "Area").size = group == 1 ? new Vector3(0.1f, 1f, 0.1f) : new Vector3(5f, 1f, 5f);
+                go.SetActive(true);
+                field.AddFieldZone(zone);
+            }
+            return field;
         }
 
         // The NPC store: a toggle for each tab (buy, sell, buy back), the money to pay with (each choice's toggle holds its
@@ -385,6 +526,12 @@ namespace Start
             JOneDrag(slots[2], JWindow_FieldMain.Instance.GetQuickSlot(2));
             await host.Frames(2);
             Log("[JOne] drag " + slots[0].SkillGuid + " to quick slot 2: " + JOneQuickSlot(1) + "; drag " + slots[2].SkillGuid + " to quick slot 3: " + JOneQuickSlot(2));
+            // Key 2 uses the skill: its action hits the goblin in front, the field window's target.
+            var target = JWindow_FieldMain.Instance.SubWindow_TargetInfo;
+            Input.SetKey(KeyCode.Alpha2, true);
+            await host.Until(() => target.RootGameObject.activeSelf, 10);
+            Input.SetKey(KeyCode.Alpha2, false);
+            Log("[JOne] key 2: target " + target.TargetNameText.text + ", HP " + target.TargetHpText.text);
         }
 
         // Waits until the window of that type is open.

@@ -97,18 +97,23 @@ namespace Tests
             Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
         }
 
-        // The field window (--job field): HP and MP with their bars and the FPS; I, O and P open the inventory with the
-        // equipment, the skills and the status, and close them when pressed again.
+        // The field window (--job field): HP and MP with their bars and the FPS; the minimap shows the field's two monsters
+        // (a normal and a named one); F attacks the goblin in front, which the window shows as the target with its name
+        // and HP; I, O and P open the inventory with the equipment, the skills and the status, and
+        // close them when pressed again; the cursor shows while the window just toggled is open (it stayed shown with
+        // every window closed, the field window being always open).
         [Fact]
-        public void TheFieldWindowShowsHpMpAndItsKeysToggleTheWindows()
+        public void TheFieldWindowShowsHpMpTheMinimapAndItsKeysToggleTheWindows()
         {
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "field").UntilQuit(90);
             Assert.Contains("[JOne] HP 200 / 200 (bar 1.00), MP 50 / 50 (bar 1.00), FPS shown", run.Output);
-            Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False", run.Output);
-            Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False", run.Output);
-            Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True", run.Output);
-            Assert.Contains("[JOne] key I: inventory False, equipment False, skills True, status True", run.Output);
-            Assert.Contains("[JOne] key P: inventory False, equipment False, skills False, status False", run.Output);
+            Assert.Contains("[JOne] minimap: MiniMap_NamedMonster, MiniMap_NormalMonster; monsters 2", run.Output);
+            Assert.Contains("[JOne] target: Goblin, HP 192 / 200, states 0", run.Output);
+            Assert.Contains("[JOne] key I: inventory True, equipment True, skills False, status False; cursor shown", run.Output);
+            Assert.Contains("[JOne] key O: inventory True, equipment True, skills True, status False; cursor shown", run.Output);
+            Assert.Contains("[JOne] key P: inventory True, equipment True, skills True, status True; cursor shown", run.Output);
+            Assert.Contains("[JOne] key I: inventory False, equipment False, skills True, status True; cursor hidden", run.Output);
+            Assert.Contains("[JOne] key P: inventory False, equipment False, skills False, status False; cursor hidden", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
@@ -133,7 +138,8 @@ namespace Tests
         }
 
         // The skills (--job skills): the tree of the weapon in hand with the skill points, the staff's tree picked in the
-        // dropdown; its first skill dragged to quick slot 2 is linked there, its passive skill is refused.
+        // dropdown; its first skill dragged to quick slot 2 is linked there, its passive skill is refused; key 2 uses the
+        // skill, whose action hits the goblin in front.
         [Fact]
         public void TheSkillWindowShowsEachWeaponsTreeAndRefusesPassiveSkillsOnQuickSlots()
         {
@@ -141,6 +147,7 @@ namespace Tests
             Assert.Contains("[JOne] skill points 10/100; tree: 30001001 Action, 30001011 Action, 30001021 Action", run.Output);
             Assert.Contains("[JOne] staff's tree: 30003001 Action, 30003011 Action, 30003021 Passive", run.Output);
             Assert.Contains("[JOne] drag 30003001 to quick slot 2: skill 30003001; drag 30003021 to quick slot 3: empty", run.Output);
+            Assert.Contains("[JOne] key 2: target Goblin, HP 192 / 200", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
@@ -170,6 +177,57 @@ namespace Tests
             Assert.Contains("[JOne] store tab Purchase, Equipment", output);
             Assert.Contains("[JOne] store tab 3, Equipment", output);
             Assert.DoesNotContain("Exception", output);
+        }
+
+        // Lobby rooms (--job rooms, the content server's hub ClientHub at --url): the listed room is removed (joining it
+        // then is refused), a room is
+        // made and the player is in it; a guest (another client of the hub) enters, chats (the line comes out in the
+        // messenger's colours), the player answers (the guest gets it), the guest leaves; the game starts in the field.
+        [Fact]
+        public void LobbyRoomsListMakeRemoveChatAndStartTheGame()
+        {
+            int port = StartProcess.FreePort();
+            using var hub = new StartProcess("ClientHub", "--port", port.ToString());
+            hub.WaitFor("[ClientHub] ready on port " + port, 60);
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--job", "rooms", "--url", "http://127.0.0.1:" + port + "/api");
+            Frames.RunUntil(() => run.Output.Contains("[JOne] room made"), 60);
+            var output = run.Output;
+            Assert.Contains("[JOne] rooms: [TestRoom]()-LobbyRoom", output);
+            Assert.Contains("[JOne] removed the selected room: rooms none", output);
+            Assert.Contains("[JOne] join the removed room: [Error] There is not exist the room-", output);
+            var made = output.Substring(output.IndexOf("[JOne] room made"));
+            Assert.StartsWith("[JOne] room made: Tester's room on Test_InstanceField, id ", made);
+            Assert.Contains(", users: tester", made.Split('\n')[0]);
+            string roomId = made.Split(", id ")[1].Split(',')[0];
+
+            var heard = new System.Collections.Generic.List<string>();
+            var guest = new BestHTTP.SignalRCore.HubConnection(new Uri("http://127.0.0.1:" + port + "/api/clienthub"),
+                new BestHTTP.SignalRCore.JsonProtocol(new BestHTTP.SignalRCore.Encoders.LitJsonEncoder()));
+            guest.On<string, string, string>("OnGroupMessage", (sender, type, message) => heard.Add(type + " " + message));
+            bool joined = false;
+            guest.OnConnected += connection =>
+            {
+                connection.Send("CSSyncUser", 777L);
+                connection.Invoke<string>("AddToGroup", roomId).OnSuccess(group => joined = true);
+            };
+            guest.StartConnect();
+            Frames.RunUntil(() => joined, 30);
+            guest.Send("CSGroupMessage", "Room_UserEnter", JUtil.ToJson(new JNetData_GameRoomUser { UserGuid = 777, UserName = "Guest", RoomGuid = long.Parse(roomId) }));
+            Frames.RunUntil(() => run.Output.Contains("[JOne] a user entered"), 30);
+            guest.Send("CSGroupMessage", "ChatNormal", JUtil.ToJson(new JNetData_Chat { ChatType = eChatType.Normal, ChatUserType = eChatUserType.Normal, Name = "Guest", ChatMessage = "hello" }));
+            Frames.RunUntil(() => heard.Exists(line => line.Contains("hi guest")), 30);
+            guest.Send("CSGroupMessage", "Room_UserLeave", "777");
+            run.UntilQuit(90);
+            guest.StartClose();
+
+            output = run.Output;
+            Assert.Contains("[JOne] a user entered: users tester, Guest", output);
+            Assert.Contains("[JOne] chat: <b><color=#32e2b3>Guest</color></b>: <color=#ffffff>hello</color>", output);
+            Assert.Contains("| <b><color=#32e2b3>tester</color></b>: <color=#ffffff>hi guest</color>", output);
+            Assert.Contains("[JOne] a user left: users tester", output);
+            Assert.Contains("[JOne] game started: entered field Test_InstanceField with avatar 22000110", output);
+            // (Login asks the hub for the lobby's group before the hub is connected, which the hub's client logs.)
+            Assert.DoesNotContain("\nException:", output);
         }
 
         [Fact]
