@@ -57,6 +57,15 @@ namespace Start
             friend.FriendTalk.ListViewPrefab = McPrefab<McListItem_FriendTalk>().gameObject;
             friend.MakeFriends.ListViewPrefab_Request = McPrefab<McListItem_FriendRequest>().gameObject;
             friend.MakeFriends.ListViewPrefab_Finding = McPrefab<McListItem_FriendRecommand>().gameObject;
+            // The colleague window holds its detail panel (closed until a colleague is chosen), whose story tab has the set
+            // and unset buttons.
+            var colleague = McPrefab<McWindow_Colleague>();
+            UnityEngine.Object.DestroyImmediate(colleague.Window_ColleagueDetail.gameObject);
+            var colleagueDetail = McPrefab<McWindow_ColleagueDetail>();
+            colleagueDetail.StoryTab.Buttons = new[] { Child<Transform>(colleagueDetail, "SetButton").gameObject, Child<Transform>(colleagueDetail, "UnsetButton").gameObject };
+            colleagueDetail.gameObject.SetActive(false);
+            colleagueDetail.transform.SetParent(colleague.transform, false);
+            colleague.Window_ColleagueDetail = colleagueDetail;
             var setting = McPrefab<McWindow_GameSetting>();
             setting.UserInfo.Infos = McChildren<UnityEngine.UI.Text>(setting, "Info", 5);
             setting.GameSetting.GraphicOptions = McChildren<UnityEngine.UI.Toggle>(setting, "GraphicOption", 3);
@@ -108,6 +117,11 @@ namespace Start
 
                 if (options.Job == "signup") await signUp(host, window);
                 else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
+                else if (options.Job == "colleague")
+                {
+                    await createAvatar(host, await signUp(host, window));
+                    await colleagues(host);
+                }
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
                 if (options.Job == "keys") await rootKeys(host);
                 else if (options.Job == "village") await village(host);
@@ -358,6 +372,44 @@ namespace Start
             window.OnClick_Close();
             await host.Frames(1);
             Log("[MetaCampus] settings closed, shown " + windows.IsOpends<McWindow_GameSetting>());
+        }
+
+        // --job colleague: after signing up (which makes the colleagues) and entering the village with a new avatar, the
+        // player opens the colleague window (the formation: its own avatar, no colleague), chooses the first colleague
+        // (the detail's story tab, then its status tab), sets it in the formation (the village's first guard slot shows
+        // it) and unsets it again.
+        static async Task colleagues(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<McWindow_Village>();
+            village.OnClick_Colleague();
+            await host.Until(() => windows.IsOpends<McWindow_Colleague>(), 10f);
+            var window = windows.FindWindow<McWindow_Colleague>();
+            var roots = window.Formation.AvatarRoots;
+            await host.Until(() => roots[0].childCount > 0, 10f);
+            Log("[MetaCampus] formation: models " + string.Join(",", roots.Select(r => r.childCount)) + ", detail shown " + window.Window_ColleagueDetail.IsActive);
+
+            window.OnClick_Colleague((int)eAvatarType.ColleagueStart);
+            var detail = window.Window_ColleagueDetail;
+            await host.Until(() => detail.AvatarSetting.AvatarRoot.childCount > 0, 10f);
+            Log("[MetaCampus] colleague " + detail.AvatarSetting.Name.text + ": tab " + detail.CurrentTab + " shown " + detail.StoryTab.Root.activeSelf
+                + ", set button " + detail.StoryTab.Buttons[0].activeSelf + ", unset button " + detail.StoryTab.Buttons[1].activeSelf);
+            detail.OnTab_Status(true);
+            Log("[MetaCampus] status tab shown " + detail.StatusTab.Root.activeSelf + ", story tab shown " + detail.StoryTab.Root.activeSelf + ": " + string.Join(" ", detail.StatusTab.Stats.Select(t => t.text)));
+
+            foreach (var set in new[] { true, false })
+            {
+                if (set) detail.OnClick_SetFormation();
+                else detail.OnClick_UnsetFormation();
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var box = windows.FindWindow<JWindow_MessageBox>();
+                await host.Frames(2);
+                Log("[MetaCampus] " + (set ? "set" : "unset") + ": " + box.MessageText.text + ", guards " + string.Join(",", JNetDataCenter.ClientInstance.NetUser.GuardAvatarIDs.Select(id => id == 0 ? "-" : JNetDataCenter.ClientInstance.NetGuardAvatars.First(g => g.Avatar.AvatarID == id).Avatar.AvatarKey.ToString()))
+                    + ", formation models " + string.Join(",", roots.Select(r => r.childCount)) + ", set button " + detail.StoryTab.Buttons[0].activeSelf
+                    + ", village guard slots " + string.Join(",", village.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
+                box.OnClick_OK();
+                await host.Frames(1);
+            }
         }
 
         const string McBattleField = "MetaCampusBattleField";

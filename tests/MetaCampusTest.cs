@@ -36,10 +36,12 @@ namespace Tests
             JGameBase.UsingEquipItemPrefab = _usingEquipItemPrefab;
         }
 
-        // The content server is static with static test data that each new one appends to; the cached window prefabs
-        // went with the frame loop's objects, and so did the root's preloaded icons.
+        // The tables load on top of those loaded before (a row another game's table gave first would stay); the content
+        // server is static with static test data that each new one appends to; the cached window prefabs went with the
+        // frame loop's objects, and so did the root's preloaded icons.
         static void reset()
         {
+            JGameDataInfoManager.Instance?.Clear();
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             McAssetManager._icons.Clear();
@@ -76,8 +78,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] saved login offered: \"\"", first);
             Assert.Contains("[MetaCampus] refused: Please Enter UserID.", first);
             Assert.Contains("[MetaCampus] refused: Please Enter A Password.", first);
-            // (The avatar's name is its table row's: the tables of the games loaded before in this process stay loaded.)
-            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as [\w ]+ \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
+            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Warrior \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
             Assert.DoesNotContain("Exception", first);
 
             EngineLoop.Reset();
@@ -188,6 +189,22 @@ namespace Tests
             Assert.Contains("[MetaCampus] applied: music 0.25, effects 0, vibration True, quality 2", output);
             Assert.Contains("[MetaCampus] learning tab shown True: 0/100 0/100 0/100 0/100 0/100 0/100 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
             Assert.Contains("[MetaCampus] settings closed, shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The colleague window shows the formation (the player's avatar, no colleague); choosing the first colleague opens
+        // its detail on the story tab with the set button, then its status tab; setting it in the formation puts it in the
+        // first guard slot (its model in the formation, its name in the village window's guard slot), unsetting empties
+        // the slot again. (Sign-up made the colleagues the guard list holds.)
+        [Fact]
+        public void ColleagueIsChosenSetAndUnsetInTheFormation()
+        {
+            var output = run("MetaCampus", "--job", "colleague");
+            Assert.Contains("[MetaCampus] formation: models 1,0,0, detail shown False", output);
+            Assert.Contains("[MetaCampus] colleague Colleague 1: tab Story shown True, set button True, unset button False", output);
+            Assert.Contains("[MetaCampus] status tab shown True, story tab shown False: Lv:0 Lv:8 Lv:0 Lv:0", output);
+            Assert.Contains("[MetaCampus] set: 배치 성공, guards 22000210,-, formation models 1,1,0, set button False, village guard slots Colleague 1,-", output);
+            Assert.Contains("[MetaCampus] unset: 배치 제거, guards -,-, formation models 1,0,0, set button True, village guard slots -,-", output);
             Assert.DoesNotContain("Exception", output);
         }
 
