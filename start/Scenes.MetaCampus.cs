@@ -23,6 +23,8 @@ namespace Start
             {
                 var village = FieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // The teacher (NPC 9001), who gives and completes the mission 5001.
+                Child<JVillageNpc>(village, "Teacher").NpcID = 9001;
                 return village.gameObject;
             });
             // A battle field (not a village: its field window is the battle window).
@@ -66,6 +68,20 @@ namespace Start
             colleagueDetail.gameObject.SetActive(false);
             colleagueDetail.transform.SetParent(colleague.transform, false);
             colleague.Window_ColleagueDetail = colleagueDetail;
+            var mission = McPrefab<McWindow_Mission>();
+            mission.Quest.ListViewPrefab = mission.Learning.ListViewPrefab = McPrefab<McListItem_Mission>().gameObject;
+
+            // The NPC dialog the quest system opens (the window JWindow_NpcDialog, MetaCampus's McWindow_NpcDialog).
+            var npcDialogPrefab = Resources.Load<GameObject>(McGui + "JWindow_NpcDialog.prefab");
+            UnityEngine.Object.DestroyImmediate(npcDialogPrefab.GetComponent<JWindow_NpcDialog>());
+            var npcDialog = npcDialogPrefab.AddComponent<McWindow_NpcDialog>();
+            npcDialog.Setting.Title = Child<UnityEngine.UI.Text>(npcDialog, "Title");
+            npcDialog.Setting.Message = Child<UnityEngine.UI.Text>(npcDialog, "Message");
+            npcDialog.Setting.QuestButtonRoot = new GameObject("QuestButtons");
+            npcDialog.Setting.QuestButtonRoot.transform.SetParent(npcDialog.transform, false);
+            npcDialog.Setting.QuestCompleteRoot = new GameObject("QuestComplete");
+            npcDialog.Setting.QuestCompleteRoot.transform.SetParent(npcDialog.transform, false);
+
             var setting = McPrefab<McWindow_GameSetting>();
             setting.UserInfo.Infos = McChildren<UnityEngine.UI.Text>(setting, "Info", 5);
             setting.GameSetting.GraphicOptions = McChildren<UnityEngine.UI.Toggle>(setting, "GraphicOption", 3);
@@ -128,6 +144,8 @@ namespace Start
                 else if (options.Job == "mail") await mail(host);
                 else if (options.Job == "battle") await battle(host);
                 else if (options.Job == "settings") await settings(host);
+                else if (options.Job == "quest") await quest(host);
+                else if (options.Job == "mission") await missions(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -203,8 +221,10 @@ namespace Start
         // The prefab JWindowManager loads for a MetaCampus window (under the game's GuiPath).
         static T McPrefab<T>() where T : Component
         {
-            return Resources.Load<GameObject>("Assets/Data/51. MetaCampus/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+            return Resources.Load<GameObject>(McGui + typeof(T).Name + ".prefab").GetComponent<T>();
         }
+
+        const string McGui = "Assets/Data/51. MetaCampus/15. Gui/Prefabs/";
 
         // count children of a window prefab, each holding a T, named name0, name1...
         static T[] McChildren<T>(Component parent, string name, int count) where T : Component
@@ -242,6 +262,8 @@ namespace Start
                 + ", gold " + info.Gold.text + ", diamonds " + info.Diamond.text
                 + ", guard slots " + string.Join(",", window.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
             window.OnClick_QuestMenuOn();
+            // (The rows made before go at the end of the frame.)
+            await host.Frames(1);
             Log("[MetaCampus] quest menu open " + window.QuestMenu.OpenRoot.activeSelf + ", no-quest message " + window.QuestMenu.NoQuestMessage.activeSelf + ": " + string.Join(", ",
                 JWindow_base.GetListItems<McListItem_FieldQuestMenu>(window.QuestMenu.ListViewRoot).Select(q => q.Title.text + (q.ProgressRoot.activeSelf ? " (in play)" : ""))));
             window.OnClick_QuestMenuOff();
@@ -410,6 +432,59 @@ namespace Start
                 box.OnClick_OK();
                 await host.Frames(1);
             }
+        }
+
+        // --job quest: in the village the player talks to the teacher (NPC 9001; a click on it calls OnTouch): the NPC
+        // dialog offers the mission 5001, the player accepts it (its message box) and the village quest menu shows it in
+        // play; talking to the teacher again completes it (the dialog's completion) and receiving gives its reward (the
+        // item's message).
+        static async Task quest(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<McWindow_Village>();
+            var teacher = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var mine = JGameNetClient.MyAvatar;
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<JWindow_NpcDialog>(), 10f);
+            var dialog = (McWindow_NpcDialog)windows.FindWindow<JWindow_NpcDialog>();
+            Log("[MetaCampus] teacher: " + dialog.Setting.Message.text + ", accept buttons " + dialog.Setting.QuestButtonRoot.activeSelf);
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => !windows.IsOpends<JWindow_NpcDialog>() && windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            var netQuest = JNetDataCenter.ClientInstance.FindQuest(5001);
+            Log("[MetaCampus] accepted: " + box.MessageText.text + ", quest " + netQuest.DataInfo.Title + " " + netQuest.State);
+            box.OnClick_OK();
+            village.OnClick_QuestMenuOn();
+            // (The rows made before go at the end of the frame.)
+            await host.Frames(1);
+            Log("[MetaCampus] quest menu: " + string.Join(", ", JWindow_base.GetListItems<McListItem_FieldQuestMenu>(village.QuestMenu.ListViewRoot)
+                .Select(q => q.Title.text + (q.ProgressRoot.activeSelf ? " (in play)" : ""))) + ", no-quest message " + village.QuestMenu.NoQuestMessage.activeSelf);
+            await host.Frames(2);
+
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<JWindow_NpcDialog>(), 10f);
+            netQuest = JNetDataCenter.ClientInstance.FindQuest(5001);
+            Log("[MetaCampus] teacher again: " + dialog.Setting.Message.text + ", reward button " + dialog.Setting.QuestCompleteRoot.activeSelf + ", quest " + netQuest.State);
+            dialog.OnClick_ReceiveReward();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] reward: " + box.MessageText.text + ", dialog shown " + windows.IsOpends<JWindow_NpcDialog>());
+            box.OnClick_OK();
+        }
+
+        // --job mission: the player opens the mission window from the village: the quest tab lists the quests and missions
+        // (the mission the login put in play), the learning tab the learning missions.
+        static async Task missions(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Mission();
+            await host.Until(() => windows.IsOpends<McWindow_Mission>(), 10f);
+            var window = windows.FindWindow<McWindow_Mission>();
+            System.Func<Transform, string> list = root => string.Join(", ", JWindow_base.GetListItems<McListItem_Mission>(root)
+                .Select(m => m.Title.text + " " + m.ProgressText.text + " " + (eQuestState)System.Array.FindIndex(m.States, g => g.activeSelf) + (m.ReceiveButton.activeSelf ? " (receive)" : "")));
+            Log("[MetaCampus] missions: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ": " + list(window.Quest.ListViewRoot));
+            window.OnTab((int)McWindow_Mission.eTab.Learning);
+            Log("[MetaCampus] learning tab shown " + window.TabRoots[1].activeSelf + ", quest tab shown " + window.TabRoots[0].activeSelf + ": " + list(window.Learning.ListViewRoot));
         }
 
         const string McBattleField = "MetaCampusBattleField";

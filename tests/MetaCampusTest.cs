@@ -127,14 +127,14 @@ namespace Tests
         }
 
         // The village window shows the player's name, level, full HP, experience, gold and diamonds, empty guard slots and
-        // the quest menu; the joystick runs the avatar forward and the minimap icon follows; the attack button plays the
+        // the quest menu (the mission the login put in play); the joystick runs the avatar forward and the minimap icon follows; the attack button plays the
         // attack and the skill buttons the skills of the fixed slots; the menu buttons open the other windows.
         [Fact]
         public void VillageWindowShowsThePlayerAndItsButtonsDriveTheAvatar()
         {
             var output = run("MetaCampus", "--job", "village", "--login", "test1,test1");
             Assert.Contains("[MetaCampus] village: name Warrior, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
-            Assert.Contains("[MetaCampus] quest menu open True, no-quest message True: ", output);
+            Assert.Contains("[MetaCampus] quest menu open True, no-quest message False: Help the teacher (in play)\n", output);
             Assert.Contains("[MetaCampus] joystick up: RUN, moved True, minimap icon from (125.00, 125.00) up True", output);
             Assert.Contains("[MetaCampus] attack button: ATTACK", output);
             for (int i = 1; i <= 3; i++)
@@ -205,6 +205,32 @@ namespace Tests
             Assert.Contains("[MetaCampus] status tab shown True, story tab shown False: Lv:0 Lv:8 Lv:0 Lv:0", output);
             Assert.Contains("[MetaCampus] set: 배치 성공, guards 22000210,-, formation models 1,1,0, set button False, village guard slots Colleague 1,-", output);
             Assert.Contains("[MetaCampus] unset: 배치 제거, guards -,-, formation models 1,0,0, set button True, village guard slots -,-", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The teacher's NPC dialog offers its quest; accepted (its message) the quest is in play and the village quest menu
+        // lists it beside the mission the login put in play; the teacher met again completes it (the completion dialog with
+        // its reward button), and receiving gives the item of its reward.
+        [Fact]
+        public void NpcQuestIsAcceptedFollowedCompletedAndRewarded()
+        {
+            var output = run("MetaCampus", "--job", "quest", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] teacher: Will you help me in class?, accept buttons True", output);
+            Assert.Contains("[MetaCampus] accepted: 퀘스트를 수락하였습니다., quest Meet the teacher Play", output);
+            Assert.Contains("[MetaCampus] quest menu: Help the teacher (in play), Meet the teacher (in play), no-quest message False", output);
+            Assert.Contains("[MetaCampus] teacher again: Well done!, reward button True, quest QuestClear", output);
+            Assert.Contains("[MetaCampus] reward: RedPotion를 획득하였습니다., dialog shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The mission window opens on its quest tab (the quest not taken yet is ready, the mission in play); the learning
+        // tab lists the learning mission.
+        [Fact]
+        public void MissionWindowListsTheQuestAndLearningTabs()
+        {
+            var output = run("MetaCampus", "--job", "mission", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] missions: tab Quest shown True: Meet the teacher 0% Ready, Help the teacher 0% Play", output);
+            Assert.Contains("[MetaCampus] learning tab shown True, quest tab shown False: Solve a quiz 0% Ready", output);
             Assert.DoesNotContain("Exception", output);
         }
 
