@@ -68,6 +68,9 @@ namespace Start
             colleagueDetail.gameObject.SetActive(false);
             colleagueDetail.transform.SetParent(colleague.transform, false);
             colleague.Window_ColleagueDetail = colleagueDetail;
+            var store = McPrefab<McWindow_Store>();
+            store.Buy.ListViewPrefab = McPrefab<McListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = McPrefab<McListItem_StoreItem_Sell>().gameObject;
             var mission = McPrefab<McWindow_Mission>();
             mission.Quest.ListViewPrefab = mission.Learning.ListViewPrefab = McPrefab<McListItem_Mission>().gameObject;
 
@@ -146,6 +149,7 @@ namespace Start
                 else if (options.Job == "settings") await settings(host);
                 else if (options.Job == "quest") await quest(host);
                 else if (options.Job == "mission") await missions(host);
+                else if (options.Job == "store") await storeJob(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -485,6 +489,55 @@ namespace Start
             Log("[MetaCampus] missions: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ": " + list(window.Quest.ListViewRoot));
             window.OnTab((int)McWindow_Mission.eTab.Learning);
             Log("[MetaCampus] learning tab shown " + window.TabRoots[1].activeSelf + ", quest tab shown " + window.TabRoots[0].activeSelf + ": " + list(window.Learning.ListViewRoot));
+        }
+
+        // --job store: from the village the player opens the store: the buy tab's equipment and consumables lists; buying
+        // the golden potion is refused (gold short), the red potion is bought (yes); on the sell tab the player sells its
+        // first item (yes).
+        static async Task storeJob(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Store();
+            await host.Until(() => windows.IsOpends<McWindow_Store>(), 10f);
+            var window = windows.FindWindow<McWindow_Store>();
+            await host.Frames(2);
+            System.Func<string> buyList = () => string.Join(", ", JWindow_base.GetListItems<McListItem_StoreItem_Buy>(window.Buy.ListViewRoot).Select(r => r.ItemName.text + " " + r.Price.text));
+            Log("[MetaCampus] store: gold " + window.BaseInfo.Gold.text + ", equipment: " + buyList());
+            window.OnBuyTab((int)McWindow_Store.eBuyTab.ConsumeItem);
+            await host.Frames(2);
+            Log("[MetaCampus] consumables: " + buyList());
+
+            var netUser = JNetDataCenter.ClientInstance.NetUser;
+            var inventory = JNetDataCenter.ClientInstance.NetItemInventory;
+            foreach (var name in new[] { "GoldenPotion", "RedPotion" })
+            {
+                JWindow_base.GetListItems<McListItem_StoreItem_Buy>(window.Buy.ListViewRoot).First(r => r.ItemName.text == name).OnClick_Item();
+                await host.Frames(1);
+                Log("[MetaCampus] buy popup " + window.Buy.PopupRoot.activeSelf + ": " + window.Buy.Name.text + " for " + window.Buy.Price.text);
+                int items = inventory.MainStorageItems.Count(i => i != null);
+                window.OnClick_Purchase();
+                if (name == "GoldenPotion")
+                {
+                    await refused(host);
+                    continue;
+                }
+                await yes(host);
+                await host.Until(() => !window.Buy.PopupRoot.activeSelf, 10f);
+                Log("[MetaCampus] bought: gold " + netUser.Gold + " (shown " + window.BaseInfo.Gold.text + "), items " + items + " -> " + inventory.MainStorageItems.Count(i => i != null));
+            }
+
+            window.OnTab((int)McWindow_Store.eTab.Sell);
+            await host.Frames(2);
+            var rows = JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).ToArray();
+            Log("[MetaCampus] sell tab shown " + window.TabRoots[1].activeSelf + ": items " + rows.Length);
+            rows[0].OnClick_Item();
+            await host.Frames(1);
+            Log("[MetaCampus] sell: " + window.Sell.Name.text + " for " + window.Sell.Price.text + ", count " + window.Sell.Count.text);
+            long gold = netUser.Gold;
+            window.OnClick_Sell();
+            await yes(host);
+            await host.Frames(3);
+            Log("[MetaCampus] sold: gold " + gold + " -> " + netUser.Gold + ", items " + rows.Length + " -> " + JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).Count());
         }
 
         const string McBattleField = "MetaCampusBattleField";

@@ -234,6 +234,24 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The store lists the items of the player's class priced for sale (consumables; no equipment is priced); buying
+        // more than the gold pays for is refused; a bought potion costs its price and takes a storage slot; a sold item
+        // gives its sell price and leaves the sell list.
+        [Fact]
+        public void StoreBuysWithGoldAndSells()
+        {
+            var output = run("MetaCampus", "--job", "store", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] store: gold 1000, equipment: \n", output);
+            Assert.Contains("[MetaCampus] consumables: RedPotion 100 골드, BluePotion 150 골드, GoldenPotion 5,000 골드", output);
+            Assert.Contains("[MetaCampus] buy popup True: GoldenPotion for 5,000", output);
+            Assert.Contains("[MetaCampus] refused: 골드가 부족합니다.", output);
+            Assert.Contains("[MetaCampus] asked: RedPotion를(을) 구입하시겠습니까?", output);
+            Assert.Contains("[MetaCampus] bought: gold 900 (shown 900), items 3 -> 4", output);
+            Assert.Contains("[MetaCampus] sell: RedPotion for 50, count 1", output);
+            Assert.Contains("[MetaCampus] sold: gold 900 -> 950, items 4 -> 3", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
