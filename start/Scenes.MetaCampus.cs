@@ -71,6 +71,11 @@ namespace Start
             var store = McPrefab<McWindow_Store>();
             store.Buy.ListViewPrefab = McPrefab<McListItem_StoreItem_Buy>().gameObject;
             store.Sell.ListViewPrefab = McPrefab<McListItem_StoreItem_Sell>().gameObject;
+            var inventory = McPrefab<McWindow_Inventory>();
+            inventory.StorageEquipItem.ListViewPrefab = inventory.StorageConsumeItem.ListViewPrefab = McPrefab<McListItem_InvenItem>().gameObject;
+            var invenItem = McPrefab<McListItem_InvenItem>();
+            invenItem.EquipTabButtons = McChildren<Transform>(invenItem, "EquipButton", 3).Select(t => t.gameObject).ToArray();
+            invenItem.CostumeTabButtons = McChildren<Transform>(invenItem, "CostumeButton", 3).Select(t => t.gameObject).ToArray();
             var mission = McPrefab<McWindow_Mission>();
             mission.Quest.ListViewPrefab = mission.Learning.ListViewPrefab = McPrefab<McListItem_Mission>().gameObject;
 
@@ -150,6 +155,7 @@ namespace Start
                 else if (options.Job == "quest") await quest(host);
                 else if (options.Job == "mission") await missions(host);
                 else if (options.Job == "store") await storeJob(host);
+                else if (options.Job == "inventory") await inventoryJob(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -538,6 +544,77 @@ namespace Start
             await yes(host);
             await host.Frames(3);
             Log("[MetaCampus] sold: gold " + gold + " -> " + netUser.Gold + ", items " + rows.Length + " -> " + JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).Count());
+        }
+
+        // --job inventory: the player buys the school cap (a costume) in the store, then opens the inventory from the
+        // village: the weapon tab with the player's preview; on the equipment tab it equips the training bow (on the
+        // preview and its own avatar) in the sword's place, and the sword again; on the costume tab it puts the cap on and
+        // takes it off its slot; then it reinforces the bow through the quiz window, answering its random question.
+        static async Task inventoryJob(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<McWindow_Village>();
+            village.OnClick_Store();
+            await host.Until(() => windows.IsOpends<McWindow_Store>(), 10f);
+            var store = windows.FindWindow<McWindow_Store>();
+            store.OnBuyTab((int)McWindow_Store.eBuyTab.Costume);
+            await host.Frames(2);
+            JWindow_base.GetListItems<McListItem_StoreItem_Buy>(store.Buy.ListViewRoot).First(r => r.ItemName.text == "SchoolCap").OnClick_Item();
+            await host.Frames(1);
+            store.OnClick_Purchase();
+            await yes(host);
+            await host.Until(() => !store.Buy.PopupRoot.activeSelf, 10f);
+            store.CloseWindow();
+
+            village.OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<McWindow_Inventory>(), 10f);
+            var window = windows.FindWindow<McWindow_Inventory>();
+            await host.Until(() => window.InvenAvatar != null, 10f);
+            var preview = window.InvenAvatar;
+            var mine = JGameNetClient.MyAvatar;
+            System.Func<JAvatar, string> worn = avatar => string.Join(",", avatar.ItemInventory.NetItemInventory.EquipItems.Where(i => i != null).Select(i => i.DataInfo.Name));
+            Log("[MetaCampus] inventory: tab " + window.CurrentTab + " shown " + window.WeaponInfo.Root.activeSelf + ", preview " + preview.AvatarKey + " wearing " + worn(preview) + ", mine wearing " + worn(mine));
+
+            // Equipment: the bow takes the sword's place (the sword goes back to storage), then the sword the bow's.
+            foreach (var name in new[] { "Training Bow", "Training Sword" })
+            {
+                window.OnTab(McWindow_Inventory.eTab.EquipItem);
+                await host.Frames(2);
+                Log("[MetaCampus] equipment tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).Select(r => r.ItemName.text)));
+                JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).First(r => r.ItemName.text == name).OnClick_Equip();
+                await host.Until(() => worn(mine).Contains(name.Replace(" ", "")) && worn(preview).Contains(name.Replace(" ", "")), 10f);
+                await host.Frames(2);
+                Log("[MetaCampus] equipped " + name + ": preview wearing " + worn(preview) + ", mine wearing " + worn(mine));
+            }
+
+            // Costume: the cap is put on from the costume tab and taken off from its slot (a double click on the head).
+            window.OnTab(McWindow_Inventory.eTab.CostumeItem);
+            await host.Frames(2);
+            Log("[MetaCampus] costume tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).Select(r => r.ItemName.text)));
+            JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).First(r => r.ItemName.text == "School Cap").OnClick_PutOnCostume();
+            await host.Until(() => worn(mine).Contains("SchoolCap") && worn(preview).Contains("SchoolCap"), 10f);
+            await host.Frames(2);
+            Log("[MetaCampus] put on the cap: preview wearing " + worn(preview) + ", mine wearing " + worn(mine) + ", head slot icon " + window.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf
+                + ", costume tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).Select(r => r.ItemName.text)));
+            window.OnDoubleClick_EquipItem((int)eEquipItemSlot.Head);
+            await host.Until(() => !worn(mine).Contains("SchoolCap") && !worn(preview).Contains("SchoolCap"), 10f);
+            await host.Frames(2);
+            Log("[MetaCampus] took off the cap: preview wearing " + worn(preview) + ", mine wearing " + worn(mine) + ", head slot icon " + window.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf
+                + ", costume tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).Select(r => r.ItemName.text)));
+
+            window.OnTab(McWindow_Inventory.eTab.EquipItem);
+            await host.Frames(2);
+            var bow = JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).First(r => r.ItemName.text == "Training Bow");
+            bow.OnClick_EquipReinforce();
+            Log("[MetaCampus] reinforce popup " + window.WeaponEvolutionPopup.Root.activeSelf + ": " + window.WeaponEvolutionPopup.NextItemDesc.text + ", " + window.WeaponEvolutionPopup.EvolutionButtonText.text);
+            window.OnClick_OpenWeaponEvolutionQuiz();
+            await host.Until(() => windows.IsOpends<McWindow_ItemQuiz>(), 10f);
+            var quiz = windows.FindWindow<McWindow_ItemQuiz>();
+            await host.Until(() => quiz.Setting.Question.text != "", 10f);
+            Log("[MetaCampus] quiz: " + quiz.Setting.Question.text + " " + string.Join(" / ", quiz.Setting.Views.Select(v => v.text)));
+            quiz.OnClick_Answer(2);
+            await host.Until(() => quiz.ResultSetting.Root.activeSelf, 10f);
+            Log("[MetaCampus] answered: correct popup " + quiz.Setting.CorrectPopup.activeSelf + ", success popup " + quiz.ResultSetting.Root.activeSelf);
         }
 
         const string McBattleField = "MetaCampusBattleField";

@@ -252,6 +252,26 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The inventory shows the weapon tab with the player's preview; equipping a stored weapon from the equipment tab
+        // changes the weapon of the preview and of the player's avatar both (the other goes back to storage); the costume
+        // put on leaves the costume tab for the head slot, and a double click on the slot takes it off again; reinforcing
+        // opens the quiz window with its random question, whose right answer reinforces the item.
+        [Fact]
+        public void InventoryEquipsCostumesAndReinforcesThroughTheQuiz()
+        {
+            var output = run("MetaCampus", "--job", "inventory", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] inventory: tab Weapon shown True, preview 22000110 wearing TrainingSword, mine wearing TrainingSword", output);
+            Assert.Contains("[MetaCampus] equipped Training Bow: preview wearing TrainingBow, mine wearing TrainingBow", output);
+            Assert.Contains("[MetaCampus] equipment tab: Training Sword\n", output);
+            Assert.Contains("[MetaCampus] equipped Training Sword: preview wearing TrainingSword, mine wearing TrainingSword", output);
+            Assert.Contains("[MetaCampus] put on the cap: preview wearing SchoolCap,TrainingSword, mine wearing SchoolCap,TrainingSword, head slot icon True, costume tab: \n", output);
+            Assert.Contains("[MetaCampus] took off the cap: preview wearing TrainingSword, mine wearing TrainingSword, head slot icon False, costume tab: School Cap", output);
+            Assert.Contains("[MetaCampus] reinforce popup True: +20, ", output);
+            Assert.Contains("[MetaCampus] quiz: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
+            Assert.Contains("[MetaCampus] answered: correct popup True, success popup True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
