@@ -156,6 +156,7 @@ namespace Start
                 else if (options.Job == "mission") await missions(host);
                 else if (options.Job == "store") await storeJob(host);
                 else if (options.Job == "inventory") await inventoryJob(host);
+                else if (options.Job == "friends") await friends(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -235,6 +236,12 @@ namespace Start
         }
 
         const string McGui = "Assets/Data/51. MetaCampus/15. Gui/Prefabs/";
+
+        // The texts of a list row, in order.
+        static string McText(Component row)
+        {
+            return string.Join(" ", row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Where(t => t != ""));
+        }
 
         // count children of a window prefab, each holding a T, named name0, name1...
         static T[] McChildren<T>(Component parent, string name, int count) where T : Component
@@ -615,6 +622,44 @@ namespace Start
             quiz.OnClick_Answer(2);
             await host.Until(() => quiz.ResultSetting.Root.activeSelf, 10f);
             Log("[MetaCampus] answered: correct popup " + quiz.Setting.CorrectPopup.activeSelf + ", success popup " + quiz.ResultSetting.Root.activeSelf);
+        }
+
+        // --job friends: from the village the player opens the friends window: its friends; on the make-friends tab the
+        // requests (to the player, with accept and refuse buttons, and from it); it finds players by name and sends one a
+        // request; on the talk tab it writes to its friends.
+        static async Task friends(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Friend();
+            await host.Until(() => windows.IsOpends<McWindow_Friend>(), 10f);
+            var window = windows.FindWindow<McWindow_Friend>();
+            await host.Frames(3);
+            Log("[MetaCampus] friends: " + string.Join(", ", JWindow_base.GetListItems<McListItem_Friend>(window.MyFriend.ListViewRoot).Select(r => r.TextNickname.text)));
+
+            window.OnTab((int)McWindow_Friend.eTab.MakeFriends);
+            await host.Frames(3);
+            System.Func<McListItem_FriendRequest[]> requests = () => JWindow_base.GetListItems<McListItem_FriendRequest>(window.MakeFriends.ListViewRoot_Request).ToArray();
+            System.Func<string> requestList = () => string.Join(", ", requests().Select(r => r.UserName.text + (r.Buttons[0].activeSelf ? " (to me)" : "")));
+            Log("[MetaCampus] requests: " + requestList());
+
+            window.MakeFriends.InputField_Name.text = "TestFriend1";
+            window.OnInputField_FindFriend();
+            await host.Frames(3);
+            var found = JWindow_base.GetListItems<McListItem_FriendRecommand>(window.MakeFriends.ListViewRoot_Finding).ToArray();
+            // (The client's content server holds its test players once for each virtual server made.)
+            Log("[MetaCampus] found \"TestFriend1\": " + string.Join(", ", found.Select(r => r.UserName.text).Distinct()) + ", not-found message " + window.MakeFriends.NotFoundMessage.activeSelf);
+            int requestCount = requests().Length;
+            var twelve = found.First(r => r.UserName.text == "TestFriend12");
+            twelve.OnClick_RequestFriend();
+            await host.Frames(3);
+            Log("[MetaCampus] requested TestFriend12: request button " + twelve.ButtonRequest.activeSelf + ", requests " + requestCount + " -> " + requests().Length);
+
+            window.OnTab((int)McWindow_Friend.eTab.FriendTalk);
+            window.FriendTalk.InputField_Talk.text = "Study group at five?";
+            window.OnInputField_FriendTalk();
+            await host.Frames(1);
+            Log("[MetaCampus] talk tab shown " + window.TabRoots[1].activeSelf + ": " + string.Join(" | ", JWindow_base.GetListItems<McListItem_FriendTalk>(window.FriendTalk.ListViewRoot).Select(r => McText(r)))
+                + ", input \"" + window.FriendTalk.InputField_Talk.text + "\"");
         }
 
         const string McBattleField = "MetaCampusBattleField";

@@ -272,6 +272,21 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The friends window lists the player's friends; the make-friends tab its requests (the one to it with its answer
+        // buttons); a search by name lists the players found, and a request to one hides its button and joins the
+        // requests; a message written on the talk tab joins the talk list and clears the input.
+        [Fact]
+        public void FriendsWindowListsFindsRequestsAndTalks()
+        {
+            var output = run("MetaCampus", "--job", "friends", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] friends: TestFriend1, TestFriend2, TestFriend3\n", output);
+            Assert.Matches(@"\[MetaCampus\] requests: \w+ \(to me\), TestFriend4\n", output);
+            Assert.Contains("[MetaCampus] found \"TestFriend1\": TestFriend11, TestFriend12, not-found message False", output);
+            Assert.Contains("[MetaCampus] requested TestFriend12: request button False, requests 2 -> 3", output);
+            Assert.Contains("[MetaCampus] talk tab shown True: test1 Study group at five?, input \"\"", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
