@@ -68,6 +68,10 @@ namespace Start
             colleagueDetail.gameObject.SetActive(false);
             colleagueDetail.transform.SetParent(colleague.transform, false);
             colleague.Window_ColleagueDetail = colleagueDetail;
+            // The talk window's list rows and the speech bubble it puts over a speaker.
+            var talk = McPrefab<McWindow_Talk>();
+            talk.MinimumWindow.ListViewPrefab = talk.NormalWindow.ListViewPrefab = McPrefab<McListItem_Talk>().gameObject;
+            talk.HudTalkBubble = McPrefab<McHud_TalkBubble>().gameObject;
             var store = McPrefab<McWindow_Store>();
             store.Buy.ListViewPrefab = McPrefab<McListItem_StoreItem_Buy>().gameObject;
             store.Sell.ListViewPrefab = McPrefab<McListItem_StoreItem_Sell>().gameObject;
@@ -157,6 +161,7 @@ namespace Start
                 else if (options.Job == "store") await storeJob(host);
                 else if (options.Job == "inventory") await inventoryJob(host);
                 else if (options.Job == "friends") await friends(host);
+                else if (options.Job == "talk") await talkJob(host);
             });
             // The player stays through the change to the village scene.
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
@@ -660,6 +665,36 @@ namespace Start
             await host.Frames(1);
             Log("[MetaCampus] talk tab shown " + window.TabRoots[1].activeSelf + ": " + string.Join(" | ", JWindow_base.GetListItems<McListItem_FriendTalk>(window.FriendTalk.ListViewRoot).Select(r => McText(r)))
                 + ", input \"" + window.FriendTalk.InputField_Talk.text + "\"");
+        }
+
+        // --job talk: in the village (whose HUD holds the talk window) the player opens the talk window's normal mode and
+        // sends a message on each tab (all, whisper, guild, system): each joins the tab's list and, said in the field, the
+        // speech bubble over the player's avatar shows it; the small window lists the field and whisper talk.
+        static async Task talkJob(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var window = await windows.OpenWindowAsync<McWindow_Talk>();
+            await host.Frames(1);
+            Log("[MetaCampus] talk window: sub-window " + window.CurrentTab + " shown " + window.SubWindowRoots[0].activeSelf);
+            window.OnClick_NormalMode();
+            var mine = JGameNetClient.MyAvatar;
+            var hudRoot = JGameClientRoot.Instance.HudSetting.HudRoot;
+            foreach (var (tab, message) in new[] { (McWindow_Talk.eNormalWindowTab.All, "Hello campus"), (McWindow_Talk.eNormalWindowTab.Whisper, "Psst"),
+                (McWindow_Talk.eNormalWindowTab.Guild, "Guild meeting"), (McWindow_Talk.eNormalWindowTab.System, "System check") })
+            {
+                window.OnClick_NormalWindowTab((int)tab);
+                window.OnClick_OpenInputPopup();
+                window.NormalWindow.InputMessage.text = message;
+                window.OnInputField_Normal_Message();
+                await host.Until(() => JWindow_base.GetListItems<McListItem_Talk>(window.NormalWindow.ListViewRoot).Any(r => McText(r).Contains(message)), 10f);
+                await host.Frames(1);
+                var bubbles = UnityEngine.Object.FindObjectsOfType<McHud_TalkBubble>();
+                Log("[MetaCampus] " + tab + " tab: " + string.Join(" | ", JWindow_base.GetListItems<McListItem_Talk>(window.NormalWindow.ListViewRoot).Select(r => McText(r)))
+                    + ", input popup " + window.NormalWindow.InputPopup.activeSelf + ", bubble over the speaker " + bubbles.Any(b => b.Message.text == message));
+            }
+            window.OnClick_CloseNormalMode();
+            await host.Frames(2);
+            Log("[MetaCampus] small window: " + string.Join(" | ", JWindow_base.GetListItems<McListItem_Talk>(window.MinimumWindow.ListViewRoot).Select(r => McText(r))));
         }
 
         const string McBattleField = "MetaCampusBattleField";

@@ -287,6 +287,19 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The talk window opens small; in its normal mode a message sent on each tab joins that tab's list and shows in a
+        // speech bubble over the speaker; back in the small window the field and whisper talk are listed.
+        [Fact]
+        public void TalkSendsOnEachTabWithASpeechBubble()
+        {
+            var output = run("MetaCampus", "--job", "talk", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] talk window: sub-window Minimum shown True", output);
+            foreach (var (tab, message) in new[] { ("All", "Hello campus"), ("Whisper", "Psst"), ("Guild", "Guild meeting"), ("System", "System check") })
+                Assert.Contains("[MetaCampus] " + tab + " tab: test1 " + message + ", input popup False, bubble over the speaker True", output);
+            Assert.Contains("[MetaCampus] small window: test1 Hello campus | test1 Psst", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
