@@ -145,10 +145,11 @@ namespace Start
 
                 if (options.Job == "signup") await signUp(host, window);
                 else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
-                else if (options.Job == "colleague")
+                else if (options.Job == "colleague" || options.Job == "battle-guard")
                 {
                     await createAvatar(host, await signUp(host, window));
-                    await colleagues(host);
+                    await colleagues(host, options.Job == "colleague");
+                    if (options.Job == "battle-guard") await battle(host);
                 }
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
                 if (options.Job == "keys") await rootKeys(host);
@@ -421,8 +422,8 @@ namespace Start
         // --job colleague: after signing up (which makes the colleagues) and entering the village with a new avatar, the
         // player opens the colleague window (the formation: its own avatar, no colleague), chooses the first colleague
         // (the detail's story tab, then its status tab), sets it in the formation (the village's first guard slot shows
-        // it) and unsets it again.
-        static async Task colleagues(HostScript host)
+        // it) and unsets it again (--job battle-guard: it stays, and the player goes to the battle field, see battle).
+        static async Task colleagues(HostScript host, bool unset)
         {
             var windows = JSingleton<JWindowManager>.Instance;
             var village = windows.FindWindow<McWindow_Village>();
@@ -441,7 +442,7 @@ namespace Start
             detail.OnTab_Status(true);
             Log("[MetaCampus] status tab shown " + detail.StatusTab.Root.activeSelf + ", story tab shown " + detail.StoryTab.Root.activeSelf + ": " + string.Join(" ", detail.StatusTab.Stats.Select(t => t.text)));
 
-            foreach (var set in new[] { true, false })
+            foreach (var set in unset ? new[] { true, false } : new[] { true })
             {
                 if (set) detail.OnClick_SetFormation();
                 else detail.OnClick_UnsetFormation();
@@ -699,9 +700,9 @@ namespace Start
 
         const string McBattleField = "MetaCampusBattleField";
 
-        // --job battle: from the village the player enters the battle field: its window shows the HP of the player (its
-        // guards' bars stay as they are when it has none); the attack, skill and quick-slot buttons act; return (yes)
-        // goes back to MetaCampus's lobby, whose lobby window opens.
+        // --job battle: from the village the player enters the battle field: its window shows the HP of the player and of
+        // its guards (with none, their bars stay as they are; --job battle-guard: with the colleague it set); the attack,
+        // skill and quick-slot buttons act; return (yes) goes back to MetaCampus's lobby, whose lobby window opens.
         static async Task battle(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;

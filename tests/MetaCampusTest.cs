@@ -300,6 +300,17 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // A colleague set in the formation guards the player on the battle field: its name and HP bar beside the player's.
+        [Fact]
+        public void BattleFieldWindowShowsTheGuardsHp()
+        {
+            var output = run("MetaCampus", "--job", "battle-guard");
+            Assert.Contains("[MetaCampus] set: 배치 성공, guards 22000210,-", output);
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Newbie 1, Colleague 1 1, ", output);
+            Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
