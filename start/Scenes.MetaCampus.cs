@@ -157,8 +157,13 @@ namespace Start
                 else if (options.Job == "mail") await mail(host);
                 else if (options.Job == "battle") await battle(host);
                 else if (options.Job == "settings") await settings(host);
-                else if (options.Job == "quest") await quest(host);
+                else if (options.Job == "quest") await quest(host, true);
                 else if (options.Job == "mission") await missions(host);
+                else if (options.Job == "mission-reward")
+                {
+                    await quest(host, false);
+                    await missions(host);
+                }
                 else if (options.Job == "store") await storeJob(host);
                 else if (options.Job == "inventory") await inventoryJob(host);
                 else if (options.Job == "friends") await friends(host);
@@ -460,8 +465,8 @@ namespace Start
         // --job quest: in the village the player talks to the teacher (NPC 9001; a click on it calls OnTouch): the NPC
         // dialog offers the mission 5001, the player accepts it (its message box) and the village quest menu shows it in
         // play; talking to the teacher again completes it (the dialog's completion) and receiving gives its reward (the
-        // item's message).
-        static async Task quest(HostScript host)
+        // item's message; --job mission-reward: the dialog is closed and the reward taken in the mission window).
+        static async Task quest(HostScript host, bool receive)
         {
             var windows = JSingleton<JWindowManager>.Instance;
             var village = windows.FindWindow<McWindow_Village>();
@@ -488,6 +493,12 @@ namespace Start
             await host.Until(() => windows.IsOpends<JWindow_NpcDialog>(), 10f);
             netQuest = JNetDataCenter.ClientInstance.FindQuest(5001);
             Log("[MetaCampus] teacher again: " + dialog.Setting.Message.text + ", reward button " + dialog.Setting.QuestCompleteRoot.activeSelf + ", quest " + netQuest.State);
+            if (!receive)
+            {
+                dialog.OnClick_Close();
+                await host.Frames(1);
+                return;
+            }
             dialog.OnClick_ReceiveReward();
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
             box = windows.FindWindow<JWindow_MessageBox>();
@@ -496,7 +507,8 @@ namespace Start
         }
 
         // --job mission: the player opens the mission window from the village: the quest tab lists the quests and missions
-        // (the mission the login put in play), the learning tab the learning missions.
+        // (the mission the login put in play), the learning tab the learning missions; a quest cleared (--job
+        // mission-reward) shows its receive button, which gives its reward.
         static async Task missions(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -508,6 +520,13 @@ namespace Start
             Log("[MetaCampus] missions: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ": " + list(window.Quest.ListViewRoot));
             window.OnTab((int)McWindow_Mission.eTab.Learning);
             Log("[MetaCampus] learning tab shown " + window.TabRoots[1].activeSelf + ", quest tab shown " + window.TabRoots[0].activeSelf + ": " + list(window.Learning.ListViewRoot));
+            window.OnTab((int)McWindow_Mission.eTab.Quest);
+            await host.Frames(1);
+            var row = JWindow_base.GetListItems<McListItem_Mission>(window.Quest.ListViewRoot).FirstOrDefault(m => m.ReceiveButton.activeSelf);
+            if (row == null) return;
+            row.OnClick_Receive();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            Log("[MetaCampus] received " + row.Title.text + ": " + windows.FindWindow<JWindow_MessageBox>().MessageText.text + ", receive button " + row.ReceiveButton.activeSelf);
         }
 
         // --job store: from the village the player opens the store: the buy tab's equipment and consumables lists; buying

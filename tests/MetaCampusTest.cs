@@ -311,6 +311,18 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // A quest cleared at its NPC with the reward left in the dialog shows in the mission window cleared, with its receive
+        // button, which gives the reward and hides the button.
+        [Fact]
+        public void MissionWindowGivesTheRewardOfAClearedQuest()
+        {
+            var output = run("MetaCampus", "--job", "mission-reward", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] teacher again: Well done!, reward button True, quest QuestClear", output);
+            Assert.Contains("[MetaCampus] missions: tab Quest shown True: Meet the teacher 100% QuestClear (receive), Help the teacher 0% Play", output);
+            Assert.Contains("[MetaCampus] received Meet the teacher: RedPotion를 획득하였습니다., receive button False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The field server loads MetaCampus's own table (it set DreamFantasia before) and listens.
         [Fact]
         public void FieldServerLoadsItsOwnTableAndListens()
