@@ -12,10 +12,14 @@ namespace Start
     {
         // MetaCampus's client: McRoot with its canvas and HUD root, the scene manager and the quest system, the content
         // server answered in-process (McVirtualContentServer), the field server virtual unless --server-port names the
-        // port of a MetaCampusServer on 127.0.0.1. The client's user is made with its game instance; the lobby scene holds JScene_Lobby (login window McWindow_LobbyLogin,
-        // lobby window McWindow_LobbyMain, the avatar root); the village scene (MetaCampusVillage) the field, its game
-        // mode and start point. The root wakes, loads MetaCampusTable and the lobby opens the login window (its ID field
-        // offers the saved login); the player then logs in (see below) and enters the village.
+        // port of a MetaCampusServer on 127.0.0.1. The client's user is made with its game instance; the lobby scene
+        // (MetaCampusLobby) holds JScene_Lobby (login window McWindow_LobbyLogin, lobby window McWindow_LobbyMain, the
+        // avatar root); the village scene (MetaCampusVillage) the field, its game mode, start point and the teacher NPC;
+        // the battle field scene (MetaCampusBattleField) a field that is no village. The windows' prefabs get the rows
+        // and parts their inspector would hold. The root wakes, loads MetaCampusTable and the lobby opens the login window
+        // (its ID field offers the saved login); the player then logs in (see below) and enters the village. --job names
+        // what the player does then: signup, create, keys, village, mail, battle, battle-guard, settings, colleague,
+        // quest, mission, mission-reward, store, inventory, friends, talk (each one's steps are told at its function).
         static Component MetaCampus(StartOptions options)
         {
             var contents = SceneContents.Create();
@@ -23,7 +27,7 @@ namespace Start
             {
                 var village = FieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
-                // The teacher (NPC 9001), who gives and completes the mission 5001.
+                // The teacher (NPC 9001), who gives and completes the quest 5001 (and completes the mission 5002).
                 Child<JVillageNpc>(village, "Teacher").NpcID = 9001;
                 return village.gameObject;
             });
@@ -64,7 +68,10 @@ namespace Start
             var colleague = McPrefab<McWindow_Colleague>();
             UnityEngine.Object.DestroyImmediate(colleague.Window_ColleagueDetail.gameObject);
             var colleagueDetail = McPrefab<McWindow_ColleagueDetail>();
-            colleagueDetail.StoryTab.Buttons = new[] { Child<Transform>(colleagueDetail, "SetButton").gameObject, Child<Transform>(colleagueDetail, "UnsetButton").gameObject };
+            colleagueDetail.StoryTab.Buttons = new[]
+            {
+                Child<Transform>(colleagueDetail, "SetButton").gameObject, Child<Transform>(colleagueDetail, "UnsetButton").gameObject
+            };
             colleagueDetail.gameObject.SetActive(false);
             colleagueDetail.transform.SetParent(colleague.transform, false);
             colleague.Window_ColleagueDetail = colleagueDetail;
@@ -72,6 +79,8 @@ namespace Start
             var talk = McPrefab<McWindow_Talk>();
             talk.MinimumWindow.ListViewPrefab = talk.NormalWindow.ListViewPrefab = McPrefab<McListItem_Talk>().gameObject;
             talk.HudTalkBubble = McPrefab<McHud_TalkBubble>().gameObject;
+            // The rows of the store's, the inventory's and the mission window's lists (an inventory row's equipment and
+            // costume buttons).
             var store = McPrefab<McWindow_Store>();
             store.Buy.ListViewPrefab = McPrefab<McListItem_StoreItem_Buy>().gameObject;
             store.Sell.ListViewPrefab = McPrefab<McListItem_StoreItem_Sell>().gameObject;
@@ -254,7 +263,7 @@ namespace Start
             return string.Join(" ", row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Where(t => t != ""));
         }
 
-        // count children of a window prefab, each holding a T, named name0, name1...
+        // Count children of a window prefab, each holding a T, named name0, name1 and so on.
         static T[] McChildren<T>(Component parent, string name, int count) where T : Component
         {
             return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
