@@ -12,10 +12,14 @@ namespace Start
     {
         // MetaCampus's client: McRoot with its canvas and HUD root, the scene manager and the quest system, the content
         // server answered in-process (McVirtualContentServer), the field server virtual unless --server-port names the
-        // port of a MetaCampusServer on 127.0.0.1. The client's user is made with its game instance; the lobby scene holds JScene_Lobby (login window McWindow_LobbyLogin,
-        // lobby window McWindow_LobbyMain, the avatar root); the village scene (MetaCampusVillage) the field, its game
-        // mode and start point. The root wakes, loads MetaCampusTable and the lobby opens the login window (its ID field
-        // offers the saved login); the player then logs in (see below) and enters the village.
+        // port of a MetaCampusServer on 127.0.0.1. The client's user is made with its game instance; the lobby scene
+        // (MetaCampusLobby) holds JScene_Lobby (login window McWindow_LobbyLogin, lobby window McWindow_LobbyMain, the
+        // avatar root); the village scene (MetaCampusVillage) the field, its game mode, start point and the teacher NPC;
+        // the battle field scene (MetaCampusBattleField) a field that is no village. The windows' prefabs get the rows
+        // and parts their inspector would hold. The root wakes, loads MetaCampusTable and the lobby opens the login window
+        // (its ID field offers the saved login); the player then logs in (see below) and enters the village. --job names
+        // what the player does then: signup, create, keys, village, mail, battle, battle-guard, settings, colleague,
+        // quest, mission, mission-reward, store, inventory, friends, talk (each one's steps are told at its function).
         static Component MetaCampus(StartOptions options)
         {
             var contents = SceneContents.Create();
@@ -23,6 +27,8 @@ namespace Start
             {
                 var village = FieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // The teacher (NPC 9001), who gives and completes the quest 5001 (and completes the mission 5002).
+                Child<JVillageNpc>(village, "Teacher").NpcID = 9001;
                 return village.gameObject;
             });
             // A battle field (not a village: its field window is the battle window).
@@ -57,6 +63,46 @@ namespace Start
             friend.FriendTalk.ListViewPrefab = McPrefab<McListItem_FriendTalk>().gameObject;
             friend.MakeFriends.ListViewPrefab_Request = McPrefab<McListItem_FriendRequest>().gameObject;
             friend.MakeFriends.ListViewPrefab_Finding = McPrefab<McListItem_FriendRecommand>().gameObject;
+            // The colleague window holds its detail panel (closed until a colleague is chosen), whose story tab has the set
+            // and unset buttons.
+            var colleague = McPrefab<McWindow_Colleague>();
+            UnityEngine.Object.DestroyImmediate(colleague.Window_ColleagueDetail.gameObject);
+            var colleagueDetail = McPrefab<McWindow_ColleagueDetail>();
+            colleagueDetail.StoryTab.Buttons = new[]
+            {
+                Child<Transform>(colleagueDetail, "SetButton").gameObject, Child<Transform>(colleagueDetail, "UnsetButton").gameObject
+            };
+            colleagueDetail.gameObject.SetActive(false);
+            colleagueDetail.transform.SetParent(colleague.transform, false);
+            colleague.Window_ColleagueDetail = colleagueDetail;
+            // The talk window's list rows and the speech bubble it puts over a speaker.
+            var talk = McPrefab<McWindow_Talk>();
+            talk.MinimumWindow.ListViewPrefab = talk.NormalWindow.ListViewPrefab = McPrefab<McListItem_Talk>().gameObject;
+            talk.HudTalkBubble = McPrefab<McHud_TalkBubble>().gameObject;
+            // The rows of the store's, the inventory's and the mission window's lists (an inventory row's equipment and
+            // costume buttons).
+            var store = McPrefab<McWindow_Store>();
+            store.Buy.ListViewPrefab = McPrefab<McListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = McPrefab<McListItem_StoreItem_Sell>().gameObject;
+            var inventory = McPrefab<McWindow_Inventory>();
+            inventory.StorageEquipItem.ListViewPrefab = inventory.StorageConsumeItem.ListViewPrefab = McPrefab<McListItem_InvenItem>().gameObject;
+            var invenItem = McPrefab<McListItem_InvenItem>();
+            invenItem.EquipTabButtons = McChildren<Transform>(invenItem, "EquipButton", 3).Select(t => t.gameObject).ToArray();
+            invenItem.CostumeTabButtons = McChildren<Transform>(invenItem, "CostumeButton", 3).Select(t => t.gameObject).ToArray();
+            var mission = McPrefab<McWindow_Mission>();
+            mission.Quest.ListViewPrefab = mission.Learning.ListViewPrefab = McPrefab<McListItem_Mission>().gameObject;
+
+            // The NPC dialog the quest system opens (the window JWindow_NpcDialog, MetaCampus's McWindow_NpcDialog).
+            var npcDialogPrefab = Resources.Load<GameObject>(McGui + "JWindow_NpcDialog.prefab");
+            UnityEngine.Object.DestroyImmediate(npcDialogPrefab.GetComponent<JWindow_NpcDialog>());
+            var npcDialog = npcDialogPrefab.AddComponent<McWindow_NpcDialog>();
+            npcDialog.Setting.Title = Child<UnityEngine.UI.Text>(npcDialog, "Title");
+            npcDialog.Setting.Message = Child<UnityEngine.UI.Text>(npcDialog, "Message");
+            npcDialog.Setting.QuestButtonRoot = new GameObject("QuestButtons");
+            npcDialog.Setting.QuestButtonRoot.transform.SetParent(npcDialog.transform, false);
+            npcDialog.Setting.QuestCompleteRoot = new GameObject("QuestComplete");
+            npcDialog.Setting.QuestCompleteRoot.transform.SetParent(npcDialog.transform, false);
+
             var setting = McPrefab<McWindow_GameSetting>();
             setting.UserInfo.Infos = McChildren<UnityEngine.UI.Text>(setting, "Info", 5);
             setting.GameSetting.GraphicOptions = McChildren<UnityEngine.UI.Toggle>(setting, "GraphicOption", 3);
@@ -108,12 +154,29 @@ namespace Start
 
                 if (options.Job == "signup") await signUp(host, window);
                 else if (options.Job == "create") await createAvatar(host, await signUp(host, window));
+                else if (options.Job == "colleague" || options.Job == "battle-guard")
+                {
+                    await createAvatar(host, await signUp(host, window));
+                    await colleagues(host, options.Job == "colleague");
+                    if (options.Job == "battle-guard") await battle(host);
+                }
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
                 if (options.Job == "keys") await rootKeys(host);
                 else if (options.Job == "village") await village(host);
                 else if (options.Job == "mail") await mail(host);
                 else if (options.Job == "battle") await battle(host);
                 else if (options.Job == "settings") await settings(host);
+                else if (options.Job == "quest") await quest(host, true);
+                else if (options.Job == "mission") await missions(host);
+                else if (options.Job == "mission-reward")
+                {
+                    await quest(host, false);
+                    await missions(host);
+                }
+                else if (options.Job == "store") await storeJob(host);
+                else if (options.Job == "inventory") await inventoryJob(host);
+                else if (options.Job == "friends") await friends(host);
+                else if (options.Job == "talk") await talkJob(host);
                 if (options.Watch) await WatchField(host, "MetaCampus");
             });
             // The player stays through the change to the village scene.
@@ -190,10 +253,18 @@ namespace Start
         // The prefab JWindowManager loads for a MetaCampus window (under the game's GuiPath).
         static T McPrefab<T>() where T : Component
         {
-            return Resources.Load<GameObject>("Assets/Data/51. MetaCampus/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+            return Resources.Load<GameObject>(McGui + typeof(T).Name + ".prefab").GetComponent<T>();
         }
 
-        // count children of a window prefab, each holding a T, named name0, name1...
+        const string McGui = "Assets/Data/51. MetaCampus/15. Gui/Prefabs/";
+
+        // The texts of a list row, in order.
+        static string McText(Component row)
+        {
+            return string.Join(" ", row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Where(t => t != ""));
+        }
+
+        // Count children of a window prefab, each holding a T, named name0, name1 and so on.
         static T[] McChildren<T>(Component parent, string name, int count) where T : Component
         {
             return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
@@ -229,6 +300,8 @@ namespace Start
                 + ", gold " + info.Gold.text + ", diamonds " + info.Diamond.text
                 + ", guard slots " + string.Join(",", window.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
             window.OnClick_QuestMenuOn();
+            // (The rows made before go at the end of the frame.)
+            await host.Frames(1);
             Log("[MetaCampus] quest menu open " + window.QuestMenu.OpenRoot.activeSelf + ", no-quest message " + window.QuestMenu.NoQuestMessage.activeSelf + ": " + string.Join(", ",
                 JWindow_base.GetListItems<McListItem_FieldQuestMenu>(window.QuestMenu.ListViewRoot).Select(q => q.Title.text + (q.ProgressRoot.activeSelf ? " (in play)" : ""))));
             window.OnClick_QuestMenuOff();
@@ -361,11 +434,304 @@ namespace Start
             Log("[MetaCampus] settings closed, shown " + windows.IsOpends<McWindow_GameSetting>());
         }
 
+        // --job colleague: after signing up (which makes the colleagues) and entering the village with a new avatar, the
+        // player opens the colleague window (the formation: its own avatar, no colleague), chooses the first colleague
+        // (the detail's story tab, then its status tab), sets it in the formation (the village's first guard slot shows
+        // it) and unsets it again (--job battle-guard: it stays, and the player goes to the battle field, see battle).
+        static async Task colleagues(HostScript host, bool unset)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<McWindow_Village>();
+            village.OnClick_Colleague();
+            await host.Until(() => windows.IsOpends<McWindow_Colleague>(), 10f);
+            var window = windows.FindWindow<McWindow_Colleague>();
+            var roots = window.Formation.AvatarRoots;
+            await host.Until(() => roots[0].childCount > 0, 10f);
+            Log("[MetaCampus] formation: models " + string.Join(",", roots.Select(r => r.childCount)) + ", detail shown " + window.Window_ColleagueDetail.IsActive);
+
+            window.OnClick_Colleague((int)eAvatarType.ColleagueStart);
+            var detail = window.Window_ColleagueDetail;
+            await host.Until(() => detail.AvatarSetting.AvatarRoot.childCount > 0, 10f);
+            Log("[MetaCampus] colleague " + detail.AvatarSetting.Name.text + ": tab " + detail.CurrentTab + " shown " + detail.StoryTab.Root.activeSelf
+                + ", set button " + detail.StoryTab.Buttons[0].activeSelf + ", unset button " + detail.StoryTab.Buttons[1].activeSelf);
+            detail.OnTab_Status(true);
+            Log("[MetaCampus] status tab shown " + detail.StatusTab.Root.activeSelf + ", story tab shown " + detail.StoryTab.Root.activeSelf + ": " + string.Join(" ", detail.StatusTab.Stats.Select(t => t.text)));
+
+            foreach (var set in unset ? new[] { true, false } : new[] { true })
+            {
+                if (set) detail.OnClick_SetFormation();
+                else detail.OnClick_UnsetFormation();
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var box = windows.FindWindow<JWindow_MessageBox>();
+                await host.Frames(2);
+                Log("[MetaCampus] " + (set ? "set" : "unset") + ": " + box.MessageText.text + ", guards " + string.Join(",", JNetDataCenter.ClientInstance.NetUser.GuardAvatarIDs.Select(id => id == 0 ? "-" : JNetDataCenter.ClientInstance.NetGuardAvatars.First(g => g.Avatar.AvatarID == id).Avatar.AvatarKey.ToString()))
+                    + ", formation models " + string.Join(",", roots.Select(r => r.childCount)) + ", set button " + detail.StoryTab.Buttons[0].activeSelf
+                    + ", village guard slots " + string.Join(",", village.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-")));
+                box.OnClick_OK();
+                await host.Frames(1);
+            }
+        }
+
+        // --job quest: in the village the player talks to the teacher (NPC 9001; a click on it calls OnTouch): the NPC
+        // dialog offers the mission 5001, the player accepts it (its message box) and the village quest menu shows it in
+        // play; talking to the teacher again completes it (the dialog's completion) and receiving gives its reward (the
+        // item's message; --job mission-reward: the dialog is closed and the reward taken in the mission window).
+        static async Task quest(HostScript host, bool receive)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<McWindow_Village>();
+            var teacher = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var mine = JGameNetClient.MyAvatar;
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<JWindow_NpcDialog>(), 10f);
+            var dialog = (McWindow_NpcDialog)windows.FindWindow<JWindow_NpcDialog>();
+            Log("[MetaCampus] teacher: " + dialog.Setting.Message.text + ", accept buttons " + dialog.Setting.QuestButtonRoot.activeSelf);
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => !windows.IsOpends<JWindow_NpcDialog>() && windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            var netQuest = JNetDataCenter.ClientInstance.FindQuest(5001);
+            Log("[MetaCampus] accepted: " + box.MessageText.text + ", quest " + netQuest.DataInfo.Title + " " + netQuest.State);
+            box.OnClick_OK();
+            village.OnClick_QuestMenuOn();
+            // (The rows made before go at the end of the frame.)
+            await host.Frames(1);
+            Log("[MetaCampus] quest menu: " + string.Join(", ", JWindow_base.GetListItems<McListItem_FieldQuestMenu>(village.QuestMenu.ListViewRoot)
+                .Select(q => q.Title.text + (q.ProgressRoot.activeSelf ? " (in play)" : ""))) + ", no-quest message " + village.QuestMenu.NoQuestMessage.activeSelf);
+            await host.Frames(2);
+
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<JWindow_NpcDialog>(), 10f);
+            netQuest = JNetDataCenter.ClientInstance.FindQuest(5001);
+            Log("[MetaCampus] teacher again: " + dialog.Setting.Message.text + ", reward button " + dialog.Setting.QuestCompleteRoot.activeSelf + ", quest " + netQuest.State);
+            if (!receive)
+            {
+                dialog.OnClick_Close();
+                await host.Frames(1);
+                return;
+            }
+            dialog.OnClick_ReceiveReward();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] reward: " + box.MessageText.text + ", dialog shown " + windows.IsOpends<JWindow_NpcDialog>());
+            box.OnClick_OK();
+        }
+
+        // --job mission: the player opens the mission window from the village: the quest tab lists the quests and missions
+        // (the mission the login put in play), the learning tab the learning missions; a quest cleared (--job
+        // mission-reward) shows its receive button, which gives its reward.
+        static async Task missions(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Mission();
+            await host.Until(() => windows.IsOpends<McWindow_Mission>(), 10f);
+            var window = windows.FindWindow<McWindow_Mission>();
+            System.Func<Transform, string> list = root => string.Join(", ", JWindow_base.GetListItems<McListItem_Mission>(root)
+                .Select(m => m.Title.text + " " + m.ProgressText.text + " " + (eQuestState)System.Array.FindIndex(m.States, g => g.activeSelf) + (m.ReceiveButton.activeSelf ? " (receive)" : "")));
+            Log("[MetaCampus] missions: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ": " + list(window.Quest.ListViewRoot));
+            window.OnTab((int)McWindow_Mission.eTab.Learning);
+            Log("[MetaCampus] learning tab shown " + window.TabRoots[1].activeSelf + ", quest tab shown " + window.TabRoots[0].activeSelf + ": " + list(window.Learning.ListViewRoot));
+            window.OnTab((int)McWindow_Mission.eTab.Quest);
+            await host.Frames(1);
+            var row = JWindow_base.GetListItems<McListItem_Mission>(window.Quest.ListViewRoot).FirstOrDefault(m => m.ReceiveButton.activeSelf);
+            if (row == null) return;
+            row.OnClick_Receive();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            Log("[MetaCampus] received " + row.Title.text + ": " + windows.FindWindow<JWindow_MessageBox>().MessageText.text + ", receive button " + row.ReceiveButton.activeSelf);
+        }
+
+        // --job store: from the village the player opens the store: the buy tab's equipment and consumables lists; buying
+        // the golden potion is refused (gold short), the red potion is bought (yes); on the sell tab the player sells its
+        // first item (yes).
+        static async Task storeJob(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Store();
+            await host.Until(() => windows.IsOpends<McWindow_Store>(), 10f);
+            var window = windows.FindWindow<McWindow_Store>();
+            await host.Frames(2);
+            System.Func<string> buyList = () => string.Join(", ", JWindow_base.GetListItems<McListItem_StoreItem_Buy>(window.Buy.ListViewRoot).Select(r => r.ItemName.text + " " + r.Price.text));
+            Log("[MetaCampus] store: gold " + window.BaseInfo.Gold.text + ", equipment: " + buyList());
+            window.OnBuyTab((int)McWindow_Store.eBuyTab.ConsumeItem);
+            await host.Frames(2);
+            Log("[MetaCampus] consumables: " + buyList());
+
+            var netUser = JNetDataCenter.ClientInstance.NetUser;
+            var inventory = JNetDataCenter.ClientInstance.NetItemInventory;
+            foreach (var name in new[] { "GoldenPotion", "RedPotion" })
+            {
+                JWindow_base.GetListItems<McListItem_StoreItem_Buy>(window.Buy.ListViewRoot).First(r => r.ItemName.text == name).OnClick_Item();
+                await host.Frames(1);
+                Log("[MetaCampus] buy popup " + window.Buy.PopupRoot.activeSelf + ": " + window.Buy.Name.text + " for " + window.Buy.Price.text);
+                int items = inventory.MainStorageItems.Count(i => i != null);
+                window.OnClick_Purchase();
+                if (name == "GoldenPotion")
+                {
+                    await refused(host);
+                    continue;
+                }
+                await yes(host);
+                await host.Until(() => !window.Buy.PopupRoot.activeSelf, 10f);
+                Log("[MetaCampus] bought: gold " + netUser.Gold + " (shown " + window.BaseInfo.Gold.text + "), items " + items + " -> " + inventory.MainStorageItems.Count(i => i != null));
+            }
+
+            window.OnTab((int)McWindow_Store.eTab.Sell);
+            await host.Frames(2);
+            var rows = JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).ToArray();
+            Log("[MetaCampus] sell tab shown " + window.TabRoots[1].activeSelf + ": items " + rows.Length);
+            rows[0].OnClick_Item();
+            await host.Frames(1);
+            Log("[MetaCampus] sell: " + window.Sell.Name.text + " for " + window.Sell.Price.text + ", count " + window.Sell.Count.text);
+            long gold = netUser.Gold;
+            window.OnClick_Sell();
+            await yes(host);
+            await host.Frames(3);
+            Log("[MetaCampus] sold: gold " + gold + " -> " + netUser.Gold + ", items " + rows.Length + " -> " + JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).Count());
+        }
+
+        // --job inventory: the player buys the school cap (a costume) in the store, then opens the inventory from the
+        // village: the weapon tab with the player's preview; on the equipment tab it equips the training bow (on the
+        // preview and its own avatar) in the sword's place, and the sword again; on the costume tab it puts the cap on and
+        // takes it off its slot; then it reinforces the bow through the quiz window, answering its random question.
+        static async Task inventoryJob(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<McWindow_Village>();
+            village.OnClick_Store();
+            await host.Until(() => windows.IsOpends<McWindow_Store>(), 10f);
+            var store = windows.FindWindow<McWindow_Store>();
+            store.OnBuyTab((int)McWindow_Store.eBuyTab.Costume);
+            await host.Frames(2);
+            JWindow_base.GetListItems<McListItem_StoreItem_Buy>(store.Buy.ListViewRoot).First(r => r.ItemName.text == "SchoolCap").OnClick_Item();
+            await host.Frames(1);
+            store.OnClick_Purchase();
+            await yes(host);
+            await host.Until(() => !store.Buy.PopupRoot.activeSelf, 10f);
+            store.CloseWindow();
+
+            village.OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<McWindow_Inventory>(), 10f);
+            var window = windows.FindWindow<McWindow_Inventory>();
+            await host.Until(() => window.InvenAvatar != null, 10f);
+            var preview = window.InvenAvatar;
+            var mine = JGameNetClient.MyAvatar;
+            System.Func<JAvatar, string> worn = avatar => string.Join(",", avatar.ItemInventory.NetItemInventory.EquipItems.Where(i => i != null).Select(i => i.DataInfo.Name));
+            Log("[MetaCampus] inventory: tab " + window.CurrentTab + " shown " + window.WeaponInfo.Root.activeSelf + ", preview " + preview.AvatarKey + " wearing " + worn(preview) + ", mine wearing " + worn(mine));
+
+            // Equipment: the bow takes the sword's place (the sword goes back to storage), then the sword the bow's.
+            foreach (var name in new[] { "Training Bow", "Training Sword" })
+            {
+                window.OnTab(McWindow_Inventory.eTab.EquipItem);
+                await host.Frames(2);
+                Log("[MetaCampus] equipment tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).Select(r => r.ItemName.text)));
+                JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).First(r => r.ItemName.text == name).OnClick_Equip();
+                await host.Until(() => worn(mine).Contains(name.Replace(" ", "")) && worn(preview).Contains(name.Replace(" ", "")), 10f);
+                await host.Frames(2);
+                Log("[MetaCampus] equipped " + name + ": preview wearing " + worn(preview) + ", mine wearing " + worn(mine));
+            }
+
+            // Costume: the cap is put on from the costume tab and taken off from its slot (a double click on the head).
+            window.OnTab(McWindow_Inventory.eTab.CostumeItem);
+            await host.Frames(2);
+            Log("[MetaCampus] costume tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).Select(r => r.ItemName.text)));
+            JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).First(r => r.ItemName.text == "School Cap").OnClick_PutOnCostume();
+            await host.Until(() => worn(mine).Contains("SchoolCap") && worn(preview).Contains("SchoolCap"), 10f);
+            await host.Frames(2);
+            Log("[MetaCampus] put on the cap: preview wearing " + worn(preview) + ", mine wearing " + worn(mine) + ", head slot icon " + window.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf
+                + ", costume tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).Select(r => r.ItemName.text)));
+            window.OnDoubleClick_EquipItem((int)eEquipItemSlot.Head);
+            await host.Until(() => !worn(mine).Contains("SchoolCap") && !worn(preview).Contains("SchoolCap"), 10f);
+            await host.Frames(2);
+            Log("[MetaCampus] took off the cap: preview wearing " + worn(preview) + ", mine wearing " + worn(mine) + ", head slot icon " + window.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf
+                + ", costume tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageConsumeItem.ListViewRoot).Select(r => r.ItemName.text)));
+
+            window.OnTab(McWindow_Inventory.eTab.EquipItem);
+            await host.Frames(2);
+            var bow = JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).First(r => r.ItemName.text == "Training Bow");
+            bow.OnClick_EquipReinforce();
+            Log("[MetaCampus] reinforce popup " + window.WeaponEvolutionPopup.Root.activeSelf + ": " + window.WeaponEvolutionPopup.NextItemDesc.text + ", " + window.WeaponEvolutionPopup.EvolutionButtonText.text);
+            window.OnClick_OpenWeaponEvolutionQuiz();
+            await host.Until(() => windows.IsOpends<McWindow_ItemQuiz>(), 10f);
+            var quiz = windows.FindWindow<McWindow_ItemQuiz>();
+            await host.Until(() => quiz.Setting.Question.text != "", 10f);
+            Log("[MetaCampus] quiz: " + quiz.Setting.Question.text + " " + string.Join(" / ", quiz.Setting.Views.Select(v => v.text)));
+            quiz.OnClick_Answer(2);
+            await host.Until(() => quiz.ResultSetting.Root.activeSelf, 10f);
+            Log("[MetaCampus] answered: correct popup " + quiz.Setting.CorrectPopup.activeSelf + ", success popup " + quiz.ResultSetting.Root.activeSelf);
+        }
+
+        // --job friends: from the village the player opens the friends window: its friends; on the make-friends tab the
+        // requests (to the player, with accept and refuse buttons, and from it); it finds players by name and sends one a
+        // request; on the talk tab it writes to its friends.
+        static async Task friends(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Friend();
+            await host.Until(() => windows.IsOpends<McWindow_Friend>(), 10f);
+            var window = windows.FindWindow<McWindow_Friend>();
+            await host.Frames(3);
+            Log("[MetaCampus] friends: " + string.Join(", ", JWindow_base.GetListItems<McListItem_Friend>(window.MyFriend.ListViewRoot).Select(r => r.TextNickname.text)));
+
+            window.OnTab((int)McWindow_Friend.eTab.MakeFriends);
+            await host.Frames(3);
+            System.Func<McListItem_FriendRequest[]> requests = () => JWindow_base.GetListItems<McListItem_FriendRequest>(window.MakeFriends.ListViewRoot_Request).ToArray();
+            System.Func<string> requestList = () => string.Join(", ", requests().Select(r => r.UserName.text + (r.Buttons[0].activeSelf ? " (to me)" : "")));
+            Log("[MetaCampus] requests: " + requestList());
+
+            window.MakeFriends.InputField_Name.text = "TestFriend1";
+            window.OnInputField_FindFriend();
+            await host.Frames(3);
+            var found = JWindow_base.GetListItems<McListItem_FriendRecommand>(window.MakeFriends.ListViewRoot_Finding).ToArray();
+            // (The client's content server holds its test players once for each virtual server made.)
+            Log("[MetaCampus] found \"TestFriend1\": " + string.Join(", ", found.Select(r => r.UserName.text).Distinct()) + ", not-found message " + window.MakeFriends.NotFoundMessage.activeSelf);
+            int requestCount = requests().Length;
+            var twelve = found.First(r => r.UserName.text == "TestFriend12");
+            twelve.OnClick_RequestFriend();
+            await host.Frames(3);
+            Log("[MetaCampus] requested TestFriend12: request button " + twelve.ButtonRequest.activeSelf + ", requests " + requestCount + " -> " + requests().Length);
+
+            window.OnTab((int)McWindow_Friend.eTab.FriendTalk);
+            window.FriendTalk.InputField_Talk.text = "Study group at five?";
+            window.OnInputField_FriendTalk();
+            await host.Frames(1);
+            Log("[MetaCampus] talk tab shown " + window.TabRoots[1].activeSelf + ": " + string.Join(" | ", JWindow_base.GetListItems<McListItem_FriendTalk>(window.FriendTalk.ListViewRoot).Select(r => McText(r)))
+                + ", input \"" + window.FriendTalk.InputField_Talk.text + "\"");
+        }
+
+        // --job talk: in the village (whose HUD holds the talk window) the player opens the talk window's normal mode and
+        // sends a message on each tab (all, whisper, guild, system): each joins the tab's list and, said in the field, the
+        // speech bubble over the player's avatar shows it; the small window lists the field and whisper talk.
+        static async Task talkJob(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var window = await windows.OpenWindowAsync<McWindow_Talk>();
+            await host.Frames(1);
+            Log("[MetaCampus] talk window: sub-window " + window.CurrentTab + " shown " + window.SubWindowRoots[0].activeSelf);
+            window.OnClick_NormalMode();
+            var mine = JGameNetClient.MyAvatar;
+            var hudRoot = JGameClientRoot.Instance.HudSetting.HudRoot;
+            foreach (var (tab, message) in new[] { (McWindow_Talk.eNormalWindowTab.All, "Hello campus"), (McWindow_Talk.eNormalWindowTab.Whisper, "Psst"),
+                (McWindow_Talk.eNormalWindowTab.Guild, "Guild meeting"), (McWindow_Talk.eNormalWindowTab.System, "System check") })
+            {
+                window.OnClick_NormalWindowTab((int)tab);
+                window.OnClick_OpenInputPopup();
+                window.NormalWindow.InputMessage.text = message;
+                window.OnInputField_Normal_Message();
+                await host.Until(() => JWindow_base.GetListItems<McListItem_Talk>(window.NormalWindow.ListViewRoot).Any(r => McText(r).Contains(message)), 10f);
+                await host.Frames(1);
+                var bubbles = UnityEngine.Object.FindObjectsOfType<McHud_TalkBubble>();
+                Log("[MetaCampus] " + tab + " tab: " + string.Join(" | ", JWindow_base.GetListItems<McListItem_Talk>(window.NormalWindow.ListViewRoot).Select(r => McText(r)))
+                    + ", input popup " + window.NormalWindow.InputPopup.activeSelf + ", bubble over the speaker " + bubbles.Any(b => b.Message.text == message));
+            }
+            window.OnClick_CloseNormalMode();
+            await host.Frames(2);
+            Log("[MetaCampus] small window: " + string.Join(" | ", JWindow_base.GetListItems<McListItem_Talk>(window.MinimumWindow.ListViewRoot).Select(r => McText(r))));
+        }
+
         const string McBattleField = "MetaCampusBattleField";
 
-        // --job battle: from the village the player enters the battle field: its window shows the HP of the player (its
-        // guards' bars stay as they are when it has none); the attack, skill and quick-slot buttons act; return (yes)
-        // goes back to MetaCampus's lobby, whose lobby window opens.
+        // --job battle: from the village the player enters the battle field: its window shows the HP of the player and of
+        // its guards (with none, their bars stay as they are; --job battle-guard: with the colleague it set); the attack,
+        // skill and quick-slot buttons act; return (yes) goes back to MetaCampus's lobby, whose lobby window opens.
         static async Task battle(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
