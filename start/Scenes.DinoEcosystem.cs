@@ -20,6 +20,8 @@ namespace Start
         // window once it is open.
         static Component DinoEcosystem(StartOptions options)
         {
+            DeTilePrefabs();
+            var portal = DeSchoolPortal(options);
             var client = CreateRoot<DeRoot>("DeRoot", root =>
             {
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
@@ -46,6 +48,10 @@ namespace Start
                 s.AssetManager.RuleTiles[(int)eRuleTile.Land] = DeLandRuleTile();
 
                 Child<JGameInstance>(root, "GameInstance");
+                Child<NetworkManager>(root, "NetworkManager");
+                DePopupManager(root);
+                SetSerialized(Child<DeepLinkManager>(root, "DeepLinkManager"), "fileName", "dinoecosystem");
+                Child<AstarPath>(root, "AstarPath");
                 Child<UnityEngine.EventSystems.EventSystem>(root, "EventSystem");
                 Child<JInputSystem>(root, "InputSystem");
                 Child<DeInputSystem>(root, "DeInputSystem");
@@ -73,11 +79,206 @@ namespace Start
                 await host.Until(() => lobby.gameObject.activeInHierarchy, 30f);
                 Log("[DinoEcosystem] data: " + JGameBase.ProjectName + ", field objects " + string.Join(" ", JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Select(a => a.Key)));
                 Log("[DinoEcosystem] window " + lobby.GetType().Name + " opened");
+                await host.Frames(1);
+                Log("[DinoEcosystem] school portal at " + portal.Url + ", launch id " + NetworkManager.uuid + ", popup " + DePopup());
+                foreach (var step in options.Steps)
+                {
+                    var words = step.Split(' ', 2);
+                    if (!await DeStep(host, client, words[0], words.Length > 1 ? words[1] : "")) break;
+                }
                 // A player stays until the program is stopped.
                 await new TaskCompletionSource<bool>().Task;
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
+        }
+
+        // One step of the player (--step "login id:password"): works the windows as a player would and prints what
+        // they show. False when the step did not get where it should (the next steps are skipped).
+        static async Task<bool> DeStep(HostScript host, DeRoot client, string step, string arg)
+        {
+            var lobby = client.Scene_Lobby.Setting.Window_Lobby;
+            switch (step)
+            {
+                case "login":
+                {
+                    // The login popup: the ID and password typed in, then login.
+                    var typed = arg.Split(':');
+                    lobby.Setting.SetActivePopup(DeWindow_Lobby.ePopupType.Login, true);
+                    lobby.Setting.InputUserid.text = typed[0];
+                    lobby.Setting.InputPassword.text = typed.Length > 1 ? typed[1] : "";
+                    lobby.OnClick_Login();
+                    return await DeInWorld(host, client, "login " + typed[0]);
+                }
+                case "start":
+                    // "game start": the player is logged in through the school portal with the launch id and enters.
+                    lobby.OnClick_GameStart();
+                    await host.Until(() => NetworkManager.isLogin || DePopup() != "none", 30f);
+                    Log("[DinoEcosystem] game start: portal login " + NetworkManager.isLogin + " as " + NetworkManager.nickName + " (user " + NetworkManager.userNo
+                        + "), first login " + NetworkManager.isFirstLogin + ", popup " + DePopup());
+                    return await DeInWorld(host, client, "game start");
+                case "signup":
+                {
+                    // The sign-up popup: "school,grade,class,email,id,password[,password again]" typed in, then sign up; the
+                    // login fields show the new ID when it is done.
+                    var typed = arg.Split(',');
+                    var form = lobby.SignUpSetting;
+                    lobby.OnClick_OpenSignUp();
+                    form.Init();
+                    form.InputSchool.text = typed[0];
+                    form.InputGrade.text = typed[1];
+                    form.InputClass.text = typed[2];
+                    form.InputEmail.text = typed[3];
+                    form.InputUserid.text = form.InputName.text = typed[4];
+                    form.InputPassword.text = typed[5];
+                    form.InputPasswordValid.text = typed.Length > 6 ? typed[6] : typed[5];
+                    lobby.Setting.InputUserid.text = "";
+                    lobby.OnClick_SignUp();
+                    try
+                    {
+                        await host.Until(() => lobby.Setting.InputUserid.text != "" || DeMessage() != null, 10f);
+                    }
+                    catch (System.TimeoutException)
+                    {
+                    }
+                    Log("[DinoEcosystem] sign-up " + typed[4] + ": login fields \"" + lobby.Setting.InputUserid.text + "\", sign-up popup "
+                        + lobby.Setting.PopupRoots[(int)DeWindow_Lobby.ePopupType.SignUp].activeSelf + ", message " + (DeMessage() ?? "none"));
+                    return lobby.Setting.InputUserid.text != "";
+                }
+                case "leave":
+                {
+                    // The player leaves the app (to the home screen): the world is saved to Save.dat and uploaded to the portal.
+                    int uploads = DeUploads();
+                    EngineLoop.Pause(true);
+                    string save = Application.persistentDataPath + "/Data/Save.dat";
+                    try
+                    {
+                        await host.Until(() => DeUploads() > uploads, 10f);
+                    }
+                    catch (System.TimeoutException)
+                    {
+                    }
+                    Log("[DinoEcosystem] left: Save.dat " + (System.IO.File.Exists(save) ? new System.IO.FileInfo(save).Length + " bytes" : "none")
+                        + ", uploaded to the portal " + (DeUploads() > uploads));
+                    EngineLoop.Pause(false);
+                    return true;
+                }
+                case "quit":
+                    Log("[DinoEcosystem] quit");
+                    lobby.OnClick_GameEnd();
+                    await host.Frames(1);
+                    return true;
+                default:
+                    Log("[DinoEcosystem] unknown step " + step);
+                    return false;
+            }
+        }
+
+        // Waits until the world is up (its window shown, the ground built and loaded) and prints what it holds; else
+        // prints the message the lobby shows.
+        static async Task<bool> DeInWorld(HostScript host, DeRoot client, string how)
+        {
+            var world = client.Scene_DinoWorld;
+            try
+            {
+                await host.Until(() => world.gameObject.activeInHierarchy && world.Window_DinoWorld.gameObject.activeInHierarchy
+                    && world.DinoWorld.Background.IsComplete && DeSaveLoadManager.Instance.IsLoaded, 60f);
+            }
+            catch (System.TimeoutException)
+            {
+                var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+                Log("[DinoEcosystem] " + how + ": not in the world, " + (box != null && box.IsActive ? "message \"" + box.MessageText.text + "\"" : "no message"));
+                return false;
+            }
+            var background = world.DinoWorld.Background;
+            Log("[DinoEcosystem] " + how + ": in the world as " + (NetworkManager.isLogin ? NetworkManager.nickName : DeClientInstance.NetMyUser.LoginID) + ", ground " + background.GroundLayer.transform.parent.name
+                + " " + DeTiles(background) + ", energy " + DeResourceManager.Instance.Energy);
+            return true;
+        }
+
+        // The tiles of the ground layers by key, and the wasteland's count.
+        static string DeTiles(DeBackground background)
+        {
+            var keys = new System.Collections.Generic.SortedDictionary<string, int>();
+            foreach (var tile in background.Setting.MainTileRoot.GetComponentsInChildren<DeFieldTile>())
+            {
+                string key = tile.DataInfo == null ? "none" : tile.DataInfo.Key.ToString();
+                keys[key] = keys.TryGetValue(key, out var n) ? n + 1 : 1;
+            }
+            return "tiles " + string.Join(" ", keys.Select(k => k.Key + "x" + k.Value)) + ", wasteland " + background.Setting.WastelandTileRoot.transform.childCount;
+        }
+
+        static string DeMessage()
+        {
+            var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+            return box != null && box.IsActive && box.MessageText.text != "" ? box.MessageText.text : null;
+        }
+
+        // The saves the portal was sent.
+        static int DeUploads()
+        {
+            var portal = UnityEngine.Object.FindObjectOfType<PortalHost>().Portal;
+            lock (portal.Requests) return portal.Requests.Count(r => r.StartsWith("mc/save "));
+        }
+
+        // The tiles' prefabs (the ground's grass, water and floor named by the table, the wasteland by the code): a
+        // DeFieldTile whose root holds its model (a mesh) and its 2x2x2 collider; the water's collider tells the animals
+        // touching it (DeFieldTileCollisionDetected).
+        static void DeTilePrefabs()
+        {
+            foreach (var name in new[] { "GrassTile", "WaterTile", "FloorTile", "WastelandTile" })
+            {
+                var prefab = Resources.Load<GameObject>("Assets/Data/12. FieldUnits/04. Tiles/" + name + ".prefab");
+                if (prefab.GetComponent<DeFieldTile>() != null) continue;
+                var tile = prefab.AddComponent<DeFieldTile>();
+                tile.Setting.Root = Child<Transform>(tile, "Root").gameObject;
+                tile.Setting.ModelRoot = Child<MeshRenderer>(tile.Setting.Root.transform, "Model").gameObject;
+                var box = Child<BoxCollider>(tile.Setting.Root.transform, "Collider");
+                box.size = Vector3.one * DeBase.TileSize;
+                if (name == "WaterTile") box.gameObject.AddComponent<DeFieldTileCollisionDetected>();
+            }
+        }
+
+        // The school portal NetworkManager talks to: the stand-in (stubs/SchoolPortal) on 127.0.0.1:--portal-port (else a
+        // free port), keeping what it is sent in --portal-data (else SchoolPortal in the program's data folder); this
+        // machine reaches the portal's site there. It stops with the scene.
+        static SchoolPortal.PortalServer DeSchoolPortal(StartOptions options)
+        {
+            int port = options.PortalPort > 0 ? options.PortalPort : FreePort();
+            var portal = new SchoolPortal.PortalServer(port, options.PortalData ?? System.IO.Path.Combine(Application.persistentDataPath, "SchoolPortal"));
+            UnityEngine.Networking.UnityWebRequest.SiteAddresses[NetworkManager.GetServerURL()] = portal.Url;
+            new GameObject("SchoolPortal").AddComponent<PortalHost>().Portal = portal;
+            return portal;
+        }
+
+        static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // The popup PopupManager shows (its box, message and cancel button), hidden until a message comes.
+        static void DePopupManager(Component root)
+        {
+            var go = new GameObject("PopupManager");
+            go.SetActive(false);
+            go.transform.SetParent(root.transform, false);
+            var popups = go.AddComponent<PopupManager>();
+            var box = Child<RectTransform>(popups, "PopupBox");
+            SetSerialized(popups, "popupBox", box.gameObject);
+            SetSerialized(popups, "cancelButton", Child<Button>(box, "CancelButton").gameObject);
+            SetSerialized(popups, "message", Child<Text>(box, "Message"));
+            go.SetActive(true);
+        }
+
+        static string DePopup()
+        {
+            var popups = UnityEngine.Object.FindObjectOfType<PopupManager>();
+            var box = popups?.transform.Find("PopupBox");
+            return box != null && box.gameObject.activeSelf ? "\"" + box.GetComponentInChildren<Text>(true).text.Replace("\r\n", " ") + "\"" : "none";
         }
 
         // The Land rule tile: one rule over the eight neighbours around a tile (indices 0-7), as lifting and lowering land

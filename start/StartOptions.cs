@@ -27,6 +27,9 @@ namespace Start
         public string SignUp;
         public int Character;
         public List<string> Steps = new List<string>();
+        public string Link;
+        public int PortalPort;
+        public string PortalData;
 
         public static StartOptions Parse(string[] args)
         {
@@ -55,6 +58,9 @@ namespace Start
                     case "--signup": options.SignUp = value; ++i; break;
                     case "--character": options.Character = int.Parse(value); ++i; break;
                     case "--step": options.Steps.Add(value); ++i; break;
+                    case "--link": options.Link = value; ++i; break;
+                    case "--portal-port": options.PortalPort = int.Parse(value); ++i; break;
+                    case "--portal-data": options.PortalData = value; ++i; break;
                     default: return null;
                 }
             }

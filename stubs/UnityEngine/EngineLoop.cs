@@ -251,6 +251,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>What the engine does when the player leaves the app (to the home screen) or comes back to it:
+        /// OnApplicationPause(paused) on every script. The frames go on.</summary>
+        public static void Pause(bool paused)
+        {
+            var previous = Enter();
+            try
+            {
+                foreach (var b in s_behaviours.ToArray())
+                    if (!b.m_destroyed && b.messages.OnApplicationPause != null) b.InvokeSafe(b.messages.OnApplicationPause, new object[] { paused });
+            }
+            finally { Exit(previous); }
+        }
+
         /// <summary>What the engine does when the player quits: OnApplicationQuit on every script, then every object is destroyed.</summary>
         static void Shutdown()
         {

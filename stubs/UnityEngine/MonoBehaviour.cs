@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's MonoBehaviour (the engine is not available here): a script component whose Awake,
-// OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy and OnApplicationQuit are found by name and
+// OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit and OnApplicationPause are found by name and
 // called by reflection from the frame loop, as the engine does; coroutines and Invoke run on the same loop.
 using System;
 using System.Collections;
@@ -14,7 +14,7 @@ namespace UnityEngine
         /// <summary>The engine messages a script class declares (looked up once per class).</summary>
         internal sealed class Messages
         {
-            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
+            public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnApplicationPause;
         }
 
         static readonly ConcurrentDictionary<Type, Messages> s_messages = new ConcurrentDictionary<Type, Messages>();
@@ -32,15 +32,16 @@ namespace UnityEngine
                 OnDisable = FindMessage(t, "OnDisable"),
                 OnDestroy = FindMessage(t, "OnDestroy"),
                 OnApplicationQuit = FindMessage(t, "OnApplicationQuit"),
+                OnApplicationPause = FindMessage(t, "OnApplicationPause", typeof(bool)),
             });
         }
 
-        /// <summary>The most derived parameterless instance method of that name, public or not, below MonoBehaviour.</summary>
-        static MethodInfo FindMessage(Type type, string name)
+        /// <summary>The most derived instance method of that name and parameters (none by default), public or not, below MonoBehaviour.</summary>
+        static MethodInfo FindMessage(Type type, string name, params Type[] parameters)
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                var m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                var m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
                 if (m != null) return m;
             }
             return null;

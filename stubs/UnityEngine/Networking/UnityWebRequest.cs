@@ -32,8 +32,17 @@ namespace UnityEngine.Networking
         readonly string _contentType;
         bool _sent;
 
+        /// <summary>
+        /// The stand-in's setting (no such member in the engine), as a hosts file would hold it: sites this machine reaches
+        /// at another address. A URL that starts with a key is sent to the value in its place.
+        /// </summary>
+        public static readonly Dictionary<string, string> SiteAddresses = new Dictionary<string, string>();
+
         UnityWebRequest(string url, string method, byte[] body = null, string contentType = null)
         {
+            foreach (var site in SiteAddresses)
+                if (url != null && url.StartsWith(site.Key, StringComparison.Ordinal))
+                    url = site.Value + url.Substring(site.Key.Length);
             _url = url;
             _method = method;
             _body = body;
