@@ -145,6 +145,16 @@ namespace Start
                         + lobby.Setting.PopupRoots[(int)DeWindow_Lobby.ePopupType.SignUp].activeSelf + ", message " + (DeMessage() ?? "none"));
                     return lobby.Setting.InputUserid.text != "";
                 }
+                case "play":
+                {
+                    // The player skips the tutorial the world opens with.
+                    DeWindow_Tutorial tutorial = null;
+                    await host.Until(() => (tutorial = JSingleton<JWindowManager>.Instance.FindWindow<DeWindow_Tutorial>()) != null && tutorial.IsActive, 10f);
+                    tutorial.OnSkip_Tutorial();
+                    await host.Frames(30);
+                    Log("[DinoEcosystem] played: " + DeState(client));
+                    return true;
+                }
                 case "leave":
                 {
                     // The player leaves the app (to the home screen): the world is saved to Save.dat and uploaded to the portal.
@@ -158,7 +168,7 @@ namespace Start
                     catch (System.TimeoutException)
                     {
                     }
-                    Log("[DinoEcosystem] left: Save.dat " + (System.IO.File.Exists(save) ? new System.IO.FileInfo(save).Length + " bytes" : "none")
+                    Log("[DinoEcosystem] left: " + DeState(client) + "; Save.dat " + (System.IO.File.Exists(save) ? new System.IO.FileInfo(save).Length + " bytes" : "none")
                         + ", uploaded to the portal " + (DeUploads() > uploads));
                     EngineLoop.Pause(false);
                     return true;
@@ -190,10 +200,23 @@ namespace Start
                 Log("[DinoEcosystem] " + how + ": not in the world, " + (box != null && box.IsActive ? "message \"" + box.MessageText.text + "\"" : "no message"));
                 return false;
             }
-            var background = world.DinoWorld.Background;
-            Log("[DinoEcosystem] " + how + ": in the world as " + (NetworkManager.isLogin ? NetworkManager.nickName : DeClientInstance.NetMyUser.LoginID) + ", ground " + background.GroundLayer.transform.parent.name
-                + " " + DeTiles(background) + ", energy " + DeResourceManager.Instance.Energy);
+            // A restore (of a player coming back) fades the world out and in again once it is loaded.
+            await host.Until(() => !DeSaveLoadManager.Instance.IsLoading, 30f);
+            Log("[DinoEcosystem] " + how + ": in the world as " + (NetworkManager.isLogin ? NetworkManager.nickName : DeClientInstance.NetMyUser.LoginID) + ", " + DeState(client));
             return true;
+        }
+
+        // What the world holds and a save keeps: the ground's tiles, the units, energy, quests done, tutorials done, level
+        // and experience, where the avatar stands.
+        static string DeState(DeRoot client)
+        {
+            var units = DeGameObjectManager.Instance.UpdateObjects.Values.SelectMany(u => u).Select(u => u.Key).OrderBy(k => k);
+            var user = DeClientInstance.NetMyUser;
+            var at = client.MainAvatar.transform.position;
+            return DeTiles(client.Scene_DinoWorld.DinoWorld.Background) + ", units [" + string.Join(" ", units) + "], energy " + DeResourceManager.Instance.Energy
+                + ", quests done [" + string.Join(" ", DeQuestManager.Instance.SaveData()?.CompleteQuestKeys ?? new int[0]) + "], tutorials done "
+                + DeTutorialManager.Instance.CompleteTutorials.Count + ", level " + user.Level + " exp " + user.CurExp + "/" + user.GoalExp
+                + ", avatar at " + at.x.ToString("F1") + "," + at.y.ToString("F1") + "," + at.z.ToString("F1");
         }
 
         // The tiles of the ground layers by key, and the wasteland's count.

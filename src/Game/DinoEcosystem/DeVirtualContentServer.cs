@@ -28,7 +28,7 @@ namespace Zensator.Game.DinoEcosystem
                 case "Authentication/SignUp":
                     {
                         // The sign-up payload is echoed back as the created user.
-                        var tempUser = (DeNetData_User)json;
+                        var tempUser = (JNetData_User)json;
 
                         return Result("", tempUser);
                     }
@@ -52,6 +52,13 @@ namespace Zensator.Game.DinoEcosystem
                 case "Authentication/SignUpCheckEmail":
                     {
                         return Result("", null);
+                    }
+                //------------------------------------------------------------------------------------------------- SchoolClass
+                case "SchoolClass/GetOrNew":
+                    {
+                        var input = JUtil.FromJsonAnonymousType(json, new { School = "", Grade = 0, Class = 0 });
+                        // Every class asked for is the one class there is, SchoolClassID.
+                        return Result("", new JNetData_School() { SchoolClassID = SchoolClassID, School = input.School, Grade = input.Grade, Class1 = input.Class });
                     }
                 //------------------------------------------------------------------------------------------------- FieldServer
                 case "FieldServer/Get":
