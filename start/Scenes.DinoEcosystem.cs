@@ -16,8 +16,10 @@ namespace Start
         // under the scene manager, the main avatar with its controller and keyboard input, the canvases, the camera, the
         // letterbox bars, the tile materials), the scene's managers (DeSaveLoadManager, DeGameObjectManager,
         // DeQuestManager, DeTutorialManager, DeResourceManager, DeInputSystem, DeFieldUnitInfo) and the engine's input
-        // system; the content server answered in-process (DeVirtualContentServer). Prints the table loaded and the lobby
-        // window once it is open.
+        // system, NetworkManager, PopupManager and DeepLinkManager (the launch link "dinoecosystem://...?uuid=ID" comes on
+        // the command line: --link); the content server answered in-process (DeVirtualContentServer), the school portal
+        // by its stand-in on 127.0.0.1. Prints the table loaded, the lobby window once it is open and the portal's
+        // address; then the player's --step's.
         static Component DinoEcosystem(StartOptions options)
         {
             DeTilePrefabs();
@@ -93,8 +95,10 @@ namespace Start
             return client;
         }
 
-        // One step of the player (--step "login id:password"): works the windows as a player would and prints what
-        // they show. False when the step did not get where it should (the next steps are skipped).
+        // One step of the player (--step "login id:password", "signup school,grade,class,email,id,password[,password
+        // again]", "start" (game start: the portal login with the launch id of --link), "play" (skips the tutorial),
+        // "paint KEY", "leave" (the app to the background: saved and uploaded), "quit"): works the windows as a player
+        // would and prints what they show. False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DeStep(HostScript host, DeRoot client, string step, string arg)
         {
             var lobby = client.Scene_Lobby.Setting.Window_Lobby;
@@ -153,6 +157,18 @@ namespace Start
                     tutorial.OnSkip_Tutorial();
                     await host.Frames(30);
                     Log("[DinoEcosystem] played: " + DeState(client));
+                    return true;
+                }
+                case "paint":
+                {
+                    // The terrain quick slot holds the land of that key; the player touches the ground in the middle of the
+                    // screen: the tile there is painted with it, or raised when it is of that land already.
+                    var slot = client.Scene_DinoWorld.Window_DinoWorld.QuickSlots[(int)eInstallType.Terrain];
+                    slot.DataInfoFieldObject = DeDataInfoManager.FindFieldObject(int.Parse(arg));
+                    Input.SetMousePosition(new Vector2(Screen.width / 2, Screen.height / 2));
+                    slot.Interaction();
+                    await host.Frames(10);
+                    Log("[DinoEcosystem] painted " + arg + ": " + DeState(client));
                     return true;
                 }
                 case "leave":

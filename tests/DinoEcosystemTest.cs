@@ -153,6 +153,19 @@ namespace Tests
             Assert.Equal("", lobby.Setting.InputUserid.text);
         }
 
+        // Started without the portal's launch link, DeepLinkManager has no launch id: its popup asks for the right way in,
+        // and its OK quits.
+        [Fact]
+        public void WithoutALaunchLinkThePopupAsksForItAndQuits()
+        {
+            using var run = new SceneRun("DinoEcosystem");
+            until(run, () => run.Output.Contains("[DinoEcosystem] school portal at "));
+
+            Assert.Contains("launch id YOUR_UUID, popup \"로그인이 필요한 서비스입니다. 올바른 방법으로 실행해 주세요\"", run.Output);
+            UnityEngine.Object.FindObjectOfType<PopupManager>().ConfirmButton();
+            run.UntilQuit(10);
+        }
+
         // Quit in the lobby ends the program.
         [Fact]
         public void QuitEndsTheProgram()
@@ -163,9 +176,10 @@ namespace Tests
         }
 
         // Started from the portal's launch link, "game start" logs in through the school portal stand-in (its first time
-        // in the game) and enters the world; the player skips the tutorial and leaves the app: the world is saved to
-        // Save.dat and uploaded to the portal. The next start from the link logs in again (not the first time), downloads
-        // the save and restores the world as it was left (the tutorial done).
+        // in the game) and enters the world; the player skips the tutorial, raises a grass tile (one energy spent) and
+        // leaves the app: the world is saved to Save.dat and uploaded to the portal. The next start from the link logs in
+        // again (not the first time), downloads the save and restores the world as it was left (the raised tile, the
+        // energy, the tutorial done, the avatar's place).
         [Fact]
         public void GameStartLogsInThroughThePortalAndTheNextStartRestoresTheSave()
         {
@@ -174,12 +188,12 @@ namespace Tests
             try
             {
                 string left;
-                using (var first = new StartProcess("DinoEcosystem", "--portal-data", portal, "--link", link, "--step", "start", "--step", "play", "--step", "leave"))
+                using (var first = new StartProcess("DinoEcosystem", "--portal-data", portal, "--link", link, "--step", "start", "--step", "play", "--step", "paint 101", "--step", "leave"))
                 {
                     Assert.Contains("first login True", first.WaitFor("[DinoEcosystem] game start: portal login", 60));
                     left = first.WaitFor("[DinoEcosystem] left: ", 90);
                 }
-                Assert.Contains("tutorials done 1", left);
+                Assert.Contains("tiles 101x2501, wasteland 2400, units [], energy 49, quests done [], tutorials done 1", left);
                 Assert.Contains("uploaded to the portal True", left);
                 Assert.Matches(@"Save\.dat \d+ bytes", left);
                 var upload = Directory.GetFiles(portal, "save-21-*.dat").Single();
