@@ -87,6 +87,8 @@ namespace Start
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
                 if (options.Job == "inventory") await dfInventory(host);
                 else if (options.Job == "store") await dfStore(host);
+                else if (options.Job == "mail") await dfMail(host);
+                else if (options.Job == "friends") await dfFriends(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
@@ -338,6 +340,119 @@ namespace Start
             Log("[DreamFantasia] take off the hat: " + head());
         }
 
+        // --job mail (logged in as test1): the village's mail button opens the mailbox on its received mails; the first is
+        // read; the second is removed (yes); the sent tab; a mail is written and sent; remove all (yes) leaves the mail
+        // with an item.
+        static async Task dfMail(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<DfWindow_MailBox>(), 30f);
+            var mailBox = windows.FindWindow<DfWindow_MailBox>();
+            DfListItem_Mail[] rows() => mailBox.ReceiveMailBox.ListViewRoot_Mail.GetComponentsInChildren<DfListItem_Mail>();
+            string list() => string.Join(", ", rows().Select(r => r.SenderNamer.text + r.Message.text + (r.ReadIcon.activeSelf ? " (read)" : "")));
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
+
+            var first = rows()[0];
+            first.OnClick_ListItem();
+            await host.Frames(2);
+            var box = mailBox.ReceiveMailBox;
+            Log("[DreamFantasia] read: " + box.Title.text + " from " + box.Sender.text + ": " + box.Message.text + ", state " + first.NetData.State);
+
+            async Task<string> messageBox(bool yes)
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                if (yes) message.OnClick_Yes(); else message.OnClick_OK();
+                await host.Frames(2);
+                return text;
+            }
+            rows()[1].OnClick_Remove();
+            Log("[DreamFantasia] remove: " + await messageBox(true) + " -> " + list());
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Send);
+            await host.Frames(2);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + " shown " + mailBox.SubWindows[(int)DfWindow_MailBox.eSubWindowType.Send].activeSelf);
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Write);
+            mailBox.WritePage.Message.text = "Hello from test1";
+            mailBox.OnClick_SendMail();
+            Log("[DreamFantasia] send: " + await messageBox(true) + " -> tab " + mailBox.CurrentTab + ", refused " + windows.IsOpends<JWindow_MessageBox>());
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
+            await host.Frames(2);
+            mailBox.OnClick_RemoveAllMails();
+            Log("[DreamFantasia] remove all asked " + box.RemoveMessageBox.activeSelf);
+            mailBox.OnClick_RemoveAllMessageBox_Yes();
+            await host.Frames(5);
+            Log("[DreamFantasia] removed all: " + list());
+        }
+
+        // --job friends (logged in as test1): the village's friends button opens the friend list; the make-friends tab
+        // lists the requests received (with accept and refuse) and sent, and the players found; a received request is
+        // refused (answered no) and then accepted; a sent one is removed; a found player is sent a request; the talk tab
+        // sends a line.
+        static async Task dfFriends(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Friend();
+            await host.Until(() => windows.IsOpends<DfWindow_Friend>(), 30f);
+            var friends = windows.FindWindow<DfWindow_Friend>();
+            string names<T>(Transform root, Func<T, string> name) where T : Component => string.Join(", ", root.GetComponentsInChildren<T>().Select(name));
+            string myFriends() => names<DfListItem_Friend>(friends.MyFriend.ListViewRoot, r => r.TextNickname.text);
+            string requests() => names<DfListItem_FriendRequest>(friends.MakeFriends.ListViewRoot_Request, r => r.UserName.text + (r.Buttons[0].activeSelf ? " (received)" : " (sent)"));
+            string found() => names<DfListItem_FriendRecommand>(friends.MakeFriends.ListViewRoot_Finding, r => r.UserName.text);
+            await host.Until(() => myFriends() != "", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] friends " + friends.CurrentTab + ": " + myFriends());
+
+            friends.OnTab(DfWindow_Friend.eTab.MakeFriends);
+            await host.Until(() => found() != "", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] friends " + friends.CurrentTab + ": requests " + requests() + "; found " + found());
+
+            async Task<string> messageBox(bool yes)
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                if (yes) message.OnClick_Yes(); else message.OnClick_No();
+                await host.Frames(2);
+                return text;
+            }
+            async Task<string> okBox()
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                message.OnClick_OK();
+                await host.Frames(3);
+                return text;
+            }
+            // (A received request's row names its FriendNickname: the player's own.)
+            DfListItem_FriendRequest request(bool received) => friends.MakeFriends.ListViewRoot_Request.GetComponentsInChildren<DfListItem_FriendRequest>().First(r => r.Buttons[0].activeSelf == received);
+            request(true).OnClick_RejectFriend();
+            Log("[DreamFantasia] refuse: " + await messageBox(false) + " (no) -> requests " + requests());
+            request(true).OnClick_AcceptFriend();
+            Log("[DreamFantasia] accept: " + await okBox() + " -> requests " + requests() + "; friends " + myFriends());
+            request(false).OnClick_RemoveFriend();
+            string asked = await messageBox(true);
+            Log("[DreamFantasia] remove: " + asked + " -> " + await okBox() + " -> requests " + requests());
+            var sent = JNetDataCenter.ClientInstance.NetFriends.Count(f => f.State == eUserFriendState.Request);
+            friends.MakeFriends.ListViewRoot_Finding.GetComponentsInChildren<DfListItem_FriendRecommand>().First(r => r.UserName.text == "TestFriend11").OnClick_RequestFriend();
+            await host.Until(() => JNetDataCenter.ClientInstance.NetFriends.Count(f => f.State == eUserFriendState.Request) > sent, 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] request TestFriend11 -> requests " + requests() + "; found " + found());
+
+            friends.OnTab(DfWindow_Friend.eTab.FriendTalk);
+            friends.FriendTalk.InputField_Talk.text = "Hi friends";
+            friends.OnInputField_FriendTalk();
+            await host.Frames(2);
+            Log("[DreamFantasia] friend talk: " + names<DfListItem_FriendTalk>(friends.FriendTalk.ListViewRoot, r => r.MyName.text + ": " + r.Message.text) + ", input \"" + friends.FriendTalk.InputField_Talk.text + "\"");
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -389,6 +504,16 @@ namespace Start
             var inventory = DfWindowPrefab<DfWindow_Inventory>();
             inventory.StorageEquipItem.ListViewPrefab = invenItem.gameObject;
             inventory.StorageConsumeItem.ListViewPrefab = invenItem.gameObject;
+
+            var mailBox = DfWindowPrefab<DfWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab_Mail = Prefab<DfListItem_Mail>().gameObject;
+            mailBox.ReceiveMailBox.ListViewPrefab_Item = Prefab<DfListItem_MailItem>().gameObject;
+
+            var friend = DfWindowPrefab<DfWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = Prefab<DfListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = Prefab<DfListItem_FriendTalk>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Request = Prefab<DfListItem_FriendRequest>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = Prefab<DfListItem_FriendRecommand>().gameObject;
 
             var store = DfWindowPrefab<DfWindow_Store>();
             store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;

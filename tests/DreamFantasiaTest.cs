@@ -209,6 +209,36 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
+        // The mailbox lists the received mails; one is read (its title, sender and message, and its state); one is
+        // removed; the sent tab shows; a written mail is sent; remove all leaves only the mail that holds an item.
+        [Fact]
+        public void MailboxReadsRemovesAndSendsMails()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "mail");
+            Assert.True(run.Output.Contains("[DreamFantasia] mailbox Receive: TestUser1: 안녕~, TestUser2: 헬로우~, TestUser3: 아이템~\n"), run.Output);
+            Assert.Contains("[DreamFantasia] read: Title from TestUser1: 안녕~, state Read", run.Output);
+            Assert.Contains("[DreamFantasia] remove: 선택한 메일을 삭제 하시겠습니까? -> TestUser1: 안녕~, TestUser3: 아이템~\n", run.Output);
+            Assert.Contains("[DreamFantasia] mailbox Send shown True", run.Output);
+            Assert.Contains("[DreamFantasia] send: 메일을 보내시겠습니까? -> tab Send, refused False", run.Output);
+            Assert.Contains("[DreamFantasia] remove all asked True\n[DreamFantasia] removed all: TestUser3: 아이템~\n", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The friends window lists the player's friends; the make-friends tab its requests (received, with the answer
+        // buttons, and sent) and the players found; refusing asks first; a found player is sent a request (a new sent
+        // request, and it leaves the found list); the talk tab adds the player's line.
+        [Fact]
+        public void FriendsWindowListsFindsRequestsAndTalks()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "friends");
+            Assert.True(run.Output.Contains("[DreamFantasia] friends MyFriends: TestFriend1, TestFriend2, TestFriend3\n"), run.Output);
+            Assert.Contains("[DreamFantasia] friends MakeFriends: requests test1 (received), TestFriend4 (sent); found TestFriend11, TestFriend12", run.Output);
+            Assert.Contains("[DreamFantasia] refuse: test1의 초대를 거절 하시겠습니까? (no) -> requests test1 (received), TestFriend4 (sent)\n", run.Output);
+            Assert.Matches(@"\[DreamFantasia\] request TestFriend11 -> requests test1 \(received\), TestFriend4 \(sent\),  \(sent\); found TestFriend12(, TestFriend11, TestFriend12)?\n", run.Output);
+            Assert.Contains("[DreamFantasia] friend talk: test1: Hi friends, input \"\"", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()
