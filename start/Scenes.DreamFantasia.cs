@@ -89,6 +89,8 @@ namespace Start
                 else if (options.Job == "store") await dfStore(host);
                 else if (options.Job == "mail") await dfMail(host);
                 else if (options.Job == "friends") await dfFriends(host);
+                else if (options.Job == "talk") await dfTalk(host);
+                else if (options.Job == "settings") await dfSettings(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
@@ -453,6 +455,72 @@ namespace Start
             Log("[DreamFantasia] friend talk: " + names<DfListItem_FriendTalk>(friends.FriendTalk.ListViewRoot, r => r.MyName.text + ": " + r.Message.text) + ", input \"" + friends.FriendTalk.InputField_Talk.text + "\"");
         }
 
+        // --job talk (logged in as test1): the village's talk window (the village's HUD holds it: the host opens it) shows
+        // the short list; in its normal mode the player types a line in each tab (all, whisper, guild, system) and sends
+        // it; each line is listed in its tab and shows in a speech bubble over the player's avatar.
+        static async Task dfTalk(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.OpenWindow<DfWindow_Talk>();
+            await host.Until(() => windows.IsOpends<DfWindow_Talk>(), 30f);
+            var talk = windows.FindWindow<DfWindow_Talk>();
+            Log("[DreamFantasia] talk window: minimum shown " + talk.SubWindowRoots[(int)DfWindow_Talk.eSubWindow.Minimum].activeSelf);
+            talk.OnClick_NormalMode();
+            var mine = JGameNetClient.MyAvatar;
+            for (int tab = 0; tab < (int)DfWindow_Talk.eNormalWindowTab.Max; tab++)
+            {
+                talk.OnClick_NormalWindowTab(tab);
+                await host.Frames(1);
+                talk.OnClick_OpenInputPopup();
+                talk.NormalWindow.InputMessage.text = "line " + tab;
+                talk.OnInputField_Normal_Message();
+                await host.Frames(2);
+                var bubbles = UnityEngine.Object.FindObjectsOfType<DfHud_TalkBubble>().Where(b => b.TargetTM == mine.transform).Select(b => b.Message.text).OrderBy(t => t);
+                Log("[DreamFantasia] talk " + (DfWindow_Talk.eNormalWindowTab)tab + ": "
+                    + string.Join(", ", talk.NormalWindow.ListViewRoot.GetComponentsInChildren<DfListItem_Talk>().Select(r => r.Message.text))
+                    + "; bubbles over me: " + string.Join(", ", bubbles));
+            }
+        }
+
+        // --job settings (logged in as test1): the village's settings button opens the settings window on the user info
+        // tab; the game setting tab shows the saved setting, the player moves the music slider and picks the low graphic
+        // option, which are applied; the learning tab. Then the root's keys: 6 gives 30 experience, 5 the player's own
+        // death (its message box, whose OK enters the village again).
+        static async Task dfSettings(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_GameSetting();
+            await host.Until(() => windows.IsOpends<DfWindow_GameSetting>(), 30f);
+            var setting = windows.FindWindow<DfWindow_GameSetting>();
+            Log("[DreamFantasia] settings user info: " + string.Join(" | ", setting.UserInfo.Infos.Select(t => t.text)));
+            setting.OnTab_GameSetting(true);
+            var game = setting.GameSetting;
+            var net = JNetDataCenter.ClientInstance.NetGameSetting;
+            Log("[DreamFantasia] settings game: music " + game.BGMSlider.value + ", effects " + game.EffectSlider.value + ", vibration " + game.Vibration.isOn + ", graphic option " + net.GraphicQuality);
+            game.BGMSlider.value = 0.25f;
+            game.GraphicOptions[0].isOn = false;
+            game.GraphicOptions[1].isOn = true;
+            setting.ApplyGameSetting();
+            Log("[DreamFantasia] settings applied: music " + net.BgmVolumn + ", graphic option " + net.GraphicQuality);
+            setting.OnTab(DfWindow_GameSetting.eTab.Learning);
+            Log("[DreamFantasia] settings learning: " + string.Join(" ", setting.Learning.ValueTexts1.Select(t => t.text)) + "; " + string.Join(" ", setting.Learning.ValueTexts2.Select(t => t.text))
+                + ", tab shown " + setting.TabRoots[(int)DfWindow_GameSetting.eTab.Learning].activeSelf);
+            windows.CloseWindow<DfWindow_GameSetting>();
+
+            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
+            long exp = netAvatar.Exp;
+            await host.HoldKeys(new[] { KeyCode.Alpha6 }, 2);
+            Log("[DreamFantasia] key 6: experience " + exp + " -> " + netAvatar.Exp);
+            var before = JGameNetClient.MyAvatar;
+            await host.HoldKeys(new[] { KeyCode.Alpha5 }, 2);
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DreamFantasia] key 5: " + box.MessageText.text);
+            box.OnClick_OK();
+            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && windows.IsOpends<DfWindow_Village>(), 30f);
+            Log("[DreamFantasia] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, village window shown");
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -514,6 +582,25 @@ namespace Start
             friend.FriendTalk.ListViewPrefab = Prefab<DfListItem_FriendTalk>().gameObject;
             friend.MakeFriends.ListViewPrefab_Request = Prefab<DfListItem_FriendRequest>().gameObject;
             friend.MakeFriends.ListViewPrefab_Finding = Prefab<DfListItem_FriendRecommand>().gameObject;
+
+            var talk = DfWindowPrefab<DfWindow_Talk>();
+            talk.MinimumWindow.ListViewPrefab = Prefab<DfListItem_Talk>().gameObject;
+            talk.NormalWindow.ListViewPrefab = Prefab<DfListItem_Talk>().gameObject;
+            talk.HudTalkBubble = Prefab<DfHud_TalkBubble>().gameObject;
+
+            var setting = DfWindowPrefab<DfWindow_GameSetting>();
+            if (setting.UserInfo.Infos == null || setting.UserInfo.Infos.Length == 0)
+            {
+                // Its user info (name, grade and class, experience, learning, correct rate), its graphic options (high,
+                // low) and its learning bars and texts (one for each of the six learning values and correct rates).
+                T[] parts<T>(string name, int count) where T : Component => DfChildren(setting, name, count).Select(go => go.AddComponent<T>()).ToArray();
+                setting.UserInfo.Infos = parts<UnityEngine.UI.Text>("Info", 5);
+                setting.GameSetting.GraphicOptions = parts<UnityEngine.UI.Toggle>("GraphicOption", 2);
+                setting.Learning.Values1 = parts<UnityEngine.UI.Image>("LearningValue", 6);
+                setting.Learning.ValueTexts1 = parts<UnityEngine.UI.Text>("LearningValueText", 6);
+                setting.Learning.Values2 = parts<UnityEngine.UI.Image>("CorrectRate", 6);
+                setting.Learning.ValueTexts2 = parts<UnityEngine.UI.Text>("CorrectRateText", 6);
+            }
 
             var store = DfWindowPrefab<DfWindow_Store>();
             store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;

@@ -36,6 +36,9 @@ namespace Tests
             // RegisterGlobalEvent fault); its objects are gone now, so the events' handlers go too.
             JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
             JEventHandler.UnregisterEvent(JGameEvents.OnFieldLoadComplete);
+            // So do the talk window's and the root's (registered with autoRemove Disable, which JObject never records).
+            JEventHandler.UnregisterEvent("OnNetEvent_Talk");
+            JEventHandler.UnregisterEvent(JGameEvents.OnAvatar_Dead);
             reset();
             File.Delete(_prefs);
             PlayerPrefs.filePath = null;
@@ -236,6 +239,37 @@ namespace Tests
             Assert.Contains("[DreamFantasia] refuse: test1의 초대를 거절 하시겠습니까? (no) -> requests test1 (received), TestFriend4 (sent)\n", run.Output);
             Assert.Matches(@"\[DreamFantasia\] request TestFriend11 -> requests test1 \(received\), TestFriend4 \(sent\),  \(sent\); found TestFriend12(, TestFriend11, TestFriend12)?\n", run.Output);
             Assert.Contains("[DreamFantasia] friend talk: test1: Hi friends, input \"\"", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The talk window's normal mode sends a line in each tab; each is listed in its tab (the all tab lists every
+        // kind) and shows in a speech bubble over the player's avatar.
+        [Fact]
+        public void TalkSendsInEachTabWithASpeechBubbleOverTheSpeaker()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "talk");
+            Assert.True(run.Output.Contains("[DreamFantasia] talk window: minimum shown True"), run.Output);
+            Assert.Contains("[DreamFantasia] talk All: line 0; bubbles over me: line 0\n", run.Output);
+            Assert.Contains("[DreamFantasia] talk Whisper: line 1; bubbles over me: line 0, line 1\n", run.Output);
+            Assert.Contains("[DreamFantasia] talk Guild: line 2; bubbles over me: line 0, line 1, line 2\n", run.Output);
+            Assert.Contains("[DreamFantasia] talk System: line 3; bubbles over me: line 0, line 1, line 2, line 3\n", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The settings window shows the user info, the saved game setting (applied after the player changes it) and the
+        // learning values; the root's key 6 gives 30 experience, key 5 the player's own death, whose box's OK enters the
+        // village again.
+        [Fact]
+        public void SettingsWindowAndTheRootKeys()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "settings");
+            Assert.True(run.Output.Contains("[DreamFantasia] settings user info: Test Hero | 0학년 0반 | 0/100 | 0/700 | 0%"), run.Output);
+            Assert.Contains("[DreamFantasia] settings game: music 0, effects 0, vibration False, graphic option 0", run.Output);
+            Assert.Contains("[DreamFantasia] settings applied: music 0.25, graphic option 1", run.Output);
+            Assert.Contains("[DreamFantasia] settings learning: 0/100 0/100 0/100 0/100 0/100 0/100; 0/100 0/100 0/100 0/100 0/100 0/100, tab shown True", run.Output);
+            Assert.Contains("[DreamFantasia] key 6: experience 0 -> 30", run.Output);
+            Assert.Contains("[DreamFantasia] key 5: 마을로 복귀합니다.", run.Output);
+            Assert.Contains("[DreamFantasia] back in DreamFantasiaVillage with a new avatar object, village window shown", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
