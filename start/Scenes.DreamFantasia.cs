@@ -71,6 +71,7 @@ namespace Start
                     if (!await dfSignUpAndCreateAvatar(host, login, options.SignUp, options.Job == "village" || options.Job == "battle" ? 1 : 0)) return;
                     if (options.Job == "village") await dfVillage(host);
                     else if (options.Job == "battle") await dfBattleField(host);
+                    else if (options.Job == "colleagues") await dfColleagues(host);
                     return;
                 }
                 if (options.Login == null) return;
@@ -521,6 +522,47 @@ namespace Start
             Log("[DreamFantasia] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, village window shown");
         }
 
+        // --job colleagues (after signing up, which makes the five colleagues): the village's colleague button opens the
+        // formation view (the player's avatar, no guard); the player chooses the first colleague: its detail window with
+        // the story and status tabs; it is set in the formation (a guard slot of the village window and a guard in the
+        // field), then unset.
+        static async Task dfColleagues(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<DfWindow_Village>();
+            village.OnClick_Colleague();
+            await host.Until(() => windows.IsOpends<DfWindow_Colleague>(), 30f);
+            var colleague = windows.FindWindow<DfWindow_Colleague>();
+            var roots = colleague.Formation.AvatarRoots;
+            await host.Until(() => roots[0].childCount > 0, 30f);
+            string formation() => string.Join(", ", roots.Select(r => r.childCount == 0 ? "-" : r.GetChild(0).name));
+            Log("[DreamFantasia] colleagues formation: " + formation() + ", detail shown " + colleague.Window_ColleagueDetail.gameObject.activeSelf);
+
+            colleague.OnClick_Colleague((int)eAvatarType.ColleagueStart);
+            var detail = colleague.Window_ColleagueDetail;
+            await host.Until(() => detail.gameObject.activeSelf && detail.AvatarSetting.AvatarRoot.childCount > 0, 30f);
+            Log("[DreamFantasia] colleague " + detail.AvatarSetting.Name.text + ": tab " + detail.CurrentTab + ", set button " + detail.StoryTab.Buttons[0].activeSelf + ", unset button " + detail.StoryTab.Buttons[1].activeSelf);
+            detail.OnTab_Status(true);
+            Log("[DreamFantasia] colleague status tab shown " + detail.StatusTab.Root.activeSelf + ": " + string.Join(" ", detail.StatusTab.Stats.Select(t => t.text)));
+            detail.OnTab_Story(true);
+
+            async Task<string> okBox()
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 30f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                message.OnClick_OK();
+                await host.Frames(2);
+                return text;
+            }
+            string guards() => "guard slots " + string.Join("/", village.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-"))
+                + ", guards in the field " + string.Join("/", JGameInstance.ClientInstance.MyGuards.Select(g => g == null ? "-" : g.NetData.Name));
+            detail.OnClick_SetFormation();
+            Log("[DreamFantasia] set formation: " + await okBox() + " -> " + formation() + "; " + guards() + "; set button " + detail.StoryTab.Buttons[0].activeSelf);
+            detail.OnClick_UnsetFormation();
+            Log("[DreamFantasia] unset formation: " + await okBox() + " -> " + formation() + "; " + guards() + "; set button " + detail.StoryTab.Buttons[0].activeSelf);
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -600,6 +642,20 @@ namespace Start
                 setting.Learning.ValueTexts1 = parts<UnityEngine.UI.Text>("LearningValueText", 6);
                 setting.Learning.Values2 = parts<UnityEngine.UI.Image>("CorrectRate", 6);
                 setting.Learning.ValueTexts2 = parts<UnityEngine.UI.Text>("CorrectRateText", 6);
+            }
+
+            // The colleague window's detail window is its child (the detail window's own prefab), hidden until a colleague
+            // is chosen; its story tab's buttons: set and unset the formation.
+            var colleague = DfWindowPrefab<DfWindow_Colleague>();
+            if (colleague.Window_ColleagueDetail.StoryTab.Root == null)
+            {
+                // (It takes the place of the blank one the prefab was given.)
+                UnityEngine.Object.DestroyImmediate(colleague.Window_ColleagueDetail.gameObject);
+                var detail = Prefab<DfWindow_ColleagueDetail>();
+                detail.StoryTab.Buttons = DfChildren(detail, "FormationButton", 2);
+                detail.gameObject.SetActive(false);
+                detail.transform.SetParent(colleague.transform, false);
+                colleague.Window_ColleagueDetail = detail;
             }
 
             var store = DfWindowPrefab<DfWindow_Store>();

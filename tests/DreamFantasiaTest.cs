@@ -273,6 +273,21 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
+        // The colleague window shows the formation (the player, no guard); choosing the first colleague (one of those
+        // sign-up makes) opens its detail with the story and status tabs; setting it in the formation puts it in the
+        // formation view, the village window's guard slot and the field as a guard; unsetting takes it out of all three.
+        [Fact]
+        public void ColleagueIsSetInTheFormationAndUnset()
+        {
+            using var run = DreamFantasiaTest.run("--signup", "Dream School,4,2,Mina,mina,pw,pw", "--job", "colleagues");
+            Assert.True(run.Output.Contains("[DreamFantasia] colleagues formation: mina, -, -, detail shown False"), run.Output);
+            Assert.Contains("[DreamFantasia] colleague Colleague 1: tab Story, set button True, unset button False", run.Output);
+            Assert.Contains("[DreamFantasia] colleague status tab shown True: Lv:0 Lv:8 Lv:0 Lv:0", run.Output);
+            Assert.Contains("[DreamFantasia] set formation: 배치 성공 -> mina, Colleague 1, -; guard slots Colleague 1/-, guards in the field Colleague 1/-; set button False", run.Output);
+            Assert.Contains("[DreamFantasia] unset formation: 배치 제거 -> mina, -, -; guard slots -/-, guards in the field -/-; set button True", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()

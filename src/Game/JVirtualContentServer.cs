@@ -281,6 +281,7 @@ namespace Zensator.Game
                         int.TryParse(parameters[3], out avatarKey);
 
                         var avatarDetail = MakeGuardAvatar(userID, avatarKey);
+                        NetGuardAvatars.Add(avatarDetail);
                         return Result(status, avatarDetail);
                     }
                 case "Avatar/RemoveGuardAvatar":
