@@ -33,6 +33,10 @@ namespace Start
                 portal.FieldName = DfBattleFieldScene;
                 portal.transform.localPosition = new Vector3(0f, 0f, 8f);
                 portal.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 2f);
+                // The teacher NPC (5101) the quest job talks to.
+                var teacher = Child<JVillageNpc>(village, "Teacher");
+                teacher.NpcID = 5101;
+                teacher.transform.localPosition = new Vector3(3f, 0f, 0f);
                 return village.gameObject;
             });
             contents.Add(DfBattleFieldScene, () => dfFieldSceneObjects(DfBattleFieldScene).gameObject);
@@ -92,6 +96,8 @@ namespace Start
                 else if (options.Job == "friends") await dfFriends(host);
                 else if (options.Job == "talk") await dfTalk(host);
                 else if (options.Job == "settings") await dfSettings(host);
+                else if (options.Job == "quest") await dfQuest(host);
+                else if (options.Job == "missions") await dfMissions(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
@@ -563,6 +569,121 @@ namespace Start
             Log("[DreamFantasia] unset formation: " + await okBox() + " -> " + formation() + "; " + guards() + "; set button " + detail.StoryTab.Buttons[0].activeSelf);
         }
 
+        // --job quest (logged in as test1): the player touches the village's teacher NPC: its dialog (the NPC dialog
+        // window the village's HUD holds) offers quest 4101, which the player accepts; the village's quest menu lists it;
+        // touching the teacher again completes it, and the dialog's reward button gives the reward (the school hat and 30
+        // experience). Then the quiz window asks a random question, answered right.
+        static async Task dfQuest(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var dialog = await windows.OpenWindowAsync<DfWindow_NpcDialog>();
+            dialog.CloseWindow();
+            var village = windows.FindWindow<DfWindow_Village>();
+            var teacher = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var mine = JGameNetClient.MyAvatar;
+            var quests = JNetDataCenter.ClientInstance.Quests;
+
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>(), 10f);
+            Log("[DreamFantasia] teacher: " + dialog.Setting.Message.text + " (accept buttons shown " + dialog.Setting.QuestButtonRoot.activeSelf + ")");
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            string accepted = box.MessageText.text;
+            box.OnClick_OK();
+            await host.Until(() => !windows.IsOpends<DfWindow_NpcDialog>() && quests.Any(q => q?.QuestKey == 4101), 10f);
+            Log("[DreamFantasia] accept: " + accepted + " -> quest 4101 " + quests.First(q => q?.QuestKey == 4101).State);
+            village.OnClick_QuestMenuOn();
+            await host.Frames(2);
+            Log("[DreamFantasia] quest menu: " + string.Join(", ", village.QuestMenu.ListViewRoot.GetComponentsInChildren<DfListItem_FieldQuestMenu>().Select(r => r.GetComponentsInChildren<UnityEngine.UI.Text>().FirstOrDefault(t => t.text != "")?.text)));
+
+            long exp = JNetDataCenter.ClientInstance.NetMyAvatar.Exp;
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>(), 10f);
+            Log("[DreamFantasia] teacher again: " + dialog.Setting.Message.text + " (reward button shown " + dialog.Setting.QuestCompleteRoot.activeSelf + ") -> quest 4101 " + quests.First(q => q?.QuestKey == 4101).State);
+            dialog.OnClick_ReceiveReward();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            await host.Frames(2);
+            Log("[DreamFantasia] reward: " + box.MessageText.text + " -> experience " + exp + " -> " + JNetDataCenter.ClientInstance.NetMyAvatar.Exp
+                + ", hat in storage " + JNetDataCenter.ClientInstance.NetItemInventory.MainStorageItems.Any(i => i?.ItemKey == 100071));
+            box.OnClick_OK();
+
+            var quiz = await windows.OpenWindowAsync<DfWindow_Quiz>();
+            var answer = quiz.ShowRandomQuizPopup();
+            await host.Until(() => quiz.Setting.Question.text != "", 10f);
+            Log("[DreamFantasia] quiz: " + quiz.Setting.Question.text + " [" + string.Join(" | ", quiz.Setting.Views.Select(v => v.text)) + "]");
+            quiz.OnClick_Answer(1);
+            await host.Until(() => answer.IsCompleted, 10f);
+            Log("[DreamFantasia] quiz answered: " + answer.Result + ", right popup " + quiz.Setting.CorrectPopup.activeSelf + ", quiz window shown " + windows.IsOpends<DfWindow_Quiz>());
+        }
+
+        // --job missions (logged in as test1): the player plays the teacher's quest to its end (accepted and completed,
+        // the reward left in the dialog); the village's mission button opens the missions: the quest tab lists the quests
+        // with their state, the cleared one's receive button gives its reward; the learning tab. The guild window (the
+        // village's guild button): its info and members, a line in its talk, a notice. The dino book (nothing in the game
+        // opens it: the host does): its quest and story tabs.
+        static async Task dfMissions(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var dialog = await windows.OpenWindowAsync<DfWindow_NpcDialog>();
+            dialog.CloseWindow();
+            var village = windows.FindWindow<DfWindow_Village>();
+            var teacher = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var quests = JNetDataCenter.ClientInstance.Quests;
+            teacher.OnTouch(JGameNetClient.MyAvatar);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>(), 10f);
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            windows.FindWindow<JWindow_MessageBox>().OnClick_OK();
+            await host.Until(() => !windows.IsOpends<DfWindow_NpcDialog>() && quests.Any(q => q?.QuestKey == 4101), 10f);
+            teacher.OnTouch(JGameNetClient.MyAvatar);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>() && quests.Any(q => q?.QuestKey == 4101 && q.State == eQuestState.QuestClear), 10f);
+            dialog.OnClick_QuestReject();
+
+            village.OnClick_Mission();
+            await host.Until(() => windows.IsOpends<DfWindow_Mission>(), 10f);
+            await host.Frames(2);
+            var mission = windows.FindWindow<DfWindow_Mission>();
+            DfListItem_Mission[] rows() => mission.Quest.ListViewRoot.GetComponentsInChildren<DfListItem_Mission>();
+            Log("[DreamFantasia] missions " + mission.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.Title.text + " " + r.ProgressText.text + (r.ReceiveButton.activeSelf ? " (receive)" : ""))));
+            long exp = JNetDataCenter.ClientInstance.NetMyAvatar.Exp;
+            rows().First(r => r.ReceiveButton.activeSelf).OnClick_Receive();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DreamFantasia] mission reward: " + box.MessageText.text + " -> experience " + exp + " -> " + JNetDataCenter.ClientInstance.NetMyAvatar.Exp + ", quest 4101 " + quests.First(q => q?.QuestKey == 4101).State);
+            box.OnClick_OK();
+            mission.OnTab((int)DfWindow_Mission.eTab.Learning);
+            Log("[DreamFantasia] missions " + mission.CurrentTab + " shown " + mission.TabRoots[(int)DfWindow_Mission.eTab.Learning].activeSelf);
+            windows.CloseWindow<DfWindow_Mission>();
+
+            village.OnClick_Guild();
+            await host.Until(() => windows.IsOpends<DfWindow_Guild>(), 10f);
+            await host.Frames(2);
+            var guild = windows.FindWindow<DfWindow_Guild>();
+            var info = guild.GuildInfo;
+            Log("[DreamFantasia] guild " + guild.CurrentTab + ": " + info.Name.text + ", members " + info.MemberCount.text + ": "
+                + string.Join(", ", info.ListViewRoot.GetComponentsInChildren<DfListItem_GuildMember>().Select(r => r.MemberName.text)));
+            guild.OnTab((int)DfWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Hello guild";
+            guild.OnClick_GuildTalk();
+            guild.OnTab((int)DfWindow_Guild.eTab.GuildTalk);
+            await host.Frames(2);
+            Log("[DreamFantasia] guild " + guild.CurrentTab + ": " + string.Join(", ", guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DfListItem_GuildTalk>().Select(r => r.SenderName.text + ": " + r.Message.text)));
+            guild.GuildTalk.InputMessage.text = "Meet at noon";
+            guild.OnClick_GuildNotice();
+            await host.Frames(2);
+            Log("[DreamFantasia] guild notice sent");
+            windows.CloseWindow<DfWindow_Guild>();
+
+            var book = await windows.OpenWindowAsync<DfWindow_DinoBook>();
+            await host.Frames(2);
+            Log("[DreamFantasia] dino book " + book.CurrentTab + ": " + string.Join(", ", book.Quest.ListViewRoot_Quest.GetComponentsInChildren<DfListItem_Mission>().Select(r => r.Title.text)));
+            book.OnTab((int)DfWindow_DinoBook.eTab.StoryLog);
+            book.OnClick_StoryLog(1);
+            Log("[DreamFantasia] dino book " + book.CurrentTab + ": " + string.Join(", ", book.StoryLog.Titles.Select(t => t.text)) + "; " + book.StoryLog.DetailStory.text);
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -657,6 +778,19 @@ namespace Start
                 detail.transform.SetParent(colleague.transform, false);
                 colleague.Window_ColleagueDetail = detail;
             }
+
+            DfWindowPrefab<DfWindow_Mission>().Quest.ListViewPrefab = Prefab<DfListItem_Mission>().gameObject;
+            DfWindowPrefab<DfWindow_Mission>().Learning.ListViewPrefab = Prefab<DfListItem_Mission>().gameObject;
+
+            var guild = DfWindowPrefab<DfWindow_Guild>();
+            guild.GuildInfo.ListViewPrefab = Prefab<DfListItem_GuildMember>().gameObject;
+            guild.GuildTalk.ListViewPrefab = Prefab<DfListItem_GuildTalk>().gameObject;
+
+            var dinoBook = DfWindowPrefab<DfWindow_DinoBook>();
+            dinoBook.Quest.ListViewPrefab_Quest = Prefab<DfListItem_Mission>().gameObject;
+            dinoBook.DinoBook.ListViewPrefab = Prefab<DfListItem_DinoBook>().gameObject;
+            if (dinoBook.StoryLog.Titles == null || dinoBook.StoryLog.Titles.Length == 0)
+                dinoBook.StoryLog.Titles = DfChildren(dinoBook, "StoryTitle", 4).Select(go => go.AddComponent<UnityEngine.UI.Text>()).ToArray();
 
             var store = DfWindowPrefab<DfWindow_Store>();
             store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;

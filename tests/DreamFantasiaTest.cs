@@ -288,6 +288,23 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
+        // Touching the teacher NPC opens its dialog offering the quest; accepted, it is played and listed in the village's
+        // quest menu; touching the teacher again completes it, and the reward (an item and experience) is given; the quiz
+        // window asks a random question, answered right.
+        [Fact]
+        public void QuestIsAcceptedFromTheNpcCompletedAndRewarded()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "quest");
+            Assert.True(run.Output.Contains("[DreamFantasia] teacher: Will you help me? (accept buttons shown True)"), run.Output);
+            Assert.Contains("[DreamFantasia] accept: 퀘스트를 수락하였습니다. -> quest 4101 Play", run.Output);
+            Assert.Contains("[DreamFantasia] quest menu: Meet the teacher\n", run.Output);
+            Assert.Contains("[DreamFantasia] teacher again: Well done! (reward button shown True) -> quest 4101 QuestClear", run.Output);
+            Assert.Contains("[DreamFantasia] reward: SchoolHat를 획득하였습니다. -> experience 0 -> 30, hat in storage True", run.Output);
+            Assert.Contains("[DreamFantasia] quiz: 수학 문제 [보기1 | 보기2 | 보기3 | 보기4]", run.Output);
+            Assert.Contains("[DreamFantasia] quiz answered: correct, right popup True, quiz window shown False", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()
