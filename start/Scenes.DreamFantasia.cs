@@ -662,8 +662,8 @@ namespace Start
             await host.Frames(2);
             var guild = windows.FindWindow<DfWindow_Guild>();
             var info = guild.GuildInfo;
-            Log("[DreamFantasia] guild " + guild.CurrentTab + ": " + info.Name.text + ", members " + info.MemberCount.text + ": "
-                + string.Join(", ", info.ListViewRoot.GetComponentsInChildren<DfListItem_GuildMember>().Select(r => r.MemberName.text)));
+            Log("[DreamFantasia] guild " + guild.CurrentTab + ": " + info.Name.text + ", members " + info.MemberCount.text + " (rows "
+                + info.ListViewRoot.GetComponentsInChildren<DfListItem_GuildMember>().Length + ")");
             guild.OnTab((int)DfWindow_Guild.eTab.GuildTalk);
             guild.GuildTalk.InputMessage.text = "Hello guild";
             guild.OnClick_GuildTalk();
@@ -673,7 +673,7 @@ namespace Start
             guild.GuildTalk.InputMessage.text = "Meet at noon";
             guild.OnClick_GuildNotice();
             await host.Frames(2);
-            Log("[DreamFantasia] guild notice sent");
+            Log("[DreamFantasia] guild notice sent, input \"" + guild.GuildTalk.InputMessage.text + "\"");
             windows.CloseWindow<DfWindow_Guild>();
 
             var book = await windows.OpenWindowAsync<DfWindow_DinoBook>();

@@ -158,6 +158,7 @@ namespace Tests
             foreach (var window in new[] { "inventory: DfWindow_Inventory", "store: DfWindow_Store", "mail: DfWindow_MailBox", "friends: DfWindow_Friend",
                 "settings: DfWindow_GameSetting", "colleagues: DfWindow_Colleague", "guild: DfWindow_Guild", "missions: DfWindow_Mission" })
                 Assert.Contains("[DreamFantasia] menu " + window + " shown", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
         // Running through the village's portal enters the battle field with its window (the player's name and HP); its
@@ -173,6 +174,7 @@ namespace Tests
             Assert.Contains("[DreamFantasia] battle quick slot 0: empty", run.Output);
             Assert.Contains("[DreamFantasia] return: 마을로 복귀합니다", run.Output);
             Assert.True(run.Output.Contains("[DreamFantasia] back in DreamFantasiaLobby (loaded True), lobby window shown True, my avatar in a field False"), run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
         // The inventory opens on its weapon tab; its equipment tab lists the weapon in storage, which is equipped on the
@@ -302,6 +304,23 @@ namespace Tests
             Assert.Contains("[DreamFantasia] reward: SchoolHat를 획득하였습니다. -> experience 0 -> 30, hat in storage True", run.Output);
             Assert.Contains("[DreamFantasia] quiz: 수학 문제 [보기1 | 보기2 | 보기3 | 보기4]", run.Output);
             Assert.Contains("[DreamFantasia] quiz answered: correct, right popup True, quiz window shown False", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The missions window lists the quests with their progress; the cleared quest's receive button gives its reward
+        // (the quest's state becomes RewardComplete); its learning tab. The guild window shows its info and members and
+        // lists a line sent in its talk. The dino book's story tab shows the chosen episode.
+        [Fact]
+        public void MissionsRewardTheGuildTalksAndTheDinoBookTells()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "missions");
+            Assert.True(run.Output.Contains("[DreamFantasia] missions Quest: First steps 0%, Meet the teacher 100% (receive)\n"), run.Output);
+            Assert.Contains("[DreamFantasia] mission reward: SchoolHat를 획득하였습니다. -> experience 0 -> 30, quest 4101 RewardComplete", run.Output);
+            Assert.Contains("[DreamFantasia] missions Learning shown True", run.Output);
+            Assert.Contains("[DreamFantasia] guild GuildInfo: TestGuild, members 2 (rows 2)", run.Output);
+            Assert.Contains("[DreamFantasia] guild GuildTalk: test1: Hello guild\n", run.Output);
+            Assert.Contains("[DreamFantasia] guild notice sent", run.Output);
+            Assert.Contains("[DreamFantasia] dino book StoryLog: Ep.1 제목, Ep.2 제목, Ep.3 제목, Ep.4 제목; Ep.2 제목 스토리", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
