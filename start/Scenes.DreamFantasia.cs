@@ -98,6 +98,7 @@ namespace Start
                 else if (options.Job == "settings") await dfSettings(host);
                 else if (options.Job == "quest") await dfQuest(host);
                 else if (options.Job == "missions") await dfMissions(host);
+                else if (options.Job == "dinos") await dfDinoManagement(host);
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
@@ -684,6 +685,23 @@ namespace Start
             Log("[DreamFantasia] dino book " + book.CurrentTab + ": " + string.Join(", ", book.StoryLog.Titles.Select(t => t.text)) + "; " + book.StoryLog.DetailStory.text);
         }
 
+        // --job dinos (logged in as test1): the dino management window (nothing in the game opens it: the host does) on its
+        // formation tab (the player's avatar, no guard), its dino list tab and its info tab (the player's avatar).
+        static async Task dfDinoManagement(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var dinos = await windows.OpenWindowAsync<DfWindow_DinoManagement>();
+            await host.Until(() => dinos.AvatarRoot.childCount > 0, 30f);
+            Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": avatar " + dinos.AvatarRoot.GetChild(0).name + ", guards \"" + string.Join("\", \"", dinos.Formation.DinoNames.Select(t => t.text)) + "\"");
+            dinos.OnTab((int)DfWindow_DinoManagement.eTab.DinoList);
+            await host.Frames(2);
+            Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": " + dinos.DinoList.ListViewRoot.GetComponentsInChildren<DfListItem_DinoManagement>().Length + " rows");
+            dinos.OnTab((int)DfWindow_DinoManagement.eTab.DinoInfo);
+            await host.Frames(2);
+            var info = dinos.DinoInfo;
+            Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": " + info.DinoName.text + " " + info.Level.text + ", pieces " + info.PieceCount.text + ", stats " + string.Join(" ", info.DinoStats.Select(t => t.text)));
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -791,6 +809,8 @@ namespace Start
             dinoBook.DinoBook.ListViewPrefab = Prefab<DfListItem_DinoBook>().gameObject;
             if (dinoBook.StoryLog.Titles == null || dinoBook.StoryLog.Titles.Length == 0)
                 dinoBook.StoryLog.Titles = DfChildren(dinoBook, "StoryTitle", 4).Select(go => go.AddComponent<UnityEngine.UI.Text>()).ToArray();
+
+            DfWindowPrefab<DfWindow_DinoManagement>().DinoList.ListViewPrefab = Prefab<DfListItem_DinoManagement>().gameObject;
 
             var store = DfWindowPrefab<DfWindow_Store>();
             store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;

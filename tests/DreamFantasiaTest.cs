@@ -324,6 +324,18 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
+        // The dino management window shows the player's avatar and its (empty) guard names on the formation tab, the dino
+        // list, and the player's avatar's info (name, level, pieces, stats) on the info tab.
+        [Fact]
+        public void DinoManagementShowsFormationListAndInfo()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "dinos");
+            Assert.True(run.Output.Contains("[DreamFantasia] dino management Formation: avatar Test Hero, guards \"\", \"\""), run.Output);
+            Assert.Matches(@"\[DreamFantasia\] dino management DinoList: \d+ rows", run.Output);
+            Assert.Contains("[DreamFantasia] dino management DinoInfo: Test Hero Lv:1, pieces 1/20, stats Lv:200 Lv:8 Lv:0 Lv:0", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
         // With --server-port the client logs into DreamFantasiaServer over TCP on 127.0.0.1 and enters the village there.
         [Fact]
         public void ClientEntersTheVillageOnTheFieldServer()
