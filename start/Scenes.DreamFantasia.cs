@@ -99,6 +99,7 @@ namespace Start
                 else if (options.Job == "quest") await dfQuest(host);
                 else if (options.Job == "missions") await dfMissions(host);
                 else if (options.Job == "dinos") await dfDinoManagement(host);
+                if (options.Watch) await WatchField(host, "DreamFantasia");
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
