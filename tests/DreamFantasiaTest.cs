@@ -50,6 +50,9 @@ namespace Tests
         // The virtual content servers keep their test data in statics that each new one appends to.
         static void reset()
         {
+            // The tables load on top of those loaded before in this process (another game's rows of the same keys would
+            // stay): they are dropped.
+            JGameDataInfoManager.Instance?.Clear();
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             // The root's preloaded icons are kept in a static that each root's preload adds to.
