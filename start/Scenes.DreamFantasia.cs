@@ -33,6 +33,10 @@ namespace Start
                 portal.FieldName = DfBattleFieldScene;
                 portal.transform.localPosition = new Vector3(0f, 0f, 8f);
                 portal.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 2f);
+                // The teacher NPC (5101) the quest job talks to.
+                var teacher = Child<JVillageNpc>(village, "Teacher");
+                teacher.NpcID = 5101;
+                teacher.transform.localPosition = new Vector3(3f, 0f, 0f);
                 return village.gameObject;
             });
             contents.Add(DfBattleFieldScene, () => dfFieldSceneObjects(DfBattleFieldScene).gameObject);
@@ -71,6 +75,7 @@ namespace Start
                     if (!await dfSignUpAndCreateAvatar(host, login, options.SignUp, options.Job == "village" || options.Job == "battle" ? 1 : 0)) return;
                     if (options.Job == "village") await dfVillage(host);
                     else if (options.Job == "battle") await dfBattleField(host);
+                    else if (options.Job == "colleagues") await dfColleagues(host);
                     return;
                 }
                 if (options.Login == null) return;
@@ -87,6 +92,13 @@ namespace Start
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
                 if (options.Job == "inventory") await dfInventory(host);
                 else if (options.Job == "store") await dfStore(host);
+                else if (options.Job == "mail") await dfMail(host);
+                else if (options.Job == "friends") await dfFriends(host);
+                else if (options.Job == "talk") await dfTalk(host);
+                else if (options.Job == "settings") await dfSettings(host);
+                else if (options.Job == "quest") await dfQuest(host);
+                else if (options.Job == "missions") await dfMissions(host);
+                else if (options.Job == "dinos") await dfDinoManagement(host);
                 if (options.Watch) await WatchField(host, "DreamFantasia");
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
@@ -339,6 +351,358 @@ namespace Start
             Log("[DreamFantasia] take off the hat: " + head());
         }
 
+        // --job mail (logged in as test1): the village's mail button opens the mailbox on its received mails; the first is
+        // read; the second is removed (yes); the sent tab; a mail is written and sent; remove all (yes) leaves the mail
+        // with an item.
+        static async Task dfMail(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<DfWindow_MailBox>(), 30f);
+            var mailBox = windows.FindWindow<DfWindow_MailBox>();
+            DfListItem_Mail[] rows() => mailBox.ReceiveMailBox.ListViewRoot_Mail.GetComponentsInChildren<DfListItem_Mail>();
+            string list() => string.Join(", ", rows().Select(r => r.SenderNamer.text + r.Message.text + (r.ReadIcon.activeSelf ? " (read)" : "")));
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
+
+            var first = rows()[0];
+            first.OnClick_ListItem();
+            await host.Frames(2);
+            var box = mailBox.ReceiveMailBox;
+            Log("[DreamFantasia] read: " + box.Title.text + " from " + box.Sender.text + ": " + box.Message.text + ", state " + first.NetData.State);
+
+            async Task<string> messageBox(bool yes)
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                if (yes) message.OnClick_Yes(); else message.OnClick_OK();
+                await host.Frames(2);
+                return text;
+            }
+            rows()[1].OnClick_Remove();
+            Log("[DreamFantasia] remove: " + await messageBox(true) + " -> " + list());
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Send);
+            await host.Frames(2);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + " shown " + mailBox.SubWindows[(int)DfWindow_MailBox.eSubWindowType.Send].activeSelf);
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Write);
+            mailBox.WritePage.Message.text = "Hello from test1";
+            mailBox.OnClick_SendMail();
+            Log("[DreamFantasia] send: " + await messageBox(true) + " -> tab " + mailBox.CurrentTab + ", refused " + windows.IsOpends<JWindow_MessageBox>());
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
+            await host.Frames(2);
+            mailBox.OnClick_RemoveAllMails();
+            Log("[DreamFantasia] remove all asked " + box.RemoveMessageBox.activeSelf);
+            mailBox.OnClick_RemoveAllMessageBox_Yes();
+            await host.Frames(5);
+            Log("[DreamFantasia] removed all: " + list());
+        }
+
+        // --job friends (logged in as test1): the village's friends button opens the friend list; the make-friends tab
+        // lists the requests received (with accept and refuse) and sent, and the players found; a received request is
+        // refused (answered no) and then accepted; a sent one is removed; a found player is sent a request; the talk tab
+        // sends a line.
+        static async Task dfFriends(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Friend();
+            await host.Until(() => windows.IsOpends<DfWindow_Friend>(), 30f);
+            var friends = windows.FindWindow<DfWindow_Friend>();
+            string names<T>(Transform root, Func<T, string> name) where T : Component => string.Join(", ", root.GetComponentsInChildren<T>().Select(name));
+            string myFriends() => names<DfListItem_Friend>(friends.MyFriend.ListViewRoot, r => r.TextNickname.text);
+            string requests() => names<DfListItem_FriendRequest>(friends.MakeFriends.ListViewRoot_Request, r => r.UserName.text + (r.Buttons[0].activeSelf ? " (received)" : " (sent)"));
+            string found() => names<DfListItem_FriendRecommand>(friends.MakeFriends.ListViewRoot_Finding, r => r.UserName.text);
+            await host.Until(() => myFriends() != "", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] friends " + friends.CurrentTab + ": " + myFriends());
+
+            friends.OnTab(DfWindow_Friend.eTab.MakeFriends);
+            await host.Until(() => found() != "", 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] friends " + friends.CurrentTab + ": requests " + requests() + "; found " + found());
+
+            async Task<string> messageBox(bool yes)
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                if (yes) message.OnClick_Yes(); else message.OnClick_No();
+                await host.Frames(2);
+                return text;
+            }
+            async Task<string> okBox()
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                message.OnClick_OK();
+                await host.Frames(3);
+                return text;
+            }
+            // (A received request's row names its FriendNickname: the player's own.)
+            DfListItem_FriendRequest request(bool received) => friends.MakeFriends.ListViewRoot_Request.GetComponentsInChildren<DfListItem_FriendRequest>().First(r => r.Buttons[0].activeSelf == received);
+            request(true).OnClick_RejectFriend();
+            Log("[DreamFantasia] refuse: " + await messageBox(false) + " (no) -> requests " + requests());
+            request(true).OnClick_AcceptFriend();
+            Log("[DreamFantasia] accept: " + await okBox() + " -> requests " + requests() + "; friends " + myFriends());
+            request(false).OnClick_RemoveFriend();
+            string asked = await messageBox(true);
+            Log("[DreamFantasia] remove: " + asked + " -> " + await okBox() + " -> requests " + requests());
+            var sent = JNetDataCenter.ClientInstance.NetFriends.Count(f => f.State == eUserFriendState.Request);
+            friends.MakeFriends.ListViewRoot_Finding.GetComponentsInChildren<DfListItem_FriendRecommand>().First(r => r.UserName.text == "TestFriend11").OnClick_RequestFriend();
+            await host.Until(() => JNetDataCenter.ClientInstance.NetFriends.Count(f => f.State == eUserFriendState.Request) > sent, 10f);
+            await host.Frames(2);
+            Log("[DreamFantasia] request TestFriend11 -> requests " + requests() + "; found " + found());
+
+            friends.OnTab(DfWindow_Friend.eTab.FriendTalk);
+            friends.FriendTalk.InputField_Talk.text = "Hi friends";
+            friends.OnInputField_FriendTalk();
+            await host.Frames(2);
+            Log("[DreamFantasia] friend talk: " + names<DfListItem_FriendTalk>(friends.FriendTalk.ListViewRoot, r => r.MyName.text + ": " + r.Message.text) + ", input \"" + friends.FriendTalk.InputField_Talk.text + "\"");
+        }
+
+        // --job talk (logged in as test1): the village's talk window (the village's HUD holds it: the host opens it) shows
+        // the short list; in its normal mode the player types a line in each tab (all, whisper, guild, system) and sends
+        // it; each line is listed in its tab and shows in a speech bubble over the player's avatar.
+        static async Task dfTalk(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.OpenWindow<DfWindow_Talk>();
+            await host.Until(() => windows.IsOpends<DfWindow_Talk>(), 30f);
+            var talk = windows.FindWindow<DfWindow_Talk>();
+            Log("[DreamFantasia] talk window: minimum shown " + talk.SubWindowRoots[(int)DfWindow_Talk.eSubWindow.Minimum].activeSelf);
+            talk.OnClick_NormalMode();
+            var mine = JGameNetClient.MyAvatar;
+            for (int tab = 0; tab < (int)DfWindow_Talk.eNormalWindowTab.Max; tab++)
+            {
+                talk.OnClick_NormalWindowTab(tab);
+                await host.Frames(1);
+                talk.OnClick_OpenInputPopup();
+                talk.NormalWindow.InputMessage.text = "line " + tab;
+                talk.OnInputField_Normal_Message();
+                await host.Frames(2);
+                var bubbles = UnityEngine.Object.FindObjectsOfType<DfHud_TalkBubble>().Where(b => b.TargetTM == mine.transform).Select(b => b.Message.text).OrderBy(t => t);
+                Log("[DreamFantasia] talk " + (DfWindow_Talk.eNormalWindowTab)tab + ": "
+                    + string.Join(", ", talk.NormalWindow.ListViewRoot.GetComponentsInChildren<DfListItem_Talk>().Select(r => r.Message.text))
+                    + "; bubbles over me: " + string.Join(", ", bubbles));
+            }
+        }
+
+        // --job settings (logged in as test1): the village's settings button opens the settings window on the user info
+        // tab; the game setting tab shows the saved setting, the player moves the music slider and picks the low graphic
+        // option, which are applied; the learning tab. Then the root's keys: 6 gives 30 experience, 5 the player's own
+        // death (its message box, whose OK enters the village again).
+        static async Task dfSettings(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_GameSetting();
+            await host.Until(() => windows.IsOpends<DfWindow_GameSetting>(), 30f);
+            var setting = windows.FindWindow<DfWindow_GameSetting>();
+            Log("[DreamFantasia] settings user info: " + string.Join(" | ", setting.UserInfo.Infos.Select(t => t.text)));
+            setting.OnTab_GameSetting(true);
+            var game = setting.GameSetting;
+            var net = JNetDataCenter.ClientInstance.NetGameSetting;
+            Log("[DreamFantasia] settings game: music " + game.BGMSlider.value + ", effects " + game.EffectSlider.value + ", vibration " + game.Vibration.isOn + ", graphic option " + net.GraphicQuality);
+            game.BGMSlider.value = 0.25f;
+            game.GraphicOptions[0].isOn = false;
+            game.GraphicOptions[1].isOn = true;
+            setting.ApplyGameSetting();
+            Log("[DreamFantasia] settings applied: music " + net.BgmVolumn + ", graphic option " + net.GraphicQuality);
+            setting.OnTab(DfWindow_GameSetting.eTab.Learning);
+            Log("[DreamFantasia] settings learning: " + string.Join(" ", setting.Learning.ValueTexts1.Select(t => t.text)) + "; " + string.Join(" ", setting.Learning.ValueTexts2.Select(t => t.text))
+                + ", tab shown " + setting.TabRoots[(int)DfWindow_GameSetting.eTab.Learning].activeSelf);
+            windows.CloseWindow<DfWindow_GameSetting>();
+
+            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
+            long exp = netAvatar.Exp;
+            await host.HoldKeys(new[] { KeyCode.Alpha6 }, 2);
+            Log("[DreamFantasia] key 6: experience " + exp + " -> " + netAvatar.Exp);
+            var before = JGameNetClient.MyAvatar;
+            await host.HoldKeys(new[] { KeyCode.Alpha5 }, 2);
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DreamFantasia] key 5: " + box.MessageText.text);
+            box.OnClick_OK();
+            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && windows.IsOpends<DfWindow_Village>(), 30f);
+            Log("[DreamFantasia] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, village window shown");
+        }
+
+        // --job colleagues (after signing up, which makes the five colleagues): the village's colleague button opens the
+        // formation view (the player's avatar, no guard); the player chooses the first colleague: its detail window with
+        // the story and status tabs; it is set in the formation (a guard slot of the village window and a guard in the
+        // field), then unset.
+        static async Task dfColleagues(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<DfWindow_Village>();
+            village.OnClick_Colleague();
+            await host.Until(() => windows.IsOpends<DfWindow_Colleague>(), 30f);
+            var colleague = windows.FindWindow<DfWindow_Colleague>();
+            var roots = colleague.Formation.AvatarRoots;
+            await host.Until(() => roots[0].childCount > 0, 30f);
+            string formation() => string.Join(", ", roots.Select(r => r.childCount == 0 ? "-" : r.GetChild(0).name));
+            Log("[DreamFantasia] colleagues formation: " + formation() + ", detail shown " + colleague.Window_ColleagueDetail.gameObject.activeSelf);
+
+            colleague.OnClick_Colleague((int)eAvatarType.ColleagueStart);
+            var detail = colleague.Window_ColleagueDetail;
+            await host.Until(() => detail.gameObject.activeSelf && detail.AvatarSetting.AvatarRoot.childCount > 0, 30f);
+            Log("[DreamFantasia] colleague " + detail.AvatarSetting.Name.text + ": tab " + detail.CurrentTab + ", set button " + detail.StoryTab.Buttons[0].activeSelf + ", unset button " + detail.StoryTab.Buttons[1].activeSelf);
+            detail.OnTab_Status(true);
+            Log("[DreamFantasia] colleague status tab shown " + detail.StatusTab.Root.activeSelf + ": " + string.Join(" ", detail.StatusTab.Stats.Select(t => t.text)));
+            detail.OnTab_Story(true);
+
+            async Task<string> okBox()
+            {
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 30f);
+                var message = windows.FindWindow<JWindow_MessageBox>();
+                string text = message.MessageText.text;
+                message.OnClick_OK();
+                await host.Frames(2);
+                return text;
+            }
+            string guards() => "guard slots " + string.Join("/", village.Colleagues.Select(c => c.Root.activeSelf ? c.Name.text : "-"))
+                + ", guards in the field " + string.Join("/", JGameInstance.ClientInstance.MyGuards.Select(g => g == null ? "-" : g.NetData.Name));
+            detail.OnClick_SetFormation();
+            Log("[DreamFantasia] set formation: " + await okBox() + " -> " + formation() + "; " + guards() + "; set button " + detail.StoryTab.Buttons[0].activeSelf);
+            detail.OnClick_UnsetFormation();
+            Log("[DreamFantasia] unset formation: " + await okBox() + " -> " + formation() + "; " + guards() + "; set button " + detail.StoryTab.Buttons[0].activeSelf);
+        }
+
+        // --job quest (logged in as test1): the player touches the village's teacher NPC: its dialog (the NPC dialog
+        // window the village's HUD holds) offers quest 4101, which the player accepts; the village's quest menu lists it;
+        // touching the teacher again completes it, and the dialog's reward button gives the reward (the school hat and 30
+        // experience). Then the quiz window asks a random question, answered right.
+        static async Task dfQuest(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var dialog = await windows.OpenWindowAsync<DfWindow_NpcDialog>();
+            dialog.CloseWindow();
+            var village = windows.FindWindow<DfWindow_Village>();
+            var teacher = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var mine = JGameNetClient.MyAvatar;
+            var quests = JNetDataCenter.ClientInstance.Quests;
+
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>(), 10f);
+            Log("[DreamFantasia] teacher: " + dialog.Setting.Message.text + " (accept buttons shown " + dialog.Setting.QuestButtonRoot.activeSelf + ")");
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            string accepted = box.MessageText.text;
+            box.OnClick_OK();
+            await host.Until(() => !windows.IsOpends<DfWindow_NpcDialog>() && quests.Any(q => q?.QuestKey == 4101), 10f);
+            Log("[DreamFantasia] accept: " + accepted + " -> quest 4101 " + quests.First(q => q?.QuestKey == 4101).State);
+            village.OnClick_QuestMenuOn();
+            await host.Frames(2);
+            Log("[DreamFantasia] quest menu: " + string.Join(", ", village.QuestMenu.ListViewRoot.GetComponentsInChildren<DfListItem_FieldQuestMenu>().Select(r => r.GetComponentsInChildren<UnityEngine.UI.Text>().FirstOrDefault(t => t.text != "")?.text)));
+
+            long exp = JNetDataCenter.ClientInstance.NetMyAvatar.Exp;
+            teacher.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>(), 10f);
+            Log("[DreamFantasia] teacher again: " + dialog.Setting.Message.text + " (reward button shown " + dialog.Setting.QuestCompleteRoot.activeSelf + ") -> quest 4101 " + quests.First(q => q?.QuestKey == 4101).State);
+            dialog.OnClick_ReceiveReward();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            await host.Frames(2);
+            Log("[DreamFantasia] reward: " + box.MessageText.text + " -> experience " + exp + " -> " + JNetDataCenter.ClientInstance.NetMyAvatar.Exp
+                + ", hat in storage " + JNetDataCenter.ClientInstance.NetItemInventory.MainStorageItems.Any(i => i?.ItemKey == 100071));
+            box.OnClick_OK();
+
+            var quiz = await windows.OpenWindowAsync<DfWindow_Quiz>();
+            var answer = quiz.ShowRandomQuizPopup();
+            await host.Until(() => quiz.Setting.Question.text != "", 10f);
+            Log("[DreamFantasia] quiz: " + quiz.Setting.Question.text + " [" + string.Join(" | ", quiz.Setting.Views.Select(v => v.text)) + "]");
+            quiz.OnClick_Answer(1);
+            await host.Until(() => answer.IsCompleted, 10f);
+            Log("[DreamFantasia] quiz answered: " + answer.Result + ", right popup " + quiz.Setting.CorrectPopup.activeSelf + ", quiz window shown " + windows.IsOpends<DfWindow_Quiz>());
+        }
+
+        // --job missions (logged in as test1): the player plays the teacher's quest to its end (accepted and completed,
+        // the reward left in the dialog); the village's mission button opens the missions: the quest tab lists the quests
+        // with their state, the cleared one's receive button gives its reward; the learning tab. The guild window (the
+        // village's guild button): its info and members, a line in its talk, a notice. The dino book (nothing in the game
+        // opens it: the host does): its quest and story tabs.
+        static async Task dfMissions(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var dialog = await windows.OpenWindowAsync<DfWindow_NpcDialog>();
+            dialog.CloseWindow();
+            var village = windows.FindWindow<DfWindow_Village>();
+            var teacher = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var quests = JNetDataCenter.ClientInstance.Quests;
+            teacher.OnTouch(JGameNetClient.MyAvatar);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>(), 10f);
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            windows.FindWindow<JWindow_MessageBox>().OnClick_OK();
+            await host.Until(() => !windows.IsOpends<DfWindow_NpcDialog>() && quests.Any(q => q?.QuestKey == 4101), 10f);
+            teacher.OnTouch(JGameNetClient.MyAvatar);
+            await host.Until(() => windows.IsOpends<DfWindow_NpcDialog>() && quests.Any(q => q?.QuestKey == 4101 && q.State == eQuestState.QuestClear), 10f);
+            dialog.OnClick_QuestReject();
+
+            village.OnClick_Mission();
+            await host.Until(() => windows.IsOpends<DfWindow_Mission>(), 10f);
+            await host.Frames(2);
+            var mission = windows.FindWindow<DfWindow_Mission>();
+            DfListItem_Mission[] rows() => mission.Quest.ListViewRoot.GetComponentsInChildren<DfListItem_Mission>();
+            Log("[DreamFantasia] missions " + mission.CurrentTab + ": " + string.Join(", ", rows().Select(r => r.Title.text + " " + r.ProgressText.text + (r.ReceiveButton.activeSelf ? " (receive)" : ""))));
+            long exp = JNetDataCenter.ClientInstance.NetMyAvatar.Exp;
+            rows().First(r => r.ReceiveButton.activeSelf).OnClick_Receive();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DreamFantasia] mission reward: " + box.MessageText.text + " -> experience " + exp + " -> " + JNetDataCenter.ClientInstance.NetMyAvatar.Exp + ", quest 4101 " + quests.First(q => q?.QuestKey == 4101).State);
+            box.OnClick_OK();
+            mission.OnTab((int)DfWindow_Mission.eTab.Learning);
+            Log("[DreamFantasia] missions " + mission.CurrentTab + " shown " + mission.TabRoots[(int)DfWindow_Mission.eTab.Learning].activeSelf);
+            windows.CloseWindow<DfWindow_Mission>();
+
+            village.OnClick_Guild();
+            await host.Until(() => windows.IsOpends<DfWindow_Guild>(), 10f);
+            await host.Frames(2);
+            var guild = windows.FindWindow<DfWindow_Guild>();
+            var info = guild.GuildInfo;
+            Log("[DreamFantasia] guild " + guild.CurrentTab + ": " + info.Name.text + ", members " + info.MemberCount.text + " (rows "
+                + info.ListViewRoot.GetComponentsInChildren<DfListItem_GuildMember>().Length + ")");
+            guild.OnTab((int)DfWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Hello guild";
+            guild.OnClick_GuildTalk();
+            guild.OnTab((int)DfWindow_Guild.eTab.GuildTalk);
+            await host.Frames(2);
+            Log("[DreamFantasia] guild " + guild.CurrentTab + ": " + string.Join(", ", guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DfListItem_GuildTalk>().Select(r => r.SenderName.text + ": " + r.Message.text)));
+            guild.GuildTalk.InputMessage.text = "Meet at noon";
+            guild.OnClick_GuildNotice();
+            await host.Frames(2);
+            Log("[DreamFantasia] guild notice sent, input \"" + guild.GuildTalk.InputMessage.text + "\"");
+            windows.CloseWindow<DfWindow_Guild>();
+
+            var book = await windows.OpenWindowAsync<DfWindow_DinoBook>();
+            await host.Frames(2);
+            Log("[DreamFantasia] dino book " + book.CurrentTab + ": " + string.Join(", ", book.Quest.ListViewRoot_Quest.GetComponentsInChildren<DfListItem_Mission>().Select(r => r.Title.text)));
+            book.OnTab((int)DfWindow_DinoBook.eTab.StoryLog);
+            book.OnClick_StoryLog(1);
+            Log("[DreamFantasia] dino book " + book.CurrentTab + ": " + string.Join(", ", book.StoryLog.Titles.Select(t => t.text)) + "; " + book.StoryLog.DetailStory.text);
+        }
+
+        // --job dinos (logged in as test1): the dino management window (nothing in the game opens it: the host does) on its
+        // formation tab (the player's avatar, no guard), its dino list tab and its info tab (the player's avatar).
+        static async Task dfDinoManagement(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var dinos = await windows.OpenWindowAsync<DfWindow_DinoManagement>();
+            await host.Until(() => dinos.AvatarRoot.childCount > 0, 30f);
+            Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": avatar " + dinos.AvatarRoot.GetChild(0).name + ", guards \"" + string.Join("\", \"", dinos.Formation.DinoNames.Select(t => t.text)) + "\"");
+            dinos.OnTab((int)DfWindow_DinoManagement.eTab.DinoList);
+            await host.Frames(2);
+            Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": " + dinos.DinoList.ListViewRoot.GetComponentsInChildren<DfListItem_DinoManagement>().Length + " rows");
+            dinos.OnTab((int)DfWindow_DinoManagement.eTab.DinoInfo);
+            await host.Frames(2);
+            var info = dinos.DinoInfo;
+            Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": " + info.DinoName.text + " " + info.Level.text + ", pieces " + info.PieceCount.text + ", stats " + string.Join(" ", info.DinoStats.Select(t => t.text)));
+        }
+
         // A village menu button: the window it opens, which the player closes again.
         static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
         {
@@ -390,6 +754,64 @@ namespace Start
             var inventory = DfWindowPrefab<DfWindow_Inventory>();
             inventory.StorageEquipItem.ListViewPrefab = invenItem.gameObject;
             inventory.StorageConsumeItem.ListViewPrefab = invenItem.gameObject;
+
+            var mailBox = DfWindowPrefab<DfWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab_Mail = Prefab<DfListItem_Mail>().gameObject;
+            mailBox.ReceiveMailBox.ListViewPrefab_Item = Prefab<DfListItem_MailItem>().gameObject;
+
+            var friend = DfWindowPrefab<DfWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = Prefab<DfListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = Prefab<DfListItem_FriendTalk>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Request = Prefab<DfListItem_FriendRequest>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = Prefab<DfListItem_FriendRecommand>().gameObject;
+
+            var talk = DfWindowPrefab<DfWindow_Talk>();
+            talk.MinimumWindow.ListViewPrefab = Prefab<DfListItem_Talk>().gameObject;
+            talk.NormalWindow.ListViewPrefab = Prefab<DfListItem_Talk>().gameObject;
+            talk.HudTalkBubble = Prefab<DfHud_TalkBubble>().gameObject;
+
+            var setting = DfWindowPrefab<DfWindow_GameSetting>();
+            if (setting.UserInfo.Infos == null || setting.UserInfo.Infos.Length == 0)
+            {
+                // Its user info (name, grade and class, experience, learning, correct rate), its graphic options (high,
+                // low) and its learning bars and texts (one for each of the six learning values and correct rates).
+                T[] parts<T>(string name, int count) where T : Component => DfChildren(setting, name, count).Select(go => go.AddComponent<T>()).ToArray();
+                setting.UserInfo.Infos = parts<UnityEngine.UI.Text>("Info", 5);
+                setting.GameSetting.GraphicOptions = parts<UnityEngine.UI.Toggle>("GraphicOption", 2);
+                setting.Learning.Values1 = parts<UnityEngine.UI.Image>("LearningValue", 6);
+                setting.Learning.ValueTexts1 = parts<UnityEngine.UI.Text>("LearningValueText", 6);
+                setting.Learning.Values2 = parts<UnityEngine.UI.Image>("CorrectRate", 6);
+                setting.Learning.ValueTexts2 = parts<UnityEngine.UI.Text>("CorrectRateText", 6);
+            }
+
+            // The colleague window's detail window is its child (the detail window's own prefab), hidden until a colleague
+            // is chosen; its story tab's buttons: set and unset the formation.
+            var colleague = DfWindowPrefab<DfWindow_Colleague>();
+            if (colleague.Window_ColleagueDetail.StoryTab.Root == null)
+            {
+                // (It takes the place of the blank one the prefab was given.)
+                UnityEngine.Object.DestroyImmediate(colleague.Window_ColleagueDetail.gameObject);
+                var detail = Prefab<DfWindow_ColleagueDetail>();
+                detail.StoryTab.Buttons = DfChildren(detail, "FormationButton", 2);
+                detail.gameObject.SetActive(false);
+                detail.transform.SetParent(colleague.transform, false);
+                colleague.Window_ColleagueDetail = detail;
+            }
+
+            DfWindowPrefab<DfWindow_Mission>().Quest.ListViewPrefab = Prefab<DfListItem_Mission>().gameObject;
+            DfWindowPrefab<DfWindow_Mission>().Learning.ListViewPrefab = Prefab<DfListItem_Mission>().gameObject;
+
+            var guild = DfWindowPrefab<DfWindow_Guild>();
+            guild.GuildInfo.ListViewPrefab = Prefab<DfListItem_GuildMember>().gameObject;
+            guild.GuildTalk.ListViewPrefab = Prefab<DfListItem_GuildTalk>().gameObject;
+
+            var dinoBook = DfWindowPrefab<DfWindow_DinoBook>();
+            dinoBook.Quest.ListViewPrefab_Quest = Prefab<DfListItem_Mission>().gameObject;
+            dinoBook.DinoBook.ListViewPrefab = Prefab<DfListItem_DinoBook>().gameObject;
+            if (dinoBook.StoryLog.Titles == null || dinoBook.StoryLog.Titles.Length == 0)
+                dinoBook.StoryLog.Titles = DfChildren(dinoBook, "StoryTitle", 4).Select(go => go.AddComponent<UnityEngine.UI.Text>()).ToArray();
+
+            DfWindowPrefab<DfWindow_DinoManagement>().DinoList.ListViewPrefab = Prefab<DfListItem_DinoManagement>().gameObject;
 
             var store = DfWindowPrefab<DfWindow_Store>();
             store.Buy.ListViewPrefab = Prefab<DfListItem_StoreItem_Buy>().gameObject;
