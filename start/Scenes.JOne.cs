@@ -63,6 +63,16 @@ namespace Start
                 slot.TextInfo = Child<Text>(slot, "Info");
                 JOneSlotUi(slot, new Vector2(1200 + 50 * i, 40));
             }
+            // The target's states: four slots under its states' root, each with its icon, time left and stack count.
+            var targetInfo = fieldMain.SubWindow_TargetInfo;
+            for (int i = 0; i < 4; ++i)
+            {
+                var slot = Child<JListItem_AbnormalSlot>(targetInfo.RootAbnormalInfo, "AbnormalSlot" + i);
+                slot.AbnormalImage = Child<Image>(slot, "Icon");
+                slot.AbnormalDurationImage = Child<Image>(slot, "Time");
+                slot.AbnormalStackCountText = Child<Text>(slot, "Stack");
+                targetInfo.AbnormalSlots.Add(slot);
+            }
             // What follows the pointer while a slot is dragged: its icon and text.
             var dragInfo = fieldMain.SubWindow_Common.SlotDragInfo;
             dragInfo.ImageIcon = Child<Image>(dragInfo, "Icon");
@@ -526,12 +536,24 @@ namespace Start
             JOneDrag(slots[2], JWindow_FieldMain.Instance.GetQuickSlot(2));
             await host.Frames(2);
             Log("[JOne] drag " + slots[0].SkillGuid + " to quick slot 2: " + JOneQuickSlot(1) + "; drag " + slots[2].SkillGuid + " to quick slot 3: " + JOneQuickSlot(2));
-            // Key 2 uses the skill: its action hits the goblin in front, the field window's target.
+            // Key 2 uses the skill: its action hits the goblin in front, the field window's target, and slows it (a state
+            // the window shows).
             var target = JWindow_FieldMain.Instance.SubWindow_TargetInfo;
             Input.SetKey(KeyCode.Alpha2, true);
             await host.Until(() => target.RootGameObject.activeSelf, 10);
             Input.SetKey(KeyCode.Alpha2, false);
-            Log("[JOne] key 2: target " + target.TargetNameText.text + ", HP " + target.TargetHpText.text);
+            await host.Until(() => target.AbnormalSlots.Exists(slot => slot.gameObject.activeSelf), 10);
+            Log("[JOne] key 2: target " + target.TargetNameText.text + ", HP " + target.TargetHpText.text + ", states "
+                + string.Join(", ", JOneTarget().AvatarStatus.AbnormalStateList.ConvertAll(state => state.AbnormalStateType + " x" + state.CurrentStack))
+                + " (slots shown " + target.AbnormalSlots.FindAll(slot => slot.gameObject.activeSelf).Count + ")");
+        }
+
+        // The field window's target: the last avatar that the player's attacks hit.
+        static JAvatar JOneTarget()
+        {
+            var mine = JGameInstance.ClientInstance.MyAvatar;
+            var targets = mine.ActionScriptController._attackDamageTargetList;
+            return mine.CurrentField.FindAvatar(targets[targets.Count - 1]);
         }
 
         // Waits until the window of that type is open.
