@@ -159,6 +159,8 @@ namespace Start
                     if (options.Job == "skills") await JOneSkills(host);
                     if (options.Job == "status") await JOneStatus(host);
                     if (options.Job == "stores") await JOneStores(host);
+                    // --watch: the player stays in the field and prints what reaches it (see Scenes.FieldTcp.cs).
+                    if (options.Watch) await WatchField(host, "JOne");
                     return;
                 }
                 if (options.SignUp != null)

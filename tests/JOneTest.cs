@@ -97,6 +97,23 @@ namespace Tests
             Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
         }
 
+        // Two players on the FieldServer (--server-port): the first (here, staying in the field with --watch) sees the
+        // second, who enters after it (its own process), as a player icon on its field window's minimap.
+        [Fact]
+        public void TheMinimapShowsThePlayerWhoEntersTheFieldServersFieldLater()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("FieldServer", "--port", port.ToString());
+            server.WaitFor("[FieldServer] ready on port " + port, 60);
+            using var first = new SceneRun("JOne", "--login", "first:pw", "--character", "21000002", "--server-port", port.ToString(), "--watch");
+            Frames.RunUntil(() => first.Output.Contains("[JOne] watching in "), 90);
+            using var second = new StartProcess("JOne", "--login", "second:pw", "--character", "21000002", "--server-port", port.ToString(), "--watch");
+            second.WaitFor("[JOne] watching in ", 90);
+            var minimap = Zensator.Game.JOne.JWindow_FieldMain.Instance.SubWindow_MiniMap.ObjectRoot;
+            Frames.RunUntil(() => Array.Exists(minimap.GetComponentsInChildren<UnityEngine.UI.Image>(), icon => icon.name.StartsWith("MiniMap_Player")), 30);
+            Assert.Contains("[JOne] sees ", first.Output);
+        }
+
         // The field window (--job field): HP and MP with their bars and the FPS; the minimap shows the field's two monsters
         // (a normal and a named one); F attacks the goblin in front, which the window shows as the target with its name
         // and HP; I, O and P open the inventory with the equipment, the skills and the status, and

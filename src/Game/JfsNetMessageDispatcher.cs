@@ -172,7 +172,7 @@ namespace Zensator.Game
 
                 peer.SendSimpleMessage(nameof(JNetMessageList.FS2C_EnterFieldAvatar), "ok", currentField.NetData, avatar.NetData);
 
-                currentField.AddPawn(avatar);
+                currentField.AddPawn(avatar, true);
                 avatar.ActiveScene = currentField;
                 user.ActiveHero = avatar;
 
