@@ -97,6 +97,23 @@ namespace Tests
             Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
         }
 
+        // Two players on the FieldServer (--server-port): the first (here, staying in the field with --watch) sees the
+        // second, who enters after it (its own process), as a player icon on its field window's minimap.
+        [Fact]
+        public void TheMinimapShowsThePlayerWhoEntersTheFieldServersFieldLater()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("FieldServer", "--port", port.ToString());
+            server.WaitFor("[FieldServer] ready on port " + port, 60);
+            using var first = new SceneRun("JOne", "--login", "first:pw", "--character", "21000002", "--server-port", port.ToString(), "--watch");
+            Frames.RunUntil(() => first.Output.Contains("[JOne] watching in "), 90);
+            using var second = new StartProcess("JOne", "--login", "second:pw", "--character", "21000002", "--server-port", port.ToString(), "--watch");
+            second.WaitFor("[JOne] watching in ", 90);
+            var minimap = Zensator.Game.JOne.JWindow_FieldMain.Instance.SubWindow_MiniMap.ObjectRoot;
+            Frames.RunUntil(() => Array.Exists(minimap.GetComponentsInChildren<UnityEngine.UI.Image>(), icon => icon.name.StartsWith("MiniMap_Player")), 30);
+            Assert.Contains("[JOne] sees ", first.Output);
+        }
+
         // The field window (--job field): HP and MP with their bars and the FPS; the minimap shows the field's two monsters
         // (a normal and a named one); F attacks the goblin in front, which the window shows as the target with its name
         // and HP; I, O and P open the inventory with the equipment, the skills and the status, and
@@ -139,7 +156,7 @@ namespace Tests
 
         // The skills (--job skills): the tree of the weapon in hand with the skill points, the staff's tree picked in the
         // dropdown; its first skill dragged to quick slot 2 is linked there, its passive skill is refused; key 2 uses the
-        // skill, whose action hits the goblin in front.
+        // skill, whose action hits the goblin in front and slows it, a state the field window shows.
         [Fact]
         public void TheSkillWindowShowsEachWeaponsTreeAndRefusesPassiveSkillsOnQuickSlots()
         {
@@ -147,7 +164,7 @@ namespace Tests
             Assert.Contains("[JOne] skill points 10/100; tree: 30001001 Action, 30001011 Action, 30001021 Action", run.Output);
             Assert.Contains("[JOne] staff's tree: 30003001 Action, 30003011 Action, 30003021 Passive", run.Output);
             Assert.Contains("[JOne] drag 30003001 to quick slot 2: skill 30003001; drag 30003021 to quick slot 3: empty", run.Output);
-            Assert.Contains("[JOne] key 2: target Goblin, HP 192 / 200", run.Output);
+            Assert.Contains("[JOne] key 2: target Goblin, HP 199 / 200, states DEC_MSP x1 (slots shown 1)", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
