@@ -660,8 +660,8 @@ namespace Start
         }
 
         // --job friends: from the village the player opens the friends window: its friends; on the make-friends tab the
-        // requests (to the player, with accept and refuse buttons, and from it); it finds players by name and sends one a
-        // request; on the talk tab it writes to its friends.
+        // requests (to the player, with accept and refuse buttons, and from it): it accepts one, refuses one and takes back
+        // its own; it finds players by name and sends one a request; on the talk tab it writes to its friends.
         static async Task friends(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -676,6 +676,25 @@ namespace Start
             System.Func<McListItem_FriendRequest[]> requests = () => JWindow_base.GetListItems<McListItem_FriendRequest>(window.MakeFriends.ListViewRoot_Request).ToArray();
             System.Func<string> requestList = () => string.Join(", ", requests().Select(r => r.UserName.text + (r.Buttons[0].activeSelf ? " (to me)" : "")));
             Log("[MetaCampus] requests: " + requestList());
+
+            // It accepts the first request to it and refuses the second, and takes back the one it sent.
+            requests()[0].OnClick_AcceptFriend();
+            await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
+            var told = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] accepted: " + told.MessageText.text);
+            told.OnClick_OK();
+            await host.Frames(3);
+            Log("[MetaCampus] requests: " + requestList());
+            requests()[0].OnClick_RejectFriend();
+            await yes(host);
+            await host.Frames(3);
+            Log("[MetaCampus] requests: " + requestList());
+            JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>().OnClick_OK();
+            requests()[0].OnClick_RemoveFriend();
+            await yes(host);
+            await host.Frames(3);
+            Log("[MetaCampus] requests: " + requestList());
+            JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>().OnClick_OK();
 
             window.MakeFriends.InputField_Name.text = "TestFriend1";
             window.OnInputField_FindFriend();

@@ -272,17 +272,24 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
-        // The friends window lists the player's friends; the make-friends tab its requests (the one to it with its answer
-        // buttons); a search by name lists the players found, and a request to one hides its button and joins the
-        // requests; a message written on the talk tab joins the talk list and clears the input.
+        // The friends window lists the player's friends; the make-friends tab its requests (those to it, by their senders'
+        // names, with answer buttons): one accepted, one refused and the one it sent taken back leave each gone; a search
+        // by name lists the players found, and a request to one hides its button and joins the requests; a message written
+        // on the talk tab joins the talk list and clears the input.
         [Fact]
         public void FriendsWindowListsFindsRequestsAndTalks()
         {
             var output = run("MetaCampus", "--job", "friends", "--login", "test1,test1");
             Assert.Contains("[MetaCampus] friends: TestFriend1, TestFriend2, TestFriend3\n", output);
-            Assert.Matches(@"\[MetaCampus\] requests: \w+ \(to me\), TestFriend4\n", output);
+            Assert.Contains("[MetaCampus] requests: TestFriend5 (to me), TestFriend6 (to me), TestFriend4\n", output);
+            Assert.Contains("[MetaCampus] accepted: TestFriend5와 친구가 되었습니다.\n", output);
+            Assert.Contains("[MetaCampus] requests: TestFriend6 (to me), TestFriend4\n", output);
+            Assert.Contains("[MetaCampus] asked: TestFriend6의 초대를 거절 하시겠습니까?\n", output);
+            Assert.Contains("[MetaCampus] requests: TestFriend4\n", output);
+            Assert.Contains("[MetaCampus] asked: TestFriend4친구를 삭제 하시겠습니까?\n", output);
+            Assert.Contains("[MetaCampus] requests: \n", output);
             Assert.Contains("[MetaCampus] found \"TestFriend1\": TestFriend11, TestFriend12, not-found message False", output);
-            Assert.Contains("[MetaCampus] requested TestFriend12: request button False, requests 2 -> 3", output);
+            Assert.Contains("[MetaCampus] requested TestFriend12: request button False, requests 0 -> 1", output);
             Assert.Contains("[MetaCampus] talk tab shown True: test1 Study group at five?, input \"\"", output);
             Assert.DoesNotContain("Exception", output);
         }

@@ -40,8 +40,8 @@ namespace Zensator.Game.MetaCampus
             _netdata = netdata;
             _receiveMessage = receive;
 
-            UserName.text = netdata.FriendNickname;
-            Picture.sprite = McAssetManager.GetPreloadIcon(netdata.FriendAvatarKey);
+            UserName.text = receive ? netdata.UserNickname : netdata.FriendNickname;
+            Picture.sprite = McAssetManager.GetPreloadIcon(receive ? netdata.UserAvatarKey : netdata.FriendAvatarKey);
 
             // Both buttons (accept and reject) show only for received requests.
             Buttons[0].SetActive(_receiveMessage);
@@ -59,7 +59,7 @@ namespace Zensator.Game.MetaCampus
             string message = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, true);
 
             Debug.Log("AcceptFriend:" + message);
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, _netdata.FriendNickname + "와 친구가 되었습니다.", null);
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "와 친구가 되었습니다.", null);
 
             McWindow_Friend.Instance.RefreshMyFriends();
             McWindow_Friend.Instance.RefreshRequestFriends();
@@ -68,12 +68,12 @@ namespace Zensator.Game.MetaCampus
         public void OnClick_RejectFriend()
         {
             // The rejection runs inside the message box callback.
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, _netdata.FriendNickname + "의 초대를 거절 하시겠습니까?", async (r) =>
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, UserName.text + "의 초대를 거절 하시겠습니까?", async (r) =>
             {
                 string message = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
 
             Debug.Log("RejectFriend:" + message);
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, _netdata.FriendNickname + "의 친구 신청을 거절하였습니다.", null);
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "의 친구 신청을 거절하였습니다.", null);
 
                 McWindow_Friend.Instance.RefreshMyFriends();
                 McWindow_Friend.Instance.RefreshRequestFriends();

@@ -47,6 +47,7 @@ namespace Zensator.Game.MetaCampus
             // The parties are swapped here, so this request comes from TestFriend5 to the test
             // user, giving the incoming side of a friend request.
             NetFriends.Add(MakeNetFriend(JUniqueID.NewID(),  "TestFriend5", 21000001, eUserFriendState.Request, NetUser.UserID, NetUser.Nickname, avatar.AvatarKey));
+            NetFriends.Add(MakeNetFriend(JUniqueID.NewID(),  "TestFriend6", 21000002, eUserFriendState.Request, NetUser.UserID, NetUser.Nickname, avatar.AvatarKey));
 
             // Search results carry zero IDs, an empty name and state None for the first party,
             // since nobody has sent or received a request yet.
