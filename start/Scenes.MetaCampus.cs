@@ -541,7 +541,7 @@ namespace Start
 
         // --job store: from the village the player opens the store: the buy tab's equipment and consumables lists; buying
         // the golden potion is refused (gold short), the red potion is bought (yes); on the sell tab the player sells its
-        // first item (yes).
+        // first item (yes); with its storage full, buying the red potion again is refused.
         static async Task storeJob(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -586,6 +586,18 @@ namespace Start
             await yes(host);
             await host.Frames(3);
             Log("[MetaCampus] sold: gold " + gold + " -> " + netUser.Gold + ", items " + rows.Length + " -> " + JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).Count());
+
+            // Its storage filled with blue potions (as bought ones are put there), the red potion is refused.
+            while (inventory.MainStorageEmptySlotCount > 0)
+                inventory.AddStorageItem(new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1001, ItemCount = 1 });
+            window.OnTab((int)McWindow_Store.eTab.Buy);
+            window.OnBuyTab((int)McWindow_Store.eBuyTab.ConsumeItem);
+            await host.Frames(2);
+            JWindow_base.GetListItems<McListItem_StoreItem_Buy>(window.Buy.ListViewRoot).First(r => r.ItemName.text == "RedPotion").OnClick_Item();
+            await host.Frames(1);
+            Log("[MetaCampus] storage full: " + inventory.MainStorageItems.Count(i => i != null) + " of " + inventory.MainStorageItems.Count + " slots, gold " + netUser.Gold);
+            window.OnClick_Purchase();
+            await refused(host);
         }
 
         // --job inventory: the player buys the school cap (a costume) in the store, then opens the inventory from the

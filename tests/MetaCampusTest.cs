@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Zensator;
@@ -177,6 +178,16 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The content server's test avatar (its training bow equipped, from the table the start loaded) has its bow's
+        // skills in its quick slots (their keys were item keys, so every slot stayed empty).
+        [Fact]
+        public void TestAvatarsQuickSlotsHoldItsWeaponsSkills()
+        {
+            run("MetaCampus", "--job", "settings", "--login", "test1,test1");
+            var slots = McVirtualContentServer.MakeTestAvatar2(JNetDataCenter.ClientInstance.UserID).QuickSlots;
+            Assert.Equal(new[] { 30003001, 30003011, 30003021, 0 }, slots.Take(4).Select(q => (q.SlotElement as JNetData_Skill)?.SkillKey ?? 0));
+        }
+
         // The settings window opens on the user info tab (name, grade and class, experience, learning, correct rate); the
         // game settings tab shows the player's settings and applies what the player changes; the learning tab shows the
         // learning values and correct rates.
@@ -236,7 +247,7 @@ namespace Tests
 
         // The store lists the items of the player's class priced for sale (consumables; no equipment is priced); buying
         // more than the gold pays for is refused; a bought potion costs its price and takes a storage slot; a sold item
-        // gives its sell price and leaves the sell list.
+        // gives its sell price and leaves the sell list; with no free storage slot, a potion the gold pays for is refused.
         [Fact]
         public void StoreBuysWithGoldAndSells()
         {
@@ -249,6 +260,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] bought: gold 900 (shown 900), items 3 -> 4", output);
             Assert.Contains("[MetaCampus] sell: RedPotion for 50, count 1", output);
             Assert.Contains("[MetaCampus] sold: gold 900 -> 950, items 4 -> 3", output);
+            Assert.Contains("[MetaCampus] storage full: 24 of 24 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
             Assert.DoesNotContain("Exception", output);
         }
 

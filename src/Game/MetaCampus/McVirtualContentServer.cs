@@ -206,17 +206,17 @@ namespace Zensator.Game.MetaCampus
             {
                 // Claw, Knuckle, Cannon and any unlisted type register no quick slots, leaving the
                 // array entries null.
-                case eWeaponType.TwoHand_Sword:     registerQuickSlots(quickSlots, skillInven, 100061); break;
-                case eWeaponType.TwoHand_Bow:       registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Staff:     registerQuickSlots(quickSlots, skillInven, 100031); break;
+                case eWeaponType.TwoHand_Sword:     registerQuickSlots(quickSlots, skillInven, 30001001); break;
+                case eWeaponType.TwoHand_Bow:       registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Staff:     registerQuickSlots(quickSlots, skillInven, 30003001); break;
 
-                case eWeaponType.SwordShield:       registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Blunt:     registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.Dual_Sword:        registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Spear:     registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Gauntlet:  registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.SICKLE:            registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.DAGGER:            registerQuickSlots(quickSlots, skillInven, 100051); break;
+                case eWeaponType.SwordShield:       registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Blunt:     registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.Dual_Sword:        registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Spear:     registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Gauntlet:  registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.SICKLE:            registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.DAGGER:            registerQuickSlots(quickSlots, skillInven, 30003001); break;
                 case eWeaponType.TwoHand_Claw:      break;
                 case eWeaponType.TwoHand_Knuckle:   break;
                 case eWeaponType.TwoHand_Cannon:    break;
@@ -236,7 +236,7 @@ namespace Zensator.Game.MetaCampus
             {
                 var quickSlot = quickSlots[i] = new JNetData_QuickSlot();
 
-                // Slot i looks up skillKey + i*10; with 100051 slot 2 looks up 100071. A slot
+                // Slot i looks up skillKey + i*10; with 30003001 slot 2 looks up 30003021. A slot
                 // without a matching skill keeps its defaults and no index.
                 var netSkill = skillInven.FindSkillByKey(skillKey + (i * 10));
                 if (netSkill != null)
