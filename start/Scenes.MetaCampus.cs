@@ -541,7 +541,7 @@ namespace Start
 
         // --job store: from the village the player opens the store: the buy tab's equipment and consumables lists; buying
         // the golden potion is refused (gold short), the red potion is bought (yes); on the sell tab the player sells its
-        // first item (yes).
+        // first item (yes); with its storage full, buying the red potion again is refused.
         static async Task storeJob(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -586,6 +586,18 @@ namespace Start
             await yes(host);
             await host.Frames(3);
             Log("[MetaCampus] sold: gold " + gold + " -> " + netUser.Gold + ", items " + rows.Length + " -> " + JWindow_base.GetListItems<McListItem_StoreItem_Sell>(window.Sell.ListViewRoot).Count());
+
+            // Its storage filled with blue potions (as bought ones are put there), the red potion is refused.
+            while (inventory.MainStorageEmptySlotCount > 0)
+                inventory.AddStorageItem(new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1001, ItemCount = 1 });
+            window.OnTab((int)McWindow_Store.eTab.Buy);
+            window.OnBuyTab((int)McWindow_Store.eBuyTab.ConsumeItem);
+            await host.Frames(2);
+            JWindow_base.GetListItems<McListItem_StoreItem_Buy>(window.Buy.ListViewRoot).First(r => r.ItemName.text == "RedPotion").OnClick_Item();
+            await host.Frames(1);
+            Log("[MetaCampus] storage full: " + inventory.MainStorageItems.Count(i => i != null) + " of " + inventory.MainStorageItems.Count + " slots, gold " + netUser.Gold);
+            window.OnClick_Purchase();
+            await refused(host);
         }
 
         // --job inventory: the player buys the school cap (a costume) in the store, then opens the inventory from the
@@ -660,8 +672,8 @@ namespace Start
         }
 
         // --job friends: from the village the player opens the friends window: its friends; on the make-friends tab the
-        // requests (to the player, with accept and refuse buttons, and from it); it finds players by name and sends one a
-        // request; on the talk tab it writes to its friends.
+        // requests (to the player, with accept and refuse buttons, and from it): it accepts one, refuses one and takes back
+        // its own; it finds players by name and sends one a request; on the talk tab it writes to its friends.
         static async Task friends(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -676,6 +688,25 @@ namespace Start
             System.Func<McListItem_FriendRequest[]> requests = () => JWindow_base.GetListItems<McListItem_FriendRequest>(window.MakeFriends.ListViewRoot_Request).ToArray();
             System.Func<string> requestList = () => string.Join(", ", requests().Select(r => r.UserName.text + (r.Buttons[0].activeSelf ? " (to me)" : "")));
             Log("[MetaCampus] requests: " + requestList());
+
+            // It accepts the first request to it and refuses the second, and takes back the one it sent.
+            requests()[0].OnClick_AcceptFriend();
+            await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
+            var told = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
+            Log("[MetaCampus] accepted: " + told.MessageText.text);
+            told.OnClick_OK();
+            await host.Frames(3);
+            Log("[MetaCampus] requests: " + requestList());
+            requests()[0].OnClick_RejectFriend();
+            await yes(host);
+            await host.Frames(3);
+            Log("[MetaCampus] requests: " + requestList());
+            JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>().OnClick_OK();
+            requests()[0].OnClick_RemoveFriend();
+            await yes(host);
+            await host.Frames(3);
+            Log("[MetaCampus] requests: " + requestList());
+            JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>().OnClick_OK();
 
             window.MakeFriends.InputField_Name.text = "TestFriend1";
             window.OnInputField_FindFriend();
