@@ -19,6 +19,15 @@ namespace Start
         // player logs in with them and enters the village.
         static Component DinoAdventure(StartOptions options)
         {
+            // The lobby window (JWindowManager loads it from the game's GuiPath when sign-up opens it) holds the avatar
+            // creation window as its child, closed until the lobby window opens it.
+            var lobbyMain = DaPrefab<DaWindow_LobbyMain>();
+            UnityEngine.Object.DestroyImmediate(lobbyMain.Window_AvatarCreation.gameObject);
+            var creation = DaPrefab<DaWindow_AvatarCreation>();
+            creation.gameObject.SetActive(false);
+            creation.transform.SetParent(lobbyMain.transform, false);
+            lobbyMain.Window_AvatarCreation = creation;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>
@@ -75,6 +84,12 @@ namespace Start
             return client;
         }
 
+        // The prefab JWindowManager loads for a DinoAdventure window (under the game's GuiPath).
+        static T DaPrefab<T>() where T : Component
+        {
+            return Resources.Load<GameObject>("Assets/Data/30. DinoAdventure/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
         // The lobby scene: JScene_Lobby with the login and lobby windows' prefabs and the root the lobby avatar stands on.
         static JScene_Lobby DaLobbySceneObjects()
         {
@@ -82,7 +97,7 @@ namespace Start
             go.SetActive(false);
             var lobby = go.AddComponent<JScene_Lobby>();
             lobby.Setting.WindowLoginPrefab = Prefab<DaWindow_LobbyLogin>().gameObject;
-            lobby.Setting.WindowLobbyPrefab = Prefab<DaWindow_LobbyMain>().gameObject;
+            lobby.Setting.WindowLobbyPrefab = DaPrefab<DaWindow_LobbyMain>().gameObject;
             lobby.Setting.AvatarRoot = Child<Transform>(lobby, "AvatarRoot").gameObject;
             go.SetActive(true);
             return lobby;

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Zensator;
@@ -13,23 +15,35 @@ namespace Tests
     // field server) and its field server (DinoAdventureServer: DafsServerRoot).
     public class DinoAdventureTest : IDisposable
     {
+        // The saved login lives in PlayerPrefs, in the user's data folder: each test has its own, for the programs it
+        // starts too (other tests, and other programs on the machine, save theirs meanwhile).
+        readonly string _data = Path.Combine(Path.GetTempPath(), "DinoAdventureTest-" + Guid.NewGuid().ToString("N"));
+        readonly string _dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
         public DinoAdventureTest()
         {
             reset();
-            PlayerPrefs.SetString("LoginUserID", "");
-            PlayerPrefs.SetString("LoginUserPW", "");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _data);
+            PlayerPrefs.filePath = Path.Combine(_data, "Zensator", "PlayerPrefs.json");
         }
 
         public void Dispose()
         {
             EngineLoop.Reset();
+            // The village window's global events outlive it (the engine's RegisterGlobalEvent keeps a handler whose
+            // autoRemove is Disable); its objects are gone now, so the events' handlers go too.
+            JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
+            JEventHandler.UnregisterEvent(JGameEvents.OnFieldLoadComplete);
             reset();
+            PlayerPrefs.filePath = null;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            if (Directory.Exists(_data)) Directory.Delete(_data, true);
         }
 
         // The virtual content servers keep their test data in static lists that each new one appends to, the window
         // prefabs JAssetManager keeps went with the frame loop's objects, the tables load on top of those loaded before
         // and DaRoot sets the project, the window path and the equipment prefabs: all are dropped or set back to their
-        // defaults. A test starts with no saved login.
+        // defaults.
         static void reset()
         {
             JGameBase.ProjectName = eProjectName.DreamFantasia;
@@ -39,20 +53,15 @@ namespace Tests
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             DaAssetManager._icons.Clear();
+            // The window manager (a plain singleton) keeps the load of each window type it made, done or not, and hands it
+            // out again: the windows of the test before are gone, so a new manager is made.
+            typeof(JSingleton<JWindowManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        // The shown window of type T, or null (also while objects are being made off the main thread, which an avatar
-        // load does: the next frame looks again).
+        // The shown window of type T, or null.
         static T window<T>() where T : JWindow_base
         {
-            try
-            {
-                return UnityEngine.Object.FindObjectOfType<T>();
-            }
-            catch (InvalidOperationException)
-            {
-                return null;
-            }
+            return UnityEngine.Object.FindObjectOfType<T>();
         }
 
         static string shownMessage()
@@ -69,7 +78,7 @@ namespace Tests
             }
             catch (TimeoutException)
             {
-                throw new TimeoutException("the client did not get there:\n" + run.Output);
+throw new TimeoutException("the client did not get there:\n" + run.Output);
             }
         }
 
@@ -120,7 +129,8 @@ namespace Tests
         }
 
         // Sign-up needs a grade of 3-6, a class of 1-100 and matching passwords; each slip is refused with its message and
-        // nothing is asked of the content server.
+        // nothing is asked of the content server. Then a right one signs up in the school class the server gives, saves the login and
+        // opens the lobby window with its avatar creation window.
         [Fact]
         public void SignUpRefusesAGradeOrClassOutOfRangeAndPasswordsThatDiffer()
         {
@@ -148,6 +158,46 @@ namespace Tests
             }
 
             Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
+
+            form.Password2.text = "roar";
+            login.OnClick_SignUp();
+            until(run, () => window<DaWindow_AvatarCreation>() != null);
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            // DaVirtualContentServer puts every school in class 1.
+            Assert.Equal(("rex", "Rex", 1L), (user.LoginID, user.Name, user.SchoolClassID));
+            Assert.Equal(("rex", "roar"), (PlayerPrefs.GetString("LoginUserID", ""), PlayerPrefs.GetString("LoginUserPW", "")));
+            Assert.True(window<DaWindow_LobbyMain>().IsActive);
+            Assert.False(login.IsActive);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // After sign-up the lobby window's avatar creation window previews the first avatar (RedKnight); the player picks
+        // the second (Woman), names it and creates it, and enters the village with it.
+        [Fact]
+        public void AvatarCreatedAfterSignUpEntersTheVillage()
+        {
+            using var run = new SceneRun("DinoAdventure");
+            DaWindow_LobbyLogin login = null;
+            until(run, () => (login = window<DaWindow_LobbyLogin>()) != null);
+            var form = login.SignUpSetting;
+            (form.School.text, form.Grade.text, form.Class1.text, form.Name.text) = ("Dino School", "5", "3", "Tricia");
+            (form.LoginID.text, form.Password.text, form.Password2.text) = ("tricia", "horns", "horns");
+            login.OnClick_SignUp();
+            DaWindow_AvatarCreation creation = null;
+            until(run, () => (creation = window<DaWindow_AvatarCreation>()) != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
+            Assert.Equal(DaBase.AvatarKey_RedKnight, JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey);
+
+            creation.OnClick_SelectAvatar(1);
+            until(run, () => JScene_Lobby.ClientInstance.LobbyAvatar != null && JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey == DaBase.AvatarKey_Woman);
+            creation.Setting.Name.text = "Tricera";
+            creation.OnClick_CreateAvatar();
+            until(run, () => window<DaWindow_Village>() != null && JGameNetClient.MyAvatar != null);
+
+            var mine = JNetDataCenter.ClientInstance.NetMyAvatar;
+            Assert.Equal(("Tricera", DaBase.AvatarKey_Woman), (mine.Name, mine.AvatarKey));
+            Assert.Equal(JNetDataCenter.ClientInstance.NetUser.ActiveAvatarID, mine.AvatarID);
+            Assert.Equal((DaBase.SceneName_Village, DaBase.AvatarKey_Woman), (JGameNetClient.GameInstance.MyNetScene.UnitySceneName, JGameNetClient.MyAvatar.AvatarKey));
+            Assert.Null(window<DaWindow_AvatarCreation>());
             Assert.DoesNotContain("Exception", run.Output);
         }
 

@@ -125,15 +125,10 @@ namespace UnityEngine
         public static void Step()
         {
             s_mainThread = Thread.CurrentThread;
-            var previous = Enter();
-            try
-            {
-                RunFrame();
-            }
-            finally
-            {
-                Exit(previous);
-            }
+            // As on the engine's main thread, the loop's context stays current on the thread that runs the frames, also
+            // between them: what is called there between frames (a click, a login) resumes its awaits on the loop too.
+            Enter();
+            RunFrame();
         }
 
         static void RunFrame()
