@@ -21,6 +21,7 @@ namespace Start
         {
             // The lobby window (JWindowManager loads it from the game's GuiPath when sign-up opens it) holds the avatar
             // creation window as its child, closed until the lobby window opens it.
+            DaJobPrefabs();
             var lobbyMain = DaPrefab<DaWindow_LobbyMain>();
             UnityEngine.Object.DestroyImmediate(lobbyMain.Window_AvatarCreation.gameObject);
             var creation = DaPrefab<DaWindow_AvatarCreation>();
@@ -76,6 +77,7 @@ namespace Start
                     await host.Until(() => (village = UnityEngine.Object.FindObjectOfType<DaWindow_Village>()) != null, 60f);
                     Log("[DinoAdventure] logged in as " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", window " + village.GetType().Name
                         + " opened in " + JGameNetClient.GameInstance.MyNetScene.UnitySceneName + ", my avatar " + describe(JGameNetClient.MyAvatar));
+                    if (options.Job != null) await DaJob(host, options.Job);
                 }
                 if (options.Watch) await WatchField(host, "DinoAdventure");
                 // A player stays until the program is stopped.

@@ -1,0 +1,56 @@
+using System;
+using Xunit;
+
+namespace Tests
+{
+    // DinoAdventure's jobs after login: the DinoAdventure start with --login and --job, run in the test's process (the
+    // setup of DinoAdventureTest: its own PlayerPrefs folder, the servers' data and the windows made anew).
+    public class DinoAdventureJobsTest : IDisposable
+    {
+        readonly DinoAdventureTest _setup = new DinoAdventureTest();
+
+        public void Dispose()
+        {
+            _setup.Dispose();
+        }
+
+        // Runs the job as the test user "dino" until it is done; what the start printed.
+        static string job(string name)
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex", "--job", name);
+            try
+            {
+                Frames.RunUntil(() => run.Output.Contains("[DinoAdventure] job " + name + " done") || run.Output.Contains("Exception"), 90);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("the job did not get done:\n" + run.Output);
+            }
+            Assert.DoesNotContain("Exception", run.Output);
+            return run.Output;
+        }
+
+        // The settings window: the user info tab, the game settings applied to the net data, the learning bars.
+        [Fact]
+        public void SettingsWindowShowsTheUserAndAppliesTheGameSettings()
+        {
+            var output = job("settings");
+            Assert.Contains("[DinoAdventure] settings: tab UserInfo shown True, info Test Hero / 1/100 / 0/700 / 0%", output);
+            Assert.Contains("[DinoAdventure] game settings tab shown True: music 0, vibration False, quality 0 toggled True", output);
+            Assert.Contains("[DinoAdventure] applied: music 0.25, effects 0.5, vibration True, quality 2", output);
+            Assert.Contains("[DinoAdventure] learning tab shown True: 46/100 0/100 0/100 0/100 0/100 0/100 bar 0.456 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
+            Assert.Contains("[DinoAdventure] settings closed, shown False", output);
+        }
+
+        // The root's keys: 6 gives 30 experience, 5 is the player's own death, whose message box takes it back to the
+        // village.
+        [Fact]
+        public void RootKeys6GivesExperienceAnd5ReturnsToTheVillage()
+        {
+            var output = job("keys");
+            Assert.Contains("[DinoAdventure] key 6: experience 0 -> 30, level 1", output);
+            Assert.Contains("[DinoAdventure] key 5: 마을로 복귀합니다.", output);
+            Assert.Contains("[DinoAdventure] back in DinoAdventureVillage with a new avatar object, window DaWindow_Village shown True", output);
+        }
+    }
+}
