@@ -23,6 +23,13 @@ namespace Start
             setting.Learning.ValueTexts1 = DaChildren<Text>(setting, "LearningText", 6);
             setting.Learning.Values2 = DaChildren<Image>(setting, "CorrectRate", 6);
             setting.Learning.ValueTexts2 = DaChildren<Text>(setting, "CorrectRateText", 6);
+            var guild = DaPrefab<DaWindow_Guild>();
+            guild.GuildInfo.ListViewPrefab = DaPrefab<DaListItem_GuildMember>().gameObject;
+            guild.GuildTalk.ListViewPrefab = DaPrefab<DaListItem_GuildTalk>().gameObject;
+            var mailBox = DaPrefab<DaWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab = DaPrefab<DaListItem_Mail>().gameObject;
+            mailBox.SendMailBox.ListViewPrefab = DaPrefab<DaListItem_Mail>().gameObject;
+            mailBox.WritePage.ListViewPrefab = DaPrefab<DaListItem_MailItem>().gameObject;
         }
 
         // count children of a window prefab, each holding a T, named name0, name1...
@@ -35,6 +42,8 @@ namespace Start
         {
             if (job == "settings") await daSettings(host);
             else if (job == "keys") await daRootKeys(host);
+            else if (job == "guild") await daGuild(host);
+            else if (job == "mail") await daMail(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -86,6 +95,102 @@ namespace Start
             box.OnClick_OK();
             await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && windows.IsOpends<DaWindow_Village>(), 30f);
             Log("[DinoAdventure] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, window DaWindow_Village shown True");
+        }
+    
+        // --job guild: from the village the player opens the guild window: the info tab shows the guild's name, intro,
+        // rank and members; on the talk tab it sends a guild talk, which the tab lists, and a notice.
+        static async Task daGuild(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DaWindow_Village>().OnClick_Guild();
+            await host.Until(() => windows.IsOpends<DaWindow_Guild>(), 10f);
+            var window = windows.FindWindow<DaWindow_Guild>();
+            var info = window.GuildInfo;
+            Log("[DinoAdventure] guild: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ", " + info.Name.text + " (" + info.Intro.text + "), rank " + info.Rank.text
+                + ", members " + info.MemberCount.text + ", member rows " + JWindow_base.GetListItems<DaListItem_GuildMember>(info.ListViewRoot).Count());
+
+            window.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            window.GuildTalk.InputMessage.text = "Raid at dawn";
+            window.OnClick_GuildTalk();
+            await host.Frames(2);
+            window.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            Log("[DinoAdventure] guild talk tab shown " + window.TabRoots[1].activeSelf + ": " + string.Join(" | ", JWindow_base.GetListItems<DaListItem_GuildTalk>(window.GuildTalk.ListViewRoot)
+                .Select(t => t.SenderName.text + ": " + t.Message.text)));
+            window.GuildTalk.InputMessage.text = "Meet at the nest";
+            window.OnClick_GuildNotice();
+            await host.Frames(2);
+        }
+    
+        // The message box's question, answered yes.
+        static async Task daYes(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DinoAdventure] asked: " + box.MessageText.text);
+            box.OnClick_Yes();
+            await host.Frames(1);
+        }
+
+        // --job mail: from the village the player opens the mailbox: the received mails are listed; it reads one and
+        // removes it (yes); takes the item of the mail that holds one (its item row); lists the sent mails and reads one;
+        // writes a mail to a player by name (yes), which goes to the sent tab; and removes all the received mails (yes):
+        // those holding an item stay.
+        static async Task daMail(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DaWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<DaWindow_MailBox>(), 10f);
+            var box = windows.FindWindow<DaWindow_MailBox>();
+            System.Func<Transform, DaListItem_Mail[]> rows = root => JWindow_base.GetListItems<DaListItem_Mail>(root).ToArray();
+            System.Func<Transform, string> list = root => string.Join(" | ", rows(root).Select(r => r.SenderNamer.text + r.Message.text + (r.ReadIcon.activeSelf ? " (read)" : "")));
+            var received = box.ReceiveMailBox.ListViewRoot;
+            await host.Until(() => rows(received).Length > 0, 10f);
+            Log("[DinoAdventure] received mails (tab " + box.CurrentTab + "): " + list(received));
+
+            var first = rows(received)[0];
+            first.OnClick_ListItem();
+            await host.Frames(2);
+            Log("[DinoAdventure] read: title " + box.ReceiveMailBox.Title.text + ", from " + box.ReceiveMailBox.Sender.text + ", message " + box.ReceiveMailBox.Message.text
+                + ", state " + first.NetData.State);
+            first.OnClick_Remove();
+            await daYes(host);
+            await host.Until(() => rows(received).Length == 2, 10f);
+            Log("[DinoAdventure] removed one: " + list(received) + ", mail kept " + JNetDataCenter.ClientInstance.NetMails.Contains(first.NetData));
+
+            // The mail holding an item, in its item row.
+            var withItem = rows(received).Select(r => r.NetData).First(m => m.Items.Count > 0);
+            var itemRow = JWindow_base.AddListItem<DaListItem_MailItem>(box.WritePage.ListViewPrefab, box.WritePage.ListViewRoot);
+            itemRow.Initialize(withItem);
+            Log("[DinoAdventure] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
+            itemRow.OnClick_ReceiveItem();
+            await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
+            await host.Frames(1);
+            Log("[DinoAdventure] item taken: mail kept False, item row gone " + (itemRow == null));
+
+            box.OnTab(DaWindow_MailBox.eTab.Send);
+            var sent = box.SendMailBox.ListViewRoot;
+            await host.Until(() => rows(sent).Length > 0, 10f);
+            Log("[DinoAdventure] sent mails (tab shown " + box.TabRoots[1].activeSelf + "): " + list(sent));
+            rows(sent)[0].OnClick_ListItem();
+            Log("[DinoAdventure] read sent: title " + box.SendMailBox.Title.text + ", to " + box.SendMailBox.Receiver.text + ", message " + box.SendMailBox.Message.text);
+
+            box.OnTab(DaWindow_MailBox.eTab.Write);
+            box.WritePage.ReceiveUserID.text = "TestUser2";
+            box.WritePage.Message.text = "Come see my new dino egg";
+            box.OnClick_SendMail();
+            await daYes(host);
+            await host.Until(() => box.CurrentTab == DaWindow_MailBox.eTab.Send, 10f);
+            Log("[DinoAdventure] wrote a mail, tab " + box.CurrentTab + (windows.IsOpends<JWindow_MessageBox>() ? ", " + windows.FindWindow<JWindow_MessageBox>().MessageText.text : ""));
+
+            box.OnTab(DaWindow_MailBox.eTab.Receive);
+            await host.Frames(5);
+            await host.Until(() => rows(received).Length > 0, 10f);
+            box.OnClick_RemoveAllMails();
+            Log("[DinoAdventure] remove all asked " + box.ReceiveMailBox.RemoveAllMessageBox.activeSelf);
+            box.OnClick_RemoveAllMessageBox_Yes();
+            await host.Until(() => rows(received).Length == 1, 10f);
+            Log("[DinoAdventure] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
         }
     }
 }

@@ -52,5 +52,32 @@ namespace Tests
             Assert.Contains("[DinoAdventure] key 5: 마을로 복귀합니다.", output);
             Assert.Contains("[DinoAdventure] back in DinoAdventureVillage with a new avatar object, window DaWindow_Village shown True", output);
         }
+    
+        // The guild window: its info tab, a guild talk listed on the talk tab (the notice is sent to the field server).
+        [Fact]
+        public void GuildWindowShowsItsInfoAndTalk()
+        {
+            var output = job("guild");
+            Assert.Contains("[DinoAdventure] guild: tab GuildInfo shown True, TestGuild (Hello Guild), rank -1, members 2, member rows 2", output);
+            Assert.Contains("[DinoAdventure] guild talk tab shown True: dino: Raid at dawn", output);
+        }
+    
+        // The mailbox: received and sent lists, read, remove, take an attached item, write to a player by name,
+        // remove all.
+        [Fact]
+        public void MailBoxListsReadsRemovesWritesAndTakesAnItem()
+        {
+            var output = job("mail");
+            Assert.Contains("[DinoAdventure] received mails (tab Receive): TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
+            Assert.Contains("[DinoAdventure] read: title Title, from TestUser1, message 안녕~, state Read", output);
+            Assert.Contains("[DinoAdventure] asked: 선택한 메일을 삭제 하시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] removed one: TestUser2: 헬로우~ | TestUser3: 아이템~, mail kept False", output);
+            Assert.Contains("[DinoAdventure] item mail: TestUser3 아이템~, items 1x1", output);
+            Assert.Contains("[DinoAdventure] item taken: mail kept False, item row gone True", output);
+            Assert.Contains("[DinoAdventure] read sent: title Title, to TestUser4, message 안녕~", output);
+            Assert.Contains("[DinoAdventure] asked: 메일을 보내시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] wrote a mail, tab Send\n", output.Replace("\r", ""));
+            Assert.Contains("[DinoAdventure] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
+        }
     }
 }
