@@ -30,6 +30,13 @@ namespace Start
             mailBox.ReceiveMailBox.ListViewPrefab = DaPrefab<DaListItem_Mail>().gameObject;
             mailBox.SendMailBox.ListViewPrefab = DaPrefab<DaListItem_Mail>().gameObject;
             mailBox.WritePage.ListViewPrefab = DaPrefab<DaListItem_MailItem>().gameObject;
+            var friend = DaPrefab<DaWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = DaPrefab<DaListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = DaPrefab<DaListItem_FriendTalk>().gameObject;
+            var request = DaPrefab<DaListItem_FriendRequest>();
+            request.Buttons = DaChildren<Transform>(request, "Button", 2).Select(t => t.gameObject).ToArray();
+            friend.MakeFriends.ListViewPrefab_Request = request.gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = DaPrefab<DaListItem_FriendRecommand>().gameObject;
         }
 
         // count children of a window prefab, each holding a T, named name0, name1...
@@ -44,6 +51,7 @@ namespace Start
             else if (job == "keys") await daRootKeys(host);
             else if (job == "guild") await daGuild(host);
             else if (job == "mail") await daMail(host);
+            else if (job == "friends") await daFriends(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -191,6 +199,74 @@ namespace Start
             box.OnClick_RemoveAllMessageBox_Yes();
             await host.Until(() => rows(received).Length == 1, 10f);
             Log("[DinoAdventure] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
+        }
+    
+        // --job friends: from the village the player opens the friends window: its friends are listed; on the make-friends
+        // tab the requests (received ones with accept and refuse) and the players found by name; it accepts one request,
+        // refuses (yes) and removes (yes) others, finds players by name and sends one a request; on the talk tab it talks.
+        static async Task daFriends(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            // Another player (Dilo) has asked the player to be friends.
+            var me = JNetDataCenter.ClientInstance.NetUser;
+            JVirtualContentServer.NetFriends.Add(JVirtualContentServer.MakeNetFriend(JUniqueID.NewID(), "Dilo", DaBase.AvatarKey_RedKnight, eUserFriendState.Request, me.UserID, me.Nickname, JNetDataCenter.ClientInstance.MyAvatarKey));
+            windows.FindWindow<DaWindow_Village>().OnClick_Friend();
+            await host.Until(() => windows.IsOpends<DaWindow_Friend>(), 10f);
+            var window = windows.FindWindow<DaWindow_Friend>();
+            System.Func<DaListItem_Friend[]> friends = () => JWindow_base.GetListItems<DaListItem_Friend>(window.MyFriend.ListViewRoot).ToArray();
+            System.Func<DaListItem_FriendRequest[]> requests = () => JWindow_base.GetListItems<DaListItem_FriendRequest>(window.MakeFriends.ListViewRoot_Request).ToArray();
+            System.Func<DaListItem_FriendRecommand[]> found = () => JWindow_base.GetListItems<DaListItem_FriendRecommand>(window.MakeFriends.ListViewRoot_Finding).ToArray();
+            System.Func<string> requestList = () => string.Join(", ", requests().Select(r => r.UserName.text + (r.Buttons[0].activeSelf ? " (received)" : " (sent)")));
+            await host.Until(() => friends().Length > 0, 10f);
+            Log("[DinoAdventure] friends (tab " + window.CurrentTab + "): " + string.Join(", ", friends().Select(f => f.TextNickname.text)));
+
+            window.OnTab(DaWindow_Friend.eTab.MakeFriends);
+            await host.Until(() => found().Length > 0, 10f);
+            Log("[DinoAdventure] requests: " + requestList() + "; found: " + string.Join(", ", found().Select(f => f.UserName.text).Distinct()));
+
+            // A player accepts the first received request, refuses the second (yes) and removes the sent one (yes); the
+            // tab is shown again once the answer's message box is closed.
+            System.Func<DaListItem_FriendRequest, System.Action, Task> answer = async (row, click) =>
+            {
+                var name = row.UserName.text;
+                var request = JNetDataCenter.ClientInstance.NetFriends.First(f => f.State == eUserFriendState.Request
+                    && (f.FriendID == me.UserID && f.UserNickname == name || f.UserID == me.UserID && f.FriendNickname == name));
+                click();
+                await host.Frames(1);
+                if (windows.FindWindow<JWindow_MessageBox>()?.MessageText.text.EndsWith("?") == true) await daYes(host);
+                await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+                var box = windows.FindWindow<JWindow_MessageBox>();
+                Log("[DinoAdventure] answered: " + box.MessageText.text);
+                box.OnClick_OK();
+                await host.Until(() => !JNetDataCenter.ClientInstance.NetFriends.Any(f => f.UserFriendID == request.UserFriendID && f.State == eUserFriendState.Request), 10f);
+                window.OnTab(DaWindow_Friend.eTab.MakeFriends);
+                await host.Frames(1);
+                Log("[DinoAdventure] requests: " + requestList() + "; friends: " + string.Join(", ", JNetDataCenter.ClientInstance.NetFriends.Where(f => f.State == eUserFriendState.Friend && (f.UserID == me.UserID || f.FriendID == me.UserID))
+                    .Select(f => f.UserID == me.UserID ? f.FriendNickname : f.UserNickname)));
+            };
+            var received = requests().Where(r => r.Buttons[0].activeSelf).ToArray();
+            await answer(received[0], received[0].OnClick_AcceptFriend);
+            await answer(received[1], received[1].OnClick_RejectFriend);
+            var sent = requests().First(r => !r.Buttons[0].activeSelf);
+            await answer(sent, sent.OnClick_RemoveFriend);
+
+            window.MakeFriends.InputField_Name.text = "TestFriend12";
+            window.OnClick_FindFriends();
+            await host.Until(() => found().Length > 0 && found().All(f => f.UserName.text == "TestFriend12"), 10f);
+            var recommended = found()[0];
+            Log("[DinoAdventure] found by name: " + string.Join(", ", found().Select(f => f.UserName.text).Distinct()));
+            var asked = JVirtualContentServer.NetFindFriends.First(f => f.FriendNickname == "TestFriend12").FriendID;
+            recommended.OnClick_RequestFriend();
+            await host.Until(() => requests().Length == 1, 10f);
+            Log("[DinoAdventure] request sent to TestFriend12: " + JNetDataCenter.ClientInstance.NetFriends.Any(f => f.UserID == me.UserID && f.FriendID == asked && f.State == eUserFriendState.Request)
+                + ", sent rows " + requests().Count(r => !r.Buttons[0].activeSelf) + ", request button shown " + recommended.ButtonRequest.activeSelf);
+
+            window.OnTab(DaWindow_Friend.eTab.FriendTalk);
+            window.FriendTalk.InputField_Talk.text = "Want to hunt raptors?";
+            window.OnInputField_FriendTalk();
+            await host.Frames(1);
+            Log("[DinoAdventure] friend talk (tab shown " + window.TabRoots[1].activeSelf + "): " + string.Join(" | ", JWindow_base.GetListItems<DaListItem_FriendTalk>(window.FriendTalk.ListViewRoot)
+                .Select(t => (t.MyName.gameObject.activeSelf ? t.MyName.text : t.LeftName.text) + ": " + t.Message.text)) + ", input \"" + window.FriendTalk.InputField_Talk.text + "\"");
         }
     }
 }

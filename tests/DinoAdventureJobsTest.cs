@@ -79,5 +79,26 @@ namespace Tests
             Assert.Contains("[DinoAdventure] wrote a mail, tab Send\n", output.Replace("\r", ""));
             Assert.Contains("[DinoAdventure] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
         }
+    
+        // The friends window: the friends, the requests accepted, refused and removed (the virtual content server finds
+        // a request by its UserFriendID, as the client sends it), players found by name and a request sent; talk in the
+        // friends' tab.
+        [Fact]
+        public void FriendsWindowListsAcceptsRefusesRemovesFindsAndRequests()
+        {
+            var output = job("friends");
+            Assert.Contains("[DinoAdventure] friends (tab MyFriends): TestFriend1, TestFriend2, TestFriend3", output);
+            // A received request shows who asked (not the player's own name).
+            Assert.Contains("[DinoAdventure] requests: TestFriend5 (received), Dilo (received), TestFriend4 (sent); found: TestFriend11, TestFriend12", output);
+            Assert.Contains("[DinoAdventure] answered: TestFriend5와 친구가 되었습니다.", output);
+            Assert.Contains("[DinoAdventure] requests: Dilo (received), TestFriend4 (sent); friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
+            Assert.Contains("[DinoAdventure] asked: Dilo의 초대를 거절 하시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] requests: TestFriend4 (sent); friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
+            Assert.Contains("[DinoAdventure] asked: TestFriend4친구를 삭제 하시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] requests: ; friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
+            Assert.Contains("[DinoAdventure] found by name: TestFriend12", output);
+            Assert.Contains("[DinoAdventure] request sent to TestFriend12: True, sent rows 1, request button shown False", output);
+            Assert.Contains("[DinoAdventure] friend talk (tab shown True): dino: Want to hunt raptors?, input \"\"", output);
+        }
     }
 }

@@ -557,7 +557,7 @@ namespace Zensator.Game
                         eUserFriendState value;
                         Enum.TryParse(parameters[3], out value);
 
-                        var netFriend = NetFriends.Find(nf => nf.FriendID == userFriendID);
+                        var netFriend = NetFriends.Find(nf => nf.UserFriendID == userFriendID);
                         if (netFriend == null)
                             return Result("NotFound");
 
@@ -571,7 +571,7 @@ namespace Zensator.Game
                         {
                             UserFriendID = 0L,
                         });
-                        var netFriend = NetFriends.Find(nf => nf.FriendID == netInput.UserFriendID);
+                        var netFriend = NetFriends.Find(nf => nf.UserFriendID == netInput.UserFriendID);
                         if (netFriend == null)
                             return Result("NotFound");
                         NetFriends.Remove(netFriend);
@@ -830,6 +830,7 @@ namespace Zensator.Game
         {
             return new()
             {
+                UserFriendID = JUniqueID.NewID(),
                 UserID = userID,
                 FriendID = friendID,
                 UserAvatarKey = userAvatarKey,

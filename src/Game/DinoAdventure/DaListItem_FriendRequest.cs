@@ -20,7 +20,7 @@ namespace Zensator.Game.DinoAdventure
         {
             _netdata            = netdata;
             _receiveMessage     = receive;
-            UserName.text       = netdata.FriendNickname;
+            UserName.text       = receive ? netdata.UserNickname : netdata.FriendNickname;
             Picture.sprite      = DaAssetManager.GetPreloadIcon(netdata.FriendAvatarKey);
             // Sent requests show no accept or reject buttons.
             Buttons[0].SetActive(_receiveMessage);
@@ -39,7 +39,7 @@ namespace Zensator.Game.DinoAdventure
             var error = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, true);
             Debug.Log("AcceptFriend:" + error);
 
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, _netdata.FriendNickname + "와 친구가 되었습니다.", null);
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "와 친구가 되었습니다.", null);
             DaWindow_Friend.Instance.RefreshMyFriends();
             DaWindow_Friend.Instance.RefreshRequestFriends();
         }
@@ -49,7 +49,7 @@ namespace Zensator.Game.DinoAdventure
         public void                     OnClick_RejectFriend()
         {
             // Answers other than NO go on to reject.
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, _netdata.FriendNickname + "의 초대를 거절 하시겠습니까?", async r =>
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, UserName.text + "의 초대를 거절 하시겠습니까?", async r =>
             {
                 if (r == eMessageBoxButton.NO)
                     return;
@@ -59,7 +59,7 @@ namespace Zensator.Game.DinoAdventure
                 var error = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
                 Debug.Log("RejectFriend:" + error);
 
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, _netdata.FriendNickname + "의 친구 신청을 거절하였습니다.", null);
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "의 친구 신청을 거절하였습니다.", null);
                 DaWindow_Friend.Instance.RefreshMyFriends();
                 DaWindow_Friend.Instance.RefreshRequestFriends();
             });
