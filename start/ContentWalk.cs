@@ -79,8 +79,8 @@ namespace Start
             Show("UserFriend/FindFriends", Got(found), string.Join(", ", found.Select(f => f.FriendNickname)));
             Show("UserFriend/RequestFriend", await JGameNetClient.RequestFriend(found[0].FriendID), Friends(center));
             var asking = center.NetFriends.First(f => f.State == eUserFriendState.Request && f.FriendID == userID);
-            Show("UserFriend/ResponseFriend", await JGameNetClient.ResponseFriend(asking.FriendID, true), Friends(center));
-            Show("UserFriend/Remove", await JGameNetClient.RemoveFriend(center.NetFriends[0].FriendID), Friends(center));
+            Show("UserFriend/ResponseFriend", await JGameNetClient.ResponseFriend(asking.UserFriendID, true), Friends(center));
+            Show("UserFriend/Remove", await JGameNetClient.RemoveFriend(center.NetFriends[0].UserFriendID), Friends(center));
             Show("UserFriend/GetFriends", await JGameNetClient.GetFriends(), Friends(center));
 
             // Mail.

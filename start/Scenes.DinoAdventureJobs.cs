@@ -37,6 +37,10 @@ namespace Start
             request.Buttons = DaChildren<Transform>(request, "Button", 2).Select(t => t.gameObject).ToArray();
             friend.MakeFriends.ListViewPrefab_Request = request.gameObject;
             friend.MakeFriends.ListViewPrefab_Finding = DaPrefab<DaListItem_FriendRecommand>().gameObject;
+            var talk = DaPrefab<DaWindow_Talk>();
+            talk.MinimumWindow.ListViewPrefab = DaPrefab<DaListItem_Talk>().gameObject;
+            talk.NormalWindow.ListViewPrefab = DaPrefab<DaListItem_Talk>().gameObject;
+            talk.HudTalkBubble = DaPrefab<DaHud_TalkBubble>().gameObject;
         }
 
         // count children of a window prefab, each holding a T, named name0, name1...
@@ -52,6 +56,7 @@ namespace Start
             else if (job == "guild") await daGuild(host);
             else if (job == "mail") await daMail(host);
             else if (job == "friends") await daFriends(host);
+            else if (job == "talk") await daTalk(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -267,6 +272,36 @@ namespace Start
             await host.Frames(1);
             Log("[DinoAdventure] friend talk (tab shown " + window.TabRoots[1].activeSelf + "): " + string.Join(" | ", JWindow_base.GetListItems<DaListItem_FriendTalk>(window.FriendTalk.ListViewRoot)
                 .Select(t => (t.MyName.gameObject.activeSelf ? t.MyName.text : t.LeftName.text) + ": " + t.Message.text)) + ", input \"" + window.FriendTalk.InputField_Talk.text + "\"");
+        }
+    
+        // --job talk: in the village the talk window (the village's HUD holds it) shows its minimum view; in the normal
+        // view the player talks in each tab (all, whisper, guild, system), each tab listing its talks, and a bubble with
+        // the words stands over the player's avatar.
+        static async Task daTalk(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.OpenWindow<DaWindow_Talk>();
+            await host.Until(() => windows.IsOpends<DaWindow_Talk>(), 10f);
+            var window = windows.FindWindow<DaWindow_Talk>();
+            Log("[DinoAdventure] talk window: " + window.CurrentTab + " shown " + window.SubWindowRoots[0].activeSelf);
+            window.OnClick_NormalMode();
+            System.Func<Transform, string> list = root => string.Join(" | ", JWindow_base.GetListItems<DaListItem_Talk>(root).Select(t => t.Speaker.text + ": " + t.Message.text));
+            var words = new[] { "Hello village", "psst", "Guild, gather", "Server notice" };
+            for (int tab = 0; tab < words.Length; tab++)
+            {
+                window.OnClick_NormalWindowTab(tab);
+                window.OnClick_OpenInputPopup();
+                window.NormalWindow.InputMessage.text = words[tab];
+                window.OnInputField_Normal_Message();
+                await host.Frames(2);
+                var bubble = UnityEngine.Object.FindObjectsOfType<DaHud_TalkBubble>().LastOrDefault();
+                Log("[DinoAdventure] talk tab " + (DaWindow_Talk.eNormalWindowTab)tab + " (popup shown " + window.NormalWindow.InputPopup.activeSelf + "): " + list(window.NormalWindow.ListViewRoot)
+                    + "; bubble \"" + bubble?.Message.text + "\" over my avatar " + (bubble != null && bubble.TargetTM == JGameNetClient.MyAvatar.transform));
+            }
+            window.OnClick_CloseNormalMode();
+            Log("[DinoAdventure] minimum view: " + list(window.MinimumWindow.ListViewRoot));
+            await host.Until(() => UnityEngine.Object.FindObjectsOfType<DaHud_TalkBubble>().Length == 0, 10f);
+            Log("[DinoAdventure] bubbles gone after 3 s");
         }
     }
 }

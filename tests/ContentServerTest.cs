@@ -177,9 +177,9 @@ namespace Tests
             Assert.Equal(new[] { "TestFriend12" }, found.Select(f => f.FriendNickname));
             Assert.Equal("", Await(JGameNetClient.RequestFriend(found[0].FriendID)));
             Assert.Equal(eUserFriendState.Request, Center.NetFriends.Single(f => f.FriendID == found[0].FriendID).State);
-            Assert.Equal("", Await(JGameNetClient.ResponseFriend(asking.FriendID, true)));
+            Assert.Equal("", Await(JGameNetClient.ResponseFriend(asking.UserFriendID, true)));
             Assert.Equal(eUserFriendState.Friend, Center.NetFriends.Single(f => f.FriendID == asking.FriendID).State);
-            Assert.Equal("", Await(JGameNetClient.ResponseFriend(asking.FriendID, false)));
+            Assert.Equal("", Await(JGameNetClient.ResponseFriend(asking.UserFriendID, false)));
             Assert.Equal(eUserFriendState.NONE, Center.NetFriends.Single(f => f.FriendID == asking.FriendID).State);
         }
 
@@ -192,7 +192,7 @@ namespace Tests
             Assert.Equal("NotFound", Await(JGameNetClient.ResponseFriend(12345, true)));
             Assert.Equal("NotFound", Await(JGameNetClient.RemoveFriend(12345)));
             Assert.Equal(count, Center.NetFriends.Count);
-            Assert.Equal("", Await(JGameNetClient.RemoveFriend(Center.NetFriends[0].FriendID)));
+            Assert.Equal("", Await(JGameNetClient.RemoveFriend(Center.NetFriends[0].UserFriendID)));
             Assert.Equal(count - 1, Center.NetFriends.Count);
         }
 

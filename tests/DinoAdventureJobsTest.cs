@@ -100,5 +100,17 @@ namespace Tests
             Assert.Contains("[DinoAdventure] request sent to TestFriend12: True, sent rows 1, request button shown False", output);
             Assert.Contains("[DinoAdventure] friend talk (tab shown True): dino: Want to hunt raptors?, input \"\"", output);
         }
+    
+        // The talk window: talk in each tab of its normal view, the bubble over the speaker.
+        [Fact]
+        public void TalkInEachTabShowsABubbleOverTheSpeaker()
+        {
+            var output = job("talk");
+            Assert.Contains("[DinoAdventure] talk window: Minimum shown True", output);
+            foreach (var (tab, words) in new[] { ("All", "Hello village"), ("Whisper", "psst"), ("Guild", "Guild, gather"), ("System", "Server notice") })
+                Assert.Contains("[DinoAdventure] talk tab " + tab + " (popup shown False): dino: " + words + "; bubble \"" + words + "\" over my avatar True", output);
+            Assert.Contains("[DinoAdventure] minimum view: dino: Hello village | dino: psst", output);
+            Assert.Contains("[DinoAdventure] bubbles gone after 3 s", output);
+        }
     }
 }
