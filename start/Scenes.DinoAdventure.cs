@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.UI;
 using Zensator;
 using Zensator.Game;
 using Zensator.Game.DinoAdventure;
@@ -27,6 +28,15 @@ namespace Start
             creation.gameObject.SetActive(false);
             creation.transform.SetParent(lobbyMain.transform, false);
             lobbyMain.Window_AvatarCreation = creation;
+
+            // The settings window's rows: the four user infos, three graphic options, the six learning bars and their texts.
+            var setting = DaPrefab<DaWindow_GameSetting>();
+            setting.UserInfo.Infos = DaChildren<Text>(setting, "Info", 4);
+            setting.GameSetting.GraphicOptions = DaChildren<Toggle>(setting, "GraphicOption", 3);
+            setting.Learning.Values1 = DaChildren<Image>(setting, "LearningValue", 6);
+            setting.Learning.ValueTexts1 = DaChildren<Text>(setting, "LearningValueText", 6);
+            setting.Learning.Values2 = DaChildren<Image>(setting, "CorrectRate", 6);
+            setting.Learning.ValueTexts2 = DaChildren<Text>(setting, "CorrectRateText", 6);
 
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
@@ -88,6 +98,12 @@ namespace Start
         static T DaPrefab<T>() where T : Component
         {
             return Resources.Load<GameObject>("Assets/Data/30. DinoAdventure/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        // count children of a prefab named name0, name1...
+        static T[] DaChildren<T>(Component parent, string name, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
         }
 
         // The lobby scene: JScene_Lobby with the login and lobby windows' prefabs and the root the lobby avatar stands on.

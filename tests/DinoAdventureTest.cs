@@ -201,6 +201,90 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The village window shows the player's name, level, HP and experience and gold; no guard stands in a slot and no
+        // quest is under way. The on-screen joystick pushed up runs the avatar forward and letting go stops it; the attack
+        // button attacks; each menu button opens its window.
+        [Fact]
+        public void VillageWindowShowsThePlayerItsStickAndButtonsDriveTheAvatarAndOpenTheWindows()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var info = village.BaseInfo;
+            Assert.Equal(("Test Hero", "1", "1000"), (info.Name.text, info.Level.text, info.Gold.text));
+            Assert.Equal((1f, 0f), (info.HpSlider.fillAmount, info.ExpSlider.fillAmount));
+            Assert.False(village.Dinosaurs[0].Root.activeSelf || village.Dinosaurs[1].Root.activeSelf);
+            Assert.True(village.QuestMenu.NoQuestMessage.activeSelf);
+
+            var avatar = JGameNetClient.MyAvatar;
+            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
+            Assert.Same(village.Command.VirtualJoystick, avatar.PlayerInput.VirtualJoystick);
+            var start = avatar.Position;
+            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            until(run, () => chart() == "RUN" && avatar.Position.z > start.z + 1f);
+            village.Command.VirtualJoystick.Release();
+            until(run, () => chart() == "WAIT");
+            village.OnClick_Attack();
+            until(run, () => chart() == "ATTACK");
+
+            foreach (var (open, shown) in new (Action, Func<JWindow_base>)[] {
+                (village.OnClick_Inventory, window<DaWindow_Inventory>), (village.OnClick_Store, window<DaWindow_Store>),
+                (village.OnClick_Mail, window<DaWindow_MailBox>), (village.OnClick_Friend, window<DaWindow_Friend>),
+                (village.OnClick_GameSetting, window<DaWindow_GameSetting>), (village.OnClick_DinoBook, window<DaWindow_DinoBook>),
+                (village.OnClick_BattleSetting, window<DaWindow_DinoManagement>), (village.OnClick_Guild, window<DaWindow_Guild>) })
+            {
+                open();
+                until(run, () => shown() != null && shown().IsActive);
+            }
+        }
+
+        // The settings window (from the village's menu) shows the player's info, applies changed game settings to the
+        // user's and shows the learning bars; the root's key 6 gives 30 experience and key 5 the player's own death, whose
+        // box's OK takes the player back to the village.
+        [Fact]
+        public void SettingsWindowAndTheRootsKeys5And6()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_GameSetting();
+            DaWindow_GameSetting setting = null;
+            until(run, () => (setting = window<DaWindow_GameSetting>()) != null);
+            Assert.Equal(new[] { "Test Hero", "1/100", "0/700", "0%" }, setting.UserInfo.Infos.Select(t => t.text));
+
+            setting.OnTab(DaWindow_GameSetting.eTab.GameSetting);
+            var options = setting.GameSetting;
+            Assert.True(options.GraphicOptions[0].isOn);
+            (options.BGMSlider.value, options.EffectSlider.value, options.Vibration.isOn) = (0.4f, 0.7f, true);
+            (options.GraphicOptions[0].isOn, options.GraphicOptions[2].isOn) = (false, true);
+            setting.ApplyGameSetting();
+            var saved = JNetDataCenter.ClientInstance.NetGameSetting;
+            Assert.Equal((0.4f, 0.7f, true, 2), (saved.BgmVolumn, saved.EffectVolumn, saved.UsingVibration, saved.GraphicQuality));
+
+            setting.OnTab(DaWindow_GameSetting.eTab.Learning);
+            Assert.All(setting.Learning.ValueTexts1.Concat(setting.Learning.ValueTexts2), t => Assert.Equal("0/100", t.text));
+            setting.CloseWindow();
+
+            void press(KeyCode key)
+            {
+                Input.SetKey(key, true);
+                EngineLoop.Step();
+                Input.SetKey(key, false);
+                EngineLoop.Step();
+            }
+            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
+            press(KeyCode.Alpha6);
+            Assert.Equal(30, netAvatar.Exp);
+            var before = JGameNetClient.MyAvatar;
+            press(KeyCode.Alpha5);
+            until(run, () => shownMessage() != null);
+            Assert.Equal("마을로 복귀합니다.", shownMessage());
+            window<JWindow_MessageBox>().OnClick_OK();
+            until(run, () => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && window<DaWindow_Village>() != null);
+            Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
