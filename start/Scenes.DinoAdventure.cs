@@ -44,8 +44,17 @@ namespace Start
             {
                 var village = FieldSceneObjects(DaBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // A portal 3 units ahead of the start point to the battle field.
+                var portal = new GameObject("Portal");
+                portal.SetActive(false);
+                portal.transform.SetParent(village.transform, false);
+                portal.transform.localPosition = new Vector3(0, 0, 3);
+                portal.AddComponent<BoxCollider>().size = new Vector3(2, 40, 1);
+                portal.AddComponent<JFieldZoneTrigger_Portal>().FieldName = DaBattleField;
+                portal.SetActive(true);
                 return village.gameObject;
             });
+            contents.Add(DaBattleField, () => FieldSceneObjects(DaBattleField).gameObject);
             var client = CreateRoot<DaRoot>("DaRoot", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
@@ -93,6 +102,9 @@ namespace Start
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
         }
+
+        // The battle field the village's portal leads to (a field that is no village).
+        const string DaBattleField = "DinoAdventureBattleField";
 
         // The prefab JWindowManager loads for a DinoAdventure window (under the game's GuiPath).
         static T DaPrefab<T>() where T : Component

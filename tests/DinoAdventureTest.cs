@@ -285,6 +285,38 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The village's portal leads to the battle field, whose window shows the player's name and HP; the attack button
+        // attacks, and "return" asks first and then takes the player to the lobby, whose window shows the player's avatar.
+        [Fact]
+        public void BattleFieldWindowShowsThePlayerAttacksAndReturnsToTheLobby()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            DaWindow_BattleField battle = null;
+            until(run, () => (battle = window<DaWindow_BattleField>()) != null && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == "DinoAdventureBattleField");
+            village.Command.VirtualJoystick.Release();
+            Assert.False(village.IsActive);
+            var avatar = JGameNetClient.MyAvatar;
+            until(run, () => battle.AvatarInfos[0].Name.text == "Test Hero");
+            Assert.Equal(1f, battle.AvatarInfos[0].HealthBar.fillAmount);
+
+            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
+            until(run, () => chart() == "WAIT");
+            battle.OnClick_Attack();
+            until(run, () => chart() == "ATTACK");
+
+            battle.OnClick_ToLobby();
+            until(run, () => window<JWindow_MessageBox>() != null && window<JWindow_MessageBox>().IsActive);
+            Assert.Equal("마을로 복귀합니다", shownMessage());
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => JScene_Lobby.ClientInstance != null && JScene_Lobby.ClientInstance.isActiveAndEnabled && JAppInstance.ClientInstance.MyUser.ActivePawn == null);
+            Assert.Equal("DinoAdventureLobby", UnityEngine.SceneManagement.SceneManager.GetSceneByName("DinoAdventureLobby").name);
+            until(run, () => window<DaWindow_LobbyMain>() != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]

@@ -30,10 +30,10 @@ namespace Zensator.Game
         public override void Awake()
         {
             base.Awake();
-            // Started without awaiting, so ClientInstance is set before the window finishes
-            // opening.
-            openLobbyWindows().WrapErrors();
+            // Set first: a lobby window can open at once and ask for it. The windows are opened
+            // without awaiting.
             ClientInstance = this;
+            openLobbyWindows().WrapErrors();
         }
 
         public override void OnDestroy()
