@@ -38,6 +38,11 @@ namespace Start
             setting.Learning.Values2 = DaChildren<Image>(setting, "CorrectRate", 6);
             setting.Learning.ValueTexts2 = DaChildren<Text>(setting, "CorrectRateText", 6);
 
+            // The store window's rows.
+            var store = DaPrefab<DaWindow_Store>();
+            store.Buy.ListViewPrefab = Prefab<DaListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = Prefab<DaListItem_StoreItem_Sell>().gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

@@ -317,6 +317,61 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The store (from the village's menu) lists the table's items for sale; buying one (after asking) takes its price
+        // in gold and puts it in the storage, and is refused when gold is short; selling a storage item (after asking)
+        // gives its sell price and takes it out of the storage.
+        [Fact]
+        public void StoreListsBuysRefusesWhenGoldIsShortAndSells()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Store();
+            DaWindow_Store store = null;
+            until(run, () => (store = window<DaWindow_Store>()) != null);
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            Assert.Equal("1000", store.BaseInfo.Gold.text);
+
+            store.OnBuyTab(DaWindow_Store.eBuyTab.ConsumeItem);
+            DaListItem_StoreItem_Buy[] rows() => store.Buy.ListViewRoot.GetComponentsInChildren<DaListItem_StoreItem_Buy>();
+            until(run, () => rows().Length == 2);
+            Assert.Equal(new[] { ("RedPotion", "100 골드"), ("BluePotion", "150 골드") }, rows().Select(r => (r.ItemName.text, r.Price.text)));
+
+            int stored(int key) => storage.MainStorageItems.Count(i => i != null && i.ItemKey == key);
+            int potions = stored(1001);
+            rows()[1].OnClick_Item();
+            until(run, () => store.Buy.Name.text == "BluePotion");
+            Assert.Equal("150", store.Buy.Price.text);
+            store.OnClick_Purchase();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => user.Gold == 850 && store.BaseInfo.Gold.text == "850" && shownMessage() == null);
+            Assert.Equal(potions + 1, stored(1001));
+
+            user.Gold = 100;
+            store.OnClick_Purchase();
+            until(run, () => shownMessage() != null);
+            Assert.Equal("골드가 부족합니다.", shownMessage());
+            window<JWindow_MessageBox>().OnClick_OK();
+            Frames.RunUntil(() => shownMessage() == null);
+            Assert.Equal(100, user.Gold);
+
+            store.OnTab(DaWindow_Store.eTab.Sell);
+            DaListItem_StoreItem_Sell[] sellRows() => store.Sell.ListViewRoot.GetComponentsInChildren<DaListItem_StoreItem_Sell>();
+            var forSale = storage.MainStorageItems.Where(i => i != null).ToList();
+            until(run, () => sellRows().Length == forSale.Count);
+            sellRows()[forSale.FindIndex(i => i.ItemKey == 1001)].OnClick_Item();
+            until(run, () => store.Sell.Name.text == "BluePotion");
+            Assert.Equal("70", store.Sell.Price.text);
+            store.OnClick_Sell();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => user.Gold == 170 && store.BaseInfo.Gold.text == "170");
+            Assert.Equal(potions, stored(1001));
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
