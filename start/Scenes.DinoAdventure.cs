@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.UI;
 using Zensator;
 using Zensator.Game;
 using Zensator.Game.DinoAdventure;
@@ -29,14 +30,37 @@ namespace Start
             creation.transform.SetParent(lobbyMain.transform, false);
             lobbyMain.Window_AvatarCreation = creation;
 
+            // The settings window's rows: the four user infos, three graphic options, the six learning bars and their texts.
+            var setting = DaPrefab<DaWindow_GameSetting>();
+            setting.UserInfo.Infos = DaChildren<Text>(setting, "Info", 4);
+            setting.GameSetting.GraphicOptions = DaChildren<Toggle>(setting, "GraphicOption", 3);
+            setting.Learning.Values1 = DaChildren<Image>(setting, "LearningValue", 6);
+            setting.Learning.ValueTexts1 = DaChildren<Text>(setting, "LearningValueText", 6);
+            setting.Learning.Values2 = DaChildren<Image>(setting, "CorrectRate", 6);
+            setting.Learning.ValueTexts2 = DaChildren<Text>(setting, "CorrectRateText", 6);
+
+            // The store window's rows.
+            var store = DaPrefab<DaWindow_Store>();
+            store.Buy.ListViewPrefab = Prefab<DaListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = Prefab<DaListItem_StoreItem_Sell>().gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>
             {
                 var village = FieldSceneObjects(DaBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // A portal 3 units ahead of the start point to the battle field.
+                var portal = new GameObject("Portal");
+                portal.SetActive(false);
+                portal.transform.SetParent(village.transform, false);
+                portal.transform.localPosition = new Vector3(0, 0, 3);
+                portal.AddComponent<BoxCollider>().size = new Vector3(2, 40, 1);
+                portal.AddComponent<JFieldZoneTrigger_Portal>().FieldName = DaBattleField;
+                portal.SetActive(true);
                 return village.gameObject;
             });
+            contents.Add(DaBattleField, () => FieldSceneObjects(DaBattleField).gameObject);
             var client = CreateRoot<DaRoot>("DaRoot", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
@@ -87,10 +111,19 @@ namespace Start
             return client;
         }
 
+        // The battle field the village's portal leads to (a field that is no village).
+        const string DaBattleField = "DinoAdventureBattleField";
+
         // The prefab JWindowManager loads for a DinoAdventure window (under the game's GuiPath).
         static T DaPrefab<T>() where T : Component
         {
             return Resources.Load<GameObject>("Assets/Data/30. DinoAdventure/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        // count children of a prefab named name0, name1...
+        static T[] DaChildren<T>(Component parent, string name, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
         }
 
         // The lobby scene: JScene_Lobby with the login and lobby windows' prefabs and the root the lobby avatar stands on.

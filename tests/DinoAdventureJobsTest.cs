@@ -30,29 +30,6 @@ namespace Tests
             return run.Output;
         }
 
-        // The settings window: the user info tab, the game settings applied to the net data, the learning bars.
-        [Fact]
-        public void SettingsWindowShowsTheUserAndAppliesTheGameSettings()
-        {
-            var output = job("settings");
-            Assert.Contains("[DinoAdventure] settings: tab UserInfo shown True, info Test Hero / 1/100 / 0/700 / 0%", output);
-            Assert.Contains("[DinoAdventure] game settings tab shown True: music 0, vibration False, quality 0 toggled True", output);
-            Assert.Contains("[DinoAdventure] applied: music 0.25, effects 0.5, vibration True, quality 2", output);
-            Assert.Contains("[DinoAdventure] learning tab shown True: 46/100 0/100 0/100 0/100 0/100 0/100 bar 0.456 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
-            Assert.Contains("[DinoAdventure] settings closed, shown False", output);
-        }
-
-        // The root's keys: 6 gives 30 experience, 5 is the player's own death, whose message box takes it back to the
-        // village.
-        [Fact]
-        public void RootKeys6GivesExperienceAnd5ReturnsToTheVillage()
-        {
-            var output = job("keys");
-            Assert.Contains("[DinoAdventure] key 6: experience 0 -> 30, level 1", output);
-            Assert.Contains("[DinoAdventure] key 5: 마을로 복귀합니다.", output);
-            Assert.Contains("[DinoAdventure] back in DinoAdventureVillage with a new avatar object, window DaWindow_Village shown True", output);
-        }
-    
         // The guild window: its info tab, a guild talk listed on the talk tab (the notice is sent to the field server).
         [Fact]
         public void GuildWindowShowsItsInfoAndTalk()

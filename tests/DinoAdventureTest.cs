@@ -201,6 +201,177 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The village window shows the player's name, level, HP and experience and gold; no guard stands in a slot and no
+        // quest is under way. The on-screen joystick pushed up runs the avatar forward and letting go stops it; the attack
+        // button attacks; each menu button opens its window.
+        [Fact]
+        public void VillageWindowShowsThePlayerItsStickAndButtonsDriveTheAvatarAndOpenTheWindows()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var info = village.BaseInfo;
+            Assert.Equal(("Test Hero", "1", "1000"), (info.Name.text, info.Level.text, info.Gold.text));
+            Assert.Equal((1f, 0f), (info.HpSlider.fillAmount, info.ExpSlider.fillAmount));
+            Assert.False(village.Dinosaurs[0].Root.activeSelf || village.Dinosaurs[1].Root.activeSelf);
+            Assert.True(village.QuestMenu.NoQuestMessage.activeSelf);
+
+            var avatar = JGameNetClient.MyAvatar;
+            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
+            Assert.Same(village.Command.VirtualJoystick, avatar.PlayerInput.VirtualJoystick);
+            var start = avatar.Position;
+            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            until(run, () => chart() == "RUN" && avatar.Position.z > start.z + 1f);
+            village.Command.VirtualJoystick.Release();
+            until(run, () => chart() == "WAIT");
+            village.OnClick_Attack();
+            until(run, () => chart() == "ATTACK");
+
+            foreach (var (open, shown) in new (Action, Func<JWindow_base>)[] {
+                (village.OnClick_Inventory, window<DaWindow_Inventory>), (village.OnClick_Store, window<DaWindow_Store>),
+                (village.OnClick_Mail, window<DaWindow_MailBox>), (village.OnClick_Friend, window<DaWindow_Friend>),
+                (village.OnClick_GameSetting, window<DaWindow_GameSetting>), (village.OnClick_DinoBook, window<DaWindow_DinoBook>),
+                (village.OnClick_BattleSetting, window<DaWindow_DinoManagement>), (village.OnClick_Guild, window<DaWindow_Guild>) })
+            {
+                open();
+                until(run, () => shown() != null && shown().IsActive);
+            }
+        }
+
+        // The settings window (from the village's menu) shows the player's info, applies changed game settings to the
+        // user's and shows the learning bars; the root's key 6 gives 30 experience and key 5 the player's own death, whose
+        // box's OK takes the player back to the village.
+        [Fact]
+        public void SettingsWindowAndTheRootsKeys5And6()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_GameSetting();
+            DaWindow_GameSetting setting = null;
+            until(run, () => (setting = window<DaWindow_GameSetting>()) != null);
+            Assert.Equal(new[] { "Test Hero", "1/100", "0/700", "0%" }, setting.UserInfo.Infos.Select(t => t.text));
+
+            setting.OnTab(DaWindow_GameSetting.eTab.GameSetting);
+            var options = setting.GameSetting;
+            Assert.True(options.GraphicOptions[0].isOn);
+            (options.BGMSlider.value, options.EffectSlider.value, options.Vibration.isOn) = (0.4f, 0.7f, true);
+            (options.GraphicOptions[0].isOn, options.GraphicOptions[2].isOn) = (false, true);
+            setting.ApplyGameSetting();
+            var saved = JNetDataCenter.ClientInstance.NetGameSetting;
+            Assert.Equal((0.4f, 0.7f, true, 2), (saved.BgmVolumn, saved.EffectVolumn, saved.UsingVibration, saved.GraphicQuality));
+
+            setting.OnTab(DaWindow_GameSetting.eTab.Learning);
+            Assert.All(setting.Learning.ValueTexts1.Concat(setting.Learning.ValueTexts2), t => Assert.Equal("0/100", t.text));
+            setting.CloseWindow();
+
+            void press(KeyCode key)
+            {
+                Input.SetKey(key, true);
+                EngineLoop.Step();
+                Input.SetKey(key, false);
+                EngineLoop.Step();
+            }
+            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
+            press(KeyCode.Alpha6);
+            Assert.Equal(30, netAvatar.Exp);
+            var before = JGameNetClient.MyAvatar;
+            press(KeyCode.Alpha5);
+            until(run, () => shownMessage() != null);
+            Assert.Equal("마을로 복귀합니다.", shownMessage());
+            window<JWindow_MessageBox>().OnClick_OK();
+            until(run, () => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && window<DaWindow_Village>() != null);
+            Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The village's portal leads to the battle field, whose window shows the player's name and HP; the attack button
+        // attacks, and "return" asks first and then takes the player to the lobby, whose window shows the player's avatar.
+        [Fact]
+        public void BattleFieldWindowShowsThePlayerAttacksAndReturnsToTheLobby()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            DaWindow_BattleField battle = null;
+            until(run, () => (battle = window<DaWindow_BattleField>()) != null && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == "DinoAdventureBattleField");
+            village.Command.VirtualJoystick.Release();
+            Assert.False(village.IsActive);
+            var avatar = JGameNetClient.MyAvatar;
+            until(run, () => battle.AvatarInfos[0].Name.text == "Test Hero");
+            Assert.Equal(1f, battle.AvatarInfos[0].HealthBar.fillAmount);
+
+            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
+            until(run, () => chart() == "WAIT");
+            battle.OnClick_Attack();
+            until(run, () => chart() == "ATTACK");
+
+            battle.OnClick_ToLobby();
+            until(run, () => window<JWindow_MessageBox>() != null && window<JWindow_MessageBox>().IsActive);
+            Assert.Equal("마을로 복귀합니다", shownMessage());
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => JScene_Lobby.ClientInstance != null && JScene_Lobby.ClientInstance.isActiveAndEnabled && JAppInstance.ClientInstance.MyUser.ActivePawn == null);
+            Assert.Equal("DinoAdventureLobby", UnityEngine.SceneManagement.SceneManager.GetSceneByName("DinoAdventureLobby").name);
+            until(run, () => window<DaWindow_LobbyMain>() != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The store (from the village's menu) lists the table's items for sale; buying one (after asking) takes its price
+        // in gold and puts it in the storage, and is refused when gold is short; selling a storage item (after asking)
+        // gives its sell price and takes it out of the storage.
+        [Fact]
+        public void StoreListsBuysRefusesWhenGoldIsShortAndSells()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Store();
+            DaWindow_Store store = null;
+            until(run, () => (store = window<DaWindow_Store>()) != null);
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            Assert.Equal("1000", store.BaseInfo.Gold.text);
+
+            store.OnBuyTab(DaWindow_Store.eBuyTab.ConsumeItem);
+            DaListItem_StoreItem_Buy[] rows() => store.Buy.ListViewRoot.GetComponentsInChildren<DaListItem_StoreItem_Buy>();
+            until(run, () => rows().Length == 2);
+            Assert.Equal(new[] { ("RedPotion", "100 골드"), ("BluePotion", "150 골드") }, rows().Select(r => (r.ItemName.text, r.Price.text)));
+
+            int stored(int key) => storage.MainStorageItems.Count(i => i != null && i.ItemKey == key);
+            int potions = stored(1001);
+            rows()[1].OnClick_Item();
+            until(run, () => store.Buy.Name.text == "BluePotion");
+            Assert.Equal("150", store.Buy.Price.text);
+            store.OnClick_Purchase();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => user.Gold == 850 && store.BaseInfo.Gold.text == "850" && shownMessage() == null);
+            Assert.Equal(potions + 1, stored(1001));
+
+            user.Gold = 100;
+            store.OnClick_Purchase();
+            until(run, () => shownMessage() != null);
+            Assert.Equal("골드가 부족합니다.", shownMessage());
+            window<JWindow_MessageBox>().OnClick_OK();
+            Frames.RunUntil(() => shownMessage() == null);
+            Assert.Equal(100, user.Gold);
+
+            store.OnTab(DaWindow_Store.eTab.Sell);
+            DaListItem_StoreItem_Sell[] sellRows() => store.Sell.ListViewRoot.GetComponentsInChildren<DaListItem_StoreItem_Sell>();
+            var forSale = storage.MainStorageItems.Where(i => i != null).ToList();
+            until(run, () => sellRows().Length == forSale.Count);
+            sellRows()[forSale.FindIndex(i => i.ItemKey == 1001)].OnClick_Item();
+            until(run, () => store.Sell.Name.text == "BluePotion");
+            Assert.Equal("70", store.Sell.Price.text);
+            store.OnClick_Sell();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => user.Gold == 170 && store.BaseInfo.Gold.text == "170");
+            Assert.Equal(potions, stored(1001));
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
