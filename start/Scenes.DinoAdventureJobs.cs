@@ -12,9 +12,10 @@ namespace Start
     public static partial class Scenes
     {
         // What the windows' prefabs hold beyond the blank objects the engine fills their references with: their rows'
-        // prefabs and the bubble over a speaker.
+        // prefabs (the village's quest menu too) and the bubble over a speaker.
         static void DaJobPrefabs()
         {
+            DaPrefab<DaWindow_Village>().QuestMenu.ListViewPrefab = DaPrefab<DaListItem_FieldQuestMenu>().gameObject;
             var guild = DaPrefab<DaWindow_Guild>();
             guild.GuildInfo.ListViewPrefab = DaPrefab<DaListItem_GuildMember>().gameObject;
             guild.GuildTalk.ListViewPrefab = DaPrefab<DaListItem_GuildTalk>().gameObject;
@@ -33,6 +34,12 @@ namespace Start
             talk.MinimumWindow.ListViewPrefab = DaPrefab<DaListItem_Talk>().gameObject;
             talk.NormalWindow.ListViewPrefab = DaPrefab<DaListItem_Talk>().gameObject;
             talk.HudTalkBubble = DaPrefab<DaHud_TalkBubble>().gameObject;
+            var book = DaPrefab<DaWindow_DinoBook>();
+            book.StoryLog.Titles = DaChildren<UnityEngine.UI.Text>(book, "StoryTitle", 4);
+            book.Quest.ListViewPrefab_Quest = DaPrefab<DaListItem_Quest>().gameObject;
+            book.DinoBook.ListViewPrefab = DaPrefab<DaListItem_DinoBook>().gameObject;
+            book.Learning.ValueTexts = DaChildren<UnityEngine.UI.Text>(book, "LearningText", 5);
+            book.Learning.Values = DaChildren<UnityEngine.UI.Image>(book, "Learning", 6);
         }
 
         static async Task DaJob(HostScript host, string job)
@@ -41,6 +48,7 @@ namespace Start
             else if (job == "mail") await daMail(host);
             else if (job == "friends") await daFriends(host);
             else if (job == "talk") await daTalk(host);
+            else if (job == "dinobook") await daDinoBook(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -236,6 +244,34 @@ namespace Start
             Log("[DinoAdventure] minimum view: " + list(window.MinimumWindow.ListViewRoot));
             await host.Until(() => UnityEngine.Object.FindObjectsOfType<DaHud_TalkBubble>().Length == 0, 10f);
             Log("[DinoAdventure] bubbles gone after 3 s");
+        }
+    
+        // --job dinobook: from the village the player opens the dino book: it opens on the quest tab (the table's missions
+        // and achievements); the story log tab lists the episodes and tells the one picked; the dinos tab lists the table's
+        // monster characters and describes the one picked; the learning tab shows the bars.
+        static async Task daDinoBook(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DaWindow_Village>().OnClick_DinoBook();
+            await host.Until(() => windows.IsOpends<DaWindow_DinoBook>(), 10f);
+            var window = windows.FindWindow<DaWindow_DinoBook>();
+            Log("[DinoAdventure] dino book: tab " + window.CurrentTab + " shown " + window.TabRoots[1].activeSelf + ", quests " + string.Join(" | ",
+                JWindow_base.GetListItems<DaListItem_Quest>(window.Quest.ListViewRoot_Quest).Select(q => q.Title.text + ": " + q.Description.text)));
+
+            window.OnTab(DaWindow_DinoBook.eTab.StoryLog);
+            window.OnClick_StoryLog(1);
+            Log("[DinoAdventure] story log shown " + window.TabRoots[0].activeSelf + ": " + string.Join(", ", window.StoryLog.Titles.Select(t => t.text)) + "; picked: " + window.StoryLog.DetailStory.text);
+
+            window.OnTab(DaWindow_DinoBook.eTab.DinoBook);
+            await host.Frames(2);
+            var dinos = JWindow_base.GetListItems<DaListItem_DinoBook>(window.DinoBook.ListViewRoot).ToArray();
+            dinos[0].OnClick_ListItem();
+            Log("[DinoAdventure] dinos shown " + window.TabRoots[2].activeSelf + ": " + string.Join(", ", dinos.Select(d => d.DisplayName.text)) + "; picked: " + window.DinoBook.DetailText.text);
+
+            JNetDataCenter.ClientInstance.NetLearningState.LearningValues[2] = 0.75f;
+            window.OnTab(DaWindow_DinoBook.eTab.Learning);
+            Log("[DinoAdventure] learning shown " + window.TabRoots[3].activeSelf + ": " + string.Join(" ", window.Learning.ValueTexts.Select(t => t.text))
+                + ", bars " + string.Join(" ", window.Learning.Values.Select(v => v.fillAmount)));
         }
     }
 }

@@ -89,5 +89,16 @@ namespace Tests
             Assert.Contains("[DinoAdventure] minimum view: dino: Hello village | dino: psst", output);
             Assert.Contains("[DinoAdventure] bubbles gone after 3 s", output);
         }
+    
+        // The dino book: its quest, story log, dinos and learning tabs.
+        [Fact]
+        public void DinoBookShowsQuestsStoryDinosAndLearning()
+        {
+            var output = job("dinobook");
+            Assert.Contains("[DinoAdventure] dino book: tab Quest shown True, quests Find the nest: Look for the raptor nest by the river. | Dino friend: Make friends with a dino.", output);
+            Assert.Contains("[DinoAdventure] story log shown True: Ep.1 제목, Ep.2 제목, Ep.3 제목, Ep.4 제목; picked: Ep.2 제목 스토리", output);
+            Assert.Contains("[DinoAdventure] dinos shown True: Raptor; picked: A quick little hunter", output);
+            Assert.Contains("[DinoAdventure] learning shown True: 1 1 / 10 0 0 0, bars 0 0 0.75 0 0 0", output);
+        }
     }
 }

@@ -201,8 +201,8 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
-        // The village window shows the player's name, level, HP and experience and gold; no guard stands in a slot and no
-        // quest is under way. The on-screen joystick pushed up runs the avatar forward and letting go stops it; the attack
+        // The village window shows the player's name, level, HP and experience and gold; no guard stands in a slot and the
+        // quest menu lists the table's missions and achievements, under way for every player. The on-screen joystick pushed up runs the avatar forward and letting go stops it; the attack
         // button attacks; each menu button opens its window.
         [Fact]
         public void VillageWindowShowsThePlayerItsStickAndButtonsDriveTheAvatarAndOpenTheWindows()
@@ -214,7 +214,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.Equal(("Test Hero", "1", "1000"), (info.Name.text, info.Level.text, info.Gold.text));
             Assert.Equal((1f, 0f), (info.HpSlider.fillAmount, info.ExpSlider.fillAmount));
             Assert.False(village.Dinosaurs[0].Root.activeSelf || village.Dinosaurs[1].Root.activeSelf);
-            Assert.True(village.QuestMenu.NoQuestMessage.activeSelf);
+            Assert.Equal(new[] { "Find the nest", "Dino friend" }, JWindow_base.GetListItems<DaListItem_FieldQuestMenu>(village.QuestMenu.ListViewRoot).Select(q => q.Title.text));
 
             var avatar = JGameNetClient.MyAvatar;
             string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
