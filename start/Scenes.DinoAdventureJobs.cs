@@ -49,6 +49,7 @@ namespace Start
             else if (job == "friends") await daFriends(host);
             else if (job == "talk") await daTalk(host);
             else if (job == "dinobook") await daDinoBook(host);
+            else if (job == "quiz") await daQuiz(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -272,6 +273,22 @@ namespace Start
             window.OnTab(DaWindow_DinoBook.eTab.Learning);
             Log("[DinoAdventure] learning shown " + window.TabRoots[3].activeSelf + ": " + string.Join(" ", window.Learning.ValueTexts.Select(t => t.text))
                 + ", bars " + string.Join(" ", window.Learning.Values.Select(v => v.fillAmount)));
+        }
+    
+        // --job quiz: in the village the quiz window asks a random question (from the content server); the player picks
+        // a view, the server's verdict shows its popup and ends the question, and the player closes the popup.
+        static async Task daQuiz(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var window = await windows.OpenWindowAsync<DaWindow_Quiz>(false);
+            var asked = window.ShowRandomQuizPopup(false);
+            await host.Until(() => window.Setting.Question.text != "", 10f);
+            Log("[DinoAdventure] quiz shown " + window.IsActive + ": " + window.Setting.Question.text + " " + string.Join(" / ", window.Setting.Views.Select(v => v.text)));
+            window.OnClick_Answer(2);
+            await host.Until(() => asked.IsCompleted, 10f);
+            Log("[DinoAdventure] answered view 2: " + asked.Result + ", correct popup " + window.Setting.CorrectPopup.activeSelf + ", wrong popup " + window.Setting.WrongPopup.activeSelf);
+            window.OnClick_CloseAnswerPopup();
+            Log("[DinoAdventure] popups closed: " + (window.Setting.CorrectPopup.activeSelf || window.Setting.WrongPopup.activeSelf));
         }
     }
 }

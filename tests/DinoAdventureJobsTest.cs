@@ -100,5 +100,15 @@ namespace Tests
             Assert.Contains("[DinoAdventure] dinos shown True: Raptor; picked: A quick little hunter", output);
             Assert.Contains("[DinoAdventure] learning shown True: 1 1 / 10 0 0 0, bars 0 0 0.75 0 0 0", output);
         }
+    
+        // The quiz window: a random question from DaVirtualContentServer, answered (that server finds every answer correct).
+        [Fact]
+        public void QuizWindowAsksARandomQuestionAndTakesTheAnswer()
+        {
+            var output = job("quiz");
+            Assert.Contains("[DinoAdventure] quiz shown True: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
+            Assert.Contains("[DinoAdventure] answered view 2: correct, correct popup True, wrong popup False", output);
+            Assert.Contains("[DinoAdventure] popups closed: False", output);
+        }
     }
 }
