@@ -43,6 +43,11 @@ namespace Start
             store.Buy.ListViewPrefab = Prefab<DaListItem_StoreItem_Buy>().gameObject;
             store.Sell.ListViewPrefab = Prefab<DaListItem_StoreItem_Sell>().gameObject;
 
+            // The mailbox's rows.
+            var mailBox = DaPrefab<DaWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab = mailBox.SendMailBox.ListViewPrefab = Prefab<DaListItem_Mail>().gameObject;
+            mailBox.WritePage.ListViewPrefab = Prefab<DaListItem_MailItem>().gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

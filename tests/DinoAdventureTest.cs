@@ -372,6 +372,58 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The mailbox (from the village's menu) lists the received mails; one is read, one removed (after asking); the
+        // sent tab lists the sent mail; a mail written to a player by name (after asking) is sent and the sent tab opens;
+        // removing all (after asking) keeps only the mail that carries an item.
+        [Fact]
+        public void MailboxListsReadsRemovesWritesAndRemovesAll()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Mail();
+            DaWindow_MailBox mailBox = null;
+            until(run, () => (mailBox = window<DaWindow_MailBox>()) != null);
+            DaListItem_Mail[] rows(Transform root) => root.GetComponentsInChildren<DaListItem_Mail>().Where(r => r != null).ToArray();
+            var received = mailBox.ReceiveMailBox;
+            until(run, () => rows(received.ListViewRoot).Length == 3);
+            Assert.Equal(new[] { "TestUser1: 안녕~", "TestUser2: 헬로우~", "TestUser3: 아이템~" }, rows(received.ListViewRoot).Select(r => r.SenderNamer.text + r.Message.text));
+
+            var first = rows(received.ListViewRoot)[0];
+            first.OnClick_ListItem();
+            Assert.Equal(("TestUser1", "안녕~", eMailState.Read), (received.Sender.text, received.Message.text, first.NetData.State));
+
+            var second = rows(received.ListViewRoot)[1].NetData;
+            rows(received.ListViewRoot)[1].OnClick_Remove();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => rows(received.ListViewRoot).Length == 2);
+            Assert.DoesNotContain(second, JNetDataCenter.ClientInstance.NetMails);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Send);
+            until(run, () => rows(mailBox.SendMailBox.ListViewRoot).Length == 1);
+            rows(mailBox.SendMailBox.ListViewRoot)[0].OnClick_ListItem();
+            Assert.Equal("TestUser4", mailBox.SendMailBox.Receiver.text);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Write);
+            mailBox.WritePage.ReceiveUserID.text = "TestFriend1";
+            mailBox.WritePage.Message.text = "Roar to you";
+            mailBox.OnClick_SendMail();
+            until(run, () => shownMessage() == "메일을 보내시겠습니까?");
+            window<JWindow_MessageBox>().OnClick_Yes();
+            // DaVirtualContentServer takes the mail and keeps no copy of it.
+            until(run, () => mailBox.CurrentTab == DaWindow_MailBox.eTab.Send && shownMessage() == null);
+            Assert.DoesNotContain("[MessageBox]TestFriend1가 존재하지 않습니다.", run.Output);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Receive);
+            mailBox.OnClick_RemoveAllMails();
+            Assert.True(received.RemoveAllMessageBox.activeSelf);
+            mailBox.OnClick_RemoveAllMessageBox_Yes();
+            until(run, () => rows(received.ListViewRoot).Length == 1);
+            Assert.Equal("아이템~", rows(received.ListViewRoot)[0].Message.text);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
