@@ -48,6 +48,11 @@ namespace Start
             mailBox.ReceiveMailBox.ListViewPrefab = mailBox.SendMailBox.ListViewPrefab = Prefab<DaListItem_Mail>().gameObject;
             mailBox.WritePage.ListViewPrefab = Prefab<DaListItem_MailItem>().gameObject;
 
+            // The guild window's rows.
+            var guild = DaPrefab<DaWindow_Guild>();
+            guild.GuildInfo.ListViewPrefab = Prefab<DaListItem_GuildMember>().gameObject;
+            guild.GuildTalk.ListViewPrefab = Prefab<DaListItem_GuildTalk>().gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

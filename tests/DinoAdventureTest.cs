@@ -424,6 +424,30 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The guild window (from the village's menu) shows the player's guild and its members; a guild talk sent there
+        // comes back into its talk list.
+        [Fact]
+        public void GuildWindowShowsTheGuildAndItsTalk()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Guild();
+            DaWindow_Guild guild = null;
+            until(run, () => (guild = window<DaWindow_Guild>()) != null);
+            var info = guild.GuildInfo;
+            until(run, () => info.ListViewRoot.GetComponentsInChildren<DaListItem_GuildMember>().Length == 2);
+            Assert.Equal(("TestGuild", "Hello Guild", "-1", "2"), (info.Name.text, info.Intro.text, info.Rank.text, info.MemberCount.text));
+
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Hunt at dawn";
+            guild.OnClick_GuildTalk();
+            until(run, () => JNetDataCenter.ClientInstance.NetTalks.Any(t => t.TalkType == eTalkType.Guild && t.Message == "Hunt at dawn"));
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            until(run, () => guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DaListItem_GuildTalk>().Length == 1);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
