@@ -53,6 +53,13 @@ namespace Start
             guild.GuildInfo.ListViewPrefab = Prefab<DaListItem_GuildMember>().gameObject;
             guild.GuildTalk.ListViewPrefab = Prefab<DaListItem_GuildTalk>().gameObject;
 
+            // The friend window's rows.
+            var friend = DaPrefab<DaWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = Prefab<DaListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = Prefab<DaListItem_FriendTalk>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Request = Prefab<DaListItem_FriendRequest>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = Prefab<DaListItem_FriendRecommand>().gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

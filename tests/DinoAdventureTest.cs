@@ -448,6 +448,42 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The friend window (from the village's menu) lists the player's friends; the making-friends tab lists the
+        // requests (buttons to answer only on the one received) and the players found by name; a request sent to one
+        // found joins the requests and leaves the found list; a friend talk is listed in the talk tab.
+        [Fact]
+        public void FriendWindowListsFindsSendsARequestAndTalks()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Friend();
+            DaWindow_Friend friends = null;
+            until(run, () => (friends = window<DaWindow_Friend>()) != null);
+            T[] rows<T>(Transform root) where T : Component => root.GetComponentsInChildren<T>().Where(r => r != null).ToArray();
+            until(run, () => rows<DaListItem_Friend>(friends.MyFriend.ListViewRoot).Length == 3);
+            Assert.Equal(new[] { "TestFriend1", "TestFriend2", "TestFriend3" }, rows<DaListItem_Friend>(friends.MyFriend.ListViewRoot).Select(r => r.TextNickname.text));
+
+            var make = friends.MakeFriends;
+            friends.OnTab(DaWindow_Friend.eTab.MakeFriends);
+            until(run, () => rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Length == 2 && rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 2);
+            Assert.Equal(new[] { true, false }, rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Select(r => r.Buttons[0].activeSelf));
+
+            make.InputField_Name.text = "12";
+            friends.OnInputField_FindFriend();
+            until(run, () => rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 1);
+            Assert.Equal("TestFriend12", rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding)[0].UserName.text);
+            rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding)[0].OnClick_RequestFriend();
+            until(run, () => rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Length == 3 && rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 0);
+
+            friends.OnTab(DaWindow_Friend.eTab.FriendTalk);
+            friends.FriendTalk.InputField_Talk.text = "Want to hunt?";
+            friends.OnInputField_FriendTalk();
+            until(run, () => rows<DaListItem_FriendTalk>(friends.FriendTalk.ListViewRoot).Length == 1);
+            Assert.Equal("", friends.FriendTalk.InputField_Talk.text);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
