@@ -44,6 +44,23 @@ namespace Start
             store.Buy.ListViewPrefab = Prefab<DaListItem_StoreItem_Buy>().gameObject;
             store.Sell.ListViewPrefab = Prefab<DaListItem_StoreItem_Sell>().gameObject;
 
+            // The mailbox's rows.
+            var mailBox = DaPrefab<DaWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab = mailBox.SendMailBox.ListViewPrefab = Prefab<DaListItem_Mail>().gameObject;
+            mailBox.WritePage.ListViewPrefab = Prefab<DaListItem_MailItem>().gameObject;
+
+            // The guild window's rows.
+            var guild = DaPrefab<DaWindow_Guild>();
+            guild.GuildInfo.ListViewPrefab = Prefab<DaListItem_GuildMember>().gameObject;
+            guild.GuildTalk.ListViewPrefab = Prefab<DaListItem_GuildTalk>().gameObject;
+
+            // The friend window's rows.
+            var friend = DaPrefab<DaWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = Prefab<DaListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = Prefab<DaListItem_FriendTalk>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Request = Prefab<DaListItem_FriendRequest>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = Prefab<DaListItem_FriendRecommand>().gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

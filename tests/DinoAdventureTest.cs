@@ -372,6 +372,118 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The mailbox (from the village's menu) lists the received mails; one is read, one removed (after asking); the
+        // sent tab lists the sent mail; a mail written to a player by name (after asking) is sent and the sent tab opens;
+        // removing all (after asking) keeps only the mail that carries an item.
+        [Fact]
+        public void MailboxListsReadsRemovesWritesAndRemovesAll()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Mail();
+            DaWindow_MailBox mailBox = null;
+            until(run, () => (mailBox = window<DaWindow_MailBox>()) != null);
+            DaListItem_Mail[] rows(Transform root) => root.GetComponentsInChildren<DaListItem_Mail>().Where(r => r != null).ToArray();
+            var received = mailBox.ReceiveMailBox;
+            until(run, () => rows(received.ListViewRoot).Length == 3);
+            Assert.Equal(new[] { "TestUser1: 안녕~", "TestUser2: 헬로우~", "TestUser3: 아이템~" }, rows(received.ListViewRoot).Select(r => r.SenderNamer.text + r.Message.text));
+
+            var first = rows(received.ListViewRoot)[0];
+            first.OnClick_ListItem();
+            Assert.Equal(("TestUser1", "안녕~", eMailState.Read), (received.Sender.text, received.Message.text, first.NetData.State));
+
+            var second = rows(received.ListViewRoot)[1].NetData;
+            rows(received.ListViewRoot)[1].OnClick_Remove();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => rows(received.ListViewRoot).Length == 2);
+            Assert.DoesNotContain(second, JNetDataCenter.ClientInstance.NetMails);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Send);
+            until(run, () => rows(mailBox.SendMailBox.ListViewRoot).Length == 1);
+            rows(mailBox.SendMailBox.ListViewRoot)[0].OnClick_ListItem();
+            Assert.Equal("TestUser4", mailBox.SendMailBox.Receiver.text);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Write);
+            mailBox.WritePage.ReceiveUserID.text = "TestFriend1";
+            mailBox.WritePage.Message.text = "Roar to you";
+            mailBox.OnClick_SendMail();
+            until(run, () => shownMessage() == "메일을 보내시겠습니까?");
+            window<JWindow_MessageBox>().OnClick_Yes();
+            // DaVirtualContentServer takes the mail and keeps no copy of it.
+            until(run, () => mailBox.CurrentTab == DaWindow_MailBox.eTab.Send && shownMessage() == null);
+            Assert.DoesNotContain("[MessageBox]TestFriend1가 존재하지 않습니다.", run.Output);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Receive);
+            mailBox.OnClick_RemoveAllMails();
+            Assert.True(received.RemoveAllMessageBox.activeSelf);
+            mailBox.OnClick_RemoveAllMessageBox_Yes();
+            until(run, () => rows(received.ListViewRoot).Length == 1);
+            Assert.Equal("아이템~", rows(received.ListViewRoot)[0].Message.text);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The guild window (from the village's menu) shows the player's guild and its members; a guild talk sent there
+        // comes back into its talk list.
+        [Fact]
+        public void GuildWindowShowsTheGuildAndItsTalk()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Guild();
+            DaWindow_Guild guild = null;
+            until(run, () => (guild = window<DaWindow_Guild>()) != null);
+            var info = guild.GuildInfo;
+            until(run, () => info.ListViewRoot.GetComponentsInChildren<DaListItem_GuildMember>().Length == 2);
+            Assert.Equal(("TestGuild", "Hello Guild", "-1", "2"), (info.Name.text, info.Intro.text, info.Rank.text, info.MemberCount.text));
+
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Hunt at dawn";
+            guild.OnClick_GuildTalk();
+            until(run, () => JNetDataCenter.ClientInstance.NetTalks.Any(t => t.TalkType == eTalkType.Guild && t.Message == "Hunt at dawn"));
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            until(run, () => guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DaListItem_GuildTalk>().Length == 1);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The friend window (from the village's menu) lists the player's friends; the making-friends tab lists the
+        // requests (buttons to answer only on the one received) and the players found by name; a request sent to one
+        // found joins the requests and leaves the found list; a friend talk is listed in the talk tab.
+        [Fact]
+        public void FriendWindowListsFindsSendsARequestAndTalks()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Friend();
+            DaWindow_Friend friends = null;
+            until(run, () => (friends = window<DaWindow_Friend>()) != null);
+            T[] rows<T>(Transform root) where T : Component => root.GetComponentsInChildren<T>().Where(r => r != null).ToArray();
+            until(run, () => rows<DaListItem_Friend>(friends.MyFriend.ListViewRoot).Length == 3);
+            Assert.Equal(new[] { "TestFriend1", "TestFriend2", "TestFriend3" }, rows<DaListItem_Friend>(friends.MyFriend.ListViewRoot).Select(r => r.TextNickname.text));
+
+            var make = friends.MakeFriends;
+            friends.OnTab(DaWindow_Friend.eTab.MakeFriends);
+            until(run, () => rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Length == 2 && rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 2);
+            Assert.Equal(new[] { true, false }, rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Select(r => r.Buttons[0].activeSelf));
+
+            make.InputField_Name.text = "12";
+            friends.OnInputField_FindFriend();
+            until(run, () => rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 1);
+            Assert.Equal("TestFriend12", rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding)[0].UserName.text);
+            rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding)[0].OnClick_RequestFriend();
+            until(run, () => rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Length == 3 && rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 0);
+
+            friends.OnTab(DaWindow_Friend.eTab.FriendTalk);
+            friends.FriendTalk.InputField_Talk.text = "Want to hunt?";
+            friends.OnInputField_FriendTalk();
+            until(run, () => rows<DaListItem_FriendTalk>(friends.FriendTalk.ListViewRoot).Length == 1);
+            Assert.Equal("", friends.FriendTalk.InputField_Talk.text);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
