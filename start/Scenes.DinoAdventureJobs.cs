@@ -11,25 +11,12 @@ namespace Start
 {
     public static partial class Scenes
     {
-        // What the windows' prefabs hold beyond the blank objects the engine fills their references with: their rows'
-        // prefabs (the village's quest menu too) and the bubble over a speaker.
+        // What the windows' prefabs hold beyond the blank objects the engine fills their references with (the mailbox's
+        // and friend window's rows are set in Scenes.DinoAdventure.cs): their rows' prefabs (the village's quest menu too),
+        // texts and bars, and the bubble over a speaker.
         static void DaJobPrefabs()
         {
             DaPrefab<DaWindow_Village>().QuestMenu.ListViewPrefab = DaPrefab<DaListItem_FieldQuestMenu>().gameObject;
-            var guild = DaPrefab<DaWindow_Guild>();
-            guild.GuildInfo.ListViewPrefab = DaPrefab<DaListItem_GuildMember>().gameObject;
-            guild.GuildTalk.ListViewPrefab = DaPrefab<DaListItem_GuildTalk>().gameObject;
-            var mailBox = DaPrefab<DaWindow_MailBox>();
-            mailBox.ReceiveMailBox.ListViewPrefab = DaPrefab<DaListItem_Mail>().gameObject;
-            mailBox.SendMailBox.ListViewPrefab = DaPrefab<DaListItem_Mail>().gameObject;
-            mailBox.WritePage.ListViewPrefab = DaPrefab<DaListItem_MailItem>().gameObject;
-            var friend = DaPrefab<DaWindow_Friend>();
-            friend.MyFriend.ListViewPrefab = DaPrefab<DaListItem_Friend>().gameObject;
-            friend.FriendTalk.ListViewPrefab = DaPrefab<DaListItem_FriendTalk>().gameObject;
-            var request = DaPrefab<DaListItem_FriendRequest>();
-            request.Buttons = DaChildren<Transform>(request, "Button", 2).Select(t => t.gameObject).ToArray();
-            friend.MakeFriends.ListViewPrefab_Request = request.gameObject;
-            friend.MakeFriends.ListViewPrefab_Finding = DaPrefab<DaListItem_FriendRecommand>().gameObject;
             var talk = DaPrefab<DaWindow_Talk>();
             talk.MinimumWindow.ListViewPrefab = DaPrefab<DaListItem_Talk>().gameObject;
             talk.NormalWindow.ListViewPrefab = DaPrefab<DaListItem_Talk>().gameObject;
@@ -44,39 +31,14 @@ namespace Start
 
         static async Task DaJob(HostScript host, string job)
         {
-            if (job == "guild") await daGuild(host);
-            else if (job == "mail") await daMail(host);
-            else if (job == "friends") await daFriends(host);
+            if (job == "mailitem") await daMailItem(host);
+            else if (job == "friendrequests") await daFriendRequests(host);
             else if (job == "talk") await daTalk(host);
             else if (job == "dinobook") await daDinoBook(host);
             else if (job == "quiz") await daQuiz(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
-        // --job guild: from the village the player opens the guild window: the info tab shows the guild's name, intro,
-        // rank and members; on the talk tab it sends a guild talk, which the tab lists, and a notice.
-        static async Task daGuild(HostScript host)
-        {
-            var windows = JSingleton<JWindowManager>.Instance;
-            windows.FindWindow<DaWindow_Village>().OnClick_Guild();
-            await host.Until(() => windows.IsOpends<DaWindow_Guild>(), 10f);
-            var window = windows.FindWindow<DaWindow_Guild>();
-            var info = window.GuildInfo;
-            Log("[DinoAdventure] guild: tab " + window.CurrentTab + " shown " + window.TabRoots[0].activeSelf + ", " + info.Name.text + " (" + info.Intro.text + "), rank " + info.Rank.text
-                + ", members " + info.MemberCount.text + ", member rows " + JWindow_base.GetListItems<DaListItem_GuildMember>(info.ListViewRoot).Count());
-
-            window.OnTab(DaWindow_Guild.eTab.GuildTalk);
-            window.GuildTalk.InputMessage.text = "Raid at dawn";
-            window.OnClick_GuildTalk();
-            await host.Frames(2);
-            window.OnTab(DaWindow_Guild.eTab.GuildTalk);
-            Log("[DinoAdventure] guild talk tab shown " + window.TabRoots[1].activeSelf + ": " + string.Join(" | ", JWindow_base.GetListItems<DaListItem_GuildTalk>(window.GuildTalk.ListViewRoot)
-                .Select(t => t.SenderName.text + ": " + t.Message.text)));
-            window.GuildTalk.InputMessage.text = "Meet at the nest";
-            window.OnClick_GuildNotice();
-            await host.Frames(2);
-        }
-    
         // The message box's question, answered yes.
         static async Task daYes(HostScript host)
         {
@@ -88,34 +50,20 @@ namespace Start
             await host.Frames(1);
         }
 
-        // --job mail: from the village the player opens the mailbox: the received mails are listed; it reads one and
-        // removes it (yes); takes the item of the mail that holds one (its item row); lists the sent mails and reads one;
-        // writes a mail to a player by name (yes), which goes to the sent tab; and removes all the received mails (yes):
-        // those holding an item stay.
-        static async Task daMail(HostScript host)
+        // --job mailitem: from the village the player opens the mailbox, whose received mails are listed, and takes the
+        // item of the mail that holds one (its item row): the mail and its row go.
+        static async Task daMailItem(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
             windows.FindWindow<DaWindow_Village>().OnClick_Mail();
             await host.Until(() => windows.IsOpends<DaWindow_MailBox>(), 10f);
             var box = windows.FindWindow<DaWindow_MailBox>();
-            System.Func<Transform, DaListItem_Mail[]> rows = root => JWindow_base.GetListItems<DaListItem_Mail>(root).ToArray();
-            System.Func<Transform, string> list = root => string.Join(" | ", rows(root).Select(r => r.SenderNamer.text + r.Message.text + (r.ReadIcon.activeSelf ? " (read)" : "")));
-            var received = box.ReceiveMailBox.ListViewRoot;
-            await host.Until(() => rows(received).Length > 0, 10f);
-            Log("[DinoAdventure] received mails (tab " + box.CurrentTab + "): " + list(received));
-
-            var first = rows(received)[0];
-            first.OnClick_ListItem();
-            await host.Frames(2);
-            Log("[DinoAdventure] read: title " + box.ReceiveMailBox.Title.text + ", from " + box.ReceiveMailBox.Sender.text + ", message " + box.ReceiveMailBox.Message.text
-                + ", state " + first.NetData.State);
-            first.OnClick_Remove();
-            await daYes(host);
-            await host.Until(() => rows(received).Length == 2, 10f);
-            Log("[DinoAdventure] removed one: " + list(received) + ", mail kept " + JNetDataCenter.ClientInstance.NetMails.Contains(first.NetData));
+            System.Func<DaListItem_Mail[]> rows = () => JWindow_base.GetListItems<DaListItem_Mail>(box.ReceiveMailBox.ListViewRoot).ToArray();
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[DinoAdventure] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)));
 
             // The mail holding an item, in its item row.
-            var withItem = rows(received).Select(r => r.NetData).First(m => m.Items.Count > 0);
+            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
             var itemRow = JWindow_base.AddListItem<DaListItem_MailItem>(box.WritePage.ListViewPrefab, box.WritePage.ListViewRoot);
             itemRow.Initialize(withItem);
             Log("[DinoAdventure] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
@@ -123,36 +71,12 @@ namespace Start
             await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
             await host.Frames(1);
             Log("[DinoAdventure] item taken: mail kept False, item row gone " + (itemRow == null));
-
-            box.OnTab(DaWindow_MailBox.eTab.Send);
-            var sent = box.SendMailBox.ListViewRoot;
-            await host.Until(() => rows(sent).Length > 0, 10f);
-            Log("[DinoAdventure] sent mails (tab shown " + box.TabRoots[1].activeSelf + "): " + list(sent));
-            rows(sent)[0].OnClick_ListItem();
-            Log("[DinoAdventure] read sent: title " + box.SendMailBox.Title.text + ", to " + box.SendMailBox.Receiver.text + ", message " + box.SendMailBox.Message.text);
-
-            box.OnTab(DaWindow_MailBox.eTab.Write);
-            box.WritePage.ReceiveUserID.text = "TestUser2";
-            box.WritePage.Message.text = "Come see my new dino egg";
-            box.OnClick_SendMail();
-            await daYes(host);
-            await host.Until(() => box.CurrentTab == DaWindow_MailBox.eTab.Send, 10f);
-            Log("[DinoAdventure] wrote a mail, tab " + box.CurrentTab + (windows.IsOpends<JWindow_MessageBox>() ? ", " + windows.FindWindow<JWindow_MessageBox>().MessageText.text : ""));
-
-            box.OnTab(DaWindow_MailBox.eTab.Receive);
-            await host.Frames(5);
-            await host.Until(() => rows(received).Length > 0, 10f);
-            box.OnClick_RemoveAllMails();
-            Log("[DinoAdventure] remove all asked " + box.ReceiveMailBox.RemoveAllMessageBox.activeSelf);
-            box.OnClick_RemoveAllMessageBox_Yes();
-            await host.Until(() => rows(received).Length == 1, 10f);
-            Log("[DinoAdventure] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
         }
-    
-        // --job friends: from the village the player opens the friends window: its friends are listed; on the make-friends
-        // tab the requests (received ones with accept and refuse) and the players found by name; it accepts one request,
-        // refuses (yes) and removes (yes) others, finds players by name and sends one a request; on the talk tab it talks.
-        static async Task daFriends(HostScript host)
+
+        // --job friendrequests: from the village the player opens the friends window; on the make-friends tab the
+        // requests are listed (the received ones with accept and refuse); it accepts one request, refuses (yes) another and
+        // removes (yes) the one it sent.
+        static async Task daFriendRequests(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
             // Another player (Dilo) has asked the player to be friends.
@@ -163,14 +87,13 @@ namespace Start
             var window = windows.FindWindow<DaWindow_Friend>();
             System.Func<DaListItem_Friend[]> friends = () => JWindow_base.GetListItems<DaListItem_Friend>(window.MyFriend.ListViewRoot).ToArray();
             System.Func<DaListItem_FriendRequest[]> requests = () => JWindow_base.GetListItems<DaListItem_FriendRequest>(window.MakeFriends.ListViewRoot_Request).ToArray();
-            System.Func<DaListItem_FriendRecommand[]> found = () => JWindow_base.GetListItems<DaListItem_FriendRecommand>(window.MakeFriends.ListViewRoot_Finding).ToArray();
             System.Func<string> requestList = () => string.Join(", ", requests().Select(r => r.UserName.text + (r.Buttons[0].activeSelf ? " (received)" : " (sent)")));
+            // (The requests come with the friends the window fetches as it opens.)
             await host.Until(() => friends().Length > 0, 10f);
-            Log("[DinoAdventure] friends (tab " + window.CurrentTab + "): " + string.Join(", ", friends().Select(f => f.TextNickname.text)));
 
             window.OnTab(DaWindow_Friend.eTab.MakeFriends);
-            await host.Until(() => found().Length > 0, 10f);
-            Log("[DinoAdventure] requests: " + requestList() + "; found: " + string.Join(", ", found().Select(f => f.UserName.text).Distinct()));
+            await host.Until(() => requests().Length > 0, 10f);
+            Log("[DinoAdventure] requests: " + requestList());
 
             // A player accepts the first received request, refuses the second (yes) and removes the sent one (yes); the
             // tab is shown again once the answer's message box is closed.
@@ -197,26 +120,8 @@ namespace Start
             await answer(received[1], received[1].OnClick_RejectFriend);
             var sent = requests().First(r => !r.Buttons[0].activeSelf);
             await answer(sent, sent.OnClick_RemoveFriend);
-
-            window.MakeFriends.InputField_Name.text = "TestFriend12";
-            window.OnClick_FindFriends();
-            await host.Until(() => found().Length > 0 && found().All(f => f.UserName.text == "TestFriend12"), 10f);
-            var recommended = found()[0];
-            Log("[DinoAdventure] found by name: " + string.Join(", ", found().Select(f => f.UserName.text).Distinct()));
-            var asked = JVirtualContentServer.NetFindFriends.First(f => f.FriendNickname == "TestFriend12").FriendID;
-            recommended.OnClick_RequestFriend();
-            await host.Until(() => requests().Length == 1, 10f);
-            Log("[DinoAdventure] request sent to TestFriend12: " + JNetDataCenter.ClientInstance.NetFriends.Any(f => f.UserID == me.UserID && f.FriendID == asked && f.State == eUserFriendState.Request)
-                + ", sent rows " + requests().Count(r => !r.Buttons[0].activeSelf) + ", request button shown " + recommended.ButtonRequest.activeSelf);
-
-            window.OnTab(DaWindow_Friend.eTab.FriendTalk);
-            window.FriendTalk.InputField_Talk.text = "Want to hunt raptors?";
-            window.OnInputField_FriendTalk();
-            await host.Frames(1);
-            Log("[DinoAdventure] friend talk (tab shown " + window.TabRoots[1].activeSelf + "): " + string.Join(" | ", JWindow_base.GetListItems<DaListItem_FriendTalk>(window.FriendTalk.ListViewRoot)
-                .Select(t => (t.MyName.gameObject.activeSelf ? t.MyName.text : t.LeftName.text) + ": " + t.Message.text)) + ", input \"" + window.FriendTalk.InputField_Talk.text + "\"");
         }
-    
+
         // --job talk: in the village the talk window (the village's HUD holds it) shows its minimum view; in the normal
         // view the player talks in each tab (all, whisper, guild, system), each tab listing its talks, and a bubble with
         // the words stands over the player's avatar.

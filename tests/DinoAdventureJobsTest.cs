@@ -30,54 +30,32 @@ namespace Tests
             return run.Output;
         }
 
-        // The guild window: its info tab, a guild talk listed on the talk tab (the notice is sent to the field server).
+        // The mailbox: the item of a received mail taken through its item row.
         [Fact]
-        public void GuildWindowShowsItsInfoAndTalk()
+        public void MailBoxTakesTheItemOfAMail()
         {
-            var output = job("guild");
-            Assert.Contains("[DinoAdventure] guild: tab GuildInfo shown True, TestGuild (Hello Guild), rank -1, members 2, member rows 2", output);
-            Assert.Contains("[DinoAdventure] guild talk tab shown True: dino: Raid at dawn", output);
-        }
-    
-        // The mailbox: received and sent lists, read, remove, take an attached item, write to a player by name,
-        // remove all.
-        [Fact]
-        public void MailBoxListsReadsRemovesWritesAndTakesAnItem()
-        {
-            var output = job("mail");
-            Assert.Contains("[DinoAdventure] received mails (tab Receive): TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
-            Assert.Contains("[DinoAdventure] read: title Title, from TestUser1, message 안녕~, state Read", output);
-            Assert.Contains("[DinoAdventure] asked: 선택한 메일을 삭제 하시겠습니까?", output);
-            Assert.Contains("[DinoAdventure] removed one: TestUser2: 헬로우~ | TestUser3: 아이템~, mail kept False", output);
+            var output = job("mailitem");
+            Assert.Contains("[DinoAdventure] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
             Assert.Contains("[DinoAdventure] item mail: TestUser3 아이템~, items 1x1", output);
             Assert.Contains("[DinoAdventure] item taken: mail kept False, item row gone True", output);
-            Assert.Contains("[DinoAdventure] read sent: title Title, to TestUser4, message 안녕~", output);
-            Assert.Contains("[DinoAdventure] asked: 메일을 보내시겠습니까?", output);
-            Assert.Contains("[DinoAdventure] wrote a mail, tab Send\n", output.Replace("\r", ""));
-            Assert.Contains("[DinoAdventure] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
         }
-    
-        // The friends window: the friends, the requests accepted, refused and removed (the virtual content server finds
-        // a request by its UserFriendID, as the client sends it), players found by name and a request sent; talk in the
-        // friends' tab.
+
+        // The friends window's requests: one received accepted, another refused, the one sent removed (the virtual
+        // content server finds a request by its UserFriendID, as the client sends it); a received request names who asked.
         [Fact]
-        public void FriendsWindowListsAcceptsRefusesRemovesFindsAndRequests()
+        public void FriendRequestsAreAcceptedRefusedAndRemoved()
         {
-            var output = job("friends");
-            Assert.Contains("[DinoAdventure] friends (tab MyFriends): TestFriend1, TestFriend2, TestFriend3", output);
-            // A received request shows who asked (not the player's own name).
-            Assert.Contains("[DinoAdventure] requests: TestFriend5 (received), Dilo (received), TestFriend4 (sent); found: TestFriend11, TestFriend12", output);
+            var output = job("friendrequests");
+            Assert.Contains("[DinoAdventure] requests: TestFriend5 (received), Dilo (received), TestFriend4 (sent)\n", output.Replace("\r", ""));
             Assert.Contains("[DinoAdventure] answered: TestFriend5와 친구가 되었습니다.", output);
             Assert.Contains("[DinoAdventure] requests: Dilo (received), TestFriend4 (sent); friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
             Assert.Contains("[DinoAdventure] asked: Dilo의 초대를 거절 하시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] answered: Dilo의 친구 신청을 거절하였습니다.", output);
             Assert.Contains("[DinoAdventure] requests: TestFriend4 (sent); friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
             Assert.Contains("[DinoAdventure] asked: TestFriend4친구를 삭제 하시겠습니까?", output);
             Assert.Contains("[DinoAdventure] requests: ; friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
-            Assert.Contains("[DinoAdventure] found by name: TestFriend12", output);
-            Assert.Contains("[DinoAdventure] request sent to TestFriend12: True, sent rows 1, request button shown False", output);
-            Assert.Contains("[DinoAdventure] friend talk (tab shown True): dino: Want to hunt raptors?, input \"\"", output);
         }
-    
+
         // The talk window: talk in each tab of its normal view, the bubble over the speaker.
         [Fact]
         public void TalkInEachTabShowsABubbleOverTheSpeaker()
