@@ -113,6 +113,7 @@ namespace Start
                     var typed = options.Login.Split(':');
                     login.LoginSetting.Input_LoginID.text = typed[0];
                     login.LoginSetting.Input_Password.text = typed.Length > 1 ? typed[1] : "";
+                    if (options.Job != null) DaJobBeforeLogin(options.Job);
                     login.OnClick_Login();
                     DaWindow_Village village = null;
                     await host.Until(() => (village = UnityEngine.Object.FindObjectOfType<DaWindow_Village>()) != null, 60f);

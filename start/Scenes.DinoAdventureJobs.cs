@@ -27,6 +27,13 @@ namespace Start
             book.DinoBook.ListViewPrefab = DaPrefab<DaListItem_DinoBook>().gameObject;
             book.Learning.ValueTexts = DaChildren<UnityEngine.UI.Text>(book, "LearningText", 5);
             book.Learning.Values = DaChildren<UnityEngine.UI.Image>(book, "Learning", 6);
+            DaPrefab<DaWindow_DinoManagement>().DinoList.ListViewPrefab = DaPrefab<DaListItem_DinoManagement>().gameObject;
+        }
+
+        // What the content server holds for a job before the player logs in: for dinos, a Raptor among the player's guards.
+        static void DaJobBeforeLogin(string job)
+        {
+            if (job == "dinos") JVirtualContentServer.NetGuardAvatars.Add(JVirtualContentServer.MakeGuardAvatar(JVirtualContentServer.NetUser.UserID, 22000004));
         }
 
         static async Task DaJob(HostScript host, string job)
@@ -36,6 +43,7 @@ namespace Start
             else if (job == "talk") await daTalk(host);
             else if (job == "dinobook") await daDinoBook(host);
             else if (job == "quiz") await daQuiz(host);
+            else if (job == "dinos") await daDinos(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -194,6 +202,55 @@ namespace Start
             Log("[DinoAdventure] answered view 2: " + asked.Result + ", correct popup " + window.Setting.CorrectPopup.activeSelf + ", wrong popup " + window.Setting.WrongPopup.activeSelf);
             window.OnClick_CloseAnswerPopup();
             Log("[DinoAdventure] popups closed: " + (window.Setting.CorrectPopup.activeSelf || window.Setting.WrongPopup.activeSelf));
+        }
+    
+        // --job dinos (the player owns a Raptor: the content server's guard list holds one): from the village the player
+        // opens the dino management window; the dino list shows the table's dinosaurs, the owned one unlocked; its info
+        // shows; the player places it in a guard slot (the village's slot shows it); then opens the evolution popup (the
+        // next form, Raptor King) and its quiz, answers, and the new form joins the player's dinos.
+        static async Task daDinos(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<DaWindow_Village>();
+            village.OnClick_BattleSetting();
+            await host.Until(() => windows.IsOpends<DaWindow_DinoManagement>(), 10f);
+            var window = windows.FindWindow<DaWindow_DinoManagement>();
+            await host.Frames(5);
+            Log("[DinoAdventure] dino management: tab " + window.CurrentTab + ", slots \"" + window.Formation.DinoNames[0].text + "\" \"" + window.Formation.DinoNames[1].text + "\"");
+
+            window.OnTab(DaWindow_DinoManagement.eTab.DinoList);
+            System.Func<DaListItem_DinoManagement[]> rows = () => JWindow_base.GetListItems<DaListItem_DinoManagement>(window.DinoList.ListViewRoot).ToArray();
+            await host.Frames(5);
+            Log("[DinoAdventure] dino list: " + string.Join(", ", rows().Select(r => r.DinoName.text + (r.LockPicture.activeSelf ? " (locked)" : ""))));
+
+            var raptor = rows().First(r => r.NetData != null);
+            raptor.OnClick_ShowInfo();
+            await host.Frames(5);
+            Log("[DinoAdventure] dino info (tab " + window.CurrentTab + "): " + window.DinoInfo.DinoName.text + " " + window.DinoInfo.Level.text + ", set shown " + window.DinoInfo.Buttons[1].gameObject.activeSelf);
+
+            window.OnClick_SetFormation();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DinoAdventure] formation: " + box.MessageText.text + ", guard slot 0 " + (JNetDataCenter.ClientInstance.NetUser.GuardAvatarIDs[0] == raptor.NetData.AvatarID)
+                + ", village slot shown " + village.Dinosaurs[0].Root.activeSelf + ", unset shown " + window.DinoInfo.Buttons[2].gameObject.activeSelf);
+            box.OnClick_OK();
+            await host.Frames(2);
+
+            window.OnClick_OpenEvolutionPopup();
+            await host.Frames(5);
+            var popup = window.EvolutionPopup;
+            Log("[DinoAdventure] evolution: " + popup.DinoNames[0].text + " -> " + popup.DinoNames[1].text + ", pieces " + popup.PieceCount.text);
+            window.OnClick_OpenEvolutionQuizPopup();
+            await host.Until(() => windows.IsOpends<DaWindow_EvolutionQuiz>() && windows.FindWindow<DaWindow_EvolutionQuiz>().Setting.Question.text != "", 10f);
+            var quiz = windows.FindWindow<DaWindow_EvolutionQuiz>();
+            Log("[DinoAdventure] evolution quiz: " + quiz.Setting.Question.text);
+            quiz.OnClick_Answer(1);
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DinoAdventure] evolved: " + box.MessageText.text + ", dinos " + string.Join(", ", JNetDataCenter.ClientInstance.NetGuardAvatars.Where(g => g.Avatar.DataInfo_Avatar.IsDinosaur).Select(g => g.Avatar.DataInfo_Avatar.DisplayName)));
+            box.OnClick_OK();
+            await host.Frames(5);
+            Log("[DinoAdventure] dino list: " + string.Join(", ", rows().Select(r => r.DinoName.text + (r.LockPicture.activeSelf ? " (locked)" : ""))) + ", popup shown " + popup.PopupRoot.activeSelf);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace Tests
             var output = job("dinobook");
             Assert.Contains("[DinoAdventure] dino book: tab Quest shown True, quests Find the nest: Look for the raptor nest by the river. | Dino friend: Make friends with a dino.", output);
             Assert.Contains("[DinoAdventure] story log shown True: Ep.1 제목, Ep.2 제목, Ep.3 제목, Ep.4 제목; picked: Ep.2 제목 스토리", output);
-            Assert.Contains("[DinoAdventure] dinos shown True: Raptor; picked: A quick little hunter", output);
+            Assert.Contains("[DinoAdventure] dinos shown True: Raptor, Raptor King; picked: A quick little hunter", output);
             Assert.Contains("[DinoAdventure] learning shown True: 1 1 / 10 0 0 0, bars 0 0 0.75 0 0 0", output);
         }
     
@@ -87,6 +87,22 @@ namespace Tests
             Assert.Contains("[DinoAdventure] quiz shown True: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
             Assert.Contains("[DinoAdventure] answered view 2: correct, correct popup True, wrong popup False", output);
             Assert.Contains("[DinoAdventure] popups closed: False", output);
+        }
+    
+        // Dino management (the player owns a Raptor): the dino list, the dino's info, placing it in a guard slot (over REST
+        // and the virtual field server), the evolution quiz whose correct answer evolves it into Raptor King.
+        [Fact]
+        public void DinoIsPlacedInAGuardSlotAndEvolvedByTheQuiz()
+        {
+            var output = job("dinos");
+            Assert.Contains("[DinoAdventure] dino list: Raptor\n", output.Replace("\r", ""));
+            // The info tab shows the dino picked (not the player's own avatar, whose load could finish later).
+            Assert.Contains("[DinoAdventure] dino info (tab DinoInfo): Raptor Lv:1, set shown True", output);
+            Assert.Contains("[DinoAdventure] formation: 공룡 배치 성공, guard slot 0 True, village slot shown True, unset shown True", output);
+            Assert.Contains("[DinoAdventure] evolution: Raptor -> Raptor King, pieces 0/20", output);
+            Assert.Contains("[DinoAdventure] evolution quiz: 수학 문제", output);
+            Assert.Contains("[DinoAdventure] evolved: 진화에 성공하였습니다., dinos Raptor, Raptor King", output);
+            Assert.Contains("[DinoAdventure] dino list: Raptor King, popup shown False", output);
         }
     }
 }

@@ -161,9 +161,9 @@ namespace Zensator.Game.DinoAdventure
                     RefreshDinoList();
                     break;
                 case eTab.DinoInfo:
-                    // The info tab opened directly shows the player's own avatar; ShowDinoInfo
-                    // then replaces it with the chosen dinosaur.
-                    RefreshDinoInfo(JNetDataCenter.ClientInstance.NetMyAvatarDetail);
+                    // The info tab shows the chosen dinosaur, or the player's own avatar before one
+                    // is chosen.
+                    RefreshDinoInfo(_selectedNetDinoDetail ?? JNetDataCenter.ClientInstance.NetMyAvatarDetail);
                     break;
             }
 
@@ -277,10 +277,9 @@ namespace Zensator.Game.DinoAdventure
 
         public void ShowDinoInfo(JNetData_AvatarDetail netdata)
         {
-            // The tab switch first shows the player's own avatar, then the line after it
-            // overwrites that with netdata.
+            // The chosen dinosaur is kept first, so the tab switch shows it.
+            _selectedNetDinoDetail = netdata;
             OnTab(eTab.DinoInfo);
-            RefreshDinoInfo(netdata);
         }
 
         public async void RefreshDinoInfo(JNetData_AvatarDetail netAvatarDetail)
