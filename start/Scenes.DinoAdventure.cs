@@ -60,6 +60,14 @@ namespace Start
             friend.MakeFriends.ListViewPrefab_Request = Prefab<DaListItem_FriendRequest>().gameObject;
             friend.MakeFriends.ListViewPrefab_Finding = Prefab<DaListItem_FriendRecommand>().gameObject;
 
+            // The inventory window's rows, with each tab's buttons (use; unreinforced, reinforce, unequip; put on, unused,
+            // take off).
+            var invenItem = Prefab<DaListItem_InvenItem>();
+            invenItem.UseTabButtons = DaChildren<Transform>(invenItem, "UseButton", 1).Select(t => t.gameObject).ToArray();
+            invenItem.EquipTabButtons = DaChildren<Transform>(invenItem, "EquipButton", 3).Select(t => t.gameObject).ToArray();
+            invenItem.CostumeTabButtons = DaChildren<Transform>(invenItem, "CostumeButton", 3).Select(t => t.gameObject).ToArray();
+            DaPrefab<DaWindow_Inventory>().StorageItem.ListViewPrefab = invenItem.gameObject;
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

@@ -484,6 +484,38 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // The inventory (from the village's menu) lists the storage items by tab (the equipped sword is not among them); a
+        // potion used leaves the storage; the bow equipped goes to the right hand of both the preview avatar and the
+        // player's avatar.
+        [Fact]
+        public void InventoryTabsUseAndEquip()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Inventory();
+            DaWindow_Inventory inventory = null;
+            until(run, () => (inventory = window<DaWindow_Inventory>()) != null && inventory.InvenAvatar != null);
+            DaListItem_InvenItem[] rows() => inventory.StorageItem.ListViewRoot.GetComponentsInChildren<DaListItem_InvenItem>().Where(r => r != null).ToArray();
+            string names() => string.Join(",", rows().Select(r => r.NetData.ItemKey));
+            until(run, () => names() == "100051");
+
+            inventory.OnTab(DaWindow_Inventory.eTab.StorageItem);
+            until(run, () => names() == "1000,1001");
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            rows()[0].OnClick_Use();
+            until(run, () => names() == "1001");
+            Assert.DoesNotContain(storage.MainStorageItems, i => i != null && i.ItemKey == 1000);
+
+            inventory.OnTab(DaWindow_Inventory.eTab.EquipItem);
+            until(run, () => names() == "100051");
+            var bow = rows()[0].NetData;
+            rows()[0].OnClick_Equip();
+            until(run, () => JGameNetClient.MyAvatar.ItemInventory.GetEquipItem(eEquipItemSlot.RightHand)?.NetData.ItemID == bow.ItemID
+                && inventory.InvenAvatar.ItemInventory.GetEquipItem(eEquipItemSlot.RightHand)?.NetData.ItemID == bow.ItemID);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
