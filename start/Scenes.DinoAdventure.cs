@@ -68,6 +68,10 @@ namespace Start
             invenItem.CostumeTabButtons = DaChildren<Transform>(invenItem, "CostumeButton", 3).Select(t => t.gameObject).ToArray();
             DaPrefab<DaWindow_Inventory>().StorageItem.ListViewPrefab = invenItem.gameObject;
 
+            // The reinforcement quiz window's four answers.
+            var reinforceQuiz = DaPrefab<DaWindow_ItemReinforceQuiz>();
+            reinforceQuiz.Setting.Views = DaChildren<Text>(reinforceQuiz, "View", 4);
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>

@@ -516,6 +516,35 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // Reinforcing the bow from the inventory's equipment tab: its popup, then the quiz window asks a random question;
+        // the right answer is marked correct, the item is reinforced and the success popup shows.
+        [Fact]
+        public void ReinforcementThroughItsQuizWindow()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Inventory();
+            DaWindow_Inventory inventory = null;
+            until(run, () => (inventory = window<DaWindow_Inventory>()) != null && inventory.InvenAvatar != null);
+            DaListItem_InvenItem bow = null;
+            until(run, () => (bow = inventory.StorageItem.ListViewRoot.GetComponentsInChildren<DaListItem_InvenItem>().FirstOrDefault(r => r != null && r.NetData.ItemKey == 100051)) != null);
+            bow.OnClick_EquipReinforce();
+            Assert.True(inventory.ReinforcePopup.Root.activeSelf);
+            Assert.Same(bow.NetData, inventory.SelectedNetdata);
+
+            inventory.OnClick_ReinforcePopup_Reinforce();
+            DaWindow_ItemReinforceQuiz quiz = null;
+            until(run, () => (quiz = window<DaWindow_ItemReinforceQuiz>()) != null && quiz.Setting.Question.text != "");
+            Assert.Equal("수학 문제", quiz.Setting.Question.text);
+            Assert.Equal(new[] { "보기1", "보기2", "보기3", "보기4" }, quiz.Setting.Views.Select(v => v.text));
+            quiz.OnClick_Answer(1);
+            until(run, () => quiz.ItemReinforceSetting.SuccessPopup.activeSelf);
+            Assert.True(quiz.Setting.CorrectPopup.activeSelf);
+            Assert.Contains("Item Reinforce Request", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // DinoAdventureServer (DafsServerRoot) loads DinoAdventure's table; a client with the virtual field server off
         // logs into it over TCP on 127.0.0.1 and enters DinoAdventureVillage there.
         [Fact]
