@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.UI;
 using Zensator;
 using Zensator.Game;
 using Zensator.Game.DinoAdventure;
@@ -19,14 +20,76 @@ namespace Start
         // player logs in with them and enters the village.
         static Component DinoAdventure(StartOptions options)
         {
+            // The lobby window (JWindowManager loads it from the game's GuiPath when sign-up opens it) holds the avatar
+            // creation window as its child, closed until the lobby window opens it.
+            DaJobPrefabs();
+            var lobbyMain = DaPrefab<DaWindow_LobbyMain>();
+            UnityEngine.Object.DestroyImmediate(lobbyMain.Window_AvatarCreation.gameObject);
+            var creation = DaPrefab<DaWindow_AvatarCreation>();
+            creation.gameObject.SetActive(false);
+            creation.transform.SetParent(lobbyMain.transform, false);
+            lobbyMain.Window_AvatarCreation = creation;
+
+            // The settings window's rows: the four user infos, three graphic options, the six learning bars and their texts.
+            var setting = DaPrefab<DaWindow_GameSetting>();
+            setting.UserInfo.Infos = DaChildren<Text>(setting, "Info", 4);
+            setting.GameSetting.GraphicOptions = DaChildren<Toggle>(setting, "GraphicOption", 3);
+            setting.Learning.Values1 = DaChildren<Image>(setting, "LearningValue", 6);
+            setting.Learning.ValueTexts1 = DaChildren<Text>(setting, "LearningValueText", 6);
+            setting.Learning.Values2 = DaChildren<Image>(setting, "CorrectRate", 6);
+            setting.Learning.ValueTexts2 = DaChildren<Text>(setting, "CorrectRateText", 6);
+
+            // The store window's rows.
+            var store = DaPrefab<DaWindow_Store>();
+            store.Buy.ListViewPrefab = Prefab<DaListItem_StoreItem_Buy>().gameObject;
+            store.Sell.ListViewPrefab = Prefab<DaListItem_StoreItem_Sell>().gameObject;
+
+            // The mailbox's rows.
+            var mailBox = DaPrefab<DaWindow_MailBox>();
+            mailBox.ReceiveMailBox.ListViewPrefab = mailBox.SendMailBox.ListViewPrefab = Prefab<DaListItem_Mail>().gameObject;
+            mailBox.WritePage.ListViewPrefab = Prefab<DaListItem_MailItem>().gameObject;
+
+            // The guild window's rows.
+            var guild = DaPrefab<DaWindow_Guild>();
+            guild.GuildInfo.ListViewPrefab = Prefab<DaListItem_GuildMember>().gameObject;
+            guild.GuildTalk.ListViewPrefab = Prefab<DaListItem_GuildTalk>().gameObject;
+
+            // The friend window's rows.
+            var friend = DaPrefab<DaWindow_Friend>();
+            friend.MyFriend.ListViewPrefab = Prefab<DaListItem_Friend>().gameObject;
+            friend.FriendTalk.ListViewPrefab = Prefab<DaListItem_FriendTalk>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Request = Prefab<DaListItem_FriendRequest>().gameObject;
+            friend.MakeFriends.ListViewPrefab_Finding = Prefab<DaListItem_FriendRecommand>().gameObject;
+
+            // The inventory window's rows, with each tab's buttons (use; unreinforced, reinforce, unequip; put on, unused,
+            // take off).
+            var invenItem = Prefab<DaListItem_InvenItem>();
+            invenItem.UseTabButtons = DaChildren<Transform>(invenItem, "UseButton", 1).Select(t => t.gameObject).ToArray();
+            invenItem.EquipTabButtons = DaChildren<Transform>(invenItem, "EquipButton", 3).Select(t => t.gameObject).ToArray();
+            invenItem.CostumeTabButtons = DaChildren<Transform>(invenItem, "CostumeButton", 3).Select(t => t.gameObject).ToArray();
+            DaPrefab<DaWindow_Inventory>().StorageItem.ListViewPrefab = invenItem.gameObject;
+
+            // The reinforcement quiz window's four answers.
+            var reinforceQuiz = DaPrefab<DaWindow_ItemReinforceQuiz>();
+            reinforceQuiz.Setting.Views = DaChildren<Text>(reinforceQuiz, "View", 4);
+
             var contents = SceneContents.Create();
             contents.Add("DinoAdventureLobby", () => DaLobbySceneObjects().gameObject);
             contents.Add(DaBase.SceneName_Village, () =>
             {
                 var village = FieldSceneObjects(DaBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // A portal 3 units ahead of the start point to the battle field.
+                var portal = new GameObject("Portal");
+                portal.SetActive(false);
+                portal.transform.SetParent(village.transform, false);
+                portal.transform.localPosition = new Vector3(0, 0, 3);
+                portal.AddComponent<BoxCollider>().size = new Vector3(2, 40, 1);
+                portal.AddComponent<JFieldZoneTrigger_Portal>().FieldName = DaBattleField;
+                portal.SetActive(true);
                 return village.gameObject;
             });
+            contents.Add(DaBattleField, () => FieldSceneObjects(DaBattleField).gameObject);
             var client = CreateRoot<DaRoot>("DaRoot", root =>
             {
                 root.ClientSetting.CanvasRoot = Child<Canvas>(root, "Canvas");
@@ -62,11 +125,13 @@ namespace Start
                     var typed = options.Login.Split(':');
                     login.LoginSetting.Input_LoginID.text = typed[0];
                     login.LoginSetting.Input_Password.text = typed.Length > 1 ? typed[1] : "";
+                    if (options.Job != null) DaJobBeforeLogin(options.Job);
                     login.OnClick_Login();
                     DaWindow_Village village = null;
                     await host.Until(() => (village = UnityEngine.Object.FindObjectOfType<DaWindow_Village>()) != null, 60f);
                     Log("[DinoAdventure] logged in as " + JNetDataCenter.ClientInstance.NetUser.LoginID + ", window " + village.GetType().Name
                         + " opened in " + JGameNetClient.GameInstance.MyNetScene.UnitySceneName + ", my avatar " + describe(JGameNetClient.MyAvatar));
+                    if (options.Job != null) await DaJob(host, options.Job);
                 }
                 if (options.Watch) await WatchField(host, "DinoAdventure");
                 // A player stays until the program is stopped.
@@ -76,6 +141,21 @@ namespace Start
             return client;
         }
 
+        // The battle field the village's portal leads to (a field that is no village).
+        const string DaBattleField = "DinoAdventureBattleField";
+
+        // The prefab JWindowManager loads for a DinoAdventure window (under the game's GuiPath).
+        static T DaPrefab<T>() where T : Component
+        {
+            return Resources.Load<GameObject>("Assets/Data/30. DinoAdventure/15. Gui/Prefabs/" + typeof(T).Name + ".prefab").GetComponent<T>();
+        }
+
+        // count children of a prefab named name0, name1...
+        static T[] DaChildren<T>(Component parent, string name, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
+        }
+
         // The lobby scene: JScene_Lobby with the login and lobby windows' prefabs and the root the lobby avatar stands on.
         static JScene_Lobby DaLobbySceneObjects()
         {
@@ -83,7 +163,7 @@ namespace Start
             go.SetActive(false);
             var lobby = go.AddComponent<JScene_Lobby>();
             lobby.Setting.WindowLoginPrefab = Prefab<DaWindow_LobbyLogin>().gameObject;
-            lobby.Setting.WindowLobbyPrefab = Prefab<DaWindow_LobbyMain>().gameObject;
+            lobby.Setting.WindowLobbyPrefab = DaPrefab<DaWindow_LobbyMain>().gameObject;
             lobby.Setting.AvatarRoot = Child<Transform>(lobby, "AvatarRoot").gameObject;
             go.SetActive(true);
             return lobby;

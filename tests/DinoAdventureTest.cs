@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Zensator;
@@ -13,23 +15,35 @@ namespace Tests
     // field server) and its field server (DinoAdventureServer: DafsServerRoot).
     public class DinoAdventureTest : IDisposable
     {
+        // The saved login lives in PlayerPrefs, in the user's data folder: each test has its own, for the programs it
+        // starts too (other tests, and other programs on the machine, save theirs meanwhile).
+        readonly string _data = Path.Combine(Path.GetTempPath(), "DinoAdventureTest-" + Guid.NewGuid().ToString("N"));
+        readonly string _dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
         public DinoAdventureTest()
         {
             reset();
-            PlayerPrefs.SetString("LoginUserID", "");
-            PlayerPrefs.SetString("LoginUserPW", "");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _data);
+            PlayerPrefs.filePath = Path.Combine(_data, "Zensator", "PlayerPrefs.json");
         }
 
         public void Dispose()
         {
             EngineLoop.Reset();
+            // The village window's global events outlive it (the engine's RegisterGlobalEvent keeps a handler whose
+            // autoRemove is Disable); its objects are gone now, so the events' handlers go too.
+            JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
+            JEventHandler.UnregisterEvent(JGameEvents.OnFieldLoadComplete);
             reset();
+            PlayerPrefs.filePath = null;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            if (Directory.Exists(_data)) Directory.Delete(_data, true);
         }
 
         // The virtual content servers keep their test data in static lists that each new one appends to, the window
         // prefabs JAssetManager keeps went with the frame loop's objects, the tables load on top of those loaded before
         // and DaRoot sets the project, the window path and the equipment prefabs: all are dropped or set back to their
-        // defaults. A test starts with no saved login.
+        // defaults.
         static void reset()
         {
             JGameBase.ProjectName = eProjectName.DreamFantasia;
@@ -39,20 +53,15 @@ namespace Tests
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             DaAssetManager._icons.Clear();
+            // The window manager (a plain singleton) keeps the load of each window type it made, done or not, and hands it
+            // out again: the windows of the test before are gone, so a new manager is made.
+            typeof(JSingleton<JWindowManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        // The shown window of type T, or null (also while objects are being made off the main thread, which an avatar
-        // load does: the next frame looks again).
+        // The shown window of type T, or null.
         static T window<T>() where T : JWindow_base
         {
-            try
-            {
-                return UnityEngine.Object.FindObjectOfType<T>();
-            }
-            catch (InvalidOperationException)
-            {
-                return null;
-            }
+            return UnityEngine.Object.FindObjectOfType<T>();
         }
 
         static string shownMessage()
@@ -69,7 +78,7 @@ namespace Tests
             }
             catch (TimeoutException)
             {
-                throw new TimeoutException("the client did not get there:\n" + run.Output);
+throw new TimeoutException("the client did not get there:\n" + run.Output);
             }
         }
 
@@ -120,7 +129,8 @@ namespace Tests
         }
 
         // Sign-up needs a grade of 3-6, a class of 1-100 and matching passwords; each slip is refused with its message and
-        // nothing is asked of the content server.
+        // nothing is asked of the content server. Then a right one signs up in the school class the server gives, saves the login and
+        // opens the lobby window with its avatar creation window.
         [Fact]
         public void SignUpRefusesAGradeOrClassOutOfRangeAndPasswordsThatDiffer()
         {
@@ -148,6 +158,390 @@ namespace Tests
             }
 
             Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
+
+            form.Password2.text = "roar";
+            login.OnClick_SignUp();
+            until(run, () => window<DaWindow_AvatarCreation>() != null);
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            // DaVirtualContentServer puts every school in class 1.
+            Assert.Equal(("rex", "Rex", 1L), (user.LoginID, user.Name, user.SchoolClassID));
+            Assert.Equal(("rex", "roar"), (PlayerPrefs.GetString("LoginUserID", ""), PlayerPrefs.GetString("LoginUserPW", "")));
+            Assert.True(window<DaWindow_LobbyMain>().IsActive);
+            Assert.False(login.IsActive);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // After sign-up the lobby window's avatar creation window previews the first avatar (RedKnight); the player picks
+        // the second (Woman), names it and creates it, and enters the village with it.
+        [Fact]
+        public void AvatarCreatedAfterSignUpEntersTheVillage()
+        {
+            using var run = new SceneRun("DinoAdventure");
+            DaWindow_LobbyLogin login = null;
+            until(run, () => (login = window<DaWindow_LobbyLogin>()) != null);
+            var form = login.SignUpSetting;
+            (form.School.text, form.Grade.text, form.Class1.text, form.Name.text) = ("Dino School", "5", "3", "Tricia");
+            (form.LoginID.text, form.Password.text, form.Password2.text) = ("tricia", "horns", "horns");
+            login.OnClick_SignUp();
+            DaWindow_AvatarCreation creation = null;
+            until(run, () => (creation = window<DaWindow_AvatarCreation>()) != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
+            Assert.Equal(DaBase.AvatarKey_RedKnight, JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey);
+
+            creation.OnClick_SelectAvatar(1);
+            until(run, () => JScene_Lobby.ClientInstance.LobbyAvatar != null && JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey == DaBase.AvatarKey_Woman);
+            creation.Setting.Name.text = "Tricera";
+            creation.OnClick_CreateAvatar();
+            until(run, () => window<DaWindow_Village>() != null && JGameNetClient.MyAvatar != null);
+
+            var mine = JNetDataCenter.ClientInstance.NetMyAvatar;
+            Assert.Equal(("Tricera", DaBase.AvatarKey_Woman), (mine.Name, mine.AvatarKey));
+            Assert.Equal(JNetDataCenter.ClientInstance.NetUser.ActiveAvatarID, mine.AvatarID);
+            Assert.Equal((DaBase.SceneName_Village, DaBase.AvatarKey_Woman), (JGameNetClient.GameInstance.MyNetScene.UnitySceneName, JGameNetClient.MyAvatar.AvatarKey));
+            Assert.Null(window<DaWindow_AvatarCreation>());
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The village window shows the player's name, level, HP and experience and gold; no guard stands in a slot and the
+        // quest menu lists the table's missions and achievements, under way for every player. The on-screen joystick pushed up runs the avatar forward and letting go stops it; the attack
+        // button attacks; each menu button opens its window.
+        [Fact]
+        public void VillageWindowShowsThePlayerItsStickAndButtonsDriveTheAvatarAndOpenTheWindows()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var info = village.BaseInfo;
+            Assert.Equal(("Test Hero", "1", "1000"), (info.Name.text, info.Level.text, info.Gold.text));
+            Assert.Equal((1f, 0f), (info.HpSlider.fillAmount, info.ExpSlider.fillAmount));
+            Assert.False(village.Dinosaurs[0].Root.activeSelf || village.Dinosaurs[1].Root.activeSelf);
+            Assert.Equal(new[] { "Find the nest", "Dino friend" }, JWindow_base.GetListItems<DaListItem_FieldQuestMenu>(village.QuestMenu.ListViewRoot).Select(q => q.Title.text));
+
+            var avatar = JGameNetClient.MyAvatar;
+            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
+            Assert.Same(village.Command.VirtualJoystick, avatar.PlayerInput.VirtualJoystick);
+            var start = avatar.Position;
+            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            until(run, () => chart() == "RUN" && avatar.Position.z > start.z + 1f);
+            village.Command.VirtualJoystick.Release();
+            until(run, () => chart() == "WAIT");
+            village.OnClick_Attack();
+            until(run, () => chart() == "ATTACK");
+
+            foreach (var (open, shown) in new (Action, Func<JWindow_base>)[] {
+                (village.OnClick_Inventory, window<DaWindow_Inventory>), (village.OnClick_Store, window<DaWindow_Store>),
+                (village.OnClick_Mail, window<DaWindow_MailBox>), (village.OnClick_Friend, window<DaWindow_Friend>),
+                (village.OnClick_GameSetting, window<DaWindow_GameSetting>), (village.OnClick_DinoBook, window<DaWindow_DinoBook>),
+                (village.OnClick_BattleSetting, window<DaWindow_DinoManagement>), (village.OnClick_Guild, window<DaWindow_Guild>) })
+            {
+                open();
+                until(run, () => shown() != null && shown().IsActive);
+            }
+        }
+
+        // The settings window (from the village's menu) shows the player's info, applies changed game settings to the
+        // user's and shows the learning bars; the root's key 6 gives 30 experience and key 5 the player's own death, whose
+        // box's OK takes the player back to the village.
+        [Fact]
+        public void SettingsWindowAndTheRootsKeys5And6()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_GameSetting();
+            DaWindow_GameSetting setting = null;
+            until(run, () => (setting = window<DaWindow_GameSetting>()) != null);
+            Assert.Equal(new[] { "Test Hero", "1/100", "0/700", "0%" }, setting.UserInfo.Infos.Select(t => t.text));
+
+            setting.OnTab(DaWindow_GameSetting.eTab.GameSetting);
+            var options = setting.GameSetting;
+            Assert.True(options.GraphicOptions[0].isOn);
+            (options.BGMSlider.value, options.EffectSlider.value, options.Vibration.isOn) = (0.4f, 0.7f, true);
+            (options.GraphicOptions[0].isOn, options.GraphicOptions[2].isOn) = (false, true);
+            setting.ApplyGameSetting();
+            var saved = JNetDataCenter.ClientInstance.NetGameSetting;
+            Assert.Equal((0.4f, 0.7f, true, 2), (saved.BgmVolumn, saved.EffectVolumn, saved.UsingVibration, saved.GraphicQuality));
+
+            setting.OnTab(DaWindow_GameSetting.eTab.Learning);
+            Assert.All(setting.Learning.ValueTexts1.Concat(setting.Learning.ValueTexts2), t => Assert.Equal("0/100", t.text));
+            setting.CloseWindow();
+
+            void press(KeyCode key)
+            {
+                Input.SetKey(key, true);
+                EngineLoop.Step();
+                Input.SetKey(key, false);
+                EngineLoop.Step();
+            }
+            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
+            press(KeyCode.Alpha6);
+            Assert.Equal(30, netAvatar.Exp);
+            var before = JGameNetClient.MyAvatar;
+            press(KeyCode.Alpha5);
+            until(run, () => shownMessage() != null);
+            Assert.Equal("마을로 복귀합니다.", shownMessage());
+            window<JWindow_MessageBox>().OnClick_OK();
+            until(run, () => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && window<DaWindow_Village>() != null);
+            Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The village's portal leads to the battle field, whose window shows the player's name and HP; the attack button
+        // attacks, and "return" asks first and then takes the player to the lobby, whose window shows the player's avatar.
+        [Fact]
+        public void BattleFieldWindowShowsThePlayerAttacksAndReturnsToTheLobby()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
+            DaWindow_BattleField battle = null;
+            until(run, () => (battle = window<DaWindow_BattleField>()) != null && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == "DinoAdventureBattleField");
+            village.Command.VirtualJoystick.Release();
+            Assert.False(village.IsActive);
+            var avatar = JGameNetClient.MyAvatar;
+            until(run, () => battle.AvatarInfos[0].Name.text == "Test Hero");
+            Assert.Equal(1f, battle.AvatarInfos[0].HealthBar.fillAmount);
+
+            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
+            until(run, () => chart() == "WAIT");
+            battle.OnClick_Attack();
+            until(run, () => chart() == "ATTACK");
+
+            battle.OnClick_ToLobby();
+            until(run, () => window<JWindow_MessageBox>() != null && window<JWindow_MessageBox>().IsActive);
+            Assert.Equal("마을로 복귀합니다", shownMessage());
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => JScene_Lobby.ClientInstance != null && JScene_Lobby.ClientInstance.isActiveAndEnabled && JAppInstance.ClientInstance.MyUser.ActivePawn == null);
+            Assert.Equal("DinoAdventureLobby", UnityEngine.SceneManagement.SceneManager.GetSceneByName("DinoAdventureLobby").name);
+            until(run, () => window<DaWindow_LobbyMain>() != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The store (from the village's menu) lists the table's items for sale; buying one (after asking) takes its price
+        // in gold and puts it in the storage, and is refused when gold is short; selling a storage item (after asking)
+        // gives its sell price and takes it out of the storage.
+        [Fact]
+        public void StoreListsBuysRefusesWhenGoldIsShortAndSells()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Store();
+            DaWindow_Store store = null;
+            until(run, () => (store = window<DaWindow_Store>()) != null);
+            var user = JNetDataCenter.ClientInstance.NetUser;
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            Assert.Equal("1000", store.BaseInfo.Gold.text);
+
+            store.OnBuyTab(DaWindow_Store.eBuyTab.ConsumeItem);
+            DaListItem_StoreItem_Buy[] rows() => store.Buy.ListViewRoot.GetComponentsInChildren<DaListItem_StoreItem_Buy>();
+            until(run, () => rows().Length == 2);
+            Assert.Equal(new[] { ("RedPotion", "100 골드"), ("BluePotion", "150 골드") }, rows().Select(r => (r.ItemName.text, r.Price.text)));
+
+            int stored(int key) => storage.MainStorageItems.Count(i => i != null && i.ItemKey == key);
+            int potions = stored(1001);
+            rows()[1].OnClick_Item();
+            until(run, () => store.Buy.Name.text == "BluePotion");
+            Assert.Equal("150", store.Buy.Price.text);
+            store.OnClick_Purchase();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => user.Gold == 850 && store.BaseInfo.Gold.text == "850" && shownMessage() == null);
+            Assert.Equal(potions + 1, stored(1001));
+
+            user.Gold = 100;
+            store.OnClick_Purchase();
+            until(run, () => shownMessage() != null);
+            Assert.Equal("골드가 부족합니다.", shownMessage());
+            window<JWindow_MessageBox>().OnClick_OK();
+            Frames.RunUntil(() => shownMessage() == null);
+            Assert.Equal(100, user.Gold);
+
+            store.OnTab(DaWindow_Store.eTab.Sell);
+            DaListItem_StoreItem_Sell[] sellRows() => store.Sell.ListViewRoot.GetComponentsInChildren<DaListItem_StoreItem_Sell>();
+            var forSale = storage.MainStorageItems.Where(i => i != null).ToList();
+            until(run, () => sellRows().Length == forSale.Count);
+            sellRows()[forSale.FindIndex(i => i.ItemKey == 1001)].OnClick_Item();
+            until(run, () => store.Sell.Name.text == "BluePotion");
+            Assert.Equal("70", store.Sell.Price.text);
+            store.OnClick_Sell();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => user.Gold == 170 && store.BaseInfo.Gold.text == "170");
+            Assert.Equal(potions, stored(1001));
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The mailbox (from the village's menu) lists the received mails; one is read, one removed (after asking); the
+        // sent tab lists the sent mail; a mail written to a player by name (after asking) is sent and the sent tab opens;
+        // removing all (after asking) keeps only the mail that carries an item.
+        [Fact]
+        public void MailboxListsReadsRemovesWritesAndRemovesAll()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Mail();
+            DaWindow_MailBox mailBox = null;
+            until(run, () => (mailBox = window<DaWindow_MailBox>()) != null);
+            DaListItem_Mail[] rows(Transform root) => root.GetComponentsInChildren<DaListItem_Mail>().Where(r => r != null).ToArray();
+            var received = mailBox.ReceiveMailBox;
+            until(run, () => rows(received.ListViewRoot).Length == 3);
+            Assert.Equal(new[] { "TestUser1: 안녕~", "TestUser2: 헬로우~", "TestUser3: 아이템~" }, rows(received.ListViewRoot).Select(r => r.SenderNamer.text + r.Message.text));
+
+            var first = rows(received.ListViewRoot)[0];
+            first.OnClick_ListItem();
+            Assert.Equal(("TestUser1", "안녕~", eMailState.Read), (received.Sender.text, received.Message.text, first.NetData.State));
+
+            var second = rows(received.ListViewRoot)[1].NetData;
+            rows(received.ListViewRoot)[1].OnClick_Remove();
+            until(run, () => shownMessage() != null);
+            window<JWindow_MessageBox>().OnClick_Yes();
+            until(run, () => rows(received.ListViewRoot).Length == 2);
+            Assert.DoesNotContain(second, JNetDataCenter.ClientInstance.NetMails);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Send);
+            until(run, () => rows(mailBox.SendMailBox.ListViewRoot).Length == 1);
+            rows(mailBox.SendMailBox.ListViewRoot)[0].OnClick_ListItem();
+            Assert.Equal("TestUser4", mailBox.SendMailBox.Receiver.text);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Write);
+            mailBox.WritePage.ReceiveUserID.text = "TestFriend1";
+            mailBox.WritePage.Message.text = "Roar to you";
+            mailBox.OnClick_SendMail();
+            until(run, () => shownMessage() == "메일을 보내시겠습니까?");
+            window<JWindow_MessageBox>().OnClick_Yes();
+            // DaVirtualContentServer takes the mail and keeps no copy of it.
+            until(run, () => mailBox.CurrentTab == DaWindow_MailBox.eTab.Send && shownMessage() == null);
+            Assert.DoesNotContain("[MessageBox]TestFriend1가 존재하지 않습니다.", run.Output);
+
+            mailBox.OnTab(DaWindow_MailBox.eTab.Receive);
+            mailBox.OnClick_RemoveAllMails();
+            Assert.True(received.RemoveAllMessageBox.activeSelf);
+            mailBox.OnClick_RemoveAllMessageBox_Yes();
+            until(run, () => rows(received.ListViewRoot).Length == 1);
+            Assert.Equal("아이템~", rows(received.ListViewRoot)[0].Message.text);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The guild window (from the village's menu) shows the player's guild and its members; a guild talk sent there
+        // comes back into its talk list.
+        [Fact]
+        public void GuildWindowShowsTheGuildAndItsTalk()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Guild();
+            DaWindow_Guild guild = null;
+            until(run, () => (guild = window<DaWindow_Guild>()) != null);
+            var info = guild.GuildInfo;
+            until(run, () => info.ListViewRoot.GetComponentsInChildren<DaListItem_GuildMember>().Length == 2);
+            Assert.Equal(("TestGuild", "Hello Guild", "-1", "2"), (info.Name.text, info.Intro.text, info.Rank.text, info.MemberCount.text));
+
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Hunt at dawn";
+            guild.OnClick_GuildTalk();
+            until(run, () => JNetDataCenter.ClientInstance.NetTalks.Any(t => t.TalkType == eTalkType.Guild && t.Message == "Hunt at dawn"));
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            until(run, () => guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DaListItem_GuildTalk>().Length == 1);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The friend window (from the village's menu) lists the player's friends; the making-friends tab lists the
+        // requests (buttons to answer only on the one received) and the players found by name; a request sent to one
+        // found joins the requests and leaves the found list; a friend talk is listed in the talk tab.
+        [Fact]
+        public void FriendWindowListsFindsSendsARequestAndTalks()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Friend();
+            DaWindow_Friend friends = null;
+            until(run, () => (friends = window<DaWindow_Friend>()) != null);
+            T[] rows<T>(Transform root) where T : Component => root.GetComponentsInChildren<T>().Where(r => r != null).ToArray();
+            until(run, () => rows<DaListItem_Friend>(friends.MyFriend.ListViewRoot).Length == 3);
+            Assert.Equal(new[] { "TestFriend1", "TestFriend2", "TestFriend3" }, rows<DaListItem_Friend>(friends.MyFriend.ListViewRoot).Select(r => r.TextNickname.text));
+
+            var make = friends.MakeFriends;
+            friends.OnTab(DaWindow_Friend.eTab.MakeFriends);
+            until(run, () => rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Length == 2 && rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 2);
+            Assert.Equal(new[] { true, false }, rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Select(r => r.Buttons[0].activeSelf));
+
+            make.InputField_Name.text = "12";
+            friends.OnInputField_FindFriend();
+            until(run, () => rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 1);
+            Assert.Equal("TestFriend12", rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding)[0].UserName.text);
+            rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding)[0].OnClick_RequestFriend();
+            until(run, () => rows<DaListItem_FriendRequest>(make.ListViewRoot_Request).Length == 3 && rows<DaListItem_FriendRecommand>(make.ListViewRoot_Finding).Length == 0);
+
+            friends.OnTab(DaWindow_Friend.eTab.FriendTalk);
+            friends.FriendTalk.InputField_Talk.text = "Want to hunt?";
+            friends.OnInputField_FriendTalk();
+            until(run, () => rows<DaListItem_FriendTalk>(friends.FriendTalk.ListViewRoot).Length == 1);
+            Assert.Equal("", friends.FriendTalk.InputField_Talk.text);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // The inventory (from the village's menu) lists the storage items by tab (the equipped sword is not among them); a
+        // potion used leaves the storage; the bow equipped goes to the right hand of both the preview avatar and the
+        // player's avatar.
+        [Fact]
+        public void InventoryTabsUseAndEquip()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Inventory();
+            DaWindow_Inventory inventory = null;
+            until(run, () => (inventory = window<DaWindow_Inventory>()) != null && inventory.InvenAvatar != null);
+            DaListItem_InvenItem[] rows() => inventory.StorageItem.ListViewRoot.GetComponentsInChildren<DaListItem_InvenItem>().Where(r => r != null).ToArray();
+            string names() => string.Join(",", rows().Select(r => r.NetData.ItemKey));
+            until(run, () => names() == "100051");
+
+            inventory.OnTab(DaWindow_Inventory.eTab.StorageItem);
+            until(run, () => names() == "1000,1001");
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            rows()[0].OnClick_Use();
+            until(run, () => names() == "1001");
+            Assert.DoesNotContain(storage.MainStorageItems, i => i != null && i.ItemKey == 1000);
+
+            inventory.OnTab(DaWindow_Inventory.eTab.EquipItem);
+            until(run, () => names() == "100051");
+            var bow = rows()[0].NetData;
+            rows()[0].OnClick_Equip();
+            until(run, () => JGameNetClient.MyAvatar.ItemInventory.GetEquipItem(eEquipItemSlot.RightHand)?.NetData.ItemID == bow.ItemID
+                && inventory.InvenAvatar.ItemInventory.GetEquipItem(eEquipItemSlot.RightHand)?.NetData.ItemID == bow.ItemID);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
+        // Reinforcing the bow from the inventory's equipment tab: its popup, then the quiz window asks a random question;
+        // the right answer is marked correct, the item is reinforced and the success popup shows.
+        [Fact]
+        public void ReinforcementThroughItsQuizWindow()
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            village.OnClick_Inventory();
+            DaWindow_Inventory inventory = null;
+            until(run, () => (inventory = window<DaWindow_Inventory>()) != null && inventory.InvenAvatar != null);
+            DaListItem_InvenItem bow = null;
+            until(run, () => (bow = inventory.StorageItem.ListViewRoot.GetComponentsInChildren<DaListItem_InvenItem>().FirstOrDefault(r => r != null && r.NetData.ItemKey == 100051)) != null);
+            bow.OnClick_EquipReinforce();
+            Assert.True(inventory.ReinforcePopup.Root.activeSelf);
+            Assert.Same(bow.NetData, inventory.SelectedNetdata);
+
+            inventory.OnClick_ReinforcePopup_Reinforce();
+            DaWindow_ItemReinforceQuiz quiz = null;
+            until(run, () => (quiz = window<DaWindow_ItemReinforceQuiz>()) != null && quiz.Setting.Question.text != "");
+            Assert.Equal("수학 문제", quiz.Setting.Question.text);
+            Assert.Equal(new[] { "보기1", "보기2", "보기3", "보기4" }, quiz.Setting.Views.Select(v => v.text));
+            quiz.OnClick_Answer(1);
+            until(run, () => quiz.ItemReinforceSetting.SuccessPopup.activeSelf);
+            Assert.True(quiz.Setting.CorrectPopup.activeSelf);
+            Assert.Contains("Item Reinforce Request", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 

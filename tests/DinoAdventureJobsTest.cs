@@ -1,0 +1,108 @@
+using System;
+using Xunit;
+
+namespace Tests
+{
+    // DinoAdventure's jobs after login: the DinoAdventure start with --login and --job, run in the test's process (the
+    // setup of DinoAdventureTest: its own PlayerPrefs folder, the servers' data and the windows made anew).
+    public class DinoAdventureJobsTest : IDisposable
+    {
+        readonly DinoAdventureTest _setup = new DinoAdventureTest();
+
+        public void Dispose()
+        {
+            _setup.Dispose();
+        }
+
+        // Runs the job as the test user "dino" until it is done; what the start printed.
+        static string job(string name)
+        {
+            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex", "--job", name);
+            try
+            {
+                Frames.RunUntil(() => run.Output.Contains("[DinoAdventure] job " + name + " done") || run.Output.Contains("Exception"), 90);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("the job did not get done:\n" + run.Output);
+            }
+            Assert.DoesNotContain("Exception", run.Output);
+            return run.Output;
+        }
+
+        // The mailbox: the item of a received mail taken through its item row.
+        [Fact]
+        public void MailBoxTakesTheItemOfAMail()
+        {
+            var output = job("mailitem");
+            Assert.Contains("[DinoAdventure] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
+            Assert.Contains("[DinoAdventure] item mail: TestUser3 아이템~, items 1x1", output);
+            Assert.Contains("[DinoAdventure] item taken: mail kept False, item row gone True", output);
+        }
+
+        // The friends window's requests: one received accepted, another refused, the one sent removed (the virtual
+        // content server finds a request by its UserFriendID, as the client sends it); a received request names who asked.
+        [Fact]
+        public void FriendRequestsAreAcceptedRefusedAndRemoved()
+        {
+            var output = job("friendrequests");
+            Assert.Contains("[DinoAdventure] requests: TestFriend5 (received), Dilo (received), TestFriend4 (sent)\n", output.Replace("\r", ""));
+            Assert.Contains("[DinoAdventure] answered: TestFriend5와 친구가 되었습니다.", output);
+            Assert.Contains("[DinoAdventure] requests: Dilo (received), TestFriend4 (sent); friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
+            Assert.Contains("[DinoAdventure] asked: Dilo의 초대를 거절 하시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] answered: Dilo의 친구 신청을 거절하였습니다.", output);
+            Assert.Contains("[DinoAdventure] requests: TestFriend4 (sent); friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
+            Assert.Contains("[DinoAdventure] asked: TestFriend4친구를 삭제 하시겠습니까?", output);
+            Assert.Contains("[DinoAdventure] requests: ; friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
+        }
+
+        // The talk window: talk in each tab of its normal view, the bubble over the speaker.
+        [Fact]
+        public void TalkInEachTabShowsABubbleOverTheSpeaker()
+        {
+            var output = job("talk");
+            Assert.Contains("[DinoAdventure] talk window: Minimum shown True", output);
+            foreach (var (tab, words) in new[] { ("All", "Hello village"), ("Whisper", "psst"), ("Guild", "Guild, gather"), ("System", "Server notice") })
+                Assert.Contains("[DinoAdventure] talk tab " + tab + " (popup shown False): dino: " + words + "; bubble \"" + words + "\" over my avatar True", output);
+            Assert.Contains("[DinoAdventure] minimum view: dino: Hello village | dino: psst", output);
+            Assert.Contains("[DinoAdventure] bubbles gone after 3 s", output);
+        }
+    
+        // The dino book: its quest, story log, dinos and learning tabs.
+        [Fact]
+        public void DinoBookShowsQuestsStoryDinosAndLearning()
+        {
+            var output = job("dinobook");
+            Assert.Contains("[DinoAdventure] dino book: tab Quest shown True, quests Find the nest: Look for the raptor nest by the river. | Dino friend: Make friends with a dino.", output);
+            Assert.Contains("[DinoAdventure] story log shown True: Ep.1 제목, Ep.2 제목, Ep.3 제목, Ep.4 제목; picked: Ep.2 제목 스토리", output);
+            Assert.Contains("[DinoAdventure] dinos shown True: Raptor, Raptor King; picked: A quick little hunter", output);
+            Assert.Contains("[DinoAdventure] learning shown True: 1 1 / 10 0 0 0, bars 0 0 0.75 0 0 0", output);
+        }
+    
+        // The quiz window: a random question from DaVirtualContentServer, answered (that server finds every answer correct).
+        [Fact]
+        public void QuizWindowAsksARandomQuestionAndTakesTheAnswer()
+        {
+            var output = job("quiz");
+            Assert.Contains("[DinoAdventure] quiz shown True: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
+            Assert.Contains("[DinoAdventure] answered view 2: correct, correct popup True, wrong popup False", output);
+            Assert.Contains("[DinoAdventure] popups closed: False", output);
+        }
+    
+        // Dino management (the player owns a Raptor): the dino list, the dino's info, placing it in a guard slot (over REST
+        // and the virtual field server), the evolution quiz whose correct answer evolves it into Raptor King.
+        [Fact]
+        public void DinoIsPlacedInAGuardSlotAndEvolvedByTheQuiz()
+        {
+            var output = job("dinos");
+            Assert.Contains("[DinoAdventure] dino list: Raptor\n", output.Replace("\r", ""));
+            // The info tab shows the dino picked (not the player's own avatar, whose load could finish later).
+            Assert.Contains("[DinoAdventure] dino info (tab DinoInfo): Raptor Lv:1, set shown True", output);
+            Assert.Contains("[DinoAdventure] formation: 공룡 배치 성공, guard slot 0 True, village slot shown True, unset shown True", output);
+            Assert.Contains("[DinoAdventure] evolution: Raptor -> Raptor King, pieces 0/20", output);
+            Assert.Contains("[DinoAdventure] evolution quiz: 수학 문제", output);
+            Assert.Contains("[DinoAdventure] evolved: 진화에 성공하였습니다., dinos Raptor, Raptor King", output);
+            Assert.Contains("[DinoAdventure] dino list: Raptor King, popup shown False", output);
+        }
+    }
+}
