@@ -20,6 +20,7 @@ namespace Start
         // window once it is open.
         static Component DinoEcosystem(StartOptions options)
         {
+            DeWorldPrefabs();
             var client = CreateRoot<DeRoot>("DeRoot", root =>
             {
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
@@ -73,6 +74,11 @@ namespace Start
                 await host.Until(() => lobby.gameObject.activeInHierarchy, 30f);
                 Log("[DinoEcosystem] data: " + JGameBase.ProjectName + ", field objects " + string.Join(" ", JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Select(a => a.Key)));
                 Log("[DinoEcosystem] window " + lobby.GetType().Name + " opened");
+                foreach (var step in options.Steps)
+                {
+                    var words = step.Split(' ', 2);
+                    if (!await DeWorldStep(host, client, words[0], words.Length > 1 ? words[1] : "")) break;
+                }
                 // A player stays until the program is stopped.
                 await new TaskCompletionSource<bool>().Task;
             });
