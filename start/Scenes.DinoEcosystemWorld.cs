@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Pathfinding;
 using UnityEngine;
+using UnityEngine.UI;
 using Zensator;
 using Zensator.Game.DinoEcosystem;
 
@@ -12,6 +13,7 @@ namespace Start
     {
         const string DeTilePath = "Assets/Data/12. FieldUnits/04. Tiles/";
         const string DeUnitPath = "Assets/Data/12. FieldUnits/";
+        const string DeGuiPath = "Assets/Data/15. Gui/Prefabs/";
 
         // The scene's pathfinding object (AstarPath.active, scanned once the ground is in) and the prefabs the world's
         // table rows (AssetName) and DeBackground name, as they are stored: saved inactive (a field
@@ -60,6 +62,22 @@ namespace Start
                 animal.HudTM = DePrefabPart<Transform>(animal, "Hud");
                 go.AddComponent<DeAnimalController>();
             }
+
+            // The inventory window's scroll view (its slots are made in its content) and the slot's prefab.
+            var inventory = DePrefab<DeWindow_Inventory>(DeGuiPath + "DeWindow_Inventory.prefab");
+            var scroll = DePrefabPart<ScrollRect>(inventory, "Scroll");
+            scroll.viewport = DePrefabPart<RectTransform>(scroll, "Viewport");
+            scroll.content = DePrefabPart<RectTransform>(scroll.viewport, "Content");
+            // The tooltip window is placed on the screen by its RectTransform.
+            Resources.Load<GameObject>(DeGuiPath + "DeWindow_ItemTooltip.prefab").AddComponent<RectTransform>();
+            var invenSlot = DePrefab<DeListItem_InvenSlot>(DeGuiPath + "ListItem_InvenSlot.prefab");
+            invenSlot.gameObject.SetActive(true);
+            invenSlot.MainIcon = DePrefabPart<Image>(invenSlot, "MainIcon");
+            invenSlot.OutlineIcon = DePrefabPart<Image>(invenSlot, "OutlineIcon");
+            invenSlot.SelectIcon = DePrefabPart<Image>(invenSlot, "SelectIcon");
+            invenSlot.ItemNameText = DePrefabPart<Text>(invenSlot, "ItemName");
+            invenSlot.DescText = DePrefabPart<Text>(invenSlot, "Desc");
+            invenSlot.ItemCountText = DePrefabPart<Text>(invenSlot, "ItemCount");
         }
 
         // One step of the player in the world (--step "world ID", "tutorial skip|steps"): works the game as a player
@@ -96,6 +114,33 @@ namespace Start
                         + ", tutorial asks " + DeWindow_Tutorial.Instance.Popups[(int)DeWindow_Tutorial.ePopupType.YesNo].activeSelf + ", time scale " + DeRoot.TimeScale);
                     return grass > 0;
                 }
+                case "pick":
+                    return await DePick(host, client, int.Parse(arg));
+                case "tap":
+                {
+                    // A tap on the ground, that many tiles away from the avatar's tile (x,z): the selected quick slot's
+                    // item is placed there.
+                    var d = arg.Split(',');
+                    var at = DeClientInstance.MainAvatar.TilePosition + new Vector3Int(int.Parse(d[0]), -1, int.Parse(d[1]));
+                    var ground = DeClientInstance.Background.GroundLayer;
+                    var units = DeUnitCount();
+                    float energy = DeResourceManager.Instance.Energy;
+                    var camera = DeClientInstance.UnityCamera;
+                    var top = DeBase.ToWorldPosition(at) + Vector3.up * DeBase.TileHalfSize;
+                    await DeClick(host, camera.WorldToScreenPoint(top));
+                    await host.Frames(30);
+                    var tile = ground.GetTile(at) ?? ground.GetTile(at + Vector3Int.up);
+                    var upper = ground.GetTile(at + Vector3Int.up);
+                    var main = client.Scene_DinoWorld.Window_DinoWorld.Setting;
+                    Log("[DinoEcosystem] tapped " + at.x + "," + at.z + " with " + DeQuickSlot.Selected.DataInfoFieldObject.Name + ": tile " + DeTileName(ground.GetTile(at))
+                        + (upper != null ? ", raised " + DeTileName(upper) : "") + ", units " + units + " -> " + DeUnitCount()
+                        + ", energy " + energy + " -> " + DeResourceManager.Instance.Energy + ", weather " + main.WeatherDescText.text.Split(' ')[0]
+                        + " rain " + main.Rain.activeSelf + " snow " + main.Snow.activeSelf);
+                    return true;
+                }
+                case "energy":
+                    DeResourceManager.Instance.Energy = float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+                    return true;
                 case "tutorial":
                 {
                     var tutorial = DeWindow_Tutorial.Instance;
@@ -112,6 +157,41 @@ namespace Start
             Log("[DinoEcosystem] unknown step " + step);
             return false;
         }
+
+        // The item of that key chosen for its quick slot as the player does: the inventory opened on the item's tab, its
+        // slot clicked (the tooltip and the description open), Select pressed, then the quick slot tapped.
+        static async Task<bool> DePick(HostScript host, DeRoot client, int key)
+        {
+            var item = DeDataInfoManager.FindFieldObject(key);
+            var main = client.Scene_DinoWorld.Window_DinoWorld;
+            if (DeWindow_Inventory.Instance == null || DeClosed(DeWindow_Inventory.Instance))
+                main.OnClick_Inventory(item.InstallType);
+            else
+                DeWindow_Inventory.Instance.OnTab(item.InstallType);
+            DeListItem_InvenSlot slot = null;
+            await host.Until(() => DeWindow_Inventory.Instance != null && DeWindow_Inventory.Instance.CurrentTab == item.InstallType
+                && (slot = DeWindow_Inventory.Instance.GetComponentsInChildren<DeListItem_InvenSlot>().FirstOrDefault(i => i.DataInfo != null && i.DataInfo.Key == key)) != null);
+            slot.OnClick_InvenItem();
+            var windows = JSingleton<JWindowManager>.Instance;
+            await host.Until(() => windows.FindWindow<DeWindow_ItemTooltip>() != null && !DeClosed(windows.FindWindow<DeWindow_ItemTooltip>())
+                && windows.FindWindow<DeWindow_InvenDesc>() != null && !DeClosed(windows.FindWindow<DeWindow_InvenDesc>()));
+            var tooltip = windows.FindWindow<DeWindow_ItemTooltip>();
+            var desc = windows.FindWindow<DeWindow_InvenDesc>();
+            await host.Until(() => desc.ItemDesc.text == item.JokeDesc);
+            Log("[DinoEcosystem] inventory tab " + DeWindow_Inventory.Instance.CurrentTab + " (" + DeWindow_Inventory.Instance.Setting.SlotCount.text + "): tooltip " + tooltip.ItemNameText.text + " " + tooltip.ItemDescText.text
+                + ", description " + desc.ItemName.text + " " + desc.ItemDesc.text);
+            desc.OnClick_Select();
+            var quickSlot = main.QuickSlots[(int)item.InstallType];
+            await host.Until(() => quickSlot.DataInfoFieldObject == item);
+            if (DeQuickSlot.Selected != quickSlot) quickSlot.OnTouchDown();
+            Log("[DinoEcosystem] quick slot " + item.InstallType + ": " + item.Name + ", selected " + (DeQuickSlot.Selected == quickSlot) + ", inventory closed " + DeClosed(DeWindow_Inventory.Instance));
+            return DeQuickSlot.Selected == quickSlot;
+        }
+
+        // The field units alive in the world (DeGameObjectManager's lists).
+        static int DeUnitCount() => DeGameObjectManager.Instance.UpdateObjects.Values.Sum(l => l.Count(u => u != null && u.Live));
+
+        static string DeTileName(DeFieldTile tile) => tile == null ? "none" : tile.DataInfo == null ? "wasteland" : tile.DataInfo.Name + "(" + tile.LandType + ")";
 
         // A window destroyed or hidden.
         static bool DeClosed(JWindow_base window) => window == null || !window.gameObject.activeInHierarchy;

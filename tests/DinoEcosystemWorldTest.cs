@@ -26,5 +26,35 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] tutorial page JoyStick: ", 30);
             client.WaitFor("[DinoEcosystem] tutorial page JoyStickMovement: time scale 1", 30);
         }
+
+        // Items chosen through the inventory (tooltip with the energy it needs, description, Select) onto their quick slot,
+        // then tapped onto the ground: a land paint repaints, the tile's own land raises it and lowers it again, water
+        // turns grass to water and water back to floor, a building, a plant and an animal are placed, the climates set
+        // the weather; each placement spends its energy, and with too little energy nothing is placed.
+        [Fact]
+        public void QuickSlotItemsArePlacedAndSpendEnergy()
+        {
+            using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip",
+                "--step", "pick 104", "--step", "tap 2,0", "--step", "pick 101", "--step", "tap 3,0", "--step", "tap 3,0",
+                "--step", "pick 102", "--step", "tap 4,0", "--step", "tap 4,0", "--step", "pick 201", "--step", "tap 5,0",
+                "--step", "pick 1001", "--step", "tap -3,0", "--step", "pick 3001", "--step", "tap 0,3",
+                "--step", "pick 10001", "--step", "tap 0,0", "--step", "pick 10002", "--step", "tap 0,0", "--step", "pick 10003", "--step", "tap 0,0",
+                "--step", "energy 1", "--step", "pick 201", "--step", "tap 5,3");
+            client.WaitFor("[DinoEcosystem] inventory tab Terrain (06 / 56): tooltip Sand 필요 에너지 : 1, description [Sand] 고운 모래", 90);
+            client.WaitFor("[DinoEcosystem] quick slot Terrain: Sand, selected True, inventory closed True");
+            client.WaitFor("[DinoEcosystem] tapped 37,35 with Sand: tile Sand(2), units 0 -> 0, energy 50 -> 50");
+            client.WaitFor("[DinoEcosystem] tapped 38,35 with Tile_Grass: tile Tile_Grass(0), raised Tile_Grass(0), units 0 -> 0, energy 50 -> 49");
+            client.WaitFor("[DinoEcosystem] tapped 38,35 with Tile_Grass: tile Tile_Grass(0), units 0 -> 0, energy 49 -> 49");
+            client.WaitFor("[DinoEcosystem] tapped 39,35 with Tile_Water: tile Tile_Water(Water), units 0 -> 0, energy 49 -> 48");
+            client.WaitFor("[DinoEcosystem] tapped 39,35 with Tile_Water: tile Tile_Floor(1), units 0 -> 0, energy 48 -> 48");
+            client.WaitFor("[DinoEcosystem] tapped 40,35 with House: tile Tile_Grass(0), units 0 -> 1, energy 48 -> 38");
+            client.WaitFor("[DinoEcosystem] inventory tab Plant (02 / 56)");
+            client.WaitFor("[DinoEcosystem] tapped 32,35 with Fern: tile Tile_Grass(0), units 1 -> 2, energy 38 -> 33");
+            client.WaitFor("[DinoEcosystem] tapped 35,38 with Triceratops: tile Tile_Grass(0), units 2 -> 3, energy 33 -> 23");
+            client.WaitFor("[DinoEcosystem] tapped 35,35 with Sun: tile Tile_Grass(0), units 3 -> 3, energy 23 -> 21, weather 맑음 rain False snow False");
+            client.WaitFor("[DinoEcosystem] tapped 35,35 with Rain: tile Tile_Grass(0), units 3 -> 3, energy 21 -> 19, weather 비 rain True snow False");
+            client.WaitFor("[DinoEcosystem] tapped 35,35 with Snow: tile Tile_Grass(0), units 3 -> 3, energy 19 -> 17, weather 눈 rain False snow True");
+            client.WaitFor("[DinoEcosystem] tapped 40,38 with House: tile Tile_Grass(0), units 3 -> 3, energy 1 -> 1", 30);
+        }
     }
 }

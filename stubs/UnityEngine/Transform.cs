@@ -13,10 +13,22 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        internal Vector3 m_localPosition = Vector3.zero;
-        internal Quaternion m_localRotation = Quaternion.identity;
-        internal Vector3 m_localScale = Vector3.one;
-        internal Transform m_parent;
+        // Every change to a local value or a parent moves s_version on, so a world matrix worked out at the current version
+        // still holds (thousands of colliders are placed through the same parents on every physics query).
+        static long s_version;
+        Vector3 m_localPositionValue = Vector3.zero;
+        Quaternion m_localRotationValue = Quaternion.identity;
+        Vector3 m_localScaleValue = Vector3.one;
+        Transform m_parentValue;
+        Matrix4x4 m_worldMatrix;
+        long m_worldMatrixVersion = -1;
+        Quaternion m_worldRotation;
+        long m_worldRotationVersion = -1;
+
+        internal Vector3 m_localPosition { get => m_localPositionValue; set { m_localPositionValue = value; s_version++; } }
+        internal Quaternion m_localRotation { get => m_localRotationValue; set { m_localRotationValue = value; s_version++; } }
+        internal Vector3 m_localScale { get => m_localScaleValue; set { m_localScaleValue = value; s_version++; } }
+        internal Transform m_parent { get => m_parentValue; set { m_parentValue = value; s_version++; } }
         internal readonly List<Transform> m_children = new List<Transform>();
 
         protected Transform() { }
@@ -43,7 +55,15 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get => m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation;
+            get
+            {
+                if (m_worldRotationVersion != s_version)
+                {
+                    m_worldRotation = m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation;
+                    m_worldRotationVersion = s_version;
+                }
+                return m_worldRotation;
+            }
             set => m_localRotation = (m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value).normalized;
         }
 
@@ -64,8 +84,11 @@ namespace UnityEngine
         {
             get
             {
+                if (m_worldMatrixVersion == s_version) return m_worldMatrix;
                 var local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
-                return m_parent == null ? local : m_parent.localToWorldMatrix * local;
+                m_worldMatrix = m_parent == null ? local : m_parent.localToWorldMatrix * local;
+                m_worldMatrixVersion = s_version;
+                return m_worldMatrix;
             }
         }
 

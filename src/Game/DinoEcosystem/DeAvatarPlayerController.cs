@@ -121,7 +121,7 @@ namespace Zensator.Game.DinoEcosystem
                                                 // This toggles the tile: a water tile is rebuilt as
                                                 // a floor tile and a floor tile as a water tile, at
                                                 // the same grid position under the main tile root.
-                                                var newTile = await DeFieldTile.CreateTileAsync(DeDataInfoManager.FindFieldObject(isWaterTile ? DeConstant.eFieldObjectKey.WaterTile : DeConstant.eFieldObjectKey.FloorTile),
+                                                var newTile = await DeFieldTile.CreateTileAsync(DeDataInfoManager.FindFieldObject(isWaterTile ? DeConstant.eFieldObjectKey.FloorTile : DeConstant.eFieldObjectKey.WaterTile),
                                                                                                 groundTile.TilePosition, background.Setting.MainTileRoot.transform);
                                                 if (groundTileLayer.AddTile(newTile, newTile.TilePosition))
                                                 {
@@ -141,8 +141,8 @@ namespace Zensator.Game.DinoEcosystem
                                                     AstarPath.active.UpdateGraphs(newTile.gameObject);
 
                                                     NetworkManager.SendToProgress(dataInfo.LandType.ToString());
-                                                    // Returns true only when water became floor. Turning
-                                                    // floor into water still counts as handled but
+                                                    // Returns true only when floor became water. Turning
+                                                    // water back into floor still counts as handled but
                                                     // returns false.
                                                     return isWaterTile == false;
                                                 }
