@@ -15,14 +15,12 @@ namespace Start
         const string DeUnitPath = "Assets/Data/12. FieldUnits/";
         const string DeGuiPath = "Assets/Data/15. Gui/Prefabs/";
 
-        // The scene's pathfinding object (AstarPath.active, scanned once the ground is in) and the prefabs the world's
-        // table rows (AssetName) and DeBackground name, as they are stored: saved inactive (a field
+        // The prefabs the world's table rows (AssetName) and DeBackground name, as they are stored: saved inactive (a field
         // object's key is read when it is enabled), each with its model and its collider. Tiles are 2 wide (DeBase.TileSize)
         // with their top at half a tile; the water tile kills the animals that fall in (DeFieldTileCollisionDetected).
         // Plants, buildings and animals are touched on the layer "Touch".
         static void DeWorldPrefabs()
         {
-            new GameObject("AstarPath").AddComponent<AstarPath>();
             foreach (var name in new[] { "GrassTile", "FloorTile", "WastelandTile", "WaterTile" })
             {
                 // One object: its root, its model (the renderer) and its collider (4900 tiles make the ground).
