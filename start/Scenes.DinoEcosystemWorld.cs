@@ -136,6 +136,47 @@ namespace Start
                         + " rain " + main.Rain.activeSelf + " snow " + main.Snow.activeSelf);
                     return true;
                 }
+                case "watch":
+                {
+                    // The ecosystem left to itself for that many seconds; what each unit does is printed as it happens: its
+                    // state, a plant's growth and hit points, an animal's food gauge; units that die are removed.
+                    if (!s_deWatching)
+                    {
+                        s_deWatching = true;
+                        JEventHandler.RegisterEvent<DeFieldUnit>("OnRemoveGameObject", unit => Log("[DinoEcosystem] removed " + unit.Name + ", units left " + DeUnitCount()));
+                    }
+                    var until = Time.time + float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+                    var seen = new System.Collections.Generic.Dictionary<DeFieldUnit, string>();
+                    while (Time.time < until)
+                    {
+                        foreach (var unit in DeGameObjectManager.Instance.UpdateObjects.Values.SelectMany(l => l).ToList())
+                        {
+                            if (unit == null) continue;
+                            string now = DeUnitState(unit);
+                            if (!seen.TryGetValue(unit, out var was) || was != now) Log("[DinoEcosystem] " + unit.Name + ": " + now);
+                            seen[unit] = now;
+                        }
+                        await host.Frames(5);
+                    }
+                    return true;
+                }
+                case "touch":
+                {
+                    // A tap on the unit of that name: its info panel shows (and follows it); "touch remove" presses the
+                    // panel's remove button.
+                    var info = DeFieldUnitInfo.Instance;
+                    if (arg == "remove")
+                    {
+                        var target = info.Target;
+                        info.OnClick_RemoveTarget();
+                        Log("[DinoEcosystem] removed from the panel: " + target.Name + " live " + target.Live + ", panel shown " + info.gameObject.activeSelf);
+                        return true;
+                    }
+                    var unit = DeGameObjectManager.Instance.UpdateObjects.Values.SelectMany(l => l).First(u => u != null && u.Live && u.Name == arg);
+                    await DeClick(host, Camera.main.WorldToScreenPoint(unit.transform.position + unit.ColliderCenter));
+                    Log("[DinoEcosystem] touched " + arg + ": info panel shown " + info.gameObject.activeSelf + " on " + (info.Target == null ? "nothing" : info.Target.Name));
+                    return info.Target == unit;
+                }
                 case "energy":
                     DeResourceManager.Instance.Energy = float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
                     return true;
@@ -186,6 +227,22 @@ namespace Start
             return DeQuickSlot.Selected == quickSlot;
         }
 
+        static bool s_deWatching;
+
+        // What a unit is doing, in steps coarse enough to print when it changes.
+        static string DeUnitState(DeFieldUnit unit)
+        {
+            switch (unit)
+            {
+                case DePlant plant:
+                    return "grown " + Mathf.FloorToInt(plant.transform.localScale.x / plant.OriginScale.x * 4f) * 25 + "%, hp " + (plant.HP > 0f ? "up" : "none") + (plant.Live ? "" : ", dead");
+                case DeAnimal animal:
+                    var state = typeof(DeAnimalController).GetField("_currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(animal.AnimalController) as State;
+                    return state?.Name + ", " + (animal.IsHungry ? "hungry" : "fed") + (animal.Live ? "" : ", dead");
+            }
+            return unit.Live ? "standing" : "dead";
+        }
+
         // The field units alive in the world (DeGameObjectManager's lists).
         static int DeUnitCount() => DeGameObjectManager.Instance.UpdateObjects.Values.Sum(l => l.Count(u => u != null && u.Live));
 
@@ -231,13 +288,14 @@ namespace Start
             await host.Frames(1);
         }
 
-        // The layer the tap on a field unit looks at (Layer_Name.Touch), as the project's settings name it.
+        // The layer the tap on a field unit looks at (Layer_Name.Touch): the first user layer, as the project's settings
+        // name it.
         static int DeTouchLayer
         {
             get
             {
-                int layer = LayerMask.NameToLayer(Layer_Name.Touch);
-                return layer < 0 ? 0 : layer;
+                LayerMask.SetLayerName(8, Layer_Name.Touch);
+                return LayerMask.NameToLayer(Layer_Name.Touch);
             }
         }
 
