@@ -22,6 +22,7 @@ namespace Start
         // address; then the player's --step's.
         static Component DinoEcosystem(StartOptions options)
         {
+            DeWorldPrefabs();
             DeTilePrefabs();
             var portal = DeSchoolPortal(options);
             var client = CreateRoot<DeRoot>("DeRoot", root =>
@@ -195,8 +196,7 @@ namespace Start
                     await host.Frames(1);
                     return true;
                 default:
-                    Log("[DinoEcosystem] unknown step " + step);
-                    return false;
+                    return await DeWorldStep(host, client, step, arg);
             }
         }
 
