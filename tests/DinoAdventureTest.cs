@@ -29,6 +29,10 @@ namespace Tests
 
         public void Dispose()
         {
+            // The root preloads its two icons without being awaited; one still loading would come back into the next
+            // test and add its icon there a second time.
+            if (DaRoot.Instance != null)
+                Frames.RunUntil(() => DaAssetManager._icons.Count == 2);
             EngineLoop.Reset();
             // The village window's global events outlive it (the engine's RegisterGlobalEvent keeps a handler whose
             // autoRemove is Disable); its objects are gone now, so the events' handlers go too.
