@@ -57,8 +57,10 @@ namespace Start
             return client;
         }
 
-        // One step of the player (--step "login id,password", "pick N", "admin", "make name,map", "remove name",
-        // "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans", "construct", "built", "wait seconds"): works the windows as a player would and prints what they show.
+        // One step of the player (--step "login id,password", "address ip", "pick N", "admin", "make name,map",
+        // "remove name", "join name", "users N", "start", "city", "role N", "plan areaType,x,y", "cancel", "plans",
+        // "construct", "staff x,y", "workers", "built", "view", "pan dx,dy", "zoom wheel,frames", "leave", "lobby", "end",
+        // "wait seconds"): works the windows as a player would and prints what they show.
         // False when the step did not get where it should (the next steps are skipped).
         static async Task<bool> DcStep(HostScript host, DcRoot client, string step, string arg)
         {
@@ -70,6 +72,18 @@ namespace Start
             {
                 case "login":
                     return await DcLogin(host, lobby, arg);
+                case "address":
+                {
+                    // The title's F12: the server address box shows (with the address saved last); the address typed into it.
+                    lobby.OnClickSetLoginPage();
+                    Input.SetKey(KeyCode.F12, true);
+                    await host.Frames(1);
+                    Input.SetKey(KeyCode.F12, false);
+                    await host.Frames(1);
+                    Log("[DreamCity] address box shown " + lobby.Setting.ServerIpRoot.activeSelf + ": " + lobby.Setting.InputServerIp.text);
+                    lobby.Setting.InputServerIp.text = arg;
+                    return lobby.Setting.ServerIpRoot.activeSelf;
+                }
                 case "pick":
                     lobby.OnClickSelectCharacter(int.Parse(arg));
                     lobby.OnClick_Check();
@@ -124,7 +138,7 @@ namespace Start
                 {
                     // The room's users, refreshed until there are that many.
                     int count = int.Parse(arg);
-                    for (int i = 0; i < 40 && room.Listitem_UserRoot.childCount < count; i++)
+                    for (int i = 0; i < 40 && room.Listitem_UserRoot.childCount != count; i++)
                     {
                         room.OnClick_RefreshUserList();
                         await host.Frames(30);
@@ -133,7 +147,7 @@ namespace Start
                     for (int i = 0; i < room.Listitem_UserRoot.childCount; i++)
                         names.Add(room.Listitem_UserRoot.GetChild(i).GetComponent<DcListItem_RoomUser>().Title.text);
                     Log("[DreamCity] room " + DcClientInstance.NetMyGameRoom.RoomName + " users: " + string.Join(", ", names));
-                    return names.Count >= count;
+                    return names.Count == count;
                 }
                 case "start":
                     room.OnClick_StartGame();
@@ -189,8 +203,102 @@ namespace Start
                     Log("[DreamCity] constructed: " + DcBuilt(client));
                     return true;
                 }
+                case "staff":
+                {
+                    // The construction window's staffing mode, then the plan tile (x,y) clicked: a worker is sent to its
+                    // plan (the server makes it and tells every client).
+                    var v = arg.Split(',').Select(int.Parse).ToArray();
+                    DcWindow_SimUserConstruction construction = null;
+                    await DcUntil(host, () => (construction = JSingleton<JWindowManager>.Instance.FindWindow<DcWindow_SimUserConstruction>()) != null);
+                    if (construction == null) return false;
+                    construction.OnClick_Staffing();
+                    var camera = client.Scene_SimCity.CameraController.UnityCamera;
+                    Vector3 screen = camera.WorldToScreenPoint(DcBase.ToWorldPosition(new Vector2Int(v[0], v[1])) + new Vector3(DcBase.TileSize / 2, 0, DcBase.TileSize / 2));
+                    await host.Touch(new[] { new Vector2(screen.x, screen.y) });
+                    return await DcWorkers(host, client);
+                }
+                case "workers":
+                    // Waits for a worker (made by another client's staffing) and prints where it is.
+                    return await DcWorkers(host, client);
                 case "built":
                     Log("[DreamCity] built: " + DcBuilt(client));
+                    return true;
+                case "view":
+                {
+                    // What the city shows: each built road's model (picked by its neighbours) and turn, the cars on the
+                    // roads (where they are now and a second later), the trees, rocks and billboards placed.
+                    var city = client.Scene_SimCity.DreamCity;
+                    var roads = city.Background.GetFieldTileLayer(eTileLayer.Area).GetComponentsInChildren<DcFieldTile>()
+                        .Where(t => t.AreaType == eTileAreaType.Road).OrderBy(t => t.TilePosition.x).ThenBy(t => t.TilePosition.y)
+                        .Select(t => t.TilePosition + " " + t.transform.GetChild(t.transform.childCount - 1).name.Replace("(Clone)", "") + " " + Mathf.RoundToInt(t.transform.GetChild(t.transform.childCount - 1).localEulerAngles.y));
+                    Log("[DreamCity] roads: " + string.Join(", ", roads));
+                    var cars = city.GetComponentsInChildren<DcCarMove>();
+                    var before = cars.Select(c => c.transform.position).ToArray();
+                    await host.Frames(60);
+                    Log("[DreamCity] cars: " + string.Join(", ", cars.Select((c, i) => before[i] + " -> " + c.transform.position)));
+                    var placed = client.Scene_SimCity.GetComponentInChildren<DcPlanEnvironment>().transform;
+                    var names = Enumerable.Range(0, placed.childCount).Select(i => placed.GetChild(i)).Where(t => t.name != "Sets").ToArray();
+                    bool inside = names.All(t => t.position.x >= 0 && t.position.x < 1000 && t.position.z >= 0 && t.position.z < 1000);
+                    Log("[DreamCity] placed: trees " + names.Count(t => t.name.StartsWith("Tree_")) + ", rocks " + names.Count(t => t.name.StartsWith("Rock_"))
+                        + ", billboards " + names.Count(t => t.name.StartsWith("Billboard")) + ", all on the ground " + inside);
+                    return true;
+                }
+                case "pan":
+                {
+                    // A right-button drag by (dx,dy) pixels, 10 pixels a frame: the camera moves over the ground.
+                    var v = arg.Split(',').Select(float.Parse).ToArray();
+                    var eye = client.Scene_SimCity.CameraController.UnityCamera.transform;
+                    var from = eye.position;
+                    var at = new Vector2(Screen.width / 2, Screen.height / 2);
+                    Input.SetMousePosition(at);
+                    await host.Frames(2);
+                    Input.SetMouseButton(1, true);
+                    await host.Frames(2);
+                    int steps = (int)Math.Ceiling(Math.Max(Math.Abs(v[0]), Math.Abs(v[1])) / 10);
+                    for (int i = 1; i <= steps; i++)
+                    {
+                        Input.SetMousePosition(at + new Vector2(v[0], v[1]) * i / steps);
+                        await host.Frames(1);
+                    }
+                    Input.SetMouseButton(1, false);
+                    await host.Frames(2);
+                    Log("[DreamCity] panned " + arg + ": camera " + from + " -> " + eye.position);
+                    return true;
+                }
+                case "zoom":
+                {
+                    // The mouse wheel turned (up > 0) for some frames: the camera's orthographic size follows.
+                    var v = arg.Split(',').Select(float.Parse).ToArray();
+                    var eye = client.Scene_SimCity.CameraController.UnityCamera;
+                    float from = eye.orthographicSize;
+                    Input.SetMouseScrollDelta(new Vector2(0, v[0]));
+                    await host.Frames((int)v[1]);
+                    Input.SetMouseScrollDelta(Vector2.zero);
+                    await host.Frames(1);
+                    Log("[DreamCity] zoomed " + arg + ": size " + from + " -> " + eye.orthographicSize);
+                    return true;
+                }
+                case "leave":
+                {
+                    // The room window's leave: the room list shows again.
+                    var name = DcClientInstance.NetMyGameRoom.RoomName;
+                    room.OnClick_LeaveRoom();
+                    bool left = await DcUntil(host, () => roomList.gameObject.activeSelf && !room.gameObject.activeSelf);
+                    Log("[DreamCity] left " + name + ": room list " + roomList.gameObject.activeSelf + ", room window " + room.gameObject.activeSelf);
+                    return left;
+                }
+                case "lobby":
+                {
+                    // The main window's lobby button: back to the lobby scene and its title window.
+                    var main = client.Scene_SimCity.Setting.Window_Main;
+                    main.OnClick_Lobby();
+                    bool back = await DcUntil(host, () => JScene.ClientInstance == client.Scene_Lobby && lobby.gameObject.activeInHierarchy);
+                    Log("[DreamCity] back in the lobby: " + back + ", title window " + lobby.gameObject.activeInHierarchy + ", main window " + main.gameObject.activeInHierarchy + ", city " + client.Scene_SimCity.gameObject.activeInHierarchy);
+                    return back;
+                }
+                case "end":
+                    // Ends the room's city for everyone (DcNetClient.ForceEndDreamCity: no window calls it).
+                    DcNetClient.ForceEndDreamCity();
                     return true;
                 case "plans":
                     await host.Frames(30);
@@ -230,13 +338,24 @@ namespace Start
             return mayor;
         }
 
+        // The city's workers: each one's type, net role, tile and the tile of its plan it walks to.
+        static async Task<bool> DcWorkers(HostScript host, DcRoot client)
+        {
+            var units = client.Scene_SimCity.DreamCity.FieldUnitManager;
+            bool seen = await DcUntil(host, () => units.GetComponentsInChildren<DcSimCharacter>().Length > 0);
+            var workers = units.GetComponentsInChildren<DcSimCharacter>().Select(w => ((DcNetData_SimCharacter)w.NetData).SimCharterType + " " + w.NetRole + " at " + DcBase.ToTilePosition(w.Position));
+            Log("[DreamCity] workers: " + string.Join(", ", workers));
+            return seen;
+        }
+
         static string DcBuilt(DcRoot client)
         {
             var city = client.Scene_SimCity.DreamCity;
             var area = city.Background.GetFieldTileLayer(eTileLayer.Area);
             var tiles = area.GetComponentsInChildren<DcFieldTile>().Select(t => t.AreaType + " " + t.TilePosition);
             var cars = city.GetComponentsInChildren<DcCarMove>().Length;
-            return string.Join(", ", tiles) + "; cars " + cars + "; plans " + DcPlans(client);
+            var workers = city.FieldUnitManager.GetComponentsInChildren<DcSimCharacter>().Length;
+            return string.Join(", ", tiles) + "; cars " + cars + "; plans " + DcPlans(client) + "; workers " + workers;
         }
 
         static string DcPlans(DcRoot client)
@@ -293,16 +412,42 @@ namespace Start
                 var tile = Child<DcFieldTile>(tiles, area + "_01");
                 tile.Setting.TileLayer = eTileLayer.Area;
                 tile.Setting.AreaType = area;
-                tile.Setting.TileType = area.ToString();
+                // The road's type is the one the mayor's road plan names ("Road1"), that of its rule tile.
+                tile.Setting.TileType = area == eTileAreaType.Road ? "Road1" : area.ToString();
                 Child<Transform>(tile, "Model");
             }
-            assets.RuleTiles = new DcFieldRuleTile[0];
-            for (int i = 0; i < assets.PlanTiles.Length; i++) assets.PlanTiles[i] = Child<Transform>(assets, "PlanTile_" + i).gameObject;
-            for (int i = 0; i < assets.RoadPlanTiles.Length; i++) assets.RoadPlanTiles[i] = Child<Transform>(assets, "RoadPlanTile_" + i).gameObject;
+            // The road's rule tile: its models (kept under an inactive holder) picked by the road neighbours (1 up,
+            // 3 left, 4 right, 6 down), each rule turned as needed; a road with no road beside it keeps the base model.
+            var models = Child<Transform>(assets, "RoadModels");
+            models.gameObject.SetActive(false);
+            GameObject Model(string name) => Child<Transform>(models, name).gameObject;
+            DcFieldRuleTile.TilingRule Rule(string model, string neighbours) => new DcFieldRuleTile.TilingRule
+                { Comment = model, Output = Model(model), InputNeighbors = neighbours, m_RuleTransform = DcFieldRuleTile.Transform.Rotated };
+            assets.RuleTiles = new[]
+            {
+                new DcFieldRuleTile
+                {
+                    TileType = "Road1",
+                    BaseModel = Model("Road_Single"),
+                    m_TilingRules = new[] { Rule("Road_Cross", "1,3,4,6"), Rule("Road_T", "3,4,6"), Rule("Road_Corner", "1,3"), Rule("Road_Straight", "3,4"), Rule("Road_End", "4") },
+                },
+            };
+            // Plan-tile previews (kept inactive), each with a collider over its tile for picking.
+            for (int i = 0; i < assets.PlanTiles.Length; i++) assets.PlanTiles[i] = DcPlanTilePrefab(assets, "PlanTile_" + i);
+            for (int i = 0; i < assets.RoadPlanTiles.Length; i++) assets.RoadPlanTiles[i] = DcPlanTilePrefab(assets, "RoadPlanTile_" + i);
             assets.SimCharacterRoot = Child<Transform>(assets, "SimCharacters").gameObject;
             foreach (var name in new[] { "Worker_01", "Worker_02" })
-                Child<Animator>(assets.SimCharacterRoot.transform, name);
+                Child<Animator>(assets.SimCharacterRoot.transform, name).gameObject.SetActive(false);
             return assets;
+        }
+
+        static GameObject DcPlanTilePrefab(Component assets, string name)
+        {
+            var collider = Child<BoxCollider>(assets, name);
+            collider.center = new Vector3(DcBase.TileSize / 2, 0, DcBase.TileSize / 2);
+            collider.size = new Vector3(DcBase.TileSize, 1, DcBase.TileSize);
+            collider.gameObject.SetActive(false);
+            return collider.gameObject;
         }
 
         // The lobby scene (named after its class, as the scene manager finds scenes by it) and its windows (on the canvas): the title/login window with its pages, the room list and the room.
@@ -387,6 +532,16 @@ namespace Start
             eye.transform.rotation = Quaternion.Euler(90, 0, 0);
             scene.Setting.CameraController = camera;
             scene.Setting.DreamCity = DcCity(scene);
+            // The trees, rocks and billboards placed about the city (copies of the sets' children, kept inactive).
+            var environment = Child<DcPlanEnvironment>(scene, "PlanEnvironment");
+            var sets = Child<Transform>(environment, "Sets");
+            sets.gameObject.SetActive(false);
+            environment.TreeSet = Child<Transform>(sets, "TreeSet").gameObject;
+            Child<Transform>(environment.TreeSet.transform, "Tree_01");
+            Child<Transform>(environment.TreeSet.transform, "Tree_02");
+            environment.RockSet = Child<Transform>(sets, "RockSet").gameObject;
+            Child<Transform>(environment.RockSet.transform, "Rock_01");
+            environment.Billboard = Child<Transform>(sets, "Billboard").gameObject;
             return scene;
         }
 

@@ -45,12 +45,14 @@ namespace Start
             { "DinoAdventure", DinoAdventure },
             { "DinoAdventureServer", DinoAdventureServer },
             { "JOne", JOne },
+            { "ClientHub", ClientHub },
             { "DreamCity", DreamCity },
             { "DreamCityServer", DreamCityServer },
             { "MetaCampus", MetaCampus },
             { "MetaCampusServer", MetaCampusServer },
             { "DreamFantasia", DreamFantasia },
             { "DreamFantasiaServer", DreamFantasiaServer },
+            { "DinoEcosystem", DinoEcosystem },
         };
 
         public static IEnumerable<string> Names => _scenes.Keys;

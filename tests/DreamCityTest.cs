@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -6,16 +8,17 @@ namespace Tests
     // process, the client reaching the server over TCP on 127.0.0.1.
     public class DreamCityTest
     {
-        // The title's press-to-start, the ID and password through DcVirtualContentServer, then C2FS_LoginField answered
-        // "ok": the character pick is shown.
+        // The title's press-to-start, F12's server address box (the address saved last), the ID and password through
+        // DcVirtualContentServer, then C2FS_LoginField answered "ok": the character pick is shown.
         [Fact]
         public void LoginReachesTheFieldServerAndShowsTheCharacterPick()
         {
             int port = StartProcess.FreePort();
             using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
             server.WaitFor("[DreamCityServer] ready on port " + port, 60);
-            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw");
+            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "address 127.0.0.1", "--step", "login mayor1,pw");
             client.WaitFor("[DreamCity] title: press to start True, login page False", 60);
+            client.WaitFor("[DreamCity] address box shown True: 127.0.0.1");
             client.WaitFor("[DreamCity] login page True, server 127.0.0.1");
             client.WaitFor("[DreamCity] logged in as mayor1: character pick shown", 30);
             server.WaitFor("C2FS_LoginField:");
@@ -114,6 +117,104 @@ namespace Tests
             server.WaitFor("[C2FS_ConstructAllTiles]");
             var seen = mayor.WaitFor("[DreamCity] built: ", 30);
             Assert.Equal(built.Substring(built.IndexOf(": ")), seen.Substring(seen.IndexOf(": ")));
+        }
+
+        // The mayor plans a one-tile road; the construction worker staffs it (C2FS_MakeSimCharacter): a worker appears on
+        // both clients (its owner's with authority, the other's a simulated proxy), walks to the tile and builds it
+        // (C2FS_ConstructTile); both clients show the built road, and the worker, with no plan tile left, is gone.
+        [Fact]
+        public void AStaffedWorkerWalksToThePlanAndBuildsItOnEveryClient()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
+                "--step", "plan 0,5,5", "--step", "workers", "--step", "wait 16", "--step", "built");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "staff 5,5",
+                "--step", "wait 16", "--step", "built");
+            builder.WaitFor("[DreamCity] workers: Worker_01 Authority at (5, 5)", 60);
+            mayor.WaitFor("[DreamCity] workers: Worker_01 SimulatedProxy at (5, 5)", 30);
+            server.WaitFor("[C2FS_MakeSimCharacter]");
+            server.WaitFor("[C2FS_ConstructTile]", 30);
+            builder.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5); workers 0", 30);
+            mayor.WaitFor("[DreamCity] built: Road (5, 5); cars 0; plans 1 groups Road (5, 5)-(5, 5); workers 0", 30);
+        }
+
+        // Two players in a room; one leaves (C2FS_LeaveRoom): the room list shows again for it, and the other's refreshed
+        // user list holds only itself.
+        [Fact]
+        public void LeavingARoomTakesTheUserOffItsList()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "users 1");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "leave");
+            builder.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
+            builder.WaitFor("[DreamCity] left City1: room list True, room window False", 30);
+            mayor.WaitFor("[DreamCity] room City1 users: mayor1", 30);
+        }
+
+        // In the city, one player goes back to the lobby (its title window, the city scene closed); the other ends the
+        // city (C2FS_ForceEndDreamCity): the end notice reaches both.
+        [Fact]
+        public void BackToTheLobbyAndEndingTheCity()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "wait 3", "--step", "end");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "lobby");
+            builder.WaitFor("[DreamCity] back in the lobby: True, title window True, main window False, city False", 60);
+            server.WaitFor("[C2FS_ForceEndDreamCity]", 30);
+            mayor.WaitFor("[Network][FS2Noti_Field_EndBattle]", 30);
+            builder.WaitFor("[Network][FS2Noti_Field_EndBattle]", 30);
+        }
+
+        // The mayor plans a one-tile road, a housing zone, then a road (an L from 5,5 to 7,7: the zone's size stays the
+        // plan size); construct all builds them. On both clients each road tile shows the model its road neighbours pick
+        // (ends, straights, the corner, turned to fit; the lone road its base model), a car drives along the L road, and
+        // the trees, rocks and billboards are placed; the mayor's right-drag pans the camera over the ground and the wheel
+        // zooms it in and out.
+        [Fact]
+        public void TheCityViewMatchesRoadsMovesCarsAndTheCamera()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+            using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
+                "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
+                "--step", "plan 0,40,40", "--step", "plan 1,20,20", "--step", "plan 0,5,5", "--step", "wait 6", "--step", "view", "--step", "pan 100,0",
+                "--step", "zoom 1,1", "--step", "zoom -1,1");
+            mayor.WaitFor("[DreamCity] joined City1: True", 60);
+            using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
+                "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "construct", "--step", "view");
+            const string roads = "[DreamCity] roads: (5, 5) Road_End 0, (6, 5) Road_Straight 0, (7, 5) Road_Corner 0, (7, 6) Road_Straight 90, (7, 7) Road_End 90, (40, 40) Road_Single 0";
+            builder.WaitFor(roads, 60);
+            mayor.WaitFor(roads, 30);
+            foreach (var client in new[] { builder, mayor })
+            {
+                var cars = Regex.Matches(client.WaitFor("[DreamCity] cars: ", 10), @"(\([^)]*\)) -> (\([^)]*\))");
+                Assert.Equal(2, cars.Count);
+                Assert.Contains(cars, car => car.Groups[1].Value != car.Groups[2].Value);
+                client.WaitFor("[DreamCity] placed: trees 100, rocks 100, billboards 20, all on the ground True", 10);
+            }
+            var pan = Regex.Match(mayor.WaitFor("[DreamCity] panned 100,0: camera (500.00, 800.00, 500.00) -> (", 20), @"-> \(([\d.]+), 800.00, 500.00\)$");
+            Assert.True(pan.Success);
+            Assert.InRange(double.Parse(pan.Groups[1].Value, CultureInfo.InvariantCulture), 400, 499.5);
+            var zoomIn = Regex.Match(mayor.WaitFor("[DreamCity] zoomed 1,1: size 5 -> ", 10), @"-> ([\d.]+)$");
+            var zoomOut = Regex.Match(mayor.WaitFor("[DreamCity] zoomed -1,1: size ", 10), @"-> ([\d.]+)$");
+            Assert.True(double.Parse(zoomIn.Groups[1].Value, CultureInfo.InvariantCulture) > 5);
+            Assert.True(double.Parse(zoomOut.Groups[1].Value, CultureInfo.InvariantCulture) < double.Parse(zoomIn.Groups[1].Value, CultureInfo.InvariantCulture));
         }
     }
 }

@@ -36,10 +36,12 @@ namespace Tests
             JGameBase.UsingEquipItemPrefab = _usingEquipItemPrefab;
         }
 
-        // The content server is static with static test data that each new one appends to; the cached window prefabs
-        // went with the frame loop's objects, and so did the root's preloaded icons.
+        // The tables load on top of those loaded before (a row another game's table gave first would stay); the content
+        // server is static with static test data that each new one appends to; the cached window prefabs went with the
+        // frame loop's objects, and so did the root's preloaded icons.
         static void reset()
         {
+            JGameDataInfoManager.Instance?.Clear();
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             McAssetManager._icons.Clear();
@@ -76,8 +78,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] saved login offered: \"\"", first);
             Assert.Contains("[MetaCampus] refused: Please Enter UserID.", first);
             Assert.Contains("[MetaCampus] refused: Please Enter A Password.", first);
-            // (The avatar's name is its table row's: the tables of the games loaded before in this process stay loaded.)
-            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as [\w ]+ \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
+            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Warrior \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
             Assert.DoesNotContain("Exception", first);
 
             EngineLoop.Reset();
@@ -122,6 +123,203 @@ namespace Tests
             Assert.Contains("[MetaCampus] key 6: experience 0 -> 30, level 1", output);
             Assert.Contains("[MetaCampus] key 5: 마을로 복귀합니다.", output);
             Assert.Contains("[MetaCampus] back in MetaCampusVillage with a new avatar object, window McWindow_Village shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The village window shows the player's name, level, full HP, experience, gold and diamonds, empty guard slots and
+        // the quest menu (the mission the login put in play); the joystick runs the avatar forward and the minimap icon follows; the attack button plays the
+        // attack and the skill buttons the skills of the fixed slots; the menu buttons open the other windows.
+        [Fact]
+        public void VillageWindowShowsThePlayerAndItsButtonsDriveTheAvatar()
+        {
+            var output = run("MetaCampus", "--job", "village", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] village: name Warrior, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
+            Assert.Contains("[MetaCampus] quest menu open True, no-quest message False: Help the teacher (in play)\n", output);
+            Assert.Contains("[MetaCampus] joystick up: RUN, moved True, minimap icon from (125.00, 125.00) up True", output);
+            Assert.Contains("[MetaCampus] attack button: ATTACK", output);
+            for (int i = 1; i <= 3; i++)
+                Assert.Contains("[MetaCampus] skill button " + i + ": Shot0" + i, output);
+            foreach (var name in new[] { "Inventory", "Store", "MailBox", "Friend", "Mission", "Colleague", "GameSetting" })
+                Assert.Contains("[MetaCampus] menu button opened McWindow_" + name, output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The mailbox lists the received mails; one is read (marked read) and removed after its question; the sent tab lists
+        // the player's sent mail (it listed nothing before); a written mail is sent after its question and the sent tab
+        // shows; removing all keeps only the mail that holds an item.
+        [Fact]
+        public void MailboxListsReadsRemovesAndSendsMail()
+        {
+            var output = run("MetaCampus", "--job", "mail", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
+            Assert.Contains("[MetaCampus] read: title Title, from TestUser2, message 헬로우~, read True", output);
+            Assert.Contains("[MetaCampus] asked: 선택한 메일을 삭제 하시겠습니까?\n[MetaCampus] removed one: TestUser1: 안녕~ | TestUser3: 아이템~", output);
+            Assert.Contains("[MetaCampus] sent mails (tab shown True): test1: 안녕~", output);
+            Assert.Contains("[MetaCampus] read sent: title Title", output);
+            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail, tab Send\n", output);
+            Assert.Contains("[MetaCampus] remove all asked True", output);
+            Assert.Contains("[MetaCampus] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The battle field (a field that is not a village) opens the battle window with the player's HP bar; its attack
+        // and skill buttons act; return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
+        // empty scene here), whose lobby window opens (the lobby is there for its avatar creation as it opens).
+        [Fact]
+        public void BattleFieldWindowActsAndReturnsToTheLobby()
+        {
+            var output = run("MetaCampus", "--job", "battle", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Warrior 1, ", output);
+            Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
+            Assert.Contains("[MetaCampus] battle skill button 2: Shot02", output);
+            Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
+            Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The settings window opens on the user info tab (name, grade and class, experience, learning, correct rate); the
+        // game settings tab shows the player's settings and applies what the player changes; the learning tab shows the
+        // learning values and correct rates.
+        [Fact]
+        public void SettingsWindowShowsTheUserAndAppliesTheSettings()
+        {
+            var output = run("MetaCampus", "--job", "settings", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Warrior / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
+            Assert.Contains("[MetaCampus] game settings tab shown True: music 0, effects 0, vibration False, quality 0 toggled True", output);
+            Assert.Contains("[MetaCampus] applied: music 0.25, effects 0, vibration True, quality 2", output);
+            Assert.Contains("[MetaCampus] learning tab shown True: 0/100 0/100 0/100 0/100 0/100 0/100 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
+            Assert.Contains("[MetaCampus] settings closed, shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The colleague window shows the formation (the player's avatar, no colleague); choosing the first colleague opens
+        // its detail on the story tab with the set button, then its status tab; setting it in the formation puts it in the
+        // first guard slot (its model in the formation, its name in the village window's guard slot), unsetting empties
+        // the slot again. (Sign-up made the colleagues the guard list holds.)
+        [Fact]
+        public void ColleagueIsChosenSetAndUnsetInTheFormation()
+        {
+            var output = run("MetaCampus", "--job", "colleague");
+            Assert.Contains("[MetaCampus] formation: models 1,0,0, detail shown False", output);
+            Assert.Contains("[MetaCampus] colleague Colleague 1: tab Story shown True, set button True, unset button False", output);
+            Assert.Contains("[MetaCampus] status tab shown True, story tab shown False: Lv:0 Lv:8 Lv:0 Lv:0", output);
+            Assert.Contains("[MetaCampus] set: 배치 성공, guards 22000210,-, formation models 1,1,0, set button False, village guard slots Colleague 1,-", output);
+            Assert.Contains("[MetaCampus] unset: 배치 제거, guards -,-, formation models 1,0,0, set button True, village guard slots -,-", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The teacher's NPC dialog offers its quest; accepted (its message) the quest is in play and the village quest menu
+        // lists it beside the mission the login put in play; the teacher met again completes it (the completion dialog with
+        // its reward button), and receiving gives the item of its reward.
+        [Fact]
+        public void NpcQuestIsAcceptedFollowedCompletedAndRewarded()
+        {
+            var output = run("MetaCampus", "--job", "quest", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] teacher: Will you help me in class?, accept buttons True", output);
+            Assert.Contains("[MetaCampus] accepted: 퀘스트를 수락하였습니다., quest Meet the teacher Play", output);
+            Assert.Contains("[MetaCampus] quest menu: Help the teacher (in play), Meet the teacher (in play), no-quest message False", output);
+            Assert.Contains("[MetaCampus] teacher again: Well done!, reward button True, quest QuestClear", output);
+            Assert.Contains("[MetaCampus] reward: RedPotion를 획득하였습니다., dialog shown False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The mission window opens on its quest tab (the quest not taken yet is ready, the mission in play); the learning
+        // tab lists the learning mission.
+        [Fact]
+        public void MissionWindowListsTheQuestAndLearningTabs()
+        {
+            var output = run("MetaCampus", "--job", "mission", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] missions: tab Quest shown True: Meet the teacher 0% Ready, Help the teacher 0% Play", output);
+            Assert.Contains("[MetaCampus] learning tab shown True, quest tab shown False: Solve a quiz 0% Ready", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The store lists the items of the player's class priced for sale (consumables; no equipment is priced); buying
+        // more than the gold pays for is refused; a bought potion costs its price and takes a storage slot; a sold item
+        // gives its sell price and leaves the sell list.
+        [Fact]
+        public void StoreBuysWithGoldAndSells()
+        {
+            var output = run("MetaCampus", "--job", "store", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] store: gold 1000, equipment: \n", output);
+            Assert.Contains("[MetaCampus] consumables: RedPotion 100 골드, BluePotion 150 골드, GoldenPotion 5,000 골드", output);
+            Assert.Contains("[MetaCampus] buy popup True: GoldenPotion for 5,000", output);
+            Assert.Contains("[MetaCampus] refused: 골드가 부족합니다.", output);
+            Assert.Contains("[MetaCampus] asked: RedPotion를(을) 구입하시겠습니까?", output);
+            Assert.Contains("[MetaCampus] bought: gold 900 (shown 900), items 3 -> 4", output);
+            Assert.Contains("[MetaCampus] sell: RedPotion for 50, count 1", output);
+            Assert.Contains("[MetaCampus] sold: gold 900 -> 950, items 4 -> 3", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The inventory shows the weapon tab with the player's preview; equipping a stored weapon from the equipment tab
+        // changes the weapon of the preview and of the player's avatar both (the other goes back to storage); the costume
+        // put on leaves the costume tab for the head slot, and a double click on the slot takes it off again; reinforcing
+        // opens the quiz window with its random question, whose right answer reinforces the item.
+        [Fact]
+        public void InventoryEquipsCostumesAndReinforcesThroughTheQuiz()
+        {
+            var output = run("MetaCampus", "--job", "inventory", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] inventory: tab Weapon shown True, preview 22000110 wearing TrainingSword, mine wearing TrainingSword", output);
+            Assert.Contains("[MetaCampus] equipped Training Bow: preview wearing TrainingBow, mine wearing TrainingBow", output);
+            Assert.Contains("[MetaCampus] equipment tab: Training Sword\n", output);
+            Assert.Contains("[MetaCampus] equipped Training Sword: preview wearing TrainingSword, mine wearing TrainingSword", output);
+            Assert.Contains("[MetaCampus] put on the cap: preview wearing SchoolCap,TrainingSword, mine wearing SchoolCap,TrainingSword, head slot icon True, costume tab: \n", output);
+            Assert.Contains("[MetaCampus] took off the cap: preview wearing TrainingSword, mine wearing TrainingSword, head slot icon False, costume tab: School Cap", output);
+            Assert.Contains("[MetaCampus] reinforce popup True: +20, ", output);
+            Assert.Contains("[MetaCampus] quiz: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
+            Assert.Contains("[MetaCampus] answered: correct popup True, success popup True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The friends window lists the player's friends; the make-friends tab its requests (the one to it with its answer
+        // buttons); a search by name lists the players found, and a request to one hides its button and joins the
+        // requests; a message written on the talk tab joins the talk list and clears the input.
+        [Fact]
+        public void FriendsWindowListsFindsRequestsAndTalks()
+        {
+            var output = run("MetaCampus", "--job", "friends", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] friends: TestFriend1, TestFriend2, TestFriend3\n", output);
+            Assert.Matches(@"\[MetaCampus\] requests: \w+ \(to me\), TestFriend4\n", output);
+            Assert.Contains("[MetaCampus] found \"TestFriend1\": TestFriend11, TestFriend12, not-found message False", output);
+            Assert.Contains("[MetaCampus] requested TestFriend12: request button False, requests 2 -> 3", output);
+            Assert.Contains("[MetaCampus] talk tab shown True: test1 Study group at five?, input \"\"", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The talk window opens small; in its normal mode a message sent on each tab joins that tab's list and shows in a
+        // speech bubble over the speaker; back in the small window the field and whisper talk are listed.
+        [Fact]
+        public void TalkSendsOnEachTabWithASpeechBubble()
+        {
+            var output = run("MetaCampus", "--job", "talk", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] talk window: sub-window Minimum shown True", output);
+            foreach (var (tab, message) in new[] { ("All", "Hello campus"), ("Whisper", "Psst"), ("Guild", "Guild meeting"), ("System", "System check") })
+                Assert.Contains("[MetaCampus] " + tab + " tab: test1 " + message + ", input popup False, bubble over the speaker True", output);
+            Assert.Contains("[MetaCampus] small window: test1 Hello campus | test1 Psst", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // A colleague set in the formation guards the player on the battle field: its name and HP bar beside the player's.
+        [Fact]
+        public void BattleFieldWindowShowsTheGuardsHp()
+        {
+            var output = run("MetaCampus", "--job", "battle-guard");
+            Assert.Contains("[MetaCampus] set: 배치 성공, guards 22000210,-", output);
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Newbie 1, Colleague 1 1, ", output);
+            Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // A quest cleared at its NPC with the reward left in the dialog shows in the mission window cleared, with its receive
+        // button, which gives the reward and hides the button.
+        [Fact]
+        public void MissionWindowGivesTheRewardOfAClearedQuest()
+        {
+            var output = run("MetaCampus", "--job", "mission-reward", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] teacher again: Well done!, reward button True, quest QuestClear", output);
+            Assert.Contains("[MetaCampus] missions: tab Quest shown True: Meet the teacher 100% QuestClear (receive), Help the teacher 0% Play", output);
+            Assert.Contains("[MetaCampus] received Meet the teacher: RedPotion를 획득하였습니다., receive button False", output);
             Assert.DoesNotContain("Exception", output);
         }
 

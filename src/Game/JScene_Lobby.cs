@@ -30,8 +30,8 @@ namespace Zensator.Game
         public override void Awake()
         {
             base.Awake();
-            // Set first: a lobby window can open at once and ask for it. The windows are opened
-            // without awaiting.
+            // Set first: a window already loaded opens at once, and the lobby window's avatar
+            // creation asks for ClientInstance as it opens.
             ClientInstance = this;
             openLobbyWindows().WrapErrors();
         }
