@@ -232,17 +232,20 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
-        // The friends window lists the player's friends; the make-friends tab its requests (received, with the answer
-        // buttons, and sent) and the players found; refusing asks first; a found player is sent a request (a new sent
-        // request, and it leaves the found list); the talk tab adds the player's line.
+        // The friends window lists the player's friends; the make-friends tab its requests (received, showing who asked,
+        // with the answer buttons, and sent) and the players found; refusing asks first; a received request is accepted
+        // and a sent one removed; a found player is sent a request (a new sent request, and it leaves the found list);
+        // the talk tab adds the player's line.
         [Fact]
         public void FriendsWindowListsFindsRequestsAndTalks()
         {
             using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "friends");
             Assert.True(run.Output.Contains("[DreamFantasia] friends MyFriends: TestFriend1, TestFriend2, TestFriend3\n"), run.Output);
-            Assert.Contains("[DreamFantasia] friends MakeFriends: requests test1 (received), TestFriend4 (sent); found TestFriend11, TestFriend12", run.Output);
-            Assert.Contains("[DreamFantasia] refuse: test1의 초대를 거절 하시겠습니까? (no) -> requests test1 (received), TestFriend4 (sent)\n", run.Output);
-            Assert.Matches(@"\[DreamFantasia\] request TestFriend11 -> requests test1 \(received\), TestFriend4 \(sent\),  \(sent\); found TestFriend12(, TestFriend11, TestFriend12)?\n", run.Output);
+            Assert.Contains("[DreamFantasia] friends MakeFriends: requests TestFriend5 (received), TestFriend4 (sent); found TestFriend11, TestFriend12", run.Output);
+            Assert.Contains("[DreamFantasia] refuse: TestFriend5의 초대를 거절 하시겠습니까? (no) -> requests TestFriend5 (received), TestFriend4 (sent)\n", run.Output);
+            Assert.Contains("[DreamFantasia] accept: TestFriend5와 친구가 되었습니다. -> requests TestFriend4 (sent);", run.Output);
+            Assert.Contains("[DreamFantasia] remove: TestFriend4친구를 삭제 하시겠습니까? -> 친구가 삭제 되었습니다. -> requests \n", run.Output);
+            Assert.Contains("[DreamFantasia] request TestFriend11 -> requests  (sent); found TestFriend12", run.Output);
             Assert.Contains("[DreamFantasia] friend talk: test1: Hi friends, input \"\"", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }

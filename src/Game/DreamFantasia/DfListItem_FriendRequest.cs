@@ -28,8 +28,8 @@ namespace Zensator.Game.DreamFantasia
         {
             _netdata = netdata;
             _receiveMessage = receive;
-            UserName.text = netdata.FriendNickname;
-            Picture.sprite = DfAssetManager.GetPreloadIcon(netdata.FriendAvatarKey);
+            UserName.text = receive ? netdata.UserNickname : netdata.FriendNickname;
+            Picture.sprite = DfAssetManager.GetPreloadIcon(receive ? netdata.UserAvatarKey : netdata.FriendAvatarKey);
             
             Buttons[0].SetActive(_receiveMessage);
             Buttons[1].SetActive(_receiveMessage);
@@ -45,7 +45,7 @@ namespace Zensator.Game.DreamFantasia
         {
             var msg = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, true);
             Debug.Log("AcceptFriend:" + msg);
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, $"{_netdata.FriendNickname}와 친구가 되었습니다.");
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, $"{UserName.text}와 친구가 되었습니다.");
 
             DfWindow_Friend.Instance.RefreshMyFriends();
             DfWindow_Friend.Instance.RefreshRequestFriends();
@@ -53,14 +53,14 @@ namespace Zensator.Game.DreamFantasia
         public void OnClick_RejectFriend()
         {
             // Rejecting asks first; choosing NO leaves everything unchanged.
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, $"{_netdata.FriendNickname}의 초대를 거절 하시겠습니까?", async (r) =>
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, $"{UserName.text}의 초대를 거절 하시겠습니까?", async (r) =>
             {
                 if (r == eMessageBoxButton.NO)
                     return;
 
                 var msg = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
                 Debug.Log("RejectFriend:" + msg);
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, $"{_netdata.FriendNickname}의 친구 신청을 거절하였습니다.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, $"{UserName.text}의 친구 신청을 거절하였습니다.");
 
                 DfWindow_Friend.Instance.RefreshMyFriends();
                 DfWindow_Friend.Instance.RefreshRequestFriends();
