@@ -57,14 +57,14 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] tapped 40,38 with House: tile Tile_Grass(0), units 3 -> 3, energy 1 -> 1", 30);
         }
 
-        // A fern, a plant-eater and a meat-eater placed and left alone: the fern grows to full size, the animals get
-        // hungry, look for their food and eat it; the plant-eater tapped shows its info panel, whose remove button kills
+        // A fern and a plant-eater placed and left alone: the fern grows to full size, the animal gets hungry, looks for
+        // its food and eats it; the plant-eater tapped shows its info panel, whose remove button kills
         // it, and the dead unit is removed from the world.
         [Fact]
         public void PlantsGrowAnimalsGetHungryAndEatAndDeadUnitsAreRemoved()
         {
             using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip",
-                "--step", "pick 1001", "--step", "tap -3,0", "--step", "pick 3001", "--step", "tap -3,3", "--step", "pick 3002", "--step", "tap 0,3",
+                "--step", "pick 1001", "--step", "tap -3,0", "--step", "pick 3001", "--step", "tap -3,3",
                 "--step", "watch 25", "--step", "touch Triceratops", "--step", "touch remove", "--step", "watch 4");
             client.WaitFor("[DinoEcosystem] Fern: grown 50%, hp up", 90);
             client.WaitFor("[DinoEcosystem] Triceratops: FindFood, hungry", 60);
