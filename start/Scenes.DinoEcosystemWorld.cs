@@ -172,8 +172,13 @@ namespace Start
                         Log("[DinoEcosystem] removed from the panel: " + target.Name + " live " + target.Live + ", panel shown " + info.gameObject.activeSelf);
                         return true;
                     }
+                    // A unit that walks past another may be under it: the player taps again a moment later.
                     var unit = DeGameObjectManager.Instance.UpdateObjects.Values.SelectMany(l => l).First(u => u != null && u.Live && u.Name == arg);
-                    await DeClick(host, Camera.main.WorldToScreenPoint(unit.transform.position + unit.ColliderCenter));
+                    for (int tries = 0; tries < 10 && info.Target != unit; ++tries)
+                    {
+                        if (tries > 0) await host.Frames(15);
+                        await DeClick(host, Camera.main.WorldToScreenPoint(unit.transform.position + unit.ColliderCenter));
+                    }
                     Log("[DinoEcosystem] touched " + arg + ": info panel shown " + info.gameObject.activeSelf + " on " + (info.Target == null ? "nothing" : info.Target.Name));
                     return info.Target == unit;
                 }
