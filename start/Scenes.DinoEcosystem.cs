@@ -24,6 +24,7 @@ namespace Start
         {
             DeWorldPrefabs();
             DeTilePrefabs();
+            DeMenuPrefabs();
             var portal = DeSchoolPortal(options);
             var client = CreateRoot<DeRoot>("DeRoot", root =>
             {
@@ -74,6 +75,7 @@ namespace Start
                 s.Scene_DinoWorld = DeWorldScene(sceneManager, s.DefaultCanvas);
                 s.MainAvatar = DeMainAvatar(s.Scene_DinoWorld);
                 s.MainAvatarController = s.MainAvatar.GetComponent<DeAvatarPlayerController>();
+                DeCameraRig(s.MainAvatar);
                 sceneManager.GameObjectSceneSetting.StartScene = s.Scene_Lobby;
             });
             var host = Host(async host =>

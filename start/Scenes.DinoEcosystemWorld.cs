@@ -193,6 +193,8 @@ namespace Start
                     return await DeTutorialSteps(host, tutorial);
                 }
             }
+            var menu = await DeMenuStep(host, client, step, arg);
+            if (menu != null) return menu.Value;
             Log("[DinoEcosystem] unknown step " + step);
             return false;
         }

@@ -71,6 +71,9 @@ namespace UnityEngine
 
         static float NextFloat() { lock (s_random) return (float)s_random.NextDouble(); }
 
+        /// <summary>Starts the sequence again from seed.</summary>
+        public static void InitState(int seed) { lock (s_random) s_random = new System.Random(seed); }
+
         /// <summary>Random float in [min, max].</summary>
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * NextFloat();
 

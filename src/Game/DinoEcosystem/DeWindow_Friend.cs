@@ -250,9 +250,7 @@ namespace Zensator.Game.DinoEcosystem
             {
                 var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendFind.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)_currentTab].Custom1.transform)).GetComponent<DeListItem_FriendFind>();
                 listItem.transform.localPosition = Vector3.zero;
-                // Rows read AllNetUser from index 0, which are the oldest entries and not the
-                // users just appended unless the list was empty before.
-                listItem.RefreshData(DeClientInstance.AllNetUser[i]);
+                listItem.RefreshData(DeClientInstance.AllNetUser[DeClientInstance.AllNetUser.Count - count + i]);
             }
 
             _findLock = false;
