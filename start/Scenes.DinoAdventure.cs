@@ -87,6 +87,8 @@ namespace Start
                 portal.AddComponent<BoxCollider>().size = new Vector3(2, 40, 1);
                 portal.AddComponent<JFieldZoneTrigger_Portal>().FieldName = DaBattleField;
                 portal.SetActive(true);
+                // The ranger (NPC 5102), who gives and completes the quest 4103.
+                Child<JVillageNpc>(village, "Ranger").NpcID = 5102;
                 return village.gameObject;
             });
             contents.Add(DaBattleField, () => FieldSceneObjects(DaBattleField).gameObject);

@@ -28,6 +28,17 @@ namespace Start
             book.Learning.ValueTexts = DaChildren<UnityEngine.UI.Text>(book, "LearningText", 5);
             book.Learning.Values = DaChildren<UnityEngine.UI.Image>(book, "Learning", 6);
             DaPrefab<DaWindow_DinoManagement>().DinoList.ListViewPrefab = DaPrefab<DaListItem_DinoManagement>().gameObject;
+
+            // The NPC dialog the quest system opens (the window JWindow_NpcDialog, DinoAdventure's DaWindow_NpcDialog).
+            var npcDialogPrefab = Resources.Load<GameObject>("Assets/Data/30. DinoAdventure/15. Gui/Prefabs/JWindow_NpcDialog.prefab");
+            UnityEngine.Object.DestroyImmediate(npcDialogPrefab.GetComponent<JWindow_NpcDialog>());
+            var npcDialog = npcDialogPrefab.AddComponent<DaWindow_NpcDialog>();
+            npcDialog.Setting.Title = Child<UnityEngine.UI.Text>(npcDialog, "Title");
+            npcDialog.Setting.Message = Child<UnityEngine.UI.Text>(npcDialog, "Message");
+            npcDialog.Setting.QuestButtonRoot = new GameObject("QuestButtons");
+            npcDialog.Setting.QuestButtonRoot.transform.SetParent(npcDialog.transform, false);
+            npcDialog.Setting.QuestCompleteRoot = new GameObject("QuestComplete");
+            npcDialog.Setting.QuestCompleteRoot.transform.SetParent(npcDialog.transform, false);
         }
 
         // What the content server holds for a job before the player logs in: for dinos, a Raptor among the player's guards.
@@ -44,6 +55,7 @@ namespace Start
             else if (job == "dinobook") await daDinoBook(host);
             else if (job == "quiz") await daQuiz(host);
             else if (job == "dinos") await daDinos(host);
+            else if (job == "quest") await daQuest(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -204,6 +216,50 @@ namespace Start
             Log("[DinoAdventure] popups closed: " + (window.Setting.CorrectPopup.activeSelf || window.Setting.WrongPopup.activeSelf));
         }
     
+        // --job quest: in the village the player talks to the ranger (NPC 5102; a click on it calls OnTouch): the NPC dialog
+        // offers the quest 4103, the player accepts it (its message box) and the village quest menu shows it in play (with
+        // the missions 4101 and 4102 the login put in play);
+        // talking to the ranger again completes it (the dialog's completion) and receiving gives its reward (the item's
+        // message; the Red Potion joins the player's storage).
+        static async Task daQuest(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var village = windows.FindWindow<DaWindow_Village>();
+            var ranger = UnityEngine.Object.FindObjectOfType<JVillageNpc>();
+            var mine = JGameNetClient.MyAvatar;
+            ranger.OnTouch(mine);
+            DaWindow_NpcDialog dialog = null;
+            await host.Until(() => windows.IsOpends<JWindow_NpcDialog>() && (dialog = (DaWindow_NpcDialog)windows.FindWindow<JWindow_NpcDialog>()).Setting.Message.text != "", 10f);
+            Log("[DinoAdventure] ranger: " + dialog.Setting.Message.text + ", accept buttons " + dialog.Setting.QuestButtonRoot.activeSelf);
+            dialog.OnClick_QuestAccept();
+            await host.Until(() => !windows.IsOpends<JWindow_NpcDialog>() && windows.IsOpends<JWindow_MessageBox>(), 10f);
+            var box = windows.FindWindow<JWindow_MessageBox>();
+            var netQuest = JNetDataCenter.ClientInstance.FindQuest(4103);
+            Log("[DinoAdventure] accepted: " + box.MessageText.text + ", quest " + netQuest.DataInfo.Title + " " + netQuest.State);
+            box.OnClick_OK();
+            // (DinoAdventure's quest menu lists the quests as of the village window's last refresh, which a field UI
+            // update brings, a store purchase or a status change; its own refresh stands in for one here.)
+            village.RefreshQuestMenu();
+            village.OnClick_QuestMenuOn();
+            // (The rows made before go at the end of the frame.)
+            await host.Frames(1);
+            Log("[DinoAdventure] quest menu: " + string.Join(", ", JWindow_base.GetListItems<DaListItem_FieldQuestMenu>(village.QuestMenu.ListViewRoot)
+                .Select(q => q.Title.text + (q.ProgressRoot.activeSelf ? " (in play)" : ""))) + ", no-quest message " + village.QuestMenu.NoQuestMessage.activeSelf);
+            await host.Frames(2);
+
+            ranger.OnTouch(mine);
+            await host.Until(() => windows.IsOpends<JWindow_NpcDialog>(), 10f);
+            Log("[DinoAdventure] ranger again: " + dialog.Setting.Message.text + ", reward button " + dialog.Setting.QuestCompleteRoot.activeSelf + ", quest " + netQuest.State);
+            var potions = JNetDataCenter.ClientInstance.NetItemInventory.AllStorageItems.Count(i => i.ItemKey == 1000);
+            dialog.OnClick_ReceiveReward();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            await host.Until(() => JNetDataCenter.ClientInstance.NetItemInventory.AllStorageItems.Count(i => i.ItemKey == 1000) > potions, 10f);
+            Log("[DinoAdventure] reward: " + box.MessageText.text + ", dialog shown " + windows.IsOpends<JWindow_NpcDialog>() + ", red potions " + potions + " -> "
+                + JNetDataCenter.ClientInstance.NetItemInventory.AllStorageItems.Count(i => i.ItemKey == 1000));
+            box.OnClick_OK();
+        }
+
         // --job dinos (the player owns a Raptor: the content server's guard list holds one): from the village the player
         // opens the dino management window; the dino list shows the table's dinosaurs, the owned one unlocked; its info
         // shows; the player places it in a guard slot (the village's slot shows it); then opens the evolution popup (the

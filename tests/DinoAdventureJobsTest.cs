@@ -89,6 +89,20 @@ namespace Tests
             Assert.Contains("[DinoAdventure] popups closed: False", output);
         }
     
+        // Quests: the ranger's NPC dialog (DaWindow_NpcDialog, the JWindow_NpcDialog the quest system opens), accepting
+        // the quest 4103, the quest menu showing it in play, meeting the ranger again completing it, and its reward (a
+        // Red Potion in the storage).
+        [Fact]
+        public void NpcDialogQuestIsAcceptedCompletedAndRewarded()
+        {
+            var output = job("quest");
+            Assert.Contains("[DinoAdventure] ranger: Will you bring water to the well?, accept buttons True", output);
+            Assert.Contains("[DinoAdventure] accepted: 퀘스트를 수락하였습니다., quest Village errand Play", output);
+            Assert.Contains("[DinoAdventure] quest menu: Find the nest (in play), Dino friend (in play), Village errand (in play), no-quest message False", output);
+            Assert.Contains("[DinoAdventure] ranger again: Thank you!, reward button True, quest QuestClear", output);
+            Assert.Contains("[DinoAdventure] reward: RedPotion를 획득하였습니다., dialog shown False, red potions 1 -> 2", output);
+        }
+
         // Dino management (the player owns a Raptor): the dino list, the dino's info, placing it in a guard slot (over REST
         // and the virtual field server), the evolution quiz whose correct answer evolves it into Raptor King.
         [Fact]
