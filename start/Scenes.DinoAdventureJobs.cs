@@ -41,10 +41,12 @@ namespace Start
             npcDialog.Setting.QuestCompleteRoot.transform.SetParent(npcDialog.transform, false);
         }
 
-        // What the content server holds for a job before the player logs in: for dinos, a Raptor among the player's guards.
+        // What the content server holds for a job before the player logs in: for dinos, a Raptor among the player's guards;
+        // for hatch, a Dino Egg in the player's storage.
         static void DaJobBeforeLogin(string job)
         {
             if (job == "dinos") JVirtualContentServer.NetGuardAvatars.Add(JVirtualContentServer.MakeGuardAvatar(JVirtualContentServer.NetUser.UserID, 22000004));
+            if (job == "hatch") JVirtualContentServer.NetMyAvatar.ItemInventory.AddStorageItem(0, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1200 });
         }
 
         static async Task DaJob(HostScript host, string job)
@@ -56,6 +58,7 @@ namespace Start
             else if (job == "quiz") await daQuiz(host);
             else if (job == "dinos") await daDinos(host);
             else if (job == "quest") await daQuest(host);
+            else if (job == "hatch") await daHatch(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -258,6 +261,26 @@ namespace Start
             Log("[DinoAdventure] reward: " + box.MessageText.text + ", dialog shown " + windows.IsOpends<JWindow_NpcDialog>() + ", red potions " + potions + " -> "
                 + JNetDataCenter.ClientInstance.NetItemInventory.AllStorageItems.Count(i => i.ItemKey == 1000));
             box.OnClick_OK();
+        }
+
+        // --job hatch (a Dino Egg in the player's storage): from the village the player opens the inventory and hatches the
+        // egg from its storage tab row (DaNetClient.DinoHatchingAsync); the Raptor it links to joins the player's guards.
+        static async Task daHatch(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DaWindow_Village>().OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<DaWindow_Inventory>() && windows.FindWindow<DaWindow_Inventory>().InvenAvatar != null, 10f);
+            var inventory = windows.FindWindow<DaWindow_Inventory>();
+            inventory.OnTab(DaWindow_Inventory.eTab.StorageItem);
+            DaListItem_InvenItem egg = null;
+            await host.Until(() => (egg = inventory.StorageItem.ListViewRoot
+                .GetComponentsInChildren<DaListItem_InvenItem>().FirstOrDefault(r => r != null && r.NetData.ItemKey == 1200)) != null, 10f);
+            System.Func<string> guards = () => string.Join(", ", JVirtualContentServer.NetGuardAvatars.Select(g => g.Avatar.DataInfo_Avatar.DisplayName));
+            Log("[DinoAdventure] egg row: " + egg.NetData.DataInfo.DisplayName + ", guards " + guards());
+            int count = JVirtualContentServer.NetGuardAvatars.Count;
+            egg.OnClick_DinoHatching();
+            await host.Until(() => JVirtualContentServer.NetGuardAvatars.Count > count, 10f);
+            Log("[DinoAdventure] hatched: guards " + guards());
         }
 
         // --job dinos (the player owns a Raptor: the content server's guard list holds one): from the village the player

@@ -103,6 +103,16 @@ namespace Tests
             Assert.Contains("[DinoAdventure] reward: RedPotion를 획득하였습니다., dialog shown False, red potions 1 -> 2", output);
         }
 
+        // Dino hatching from the inventory: the client's Item/DinoHatching, answered by DaVirtualContentServer, hatches the
+        // Dino Egg into the Raptor it links to, which joins the player's guards.
+        [Fact]
+        public void DinoEggHatchesIntoAGuard()
+        {
+            var output = job("hatch");
+            Assert.Contains("[DinoAdventure] egg row: Dino Egg, guards Tyranno, Tricera, Tyranno, Tyranno", output);
+            Assert.Contains("[DinoAdventure] hatched: guards Tyranno, Tricera, Tyranno, Tyranno, Raptor", output);
+        }
+
         // Dino management (the player owns a Raptor): the dino list, the dino's info, placing it in a guard slot (over REST
         // and the virtual field server), the evolution quiz whose correct answer evolves it into Raptor King.
         [Fact]

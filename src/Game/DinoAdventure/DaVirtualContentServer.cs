@@ -42,9 +42,13 @@ namespace Zensator.Game.DinoAdventure
                     {
                         return Result("correct");
                     }
-                case "Quiz/DinoHatchingAsync":
+                // The egg in the storage hatches into the dino it links to, which joins the user's guards.
+                case "Item/DinoHatching":
                     {
-                        return Result("correct");
+                        var egg = NetMyAvatar.ItemInventory.FindStorageItem(json.FromJsonAnonymousType(new { ID = 0L }).ID);
+                        var dino = MakeGuardAvatar(NetUser.UserID, egg.DataInfo.LinkAvatarKey);
+                        NetGuardAvatars.Add(dino);
+                        return Result("", dino.Avatar);
                     }
 
                 // Unknown method names fall through to the base virtual server.
