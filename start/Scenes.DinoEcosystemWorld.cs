@@ -193,6 +193,7 @@ namespace Start
                     return await DeTutorialSteps(host, tutorial);
                 }
             }
+            if (DeResourceStepNames.Contains(step)) return await DeResourceStep(host, client, step, arg);
             Log("[DinoEcosystem] unknown step " + step);
             return false;
         }

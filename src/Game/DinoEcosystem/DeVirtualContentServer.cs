@@ -77,7 +77,7 @@ namespace Zensator.Game.DinoEcosystem
         public DeVirtualContentServer()
         {
             // Static state is reset each time an instance is created.
-            NetUser = MakeNetUser("test1");
+            NetUser = DeClientInstance.NetMyUser;
             
             NetServerInfo = MakeNetFieldServer(1);
         }
