@@ -200,6 +200,7 @@ namespace Start
             }
             var menu = await DeMenuStep(host, client, step, arg);
             if (menu != null) return menu.Value;
+            if (DeResourceStepNames.Contains(step)) return await DeResourceStep(host, client, step, arg);
             Log("[DinoEcosystem] unknown step " + step);
             return false;
         }
