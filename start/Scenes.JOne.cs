@@ -16,6 +16,7 @@ namespace Start
         // (GameSetting.StartFieldName) holds the field with its game mode and start point and two monster groups.
         // After --login ID:PASSWORD and --character KEY, --job field|inventory|skills|status|stores runs that job in the
         // field; --login with --job rooms (and --url of the content server whose hub ClientHub runs) the lobby rooms.
+        // --single: single mode (no login window: the user logs in on the root), with JoRoot's test avatar data.
         static Component JOne(StartOptions options)
         {
             var client = CreateRoot<JoRoot>("JoRoot", root =>
@@ -33,6 +34,13 @@ namespace Start
                 root.NetSetting.FieldServerIP = "127.0.0.1";
                 if (options.ServerPort > 0) root.NetSetting.FieldServerPort = options.ServerPort;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
+                // --single: single mode; the test avatar (TestModel, 21000001) with the items, skills and quick slots
+                // that JoRoot gives it (InitNetDatas_SingleMode, when login makes the game instance).
+                if (options.Single)
+                {
+                    root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Single;
+                    root.GameDebugSetting.TestAvatarType = eTestAvatarType.TestModel;
+                }
                 // --url URL: the content server's address, whose hub (ClientHub) carries the rooms' messages.
                 if (options.Url != null)
                 {
@@ -123,12 +131,22 @@ namespace Start
             // The FieldServer's field is in the scene DinoAdventureVillage (see FieldServer).
             var fieldScene = options.ServerPort > 0 ? "DinoAdventureVillage" : client.GameSetting.StartFieldName;
             SceneContents.Create().Add(fieldScene, () => JOneFieldScene(fieldScene).gameObject);
-            new GameObject("GameInstance").AddComponent<JGameInstance>();
+            if (!options.Single) new GameObject("GameInstance").AddComponent<JGameInstance>();
             // The UI's input hub stays through the scene changes, as the canvas under the root does.
             UnityEngine.Object.DontDestroyOnLoad(new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject);
-            JOneLobbyScene();
+            if (!options.Single) JOneLobbyScene();
             var host = Host(async host =>
             {
+                if (options.Single)
+                {
+                    // Single mode has no content server for the login window: the player logs in on the root (--login),
+                    // which makes the user with its game instance and JoRoot's single-mode data, and the lobby opens.
+                    var user = (options.Login ?? "tester:").Split(':', 2);
+                    Log("[JOne] single mode: login \"" + await client.LoginAsync(user[0], user.Length > 1 ? user[1] : "") + "\"");
+                    await JSingleton<JWindowManager>.Instance.OpenWindowAsync<JWindow_LobbyMain>(true);
+                    await JOneInField(host, options);
+                    return;
+                }
                 var login = await JOneWindow<JWindow_LobbyLogin>(host);
                 await host.Until(() => login.Subwindows[(int)JWindow_LobbyLogin.eSubWindow.Login].activeSelf);
                 Log("[JOne] login window: ID \"" + login.LoginSetting.Input_LoginID.text + "\" (saved)");
@@ -149,18 +167,7 @@ namespace Start
                     // Any server (--character KEY): the lobby opens; the player picks the character of that avatar key,
                     // which enters the field with it.
                     JOneWindowOpen<JWindow_LobbyServerSelection>().OnClickEvent_RandomServer();
-                    var lobby = await JOneWindow<JWindow_LobbyMain>(host);
-                    lobby.EnterField(options.Character);
-                    await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
-                    var mine = JGameInstance.ClientInstance.MyAvatar;
-                    Log("[JOne] entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " (scene " + JFieldScene.ClientInstance.Name + ") with avatar " + mine.NetData.AvatarKey);
-                    if (options.Job == "field") await JOneFieldWindow(host);
-                    if (options.Job == "inventory") await JOneInventory(host);
-                    if (options.Job == "skills") await JOneSkills(host);
-                    if (options.Job == "status") await JOneStatus(host);
-                    if (options.Job == "stores") await JOneStores(host);
-                    // --watch: the player stays in the field and prints what reaches it (see Scenes.FieldTcp.cs).
-                    if (options.Watch) await WatchField(host, "JOne");
+                    await JOneInField(host, options);
                     return;
                 }
                 if (options.SignUp != null)
@@ -184,6 +191,33 @@ namespace Start
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
             return client;
+        }
+
+        // The lobby is open: the player picks the character of that avatar key (--character KEY), which enters the field
+        // with it, and the job (--job) runs there.
+        static async Task JOneInField(HostScript host, StartOptions options)
+        {
+            var lobby = await JOneWindow<JWindow_LobbyMain>(host);
+            lobby.EnterField(options.Character == 0 ? -1 : options.Character);
+            await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
+            var mine = JGameInstance.ClientInstance.MyAvatar;
+            Log("[JOne] entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " (scene " + JFieldScene.ClientInstance.Name + ") with avatar " + mine.NetData.AvatarKey);
+            // Single mode: the weapon in the avatar's hand and its skills on the quick slots 1 to 0.
+            if (options.Single)
+            {
+                await JOneWindow<JWindow_FieldMain>(host);
+                var hand = mine.NetItemInventory.RightHandWeapon ?? mine.NetItemInventory.LeftHandWeapon;
+                var slots = new System.Collections.Generic.List<string>();
+                for (int i = 0; i < 10; ++i) slots.Add(JOneQuickSlot(i));
+                Log("[JOne] single mode: weapon " + (hand == null ? "none" : hand.ItemKey + " " + hand.WeaponType) + "; quick slots: " + string.Join(", ", slots));
+            }
+            if (options.Job == "field") await JOneFieldWindow(host);
+            if (options.Job == "inventory") await JOneInventory(host);
+            if (options.Job == "skills") await JOneSkills(host);
+            if (options.Job == "status") await JOneStatus(host);
+            if (options.Job == "stores") await JOneStores(host);
+            // --watch: the player stays in the field and prints what reaches it (see Scenes.FieldTcp.cs).
+            if (options.Watch) await WatchField(host, "JOne");
         }
 
         // --job field: the field window shows HP and MP and FPS; the keys I, O and P open the inventory with the

@@ -28,6 +28,7 @@ namespace Start
         public int Character;
         public List<string> Steps = new List<string>();
         public bool Watch;
+        public bool Single;
         public string Link;
         public int PortalPort;
         public string PortalData;
@@ -60,6 +61,7 @@ namespace Start
                     case "--character": options.Character = int.Parse(value); ++i; break;
                     case "--step": options.Steps.Add(value); ++i; break;
                     case "--watch": options.Watch = true; break;
+                    case "--single": options.Single = true; break;
                     case "--link": options.Link = value; ++i; break;
                     case "--portal-port": options.PortalPort = int.Parse(value); ++i; break;
                     case "--portal-data": options.PortalData = value; ++i; break;

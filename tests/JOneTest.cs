@@ -85,6 +85,20 @@ namespace Tests
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // Single mode (--single): login makes the game instance with JoRoot's test data (the items, the skills of avatar
+        // 21000001); the character picked enters the field with the staff in its hand and the staff's skills on the
+        // quick slots 1 to 0 (storage slot 2 held the ring; items and skills set by Guid were read by ItemID/SkillID).
+        [Fact]
+        public void SingleModeEntersTheFieldWithTheStaffAndItsSkillsOnTheQuickSlots()
+        {
+            using var run = new SceneRun("JOne", "--single", "--login", "tester:secret", "--character", "21000002").UntilQuit(90);
+            Assert.Contains("[JOne] single mode: login \"\"", run.Output);
+            Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000002", run.Output);
+            Assert.Contains("[JOne] single mode: weapon 100001 TwoHand_Staff; quick slots: skill 30003001, skill 30003011, skill 30003021, "
+                + "skill 30003031, skill 30003041, skill 30003051, skill 30003061, skill 30003071, skill 30003081, skill 30003091", run.Output);
+            Assert.DoesNotContain("Exception", run.Output);
+        }
+
         // Through the FieldServer over TCP (--server-port): the character enters the server's field with it.
         [Fact]
         public void PickingACharacterEntersTheFieldServersField()

@@ -12,6 +12,10 @@ namespace Zensator.Game
     {
         public long ItemID;
         /// <summary>
+        /// Guid has no storage of its own here; reading or writing it goes to ItemID.
+        /// </summary>
+        public override long Guid { get { return ItemID; } set { ItemID = value; } }
+        /// <summary>
         /// Item base information key
         /// </summary>
         public int ItemKey;         // 아이템 기본정보Key  

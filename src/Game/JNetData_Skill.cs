@@ -10,6 +10,10 @@ namespace Zensator.Game
     public class JNetData_Skill : JNetData_InvenSlotElement
     {
         public long SkillID;
+        /// <summary>
+        /// Guid has no storage of its own here; reading or writing it goes to SkillID.
+        /// </summary>
+        public override long Guid { get { return SkillID; } set { SkillID = value; } }
         public int SkillKey;
         public int SkillLevel;
         public int SubLevel;

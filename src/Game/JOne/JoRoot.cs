@@ -67,7 +67,7 @@ namespace Zensator.Game.JOne
                 ServerPort = 3682
             };
 
-            gameInstance.NetUser = new JNetData_User
+            gameInstance.NetUser = dataCenter.NetUser = new JNetData_User
             {
                 UserID = JUniqueID.NewID(),
                 Name = "ZENSATOR",
@@ -88,7 +88,7 @@ namespace Zensator.Game.JOne
             //아이템
             var mineItemInventory = dataCenter.NetItemInventory = new JNetData_ItemInventory();
             // All items go into storage 0 in this order. The weapon below is read back by position
-            // 2 of storage 0, so inserting, removing or reordering these lines changes which item
+            // 4 of storage 0 (the staff), so inserting, removing or reordering these lines changes which item
             // gets equipped.
             mineItemInventory.AddStorageItem(0, new JNetData_Item { Guid = JUniqueID.NewID(), ItemKey = 1000 }); //고블린족 장신구
             mineItemInventory.AddStorageItem(0, new JNetData_Item { Guid = JUniqueID.NewID(), ItemKey = 1001 }); //로얄클라스 장신구
@@ -105,7 +105,7 @@ namespace Zensator.Game.JOne
             mineItemInventory.AddStorageItem(0, new JNetData_Item { Guid = JUniqueID.NewID(), ItemKey = 100019 }); // 대검
 
             //옵션
-            var weaponItem = mineItemInventory.GetStorageItem(0, 2);
+            var weaponItem = mineItemInventory.GetStorageItem(0, 4);
             // A one-handed weapon goes to the left hand. Every other category goes to the right
             // hand.
             if (weaponItem.DataInfo_Item.MiddleCategory == (int)eItemCategory_Middle.EquipWeapon_1H)
