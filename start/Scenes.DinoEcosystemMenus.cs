@@ -145,8 +145,9 @@ namespace Start
             }
             else
             {
+                // The wheel is held over a few frames, so the input system's frame and the camera's both see it.
                 Input.SetMouseScrollDelta(new Vector2(0f, float.Parse(words[1])));
-                await host.Frames(1);
+                await host.Frames(3);
                 Input.SetMouseScrollDelta(Vector2.zero);
                 await host.Frames(2);
             }
