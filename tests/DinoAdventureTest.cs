@@ -74,6 +74,14 @@ namespace Tests
             return box != null && box.IsActive && box.MessageText.text != "" ? box.MessageText.text : null;
         }
 
+        // The village window, once the logged-in player's avatar stands in the village.
+        static DaWindow_Village inVillage(SceneRun run)
+        {
+            DaWindow_Village village = null;
+            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            return village;
+        }
+
         static void until(SceneRun run, Func<bool> done, int seconds = 60)
         {
             try
@@ -212,8 +220,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void VillageWindowShowsThePlayerItsStickAndButtonsDriveTheAvatarAndOpenTheWindows()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             var info = village.BaseInfo;
             Assert.Equal(("Test Hero", "1", "1000"), (info.Name.text, info.Level.text, info.Gold.text));
             Assert.Equal((1f, 0f), (info.HpSlider.fillAmount, info.ExpSlider.fillAmount));
@@ -249,8 +256,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void SettingsWindowAndTheRootsKeys5And6()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_GameSetting();
             DaWindow_GameSetting setting = null;
             until(run, () => (setting = window<DaWindow_GameSetting>()) != null);
@@ -295,8 +301,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void BattleFieldWindowShowsThePlayerAttacksAndReturnsToTheLobby()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.Command.VirtualJoystick.Move(new Vector2(0, 1));
             DaWindow_BattleField battle = null;
             until(run, () => (battle = window<DaWindow_BattleField>()) != null && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == "DinoAdventureBattleField");
@@ -328,8 +333,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void StoreListsBuysRefusesWhenGoldIsShortAndSells()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_Store();
             DaWindow_Store store = null;
             until(run, () => (store = window<DaWindow_Store>()) != null);
@@ -383,8 +387,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void MailboxListsReadsRemovesWritesAndRemovesAll()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_Mail();
             DaWindow_MailBox mailBox = null;
             until(run, () => (mailBox = window<DaWindow_MailBox>()) != null);
@@ -434,8 +437,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void GuildWindowShowsTheGuildAndItsTalk()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_Guild();
             DaWindow_Guild guild = null;
             until(run, () => (guild = window<DaWindow_Guild>()) != null);
@@ -459,8 +461,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void FriendWindowListsFindsSendsARequestAndTalks()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_Friend();
             DaWindow_Friend friends = null;
             until(run, () => (friends = window<DaWindow_Friend>()) != null);
@@ -495,8 +496,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void InventoryTabsUseAndEquip()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_Inventory();
             DaWindow_Inventory inventory = null;
             until(run, () => (inventory = window<DaWindow_Inventory>()) != null && inventory.InvenAvatar != null);
@@ -526,8 +526,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         public void ReinforcementThroughItsQuizWindow()
         {
             using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            DaWindow_Village village = null;
-            until(run, () => (village = window<DaWindow_Village>()) != null && JGameNetClient.MyAvatar != null);
+            var village = inVillage(run);
             village.OnClick_Inventory();
             DaWindow_Inventory inventory = null;
             until(run, () => (inventory = window<DaWindow_Inventory>()) != null && inventory.InvenAvatar != null);
