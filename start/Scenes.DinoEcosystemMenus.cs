@@ -33,7 +33,9 @@ namespace Start
         // The camera controller placed on the main avatar (it moves the avatar's camera), as the scene holds it.
         static void DeCameraRig(DeAvatar avatar)
         {
-            avatar.gameObject.AddComponent<DeCameraController>().Setting = new DeCameraController.NSetting();
+            // The scene's zoom speed: a wheel step moves the camera a few units a frame, so a slow frame's step stays
+            // inside the height range (a step that would leave it is dropped whole).
+            avatar.gameObject.AddComponent<DeCameraController>().Setting = new DeCameraController.NSetting { ZoomSpeed = 100f };
         }
 
         // One step of the player in the world's menus (--step "help open|next|prev", "settings Lower|Normal|Higher|lobby|
