@@ -42,11 +42,12 @@ namespace Start
         }
 
         // What the content server holds for a job before the player logs in: for dinos, a Raptor among the player's guards;
-        // for hatch, a Dino Egg in the player's storage.
+        // for hatch, a Dino Egg in the player's storage; for costume, an Explorer Hat in it.
         static void DaJobBeforeLogin(string job)
         {
             if (job == "dinos") JVirtualContentServer.NetGuardAvatars.Add(JVirtualContentServer.MakeGuardAvatar(JVirtualContentServer.NetUser.UserID, 22000004));
             if (job == "hatch") JVirtualContentServer.NetMyAvatar.ItemInventory.AddStorageItem(0, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1200 });
+            if (job == "costume") JVirtualContentServer.NetMyAvatar.ItemInventory.AddStorageItem(0, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 100071 });
         }
 
         static async Task DaJob(HostScript host, string job)
@@ -59,6 +60,8 @@ namespace Start
             else if (job == "dinos") await daDinos(host);
             else if (job == "quest") await daQuest(host);
             else if (job == "hatch") await daHatch(host);
+            else if (job == "costume") await daCostume(host);
+            else if (job == "guildnotice") await daGuildNotice(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -330,6 +333,54 @@ namespace Start
             box.OnClick_OK();
             await host.Frames(5);
             Log("[DinoAdventure] dino list: " + string.Join(", ", rows().Select(r => r.DinoName.text + (r.LockPicture.activeSelf ? " (locked)" : ""))) + ", popup shown " + popup.PopupRoot.activeSelf);
+        }
+
+        // --job costume (an Explorer Hat, a costume, in the player's storage): from the village the player opens the
+        // inventory; its costume tab lists the hat; the player puts it on (the preview and its own avatar wear it on the
+        // head, the head slot shows its icon, the tab lists it no more) and takes it off its slot again (a double click on
+        // the head): both heads are bare and the tab lists the hat again.
+        static async Task daCostume(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DaWindow_Village>().OnClick_Inventory();
+            await host.Until(() => windows.IsOpends<DaWindow_Inventory>() && windows.FindWindow<DaWindow_Inventory>().InvenAvatar != null, 10f);
+            var inventory = windows.FindWindow<DaWindow_Inventory>();
+            var preview = inventory.InvenAvatar;
+            var mine = JGameNetClient.MyAvatar;
+            System.Func<JAvatar, string> head = avatar => avatar.ItemInventory.GetEquipItem(eEquipItemSlot.Head)?.NetData.DataInfo.DisplayName ?? "none";
+            System.Func<string> shown = () => "preview's head " + head(preview) + ", mine " + head(mine) + ", head slot icon " + inventory.EquipItemSlots[(int)eEquipItemSlot.Head].Icon.gameObject.activeSelf
+                + ", costume tab: " + string.Join(", ", JWindow_base.GetListItems<DaListItem_InvenItem>(inventory.StorageItem.ListViewRoot).Select(r => r.ItemName.text));
+            inventory.OnTab(DaWindow_Inventory.eTab.CostumeItem);
+            await host.Frames(2);
+            Log("[DinoAdventure] costumes: " + shown());
+
+            JWindow_base.GetListItems<DaListItem_InvenItem>(inventory.StorageItem.ListViewRoot).First().OnClick_PutOnCostume();
+            await host.Until(() => head(mine) != "none" && head(preview) != "none", 10f);
+            await host.Frames(2);
+            Log("[DinoAdventure] put on the hat: " + shown());
+
+            inventory.OnDoubleClick_EquipItem((int)eEquipItemSlot.Head);
+            await host.Until(() => head(mine) == "none" && head(preview) == "none", 10f);
+            await host.Frames(2);
+            Log("[DinoAdventure] took off the hat: " + shown());
+        }
+
+        // --job guildnotice (with --server-port: a DinoAdventureServer on 127.0.0.1): from the village the player opens the
+        // guild window; on its talk tab it writes a notice and sends it; the field server hands it to the guild's members
+        // (the player among them) as a guild talk, which the talk tab lists.
+        static async Task daGuildNotice(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DaWindow_Village>().OnClick_Guild();
+            await host.Until(() => windows.IsOpends<DaWindow_Guild>(), 10f);
+            var guild = windows.FindWindow<DaWindow_Guild>();
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Raid at dawn";
+            guild.OnClick_GuildNotice();
+            await host.Until(() => JNetDataCenter.ClientInstance.NetTalks.Any(t => t.TalkType == eTalkType.Guild && t.Message == "Raid at dawn"), 10f);
+            guild.OnTab(DaWindow_Guild.eTab.GuildTalk);
+            await host.Frames(1);
+            Log("[DinoAdventure] guild notice: " + string.Join(" | ", JWindow_base.GetListItems<DaListItem_GuildTalk>(guild.GuildTalk.ListViewRoot).Select(t => t.SenderName.text + ": " + t.Message.text)));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -14,10 +15,11 @@ namespace Tests
             _setup.Dispose();
         }
 
-        // Runs the job as the test user "dino" until it is done; what the start printed.
-        static string job(string name)
+        // Runs the job as the test user "dino" (with the start's other options, if any) until it is done; what the start
+        // printed.
+        static string job(string name, params string[] options)
         {
-            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex", "--job", name);
+            using var run = new SceneRun(new[] { "DinoAdventure", "--login", "dino:rex", "--job", name }.Concat(options).ToArray());
             try
             {
                 Frames.RunUntil(() => run.Output.Contains("[DinoAdventure] job " + name + " done") || run.Output.Contains("Exception"), 90);
@@ -127,6 +129,32 @@ namespace Tests
             Assert.Contains("[DinoAdventure] evolution quiz: 수학 문제", output);
             Assert.Contains("[DinoAdventure] evolved: 진화에 성공하였습니다., dinos Raptor, Raptor King", output);
             Assert.Contains("[DinoAdventure] dino list: Raptor King, popup shown False", output);
+        }
+
+        // Costumes in the inventory: the hat put on from the costume tab goes on the head of the preview and of the
+        // player's avatar and leaves the tab; a double click on the head slot takes it off both again.
+        [Fact]
+        public void CostumeIsPutOnAndTakenOffThePreviewAndThePlayersAvatar()
+        {
+            var output = job("costume");
+            Assert.Contains("[DinoAdventure] costumes: preview's head none, mine none, head slot icon False, costume tab: Explorer Hat", output);
+            Assert.Contains("[DinoAdventure] put on the hat: preview's head Explorer Hat, mine Explorer Hat, head slot icon True, costume tab: \n", output.Replace("\r", ""));
+            Assert.Contains("[DinoAdventure] took off the hat: preview's head none, mine none, head slot icon False, costume tab: Explorer Hat", output);
+        }
+
+        // The guild notice (C2FS_GuildNotice) goes through DinoAdventureServer's dispatcher to the guild's members on the
+        // server: the sender lists it in its guild talk, and another player (watching) receives it.
+        [Fact]
+        public void GuildNoticeReachesTheGuildThroughTheFieldServer()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DinoAdventureServer", "--port", port.ToString());
+            server.WaitFor("[DinoAdventureServer] ready on port " + port, 60);
+            using var other = new StartProcess("DinoAdventure", "--server-port", port.ToString(), "--login", "other:pw", "--watch");
+            other.WaitFor("[DinoAdventure] watching in ", 90);
+            var output = job("guildnotice", "--server-port", port.ToString());
+            Assert.Contains("[DinoAdventure] guild notice: dino: Raid at dawn", output);
+            other.WaitFor("[DinoAdventure] talk from dino: Raid at dawn", 30);
         }
     }
 }

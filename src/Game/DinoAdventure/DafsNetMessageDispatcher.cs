@@ -398,6 +398,31 @@ namespace Zensator.Game.DinoAdventure
                 avatar.NetSendMessage(eNetPeerType.Others, eNetMulticastType.AroundWithMe,
                     JNetMessage.Make(JNetMessage.eType.BroadcastTalkData, talk));
             });
+
+            netServer.RegisterSimpleMessageHandler("C2FS_GuildNotice", (peer, reader) => // 길드 공지
+            {
+                JGameUser user = ToUser(peer);
+                if (user == null)
+                {
+                    return;
+                }
+
+                string message = JSerialization.Deserialize<string>(reader);
+                JNetMessage notice = JNetMessage.Make(JNetMessage.eType.BroadcastTalkData, new JNetData_Talk()
+                {
+                    SenderID = user.NetData.UserID,
+                    SenderName = user.NetData.Name,
+                    Message = message,
+                    TalkType = eTalkType.Guild,
+                    MessageType = eTalkMessageType.Text
+                });
+
+                // 접속한 같은 길드원 모두에게 (나 포함)
+                foreach (JNetPeer member in netServer.Connections.Where(c => (c.Tag as JGameUser)?.NetData.GuildID == user.NetData.GuildID))
+                {
+                    member.SendMessage(notice);
+                }
+            });
         }
     }
 }
