@@ -18,6 +18,10 @@ namespace Tests
             var writer = TextWriter.Synchronized(_text);
             Console.SetOut(writer);
             Console.SetError(writer);
+            // The thread that runs the frames is the engine's main thread, the loop's context current on it from the start
+            // (an empty frame makes it so): what the test calls there before the scene's first frame (a click on a window
+            // the scene opened at once) resumes its awaits on the loop, not on the test framework's threads.
+            EngineLoop.Step();
             Root = Scenes.Create(StartOptions.Parse(args));
         }
 

@@ -40,9 +40,11 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             }
         }
 
+        // It resumes where it was awaited (the loop, as the engine's handle completes on the main thread), not on the pool:
+        // from there a load's continuation could reach the loop after a reset and run in the next scene.
         static async Task<TObject> Typed(Task<object> task)
         {
-            object result = await task.ConfigureAwait(false);
+            object result = await task;
             return result is TObject typed ? typed : default;
         }
 
