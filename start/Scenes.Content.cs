@@ -2,6 +2,7 @@
 using UnityEngine;
 using Zensator;
 using Zensator.Game;
+using Zensator.Network;
 
 namespace Start
 {
@@ -18,17 +19,20 @@ namespace Start
         }
 
         // The content client's scene: a canvas for the HUD root, the quest system (login registers the missions through
-        // it) and the client root with its settings.
+        // it) and the client root with its settings; the content server it answers with (the generic one its Awake
+        // installs, or one installed before it) then makes its test data (the user who logs in).
         public static JGameClientRoot ContentClientRoot()
         {
             var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
             new GameObject("QuestSystem").AddComponent<JQuestSystem>();
-            return CreateRoot<JGameClientRoot>("ContentClient", root =>
+            var client = CreateRoot<JGameClientRoot>("ContentClient", root =>
             {
                 root.ClientSetting.CanvasRoot = canvas;
                 root.NetSetting.NetworkArchitectureType = eNetworkArchitectureType.Multi_WebContent_TcpFieldServer;
                 root.ContentServerSetting.UsingVirtualContentServer = true;
             });
+            ((JVirtualContentServer)JBestWebRequest.CustomWebMessageHandler).InitializeTestNetDatas();
+            return client;
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Zensator;
 using Zensator.Game;
+using Zensator.Network;
 
 namespace Start
 {
@@ -77,6 +78,8 @@ namespace Start
                 root.Managers.SceneManager = sceneManager;
                 Child<JQuestSystem>(root, "QuestSystem");
             });
+            // The virtual content server its Awake installed makes the test data (the user who logs in).
+            ((JVirtualContentServer)JBestWebRequest.CustomWebMessageHandler).InitializeTestNetDatas();
             var host = Host(async host =>
             {
                 var login = await client.LoginAsync("tester", "secret");

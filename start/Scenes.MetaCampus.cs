@@ -602,8 +602,9 @@ namespace Start
 
         // --job inventory: the player buys the school cap (a costume) in the store, then opens the inventory from the
         // village: the weapon tab with the player's preview; on the equipment tab it equips the training bow (on the
-        // preview and its own avatar) in the sword's place, and the sword again; on the costume tab it puts the cap on and
-        // takes it off its slot; then it reinforces the bow through the quiz window, answering its random question.
+        // preview and its own avatar) in the place of the bow it holds (Training Bow 3), and that bow again; on the
+        // costume tab it puts the cap on and takes it off its slot; then it reinforces the bow through the quiz window,
+        // answering its random question.
         static async Task inventoryJob(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -629,14 +630,14 @@ namespace Start
             System.Func<JAvatar, string> worn = avatar => string.Join(",", avatar.ItemInventory.NetItemInventory.EquipItems.Where(i => i != null).Select(i => i.DataInfo.Name));
             Log("[MetaCampus] inventory: tab " + window.CurrentTab + " shown " + window.WeaponInfo.Root.activeSelf + ", preview " + preview.AvatarKey + " wearing " + worn(preview) + ", mine wearing " + worn(mine));
 
-            // Equipment: the bow takes the sword's place (the sword goes back to storage), then the sword the bow's.
-            foreach (var name in new[] { "Training Bow", "Training Sword" })
+            // Equipment: the bow takes the held bow's place (which goes back to storage), then the held bow the bow's.
+            foreach (var name in new[] { "Training Bow", "Training Bow 3" })
             {
                 window.OnTab(McWindow_Inventory.eTab.EquipItem);
                 await host.Frames(2);
                 Log("[MetaCampus] equipment tab: " + string.Join(", ", JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).Select(r => r.ItemName.text)));
                 JWindow_base.GetListItems<McListItem_InvenItem>(window.StorageEquipItem.ListViewRoot).First(r => r.ItemName.text == name).OnClick_Equip();
-                await host.Until(() => worn(mine).Contains(name.Replace(" ", "")) && worn(preview).Contains(name.Replace(" ", "")), 10f);
+                await host.Until(() => worn(mine).Split(',').Contains(name.Replace(" ", "")) && worn(preview).Split(',').Contains(name.Replace(" ", "")), 10f);
                 await host.Frames(2);
                 Log("[MetaCampus] equipped " + name + ": preview wearing " + worn(preview) + ", mine wearing " + worn(mine));
             }

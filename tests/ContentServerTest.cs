@@ -48,9 +48,7 @@ namespace Tests
         static JGameClientRoot Client(JVirtualContentServer server = null)
         {
             JBestWebRequest.CustomWebMessageHandler = server;
-            var root = Scenes.ContentClientRoot();
-            server?.InitializeTestNetDatas();
-            return root;
+            return Scenes.ContentClientRoot();
         }
 
         static JNetDataCenter Center => JNetDataCenter.ClientInstance;

@@ -250,6 +250,18 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
+        // The root's own content server answers, its test data made once: a friend search lists each player found once
+        // (the generic server the base installs had made its data too, and the statics held each player twice).
+        [Fact]
+        public void FriendSearchListsEachPlayerFoundOnce()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw");
+            Assert.IsType<DfVirtualContentServer>(JBestWebRequest.CustomWebMessageHandler);
+            var found = JGameNetClient.FindFriends("TestFriend");
+            Frames.RunUntil(() => found.IsCompleted);
+            Assert.Equal(new[] { "TestFriend11", "TestFriend12" }, found.Result.Select(f => f.FriendNickname));
+        }
+
         // The talk window's normal mode sends a line in each tab; each is listed in its tab (the all tab lists every
         // kind) and shows in a speech bubble over the player's avatar.
         [Fact]

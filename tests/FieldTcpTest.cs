@@ -187,11 +187,11 @@ namespace Tests
             mine.ItemInventory.EquipItemAsync(sword, true, true).WrapErrors();
             players.Sees(seen, " equip [100051]");
 
-            // MetaCampus's guards are its colleagues, which its sign-up makes (McNetClient.MakeDefaultGuards); the test
-            // user has none. The guard is one whose avatar is in the game's table.
-            if (game == "MetaCampus")
+            // MetaCampus's and DreamFantasia's guards are their colleagues, which their sign-ups make (McNetClient and
+            // DfNetClient.MakeDefaultGuards); their test users have none. The guard is one whose avatar is in the game's table.
+            if (game != "DinoAdventure")
             {
-                var made = Zensator.Game.MetaCampus.McNetClient.MakeDefaultGuards();
+                var made = game == "MetaCampus" ? Zensator.Game.MetaCampus.McNetClient.MakeDefaultGuards() : Zensator.Game.DreamFantasia.DfNetClient.MakeDefaultGuards();
                 players.Until(() => made.IsCompleted);
             }
             var guard = JNetDataCenter.ClientInstance.NetGuardAvatars.Select(g => g.Avatar).First(a => JGameDataInfoManager.FindAvatar(a.AvatarKey) != null);

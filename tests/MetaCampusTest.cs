@@ -79,7 +79,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] saved login offered: \"\"", first);
             Assert.Contains("[MetaCampus] refused: Please Enter UserID.", first);
             Assert.Contains("[MetaCampus] refused: Please Enter A Password.", first);
-            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Warrior \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
+            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Girl \(avatar 22000120\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
             Assert.DoesNotContain("Exception", first);
 
             EngineLoop.Reset();
@@ -134,12 +134,12 @@ namespace Tests
         public void VillageWindowShowsThePlayerAndItsButtonsDriveTheAvatar()
         {
             var output = run("MetaCampus", "--job", "village", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] village: name Warrior, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
+            Assert.Contains("[MetaCampus] village: name Girl, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
             Assert.Contains("[MetaCampus] quest menu open True, no-quest message False: Help the teacher (in play)\n", output);
             Assert.Contains("[MetaCampus] joystick up: RUN, moved True, minimap icon from (125.00, 125.00) up True", output);
             Assert.Contains("[MetaCampus] attack button: ATTACK", output);
             for (int i = 1; i <= 3; i++)
-                Assert.Contains("[MetaCampus] skill button " + i + ": Shot0" + i, output);
+                Assert.Contains("[MetaCampus] skill button " + i + ": Attack0" + i, output);
             foreach (var name in new[] { "Inventory", "Store", "MailBox", "Friend", "Mission", "Colleague", "GameSetting" })
                 Assert.Contains("[MetaCampus] menu button opened McWindow_" + name, output);
             Assert.DoesNotContain("Exception", output);
@@ -170,9 +170,9 @@ namespace Tests
         public void BattleFieldWindowActsAndReturnsToTheLobby()
         {
             var output = run("MetaCampus", "--job", "battle", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Warrior 1, ", output);
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Girl 1, ", output);
             Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
-            Assert.Contains("[MetaCampus] battle skill button 2: Shot02", output);
+            Assert.Contains("[MetaCampus] battle skill button 2: Attack02", output);
             Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
             Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
             Assert.DoesNotContain("Exception", output);
@@ -195,7 +195,7 @@ namespace Tests
         public void SettingsWindowShowsTheUserAndAppliesTheSettings()
         {
             var output = run("MetaCampus", "--job", "settings", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Warrior / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
+            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Girl / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
             Assert.Contains("[MetaCampus] game settings tab shown True: music 0, effects 0, vibration False, quality 0 toggled True", output);
             Assert.Contains("[MetaCampus] applied: music 0.25, effects 0, vibration True, quality 2", output);
             Assert.Contains("[MetaCampus] learning tab shown True: 0/100 0/100 0/100 0/100 0/100 0/100 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
@@ -265,19 +265,19 @@ namespace Tests
         }
 
         // The inventory shows the weapon tab with the player's preview; equipping a stored weapon from the equipment tab
-        // changes the weapon of the preview and of the player's avatar both (the other goes back to storage); the costume
+        // changes the weapon of the preview and of the player's avatar both (the held one goes back to storage); the costume
         // put on leaves the costume tab for the head slot, and a double click on the slot takes it off again; reinforcing
         // opens the quiz window with its random question, whose right answer reinforces the item.
         [Fact]
         public void InventoryEquipsCostumesAndReinforcesThroughTheQuiz()
         {
             var output = run("MetaCampus", "--job", "inventory", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] inventory: tab Weapon shown True, preview 22000110 wearing TrainingSword, mine wearing TrainingSword", output);
+            Assert.Contains("[MetaCampus] inventory: tab Weapon shown True, preview 22000120 wearing TrainingBow3, mine wearing TrainingBow3", output);
             Assert.Contains("[MetaCampus] equipped Training Bow: preview wearing TrainingBow, mine wearing TrainingBow", output);
-            Assert.Contains("[MetaCampus] equipment tab: Training Sword\n", output);
-            Assert.Contains("[MetaCampus] equipped Training Sword: preview wearing TrainingSword, mine wearing TrainingSword", output);
-            Assert.Contains("[MetaCampus] put on the cap: preview wearing SchoolCap,TrainingSword, mine wearing SchoolCap,TrainingSword, head slot icon True, costume tab: \n", output);
-            Assert.Contains("[MetaCampus] took off the cap: preview wearing TrainingSword, mine wearing TrainingSword, head slot icon False, costume tab: School Cap", output);
+            Assert.Contains("[MetaCampus] equipment tab: Training Bow 3\n", output);
+            Assert.Contains("[MetaCampus] equipped Training Bow 3: preview wearing TrainingBow3, mine wearing TrainingBow3", output);
+            Assert.Contains("[MetaCampus] put on the cap: preview wearing SchoolCap,TrainingBow3, mine wearing SchoolCap,TrainingBow3, head slot icon True, costume tab: \n", output);
+            Assert.Contains("[MetaCampus] took off the cap: preview wearing TrainingBow3, mine wearing TrainingBow3, head slot icon False, costume tab: School Cap", output);
             Assert.Contains("[MetaCampus] reinforce popup True: +20, ", output);
             Assert.Contains("[MetaCampus] quiz: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
             Assert.Contains("[MetaCampus] answered: correct popup True, success popup True", output);

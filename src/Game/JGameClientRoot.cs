@@ -167,13 +167,10 @@ namespace Zensator.Game
                 Physics.autoSimulation = false;
             }
             // A virtual content server is installed only if no custom handler is already set, so
-            // an earlier handler is kept. Its test data (the user who logs in) is made here, as the
-            // games' servers make theirs in their constructors.
+            // an earlier handler is kept.
             if (ContentServerSetting.UsingVirtualContentServer && null == JBestWebRequest.CustomWebMessageHandler)
             {
-                var virtualServer = new JVirtualContentServer();
-                virtualServer.InitializeTestNetDatas();
-                JBestWebRequest.CustomWebMessageHandler = virtualServer;
+                JBestWebRequest.CustomWebMessageHandler = new JVirtualContentServer();
             }
         }
 

@@ -9,9 +9,9 @@ namespace Zensator.Game.DinoAdventure
     {
         public DaVirtualContentServer()
         {
-            // DaRoot makes this server after its base (JGameClientRoot.Awake) has installed the
-            // generic one with the test data, which lives in statics: made again here, every
-            // list would hold each entry twice.
+
+            InitializeTestNetDatas();
+
         }
         public override string OnMessage(eWebRequestMethod httpMethod, string method_name
             , object json, string[] parameters)
