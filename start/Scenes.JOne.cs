@@ -56,6 +56,10 @@ namespace Start
             });
             // The windows' prefabs (under JOne's GuiPath) hold their list-item prefabs.
             JOnePrefab<JWindow_LobbyServerSelection>().ServerLstItem = Prefab<JListItem_LobbyServerSelection>().gameObject;
+            // The lobby's character subwindow (shown when the lobby opens) is the character list, its items under its root.
+            var characters = JOnePrefab<JWindow_LobbyMain>()._subwindows[(int)JWindow_LobbyMain.eSubWindow.CharacterSelect].AddComponent<JWindow_CharacterSelection>();
+            characters.HeroListItemPrefab = Prefab<JListItem_CharacterSelection>().gameObject;
+            characters.HeroListItemRoot = Child<Transform>(characters, "HeroList");
             // The field window: the HP and MP bars are images, each quick slot holds its icon and text.
             var fieldMain = JOnePrefab<JWindow_FieldMain>();
             fieldMain.SubWindow_PlayerInfo.Object[(int)JWindow_FieldMain.ePlayerInfo.Hp].AddComponent<Image>();
@@ -143,7 +147,8 @@ namespace Start
                     // which makes the user with its game instance and JoRoot's single-mode data, and the lobby opens.
                     var user = (options.Login ?? "tester:").Split(':', 2);
                     Log("[JOne] single mode: login \"" + await client.LoginAsync(user[0], user.Length > 1 ? user[1] : "") + "\"");
-                    await JSingleton<JWindowManager>.Instance.OpenWindowAsync<JWindow_LobbyMain>(true);
+                    // As after the login window: the server selection, where the player takes any server.
+                    (await JSingleton<JWindowManager>.Instance.OpenWindowAsync<JWindow_LobbyServerSelection>(true)).OnClickEvent_RandomServer();
                     await JOneInField(host, options);
                     return;
                 }
@@ -193,12 +198,16 @@ namespace Start
             return client;
         }
 
-        // The lobby is open: the player picks the character of that avatar key (--character KEY), which enters the field
-        // with it, and the job (--job) runs there.
+        // The lobby opens with its character list: the player clicks the character of that avatar key (--character KEY),
+        // which enters the field with it, and the job (--job) runs there.
         static async Task JOneInField(HostScript host, StartOptions options)
         {
-            var lobby = await JOneWindow<JWindow_LobbyMain>(host);
-            lobby.EnterField(options.Character == 0 ? -1 : options.Character);
+            await JOneWindow<JWindow_LobbyMain>(host);
+            var list = await JOneWindow<JWindow_CharacterSelection>(host);
+            var items = list.HeroListItemRoot.GetComponentsInChildren<JListItem_CharacterSelection>();
+            Log("[JOne] characters: " + string.Join(", ", System.Array.ConvertAll(items, item => item.NetData == null ? "empty" : item.NetData.AvatarKey + " " + item.Nickname.text)));
+            if (options.Character == 0) return;
+            System.Array.Find(items, item => item.NetData != null && item.NetData.AvatarKey == options.Character).OnClick_EnterField();
             await host.Until(() => JFieldScene.ClientInstance != null && JGameInstance.ClientInstance.MyAvatar != null, 60f);
             var mine = JGameInstance.ClientInstance.MyAvatar;
             Log("[JOne] entered field " + JGameNetClient.GameInstance.MyNetScene.Name + " (scene " + JFieldScene.ClientInstance.Name + ") with avatar " + mine.NetData.AvatarKey);

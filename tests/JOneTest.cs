@@ -74,13 +74,16 @@ namespace Tests
             Assert.Equal("newbie", PlayerPrefs.GetString("LoginUserID", ""));
         }
 
-        // Single mode (the virtual field server): any server, the lobby, the character 21000002 is picked and enters the
-        // field GameSetting.StartFieldName with that avatar.
+        // The virtual field server: any server, the lobby opens with its character list (avatars 21000002 to 21000014 by
+        // name, and an empty slot); the character 21000002 clicked there enters the field GameSetting.StartFieldName with it.
         [Fact]
         public void PickingACharacterEntersTheFieldWithIt()
         {
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002").UntilQuit(90);
             Assert.Contains("[JOne] JWindow_LobbyMain open", run.Output);
+            Assert.Contains("[JOne] characters: 21000002 TestHeroine, 21000003 Hero03, 21000004 Hero04, 21000005 Hero05, 21000006 Hero06, "
+                + "21000007 Hero07, 21000008 Hero08, 21000009 Hero09, 21000010 Hero10, 21000011 Hero11, 21000012 Hero12, 21000013 Hero13, "
+                + "21000014 Hero14, empty", run.Output);
             Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000002", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
@@ -93,13 +96,14 @@ namespace Tests
         {
             using var run = new SceneRun("JOne", "--single", "--login", "tester:secret", "--character", "21000002").UntilQuit(90);
             Assert.Contains("[JOne] single mode: login \"\"", run.Output);
+            Assert.Contains("[JOne] JWindow_CharacterSelection open", run.Output);
             Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000002", run.Output);
             Assert.Contains("[JOne] single mode: weapon 100001 TwoHand_Staff; quick slots: skill 30003001, skill 30003011, skill 30003021, "
                 + "skill 30003031, skill 30003041, skill 30003051, skill 30003061, skill 30003071, skill 30003081, skill 30003091", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
-        // Through the FieldServer over TCP (--server-port): the character enters the server's field with it.
+        // Through the FieldServer over TCP (--server-port): the character clicked in the list enters the server's field with it.
         [Fact]
         public void PickingACharacterEntersTheFieldServersField()
         {
@@ -107,6 +111,7 @@ namespace Tests
             using var server = new StartProcess("FieldServer", "--port", port.ToString());
             server.WaitFor("[FieldServer] ready on port " + port, 60);
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--server-port", port.ToString()).UntilQuit(90);
+            Assert.Contains("[JOne] JWindow_CharacterSelection open", run.Output);
             Assert.Contains("[LoginField] Succeed", run.Output);
             Assert.Contains("[JOne] entered field TestField (scene DinoAdventureVillage) with avatar 21000002", run.Output);
         }
