@@ -75,16 +75,16 @@ namespace Tests
         }
 
         // The virtual field server: any server, the lobby opens with its character list (avatars 21000002 to 21000014 by
-        // name, and an empty slot); the character 21000002 clicked there enters the field GameSetting.StartFieldName with it.
+        // name, and an empty slot); the character 21000005 clicked there enters the field GameSetting.StartFieldName with it.
         [Fact]
         public void PickingACharacterEntersTheFieldWithIt()
         {
-            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002").UntilQuit(90);
+            using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000005").UntilQuit(90);
             Assert.Contains("[JOne] JWindow_LobbyMain open", run.Output);
             Assert.Contains("[JOne] characters: 21000002 TestHeroine, 21000003 Hero03, 21000004 Hero04, 21000005 Hero05, 21000006 Hero06, "
                 + "21000007 Hero07, 21000008 Hero08, 21000009 Hero09, 21000010 Hero10, 21000011 Hero11, 21000012 Hero12, 21000013 Hero13, "
                 + "21000014 Hero14, empty", run.Output);
-            Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000002", run.Output);
+            Assert.Contains("[JOne] entered field Test_InstanceField (scene Test_InstanceField) with avatar 21000005", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
