@@ -92,6 +92,7 @@ namespace Start
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
                 if (options.Job == "inventory") await dfInventory(host);
                 else if (options.Job == "store") await dfStore(host);
+                else if (options.Job == "store-full") await dfStoreFull(host);
                 else if (options.Job == "mail") await dfMail(host);
                 else if (options.Job == "friends") await dfFriends(host);
                 else if (options.Job == "talk") await dfTalk(host);
@@ -270,8 +271,8 @@ namespace Start
 
         // --job store (logged in as test1, 1000 gold): the village's store button opens the store, whose buy tabs list
         // the items for sale; the knight armor (5000) is refused for want of gold; the school hat (300) is bought (yes in
-        // the message box) into the storage; a red potion is sold from the sell tab; then the hat, a costume, is put on and
-        // taken off in the inventory (its head slot).
+        // the message box) into the storage; a red potion is sold from the sell tab; then the hat, a costume, is put on from
+        // the inventory's costume tab and taken off with a double click on its head slot.
         static async Task dfStore(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -344,11 +345,33 @@ namespace Start
             costumes()[0].OnClick_PutOnCostume();
             await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) != null, 10f);
             await host.Frames(2);
-            Log("[DreamFantasia] put on the hat: " + head());
-            costumes()[0].OnClick_TakeOffCostume();
+            Log("[DreamFantasia] put on the hat: " + head() + "; costumes: " + string.Join(", ", costumes().Select(r => r.ItemName.text)));
+            // Worn, it has left the costume list: a double click on the head slot takes it off.
+            inventory.OnDoubleClick_EquipItem((int)eEquipItemSlot.Head);
             await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) == null, 10f);
             await host.Frames(2);
-            Log("[DreamFantasia] take off the hat: " + head());
+            Log("[DreamFantasia] take off the hat: " + head() + "; costumes: " + string.Join(", ", costumes().Select(r => r.ItemName.text)));
+        }
+
+        // --job store-full (logged in as test1, 1000 gold): with every storage slot taken (blue potions, as bought ones are
+        // put there), buying a red potion (100) from the store's consumables is refused for want of room.
+        static async Task dfStoreFull(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            while (storage.MainStorageEmptySlotCount > 0)
+                storage.AddStorageItem(new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1001 });
+            windows.FindWindow<DfWindow_Village>().OnClick_Store();
+            await host.Until(() => windows.IsOpends<DfWindow_Store>(), 30f);
+            var store = windows.FindWindow<DfWindow_Store>();
+            store.OnBuyTab(DfWindow_Store.eBuyTab.ConsumeItem);
+            DfListItem_StoreItem_Buy[] buyRows() => store.Buy.ListViewRoot.GetComponentsInChildren<DfListItem_StoreItem_Buy>();
+            await host.Until(() => buyRows().Any(r => r.ItemName.text == "RedPotion"), 10f);
+            buyRows().First(r => r.ItemName.text == "RedPotion").OnClick_Item();
+            Log("[DreamFantasia] storage full: " + storage.MainStorageItems.Count(i => i != null) + " of " + storage.MainStorageItems.Count + " slots, gold " + JNetDataCenter.ClientInstance.NetUser.Gold);
+            store.OnClick_Purchase();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            Log("[DreamFantasia] buy RedPotion: " + windows.FindWindow<JWindow_MessageBox>().MessageText.text + " (gold " + JNetDataCenter.ClientInstance.NetUser.Gold + ")");
         }
 
         // --job mail (logged in as test1): the village's mail button opens the mailbox on its received mails; the first is

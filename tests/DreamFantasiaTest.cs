@@ -199,8 +199,9 @@ namespace Tests
         }
 
         // The store lists its items by tab; an item dearer than the player's gold is refused; the bought hat costs its
-        // price and lands in the storage; a sold potion gives its sell price and leaves it; the hat, a costume, is put on
-        // and taken off (the preview's, the avatar's and the head slot) in the inventory.
+        // price and lands in the storage; a sold potion gives its sell price and leaves it (its slot emptied, the others'
+        // items keep theirs); the hat, a costume, is put on (the preview's, the avatar's and the head slot), leaving the
+        // costume list, and a double click on the head slot takes it off again.
         [Fact]
         public void StoreBuysAndSellsAndTheBoughtCostumeIsWorn()
         {
@@ -212,8 +213,17 @@ namespace Tests
             Assert.Contains("[DreamFantasia] buy SchoolHat: SchoolHat를(을) 구입하시겠습니까? -> gold 700, in storage True", run.Output);
             Assert.Contains("[DreamFantasia] sell RedPotion: RedPotion를(을) 판매하시겠습니까? -> gold 750, in storage False", run.Output);
             Assert.Contains("[DreamFantasia] inventory costumes: School Hat; my avatar's head none, preview's none, head slot icon shown False", run.Output);
-            Assert.Contains("[DreamFantasia] put on the hat: my avatar's head SchoolHat, preview's SchoolHat, head slot icon shown True", run.Output);
-            Assert.Contains("[DreamFantasia] take off the hat: my avatar's head none, preview's none, head slot icon shown False", run.Output);
+            Assert.Contains("[DreamFantasia] put on the hat: my avatar's head SchoolHat, preview's SchoolHat, head slot icon shown True; costumes: \n", run.Output);
+            Assert.Contains("[DreamFantasia] take off the hat: my avatar's head none, preview's none, head slot icon shown False; costumes: School Hat", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // With every storage slot taken, a potion the gold pays for is refused for want of room.
+        [Fact]
+        public void StoreRefusesABuyWhenTheStorageIsFull()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "store-full");
+            Assert.True(run.Output.Contains("[DreamFantasia] storage full: 25 of 25 slots, gold 1000\n[MessageBox]저장 공간이 부족합니다.\n[DreamFantasia] buy RedPotion: 저장 공간이 부족합니다. (gold 1000)"), run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 

@@ -260,7 +260,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] bought: gold 900 (shown 900), items 3 -> 4", output);
             Assert.Contains("[MetaCampus] sell: RedPotion for 50, count 1", output);
             Assert.Contains("[MetaCampus] sold: gold 900 -> 950, items 4 -> 3", output);
-            Assert.Contains("[MetaCampus] storage full: 24 of 24 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
+            Assert.Contains("[MetaCampus] storage full: 25 of 25 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -284,9 +284,8 @@ namespace Zensator.Game
 				return false;
 			}
 
-			// List.Remove drops the entry instead of nulling it, so later slots shift down one
-			// index and the group loses a slot.
-			items.Remove(netItem);
+			// The slot is emptied (null), so the other items keep their slots.
+			items[items.FindIndex(m => m != null && m.ItemID == netItem.ItemID)] = null;
 
             return true;
 		}
