@@ -93,6 +93,7 @@ namespace Start
                 if (options.Job == "inventory") await dfInventory(host);
                 else if (options.Job == "store") await dfStore(host);
                 else if (options.Job == "mail") await dfMail(host);
+                else if (options.Job == "mailitem") await dfMailItem(host);
                 else if (options.Job == "friends") await dfFriends(host);
                 else if (options.Job == "talk") await dfTalk(host);
                 else if (options.Job == "settings") await dfSettings(host);
@@ -352,8 +353,8 @@ namespace Start
         }
 
         // --job mail (logged in as test1): the village's mail button opens the mailbox on its received mails; the first is
-        // read; the second is removed (yes); the sent tab; a mail is written and sent; remove all (yes) leaves the mail
-        // with an item.
+        // read; the second is removed (yes); the sent tab; a mail is written to a player by name (one no player has, refused,
+        // then a friend) and sent; remove all (yes) leaves the mail with an item.
         static async Task dfMail(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -387,18 +388,56 @@ namespace Start
             await host.Frames(2);
             Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + " shown " + mailBox.SubWindows[(int)DfWindow_MailBox.eSubWindowType.Send].activeSelf);
 
-            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Write);
-            mailBox.WritePage.Message.text = "Hello from test1";
-            mailBox.OnClick_SendMail();
-            Log("[DreamFantasia] send: " + await messageBox(true) + " -> tab " + mailBox.CurrentTab + ", refused " + windows.IsOpends<JWindow_MessageBox>());
+            // The mail is written to a player by name: a name no player has is refused; a friend's is sent.
+            foreach (var receiver in new[] { "Nobody", "TestFriend1" })
+            {
+                mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Write);
+                mailBox.WritePage.ReceiveUserID.text = receiver;
+                mailBox.WritePage.Message.text = "Hello from test1";
+                mailBox.OnClick_SendMail();
+                var asked = await messageBox(true);
+                Log("[DreamFantasia] send to " + receiver + ": " + asked + " -> tab " + mailBox.CurrentTab + ", refused " + (windows.IsOpends<JWindow_MessageBox>() ? await messageBox(false) : "False"));
+            }
 
             mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
             await host.Frames(2);
+            // (The send box has no list; the mails fetched for the received ones hold the sent ones too.)
+            var me = JNetDataCenter.ClientInstance.UserID;
+            Log("[DreamFantasia] sent: " + string.Join(", ", JNetDataCenter.ClientInstance.NetMails.Where(m => m.SenderUserID == me).Select(m => "to " + m.ReceiverName + ": " + m.Message)));
             mailBox.OnClick_RemoveAllMails();
             Log("[DreamFantasia] remove all asked " + box.RemoveMessageBox.activeSelf);
             mailBox.OnClick_RemoveAllMessageBox_Yes();
             await host.Frames(5);
             Log("[DreamFantasia] removed all: " + list());
+        }
+
+        // --job mailitem (logged in as test1): the village's mail button opens the mailbox on its received mails; the item
+        // of the mail that holds one is taken (its row in the item list): the mail and its row go, and the list fetched
+        // again lacks it.
+        static async Task dfMailItem(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<DfWindow_MailBox>(), 30f);
+            var mailBox = windows.FindWindow<DfWindow_MailBox>();
+            var box = mailBox.ReceiveMailBox;
+            DfListItem_Mail[] rows() => box.ListViewRoot_Mail.GetComponentsInChildren<DfListItem_Mail>();
+            string list() => string.Join(", ", rows().Select(r => r.SenderNamer.text + r.Message.text));
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
+
+            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
+            var itemRow = JWindow_base.AddListItem<DfListItem_MailItem>(box.ListViewPrefab_Item, box.ListViewRoot_Item);
+            itemRow.Initialize(withItem);
+            Log("[DreamFantasia] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
+            itemRow.OnClick_ReceiveItem();
+            await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
+            await host.Frames(1);
+            Log("[DreamFantasia] item taken: item row gone " + (itemRow == null));
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
+            await host.Frames(2);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
         }
 
         // --job friends (logged in as test1): the village's friends button opens the friend list; the make-friends tab

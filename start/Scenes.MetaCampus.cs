@@ -164,6 +164,7 @@ namespace Start
                 if (options.Job == "keys") await rootKeys(host);
                 else if (options.Job == "village") await village(host);
                 else if (options.Job == "mail") await mail(host);
+                else if (options.Job == "mail-item") await mailItem(host);
                 else if (options.Job == "battle") await battle(host);
                 else if (options.Job == "settings") await settings(host);
                 else if (options.Job == "quest") await quest(host, true);
@@ -354,8 +355,9 @@ namespace Start
         }
 
         // --job mail: from the village the player opens the mailbox: the received mails are listed; it reads one, removes
-        // it (yes in the message box), lists the sent mails and reads one, writes a mail (yes) and goes to the sent tab,
-        // and removes all the received mails (yes): those holding an item stay.
+        // it (yes in the message box), lists the sent mails and reads one, writes a mail (yes) to a player by name (one no
+        // player has, refused, then a friend) and goes to the sent tab, and removes all the received mails (yes): those
+        // holding an item stay.
         static async Task mail(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -384,12 +386,21 @@ namespace Start
             rows(sent)[0].OnClick_ListItem();
             Log("[MetaCampus] read sent: title " + box.SendMailBox.Title.text);
 
-            box.OnTab(McWindow_MailBox.eSubWindowType.Write);
-            box.WritePage.Message.text = "See you in the library after class";
-            box.OnClick_SendMail();
-            await yes(host);
-            await host.Until(() => box.CurrentTab == McWindow_MailBox.eSubWindowType.Send, 10f);
-            Log("[MetaCampus] wrote a mail, tab " + box.CurrentTab + (windows.IsOpends<JWindow_MessageBox>() ? ", " + windows.FindWindow<JWindow_MessageBox>().MessageText.text : ""));
+            // The mail is written to a player by name: a name no player has is refused; a friend's is sent, and the sent
+            // tab lists it.
+            foreach (var receiver in new[] { "Nobody", "TestFriend1" })
+            {
+                box.OnTab(McWindow_MailBox.eSubWindowType.Write);
+                box.WritePage.ReceiveUserID.text = receiver;
+                box.WritePage.Message.text = "See you in the library after class";
+                box.OnClick_SendMail();
+                await yes(host);
+                await host.Until(() => box.CurrentTab == McWindow_MailBox.eSubWindowType.Send, 10f);
+                Log("[MetaCampus] wrote a mail to " + receiver + ", tab " + box.CurrentTab + (windows.IsOpends<JWindow_MessageBox>() ? ", " + windows.FindWindow<JWindow_MessageBox>().MessageText.text : ""));
+                if (windows.IsOpends<JWindow_MessageBox>()) windows.FindWindow<JWindow_MessageBox>().OnClick_OK();
+            }
+            await host.Until(() => rows(sent).Length > 1, 10f);
+            Log("[MetaCampus] sent mails: " + string.Join(" | ", rows(sent).Select(r => "to " + r.NetData.ReceiverName + ": " + r.Message.text)));
 
             // (The tab's rows are made again once the mails are fetched.)
             box.OnTab(McWindow_MailBox.eSubWindowType.Receive);
@@ -401,6 +412,34 @@ namespace Start
             await host.Frames(5);
             await host.Until(() => rows(received).Length > 0, 10f);
             Log("[MetaCampus] removed all: the mails left hold items: " + string.Join(" | ", rows(received).Select(r => r.SenderNamer.text + r.Message.text + " (items " + r.NetData.Items.Count + ")")));
+        }
+
+        // --job mail-item: from the village the player opens the mailbox, whose received mails are listed, and takes the
+        // item of the mail that holds one (its row in the item list): the mail and its row go, and the list fetched again
+        // lacks it.
+        static async Task mailItem(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<McWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<McWindow_MailBox>(), 10f);
+            var box = windows.FindWindow<McWindow_MailBox>();
+            System.Func<McListItem_Mail[]> rows = () => JWindow_base.GetListItems<McListItem_Mail>(box.ReceiveMailBox.ListViewRoot_Mail).ToArray();
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[MetaCampus] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)));
+
+            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
+            var itemRow = JWindow_base.AddListItem<McListItem_MailItem>(box.ReceiveMailBox.ListViewPrefab_Item, box.ReceiveMailBox.ListViewRoot_Item);
+            itemRow.Initialize(withItem);
+            Log("[MetaCampus] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
+            itemRow.OnClick_ReceiveItem();
+            await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
+            await host.Frames(1);
+            Log("[MetaCampus] item taken: item row gone " + (itemRow == null));
+
+            box.OnTab(McWindow_MailBox.eSubWindowType.Receive);
+            await host.Frames(2);
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[MetaCampus] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)));
         }
 
         // --job settings: from the village the player opens the settings window: the user info tab shows the avatar's

@@ -418,7 +418,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             mailBox.OnClick_SendMail();
             until(run, () => shownMessage() == "메일을 보내시겠습니까?");
             window<JWindow_MessageBox>().OnClick_Yes();
-            // DaVirtualContentServer takes the mail and keeps no copy of it.
+            // DaVirtualContentServer takes the mail and keeps it.
             until(run, () => mailBox.CurrentTab == DaWindow_MailBox.eTab.Send && shownMessage() == null);
             Assert.DoesNotContain("[MessageBox]TestFriend1가 존재하지 않습니다.", run.Output);
 

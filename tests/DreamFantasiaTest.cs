@@ -218,7 +218,8 @@ namespace Tests
         }
 
         // The mailbox lists the received mails; one is read (its title, sender and message, and its state); one is
-        // removed; the sent tab shows; a written mail is sent; remove all leaves only the mail that holds an item.
+        // removed; the sent tab shows; a mail written to a player by name is sent (one to a name no player has is
+        // refused) and the content server keeps it; remove all leaves only the mail that holds an item.
         [Fact]
         public void MailboxReadsRemovesAndSendsMails()
         {
@@ -227,8 +228,20 @@ namespace Tests
             Assert.Contains("[DreamFantasia] read: Title from TestUser1: 안녕~, state Read", run.Output);
             Assert.Contains("[DreamFantasia] remove: 선택한 메일을 삭제 하시겠습니까? -> TestUser1: 안녕~, TestUser3: 아이템~\n", run.Output);
             Assert.Contains("[DreamFantasia] mailbox Send shown True", run.Output);
-            Assert.Contains("[DreamFantasia] send: 메일을 보내시겠습니까? -> tab Send, refused False", run.Output);
+            Assert.Contains("[DreamFantasia] send to Nobody: 메일을 보내시겠습니까? -> tab Send, refused Nobody가 존재하지 않습니다.", run.Output);
+            Assert.Contains("[DreamFantasia] send to TestFriend1: 메일을 보내시겠습니까? -> tab Send, refused False", run.Output);
+            Assert.Contains("[DreamFantasia] sent: to TestUser4: 안녕~, to TestFriend1: Hello from test1\n", run.Output);
             Assert.Contains("[DreamFantasia] remove all asked True\n[DreamFantasia] removed all: TestUser3: 아이템~\n", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        [Fact]
+        public void MailboxTakesTheItemOfAMail()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "mailitem");
+            Assert.Contains("[DreamFantasia] item mail: TestUser3 아이템~, items 1x1", run.Output);
+            Assert.Contains("[DreamFantasia] item taken: item row gone True\n[DreamFantasia] mailbox Receive: TestUser1: 안녕~, TestUser2: 헬로우~\n", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 

@@ -146,8 +146,9 @@ namespace Tests
         }
 
         // The mailbox lists the received mails; one is read (marked read) and removed after its question; the sent tab lists
-        // the player's sent mail (it listed nothing before); a written mail is sent after its question and the sent tab
-        // shows; removing all keeps only the mail that holds an item.
+        // the player's sent mail (it listed nothing before); a mail written to a player by name is sent after its question
+        // (one to a name no player has is refused) and the sent tab shows it (the content server keeps it); removing all
+        // keeps only the mail that holds an item.
         [Fact]
         public void MailboxListsReadsRemovesAndSendsMail()
         {
@@ -157,9 +158,21 @@ namespace Tests
             Assert.Contains("[MetaCampus] asked: 선택한 메일을 삭제 하시겠습니까?\n[MetaCampus] removed one: TestUser1: 안녕~ | TestUser3: 아이템~", output);
             Assert.Contains("[MetaCampus] sent mails (tab shown True): test1: 안녕~", output);
             Assert.Contains("[MetaCampus] read sent: title Title", output);
-            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail, tab Send\n", output);
+            Assert.Contains("[MetaCampus] wrote a mail to Nobody, tab Send, Nobody가 존재하지 않습니다.\n", output);
+            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail to TestFriend1, tab Send\n", output);
+            Assert.Contains("[MetaCampus] sent mails: to TestUser4: 안녕~ | to TestFriend1: See you in the library after class", output);
             Assert.Contains("[MetaCampus] remove all asked True", output);
             Assert.Contains("[MetaCampus] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        [Fact]
+        public void MailboxTakesTheItemOfAMail()
+        {
+            var output = run("MetaCampus", "--job", "mail-item", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] item mail: TestUser3 아이템~, items 1x1", output);
+            Assert.Contains("[MetaCampus] item taken: item row gone True\n[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~\n", output);
             Assert.DoesNotContain("Exception", output);
         }
 

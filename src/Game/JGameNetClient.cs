@@ -312,8 +312,12 @@ namespace Zensator.Game
             var result = await JBestWebRequest.GetWebMessage<List<JNetData_Mail>>("Mail/List",
                 new string[] { "userID", JNetDataCenter.ClientInstance.UserID.ToString() });
 
+            // The list is filled in place, so the mailboxes' queries built on it see the fetched mails.
             if (result.Result == "")
-                NetDataCenter.NetMails = result.Value;
+            {
+                NetDataCenter.NetMails.Clear();
+                NetDataCenter.NetMails.AddRange(result.Value);
+            }
 
             return result.Result;
         }

@@ -634,20 +634,30 @@ namespace Zensator.Game
                     {
                         long mailID;
                         long.TryParse(parameters[1], out mailID);
+                        NetMails.RemoveAll(m => m.MailID == mailID);
                         return Result(status);
                     }
                 case "Mail/RemoveAll":
                     {
                         long userID;
                         long.TryParse(parameters[1], out userID);
-                        // This empties the shared mail list for every user, whatever userID was
-                        // passed.
-                        NetMails.Clear();
+                        // As the client does: the user's mails that hold no item go.
+                        NetMails.RemoveAll(m => m.Items.Count == 0 && (m.ReceiverUserID == userID || m.SenderUserID == userID));
                         return Result(status);
                     }
                 case "Mail/NewMail":
                     {
                         var netInput = (JNetData_Mail)json;
+                        // A receiver given by name only is one of the players the friend rows name.
+                        if (netInput.ReceiverUserID == 0)
+                        {
+                            var receiver = NetFriends.Concat(NetFindFriends).FirstOrDefault(f => f.FriendNickname == netInput.ReceiverName);
+                            if (receiver == null)
+                                return Result("NotFound");
+                            netInput.ReceiverUserID = receiver.FriendID;
+                            netInput.ReceiverAvatarKey = receiver.FriendAvatarKey;
+                        }
+                        NetMails.Add(netInput);
                         return Result(status, netInput);
                     }
                 case "Mail/Update":
@@ -659,6 +669,8 @@ namespace Zensator.Game
                     {
                         long mailID;
                         long.TryParse(parameters[1], out mailID);
+                        // The mail goes with its items, as the client drops it once they are taken.
+                        NetMails.RemoveAll(m => m.MailID == mailID);
                         return Result(status);
                     }
                 case "Mail/ReceiveAllItems":

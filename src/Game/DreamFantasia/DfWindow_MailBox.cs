@@ -55,6 +55,7 @@ namespace Zensator.Game.DreamFantasia
         [Serializable] public class NWritePage
         {
             public GameObject    GiftRoot;
+            public InputField    ReceiveUserID;
             public InputField    Message;
             public Image[]       GiftItemIcons;
             public Image         GiftItemIcon;
@@ -242,9 +243,8 @@ namespace Zensator.Game.DreamFantasia
                     return;
 
                 var msg = WritePage.Message.text;
-                // The receiver is an empty string, and ReceiverAvatarKey is set to the sender's
-                // own key.
-                var receiverID = "";
+                // ReceiverAvatarKey is set to the sender's own key.
+                var receiverID = WritePage.ReceiveUserID.text;
 
                 var netMail = new JNetData_Mail()
                 {

@@ -57,6 +57,7 @@ namespace Zensator.Game.MetaCampus
         {
             public GameObject GiftRoot;
 
+            public InputField   ReceiveUserID;
             public InputField   Message;
             public Image[]      GiftItemIcons;
 
@@ -313,7 +314,7 @@ namespace Zensator.Game.MetaCampus
                     // it is shorter. For example, a 25-character message gives a 10-character
                     // title.
                     string message      = WritePage.Message.text;
-                    string receiverID   = "";
+                    string receiverID   = WritePage.ReceiveUserID.text;
 
                     ( string err, JNetData_Mail nm ) = await JGameNetClient.NewMail(new JNetData_Mail()
                     {
