@@ -59,6 +59,7 @@ namespace Start
             else if (job == "dinos") await daDinos(host);
             else if (job == "quest") await daQuest(host);
             else if (job == "hatch") await daHatch(host);
+            else if (job == "quickslot") await daQuickSlot(host);
             Log("[DinoAdventure] job " + job + " done");
         }
 
@@ -281,6 +282,24 @@ namespace Start
             egg.OnClick_DinoHatching();
             await host.Until(() => JVirtualContentServer.NetGuardAvatars.Count > count, 10f);
             Log("[DinoAdventure] hatched: guards " + guards());
+        }
+
+        // --job quickslot: the player runs through the village's portal into the battle field and presses the battle
+        // window's quick slot 0, which holds the skill the content server put in it (the equipped weapon's first): its
+        // action plays.
+        static async Task daQuickSlot(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var stick = windows.FindWindow<DaWindow_Village>().Command.VirtualJoystick;
+            stick.Move(new Vector2(0f, 1f));
+            await host.Until(() => windows.IsOpends<DaWindow_BattleField>() && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == DaBattleField, 30f);
+            stick.Release();
+            var controller = JGameNetClient.MyAvatar.ActionScriptController;
+            await host.Until(() => controller.ActiveActionChart?.ActionName == "WAIT", 10f);
+            var slotSkill = JNetDataCenter.ClientInstance.NetQuickSlots[0]?.SlotElement as JNetData_Skill;
+            windows.FindWindow<DaWindow_BattleField>().OnClick_QuickSlot(0);
+            await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
+            Log("[DinoAdventure] battle quick slot 0: skill " + slotSkill?.DataInfo_Skill.ActionName + ", action " + controller.ActiveActionChart.ActionName);
         }
 
         // --job dinos (the player owns a Raptor: the content server's guard list holds one): from the village the player

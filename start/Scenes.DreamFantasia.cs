@@ -206,8 +206,12 @@ namespace Start
                 await host.Until(() => chart() != "WAIT", 10f);
                 Log("[DreamFantasia] battle " + button + " button: " + chart());
             }
+            // Quick slot 0 holds the skill the content server put in it (the equipped weapon's first): its action plays.
+            await host.Until(() => chart() == "WAIT", 10f);
+            var slotSkill = JNetDataCenter.ClientInstance.NetQuickSlots[0]?.SlotElement as JNetData_Skill;
             battle.OnClick_QuickSlot(0);
-            Log("[DreamFantasia] battle quick slot 0: " + (JNetDataCenter.ClientInstance.NetMyAvatarDetail.QuickSlots?[0]?.SlotElement == null ? "empty" : "used"));
+            await host.Until(() => chart() != "WAIT", 10f);
+            Log("[DreamFantasia] battle quick slot 0: skill " + slotSkill?.DataInfo_Skill.ActionName + ", action " + chart());
 
             battle.OnClick_ToLobby();
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);

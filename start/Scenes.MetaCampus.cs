@@ -782,8 +782,11 @@ namespace Start
             await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
             Log("[MetaCampus] battle skill button 2: " + controller.ActiveActionChart.ActionName);
             await host.Until(() => controller.ActiveActionChart.ActionName == "WAIT", 10f);
+            // Quick slot 0 holds the skill the content server put in it (the equipped weapon's first): its action plays.
+            var slotSkill = JNetDataCenter.ClientInstance.NetQuickSlots[0]?.SlotElement as JNetData_Skill;
             window.OnClick_QuickSlot(0);
-            await host.Frames(2);
+            await host.Until(() => controller.ActiveActionChart.ActionName != "WAIT", 10f);
+            Log("[MetaCampus] battle quick slot 0: skill " + slotSkill?.DataInfo_Skill.ActionName + ", action " + controller.ActiveActionChart.ActionName);
 
             window.OnClick_ToLobby();
             await yes(host);

@@ -128,5 +128,14 @@ namespace Tests
             Assert.Contains("[DinoAdventure] evolved: 진화에 성공하였습니다., dinos Raptor, Raptor King", output);
             Assert.Contains("[DinoAdventure] dino list: Raptor King, popup shown False", output);
         }
+
+        // The battle window's quick slot 0 plays the skill the content server put in it, the sword's melee skill (the
+        // slots were looked up by item keys, and the reply left the slot's skill out).
+        [Fact]
+        public void BattleFieldQuickSlotUsesItsSkill()
+        {
+            var output = job("quickslot");
+            Assert.Contains("[DinoAdventure] battle quick slot 0: skill Attack01, action Attack01\n", output.Replace("\r", ""));
+        }
     }
 }

@@ -165,8 +165,9 @@ namespace Tests
         }
 
         // Running through the village's portal enters the battle field with its window (the player's name and HP); its
-        // attack and skill buttons play the avatar's ATTACK and SKILL1, an empty quick slot does nothing, and its return
-        // (yes) loads the game's own lobby, whose lobby window opens.
+        // attack and skill buttons play the avatar's ATTACK and SKILL1, its quick slot 0 the skill the content server put
+        // in it (the sword's melee skill: the slots were looked up by item keys, and the reply left the skill out), and
+        // its return (yes) loads the game's own lobby, whose lobby window opens.
         [Fact]
         public void BattleFieldWindowFightsAndReturnsToTheLobby()
         {
@@ -174,7 +175,7 @@ namespace Tests
             Assert.True(run.Output.Contains("[DreamFantasia] battle field: DreamFantasiaBattleField, village window shown False, me mina HP 1, guards -/-"), run.Output);
             Assert.Contains("[DreamFantasia] battle attack button: ATTACK", run.Output);
             Assert.Contains("[DreamFantasia] battle skill 1 button: SKILL1", run.Output);
-            Assert.Contains("[DreamFantasia] battle quick slot 0: empty", run.Output);
+            Assert.Contains("[DreamFantasia] battle quick slot 0: skill Attack01, action Attack01\n", run.Output);
             Assert.Contains("[DreamFantasia] return: 마을로 복귀합니다", run.Output);
             Assert.True(run.Output.Contains("[DreamFantasia] back in DreamFantasiaLobby (loaded True), lobby window shown True, my avatar in a field False"), run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);

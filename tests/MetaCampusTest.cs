@@ -164,7 +164,8 @@ namespace Tests
         }
 
         // The battle field (a field that is not a village) opens the battle window with the player's HP bar; its attack
-        // and skill buttons act; return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
+        // and skill buttons act, and its quick slot 0 plays the skill the content server's reply put in it (the reply
+        // left the slot's skill out); return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
         // empty scene here), whose lobby window opens (the lobby is there for its avatar creation as it opens).
         [Fact]
         public void BattleFieldWindowActsAndReturnsToTheLobby()
@@ -173,6 +174,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Warrior 1, ", output);
             Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
             Assert.Contains("[MetaCampus] battle skill button 2: Shot02", output);
+            Assert.Matches(@"\[MetaCampus\] battle quick slot 0: skill (\w+), action \1\n", output);
             Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
             Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
             Assert.DoesNotContain("Exception", output);

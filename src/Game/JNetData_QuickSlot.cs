@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 
 namespace Zensator.Game
 {
@@ -8,10 +9,10 @@ namespace Zensator.Game
         public override eInvenSlotType SlotType => eInvenSlotType.Quick;
 
         /// <summary>
-        /// Not serialized, so it must be relinked after loading; both members below throw while it
-        /// is null.
+        /// Written with its own type (a skill or an item), so a slot comes back holding it; both
+        /// members below throw while it is null.
         /// </summary>
-        [NonSerialized] public JNetData_InvenSlotElement SlotElement = null;
+        [JsonProperty(TypeNameHandling = TypeNameHandling.Auto)] public JNetData_InvenSlotElement SlotElement = null;
         public int QuickSlotIndex;
 
         public eInvenSlotType SlotElementType => SlotElement.SlotType;

@@ -1125,13 +1125,13 @@ namespace Zensator.Game
             switch (item.WeaponType)
             {
                 case eWeaponType.TwoHand_Sword:
-                    registerQuickSlots(quickSlots, skillInven, 100061);
+                    registerQuickSlots(quickSlots, skillInven, 30001001);
                     break;
                 case eWeaponType.TwoHand_Bow:
-                    registerQuickSlots(quickSlots, skillInven, 100051);
+                    registerQuickSlots(quickSlots, skillInven, 30003001);
                     break;
                 case eWeaponType.TwoHand_Staff:
-                    registerQuickSlots(quickSlots, skillInven, 100031);
+                    registerQuickSlots(quickSlots, skillInven, 30003001);
                     break;
                 case eWeaponType.SwordShield:
                 case eWeaponType.TwoHand_Blunt:
@@ -1140,15 +1140,15 @@ namespace Zensator.Game
                 case eWeaponType.TwoHand_Gauntlet:
                 case eWeaponType.SICKLE:
                 case eWeaponType.DAGGER:
-                    registerQuickSlots(quickSlots, skillInven, 100051);
+                    registerQuickSlots(quickSlots, skillInven, 30003001);
                     break;
             }
         }
 
         /// <summary>
         /// Every slot gets a new object, even when no skill matches. Slot i looks up key skillKey +
-        /// i*10: with base 100051, slot 0 looks for 100051, slot 1 for 100061, and so on up to slot
-        /// 19 at 100241. Slots without a match keep a default index and no element.
+        /// i*10: with base 30003001, slot 0 looks for 30003001, slot 1 for 30003011, and so on up to
+        /// slot 19 at 30003191. Slots without a match keep a default index and no element.
         /// </summary>
         private static void registerQuickSlots(JNetData_QuickSlot[] quickSlots, JNetData_SkillInventory skillInven, int skillKey)
         {

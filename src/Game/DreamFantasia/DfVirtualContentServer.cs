@@ -160,16 +160,16 @@ namespace Zensator.Game.DreamFantasia
 
             switch (item.WeaponType)
             {
-                case eWeaponType.TwoHand_Sword: registerQuickSlots(quickSlots, skillInven, 100061); break;
-                case eWeaponType.TwoHand_Bow: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Staff: registerQuickSlots(quickSlots, skillInven, 100031); break;
-                case eWeaponType.SwordShield: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Blunt: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.Dual_Sword: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Spear: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.TwoHand_Gauntlet: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.SICKLE: registerQuickSlots(quickSlots, skillInven, 100051); break;
-                case eWeaponType.DAGGER: registerQuickSlots(quickSlots, skillInven, 100051); break;
+                case eWeaponType.TwoHand_Sword: registerQuickSlots(quickSlots, skillInven, 30001001); break;
+                case eWeaponType.TwoHand_Bow: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Staff: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.SwordShield: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Blunt: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.Dual_Sword: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Spear: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.TwoHand_Gauntlet: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.SICKLE: registerQuickSlots(quickSlots, skillInven, 30003001); break;
+                case eWeaponType.DAGGER: registerQuickSlots(quickSlots, skillInven, 30003001); break;
                 // These weapon types fill no quick slots, so the array keeps its null entries.
                 case eWeaponType.TwoHand_Claw:
                 case eWeaponType.TwoHand_Knuckle:
@@ -188,8 +188,8 @@ namespace Zensator.Game.DreamFantasia
             {
                 var netQuickSlot = quickSlots[i] = new JNetData_QuickSlot();
 
-                // Slot i looks up the key skillKey + i*10; for example, base 100051 gives 100051,
-                // then 100061 in slot 1.
+                // Slot i looks up the key skillKey + i*10; for example, base 30003001 gives 30003001,
+                // then 30003011 in slot 1.
                 var elements = skillInven.FindSkillByKey(skillKey + i * 10);
                 if (elements != null)
                 {
