@@ -169,15 +169,16 @@ namespace Tests
         }
 
         // The skills (--job skills): the tree of the weapon in hand with the skill points, the staff's tree picked in the
-        // dropdown; its first skill dragged to quick slot 2 is linked there, its passive skill is refused; key 2 uses the
-        // skill, whose action hits the goblin in front and slows it, a state the field window shows.
+        // dropdown; its first skill dragged to quick slot 2 is linked there, its passive skill is refused (quick slot 3
+        // keeps the sword's skill the content server put there); key 2 uses the skill, whose action hits the goblin in
+        // front and slows it, a state the field window shows.
         [Fact]
         public void TheSkillWindowShowsEachWeaponsTreeAndRefusesPassiveSkillsOnQuickSlots()
         {
             using var run = new SceneRun("JOne", "--login", "tester:secret", "--character", "21000002", "--job", "skills").UntilQuit(90);
             Assert.Contains("[JOne] skill points 10/100; tree: 30001001 Action, 30001011 Action, 30001021 Action", run.Output);
             Assert.Contains("[JOne] staff's tree: 30003001 Action, 30003011 Action, 30003021 Passive", run.Output);
-            Assert.Contains("[JOne] drag 30003001 to quick slot 2: skill 30003001; drag 30003021 to quick slot 3: empty", run.Output);
+            Assert.Contains("[JOne] drag 30003001 to quick slot 2: skill 30003001; drag 30003021 to quick slot 3: skill 30001021", run.Output);
             Assert.Contains("[JOne] key 2: target Goblin, HP 199 / 200, states DEC_MSP x1 (slots shown 1)", run.Output);
             Assert.DoesNotContain("Exception", run.Output);
         }
