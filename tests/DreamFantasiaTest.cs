@@ -165,8 +165,9 @@ namespace Tests
         }
 
         // Running through the village's portal enters the battle field with its window (the player's name and HP); its
-        // attack and skill buttons play the avatar's ATTACK and SKILL1, an empty quick slot does nothing, and its return
-        // (yes) loads the game's own lobby, whose lobby window opens.
+        // attack and skill buttons play the avatar's ATTACK and SKILL1, its quick slot 0 the skill the content server put
+        // in it (the sword's melee skill: the slots were looked up by item keys, and the reply left the skill out), and
+        // its return (yes) loads the game's own lobby, whose lobby window opens.
         [Fact]
         public void BattleFieldWindowFightsAndReturnsToTheLobby()
         {
@@ -174,7 +175,7 @@ namespace Tests
             Assert.True(run.Output.Contains("[DreamFantasia] battle field: DreamFantasiaBattleField, village window shown False, me mina HP 1, guards -/-"), run.Output);
             Assert.Contains("[DreamFantasia] battle attack button: ATTACK", run.Output);
             Assert.Contains("[DreamFantasia] battle skill 1 button: SKILL1", run.Output);
-            Assert.Contains("[DreamFantasia] battle quick slot 0: empty", run.Output);
+            Assert.Contains("[DreamFantasia] battle quick slot 0: skill Attack01, action Attack01\n", run.Output);
             Assert.Contains("[DreamFantasia] return: 마을로 복귀합니다", run.Output);
             Assert.True(run.Output.Contains("[DreamFantasia] back in DreamFantasiaLobby (loaded True), lobby window shown True, my avatar in a field False"), run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
@@ -199,8 +200,9 @@ namespace Tests
         }
 
         // The store lists its items by tab; an item dearer than the player's gold is refused; the bought hat costs its
-        // price and lands in the storage; a sold potion gives its sell price and leaves it; the hat, a costume, is put on
-        // and taken off (the preview's, the avatar's and the head slot) in the inventory.
+        // price and lands in the storage; a sold potion gives its sell price and leaves it (its slot emptied, the others'
+        // items keep theirs); the hat, a costume, is put on (the preview's, the avatar's and the head slot), leaving the
+        // costume list, and a double click on the head slot takes it off again.
         [Fact]
         public void StoreBuysAndSellsAndTheBoughtCostumeIsWorn()
         {
@@ -212,13 +214,23 @@ namespace Tests
             Assert.Contains("[DreamFantasia] buy SchoolHat: SchoolHat를(을) 구입하시겠습니까? -> gold 700, in storage True", run.Output);
             Assert.Contains("[DreamFantasia] sell RedPotion: RedPotion를(을) 판매하시겠습니까? -> gold 750, in storage False", run.Output);
             Assert.Contains("[DreamFantasia] inventory costumes: School Hat; my avatar's head none, preview's none, head slot icon shown False", run.Output);
-            Assert.Contains("[DreamFantasia] put on the hat: my avatar's head SchoolHat, preview's SchoolHat, head slot icon shown True", run.Output);
-            Assert.Contains("[DreamFantasia] take off the hat: my avatar's head none, preview's none, head slot icon shown False", run.Output);
+            Assert.Contains("[DreamFantasia] put on the hat: my avatar's head SchoolHat, preview's SchoolHat, head slot icon shown True; costumes: \n", run.Output);
+            Assert.Contains("[DreamFantasia] take off the hat: my avatar's head none, preview's none, head slot icon shown False; costumes: School Hat", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // With every storage slot taken, a potion the gold pays for is refused for want of room.
+        [Fact]
+        public void StoreRefusesABuyWhenTheStorageIsFull()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "store-full");
+            Assert.True(run.Output.Contains("[DreamFantasia] storage full: 25 of 25 slots, gold 1000\n[MessageBox]저장 공간이 부족합니다.\n[DreamFantasia] buy RedPotion: 저장 공간이 부족합니다. (gold 1000)"), run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
         // The mailbox lists the received mails; one is read (its title, sender and message, and its state); one is
-        // removed; the sent tab shows; a written mail is sent; remove all leaves only the mail that holds an item.
+        // removed; the sent tab shows; a mail written to a player by name is sent (one to a name no player has is
+        // refused) and the content server keeps it; remove all leaves only the mail that holds an item.
         [Fact]
         public void MailboxReadsRemovesAndSendsMails()
         {
@@ -227,8 +239,20 @@ namespace Tests
             Assert.Contains("[DreamFantasia] read: Title from TestUser1: 안녕~, state Read", run.Output);
             Assert.Contains("[DreamFantasia] remove: 선택한 메일을 삭제 하시겠습니까? -> TestUser1: 안녕~, TestUser3: 아이템~\n", run.Output);
             Assert.Contains("[DreamFantasia] mailbox Send shown True", run.Output);
-            Assert.Contains("[DreamFantasia] send: 메일을 보내시겠습니까? -> tab Send, refused False", run.Output);
+            Assert.Contains("[DreamFantasia] send to Nobody: 메일을 보내시겠습니까? -> tab Send, refused Nobody가 존재하지 않습니다.", run.Output);
+            Assert.Contains("[DreamFantasia] send to TestFriend1: 메일을 보내시겠습니까? -> tab Send, refused False", run.Output);
+            Assert.Contains("[DreamFantasia] sent: to TestUser4: 안녕~, to TestFriend1: Hello from test1\n", run.Output);
             Assert.Contains("[DreamFantasia] remove all asked True\n[DreamFantasia] removed all: TestUser3: 아이템~\n", run.Output);
+            Assert.False(run.Output.Contains("Exception"), run.Output);
+        }
+
+        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        [Fact]
+        public void MailboxTakesTheItemOfAMail()
+        {
+            using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "mailitem");
+            Assert.Contains("[DreamFantasia] item mail: TestUser3 아이템~, items 1x1", run.Output);
+            Assert.Contains("[DreamFantasia] item taken: item row gone True\n[DreamFantasia] mailbox Receive: TestUser1: 안녕~, TestUser2: 헬로우~\n", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 

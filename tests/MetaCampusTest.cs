@@ -146,8 +146,9 @@ namespace Tests
         }
 
         // The mailbox lists the received mails; one is read (marked read) and removed after its question; the sent tab lists
-        // the player's sent mail (it listed nothing before); a written mail is sent after its question and the sent tab
-        // shows; removing all keeps only the mail that holds an item.
+        // the player's sent mail (it listed nothing before); a mail written to a player by name is sent after its question
+        // (one to a name no player has is refused) and the sent tab shows it (the content server keeps it); removing all
+        // keeps only the mail that holds an item.
         [Fact]
         public void MailboxListsReadsRemovesAndSendsMail()
         {
@@ -157,14 +158,27 @@ namespace Tests
             Assert.Contains("[MetaCampus] asked: 선택한 메일을 삭제 하시겠습니까?\n[MetaCampus] removed one: TestUser1: 안녕~ | TestUser3: 아이템~", output);
             Assert.Contains("[MetaCampus] sent mails (tab shown True): test1: 안녕~", output);
             Assert.Contains("[MetaCampus] read sent: title Title", output);
-            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail, tab Send\n", output);
+            Assert.Contains("[MetaCampus] wrote a mail to Nobody, tab Send, Nobody가 존재하지 않습니다.\n", output);
+            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail to TestFriend1, tab Send\n", output);
+            Assert.Contains("[MetaCampus] sent mails: to TestUser4: 안녕~ | to TestFriend1: See you in the library after class", output);
             Assert.Contains("[MetaCampus] remove all asked True", output);
             Assert.Contains("[MetaCampus] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        [Fact]
+        public void MailboxTakesTheItemOfAMail()
+        {
+            var output = run("MetaCampus", "--job", "mail-item", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] item mail: TestUser3 아이템~, items 1x1", output);
+            Assert.Contains("[MetaCampus] item taken: item row gone True\n[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The battle field (a field that is not a village) opens the battle window with the player's HP bar; its attack
-        // and skill buttons act; return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
+        // and skill buttons act, and its quick slot 0 plays the skill the content server's reply put in it (the reply
+        // left the slot's skill out); return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
         // empty scene here), whose lobby window opens (the lobby is there for its avatar creation as it opens).
         [Fact]
         public void BattleFieldWindowActsAndReturnsToTheLobby()
@@ -173,6 +187,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Girl 1, ", output);
             Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
             Assert.Contains("[MetaCampus] battle skill button 2: Attack02", output);
+            Assert.Matches(@"\[MetaCampus\] battle quick slot 0: skill (\w+), action \1\n", output);
             Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
             Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
             Assert.DoesNotContain("Exception", output);
@@ -260,7 +275,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] bought: gold 900 (shown 900), items 3 -> 4", output);
             Assert.Contains("[MetaCampus] sell: RedPotion for 50, count 1", output);
             Assert.Contains("[MetaCampus] sold: gold 900 -> 950, items 4 -> 3", output);
-            Assert.Contains("[MetaCampus] storage full: 24 of 24 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
+            Assert.Contains("[MetaCampus] storage full: 25 of 25 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
             Assert.DoesNotContain("Exception", output);
         }
 
