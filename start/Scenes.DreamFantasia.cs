@@ -92,7 +92,9 @@ namespace Start
                 Log("[DreamFantasia] village: " + JGameNetClient.GameInstance.MyNetScene.Name + ", my avatar " + describe(mine));
                 if (options.Job == "inventory") await dfInventory(host);
                 else if (options.Job == "store") await dfStore(host);
+                else if (options.Job == "store-full") await dfStoreFull(host);
                 else if (options.Job == "mail") await dfMail(host);
+                else if (options.Job == "mailitem") await dfMailItem(host);
                 else if (options.Job == "friends") await dfFriends(host);
                 else if (options.Job == "talk") await dfTalk(host);
                 else if (options.Job == "settings") await dfSettings(host);
@@ -206,8 +208,12 @@ namespace Start
                 await host.Until(() => chart() != "WAIT", 10f);
                 Log("[DreamFantasia] battle " + button + " button: " + chart());
             }
+            // Quick slot 0 holds the skill the content server put in it (the equipped weapon's first): its action plays.
+            await host.Until(() => chart() == "WAIT", 10f);
+            var slotSkill = JNetDataCenter.ClientInstance.NetQuickSlots[0]?.SlotElement as JNetData_Skill;
             battle.OnClick_QuickSlot(0);
-            Log("[DreamFantasia] battle quick slot 0: " + (JNetDataCenter.ClientInstance.NetMyAvatarDetail.QuickSlots?[0]?.SlotElement == null ? "empty" : "used"));
+            await host.Until(() => chart() != "WAIT", 10f);
+            Log("[DreamFantasia] battle quick slot 0: skill " + slotSkill?.DataInfo_Skill.ActionName + ", action " + chart());
 
             battle.OnClick_ToLobby();
             await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
@@ -270,8 +276,8 @@ namespace Start
 
         // --job store (logged in as test1, 1000 gold): the village's store button opens the store, whose buy tabs list
         // the items for sale; the knight armor (5000) is refused for want of gold; the school hat (300) is bought (yes in
-        // the message box) into the storage; a red potion is sold from the sell tab; then the hat, a costume, is put on and
-        // taken off in the inventory (its head slot).
+        // the message box) into the storage; a red potion is sold from the sell tab; then the hat, a costume, is put on from
+        // the inventory's costume tab and taken off with a double click on its head slot.
         static async Task dfStore(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -344,16 +350,38 @@ namespace Start
             costumes()[0].OnClick_PutOnCostume();
             await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) != null, 10f);
             await host.Frames(2);
-            Log("[DreamFantasia] put on the hat: " + head());
-            costumes()[0].OnClick_TakeOffCostume();
+            Log("[DreamFantasia] put on the hat: " + head() + "; costumes: " + string.Join(", ", costumes().Select(r => r.ItemName.text)));
+            // Worn, it has left the costume list: a double click on the head slot takes it off.
+            inventory.OnDoubleClick_EquipItem((int)eEquipItemSlot.Head);
             await host.Until(() => JGameClientInstance.MyAvatarItemInventory.GetEquipItem(eEquipItemSlot.Head) == null, 10f);
             await host.Frames(2);
-            Log("[DreamFantasia] take off the hat: " + head());
+            Log("[DreamFantasia] take off the hat: " + head() + "; costumes: " + string.Join(", ", costumes().Select(r => r.ItemName.text)));
+        }
+
+        // --job store-full (logged in as test1, 1000 gold): with every storage slot taken (blue potions, as bought ones are
+        // put there), buying a red potion (100) from the store's consumables is refused for want of room.
+        static async Task dfStoreFull(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            var storage = JNetDataCenter.ClientInstance.NetItemInventory;
+            while (storage.MainStorageEmptySlotCount > 0)
+                storage.AddStorageItem(new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1001 });
+            windows.FindWindow<DfWindow_Village>().OnClick_Store();
+            await host.Until(() => windows.IsOpends<DfWindow_Store>(), 30f);
+            var store = windows.FindWindow<DfWindow_Store>();
+            store.OnBuyTab(DfWindow_Store.eBuyTab.ConsumeItem);
+            DfListItem_StoreItem_Buy[] buyRows() => store.Buy.ListViewRoot.GetComponentsInChildren<DfListItem_StoreItem_Buy>();
+            await host.Until(() => buyRows().Any(r => r.ItemName.text == "RedPotion"), 10f);
+            buyRows().First(r => r.ItemName.text == "RedPotion").OnClick_Item();
+            Log("[DreamFantasia] storage full: " + storage.MainStorageItems.Count(i => i != null) + " of " + storage.MainStorageItems.Count + " slots, gold " + JNetDataCenter.ClientInstance.NetUser.Gold);
+            store.OnClick_Purchase();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            Log("[DreamFantasia] buy RedPotion: " + windows.FindWindow<JWindow_MessageBox>().MessageText.text + " (gold " + JNetDataCenter.ClientInstance.NetUser.Gold + ")");
         }
 
         // --job mail (logged in as test1): the village's mail button opens the mailbox on its received mails; the first is
-        // read; the second is removed (yes); the sent tab; a mail is written and sent; remove all (yes) leaves the mail
-        // with an item.
+        // read; the second is removed (yes); the sent tab; a mail is written to a player by name (one no player has, refused,
+        // then a friend) and sent; remove all (yes) leaves the mail with an item.
         static async Task dfMail(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -387,18 +415,56 @@ namespace Start
             await host.Frames(2);
             Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + " shown " + mailBox.SubWindows[(int)DfWindow_MailBox.eSubWindowType.Send].activeSelf);
 
-            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Write);
-            mailBox.WritePage.Message.text = "Hello from test1";
-            mailBox.OnClick_SendMail();
-            Log("[DreamFantasia] send: " + await messageBox(true) + " -> tab " + mailBox.CurrentTab + ", refused " + windows.IsOpends<JWindow_MessageBox>());
+            // The mail is written to a player by name: a name no player has is refused; a friend's is sent.
+            foreach (var receiver in new[] { "Nobody", "TestFriend1" })
+            {
+                mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Write);
+                mailBox.WritePage.ReceiveUserID.text = receiver;
+                mailBox.WritePage.Message.text = "Hello from test1";
+                mailBox.OnClick_SendMail();
+                var asked = await messageBox(true);
+                Log("[DreamFantasia] send to " + receiver + ": " + asked + " -> tab " + mailBox.CurrentTab + ", refused " + (windows.IsOpends<JWindow_MessageBox>() ? await messageBox(false) : "False"));
+            }
 
             mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
             await host.Frames(2);
+            // (The send box has no list; the mails fetched for the received ones hold the sent ones too.)
+            var me = JNetDataCenter.ClientInstance.UserID;
+            Log("[DreamFantasia] sent: " + string.Join(", ", JNetDataCenter.ClientInstance.NetMails.Where(m => m.SenderUserID == me).Select(m => "to " + m.ReceiverName + ": " + m.Message)));
             mailBox.OnClick_RemoveAllMails();
             Log("[DreamFantasia] remove all asked " + box.RemoveMessageBox.activeSelf);
             mailBox.OnClick_RemoveAllMessageBox_Yes();
             await host.Frames(5);
             Log("[DreamFantasia] removed all: " + list());
+        }
+
+        // --job mailitem (logged in as test1): the village's mail button opens the mailbox on its received mails; the item
+        // of the mail that holds one is taken (its row in the item list): the mail and its row go, and the list fetched
+        // again lacks it.
+        static async Task dfMailItem(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Mail();
+            await host.Until(() => windows.IsOpends<DfWindow_MailBox>(), 30f);
+            var mailBox = windows.FindWindow<DfWindow_MailBox>();
+            var box = mailBox.ReceiveMailBox;
+            DfListItem_Mail[] rows() => box.ListViewRoot_Mail.GetComponentsInChildren<DfListItem_Mail>();
+            string list() => string.Join(", ", rows().Select(r => r.SenderNamer.text + r.Message.text));
+            await host.Until(() => rows().Length > 0, 10f);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
+
+            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
+            var itemRow = JWindow_base.AddListItem<DfListItem_MailItem>(box.ListViewPrefab_Item, box.ListViewRoot_Item);
+            itemRow.Initialize(withItem);
+            Log("[DreamFantasia] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
+            itemRow.OnClick_ReceiveItem();
+            await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
+            await host.Frames(1);
+            Log("[DreamFantasia] item taken: item row gone " + (itemRow == null));
+
+            mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
+            await host.Frames(2);
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
         }
 
         // --job friends (logged in as test1): the village's friends button opens the friend list; the make-friends tab

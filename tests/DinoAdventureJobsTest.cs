@@ -131,6 +131,15 @@ namespace Tests
             Assert.Contains("[DinoAdventure] dino list: Raptor King, popup shown False", output);
         }
 
+        // The battle window's quick slot 0 plays the skill the content server put in it, the sword's melee skill (the
+        // slots were looked up by item keys, and the reply left the slot's skill out).
+        [Fact]
+        public void BattleFieldQuickSlotUsesItsSkill()
+        {
+            var output = job("quickslot");
+            Assert.Contains("[DinoAdventure] battle quick slot 0: skill Attack01, action Attack01\n", output.Replace("\r", ""));
+        }
+
         // Costumes in the inventory: the hat put on from the costume tab goes on the head of the preview and of the
         // player's avatar and leaves the tab; a double click on the head slot takes it off both again.
         [Fact]

@@ -79,7 +79,7 @@ namespace Tests
             Assert.Contains("[MetaCampus] saved login offered: \"\"", first);
             Assert.Contains("[MetaCampus] refused: Please Enter UserID.", first);
             Assert.Contains("[MetaCampus] refused: Please Enter A Password.", first);
-            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Warrior \(avatar 22000110\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
+            Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Girl \(avatar 22000120\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
             Assert.DoesNotContain("Exception", first);
 
             EngineLoop.Reset();
@@ -134,20 +134,21 @@ namespace Tests
         public void VillageWindowShowsThePlayerAndItsButtonsDriveTheAvatar()
         {
             var output = run("MetaCampus", "--job", "village", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] village: name Warrior, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
+            Assert.Contains("[MetaCampus] village: name Girl, level 1, HP 1, experience 0, gold 1000, diamonds 100, guard slots -,-", output);
             Assert.Contains("[MetaCampus] quest menu open True, no-quest message False: Help the teacher (in play)\n", output);
             Assert.Contains("[MetaCampus] joystick up: RUN, moved True, minimap icon from (125.00, 125.00) up True", output);
             Assert.Contains("[MetaCampus] attack button: ATTACK", output);
             for (int i = 1; i <= 3; i++)
-                Assert.Contains("[MetaCampus] skill button " + i + ": Shot0" + i, output);
+                Assert.Contains("[MetaCampus] skill button " + i + ": Attack0" + i, output);
             foreach (var name in new[] { "Inventory", "Store", "MailBox", "Friend", "Mission", "Colleague", "GameSetting" })
                 Assert.Contains("[MetaCampus] menu button opened McWindow_" + name, output);
             Assert.DoesNotContain("Exception", output);
         }
 
         // The mailbox lists the received mails; one is read (marked read) and removed after its question; the sent tab lists
-        // the player's sent mail (it listed nothing before); a written mail is sent after its question and the sent tab
-        // shows; removing all keeps only the mail that holds an item.
+        // the player's sent mail (it listed nothing before); a mail written to a player by name is sent after its question
+        // (one to a name no player has is refused) and the sent tab shows it (the content server keeps it); removing all
+        // keeps only the mail that holds an item.
         [Fact]
         public void MailboxListsReadsRemovesAndSendsMail()
         {
@@ -157,22 +158,36 @@ namespace Tests
             Assert.Contains("[MetaCampus] asked: 선택한 메일을 삭제 하시겠습니까?\n[MetaCampus] removed one: TestUser1: 안녕~ | TestUser3: 아이템~", output);
             Assert.Contains("[MetaCampus] sent mails (tab shown True): test1: 안녕~", output);
             Assert.Contains("[MetaCampus] read sent: title Title", output);
-            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail, tab Send\n", output);
+            Assert.Contains("[MetaCampus] wrote a mail to Nobody, tab Send, Nobody가 존재하지 않습니다.\n", output);
+            Assert.Contains("[MetaCampus] asked: 메일을 보내시겠습니까?\n[MetaCampus] wrote a mail to TestFriend1, tab Send\n", output);
+            Assert.Contains("[MetaCampus] sent mails: to TestUser4: 안녕~ | to TestFriend1: See you in the library after class", output);
             Assert.Contains("[MetaCampus] remove all asked True", output);
             Assert.Contains("[MetaCampus] removed all: the mails left hold items: TestUser3: 아이템~ (items 1)", output);
             Assert.DoesNotContain("Exception", output);
         }
 
+        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        [Fact]
+        public void MailboxTakesTheItemOfAMail()
+        {
+            var output = run("MetaCampus", "--job", "mail-item", "--login", "test1,test1");
+            Assert.Contains("[MetaCampus] item mail: TestUser3 아이템~, items 1x1", output);
+            Assert.Contains("[MetaCampus] item taken: item row gone True\n[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         // The battle field (a field that is not a village) opens the battle window with the player's HP bar; its attack
-        // and skill buttons act; return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
+        // and skill buttons act, and its quick slot 0 plays the skill the content server's reply put in it (the reply
+        // left the slot's skill out); return asks and goes back to MetaCampus's own lobby (it went to DinoAdventureLobby, an
         // empty scene here), whose lobby window opens (the lobby is there for its avatar creation as it opens).
         [Fact]
         public void BattleFieldWindowActsAndReturnsToTheLobby()
         {
             var output = run("MetaCampus", "--job", "battle", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Warrior 1, ", output);
+            Assert.Contains("[MetaCampus] battle field MetaCampusBattleField, village window shown False, bars: Girl 1, ", output);
             Assert.Contains("[MetaCampus] battle attack button: ATTACK", output);
-            Assert.Contains("[MetaCampus] battle skill button 2: Shot02", output);
+            Assert.Contains("[MetaCampus] battle skill button 2: Attack02", output);
+            Assert.Matches(@"\[MetaCampus\] battle quick slot 0: skill (\w+), action \1\n", output);
             Assert.Contains("[MetaCampus] asked: 마을로 복귀합니다", output);
             Assert.Contains("[MetaCampus] returned to MetaCampusLobby, window McWindow_LobbyMain shown True", output);
             Assert.DoesNotContain("Exception", output);
@@ -195,7 +210,7 @@ namespace Tests
         public void SettingsWindowShowsTheUserAndAppliesTheSettings()
         {
             var output = run("MetaCampus", "--job", "settings", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Warrior / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
+            Assert.Contains("[MetaCampus] settings: tab UserInfo shown True, info Girl / 0학년 0반 / 0/100 / 0/700 / 0%, experience bar 0", output);
             Assert.Contains("[MetaCampus] game settings tab shown True: music 0, effects 0, vibration False, quality 0 toggled True", output);
             Assert.Contains("[MetaCampus] applied: music 0.25, effects 0, vibration True, quality 2", output);
             Assert.Contains("[MetaCampus] learning tab shown True: 0/100 0/100 0/100 0/100 0/100 0/100 | 0/100 0/100 0/100 0/100 0/100 0/100", output);
@@ -260,24 +275,24 @@ namespace Tests
             Assert.Contains("[MetaCampus] bought: gold 900 (shown 900), items 3 -> 4", output);
             Assert.Contains("[MetaCampus] sell: RedPotion for 50, count 1", output);
             Assert.Contains("[MetaCampus] sold: gold 900 -> 950, items 4 -> 3", output);
-            Assert.Contains("[MetaCampus] storage full: 24 of 24 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
+            Assert.Contains("[MetaCampus] storage full: 25 of 25 slots, gold 950\n[MessageBox]저장 공간이 부족합니다.", output);
             Assert.DoesNotContain("Exception", output);
         }
 
         // The inventory shows the weapon tab with the player's preview; equipping a stored weapon from the equipment tab
-        // changes the weapon of the preview and of the player's avatar both (the other goes back to storage); the costume
+        // changes the weapon of the preview and of the player's avatar both (the held one goes back to storage); the costume
         // put on leaves the costume tab for the head slot, and a double click on the slot takes it off again; reinforcing
         // opens the quiz window with its random question, whose right answer reinforces the item.
         [Fact]
         public void InventoryEquipsCostumesAndReinforcesThroughTheQuiz()
         {
             var output = run("MetaCampus", "--job", "inventory", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] inventory: tab Weapon shown True, preview 22000110 wearing TrainingSword, mine wearing TrainingSword", output);
+            Assert.Contains("[MetaCampus] inventory: tab Weapon shown True, preview 22000120 wearing TrainingBow3, mine wearing TrainingBow3", output);
             Assert.Contains("[MetaCampus] equipped Training Bow: preview wearing TrainingBow, mine wearing TrainingBow", output);
-            Assert.Contains("[MetaCampus] equipment tab: Training Sword\n", output);
-            Assert.Contains("[MetaCampus] equipped Training Sword: preview wearing TrainingSword, mine wearing TrainingSword", output);
-            Assert.Contains("[MetaCampus] put on the cap: preview wearing SchoolCap,TrainingSword, mine wearing SchoolCap,TrainingSword, head slot icon True, costume tab: \n", output);
-            Assert.Contains("[MetaCampus] took off the cap: preview wearing TrainingSword, mine wearing TrainingSword, head slot icon False, costume tab: School Cap", output);
+            Assert.Contains("[MetaCampus] equipment tab: Training Bow 3\n", output);
+            Assert.Contains("[MetaCampus] equipped Training Bow 3: preview wearing TrainingBow3, mine wearing TrainingBow3", output);
+            Assert.Contains("[MetaCampus] put on the cap: preview wearing SchoolCap,TrainingBow3, mine wearing SchoolCap,TrainingBow3, head slot icon True, costume tab: \n", output);
+            Assert.Contains("[MetaCampus] took off the cap: preview wearing TrainingBow3, mine wearing TrainingBow3, head slot icon False, costume tab: School Cap", output);
             Assert.Contains("[MetaCampus] reinforce popup True: +20, ", output);
             Assert.Contains("[MetaCampus] quiz: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
             Assert.Contains("[MetaCampus] answered: correct popup True, success popup True", output);
