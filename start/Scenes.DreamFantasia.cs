@@ -101,6 +101,7 @@ namespace Start
                 else if (options.Job == "quest") await dfQuest(host);
                 else if (options.Job == "missions") await dfMissions(host);
                 else if (options.Job == "dinos") await dfDinoManagement(host);
+                else if (options.Job == "guildnotice") await dfGuildNotice(host);
                 if (options.Watch) await WatchField(host, "DreamFantasia");
             });
             UnityEngine.Object.DontDestroyOnLoad(host.gameObject);
@@ -767,6 +768,24 @@ namespace Start
             await host.Frames(2);
             var info = dinos.DinoInfo;
             Log("[DreamFantasia] dino management " + dinos.CurrentTab + ": " + info.DinoName.text + " " + info.Level.text + ", pieces " + info.PieceCount.text + ", stats " + string.Join(" ", info.DinoStats.Select(t => t.text)));
+        }
+
+        // --job guildnotice (with --server-port: a DreamFantasiaServer on 127.0.0.1): the village's guild button opens the
+        // guild window; on its talk tab the player writes a notice and sends it; the field server hands it to the guild's
+        // members (the player among them) as a guild talk, which the talk tab lists.
+        static async Task dfGuildNotice(HostScript host)
+        {
+            var windows = JSingleton<JWindowManager>.Instance;
+            windows.FindWindow<DfWindow_Village>().OnClick_Guild();
+            await host.Until(() => windows.IsOpends<DfWindow_Guild>(), 10f);
+            var guild = windows.FindWindow<DfWindow_Guild>();
+            guild.OnTab(DfWindow_Guild.eTab.GuildTalk);
+            guild.GuildTalk.InputMessage.text = "Meet at noon";
+            guild.OnClick_GuildNotice();
+            await host.Until(() => JNetDataCenter.ClientInstance.NetTalks.Any(t => t.TalkType == eTalkType.Guild && t.Message == "Meet at noon"), 10f);
+            guild.OnTab(DfWindow_Guild.eTab.GuildTalk);
+            await host.Frames(1);
+            Log("[DreamFantasia] guild notice: " + string.Join(", ", guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DfListItem_GuildTalk>().Select(r => r.SenderName.text + ": " + r.Message.text)));
         }
 
         // A village menu button: the window it opens, which the player closes again.

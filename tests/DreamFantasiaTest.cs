@@ -391,5 +391,21 @@ namespace Tests
             Assert.Contains("[Network][FS2Noti_Field_EnterAvatar] MyAvatar", client.Output);
             Assert.True(SpinWait.SpinUntil(() => server.Output.Any(l => l.Contains("[Network][C2FS_EnterField]User-test1")), 5000));
         }
+
+        // The guild notice (C2FS_GuildNotice) goes through DreamFantasiaServer's dispatcher to the guild's members on the
+        // server: the sender's guild talk tab lists it, and another player (watching) receives it.
+        [Fact]
+        public void GuildNoticeReachesTheGuildThroughTheFieldServer()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DreamFantasiaServer", "--port", port.ToString());
+            server.WaitFor("[DreamFantasiaServer] ready on port " + port, 60);
+            using var other = new StartProcess("DreamFantasia", "--server-port", port.ToString(), "--login", "other:pw", "--watch");
+            other.WaitFor("[DreamFantasia] watching in ", 90);
+
+            using var run = DreamFantasiaTest.run("--server-port", port.ToString(), "--login", "test1:pw", "--job", "guildnotice");
+            Assert.True(run.Output.Contains("[DreamFantasia] guild notice: test1: Meet at noon"), run.Output);
+            other.WaitFor("[DreamFantasia] talk from test1: Meet at noon", 30);
+        }
     }
 }

@@ -340,6 +340,28 @@ namespace Zensator.Game.DreamFantasia
 				JNetData_Talk net_talk = JSerialization.Deserialize<JNetData_Talk>(reader);
 				avatar.NetSendMessage(eNetPeerType.Others, eNetMulticastType.AroundWithMe, JNetMessage.Make((int)ePacketType.FieldChat, net_talk));
 			}, true);
+
+			netServer.RegisterSimpleMessageHandler("C2FS_GuildNotice", (peer, reader) =>
+			{
+				JGameUser user = ToUser(peer);
+				if (null == user) return;
+
+				string message = JSerialization.Deserialize<string>(reader);
+				JNetMessage net_notice = JNetMessage.Make((int)ePacketType.FieldChat, new JNetData_Talk()
+				{
+					SenderID = user.NetData.UserID,
+					SenderName = user.NetData.Name,
+					Message = message,
+					TalkType = eTalkType.Guild,
+					MessageType = eTalkMessageType.Text
+				});
+
+				// 접속한 같은 길드원 모두에게 (나 포함)
+				foreach (JNetPeer member in netServer.Connections.Where(c => (c.Tag as JGameUser)?.NetData.GuildID == user.NetData.GuildID))
+				{
+					member.SendMessage(net_notice);
+				}
+			}, true);
 		}
 		#endregion Methods
 	}
