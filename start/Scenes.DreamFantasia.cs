@@ -427,11 +427,13 @@ namespace Start
                 Log("[DreamFantasia] send to " + receiver + ": " + asked + " -> tab " + mailBox.CurrentTab + ", refused " + (windows.IsOpends<JWindow_MessageBox>() ? await messageBox(false) : "False"));
             }
 
+            // Sending opened the sent tab, which lists the sent mails; a row opens its mail.
+            DfListItem_Mail[] sentRows() => mailBox.SendMailBox.ListViewRoot_Mail.GetComponentsInChildren<DfListItem_Mail>();
+            await host.Until(() => sentRows().Length == 2, 10f);
+            sentRows()[1].OnClick_ListItem();
+            Log("[DreamFantasia] sent: " + string.Join(", ", sentRows().Select(r => r.SenderNamer.text + ": " + r.Message.text)) + "; opened " + mailBox.SendMailBox.Title.text);
             mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
             await host.Frames(2);
-            // (The send box has no list; the mails fetched for the received ones hold the sent ones too.)
-            var me = JNetDataCenter.ClientInstance.UserID;
-            Log("[DreamFantasia] sent: " + string.Join(", ", JNetDataCenter.ClientInstance.NetMails.Where(m => m.SenderUserID == me).Select(m => "to " + m.ReceiverName + ": " + m.Message)));
             mailBox.OnClick_RemoveAllMails();
             Log("[DreamFantasia] remove all asked " + box.RemoveMessageBox.activeSelf);
             mailBox.OnClick_RemoveAllMessageBox_Yes();
@@ -842,6 +844,7 @@ namespace Start
 
             var mailBox = DfWindowPrefab<DfWindow_MailBox>();
             mailBox.ReceiveMailBox.ListViewPrefab_Mail = Prefab<DfListItem_Mail>().gameObject;
+            mailBox.SendMailBox.ListViewPrefab_Mail = Prefab<DfListItem_Mail>().gameObject;
             mailBox.ReceiveMailBox.ListViewPrefab_Item = Prefab<DfListItem_MailItem>().gameObject;
 
             var friend = DfWindowPrefab<DfWindow_Friend>();

@@ -230,7 +230,7 @@ namespace Tests
 
         // The mailbox lists the received mails; one is read (its title, sender and message, and its state); one is
         // removed; the sent tab shows; a mail written to a player by name is sent (one to a name no player has is
-        // refused) and the content server keeps it; remove all leaves only the mail that holds an item.
+        // refused) and the sent tab lists it, a row opening its mail; remove all leaves only the mail that holds an item.
         [Fact]
         public void MailboxReadsRemovesAndSendsMails()
         {
@@ -241,7 +241,7 @@ namespace Tests
             Assert.Contains("[DreamFantasia] mailbox Send shown True", run.Output);
             Assert.Contains("[DreamFantasia] send to Nobody: 메일을 보내시겠습니까? -> tab Send, refused Nobody가 존재하지 않습니다.", run.Output);
             Assert.Contains("[DreamFantasia] send to TestFriend1: 메일을 보내시겠습니까? -> tab Send, refused False", run.Output);
-            Assert.Contains("[DreamFantasia] sent: to TestUser4: 안녕~, to TestFriend1: Hello from test1\n", run.Output);
+            Assert.Contains("[DreamFantasia] sent: test1: : 안녕~, test1: : Hello from test1; opened Hello from\n", run.Output);
             Assert.Contains("[DreamFantasia] remove all asked True\n[DreamFantasia] removed all: TestUser3: 아이템~\n", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }

@@ -45,6 +45,8 @@ namespace Zensator.Game.DreamFantasia
 
         [Serializable] public class NSendMailBox
         {
+            public Transform     ListViewRoot_Mail;
+            public GameObject    ListViewPrefab_Mail;
             public Text          Title;
             public Text          Receiver;
             public Text          SendDate;
@@ -200,6 +202,7 @@ namespace Zensator.Game.DreamFantasia
         {
             var senderID = JNetDataCenter.ClientInstance.UserID;
             var netMails = JNetDataCenter.ClientInstance.NetMails.Where(m => m.SenderUserID == senderID);
+            await RefreshMailBoxs(netMails, false, SendMailBox.ListViewRoot_Mail, SendMailBox.ListViewPrefab_Mail);
         }
         public void ResetSendMailBox()
         {
