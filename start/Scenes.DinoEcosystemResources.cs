@@ -10,11 +10,12 @@ namespace Start
 {
     public static partial class Scenes
     {
-        static readonly string[] DeResourceStepNames = { "hud", "recover", "quests", "complete", "report" };
+        static readonly string[] DeResourceStepNames = { "hud", "recover", "quests", "complete", "report", "exp" };
 
         // One step (--step "hud" (what the main window's counters and level show), "recover" (the game's clock run fast
         // until the next energy recovery), "quests" (the quest window opened), "complete KEY" (its complete button
-        // pressed), "report [KEY]" (the collection book opened, the item of that key tapped)): prints what the windows show.
+        // pressed), "report [KEY]" (the collection book opened, the item of that key tapped), "exp N" (the experience the
+        // player has gathered so far, as a restored save gives it)): prints what the windows show.
         static async Task<bool> DeResourceStep(HostScript host, DeRoot client, string step, string arg)
         {
             var main = client.Scene_DinoWorld.Window_DinoWorld;
@@ -60,6 +61,14 @@ namespace Start
                     Log("[DinoEcosystem] completed quest " + key + ": button shown " + shown + ", done " + (DeQuestManager.Instance.FindCompleteQuest(key) != null)
                         + ", active " + string.Join(" ", DeQuestManager.Instance.ActiveQuests.Keys.OrderBy(k => k)) + ", hud " + DeHud(main));
                     return DeQuestManager.Instance.FindCompleteQuest(key) != null;
+                }
+                case "exp":
+                {
+                    // As a restore sets the player's experience: the level window is told of it.
+                    DeClientInstance.NetMyUser.CurExp = int.Parse(arg);
+                    JEventHandler.ExecuteEvent("OnChangeLevelInfo");
+                    Log("[DinoEcosystem] experience: hud " + DeHud(main));
+                    return true;
                 }
                 case "report":
                 {

@@ -114,6 +114,8 @@ namespace Start
                 }
                 case "pick":
                     return await DePick(host, client, int.Parse(arg));
+                case "hunt":
+                    return await DeHunt(host, client, arg);
                 case "tap":
                 {
                     // A tap on the ground, that many tiles away from the avatar's tile (x,z): the selected quick slot's
@@ -260,7 +262,7 @@ namespace Start
         static bool DeClosed(JWindow_base window) => window == null || !window.gameObject.activeInHierarchy;
 
         // The tutorial stepped through as the player does: Start pressed, then each page's tap (a click), the avatar moved,
-        // ... as far as the pages go; each page reached is printed.
+        // and the pages after it to the end (Scenes.DinoEcosystemTutorial.cs); each page reached is printed.
         static async Task<bool> DeTutorialSteps(HostScript host, DeWindow_Tutorial tutorial)
         {
             var pages = tutorial.Popups;
@@ -271,7 +273,7 @@ namespace Start
             Log("[DinoEcosystem] tutorial page JoyStick: " + tutorial.DescText.text.Split('\n')[0]);
             await host.Until(() => shown(DeWindow_Tutorial.ePopupType.JoyStickMovement), 30f);
             Log("[DinoEcosystem] tutorial page JoyStickMovement: time scale " + DeRoot.TimeScale);
-            return true;
+            return await DeTutorialRest(host, tutorial);
         }
 
         // The player taps the screen now and then until the page asks for something else (a page takes its tap once its
