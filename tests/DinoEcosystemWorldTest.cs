@@ -27,6 +27,26 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] tutorial page JoyStickMovement: time scale 1", 30);
         }
 
+        // On to its end: the player walks (W) until the jump page stops the clock again, taps through the object pages,
+        // opens the terrain tab, clicks the house, presses Select and taps its quick slot, each on its page; the house
+        // tapped onto the ground is placed with no energy spent; the help and end pages tapped through, the tutorial is
+        // done, its window closed and the clock running.
+        [Fact(Skip = "the avatar walks by its Rigidbody's velocity, which the engine stand-in's physics step does not move yet")]
+        public void TheTutorialIsSteppedThroughToItsEnd()
+        {
+            using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial steps");
+            client.WaitFor("[DinoEcosystem] tutorial page JoyStickMovement: time scale 1", 120);
+            client.WaitFor("[DinoEcosystem] tutorial page Jump: 캐릭터 점프 (walked over 5: True), time scale 0", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Object2", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Object3: inventory open True", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Object4: description True, tooltip True", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Object5: quick slot House, inventory closed True", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Object6: selected True", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Help: units 1, energy 50 -> 50", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page End: True", 30);
+            client.WaitFor("[DinoEcosystem] tutorial done: window closed True, complete ControllDesc, in progress False, time scale 1", 30);
+        }
+
         // Items chosen through the inventory (tooltip with the energy it needs, description, Select) onto their quick slot,
         // then tapped onto the ground: a land paint repaints, the tile's own land raises it and lowers it again, water
         // turns grass to water and water back to floor, a building, a plant and an animal are placed, the climates set
