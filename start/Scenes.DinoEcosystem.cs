@@ -25,6 +25,7 @@ namespace Start
             DeWorldPrefabs();
             DeTilePrefabs();
             DeMenuPrefabs();
+            DePhysicsSettings();
             var portal = DeSchoolPortal(options);
             var client = CreateRoot<DeRoot>("DeRoot", root =>
             {

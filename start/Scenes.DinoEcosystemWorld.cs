@@ -201,6 +201,7 @@ namespace Start
             var menu = await DeMenuStep(host, client, step, arg);
             if (menu != null) return menu.Value;
             if (DeResourceStepNames.Contains(step)) return await DeResourceStep(host, client, step, arg);
+            if (DePhysicsStepNames.Contains(step)) return await DePhysicsStep(host, client, step, arg);
             Log("[DinoEcosystem] unknown step " + step);
             return false;
         }

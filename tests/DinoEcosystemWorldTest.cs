@@ -74,5 +74,30 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] removed from the panel: Triceratops live False, panel shown False");
             client.WaitFor("[DinoEcosystem] removed Triceratops, units left ", 30);
         }
+    
+
+        // A fern and a plant-eater a few tiles apart: once hungry, the animal walks to the fern (straight, the way closing
+        // as it goes) until it is within eating reach, and eats.
+        [Fact]
+        public void AHungryAnimalWalksToItsFood()
+        {
+            using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip",
+                "--step", "pick 1001", "--step", "tap -3,0", "--step", "pick 3001", "--step", "tap 0,3", "--step", "walk Triceratops");
+            client.WaitFor("[DinoEcosystem] Triceratops walks to its food Fern, ", 120);
+            client.WaitFor("closer by the walk True, within reach True, Eat", 60);
+        }
+
+        // Water made around a tile (eight grass tiles turned to water) and a plant-eater placed on it: it walks off its
+        // tile into the water and dies there, well fed, and the dead animal is removed from the world.
+        [Fact]
+        public void AnAnimalDiesInWaterAndIsRemoved()
+        {
+            using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip", "--step", "pick 102",
+                "--step", "tap -1,3", "--step", "tap 0,3", "--step", "tap 1,3", "--step", "tap -1,4", "--step", "tap 1,4", "--step", "tap -1,5", "--step", "tap 0,5", "--step", "tap 1,5",
+                "--step", "pick 3001", "--step", "tap 0,4", "--step", "drown Triceratops");
+            client.WaitFor("[DinoEcosystem] tapped 35,39 with Triceratops: tile Tile_Grass(0), units 0 -> 1", 120);
+            client.WaitFor("[DinoEcosystem] Triceratops died standing on Tile_Grass(0) Tile_Water(Water), food gauge left", 60);
+            client.WaitFor("[DinoEcosystem] Triceratops removed, units left 0", 30);
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Collider, BoxCollider, SphereCollider, CapsuleCollider, PhysicMaterial and Collision (the
 // engine is not available here): there is no physics engine. A collider is a shape placed by its transform; Physics
-// answers queries against the colliders' world bounds (the axis-aligned box around the shape). Nothing is simulated,
-// so no contacts are made and no OnTrigger/OnCollision message is sent.
+// answers queries against the colliders' world bounds (the axis-aligned box around the shape), and its step finds the
+// contacts between them (PhysicsContacts.cs).
 using System;
 
 namespace UnityEngine
@@ -159,7 +159,7 @@ namespace UnityEngine
         public float bounciness { get; set; }
     }
 
-    /// <summary>A physical contact; never made here, since nothing is simulated.</summary>
+    /// <summary>A contact between two colliders, as the OnCollision messages get it.</summary>
     public class Collision
     {
         /// <summary>The object hit.</summary>

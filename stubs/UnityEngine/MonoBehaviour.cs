@@ -15,6 +15,18 @@ namespace UnityEngine
         internal sealed class Messages
         {
             public MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnApplicationPause;
+            public Type Type;
+            readonly ConcurrentDictionary<string, MethodInfo> m_contacts = new ConcurrentDictionary<string, MethodInfo>();
+
+            /// <summary>The contact message of that name (OnCollision... takes a Collision, OnTrigger... a Collider, or nothing).</summary>
+            public MethodInfo Contact(string name) => m_contacts.GetOrAdd(name, n =>
+                FindMessage(Type, n, n.StartsWith("OnTrigger") ? typeof(Collider) : typeof(Collision)) ?? FindMessage(Type, n));
+
+            /// <summary>Whether the script takes any contact message.</summary>
+            public bool TakesContacts => m_takesContacts ??= Array.Exists(ContactMessages, n => Contact(n) != null);
+            bool? m_takesContacts;
+
+            static readonly string[] ContactMessages = { "OnCollisionEnter", "OnCollisionStay", "OnCollisionExit", "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit" };
         }
 
         static readonly ConcurrentDictionary<Type, Messages> s_messages = new ConcurrentDictionary<Type, Messages>();
@@ -23,6 +35,7 @@ namespace UnityEngine
         {
             return s_messages.GetOrAdd(type, t => new Messages
             {
+                Type = t,
                 Awake = FindMessage(t, "Awake"),
                 OnEnable = FindMessage(t, "OnEnable"),
                 Start = FindMessage(t, "Start"),

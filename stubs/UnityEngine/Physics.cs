@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's Physics, Ray, RaycastHit and QueryTriggerInteraction (the engine is not available here):
 // there is no physics engine. Queries (raycasts, shape casts, overlaps, penetration) are answered against the world
 // bounds of the enabled colliders on active objects in the scene, filtered by layer mask; a cast sweeps the query
-// shape's box. Nothing is simulated: Simulate moves nothing and IgnoreCollision only records the pair.
+// shape's box. Nothing is moved: Simulate finds the contacts between colliders and sends their messages (see
+// PhysicsContacts.cs), honouring the pairs given to IgnoreCollision.
 using System;
 using System.Collections.Generic;
 
@@ -57,10 +58,17 @@ namespace UnityEngine
         /// <summary>Whether the engine would step physics by itself each fixed update; nothing is stepped either way.</summary>
         public static bool autoSimulation { get; set; } = true;
 
-        /// <summary>Steps the simulation by step seconds: there is none, so nothing moves.</summary>
-        public static void Simulate(float step) { }
+        /// <summary>How far apart two colliders still touch (the project's Physics setting).</summary>
+        public static float defaultContactOffset { get; set; } = 0.01f;
 
-        /// <summary>Records that the two colliders should not collide (only simulated contacts would honour it).</summary>
+        /// <summary>Which pairs without a non-kinematic rigidbody make contacts: the project's Physics setting, which the
+        /// engine's scripts cannot change; the host sets it as the project does.</summary>
+        public static ContactPairsMode contactPairsMode { get; set; }
+
+        /// <summary>Steps the simulation by step seconds: nothing moves; the contacts now are found and their messages sent.</summary>
+        public static void Simulate(float step) => PhysicsContacts.Step();
+
+        /// <summary>Records that the two colliders should not collide (their contacts are left out).</summary>
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
         {
             if (collider1 == null || collider2 == null) return;
@@ -76,7 +84,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reset() => s_ignoredPairs.Clear();
+        internal static bool IsIgnored(Collider collider1, Collider collider2) => s_ignoredPairs.Contains((collider1, collider2));
+
+        internal static void Reset()
+        {
+            s_ignoredPairs.Clear();
+            PhysicsContacts.Reset();
+            contactPairsMode = ContactPairsMode.DefaultContactPairs;
+        }
 
         // ---- raycasts ----
 
