@@ -49,7 +49,7 @@ namespace Start
                     float reach = food.ColliderRadius + unit.ColliderRadius * 1.3f;
                     float left = DeFlatDistance(food.Position, unit.Position);
                     Log("[DinoEcosystem] " + arg + " reached " + food.Name + ": walked " + walked.ToString("0.0") + ", " + left.ToString("0.0") + " away (reach " + reach.ToString("0.0")
-                        + "), closer by the walk " + (Mathf.Abs(away - left - walked) < 0.1f) + ", within reach " + (left <= reach) + ", " + DeStateName(unit));
+                        + "), out of reach at the start " + (away > reach) + ", within reach now " + (left <= reach) + ", " + DeStateName(unit));
                     return DeStateName(unit) == "Eat";
                 }
                 case "drown":

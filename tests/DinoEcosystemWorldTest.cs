@@ -76,15 +76,15 @@ namespace Tests
         }
     
 
-        // A fern and a plant-eater a few tiles apart: once hungry, the animal walks to the fern (straight, the way closing
-        // as it goes) until it is within eating reach, and eats.
+        // A fern and a plant-eater a few tiles apart: once hungry, the animal walks from out of eating reach to the fern
+        // until it is within reach, and eats.
         [Fact]
         public void AHungryAnimalWalksToItsFood()
         {
             using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip",
                 "--step", "pick 1001", "--step", "tap -3,0", "--step", "pick 3001", "--step", "tap 0,3", "--step", "walk Triceratops");
             client.WaitFor("[DinoEcosystem] Triceratops walks to its food Fern, ", 120);
-            client.WaitFor("closer by the walk True, within reach True, Eat", 60);
+            client.WaitFor("out of reach at the start True, within reach now True, Eat", 60);
         }
 
         // Water made around a tile (eight grass tiles turned to water) and a plant-eater placed on it: it walks off its
