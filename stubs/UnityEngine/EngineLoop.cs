@@ -102,6 +102,7 @@ namespace UnityEngine
         }
 
         internal static void Register(MonoBehaviour behaviour) => s_behaviours.Add(behaviour);
+        internal static List<MonoBehaviour> Behaviours => s_behaviours;
         internal static void AddCoroutine(Coroutine coroutine) => s_coroutines.Add(coroutine);
 
         internal static void AddInvoke(MonoBehaviour target, MethodInfo method, float delay)

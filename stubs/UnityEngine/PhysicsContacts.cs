@@ -28,6 +28,14 @@ namespace UnityEngine
 
         internal static void Reset() => s_contacts.Clear();
 
+        // the rigidbodies that have been in the scene (the destroyed ones are dropped as they are met)
+        static readonly HashSet<Rigidbody> s_bodies = new HashSet<Rigidbody>();
+
+        internal static void Track(Rigidbody body)
+        {
+            if (!body.m_gameObject.m_isAsset) s_bodies.Add(body);
+        }
+
         /// <summary>
         /// Finds the contacts now and sends what began, lasted and ended since the last step. Only the pairs of which a
         /// collider's object (or its rigidbody's) has a script with a contact message are looked at: no other pair
@@ -35,36 +43,37 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            var colliders = new List<Collider>();
-            var rigidbodies = new List<Rigidbody>();
-            foreach (var go in GameObject.SceneObjects())
-            {
-                if (go.m_destroyed || !go.activeInHierarchy) continue;
-                foreach (var c in go.m_components)
-                {
-                    if (c is Collider collider && collider.enabled && collider.IsAlive) colliders.Add(collider);
-                    else if (c is Rigidbody body && body.IsAlive) rigidbodies.Add(body);
-                }
-            }
+            var listeners = new HashSet<GameObject>();
+            foreach (var script in EngineLoop.Behaviours)
+                if (script.IsAlive && script.messages.TakesContacts && script.gameObject.activeInHierarchy) listeners.Add(script.gameObject);
+            s_bodies.RemoveWhere(b => !b.IsAlive);
 
-            // the colliders of the rigidbodies, and the others (static) that listen
+            // the colliders of the rigidbodies, and the listening ones without a rigidbody (static)
             var bodyOf = new Dictionary<Collider, Rigidbody>();
             var moving = new List<Collider>();
-            foreach (var body in rigidbodies)
-                foreach (var c in body.GetComponentsInChildren<Collider>())
-                    if (c.enabled && c.attachedRigidbody == body && bodyOf.TryAdd(c, body)) moving.Add(c);
+            if (listeners.Count > 0)
+                foreach (var body in s_bodies)
+                    foreach (var c in body.GetComponentsInChildren<Collider>())
+                        if (c.enabled && c.attachedRigidbody == body && bodyOf.TryAdd(c, body)) moving.Add(c);
             var listeningStatic = new List<Collider>();
-            foreach (var c in colliders)
-                if (!bodyOf.ContainsKey(c) && Listens(c.gameObject)) listeningStatic.Add(c);
+            foreach (var go in listeners)
+                foreach (var c in go.GetComponents<Collider>())
+                    if (c.enabled && c.attachedRigidbody == null) listeningStatic.Add(c);
 
+            List<Collider> colliders = null;
             var bounds = new Dictionary<Collider, Bounds>();
             var now = new Dictionary<(Collider, Collider), bool>();
             foreach (var a in moving)
             {
                 Rigidbody bodyA = bodyOf[a];
-                bool listens = Listens(a.gameObject) || Listens(bodyA.gameObject);
-                foreach (var b in listens ? colliders : (IEnumerable<Collider>)ConcatLists(moving, listeningStatic))
+                IEnumerable<Collider> others;
+                if (listeners.Contains(a.gameObject) || listeners.Contains(bodyA.gameObject))
+                    others = colliders ??= new List<Collider>(System.Linq.Enumerable.Cast<Collider>(Object.FindObjectsOfType(typeof(Collider))));
+                else
+                    others = ConcatLists(moving, listeningStatic);
+                foreach (var b in others)
                 {
+                    if (!b.enabled) continue;
                     bodyOf.TryGetValue(b, out var bodyB);
                     if (bodyB == bodyA || now.ContainsKey((b, a))) continue;
                     bool trigger = a.isTrigger || b.isTrigger;

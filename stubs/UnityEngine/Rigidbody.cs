@@ -64,6 +64,8 @@ namespace UnityEngine
 
         public Vector3 worldCenterOfMass => transform.position;
 
+        internal override void SyncState() => PhysicsContacts.Track(this);
+
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
