@@ -54,10 +54,11 @@ namespace Start
                 }
                 case "drown":
                 {
-                    // It dies (the Die state), then fades out and is removed from the world.
+                    // It dies (the Die state), then fades out and is removed from the world. The tiles it touches are those
+                    // within the contact offset of each of the two.
                     await host.Until(() => DeStateName(unit) == "Die", 60f);
                     var bounds = unit.CapsuleCollider.bounds;
-                    var touched = Physics.OverlapBox(bounds.center, bounds.extents + Vector3.one * Physics.defaultContactOffset, Quaternion.identity)
+                    var touched = Physics.OverlapBox(bounds.center, bounds.extents + Vector3.one * (2f * Physics.defaultContactOffset), Quaternion.identity)
                         .Select(c => c.GetComponentInParent<DeFieldTile>()).Where(t => t != null).Select(DeTileName).Distinct().OrderBy(n => n);
                     Log("[DinoEcosystem] " + arg + " died standing on " + string.Join(" ", touched) + ", food gauge " + (unit.FoodGauge > 0f ? "left" : "empty"));
                     await host.Until(() => unit == null, 30f);
