@@ -17,21 +17,11 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] tutorial skipped: window closed True, complete ControllDesc, time scale 1", 30);
         }
 
-        // Started instead: its pages follow the player's taps up to moving the character, which starts the clock.
-        [Fact]
-        public void TheTutorialIsSteppedThrough()
-        {
-            using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial steps");
-            client.WaitFor("[DinoEcosystem] tutorial page Start: True", 90);
-            client.WaitFor("[DinoEcosystem] tutorial page JoyStick: ", 30);
-            client.WaitFor("[DinoEcosystem] tutorial page JoyStickMovement: time scale 1", 30);
-        }
-
-        // On to its end: the player walks (W) until the jump page stops the clock again, taps through the object pages,
-        // opens the terrain tab, clicks the house, presses Select and taps its quick slot, each on its page; the house
+        // Started instead: its pages follow the player's taps; the player walks (W) until the jump page stops the clock
+        // again, taps through the object pages, opens the terrain tab, clicks the house, presses Select and taps its quick slot, each on its page; the house
         // tapped onto the ground is placed with no energy spent; the help and end pages tapped through, the tutorial is
         // done, its window closed and the clock running.
-        [Fact(Skip = "the avatar walks by its Rigidbody's velocity, which the engine stand-in's physics step does not move yet")]
+        [Fact]
         public void TheTutorialIsSteppedThroughToItsEnd()
         {
             using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial steps");

@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine's Physics, Ray, RaycastHit and QueryTriggerInteraction (the engine is not available here):
 // there is no physics engine. Queries (raycasts, shape casts, overlaps, penetration) are answered against the world
 // bounds of the enabled colliders on active objects in the scene, filtered by layer mask; a cast sweeps the query
-// shape's box. Nothing is moved: Simulate finds the contacts between colliders and sends their messages (see
-// PhysicsContacts.cs), honouring the pairs given to IgnoreCollision.
+// shape's box. Simulate moves each non-kinematic rigidbody by its velocity (no gravity: nothing would hold a body up),
+// then finds the contacts between colliders and sends their messages (see PhysicsContacts.cs), honouring the pairs
+// given to IgnoreCollision.
 using System;
 using System.Collections.Generic;
 
@@ -66,7 +67,11 @@ namespace UnityEngine
         public static ContactPairsMode contactPairsMode { get; set; }
 
         /// <summary>Steps the simulation by step seconds: nothing moves; the contacts now are found and their messages sent.</summary>
-        public static void Simulate(float step) => PhysicsContacts.Step();
+        public static void Simulate(float step)
+        {
+            PhysicsContacts.Move(step);
+            PhysicsContacts.Step();
+        }
 
         /// <summary>Records that the two colliders should not collide (their contacts are left out).</summary>
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)

@@ -36,6 +36,13 @@ namespace UnityEngine
             if (!body.m_gameObject.m_isAsset) s_bodies.Add(body);
         }
 
+        /// <summary>Moves each awake non-kinematic body by its velocity over the step.</summary>
+        internal static void Move(float step)
+        {
+            foreach (var body in s_bodies)
+                if (body.IsAlive && !body.isKinematic && body.gameObject.activeInHierarchy) body.transform.position += body.velocity * step;
+        }
+
         /// <summary>
         /// Finds the contacts now and sends what began, lasted and ended since the last step. Only the pairs of which a
         /// collider's object (or its rigidbody's) has a script with a contact message are looked at: no other pair

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Rigidbody, Joint, ForceMode and RigidbodyConstraints (the engine is not available here):
-// there is no simulation, so a body never moves by itself and a joint only names the body it is connected to. A force
+// the physics step moves a non-kinematic body by its velocity (Physics.Simulate), and a joint only names the body it is connected to. A force
 // changes the velocity of a non-kinematic body at once (as one physics step of the given mode would); MoveRotation
 // turns the transform; the centre of mass is the object's position.
 using System;
