@@ -29,6 +29,7 @@ namespace Start
             { "EngineTest", EngineTest },
             { "GameTest", GameTest },
             { "WebServer", WebServer },
+            { "ContentServer", ContentServer },
             { "WebClient", WebClient },
             { "WebDownload", WebDownload },
             { "WebSocket", WebSocketClient },
@@ -384,6 +385,19 @@ namespace Start
                         Application.Quit();
                     }
                 };
+            });
+        }
+
+        // ContentServer (--port N, else 5000, the port of the content server URL the roots hold): the content server's
+        // stand-in on 127.0.0.1, answering the web clients and serving the files of the folder --files.
+        static Component ContentServer(StartOptions options)
+        {
+            int port = options.Port > 0 ? options.Port : 5000;
+            var server = new ContentServerApi.ContentServer(port, options.Files);
+            return Host(async host =>
+            {
+                Log("[ContentServer] ready on port " + port);
+                await new TaskCompletionSource<bool>().Task;
             });
         }
 

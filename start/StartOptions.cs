@@ -19,6 +19,7 @@ namespace Start
         public Vector3? Target;
         public string Url;
         public string File;
+        public string Files;
         public string Scene = "Field";
         public int ServerPort;
         public List<string> Finds = new List<string>();
@@ -52,6 +53,7 @@ namespace Start
                     case "--target": { var v = Numbers(value); options.Target = new Vector3(v[0], v[1], v[2]); ++i; break; }
                     case "--url": options.Url = value; ++i; break;
                     case "--file": options.File = value; ++i; break;
+                    case "--files": options.Files = value; ++i; break;
                     case "--scene": options.Scene = value; ++i; break;
                     case "--server-port": options.ServerPort = int.Parse(value); ++i; break;
                     case "--find": options.Finds.Add(value); ++i; break;

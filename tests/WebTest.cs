@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using ContentServerApi;
 using UnityEngine;
 using Xunit;
 using Zensator;
@@ -41,7 +42,7 @@ namespace Tests
         [Fact]
         public void WebClientParsesTheContentServerRepliesOfEachClient()
         {
-            using var content = new ContentServer();
+            using var content = new ContentServer(StartProcess.FreePort());
             using var client = new StartProcess("WebClient", "--url", content.Url);
 
             Assert.EndsWith("result=\"\" field=Field1 server=0 127.0.0.1:3682", client.WaitFor("[WebClient] JWebRequest GET:"));
@@ -75,29 +76,33 @@ namespace Tests
         [Fact]
         public void DownloadFileWritesTheFileAndReplacesAnEarlierDownload()
         {
-            using var content = new ContentServer();
+            int port = StartProcess.FreePort();
+            string folder = Path.Combine(Path.GetTempPath(), "zensator-content-" + port);
+            Directory.CreateDirectory(folder);
             var bytes = Enumerable.Range(0, 200000).Select(i => (byte)(i * 7)).ToArray();
-            content.Files["asset.bin"] = bytes;
-            string path = Path.Combine(Path.GetTempPath(), "zensator-download-" + content.Port + ".bin");
+            File.WriteAllBytes(Path.Combine(folder, "asset.bin"), bytes);
+            string path = Path.Combine(folder, "download.bin");
             try
             {
+                using var content = new StartProcess("ContentServer", "--port", port.ToString(), "--files", folder);
+                content.WaitFor("[ContentServer] ready on port " + port);
                 for (int run = 0; run < 2; ++run)
                 {
-                    using var download = new StartProcess("WebDownload", "--url", "http://127.0.0.1:" + content.Port + "/files/asset.bin", "--file", path);
+                    using var download = new StartProcess("WebDownload", "--url", "http://127.0.0.1:" + port + "/files/asset.bin", "--file", path);
                     download.WaitFor("[WebDownload] " + path + ": ");
                     Assert.Equal(bytes, File.ReadAllBytes(path));
                 }
             }
             finally
             {
-                File.Delete(path);
+                Directory.Delete(folder, true);
             }
         }
 
         [Fact]
         public void WebSocketConnectsToTheUrlItIsGivenAndCloses()
         {
-            using var content = new ContentServer();
+            using var content = new ContentServer(StartProcess.FreePort());
             using var socket = new StartProcess("WebSocket", "--url", "ws://127.0.0.1:" + content.Port + "/ws");
 
             socket.WaitFor("WebSocket Open!");

@@ -1,3 +1,10 @@
+// Stand-in for the content server that the web clients (JWebRequest, JUnityWebRequest, JBestWebRequest, JBestWebSocket)
+// talk to (the content server is not in this repository): a plain web server on loopback answering as the content
+// server does, a JSON array [result, data], where result "" means success. Routes under /api:
+//   GET  FieldServer/Get/NAME or FieldServer/Get?fieldName=NAME  -> ["", {server info of field NAME}]
+//   POST FieldServer/Open with a JSON body or form fields          -> ["", {the posted server info, ServerID set}]
+//   anything else                                                   -> ["Unknown method: PATH"]
+// GET /files/NAME answers the bytes of the file NAME in its folder; /ws echoes WebSocket text and binary messages.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -10,29 +17,26 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace Tests
+namespace ContentServerApi
 {
-    // A small content server on loopback for the web clients, answering as the content server does: a JSON array
-    // [result, data], where result "" means success. Routes under /api:
-    //   GET  FieldServer/Get/NAME or FieldServer/Get?fieldName=NAME  -> ["", {server info of field NAME}]
-    //   POST FieldServer/Open with a JSON body or form fields          -> ["", {the posted server info, ServerID set}]
-    //   anything else                                                   -> ["Unknown method: PATH"]
-    // GET /files/NAME answers the bytes put in Files; /ws echoes WebSocket text and binary messages.
     public sealed class ContentServer : IDisposable
     {
         readonly HttpListener _listener = new HttpListener();
         int _opened;
 
         public readonly int Port;
-        public readonly ConcurrentDictionary<string, byte[]> Files = new ConcurrentDictionary<string, byte[]>();
+        // The folder whose files GET /files/NAME answers (none when null).
+        public readonly string Folder;
         // "METHOD /path?query body" of each request, in arrival order.
         public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
 
         public string Url => "http://127.0.0.1:" + Port + "/api";
 
-        public ContentServer()
+        /// <summary>Listens at http://127.0.0.1:port/ (the content server's address), serving the files of folder.</summary>
+        public ContentServer(int port, string folder = null)
         {
-            Port = StartProcess.FreePort();
+            Port = port;
+            Folder = folder;
             _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             _listener.Start();
             Task.Run(acceptLoop);
@@ -70,9 +74,10 @@ namespace Tests
 
             byte[] reply;
             string contentType = "application/json";
-            if (path.StartsWith("/files/") && Files.TryGetValue(path.Substring("/files/".Length), out var file))
+            string file = Folder != null && path.StartsWith("/files/") ? Path.Combine(Folder, Uri.UnescapeDataString(path.Substring("/files/".Length))) : null;
+            if (file != null && File.Exists(file))
             {
-                reply = file;
+                reply = File.ReadAllBytes(file);
                 contentType = "application/octet-stream";
             }
             else
