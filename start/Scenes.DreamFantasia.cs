@@ -442,8 +442,8 @@ namespace Start
         }
 
         // --job mailitem (logged in as test1): the village's mail button opens the mailbox on its received mails; the item
-        // of the mail that holds one is taken (its row in the item list): the mail and its row go, and the list fetched
-        // again lacks it.
+        // of the mail that holds one is taken through the row the window listed for it in the item list: the mail and its
+        // row go, and the list fetched again lacks it.
         static async Task dfMailItem(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -456,10 +456,10 @@ namespace Start
             await host.Until(() => rows().Length > 0, 10f);
             Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
 
-            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
-            var itemRow = JWindow_base.AddListItem<DfListItem_MailItem>(box.ListViewPrefab_Item, box.ListViewRoot_Item);
-            itemRow.Initialize(withItem);
-            Log("[DreamFantasia] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
+            DfListItem_MailItem[] itemRows() => box.ListViewRoot_Item.GetComponentsInChildren<DfListItem_MailItem>();
+            var itemRow = itemRows().First();
+            var withItem = itemRow.NetData;
+            Log("[DreamFantasia] item rows listed " + itemRows().Length + ", item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
             itemRow.OnClick_ReceiveItem();
             await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
             await host.Frames(1);
@@ -467,7 +467,7 @@ namespace Start
 
             mailBox.OnTab(DfWindow_MailBox.eSubWindowType.Receive);
             await host.Frames(2);
-            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list());
+            Log("[DreamFantasia] mailbox " + mailBox.CurrentTab + ": " + list() + ", item rows " + itemRows().Length);
         }
 
         // --job friends (logged in as test1): the village's friends button opens the friend list; the make-friends tab

@@ -415,8 +415,8 @@ namespace Start
         }
 
         // --job mail-item: from the village the player opens the mailbox, whose received mails are listed, and takes the
-        // item of the mail that holds one (its row in the item list): the mail and its row go, and the list fetched again
-        // lacks it.
+        // item of the mail that holds one through the row the window listed for it in the item list: the mail and its row
+        // go, and the list fetched again lacks it.
         static async Task mailItem(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -427,10 +427,10 @@ namespace Start
             await host.Until(() => rows().Length > 0, 10f);
             Log("[MetaCampus] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)));
 
-            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
-            var itemRow = JWindow_base.AddListItem<McListItem_MailItem>(box.ReceiveMailBox.ListViewPrefab_Item, box.ReceiveMailBox.ListViewRoot_Item);
-            itemRow.Initialize(withItem);
-            Log("[MetaCampus] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
+            System.Func<McListItem_MailItem[]> itemRows = () => JWindow_base.GetListItems<McListItem_MailItem>(box.ReceiveMailBox.ListViewRoot_Item).ToArray();
+            var itemRow = itemRows().First();
+            var withItem = itemRow.NetData;
+            Log("[MetaCampus] item rows listed " + itemRows().Length + ", item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
             itemRow.OnClick_ReceiveItem();
             await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
             await host.Frames(1);
@@ -439,7 +439,7 @@ namespace Start
             box.OnTab(McWindow_MailBox.eSubWindowType.Receive);
             await host.Frames(2);
             await host.Until(() => rows().Length > 0, 10f);
-            Log("[MetaCampus] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)));
+            Log("[MetaCampus] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)) + ", item rows " + itemRows().Length);
         }
 
         // --job settings: from the village the player opens the settings window: the user info tab shows the avatar's

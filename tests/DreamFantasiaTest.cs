@@ -246,13 +246,14 @@ namespace Tests
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
-        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        // The mailbox lists a row for the received mail that carries items; its item is taken through that row; the mail
+        // and the row go, here and on the content server.
         [Fact]
         public void MailboxTakesTheItemOfAMail()
         {
             using var run = DreamFantasiaTest.run("--login", "test1:pw", "--job", "mailitem");
-            Assert.Contains("[DreamFantasia] item mail: TestUser3 아이템~, items 1x1", run.Output);
-            Assert.Contains("[DreamFantasia] item taken: item row gone True\n[DreamFantasia] mailbox Receive: TestUser1: 안녕~, TestUser2: 헬로우~\n", run.Output);
+            Assert.Contains("[DreamFantasia] item rows listed 1, item mail: TestUser3 아이템~, items 1x1", run.Output);
+            Assert.Contains("[DreamFantasia] item taken: item row gone True\n[DreamFantasia] mailbox Receive: TestUser1: 안녕~, TestUser2: 헬로우~, item rows 0\n", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 

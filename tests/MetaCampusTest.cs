@@ -166,13 +166,14 @@ namespace Tests
             Assert.DoesNotContain("Exception", output);
         }
 
-        // The mailbox's item list: the item of a received mail is taken; the mail goes, here and on the content server.
+        // The mailbox lists a row for the received mail that carries items; its item is taken through that row; the mail
+        // and the row go, here and on the content server.
         [Fact]
         public void MailboxTakesTheItemOfAMail()
         {
             var output = run("MetaCampus", "--job", "mail-item", "--login", "test1,test1");
-            Assert.Contains("[MetaCampus] item mail: TestUser3 아이템~, items 1x1", output);
-            Assert.Contains("[MetaCampus] item taken: item row gone True\n[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~\n", output);
+            Assert.Contains("[MetaCampus] item rows listed 1, item mail: TestUser3 아이템~, items 1x1", output);
+            Assert.Contains("[MetaCampus] item taken: item row gone True\n[MetaCampus] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~, item rows 0\n", output);
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -117,6 +117,13 @@ namespace Zensator.Game.DreamFantasia
             var netMails = JNetDataCenter.ClientInstance.NetMails.Where(m => m.ReceiverUserID == receiverID);
             await RefreshMailBoxs(netMails, true, ReceiveMailBox.ListViewRoot_Mail, ReceiveMailBox.ListViewPrefab_Mail);
 
+            // The item list is rebuilt with a row for each received mail that carries items.
+            JUtil.DestroyAllChildren(ReceiveMailBox.ListViewRoot_Item);
+            foreach (var mail in netMails.Where(m => m.Items.Count > 0))
+            {
+                AddListItem<DfListItem_MailItem>(ReceiveMailBox.ListViewPrefab_Item, ReceiveMailBox.ListViewRoot_Item).Initialize(mail);
+            }
+
             // The detail panel is cleared after each rebuild, so no stale mail stays selected.
             ResetReceiveMailBox();
         }

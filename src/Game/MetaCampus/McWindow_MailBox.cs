@@ -147,6 +147,11 @@ namespace Zensator.Game.MetaCampus
 
             await RefreshMailBoxs(netMails, true, ReceiveMailBox.ListViewRoot_Mail, ReceiveMailBox.ListViewPrefab_Mail);
 
+            // The item list is rebuilt with a row for each received mail that carries items.
+            JUtil.DestroyAllChildren(ReceiveMailBox.ListViewRoot_Item, false);
+            foreach (var r in netMails.Where(m => m.Items.Count > 0))
+                AddListItem<McListItem_MailItem>(ReceiveMailBox.ListViewPrefab_Item, ReceiveMailBox.ListViewRoot_Item).Initialize(r);
+
             // The detail pane is cleared after the rebuild because the previously opened mail may
             // no longer be listed.
             ResetReceiveMailBox();
