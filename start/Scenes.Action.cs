@@ -56,9 +56,7 @@ namespace Start
                     field.GameMode = Child<JGameMode>(field, "GameMode");
                     field.GameMode.UnityCamera = camera;
                 });
-                var ground = new GameObject("Ground") { layer = (int)eGameObjectLayer.CCG_TERRAIN }.AddComponent<BoxCollider>();
-                ground.size = new Vector3(100f, 1f, 100f);
-                ground.center = new Vector3(0f, -0.5f, 0f);
+                Ground(null);
                 var spawn = new GameObject("SpawnPoint").transform;
                 spawn.position = new Vector3(0f, 1f, -1.5f);
                 var editor = CreateRoot<JGameEditor_ActionScript>("ActionScriptEditor", e =>

@@ -26,7 +26,7 @@ namespace Start
             var contents = SceneContents.Create();
             contents.Add(DfBase.SceneName_Village, () =>
             {
-                var village = dfFieldSceneObjects(DfBase.SceneName_Village);
+                var village = FieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
                 // The portal to the battle field, 8 units ahead of the start position (a box the player's avatar walks into).
                 var portal = Child<JFieldZoneTrigger_Portal>(village, "PortalToBattleField");
@@ -39,7 +39,7 @@ namespace Start
                 teacher.transform.localPosition = new Vector3(3f, 0f, 0f);
                 return village.gameObject;
             });
-            contents.Add(DfBattleFieldScene, () => dfFieldSceneObjects(DfBattleFieldScene).gameObject);
+            contents.Add(DfBattleFieldScene, () => FieldSceneObjects(DfBattleFieldScene).gameObject);
             // The lobby's scene, which the battle field window's return loads.
             contents.Add(DfLobbyScene, () => DfLobbySceneObjects().gameObject);
 
@@ -799,19 +799,6 @@ namespace Start
             Log("[DreamFantasia] menu " + button + ": " + typeof(T).Name + " shown");
             windows.CloseWindow<T>();
             await host.Frames(1);
-        }
-
-        // A field's scene with its ground (on the terrain layer, its top at 0) that the avatars stand and run on; they
-        // start 1 above it (their body capsule is centred on them).
-        static JInstanceFieldScene dfFieldSceneObjects(string name)
-        {
-            var field = FieldSceneObjects(name);
-            var ground = Child<BoxCollider>(field, "Ground");
-            ground.gameObject.layer = (int)eGameObjectLayer.CCG_TERRAIN;
-            ground.size = new Vector3(100f, 1f, 100f);
-            ground.center = new Vector3(0f, -0.5f, 0f);
-            field.AppMode.Setting.StartPosition.localPosition = new Vector3(0f, 1f, 0f);
-            return field;
         }
 
         // The window prefab JWindowManager loads (under the root's GuiPath).

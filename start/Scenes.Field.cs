@@ -12,15 +12,17 @@ namespace Start
     {
         // The generic field server (JfsServerRoot) on --port, else the code's FieldServerPort. Its scene holds the field
         // manager (a JfsFieldManager, the root's SceneManager) with the field prefabs under its ScenePrefabRoot (one
-        // disabled child a field, holding its JInstanceFieldScene: DinoAdventureVillage, the field InitDefaultFields
-        // opens) and the SceneRoot the fields are made in; and the settings: the web content server answered in-process
-        // (JfsVirtualContentServer answers Field/New), event sync (as its clients). Prints a line once it is ready.
+        // disabled child a field, holding its JInstanceFieldScene and ground: DinoAdventureVillage, the field
+        // InitDefaultFields opens, an open field that stays when its last user leaves) and the SceneRoot the fields are
+        // made in; and the settings: the web content server answered in-process (JfsVirtualContentServer answers
+        // Field/New), event sync (as its clients). Prints a line once it is ready.
         static Component FieldServer(StartOptions options)
         {
             var prefabRoot = new GameObject("ScenePrefabs");
             var village = new GameObject("DinoAdventureVillage");
             village.SetActive(false);
-            village.AddComponent<JInstanceFieldScene>();
+            village.AddComponent<JInstanceFieldScene>().FieldSetting.OpenField = true;
+            Ground(village.transform, -1f);
             village.transform.SetParent(prefabRoot.transform, false);
 
             var server = CreateRoot<JfsServerRoot>("FieldServer", root =>
@@ -105,17 +107,28 @@ namespace Start
             return pawn == null ? "none" : pawn.Nickname + "#" + pawn.NetData.GamePawnID + " (" + pawn.GetType().Name + ") at " + pawn.Position;
         }
 
-        // What a field's Unity scene holds: the field (named after the scene), its game mode and the start point.
+        // What a field's Unity scene holds: the field (named after the scene), its game mode, the start point and the
+        // ground, its top 1 below the field's origin, where the avatars stand (their body capsule is centred on them).
         static JInstanceFieldScene FieldSceneObjects(string name)
         {
             var go = new GameObject(name);
             go.SetActive(false);
             var field = go.AddComponent<JInstanceFieldScene>();
+            Ground(go.transform, -1f);
             var mode = Child<JGameMode>(field, "GameMode");
             mode.Setting.StartPosition = Child<Transform>(field, "StartPosition");
             field.AppMode = mode;
             go.SetActive(true);
             return field;
+        }
+
+        // The ground avatars stand on (under parent, if any): a 100 x 100 box on the terrain layer, its top at y top.
+        static void Ground(Transform parent, float top = 0f)
+        {
+            var ground = new GameObject("Ground") { layer = (int)eGameObjectLayer.CCG_TERRAIN }.AddComponent<BoxCollider>();
+            ground.transform.SetParent(parent, false);
+            ground.size = new Vector3(100f, 1f, 100f);
+            ground.center = new Vector3(0f, top - 0.5f, 0f);
         }
     }
 }

@@ -32,14 +32,18 @@ namespace Tests
             Frames.ResetVirtualContentServer();
         }
 
-        // One player is in the field; a second logs in over TCP (C2FS_LoginField answered "ok"), enters (1001 answered
-        // by FS2C_EnterFieldAvatar) and receives the first player's avatar among the pawns around it (FS2C_AroundPawns).
+        // A player entered and left, leaving the default field empty, which stays open; one player is in the field; a
+        // second logs in over TCP (C2FS_LoginField answered "ok"), enters (1001 answered by FS2C_EnterFieldAvatar) and
+        // receives the first player's avatar among the pawns around it (FS2C_AroundPawns); both stand on the ground.
         [Fact]
         public void ClientLogsInEntersTheFieldAndReceivesThePawnsAroundIt()
         {
             int port = StartProcess.FreePort();
             using var server = new StartProcess("FieldServer", "--port", port.ToString());
             server.WaitFor("[FieldServer] ready on port " + port + ": field TestField (scene DinoAdventureVillage)", 60);
+            using (var left = new StartProcess("FieldClient", "--server-port", port.ToString()))
+                left.WaitFor("[FieldClient] pawns around: ", 60);
+            server.WaitFor("pawn remove:");
             using var first = new StartProcess("FieldClient", "--server-port", port.ToString());
             var firstLine = first.WaitFor("[FieldClient] field ", 60);
             var firstAvatar = Regex.Match(firstLine, @"my avatar Test Hero#(\d+)").Groups[1].Value;
@@ -65,7 +69,11 @@ namespace Tests
             Assert.NotSame(JGameNetClient.MyAvatar, other);
             Assert.Equal(22000110, other.NetData.AvatarKey);
             Assert.Equal(2, field.Avatars.Count());
-            Assert.True(SpinWait.SpinUntil(() => server.Output.Count(l => l.Contains("[Network][C2FS_EnterField]User-tester")) == 2, 5000));
+            Assert.True(SpinWait.SpinUntil(() => server.Output.Count(l => l.Contains("[Network][C2FS_EnterField]User-tester")) == 3, 5000));
+            float later = Time.time + 1f;
+            Frames.RunUntil(() => Time.time > later);
+            Assert.InRange(JGameNetClient.MyAvatar.Position.y, -0.1f, 0.1f);
+            Assert.InRange(other.Position.y, -0.1f, 0.1f);
         }
 
         // With no field server at the port the entry ends at the failed connect: EnterFieldAsync answers false and the
