@@ -172,7 +172,7 @@ namespace Start
         }
 
         // DafsServerRoot's scene on --port, else the code's FieldServerPort: the field manager (a DafsFieldManager, the
-        // root's SceneManager) with the village template under FieldPrefabRoot and the FieldRoot the fields are made in;
+        // root's SceneManager) with the village and battle field templates under FieldPrefabRoot and the FieldRoot the fields are made in;
         // the web content server answered in-process (DafsVirtualContentServer answers Field/New), event sync. Prints a
         // line once it is ready.
         static Component DinoAdventureServer(StartOptions options)
@@ -182,6 +182,12 @@ namespace Start
             village.SetActive(false);
             village.AddComponent<JInstanceFieldScene>();
             village.transform.SetParent(prefabRoot.transform, false);
+
+            // The battle field the client's village portal leads to (a field that is no village).
+            var battleField = new GameObject(DaBattleField);
+            battleField.SetActive(false);
+            battleField.AddComponent<JInstanceFieldScene>();
+            battleField.transform.SetParent(prefabRoot.transform, false);
 
             var server = CreateRoot<DafsServerRoot>("DafsServerRoot", root =>
             {

@@ -933,7 +933,7 @@ namespace Start
         }
 
         // DffsServerRoot's scene: the field manager (a DffsFieldManager, the root's SceneManager) with the field prefabs
-        // under its FieldPrefabRoot (one disabled child a field, named like its Unity scene: DreamFantasiaVillage) and
+        // under its FieldPrefabRoot (one disabled child a field, named like its Unity scene: DreamFantasiaVillage, DreamFantasiaBattleField) and
         // the FieldRoot the fields are made in; and the settings: the web content server answered in-process
         // (DffsVirtualContentServer answers Field/New), event sync (as its clients), the TCP port (--port, else the
         // code's FieldServerPort). Prints a line once it is ready and serves until stopped.
@@ -944,6 +944,12 @@ namespace Start
             village.SetActive(false);
             village.AddComponent<JInstanceFieldScene>().FieldSetting.Village = true;
             village.transform.SetParent(prefabRoot.transform, false);
+
+            // The battle field the client's village portal leads to (a field that is no village).
+            var battleField = new GameObject(DfBattleFieldScene);
+            battleField.SetActive(false);
+            battleField.AddComponent<JInstanceFieldScene>();
+            battleField.transform.SetParent(prefabRoot.transform, false);
 
             var server = CreateRoot<DffsServerRoot>("DffsServerRoot", root =>
             {

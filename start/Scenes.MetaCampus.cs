@@ -14,8 +14,8 @@ namespace Start
         // server answered in-process (McVirtualContentServer), the field server virtual unless --server-port names the
         // port of a MetaCampusServer on 127.0.0.1. The client's user is made with its game instance; the lobby scene
         // (MetaCampusLobby) holds JScene_Lobby (login window McWindow_LobbyLogin, lobby window McWindow_LobbyMain, the
-        // avatar root); the village scene (MetaCampusVillage) the field, its game mode, start point and the teacher NPC;
-        // the battle field scene (MetaCampusBattleField) a field that is no village. The windows' prefabs get the rows
+        // avatar root); the village scene (MetaCampusVillage) the field, its game mode, start point, the teacher NPC and a
+        // portal to the battle field scene (MetaCampusBattleField), a field that is no village. The windows' prefabs get the rows
         // and parts their inspector would hold. The root wakes, loads MetaCampusTable and the lobby opens the login window
         // (its ID field offers the saved login); the player then logs in (see below) and enters the village. --job names
         // what the player does then: signup, create, keys, village, mail, battle, battle-guard, settings, colleague,
@@ -27,6 +27,14 @@ namespace Start
             {
                 var village = FieldSceneObjects(DfBase.SceneName_Village);
                 village.FieldSetting.Village = true;
+                // A portal 3 units ahead of the start point to the battle field.
+                var portal = new GameObject("Portal");
+                portal.SetActive(false);
+                portal.transform.SetParent(village.transform, false);
+                portal.transform.localPosition = new Vector3(0, 0, 3);
+                portal.AddComponent<BoxCollider>().size = new Vector3(2, 40, 1);
+                portal.AddComponent<JFieldZoneTrigger_Portal>().FieldName = McBattleField;
+                portal.SetActive(true);
                 // The teacher (NPC 9001), who gives and completes the quest 5001 (and completes the mission 5002).
                 Child<JVillageNpc>(village, "Teacher").NpcID = 9001;
                 return village.gameObject;
@@ -800,14 +808,16 @@ namespace Start
 
         const string McBattleField = "MetaCampusBattleField";
 
-        // --job battle: from the village the player enters the battle field: its window shows the HP of the player and of
-        // its guards (with none, their bars stay as they are; --job battle-guard: with the colleague it set); the attack,
-        // skill and quick-slot buttons act; return (yes) goes back to MetaCampus's lobby, whose lobby window opens.
+        // --job battle: the player runs through the village's portal into the battle field: its window shows the HP of the
+        // player and of its guards (with none, their bars stay as they are; --job battle-guard: with the colleague it set);
+        // the attack, skill and quick-slot buttons act; return (yes) goes back to MetaCampus's lobby, whose lobby window opens.
         static async Task battle(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
-            await JGameNetClient.EnterFieldAsync(JNetDataCenter.ClientInstance.NetMyAvatarDetail, McBattleField);
-            await host.Until(() => windows.IsOpends<McWindow_BattleField>() && JGameNetClient.MyAvatar != null, 30f);
+            var stick = windows.FindWindow<McWindow_Village>().Command.VirtualJoystick;
+            stick.Move(new Vector2(0f, 1f));
+            await host.Until(() => windows.IsOpends<McWindow_BattleField>() && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == McBattleField, 30f);
+            stick.Release();
             var window = windows.FindWindow<McWindow_BattleField>();
             await host.Frames(2);
             Log("[MetaCampus] battle field " + JFieldScene.ClientInstance.Name + ", village window shown " + windows.IsOpends<McWindow_Village>()
@@ -852,7 +862,7 @@ namespace Start
         }
 
         // MetaCampus's field server: McfsServerRoot on --port (else the code's FieldServerPort), its field manager (an
-        // McfsFieldManager, the root's SceneManager) with the field templates under FieldPrefabRoot (MetaCampusVillage, its JInstanceFieldScene)
+        // McfsFieldManager, the root's SceneManager) with the field templates under FieldPrefabRoot (MetaCampusVillage, MetaCampusBattleField, each a JInstanceFieldScene)
         // and the FieldRoot the copies are made in; the content server answered in-process (McfsVirtualContentServer).
         static Component MetaCampusServer(StartOptions options)
         {
@@ -861,6 +871,12 @@ namespace Start
             village.SetActive(false);
             village.AddComponent<JInstanceFieldScene>();
             village.transform.SetParent(prefabRoot.transform, false);
+
+            // The battle field the client's village portal leads to (a field that is no village).
+            var battleField = new GameObject(McBattleField);
+            battleField.SetActive(false);
+            battleField.AddComponent<JInstanceFieldScene>();
+            battleField.transform.SetParent(prefabRoot.transform, false);
 
             var server = CreateRoot<McfsServerRoot>("MetaCampusServer", root =>
             {

@@ -132,11 +132,15 @@ namespace Tests
         }
 
         // The battle window's quick slot 0 plays the skill the content server put in it, the sword's melee skill (the
-        // slots were looked up by item keys, and the reply left the slot's skill out).
+        // slots were looked up by item keys, and the reply left the slot's skill out). The village's portal leads over TCP
+        // into DinoAdventureServer's battle field (its scene held no template of that field).
         [Fact]
         public void BattleFieldQuickSlotUsesItsSkill()
         {
-            var output = job("quickslot");
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("DinoAdventureServer", "--port", port.ToString());
+            server.WaitFor("[DinoAdventureServer] ready on port " + port, 60);
+            var output = job("quickslot", "--server-port", port.ToString());
             Assert.Contains("[DinoAdventure] battle quick slot 0: skill Attack01, action Attack01\n", output.Replace("\r", ""));
         }
 
