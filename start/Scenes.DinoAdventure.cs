@@ -17,7 +17,8 @@ namespace Start
         // them the lobby (also the DinoAdventureLobby scene the battle field returns to) holds JScene_Lobby with the login
         // and lobby windows and the avatar root; the village scene holds the field (a village) with its game mode and
         // start position. Prints the table loaded and the login window once it is open; with --login ID:PASSWORD the
-        // player logs in with them and enters the village.
+        // player logs in with them and enters the village; with --signup school,grade,class,name,id,password,password2 it
+        // signs up instead and creates its avatar (Scenes.DinoAdventureVillage.cs).
         static Component DinoAdventure(StartOptions options)
         {
             // The lobby window (JWindowManager loads it from the game's GuiPath when sign-up opens it) holds the avatar
@@ -121,7 +122,8 @@ namespace Start
                 await host.Until(() => (login = JSingleton<JWindowManager>.Instance.FindWindow<DaWindow_LobbyLogin>()) != null, 60f);
                 Log("[DinoAdventure] data: " + JGameBase.ProjectName + ", avatars " + string.Join(" ", JGameDataInfoManager.GetDataInfos(eDataInfoType.Avatar).Select(a => a.Key)));
                 Log("[DinoAdventure] window " + login.GetType().Name + " opened, saved login \"" + login.LoginSetting.Input_LoginID.text + "\"");
-                if (options.Login != null)
+                if (options.SignUp != null) await daSignUp(host, login, options.SignUp);
+                else if (options.Login != null)
                 {
                     // --login ID:PASSWORD: the player types them into the login window and logs in.
                     var typed = options.Login.Split(':');

@@ -63,6 +63,10 @@ namespace Start
             else if (job == "quickslot") await daQuickSlot(host);
             else if (job == "costume") await daCostume(host);
             else if (job == "guildnotice") await daGuildNotice(host);
+            else if (job == "village") await daVillage(host);
+            else if (job == "battle") await daBattle(host);
+            else if (job == "settings") await daSettings(host);
+            else { Log("[DinoAdventure] unknown job " + job); return; }
             Log("[DinoAdventure] job " + job + " done");
         }
 

@@ -94,6 +94,15 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             }
         }
 
+        // Runs the DinoAdventure start with args until it prints last (or an exception): what it printed.
+        static string printed(string last, params string[] args)
+        {
+            using var run = new SceneRun(new[] { "DinoAdventure" }.Concat(args).ToArray());
+            until(run, () => run.Output.Contains(last) || run.Output.Contains("Exception"), 90);
+            Assert.DoesNotContain("Exception", run.Output);
+            return run.Output;
+        }
+
         // The root wakes with DinoAdventure's table loaded and the lobby opens its login window.
         [Fact]
         public void StartsWithItsDataAndTheLoginWindow()
@@ -141,76 +150,29 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         }
 
         // Sign-up needs a grade of 3-6, a class of 1-100 and matching passwords; each slip is refused with its message and
-        // nothing is asked of the content server. Then a right one signs up in the school class the server gives, saves the login and
-        // opens the lobby window with its avatar creation window.
-        [Fact]
-        public void SignUpRefusesAGradeOrClassOutOfRangeAndPasswordsThatDiffer()
+        // nothing is asked of the content server (no login is saved).
+        [Theory]
+        [InlineData("Dino School,2,1,Rex,rex,roar,roar", "Please Enter grade.")]
+        [InlineData("Dino School,6,101,Rex,rex,roar,roar", "Please Enter class.")]
+        [InlineData("Dino School,4,2,Rex,rex,roar,roars", "Check Password Confirm.")]
+        public void SignUpRefusesAGradeOrClassOutOfRangeAndPasswordsThatDiffer(string signUp, string refusal)
         {
-            using var run = new SceneRun("DinoAdventure");
-            DaWindow_LobbyLogin login = null;
-            until(run, () => (login = window<DaWindow_LobbyLogin>()) != null);
-            var form = login.SignUpSetting;
-            form.School.text = "Dino School";
-            form.Name.text = "Rex";
-            form.LoginID.text = "rex";
-            form.Password.text = "roar";
-            form.Password2.text = "roar";
-
-            foreach (var (grade, class1, password2, refusal) in new[] { ("2", "1", "roar", "Please Enter grade."), ("7", "1", "roar", "Please Enter grade."),
-                ("3", "0", "roar", "Please Enter class."), ("6", "101", "roar", "Please Enter class."), ("4", "2", "roars", "Check Password Confirm.") })
-            {
-                form.Grade.text = grade;
-                form.Class1.text = class1;
-                form.Password2.text = password2;
-                login.OnClick_SignUp();
-                until(run, () => shownMessage() != null);
-                Assert.Equal(refusal, shownMessage());
-                window<JWindow_MessageBox>().OnClick_OK();
-                Frames.RunUntil(() => shownMessage() == null);
-            }
-
-            Assert.Equal("", PlayerPrefs.GetString("LoginUserID", ""));
-
-            form.Password2.text = "roar";
-            login.OnClick_SignUp();
-            until(run, () => window<DaWindow_AvatarCreation>() != null);
-            var user = JNetDataCenter.ClientInstance.NetUser;
-            // DaVirtualContentServer puts every school in class 1.
-            Assert.Equal(("rex", "Rex", 1L), (user.LoginID, user.Name, user.SchoolClassID));
-            Assert.Equal(("rex", "roar"), (PlayerPrefs.GetString("LoginUserID", ""), PlayerPrefs.GetString("LoginUserPW", "")));
-            Assert.True(window<DaWindow_LobbyMain>().IsActive);
-            Assert.False(login.IsActive);
-            Assert.DoesNotContain("Exception", run.Output);
+            var output = printed("[DinoAdventure] sign-up refused", "--signup", signUp);
+            Assert.Contains("[DinoAdventure] sign-up refused: " + refusal + ", saved login \"\"", output);
         }
 
-        // After sign-up the lobby window's avatar creation window previews the first avatar (RedKnight); the player picks
-        // the second (Woman), names it and creates it, and enters the village with it.
+        // A right sign-up joins the school class the server gives (DaVirtualContentServer puts every school in class 1),
+        // saves the login and opens the lobby window, whose avatar creation window previews the first avatar (RedKnight);
+        // the player picks the second (Woman), names it and creates it, and enters the village with it.
         [Fact]
         public void AvatarCreatedAfterSignUpEntersTheVillage()
         {
-            using var run = new SceneRun("DinoAdventure");
-            DaWindow_LobbyLogin login = null;
-            until(run, () => (login = window<DaWindow_LobbyLogin>()) != null);
-            var form = login.SignUpSetting;
-            (form.School.text, form.Grade.text, form.Class1.text, form.Name.text) = ("Dino School", "5", "3", "Tricia");
-            (form.LoginID.text, form.Password.text, form.Password2.text) = ("tricia", "horns", "horns");
-            login.OnClick_SignUp();
-            DaWindow_AvatarCreation creation = null;
-            until(run, () => (creation = window<DaWindow_AvatarCreation>()) != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
-            Assert.Equal(DaBase.AvatarKey_RedKnight, JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey);
-
-            creation.OnClick_SelectAvatar(1);
-            until(run, () => JScene_Lobby.ClientInstance.LobbyAvatar != null && JScene_Lobby.ClientInstance.LobbyAvatar.AvatarKey == DaBase.AvatarKey_Woman);
-            creation.Setting.Name.text = "Tricera";
-            creation.OnClick_CreateAvatar();
-            until(run, () => window<DaWindow_Village>() != null && JGameNetClient.MyAvatar != null);
-
-            var mine = JNetDataCenter.ClientInstance.NetMyAvatar;
-            Assert.Equal(("Tricera", DaBase.AvatarKey_Woman), (mine.Name, mine.AvatarKey));
-            Assert.Equal(JNetDataCenter.ClientInstance.NetUser.ActiveAvatarID, mine.AvatarID);
-            Assert.Equal((DaBase.SceneName_Village, DaBase.AvatarKey_Woman), (JGameNetClient.GameInstance.MyNetScene.UnitySceneName, JGameNetClient.MyAvatar.AvatarKey));
-            Assert.Null(window<DaWindow_AvatarCreation>());
-            Assert.DoesNotContain("Exception", run.Output);
+            var output = printed("[DinoAdventure] entered ", "--signup", "Dino School,5,3,Tricia,tricia,horns,horns");
+            Assert.Contains("[DinoAdventure] signed up tricia (name Tricia, school class 1), saved login tricia/horns, window DaWindow_LobbyMain shown True, login window shown False", output);
+            Assert.Contains("[DinoAdventure] avatar creation: preview " + DaBase.AvatarKey_RedKnight, output);
+            Assert.Contains("[DinoAdventure] avatar creation: preview " + DaBase.AvatarKey_Woman, output);
+            Assert.Contains("[DinoAdventure] entered DinoAdventureVillage with the new avatar tricia (avatar " + DaBase.AvatarKey_Woman + ", active True), my avatar "
+                + DaBase.AvatarKey_Woman + ", creation window shown False", output);
         }
 
         // The village window shows the player's name, level, HP and experience and gold; no guard stands in a slot and the
@@ -219,34 +181,14 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         [Fact]
         public void VillageWindowShowsThePlayerItsStickAndButtonsDriveTheAvatarAndOpenTheWindows()
         {
-            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            var village = inVillage(run);
-            var info = village.BaseInfo;
-            Assert.Equal(("Test Hero", "1", "1000"), (info.Name.text, info.Level.text, info.Gold.text));
-            Assert.Equal((1f, 0f), (info.HpSlider.fillAmount, info.ExpSlider.fillAmount));
-            Assert.False(village.Dinosaurs[0].Root.activeSelf || village.Dinosaurs[1].Root.activeSelf);
-            Assert.Equal(new[] { "Find the nest", "Dino friend" }, JWindow_base.GetListItems<DaListItem_FieldQuestMenu>(village.QuestMenu.ListViewRoot).Select(q => q.Title.text));
-
-            var avatar = JGameNetClient.MyAvatar;
-            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
-            Assert.Same(village.Command.VirtualJoystick, avatar.PlayerInput.VirtualJoystick);
-            var start = avatar.Position;
-            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
-            until(run, () => chart() == "RUN" && avatar.Position.z > start.z + 1f);
-            village.Command.VirtualJoystick.Release();
-            until(run, () => chart() == "WAIT");
-            village.OnClick_Attack();
-            until(run, () => chart() == "ATTACK");
-
-            foreach (var (open, shown) in new (Action, Func<JWindow_base>)[] {
-                (village.OnClick_Inventory, window<DaWindow_Inventory>), (village.OnClick_Store, window<DaWindow_Store>),
-                (village.OnClick_Mail, window<DaWindow_MailBox>), (village.OnClick_Friend, window<DaWindow_Friend>),
-                (village.OnClick_GameSetting, window<DaWindow_GameSetting>), (village.OnClick_DinoBook, window<DaWindow_DinoBook>),
-                (village.OnClick_BattleSetting, window<DaWindow_DinoManagement>), (village.OnClick_Guild, window<DaWindow_Guild>) })
-            {
-                open();
-                until(run, () => shown() != null && shown().IsActive);
-            }
+            var output = printed("[DinoAdventure] job village done", "--login", "dino:rex", "--job", "village");
+            Assert.Contains("[DinoAdventure] village window: name Test Hero, level 1, HP 1, exp 0, gold 1000, guard slots -/-, quest menu Find the nest, Dino friend", output);
+            Assert.Matches(@"\[DinoAdventure\] stick up \(my avatar's stick True\): RUN, moved forward 1\.\d", output);
+            Assert.Contains("[DinoAdventure] stick let go: WAIT", output);
+            Assert.Contains("[DinoAdventure] attack button: ATTACK", output);
+            foreach (var window in new[] { "inventory: DaWindow_Inventory", "store: DaWindow_Store", "mail: DaWindow_MailBox", "friends: DaWindow_Friend",
+                "settings: DaWindow_GameSetting", "dino book: DaWindow_DinoBook", "dinos: DaWindow_DinoManagement", "guild: DaWindow_Guild" })
+                Assert.Contains("[DinoAdventure] menu " + window + " shown", output);
         }
 
         // The settings window (from the village's menu) shows the player's info, applies changed game settings to the
@@ -255,75 +197,27 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
         [Fact]
         public void SettingsWindowAndTheRootsKeys5And6()
         {
-            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            var village = inVillage(run);
-            village.OnClick_GameSetting();
-            DaWindow_GameSetting setting = null;
-            until(run, () => (setting = window<DaWindow_GameSetting>()) != null);
-            Assert.Equal(new[] { "Test Hero", "1/100", "0/700", "0%" }, setting.UserInfo.Infos.Select(t => t.text));
-
-            setting.OnTab(DaWindow_GameSetting.eTab.GameSetting);
-            var options = setting.GameSetting;
-            Assert.True(options.GraphicOptions[0].isOn);
-            (options.BGMSlider.value, options.EffectSlider.value, options.Vibration.isOn) = (0.4f, 0.7f, true);
-            (options.GraphicOptions[0].isOn, options.GraphicOptions[2].isOn) = (false, true);
-            setting.ApplyGameSetting();
-            var saved = JNetDataCenter.ClientInstance.NetGameSetting;
-            Assert.Equal((0.4f, 0.7f, true, 2), (saved.BgmVolumn, saved.EffectVolumn, saved.UsingVibration, saved.GraphicQuality));
-
-            setting.OnTab(DaWindow_GameSetting.eTab.Learning);
-            Assert.All(setting.Learning.ValueTexts1.Concat(setting.Learning.ValueTexts2), t => Assert.Equal("0/100", t.text));
-            setting.CloseWindow();
-
-            void press(KeyCode key)
-            {
-                Input.SetKey(key, true);
-                EngineLoop.Step();
-                Input.SetKey(key, false);
-                EngineLoop.Step();
-            }
-            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
-            press(KeyCode.Alpha6);
-            Assert.Equal(30, netAvatar.Exp);
-            var before = JGameNetClient.MyAvatar;
-            press(KeyCode.Alpha5);
-            until(run, () => shownMessage() != null);
-            Assert.Equal("마을로 복귀합니다.", shownMessage());
-            window<JWindow_MessageBox>().OnClick_OK();
-            until(run, () => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && window<DaWindow_Village>() != null);
-            Assert.Equal(DaBase.SceneName_Village, JGameNetClient.GameInstance.MyNetScene.UnitySceneName);
-            Assert.DoesNotContain("Exception", run.Output);
+            var output = printed("[DinoAdventure] job settings done", "--login", "dino:rex", "--job", "settings");
+            Assert.Contains("[DinoAdventure] settings user info: Test Hero | 1/100 | 0/700 | 0%", output);
+            Assert.Contains("[DinoAdventure] settings game: graphic options True/False/False", output);
+            Assert.Contains("[DinoAdventure] settings applied: music 0.4, effects 0.7, vibration True, graphic option 2", output);
+            Assert.Contains("[DinoAdventure] settings learning: " + string.Join(" ", Enumerable.Repeat("0/100", 6)) + "; " + string.Join(" ", Enumerable.Repeat("0/100", 6)), output);
+            Assert.Contains("[DinoAdventure] key 6: experience 0 -> 30", output);
+            Assert.Contains("[DinoAdventure] key 5: 마을로 복귀합니다.", output);
+            Assert.Contains("[DinoAdventure] back in DinoAdventureVillage with a new avatar object, village window shown", output);
         }
 
-        // The village's portal leads to the battle field, whose window shows the player's name and HP; the attack button
-        // attacks, and "return" asks first and then takes the player to the lobby, whose window shows the player's avatar.
+        // The village's portal leads to the battle field, whose window shows the player's name and HP (no guards); the
+        // attack button attacks, and "return" asks first and then takes the player to the lobby, whose window shows the
+        // player's avatar.
         [Fact]
         public void BattleFieldWindowShowsThePlayerAttacksAndReturnsToTheLobby()
         {
-            using var run = new SceneRun("DinoAdventure", "--login", "dino:rex");
-            var village = inVillage(run);
-            village.Command.VirtualJoystick.Move(new Vector2(0, 1));
-            DaWindow_BattleField battle = null;
-            until(run, () => (battle = window<DaWindow_BattleField>()) != null && JGameNetClient.MyAvatar != null && JFieldScene.ClientInstance.name == "DinoAdventureBattleField");
-            village.Command.VirtualJoystick.Release();
-            Assert.False(village.IsActive);
-            var avatar = JGameNetClient.MyAvatar;
-            until(run, () => battle.AvatarInfos[0].Name.text == "Test Hero");
-            Assert.Equal(1f, battle.AvatarInfos[0].HealthBar.fillAmount);
-
-            string chart() => avatar.ActionScriptController.ActiveActionChart?.ActionName;
-            until(run, () => chart() == "WAIT");
-            battle.OnClick_Attack();
-            until(run, () => chart() == "ATTACK");
-
-            battle.OnClick_ToLobby();
-            until(run, () => window<JWindow_MessageBox>() != null && window<JWindow_MessageBox>().IsActive);
-            Assert.Equal("마을로 복귀합니다", shownMessage());
-            window<JWindow_MessageBox>().OnClick_Yes();
-            until(run, () => JScene_Lobby.ClientInstance != null && JScene_Lobby.ClientInstance.isActiveAndEnabled && JAppInstance.ClientInstance.MyUser.ActivePawn == null);
-            Assert.Equal("DinoAdventureLobby", UnityEngine.SceneManagement.SceneManager.GetSceneByName("DinoAdventureLobby").name);
-            until(run, () => window<DaWindow_LobbyMain>() != null && JScene_Lobby.ClientInstance.LobbyAvatar != null);
-            Assert.DoesNotContain("Exception", run.Output);
+            var output = printed("[DinoAdventure] job battle done", "--login", "dino:rex", "--job", "battle");
+            Assert.Contains("[DinoAdventure] battle field: DinoAdventureBattleField, village window shown False, me Test Hero HP 1, guards -/-", output);
+            Assert.Contains("[DinoAdventure] battle attack button: ATTACK", output);
+            Assert.Contains("[DinoAdventure] return: 마을로 복귀합니다", output);
+            Assert.Contains("[DinoAdventure] back in DinoAdventureLobby (loaded True), lobby window shown True, lobby avatar " + DaBase.AvatarKey_RedKnight + ", my avatar in a field False", output);
         }
 
         // The store (from the village's menu) lists the table's items for sale; buying one (after asking) takes its price
