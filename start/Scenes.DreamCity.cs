@@ -118,7 +118,7 @@ namespace Start
                 }
                 case "join":
                 {
-                    // The room window's list (refreshed until the room is in it): the room clicked, then join.
+                    // The room window's list (refreshed until the room is in it): the room clicked, then join (a refusal's message printed).
                     roomList.gameObject.SetActive(false);
                     room.gameObject.SetActive(true);
                     DcListItem_Room item = null;
@@ -130,8 +130,9 @@ namespace Start
                     if (item == null) return false;
                     item.OnClick();
                     room.OnClick_JoinRoom();
-                    await DcUntil(host, () => room.GameReady);
-                    Log("[DreamCity] joined " + arg + ": " + room.GameReady + ", start button shown " + room.GameStart.activeSelf);
+                    await DcUntil(host, () => room.GameReady || UnityEngine.Object.FindObjectOfType<JWindow_MessageBox>() != null);
+                    var box = UnityEngine.Object.FindObjectOfType<JWindow_MessageBox>();
+                    Log("[DreamCity] joined " + arg + ": " + room.GameReady + ", start button shown " + room.GameStart.activeSelf + (box == null ? "" : ", refused: " + box.MessageText.text));
                     return room.GameReady;
                 }
                 case "users":

@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,20 +10,40 @@ namespace Tests
     // process, the client reaching the server over TCP on 127.0.0.1.
     public class DreamCityTest
     {
-        // The title's press-to-start, F12's server address box (the address saved last), the ID and password through
-        // DcVirtualContentServer, then C2FS_LoginField answered "ok": the character pick is shown.
+        // The title's press-to-start, F12's server address box (the default address), the ID and password through
+        // DcVirtualContentServer, then C2FS_LoginField answered "ok": the character pick is shown. A character picked (the
+        // address saved), the run ends (--frames): the next start's address box holds the address typed.
         [Fact]
-        public void LoginReachesTheFieldServerAndShowsTheCharacterPick()
+        public void LoginReachesTheFieldServerAndTheAddressIsKeptForTheNextStart()
         {
-            int port = StartProcess.FreePort();
-            using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
-            server.WaitFor("[DreamCityServer] ready on port " + port, 60);
-            using var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "address 127.0.0.1", "--step", "login mayor1,pw");
-            client.WaitFor("[DreamCity] title: press to start True, login page False", 60);
-            client.WaitFor("[DreamCity] address box shown True: 127.0.0.1");
-            client.WaitFor("[DreamCity] login page True, server 127.0.0.1");
-            client.WaitFor("[DreamCity] logged in as mayor1: character pick shown", 30);
-            server.WaitFor("C2FS_LoginField:");
+            // The saved address lives in PlayerPrefs, in the user's data folder: this test has its own.
+            var data = Directory.CreateTempSubdirectory("DreamCityTest-").FullName;
+            var dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+            try
+            {
+                int port = StartProcess.FreePort();
+                using var server = new StartProcess("DreamCityServer", "--port", port.ToString());
+                server.WaitFor("[DreamCityServer] ready on port " + port, 60);
+                using (var client = new StartProcess("DreamCity", "--server-port", port.ToString(), "--frames", "600", "--step", "address localhost",
+                    "--step", "login mayor1,pw", "--step", "pick 0"))
+                {
+                    client.WaitFor("[DreamCity] title: press to start True, login page False", 60);
+                    client.WaitFor("[DreamCity] address box shown True: 127.0.0.1");
+                    client.WaitFor("[DreamCity] login page True, server localhost");
+                    client.WaitFor("[DreamCity] logged in as mayor1: character pick shown", 30);
+                    server.WaitFor("C2FS_LoginField:");
+                    client.WaitFor("[DreamCity] picked character Character1: room window True, saved user mayor1 server localhost");
+                    client.WaitForExit(60);
+                }
+                using var next = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "address 127.0.0.1");
+                next.WaitFor("[DreamCity] address box shown True: localhost", 60);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+                Directory.Delete(data, true);
+            }
         }
 
         // With no field server to reach, the login is refused and its message shown (the pick page stays hidden).
@@ -53,7 +75,7 @@ namespace Tests
         }
 
         // Two players in a room; one starts the city: both enter DcScene_DreamCity (its main window with the role pick),
-        // and each role picked reaches the server and the other client.
+        // and each role picked reaches the server and the other client. A third player is refused the started room.
         [Fact]
         public void StartingTheCityTakesEveryoneInAndRolesReachTheOthers()
         {
@@ -69,6 +91,8 @@ namespace Tests
             builder.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
             mayor.WaitFor("[DreamCity] in the city: True, main window True, role pick True, lobby window False", 30);
             builder.WaitFor("[DreamCity] in the city: True, main window True, role pick True, lobby window False", 30);
+            using var late = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login visitor1,pw", "--step", "pick 2", "--step", "join City1");
+            late.WaitFor("[DreamCity] joined City1: False, start button shown True, refused: The room is already started.", 60);
             mayor.WaitFor("[DreamCity] role Mayor: sim user DcSimUser_Mayor, role pick False, goal popup True", 30);
             builder.WaitFor("[DreamCity] role Construction: sim user DcSimUser_Construction", 30);
             builder.WaitFor("[FS2Noti_ChoiceSimUserType]");

@@ -43,6 +43,12 @@ namespace Tests
             throw new TimeoutException("no '" + text + "' in:\n" + string.Join("\n", Output));
         }
 
+        // Waits for the program to end by itself (it quit, or its --frames ran out).
+        public void WaitForExit(int seconds = 20)
+        {
+            if (!_process.WaitForExit(seconds * 1000)) throw new TimeoutException("still running:\n" + string.Join("\n", Output));
+        }
+
         public void Dispose()
         {
             if (!_process.HasExited) _process.Kill(true);

@@ -226,7 +226,8 @@ namespace UnityEngine
                 if (!ReferenceEquals(obj, null) && !obj.m_destroyed) obj.DestroyNow();
         }
 
-        /// <summary>Runs frames until Application.Quit (then calls OnApplicationQuit and destroys everything) or maxFrames.</summary>
+        /// <summary>Runs frames until Application.Quit (then calls OnApplicationQuit and destroys everything) or maxFrames;
+        /// then writes PlayerPrefs to disk, as the engine does on quit.</summary>
         public static void Run(int maxFrames = -1)
         {
             for (int frame = 0; !s_quit && (maxFrames < 0 || frame < maxFrames); frame++)
@@ -245,6 +246,7 @@ namespace UnityEngine
                 try { Shutdown(); }
                 finally { Exit(previous); }
             }
+            PlayerPrefs.Save();
         }
 
         /// <summary>What the engine does when the player leaves the app (to the home screen) or comes back to it:

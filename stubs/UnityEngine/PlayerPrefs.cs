@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's PlayerPrefs (the engine is not available here): string values by key,
-// kept in memory and written to a file on disk by Save, read back from it at first use, so they
-// outlive the run. The file is PlayerPrefs.json in the user's local application-data folder
-// (Zensator/) unless the host sets filePath.
+// kept in memory and written to a file on disk by Save and when the frame loop's Run ends (the engine
+// writes them on quit), read back from it at first use, so they outlive the run. The file is
+// PlayerPrefs.json in the user's local application-data folder (Zensator/) unless the host sets filePath.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -87,6 +87,7 @@ namespace Zensator.Game.DreamCity
 
 		public DcDreamCity StartDreamCity(string mapType)
 		{
+			_netGameRoom.RoomState = eNetRoomState.InGame;
 			// The city is created as a child of the room, so it shares the room's lifetime in the
 			// scene.
 			var go = UnityEngine.GameObject.Instantiate(ServerRoot.Manager.DreamCityPrefab, this.transform);
