@@ -47,7 +47,6 @@ namespace Start
             // The mailbox's rows.
             var mailBox = DaPrefab<DaWindow_MailBox>();
             mailBox.ReceiveMailBox.ListViewPrefab = mailBox.SendMailBox.ListViewPrefab = Prefab<DaListItem_Mail>().gameObject;
-            mailBox.WritePage.ListViewPrefab = Prefab<DaListItem_MailItem>().gameObject;
 
             // The guild window's rows.
             var guild = DaPrefab<DaWindow_Guild>();

@@ -42,17 +42,26 @@ namespace Start
         }
 
         // What the content server holds for a job before the player logs in: for dinos, a Raptor among the player's guards;
-        // for hatch, a Dino Egg in the player's storage; for costume, an Explorer Hat in it.
+        // for hatch, a Dino Egg in the player's storage; for costume, an Explorer Hat in it; for store-full, blue potions in
+        // each of its free slots.
         static void DaJobBeforeLogin(string job)
         {
             if (job == "dinos") JVirtualContentServer.NetGuardAvatars.Add(JVirtualContentServer.MakeGuardAvatar(JVirtualContentServer.NetUser.UserID, 22000004));
             if (job == "hatch") JVirtualContentServer.NetMyAvatar.ItemInventory.AddStorageItem(0, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1200 });
             if (job == "costume") JVirtualContentServer.NetMyAvatar.ItemInventory.AddStorageItem(0, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 100071 });
+            if (job == "store-full")
+                while (JVirtualContentServer.NetMyAvatar.ItemInventory.MainStorageEmptySlotCount > 0)
+                    JVirtualContentServer.NetMyAvatar.ItemInventory.AddStorageItem(0, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 1001 });
         }
 
         static async Task DaJob(HostScript host, string job)
         {
-            if (job == "mailitem") await daMailItem(host);
+            if (job == "inventory") await daInventory(host);
+            else if (job == "store") await daStore(host);
+            else if (job == "store-full") await daStoreFull(host);
+            else if (job == "mail") await daMail(host);
+            else if (job == "friends") await daFriends(host);
+            else if (job == "guild") await daGuild(host);
             else if (job == "friendrequests") await daFriendRequests(host);
             else if (job == "talk") await daTalk(host);
             else if (job == "dinobook") await daDinoBook(host);
@@ -75,29 +84,6 @@ namespace Start
             Log("[DinoAdventure] asked: " + box.MessageText.text);
             box.OnClick_Yes();
             await host.Frames(1);
-        }
-
-        // --job mailitem: from the village the player opens the mailbox, whose received mails are listed, and takes the
-        // item of the mail that holds one (its item row): the mail and its row go.
-        static async Task daMailItem(HostScript host)
-        {
-            var windows = JSingleton<JWindowManager>.Instance;
-            windows.FindWindow<DaWindow_Village>().OnClick_Mail();
-            await host.Until(() => windows.IsOpends<DaWindow_MailBox>(), 10f);
-            var box = windows.FindWindow<DaWindow_MailBox>();
-            System.Func<DaListItem_Mail[]> rows = () => JWindow_base.GetListItems<DaListItem_Mail>(box.ReceiveMailBox.ListViewRoot).ToArray();
-            await host.Until(() => rows().Length > 0, 10f);
-            Log("[DinoAdventure] received mails: " + string.Join(" | ", rows().Select(r => r.SenderNamer.text + r.Message.text)));
-
-            // The mail holding an item, in its item row.
-            var withItem = rows().Select(r => r.NetData).First(m => m.Items.Count > 0);
-            var itemRow = JWindow_base.AddListItem<DaListItem_MailItem>(box.WritePage.ListViewPrefab, box.WritePage.ListViewRoot);
-            itemRow.Initialize(withItem);
-            Log("[DinoAdventure] item mail: " + itemRow.SenderNamer.text + " " + itemRow.Message.text + ", items " + string.Join(",", withItem.Items.Select(i => i.ItemID + "x" + i.Count)));
-            itemRow.OnClick_ReceiveItem();
-            await host.Until(() => !JNetDataCenter.ClientInstance.NetMails.Contains(withItem), 10f);
-            await host.Frames(1);
-            Log("[DinoAdventure] item taken: mail kept False, item row gone " + (itemRow == null));
         }
 
         // --job friendrequests: from the village the player opens the friends window; on the make-friends tab the

@@ -32,14 +32,89 @@ namespace Tests
             return run.Output;
         }
 
-        // The mailbox: the item of a received mail taken through its item row.
+        // The inventory opens on its equipment tab (the equipped sword is no row of it); a potion used from the storage tab
+        // leaves the storage; the bow equipped goes to the right hand of both the preview and the player's avatar (the
+        // sword to the tab), then the sword again; the right hand's slot keeps its weapon on a double click. The bow's
+        // reinforce popup opens the quiz window, whose right answer reinforces it (the success popup).
         [Fact]
-        public void MailBoxTakesTheItemOfAMail()
+        public void InventoryUsesEquipsAndReinforcesThroughItsQuizWindow()
         {
-            var output = job("mailitem");
-            Assert.Contains("[DinoAdventure] received mails: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
-            Assert.Contains("[DinoAdventure] item mail: TestUser3 아이템~, items 1x1", output);
-            Assert.Contains("[DinoAdventure] item taken: mail kept False, item row gone True", output);
+            var output = job("inventory");
+            Assert.Contains("[DinoAdventure] inventory tab EquipItem: Training Bow; my avatar's weapon Training Sword, preview's Training Sword", output);
+            Assert.Contains("[DinoAdventure] inventory tab StorageItem: Red Potion, Blue Potion;", output);
+            Assert.Contains("[DinoAdventure] used the red potion: tab StorageItem: Blue Potion;", output);
+            Assert.Contains("[DinoAdventure] equipped the bow: tab EquipItem: Training Sword; my avatar's weapon Training Bow, preview's Training Bow", output);
+            Assert.Contains("[DinoAdventure] equipped the sword again: tab EquipItem: Training Bow; my avatar's weapon Training Sword, preview's Training Sword", output);
+            Assert.Contains("[DinoAdventure] double click on the right hand: tab EquipItem: Training Bow; my avatar's weapon Training Sword, preview's Training Sword", output);
+            Assert.Contains("[DinoAdventure] reinforce popup shown True for Training Bow: +20, 강화(성공률: 100%", output);
+            Assert.Contains("[DinoAdventure] reinforce quiz: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
+            Assert.Contains("Item Reinforce Request", output);
+            Assert.Contains("[DinoAdventure] answered view 1: correct popup True, success popup True", output);
+        }
+
+        // The store lists the table's items for sale by tab; a blue potion bought (after asking) costs its price and joins
+        // the storage, until the gold is short and the next is refused; one sold (after asking) gives its sell price and
+        // leaves the storage.
+        [Fact]
+        public void StoreListsBuysRefusesWhenGoldIsShortAndSells()
+        {
+            var output = job("store").Replace("\r", "");
+            Assert.Contains("[DinoAdventure] store ConsumeItem: RedPotion 100 골드, BluePotion 150 골드 (gold 1000)\n", output);
+            Assert.Contains("[DinoAdventure] picked BluePotion for 150, blue potions 1\n", output);
+            Assert.Contains("[DinoAdventure] buy BluePotion: BluePotion를(을) 구입하시겠습니까? -> gold 850, blue potions 2\n", output);
+            Assert.Contains("[DinoAdventure] buy BluePotion: BluePotion를(을) 구입하시겠습니까? -> gold 100, blue potions 7\n", output);
+            Assert.Contains("[DinoAdventure] buy BluePotion: 골드가 부족합니다. (gold 100, blue potions 7)", output);
+            Assert.Contains("[DinoAdventure] picked BluePotion for 70", output);
+            Assert.Contains("[DinoAdventure] sell BluePotion: BluePotion를(을) 판매하시겠습니까? -> gold 170, blue potions 6", output);
+        }
+
+        // With every storage slot taken, a potion the gold pays for is refused for want of room.
+        [Fact]
+        public void StoreRefusesABuyWhenTheStorageIsFull()
+        {
+            var output = job("store-full");
+            Assert.Contains("[DinoAdventure] storage full: 25 of 25 slots, gold 1000", output);
+            Assert.Contains("[DinoAdventure] buy RedPotion: 저장 공간이 부족합니다. (gold 1000)", output);
+        }
+
+        // The mailbox lists the received mails; one is read, one removed (after asking); the sent tab lists the sent mail;
+        // a mail written to a player by name (after asking) is sent and the sent tab opens (one to a name no player has is
+        // refused); removing all (after asking) keeps only the mail that carries an item.
+        [Fact]
+        public void MailboxListsReadsRemovesWritesAndRemovesAll()
+        {
+            var output = job("mail");
+            Assert.Contains("[DinoAdventure] mailbox Receive: TestUser1: 안녕~ | TestUser2: 헬로우~ | TestUser3: 아이템~", output);
+            Assert.Contains("[DinoAdventure] read: TestUser1: 안녕~, state Read", output);
+            Assert.Contains("[DinoAdventure] remove: 선택한 메일을 삭제 하시겠습니까? -> TestUser1: 안녕~ | TestUser3: 아이템~, kept False", output);
+            Assert.Contains("; opened to TestUser4", output);
+            Assert.Contains("[DinoAdventure] send to Nobody: 메일을 보내시겠습니까? -> tab Send, refused Nobody가 존재하지 않습니다.", output);
+            Assert.Contains("[DinoAdventure] send to TestFriend1: 메일을 보내시겠습니까? -> tab Send, refused False", output);
+            Assert.Contains("[DinoAdventure] remove all asked True", output);
+            Assert.Contains("[DinoAdventure] removed all: TestUser3: 아이템~", output);
+        }
+
+        // The friend window lists the player's friends; the making-friends tab lists the requests (buttons to answer only
+        // on the one received) and the players found by name; a request sent to one found joins the requests and leaves
+        // the found list; a friend talk is listed in the talk tab.
+        [Fact]
+        public void FriendWindowListsFindsSendsARequestAndTalks()
+        {
+            var output = job("friends");
+            Assert.Contains("[DinoAdventure] friends MyFriends: TestFriend1, TestFriend2, TestFriend3", output);
+            Assert.Contains("[DinoAdventure] friends MakeFriends: requests TestFriend5 (received), TestFriend4 (sent); found TestFriend11, TestFriend12", output);
+            Assert.Contains("[DinoAdventure] find \"12\": TestFriend12", output);
+            Assert.Contains("[DinoAdventure] request TestFriend12 -> requests TestFriend5 (received), TestFriend4 (sent),  (sent); found \n", output.Replace("\r", ""));
+            Assert.Contains("[DinoAdventure] friend talk: dino: Want to hunt?, input \"\"", output);
+        }
+
+        // The guild window shows the player's guild and its members; a guild talk sent there comes back into its talk list.
+        [Fact]
+        public void GuildWindowShowsTheGuildAndItsTalk()
+        {
+            var output = job("guild");
+            Assert.Contains("[DinoAdventure] guild GuildInfo: TestGuild \"Hello Guild\", rank -1, members 2, member rows 2", output);
+            Assert.Contains("[DinoAdventure] guild talk: dino: Hunt at dawn", output);
         }
 
         // The friends window's requests: one received accepted, another refused, the one sent removed (the virtual
