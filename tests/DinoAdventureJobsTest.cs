@@ -43,6 +43,7 @@ namespace Tests
             Assert.Contains("[DinoAdventure] inventory tab EquipItem: Training Bow; my avatar's weapon Training Sword, preview's Training Sword", output);
             Assert.Contains("[DinoAdventure] inventory tab StorageItem: Red Potion, Blue Potion;", output);
             Assert.Contains("[DinoAdventure] used the red potion: tab StorageItem: Blue Potion;", output);
+            Assert.DoesNotContain("[Error]", output);
             Assert.Contains("[DinoAdventure] equipped the bow: tab EquipItem: Training Sword; my avatar's weapon Training Bow, preview's Training Bow", output);
             Assert.Contains("[DinoAdventure] equipped the sword again: tab EquipItem: Training Bow; my avatar's weapon Training Sword, preview's Training Sword", output);
             Assert.Contains("[DinoAdventure] double click on the right hand: tab EquipItem: Training Bow; my avatar's weapon Training Sword, preview's Training Sword", output);

@@ -23,6 +23,8 @@ namespace Tests
         public DinoAdventureTest()
         {
             reset();
+            // (made now: a data folder that does not exist is passed over, and the programs it starts save in their own.)
+            Directory.CreateDirectory(_data);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _data);
             PlayerPrefs.filePath = Path.Combine(_data, "Zensator", "PlayerPrefs.json");
         }
