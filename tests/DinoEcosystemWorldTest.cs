@@ -67,9 +67,9 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] tapped 40,38 with House: tile Tile_Grass(0), units 3 -> 3, energy 1 -> 1", 30);
         }
 
-        // A fern and a plant-eater placed and left alone: the fern grows to full size, the animal gets hungry, looks for
-        // its food and eats it; the plant-eater tapped shows its info panel, whose remove button kills
-        // it, and the dead unit is removed from the world.
+        // A fern and a plant-eater placed and left alone: the fern grows to full size, the animal gets hungry and eats it
+        // (near its food, its looking for it may pass between two looks: AHungryAnimalWalksToItsFood follows that); the
+        // plant-eater tapped shows its info panel, whose remove button kills it, and the dead unit is removed from the world.
         [Fact]
         public void PlantsGrowAnimalsGetHungryAndEatAndDeadUnitsAreRemoved()
         {
@@ -77,8 +77,7 @@ namespace Tests
                 "--step", "pick 1001", "--step", "tap -3,0", "--step", "pick 3001", "--step", "tap -3,3",
                 "--step", "watch 25", "--step", "touch Triceratops", "--step", "touch remove", "--step", "watch 4");
             client.WaitFor("[DinoEcosystem] Fern: grown 50%, hp up", 90);
-            client.WaitFor("[DinoEcosystem] Triceratops: FindFood, hungry", 60);
-            client.WaitFor("[DinoEcosystem] Triceratops: Eat, hungry", 30);
+            client.WaitFor("[DinoEcosystem] Triceratops: Eat, hungry", 90);
             client.WaitFor("[DinoEcosystem] Fern: grown 100%, hp up", 30);
             client.WaitFor("[DinoEcosystem] touched Triceratops: info panel shown True on Triceratops", 60);
             client.WaitFor("[DinoEcosystem] removed from the panel: Triceratops live False, panel shown False");
