@@ -154,18 +154,7 @@ namespace Start
             Log("[DinoAdventure] settings learning: " + string.Join(" ", setting.Learning.ValueTexts1.Select(t => t.text)) + "; " + string.Join(" ", setting.Learning.ValueTexts2.Select(t => t.text)));
             setting.CloseWindow();
 
-            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
-            long exp = netAvatar.Exp;
-            await host.HoldKeys(new[] { KeyCode.Alpha6 }, 1);
-            Log("[DinoAdventure] key 6: experience " + exp + " -> " + netAvatar.Exp);
-            var before = JGameNetClient.MyAvatar;
-            await host.HoldKeys(new[] { KeyCode.Alpha5 }, 1);
-            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
-            var box = windows.FindWindow<JWindow_MessageBox>();
-            Log("[DinoAdventure] key 5: " + box.MessageText.text);
-            box.OnClick_OK();
-            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && windows.IsOpends<DaWindow_Village>(), 30f);
-            Log("[DinoAdventure] back in " + JGameNetClient.GameInstance.MyNetScene.UnitySceneName + " with a new avatar object, village window shown");
+            await rootKeys<DaWindow_Village>(host, "DinoAdventure");
         }
     }
 }

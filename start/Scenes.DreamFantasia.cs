@@ -585,18 +585,7 @@ namespace Start
                 + ", tab shown " + setting.TabRoots[(int)DfWindow_GameSetting.eTab.Learning].activeSelf);
             windows.CloseWindow<DfWindow_GameSetting>();
 
-            var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
-            long exp = netAvatar.Exp;
-            await host.HoldKeys(new[] { KeyCode.Alpha6 }, 2);
-            Log("[DreamFantasia] key 6: experience " + exp + " -> " + netAvatar.Exp);
-            var before = JGameNetClient.MyAvatar;
-            await host.HoldKeys(new[] { KeyCode.Alpha5 }, 2);
-            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
-            var box = windows.FindWindow<JWindow_MessageBox>();
-            Log("[DreamFantasia] key 5: " + box.MessageText.text);
-            box.OnClick_OK();
-            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && windows.IsOpends<DfWindow_Village>(), 30f);
-            Log("[DreamFantasia] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, village window shown");
+            await rootKeys<DfWindow_Village>(host, "DreamFantasia");
         }
 
         // --job colleagues (after signing up, which makes the five colleagues): the village's colleague button opens the

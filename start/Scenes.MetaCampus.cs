@@ -169,7 +169,7 @@ namespace Start
                     if (options.Job == "battle-guard") await battle(host);
                 }
                 else await logIn(host, window, (options.Login ?? "student1,secret").Split(','));
-                if (options.Job == "keys") await rootKeys(host);
+                if (options.Job == "keys") await rootKeys<McWindow_Village>(host, "MetaCampus");
                 else if (options.Job == "village") await village(host);
                 else if (options.Job == "mail") await mail(host);
                 else if (options.Job == "mail-item") await mailItem(host);
@@ -280,21 +280,22 @@ namespace Start
         }
 
         // --job keys: in the village the player presses 6 (30 experience) and then 5 (its own death: the message box,
-        // whose OK takes it back to the village).
-        static async Task rootKeys(HostScript host)
+        // whose OK takes it back to the village, TVillage's window shown again). The DinoAdventure and DreamFantasia
+        // settings jobs end with them too.
+        static async Task rootKeys<TVillage>(HostScript host, string game) where TVillage : JWindow_base
         {
             var netAvatar = JNetDataCenter.ClientInstance.NetMyAvatar;
             long exp = netAvatar.Exp;
             await host.HoldKeys(new[] { KeyCode.Alpha6 }, 2);
-            Log("[MetaCampus] key 6: experience " + exp + " -> " + netAvatar.Exp + ", level " + netAvatar.Level);
+            Log("[" + game + "] key 6: experience " + exp + " -> " + netAvatar.Exp + ", level " + netAvatar.Level);
             var before = JGameNetClient.MyAvatar;
             await host.HoldKeys(new[] { KeyCode.Alpha5 }, 2);
             await host.Until(() => JSingleton<JWindowManager>.Instance.IsOpends<JWindow_MessageBox>(), 10f);
             var box = JSingleton<JWindowManager>.Instance.FindWindow<JWindow_MessageBox>();
-            Log("[MetaCampus] key 5: " + box.MessageText.text);
+            Log("[" + game + "] key 5: " + box.MessageText.text);
             box.OnClick_OK();
-            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && JSingleton<JWindowManager>.Instance.IsOpends<McWindow_Village>(), 30f);
-            Log("[MetaCampus] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, window McWindow_Village shown True");
+            await host.Until(() => JGameNetClient.MyAvatar != null && JGameNetClient.MyAvatar != before && JSingleton<JWindowManager>.Instance.IsOpends<TVillage>(), 30f);
+            Log("[" + game + "] back in " + JFieldScene.ClientInstance.Name + " with a new avatar object, window " + typeof(TVillage).Name + " shown True");
         }
 
         // --job village: the village window shows the player's name, level, HP and experience, gold, the guard slots and

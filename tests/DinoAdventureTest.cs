@@ -206,7 +206,7 @@ throw new TimeoutException("the client did not get there:\n" + run.Output);
             Assert.Contains("[DinoAdventure] settings learning: " + string.Join(" ", Enumerable.Repeat("0/100", 6)) + "; " + string.Join(" ", Enumerable.Repeat("0/100", 6)), output);
             Assert.Contains("[DinoAdventure] key 6: experience 0 -> 30", output);
             Assert.Contains("[DinoAdventure] key 5: 마을로 복귀합니다.", output);
-            Assert.Contains("[DinoAdventure] back in DinoAdventureVillage with a new avatar object, village window shown", output);
+            Assert.Contains("[DinoAdventure] back in DinoAdventureVillage with a new avatar object, window DaWindow_Village shown True", output);
         }
 
         // The village's portal leads to the battle field, whose window shows the player's name and HP (no guards); the

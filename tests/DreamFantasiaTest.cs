@@ -314,7 +314,7 @@ namespace Tests
             Assert.Contains("[DreamFantasia] settings learning: 0/100 0/100 0/100 0/100 0/100 0/100; 0/100 0/100 0/100 0/100 0/100 0/100, tab shown True", run.Output);
             Assert.Contains("[DreamFantasia] key 6: experience 0 -> 30", run.Output);
             Assert.Contains("[DreamFantasia] key 5: 마을로 복귀합니다.", run.Output);
-            Assert.Contains("[DreamFantasia] back in DreamFantasiaVillage with a new avatar object, village window shown", run.Output);
+            Assert.Contains("[DreamFantasia] back in DreamFantasiaVillage with a new avatar object, window DfWindow_Village shown True", run.Output);
             Assert.False(run.Output.Contains("Exception"), run.Output);
         }
 
