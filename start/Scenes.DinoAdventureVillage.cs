@@ -75,25 +75,14 @@ namespace Start
             await host.Until(() => chart() != "WAIT", 10f);
             Log("[DinoAdventure] attack button: " + chart());
 
-            await daMenu<DaWindow_Inventory>(host, "inventory", village.OnClick_Inventory);
-            await daMenu<DaWindow_Store>(host, "store", village.OnClick_Store);
-            await daMenu<DaWindow_MailBox>(host, "mail", village.OnClick_Mail);
-            await daMenu<DaWindow_Friend>(host, "friends", village.OnClick_Friend);
-            await daMenu<DaWindow_GameSetting>(host, "settings", village.OnClick_GameSetting);
-            await daMenu<DaWindow_DinoBook>(host, "dino book", village.OnClick_DinoBook);
-            await daMenu<DaWindow_DinoManagement>(host, "dinos", village.OnClick_BattleSetting);
-            await daMenu<DaWindow_Guild>(host, "guild", village.OnClick_Guild);
-        }
-
-        // A village menu button: the window it opens, which the player closes again.
-        static async Task daMenu<T>(HostScript host, string button, System.Action click) where T : JWindow_base
-        {
-            var windows = JSingleton<JWindowManager>.Instance;
-            click();
-            await host.Until(() => windows.IsOpends<T>(), 10f);
-            Log("[DinoAdventure] menu " + button + ": " + typeof(T).Name + " shown");
-            windows.CloseWindow<T>();
-            await host.Frames(1);
+            await villageMenu<DaWindow_Inventory>(host, "DinoAdventure", "inventory", village.OnClick_Inventory);
+            await villageMenu<DaWindow_Store>(host, "DinoAdventure", "store", village.OnClick_Store);
+            await villageMenu<DaWindow_MailBox>(host, "DinoAdventure", "mail", village.OnClick_Mail);
+            await villageMenu<DaWindow_Friend>(host, "DinoAdventure", "friends", village.OnClick_Friend);
+            await villageMenu<DaWindow_GameSetting>(host, "DinoAdventure", "settings", village.OnClick_GameSetting);
+            await villageMenu<DaWindow_DinoBook>(host, "DinoAdventure", "dino book", village.OnClick_DinoBook);
+            await villageMenu<DaWindow_DinoManagement>(host, "DinoAdventure", "dinos", village.OnClick_BattleSetting);
+            await villageMenu<DaWindow_Guild>(host, "DinoAdventure", "guild", village.OnClick_Guild);
         }
 
         // --job battle: the player runs through the village's portal into the battle field, whose window shows the HP of

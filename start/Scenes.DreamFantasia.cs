@@ -174,14 +174,14 @@ namespace Start
             await host.Until(() => chart() == "WAIT", 10f);
             Log("[DreamFantasia] stick let go: " + chart());
 
-            await dfMenu<DfWindow_Inventory>(host, "inventory", village.OnClick_Inventory);
-            await dfMenu<DfWindow_Store>(host, "store", village.OnClick_Store);
-            await dfMenu<DfWindow_MailBox>(host, "mail", village.OnClick_Mail);
-            await dfMenu<DfWindow_Friend>(host, "friends", village.OnClick_Friend);
-            await dfMenu<DfWindow_GameSetting>(host, "settings", village.OnClick_GameSetting);
-            await dfMenu<DfWindow_Colleague>(host, "colleagues", village.OnClick_Colleague);
-            await dfMenu<DfWindow_Guild>(host, "guild", village.OnClick_Guild);
-            await dfMenu<DfWindow_Mission>(host, "missions", village.OnClick_Mission);
+            await villageMenu<DfWindow_Inventory>(host, "DreamFantasia", "inventory", village.OnClick_Inventory);
+            await villageMenu<DfWindow_Store>(host, "DreamFantasia", "store", village.OnClick_Store);
+            await villageMenu<DfWindow_MailBox>(host, "DreamFantasia", "mail", village.OnClick_Mail);
+            await villageMenu<DfWindow_Friend>(host, "DreamFantasia", "friends", village.OnClick_Friend);
+            await villageMenu<DfWindow_GameSetting>(host, "DreamFantasia", "settings", village.OnClick_GameSetting);
+            await villageMenu<DfWindow_Colleague>(host, "DreamFantasia", "colleagues", village.OnClick_Colleague);
+            await villageMenu<DfWindow_Guild>(host, "DreamFantasia", "guild", village.OnClick_Guild);
+            await villageMenu<DfWindow_Mission>(host, "DreamFantasia", "missions", village.OnClick_Mission);
         }
 
         // --job battle: the player runs through the village's portal into the battle field, whose window shows the HP
@@ -779,13 +779,13 @@ namespace Start
             Log("[DreamFantasia] guild notice: " + string.Join(", ", guild.GuildTalk.ListViewRoot.GetComponentsInChildren<DfListItem_GuildTalk>().Select(r => r.SenderName.text + ": " + r.Message.text)));
         }
 
-        // A village menu button: the window it opens, which the player closes again.
-        static async Task dfMenu<T>(HostScript host, string button, Action click) where T : JWindow_base
+        // A village menu button (DreamFantasia's and DinoAdventure's): the window it opens, which the player closes again.
+        static async Task villageMenu<T>(HostScript host, string game, string button, Action click) where T : JWindow_base
         {
             var windows = JSingleton<JWindowManager>.Instance;
             click();
             await host.Until(() => windows.IsOpends<T>(), 10f);
-            Log("[DreamFantasia] menu " + button + ": " + typeof(T).Name + " shown");
+            Log("[" + game + "] menu " + button + ": " + typeof(T).Name + " shown");
             windows.CloseWindow<T>();
             await host.Frames(1);
         }
