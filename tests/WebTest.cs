@@ -92,6 +92,11 @@ namespace Tests
                     download.WaitFor("[WebDownload] " + path + ": ");
                     Assert.Equal(bytes, File.ReadAllBytes(path));
                 }
+                string absent = Path.Combine(folder, "absent.bin");
+                using var missing = new StartProcess("WebDownload", "--url", "http://127.0.0.1:" + port + "/files/none.bin", "--file", absent);
+                missing.WaitFor("the server sent an error. Status Code: 404");
+                missing.WaitFor("[WebDownload] " + absent + ": no file");
+                Assert.False(File.Exists(absent));
             }
             finally
             {

@@ -4,7 +4,8 @@
 //   GET  FieldServer/Get/NAME or FieldServer/Get?fieldName=NAME  -> ["", {server info of field NAME}]
 //   POST FieldServer/Open with a JSON body or form fields          -> ["", {the posted server info, ServerID set}]
 //   anything else                                                   -> ["Unknown method: PATH"]
-// GET /files/NAME answers the bytes of the file NAME in its folder; /ws echoes WebSocket text and binary messages.
+// GET /files/NAME answers the bytes of the file NAME in its folder, or 404 Not Found when the folder doesn't hold it
+// (or there is no folder); /ws echoes WebSocket text and binary messages.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -79,6 +80,12 @@ namespace ContentServerApi
             {
                 reply = File.ReadAllBytes(file);
                 contentType = "application/octet-stream";
+            }
+            else if (path.StartsWith("/files/"))
+            {
+                ctx.Response.StatusCode = 404;
+                reply = Encoding.UTF8.GetBytes("Not Found: " + path);
+                contentType = "text/plain";
             }
             else
             {
