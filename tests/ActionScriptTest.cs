@@ -16,7 +16,7 @@ namespace Tests
         public void Dispose()
         {
             EngineLoop.FrameTime = 0f;
-            EngineLoop.Reset();
+            Frames.Reset();
         }
 
         static async Task<JActionScript> import(string filename)

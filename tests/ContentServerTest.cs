@@ -18,7 +18,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             resetVirtualServer();
         }
 

@@ -9,7 +9,7 @@ namespace Tests
 {
     public class DataTablesTest : IDisposable
     {
-        public void Dispose() => EngineLoop.Reset();
+        public void Dispose() => Frames.Reset();
 
         // The shipped DreamFantasiaTable.xlsx has a second Avatar 1001 row and an Item row with key 0.
         [Fact]

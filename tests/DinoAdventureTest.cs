@@ -35,7 +35,7 @@ namespace Tests
             // test and add its icon there a second time.
             if (DaRoot.Instance != null)
                 Frames.RunUntil(() => DaAssetManager._icons.Count == 2);
-            EngineLoop.Reset();
+            Frames.Reset();
             // The village window's global events outlive it (the engine's RegisterGlobalEvent keeps a handler whose
             // autoRemove is Disable); its objects are gone now, so the events' handlers go too.
             JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);

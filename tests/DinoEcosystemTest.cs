@@ -20,7 +20,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
         }
 

@@ -31,7 +31,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             // The village window registers its global events without an autoRemove, so they outlive it (the engine's
             // RegisterGlobalEvent fault); its objects are gone now, so the events' handlers go too.
             JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
@@ -98,7 +98,7 @@ namespace Tests
                 Assert.True(JSingleton<JWindowManager>.Instance.IsOpends<DfWindow_Village>());
                 Assert.Same(JGameNetClient.MyAvatar, JFieldScene.ClientInstance.FindAvatar(JGameNetClient.MyAvatar.NetData.GamePawnID));
             }
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
 
             using var second = run();

@@ -8,7 +8,7 @@ namespace Tests
 {
     public class EngineServerTest : IDisposable
     {
-        public void Dispose() => EngineLoop.Reset();
+        public void Dispose() => Frames.Reset();
 
         [Fact]
         public void ClientLogsInThroughRpcToTheStartedEngineServer()

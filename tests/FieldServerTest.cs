@@ -19,7 +19,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
         }
 

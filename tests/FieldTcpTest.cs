@@ -26,7 +26,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
             PlayerPrefs.filePath = null;
             File.Delete(_prefs);

@@ -11,7 +11,7 @@ namespace Tests
 {
     public class GameRoomTest : IDisposable
     {
-        public void Dispose() => EngineLoop.Reset();
+        public void Dispose() => Frames.Reset();
 
         // The EngineLobby client against the started EngineServer: the player makes two rooms, joins and leaves one,
         // removes it and is refused joining it, joins the other and starts it, and is refused joining it once started.

@@ -80,6 +80,16 @@ namespace Tests
             }
         }
 
+        // Ends a test's scene as the end of its process would: the engine's objects go, and so does what the object
+        // registry still holds under a key it no longer has (net data that came after it was added gave it another
+        // Guid). Each new root counts ids on from one of 5000 ranges, so a later test may reach such a key again, and
+        // the object made with it would not be added.
+        public static void Reset()
+        {
+            EngineLoop.Reset();
+            Zensator.JObjectManager.Clear();
+        }
+
         // The virtual content servers keep their test data in statics that each new one appends to, and the installed
         // handler outlives a scene: both are let go between tests.
         public static void ResetVirtualContentServer()

@@ -18,7 +18,7 @@ namespace Tests
         {
             foreach (var name in new[] { JEvents.OnTouchDown, JEvents.OnTouchDrag, JEvents.OnTouchUp, JEvents.OnTouchClick })
                 JEventHandler.UnregisterEvent(name);
-            EngineLoop.Reset();
+            Frames.Reset();
             if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
         }
 

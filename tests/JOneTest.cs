@@ -26,7 +26,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
             File.Delete(PlayerPrefs.filePath);
             PlayerPrefs.filePath = _prefs;

@@ -28,7 +28,7 @@ namespace Tests
 
         public void Dispose()
         {
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
             PlayerPrefs.filePath = null;
             File.Delete(_prefs);
@@ -82,7 +82,7 @@ namespace Tests
             Assert.Matches(@"\[MetaCampus\] entered MetaCampusVillage as Girl \(avatar 22000120\) of student7, window McWindow_Village shown True, saved login ""student7""", first);
             Assert.DoesNotContain("Exception", first);
 
-            EngineLoop.Reset();
+            Frames.Reset();
             reset();
             var second = run("MetaCampus", "--login", "student8,pw8");
             Assert.Contains("[MetaCampus] saved login offered: \"student7\"", second);

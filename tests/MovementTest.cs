@@ -16,7 +16,7 @@ namespace Tests
         public void Dispose()
         {
             EngineLoop.FrameTime = 0f;
-            EngineLoop.Reset();
+            Frames.Reset();
         }
 
         static float Number(string output, string pattern) =>

@@ -12,7 +12,7 @@ namespace Tests
 
     public class SceneAssetTest : IDisposable
     {
-        public void Dispose() => EngineLoop.Reset();
+        public void Dispose() => Frames.Reset();
 
         [Fact]
         public void SceneChangeStartMovesToFieldWhoseAppModeSpawnsThePawnAndSwitchesCameras()

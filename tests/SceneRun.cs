@@ -37,7 +37,7 @@ namespace Tests
         {
             Console.SetOut(_out);
             Console.SetError(_error);
-            EngineLoop.Reset();
+            Frames.Reset();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Tests
 {
     public class SerializationTest : IDisposable
     {
-        public void Dispose() => EngineLoop.Reset();
+        public void Dispose() => Frames.Reset();
 
         [Fact]
         public void UserRoundTripsThroughAFileThroughMemoryAndAsAClone()

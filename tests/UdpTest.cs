@@ -8,7 +8,7 @@ namespace Tests
 {
     public class UdpTest : IDisposable
     {
-        public void Dispose() => EngineLoop.Reset();
+        public void Dispose() => Frames.Reset();
 
         // Two UdpClients say hello to the started UdpServer on loopback; the listener answers each through the peer it
         // keeps for that sender, so each client gets its own hello back.

@@ -15,7 +15,7 @@ namespace Tests
         public void Dispose()
         {
             EngineLoop.FrameTime = 0f;
-            EngineLoop.Reset();
+            Frames.Reset();
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace Tests
         public void Dispose()
         {
             JBestWebRequest.CustomWebMessageHandler = null;
-            EngineLoop.Reset();
+            Frames.Reset();
         }
 
         [Fact]
