@@ -1,6 +1,7 @@
 namespace Zensator.Game
 {
     using System;
+    using System.Globalization;
     using UnityEngine;
     using System.Collections.Generic;
 
@@ -98,14 +99,14 @@ namespace Zensator.Game
                 string valueStr = xmlNode.GetAttr(prefix + "Value");
                 bool valueBool;
                 // Bool parsing is tried first, so "true" or "False" is stored as a bool while "1"
-                // or "0.5" is stored as a float. float.TryParse uses the current culture, so the
-                // decimal separator it accepts depends on that setting. A value that parses as
+                // or "0.5" is stored as a float. float.TryParse uses the invariant culture, so a
+                // dot is always the decimal separator. A value that parses as
                 // neither is dropped.
                 if (bool.TryParse(valueStr, out valueBool))
                 {
                     BoolValues.TryAdd(name, valueBool);
                 }
-                else if (float.TryParse(valueStr, out float value))
+                else if (float.TryParse(valueStr, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
                 {
                     SingleValues.TryAdd(name, value);
                 }
@@ -331,15 +332,17 @@ namespace Zensator.Game
         private long parse_GetInput(string branch, ref bool reverse)
         {
             long ret = 0;
+            reverse = false;
             string[] tokens = branch.Split(new char[] { ' ', ',', '.', ':', '\t', '+' });
 
             foreach (string token in tokens)
             {
                 string str_input = token;
-                // reverse is reassigned for every token, so after the loop it holds only the last
-                // token's '!' state. For "!W M1" it ends false, and for "W !M1" it ends true.
-                reverse = (str_input.Length > 0 && str_input[0] == '!');
-                if (reverse)
+                // reverse ends true if any token starts with '!'. For "!W M1" and "W !M1" it
+                // ends true.
+                bool negated = (str_input.Length > 0 && str_input[0] == '!');
+                reverse |= negated;
+                if (negated)
                     str_input = str_input.Substring(1);
 
                 //#010.이동 관련
