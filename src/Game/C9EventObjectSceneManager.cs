@@ -37,6 +37,9 @@ public class C9EventObjectSceneManager
 	public C9EventObjectSceneManager( JFieldScene pSceneManager )
 	{
 		m_pSceneManager = pSceneManager;
+		m_mapEventSceneElement = new Dictionary<long, C9EventSceneElement>();
+		m_EventControlList = new Dictionary<long, JAvatarActionScriptController>();
+		m_lstdwRemovePhysicsSceneID = new List<long>();
 		Instance = this;
 	}
 
