@@ -458,6 +458,7 @@ namespace Zensator.Game
         public int[] m_iData1 = new int[(int)eC9_MESSAGE_PROCESS_CLIENT_PARAM1_PARAM_SIZE.eC9_MESSAGE_PROCESS_CLIENT_PARAM1_MAX_INT_PARAM];
         public long[] m_i64Data1 = new long[(int)eC9_MESSAGE_PROCESS_CLIENT_PARAM1_PARAM_SIZE.eC9_MESSAGE_PROCESS_CLIENT_PARAM1_MAX_INT64_PARAM];
         public float[] m_fData1 = new float[(int)eC9_MESSAGE_PROCESS_CLIENT_PARAM1_PARAM_SIZE.eC9_MESSAGE_PROCESS_CLIENT_PARAM1_MAX_FLOAT_PARAM];
+        public string m_wstrData1;
     }
     public class JMESSAGE_PROCESS_CLIENT_PARAM1 : JMESSAGE_DATA
     {
@@ -636,7 +637,7 @@ namespace Zensator.Game
         {
             m_iMesType = (int)eC9_MESSAGE_PROCESS_CLIENT_PARAM1_TYPE.eC9_MESSAGE_PROCESS_CLIENT_PARAM1_ADD_TUTORIAL_MESSAGE;
             UnionVariable.m_dwData1[0] = dwMessageID;
-            UnionVariable.m_dwData1[1] = Convert.ToInt32(pwszMessage);
+            UnionVariable.m_wstrData1 = pwszMessage;
         }
         public void SetRemoveTutorialMessage(int dwMessageID, bool bClearAll)   // 챕터퀘스트 가이드. // 20200127 AUI
         {
@@ -827,7 +828,7 @@ namespace Zensator.Game
         public bool IsPvP()             { return Convert.ToBoolean(UnionVariable.m_iData1[0]); }
         public bool IsCheat()           { return Convert.ToBoolean(UnionVariable.m_iData1[1]); }
         public int  GetTutorialMessageID(){ return UnionVariable.m_dwData1[0]; }
-        public string  GetTutorialMessageStr()  { return Convert.ToString(UnionVariable.m_dwData1[1]); }
+        public string  GetTutorialMessageStr()  { return UnionVariable.m_wstrData1; }
         /// <summary>
         /// True only for a stored 1, because true converts to 1; other nonzero values read as
         /// false.
