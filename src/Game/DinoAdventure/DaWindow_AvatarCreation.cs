@@ -77,6 +77,7 @@ namespace Zensator.Game.DinoAdventure
 			if(newAvatar == null )
             {
 				JWindow_MessageBox.Open(eMessageBoxType.OK, $"Error New Avatar.");
+				Setting.CreateButton.interactable = true;
 				return;
 			}
 			dataCenter.NetAvatarDetails.Add( newAvatar );
@@ -86,6 +87,7 @@ namespace Zensator.Game.DinoAdventure
 			var result = await JGameNetClient.GuardAvatarListAsync(dataCenter.UserID);
             if(result.Item1 != "")
             {
+				JWindow_MessageBox.Open(eMessageBoxType.OK, $"Error Guard Avatar List. {result.Item1}");
 				return;
             }
 			dataCenter.NetGuardAvatars = result.Item2;
