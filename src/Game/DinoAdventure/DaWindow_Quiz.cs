@@ -62,9 +62,9 @@ namespace Zensator.Game.DinoAdventure
             var netQuizzes = quizResults.Item2;
 
             var tcs = new TaskCompletionSource<string>();
-            // The task ends when the player answers; setting the result twice would throw, so a
-            // second answer on the same quiz is an error.
-            ShowQuizPopup(netQuizzes[0], (r) => { tcs.SetResult(r); if (autoCloseWindow) CloseWindow(); });
+            // The task ends when the player answers; only the first answer on the same quiz sets
+            // the result.
+            ShowQuizPopup(netQuizzes[0], (r) => { tcs.TrySetResult(r); if (autoCloseWindow) CloseWindow(); });
             return await tcs.Task;
         }
 

@@ -63,9 +63,8 @@ namespace Zensator.Game.DreamFantasia
             var tcs = new TaskCompletionSource<string>();
             ShowQuizPopup(quizList[0], r => 
             {
-                // SetResult throws if the callback fires twice. Answering again on the same popup
-                // would call it a second time.
-                tcs.SetResult(r);
+                // Only the first answer on the same popup sets the result.
+                tcs.TrySetResult(r);
                 if (autoCloseWindow) CloseWindow();
             });
 
