@@ -221,7 +221,7 @@ namespace Zensator.Game.DinoAdventure
 
         /// <summary>
         /// Maps the current normal tab to the talk type that is sent; All sends as Field. The
-        /// message type is set only by OpenEmoticonPopup and otherwise keeps its default.
+        /// message type is set by OpenEmoticonPopup and returns to its default when that popup closes.
         /// </summary>
         public void OnInputField_Normal_Message()
         {
@@ -261,6 +261,7 @@ namespace Zensator.Game.DinoAdventure
         public void OnClick_CloseEmoticonPopup()
         {
             EmoticonPopup.Root.SetActive(false);
+            _currentMessageType = default(eTalkMessageType);
         }
         #endregion
 
