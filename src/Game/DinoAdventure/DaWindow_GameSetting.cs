@@ -100,9 +100,9 @@ namespace Zensator.Game.DinoAdventure
             // The learning values are summed and scaled by 100 against a total of 700; for example
             // values 0.5 and 0.3 show as 80/700.
             UserInfo.Infos[2].text = $"{netLearningState.LearningValues.Sum() * 100}/700"; // 스탯합
-            // The correct rates are averaged and scaled to a percent; an empty rate array makes
-            // the average throw.
-            UserInfo.Infos[3].text = $"{netLearningState.CorrectRates.Average() * 100}%"; // 정답율
+            // The correct rates are averaged and scaled to a percent; an empty rate array shows
+            // as 0%.
+            UserInfo.Infos[3].text = $"{netLearningState.CorrectRates.DefaultIfEmpty().Average() * 100}%"; // 정답율
         }
 
         public void RefreshGameSetting()

@@ -142,9 +142,9 @@ namespace Zensator.Game.DinoAdventure
             BaseInfo.ExpSlider.fillAmount = (float)netavatar.Exp / netavatar.MaxExp;
             BaseInfo.Gold.text = string.Format("{0}", netUser.Gold);
             BaseInfo.Diamond.text = string.Format("{0}", netUser.Diamond);
-            // Average throws on an empty sequence, so CorrectRates needs at least one entry. An
+            // An empty CorrectRates shows as "0%". An
             // average of 0.8 shows as "80%".
-            BaseInfo.NewMailCount.text = string.Format("{0}%", netlearningState.CorrectRates.Average() * 100f);
+            BaseInfo.NewMailCount.text = string.Format("{0}%", netlearningState.CorrectRates.DefaultIfEmpty().Average() * 100f);
 
             RefreshDinosaur(0, netGuardAvatar1);
             RefreshDinosaur(1, netGuardAvatar2);
