@@ -22,6 +22,7 @@ namespace Zensator.Game.DinoAdventure
 
         protected IDictionary<string, GameObject> _fieldPrefabs = new Dictionary<string, GameObject>();
         protected IDictionary<long, JFieldScene> _fields = new Dictionary<long, JFieldScene>();
+        private IDictionary<(long, string), TaskCompletionSource<JFieldScene>> _pendingFields = new Dictionary<(long, string), TaskCompletionSource<JFieldScene>>();
 
         public override void Awake()
         {
@@ -65,6 +66,7 @@ namespace Zensator.Game.DinoAdventure
         {
             var ret = FindField(schoolClassID, fieldName);
             if (ret != null) return ret;
+            if (_pendingFields.TryGetValue((schoolClassID, fieldName), out var pending)) return await pending.Task;
 
             var prefab = GetFieldPrefab(fieldName);
 
@@ -84,11 +86,19 @@ namespace Zensator.Game.DinoAdventure
                 MapName = fieldName,
                 UnitySceneName = fieldName,
             };
+            TaskCompletionSource<JFieldScene> pendingField = null;
             if (ServerRoot.UsingContentServer)
             {
-                var (err, field) = await JBestWebRequest.PostWebMessage<JNetData_Field>("Field/New", netField);
+                pendingField = new TaskCompletionSource<JFieldScene>();
+                _pendingFields.Add((schoolClassID, fieldName), pendingField);
+                var request = JBestWebRequest.PostWebMessage<JNetData_Field>("Field/New", netField);
+                try { await request; }
+                catch { pendingField.SetResult(null); throw; }
+                finally { _pendingFields.Remove((schoolClassID, fieldName)); }
+                var (err, field) = request.Result;
                 if (err != "")
                 {
+                    pendingField.SetResult(null);
                     JLogger.WriteError("[ERROR] InstantiateFieldAsync");
                     return null;
                 }
@@ -106,6 +116,7 @@ namespace Zensator.Game.DinoAdventure
             // Keyed by the ID from the data just assigned; Add throws if that ID is already
             // present.
             _fields.Add(ret.FieldID, ret);
+            pendingField?.SetResult(ret);
             return ret;
         }
         public override void RemoveScene(JScene scene)
