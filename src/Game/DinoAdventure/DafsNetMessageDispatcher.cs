@@ -67,7 +67,7 @@ namespace Zensator.Game.DinoAdventure
 
                 long avatarGuid = reader.ReadInt64();
                 JFieldScene field = avatar.CurrentField;
-                JAvatar targetAvatar = avatarGuid == avatar.AvatarID ? avatar : field.FindAvatar(avatarGuid);
+                JAvatar targetAvatar = avatarGuid == avatar.AvatarID ? avatar : (ToUser(peer).NetData.GuardAvatarIDs.Contains(avatarGuid) ? field.FindAvatar(avatarGuid) : null);
                 if (targetAvatar == null)
                 {
                     return;
@@ -108,7 +108,7 @@ namespace Zensator.Game.DinoAdventure
 
                 JFieldScene field = avatar.CurrentField;
                 long avatarGuid = reader.ReadInt64();
-                JAvatar targetAvatar = avatarGuid == avatar.AvatarID ? avatar : field.FindAvatar(avatarGuid);
+                JAvatar targetAvatar = avatarGuid == avatar.AvatarID ? avatar : (ToUser(peer).NetData.GuardAvatarIDs.Contains(avatarGuid) ? field.FindAvatar(avatarGuid) : null);
                 if (targetAvatar == null)
                 {
                     return;
