@@ -447,7 +447,7 @@ namespace Zensator.Game.DinoEcosystem
                                                     // down rather than at groundTile.TilePosition. The
                                                     // two match only because groundTile was looked up at
                                                     // that same cell.
-                                                    var newTile = await DeFieldTile.CreateTileAsync(DeDataInfoManager.FindFieldObject(isWaterTile ? DeConstant.eFieldObjectKey.WaterTile : DeConstant.eFieldObjectKey.FloorTile),
+                                                    var newTile = await DeFieldTile.CreateTileAsync(DeDataInfoManager.FindFieldObject(isWaterTile ? DeConstant.eFieldObjectKey.FloorTile : DeConstant.eFieldObjectKey.WaterTile),
                                                                                                     frontTilePosition + Vector3Int.down, background.Setting.MainTileRoot.transform);
                                                     if (groundTileLayer.AddTile(newTile, newTile.TilePosition))
                                                     {
