@@ -63,9 +63,9 @@ namespace Zensator.Game.DinoEcosystem
         static public IEnumerable<JRaycastHit<T>> OverlapBoxAll<T>(BoxCollider collider, DeFieldUnit except = null, int layerMask = Physics.DefaultRaycastLayers, bool orderByDistance = false)
             where T : MonoBehaviour
         {
-            // The center is offset without rotation or scale, so it matches the collider only for
-            // unscaled, unrotated offsets.
-            return OverlapBoxAll<T>(collider.transform.position + collider.center, collider.size, collider.transform.rotation, except, layerMask, orderByDistance);
+            // The center and size are taken into world space with the transform's position,
+            // rotation and scale.
+            return OverlapBoxAll<T>(collider.transform.TransformPoint(collider.center), Vector3.Scale(collider.size, collider.transform.lossyScale), collider.transform.rotation, except, layerMask, orderByDistance);
         }
 
         static public IEnumerable<DeFieldUnit> OverlapFieldUnits(DeFieldUnit fieldUnit)
