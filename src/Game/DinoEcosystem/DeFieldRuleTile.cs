@@ -157,7 +157,7 @@ namespace Zensator.Game.DinoEcosystem
                 // falls through RuleMatch to true, so an unlisted neighbour never blocks a match.
                 rule.m_NeighborMatches = new int[8];
                 // Convert the serialized string to an integer array.
-                var neighborMatches = rule.InputNeighbors.Split(',').Select(r => int.Parse(r)).ToArray();
+                var neighborMatches = rule.InputNeighbors.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(r => int.Parse(r)).ToArray();
                 for (int i = 0; i < neighborMatches.Length; i++)
                 {
                     // The value 1 equals eNeighborMatch.This, so Initialize alone never yields
@@ -254,9 +254,9 @@ namespace Zensator.Game.DinoEcosystem
                 {
                     pos = Vector3.zero;
                     rot = Quaternion.identity;
-                    // A mirror is applied as a negative scale on X and/or Y of the model, not as a
+                    // A mirror is applied as a negative scale on X and/or Z of the model, not as a
                     // rotation.
-                    scale = new Vector3(-1, -1, 1);
+                    scale = new Vector3(-1, 1, -1);
                     return true;
                 }
                 if (RuleMatches(rule, tilePos, tilemap, true, false))
@@ -270,7 +270,7 @@ namespace Zensator.Game.DinoEcosystem
                 {
                     pos = Vector3.zero;
                     rot = Quaternion.identity;
-                    scale = new Vector3(1, -1, 1);
+                    scale = new Vector3(1, 1, -1);
                     return true;
                 }
             }
@@ -290,7 +290,7 @@ namespace Zensator.Game.DinoEcosystem
                 {
                     pos = Vector3.zero;
                     rot = Quaternion.identity;
-                    scale = new Vector3(1, -1, 1);
+                    scale = new Vector3(1, 1, -1);
                     return true;
                 }
             }
