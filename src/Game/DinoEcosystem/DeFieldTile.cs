@@ -157,9 +157,8 @@ namespace Zensator.Game.DinoEcosystem
 		public async Task<DeFieldTile> LiftUp()
 		{
 			var tilePos = this.TilePosition;
-			// A tile at MaxFieldFloor can still be lifted, because only floors above it are
-			// refused.
-			if (DeBase.MaxFieldFloor < tilePos.y)
+			// A tile at MaxFieldFloor cannot be lifted, because the new tile would sit above it.
+			if (DeBase.MaxFieldFloor <= tilePos.y)
 			{
 				return null;
 			}
@@ -190,9 +189,10 @@ namespace Zensator.Game.DinoEcosystem
 			upTile.DataInfo = DataInfo;
 			upTile.ChangeMaterial(upTile.DataInfo);
 
-			// If AddTile fails, the object created above stays in the scene and null is returned.
+			// If AddTile fails, the object created above is destroyed and null is returned.
 			if (false == fieldTileLayer.AddTile(upTile, leftUpTilePos))
 			{
+				Destroy(upTile.gameObject);
 				return null;
 			}
 
