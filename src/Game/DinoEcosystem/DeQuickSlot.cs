@@ -8,8 +8,8 @@ namespace Zensator.Game.DinoEcosystem
         public static DeQuickSlot Selected;
         public static eInstallType SelectTab;
         /// <summary>
-        /// Shared by all slots and filled only by the first slot to Awake, using that slot's
-        /// children; playEffect moves effect 0 under whichever slot is selected.
+        /// Shared by all slots and filled by the first slot to Awake while no live effects are held,
+        /// using that slot's children; playEffect moves effect 0 under whichever slot is selected.
         /// </summary>
         private static ParticleSystem[] selectAnimEffects;
 
@@ -26,7 +26,7 @@ namespace Zensator.Game.DinoEcosystem
         {
             setActiveIconImage(false);
 
-            if (selectAnimEffects == null || 0 == selectAnimEffects.Length)
+            if (selectAnimEffects == null || 0 == selectAnimEffects.Length || null == selectAnimEffects[0])
             {
                 selectAnimEffects = GetComponentsInChildren<ParticleSystem>(true);
             }
