@@ -36,7 +36,8 @@ namespace Zensator.Game.DinoEcosystem {
         }
 
         public void OnApplicationQuit() {
-            if (false == DeRoot.InGame) return;
+            if (false == DeRoot.InGame || false == IsLoaded) return;
+            if (IsLoading) return;
 
             SaveDatas();
             
