@@ -143,13 +143,18 @@ namespace Zensator.Game.DinoEcosystem
         //////////////////////////////////////////////////////////////////////////////
         public void RefreshWindow()
         {
-            OnTab(CurrentTab);
+            var tab = CurrentTab;
+            if (eInstallType.None == tab) return;
+
+            // Clears the stored tab so OnTab reloads the slots of the same tab.
+            _currentTab = eInstallType.None;
+            OnTab(tab);
         }
         //////////////////////////////////////////////////////////////////////////////
         public void OnTab(eInstallType tab)
         {
-            // The scroll is reset before the same-tab check, so RefreshWindow only scrolls back to
-            // the top and does not reload the slots.
+            // The scroll is reset before the same-tab check, so choosing the open tab again only
+            // scrolls back to the top and does not reload the slots.
             _scrollRect.content.anchoredPosition3D = Vector3.zero;
             _scrollRect.StopMovement();
 
