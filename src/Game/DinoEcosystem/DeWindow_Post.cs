@@ -26,6 +26,8 @@ namespace Zensator.Game.DinoEcosystem
         public Text SendTimeYMDText = null;
         public Text SendTimeHMText = null;
         public Text ContentsText = null;
+
+        private int refreshVersion = 0;
         
         public override void Awake()
         {
@@ -51,6 +53,7 @@ namespace Zensator.Game.DinoEcosystem
 
         private async void refreshContent()
         {
+            int version = ++refreshVersion;
             List<DeNetData_Post> netPosts = DeClientInstance.AllPosts;
             var count = netPosts.Count;
             
@@ -80,9 +83,14 @@ namespace Zensator.Game.DinoEcosystem
             // top of the grid.
             for (var i = count-1; 0 <= i; --i)
             {
-                // Each await yields, so a second refresh started meanwhile can interleave and add
-                // items twice.
+                // A second refresh started meanwhile ends this one, so items are not added twice.
                 var item = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_Post.prefab", Vector3.zero, Quaternion.identity, Content.transform, false)).GetComponent<DeListItem_Post>();
+                if (version != refreshVersion)
+                {
+                    if (null != item)
+                        Destroy(item.gameObject);
+                    return;
+                }
                 item.transform.localPosition = Vector3.zero;
                 item.RefreshData(netPosts[i]);
             }
@@ -120,6 +128,11 @@ namespace Zensator.Game.DinoEcosystem
             SendTimeYMDText.text = sendTime.Year.ToString() + "-" + textMonth + "-" + sendTime.Day.ToString();
             SendTimeHMText.text = sendTime.Hour.ToString() + ":" + sendTime.Minute.ToString();
             
+            foreach (Image giftItemImage in GiftItemImages)
+            {
+                giftItemImage.gameObject.SetActive(false);
+            }
+
             if (null != netData.GiftItemKeys)
             {
                 // Shows at most as many gift icons as there are image slots; extra keys are not
