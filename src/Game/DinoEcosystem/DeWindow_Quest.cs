@@ -18,6 +18,8 @@ namespace Zensator.Game.DinoEcosystem
         public GameObject Content = null;
         public GameObject Warning = null;
 
+        private int refreshVersion = 0;
+
         public override void Awake()
         {
             base.Awake();
@@ -38,6 +40,7 @@ namespace Zensator.Game.DinoEcosystem
 
         public override void RefreshData()
         {   
+            int version = ++refreshVersion;
             Dictionary<int, DeQuestManager.NQuest> activeQuest = DeQuestManager.Instance.ActiveQuests;
             // A null or empty quest table shows the warning and leaves old list items in place.
             if (null == activeQuest || 0 == activeQuest.Count)
@@ -74,6 +77,12 @@ namespace Zensator.Game.DinoEcosystem
                         // Items are spawned in the dictionary's enumeration order, which
                         // Dictionary does not guarantee.
                         var item = await JAssetManager.InstantiateAsync<DeListItem_Quest>("Assets/Data/15. Gui/Prefabs/ListItem_Quest.prefab", Vector3.zero, Quaternion.identity, Content.transform, false);
+                        if (version != refreshVersion)
+                        {
+                            if (null != item)
+                                Destroy(item.gameObject);
+                            return;
+                        }
                         item.LocalPosition = Vector3.zero;
                         item.RefreshData(quest);
                     }
