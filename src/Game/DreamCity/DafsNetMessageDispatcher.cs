@@ -34,6 +34,9 @@ namespace Zensator.Game.DreamCity
             if (room != null && user != null)
             {
                 room.LeaveUser(user.UserID, true);
+            }
+            if (user != null)
+            {
                 user.Destroy();
             }
         }
