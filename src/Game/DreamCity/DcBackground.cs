@@ -223,7 +223,7 @@ namespace Zensator.Game.DreamCity
             foreach (var h in hitList)
             {
                 var tile = h.transform.GetComponentInParent<DcPlanTile>();
-                if (null != tile) { return tile.Group; }
+                if (null != tile && tile.TileLayer == tileLayer) { return tile.Group; }
             }
             return null;
         }
