@@ -44,7 +44,7 @@ namespace Zensator.Game.DreamCity
         public float RotationY { get => Rotation.eulerAngles.y; set => Rotation = Quaternion.Euler(0, value, 0); }
         public float LocalRotationY { get => LocalRotation.eulerAngles.y; set => LocalRotation = Quaternion.Euler(0, value, 0); }
         public virtual Vector3 ForwardDirection { get => transform.forward; set => transform.rotation = Quaternion.LookRotation(value); }
-        public virtual Vector3 LocalForwardDirection { get => transform.worldToLocalMatrix.MultiplyVector(transform.forward); set => transform.localRotation = Quaternion.LookRotation(value); }
+        public virtual Vector3 LocalForwardDirection { get => transform.localRotation * Vector3.forward; set => transform.localRotation = Quaternion.LookRotation(value); }
         public virtual Vector3 RightDirection { get => transform.right; }
         public virtual Vector3 UpDirection { get => transform.up;  }
 
