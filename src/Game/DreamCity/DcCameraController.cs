@@ -129,7 +129,11 @@ namespace Zensator.Game.DreamCity
                         _unityCamera.orthographicSize = Setting.ZoomMax;
                         return;
                     }
-                    _unityCamera.orthographicSize += Time.deltaTime * speed * z;
+                    var size = _unityCamera.orthographicSize + Time.deltaTime * speed * z;
+                    if (size > 0)
+                    {
+                        _unityCamera.orthographicSize = size;
+                    }
                 }
             }
         }
