@@ -188,6 +188,10 @@ namespace Zensator.Game.DreamCity
                 // survive. Only This is set from text; NotThis never comes from InputNeighbors.
                 rule.m_NeighborMatches = new int[8];
 
+                if (string.IsNullOrWhiteSpace(rule.InputNeighbors))
+                {
+                    continue;
+                }
                 var neighbors = rule.InputNeighbors.Split(',');
                 var values = neighbors.Select(r => int.Parse(r)).ToArray();
 
@@ -289,7 +293,7 @@ namespace Zensator.Game.DreamCity
                 {
                     pos = Vector3.zero;
                     rot = Quaternion.identity;
-                    scale = new Vector3(-1, -1, 1);
+                    scale = new Vector3(-1, 1, -1);
                     return true;
                 }
                 else if (RuleMatches(rule, tilePos, tilemap, true, false))
@@ -303,7 +307,7 @@ namespace Zensator.Game.DreamCity
                 {
                     pos = Vector3.zero;
                     rot = Quaternion.identity;
-                    scale = new Vector3(1, -1, 1);
+                    scale = new Vector3(1, 1, -1);
                     return true;
                 }
             }
@@ -323,7 +327,7 @@ namespace Zensator.Game.DreamCity
                 {
                     pos = Vector3.zero;
                     rot = Quaternion.identity;
-                    scale = new Vector3(1, -1, 1);
+                    scale = new Vector3(1, 1, -1);
                     return true;
                 }
             }
@@ -690,7 +694,8 @@ namespace Zensator.Game.DreamCity
             }
             if (_boundingBox != null)
             {
-                Destroy(_boundingBox);
+                DestroyImmediate(_boundingBox);
+                _boundingBox = null;
             }
             JUtil.SetParent(transform, modelGO.transform, true);
 
