@@ -170,6 +170,14 @@ namespace Zensator.Game.DreamCity
 				{
 					for (int tileX = 0; tileX < tileCount.x; ++tileX)
 					{
+						DcFieldTile other = GetTile(startTilePosition.x + tileX, startTilePosition.y + tileY);
+						if (null != other && other != tile) RemoveTile(other);
+					}
+				}
+				for (int tileY = 0; tileY < tileCount.y; ++tileY)
+				{
+					for (int tileX = 0; tileX < tileCount.x; ++tileX)
+					{
 						SetTile(startTilePosition.x + tileX, startTilePosition.y + tileY, tile);
 					}
 				}
@@ -238,6 +246,7 @@ namespace Zensator.Game.DreamCity
             }
 
             _tiles.Clear();
+            if (null != _tileGrids) Array.Clear(_tileGrids, 0, _tileGrids.Length);
 
         }
     }
