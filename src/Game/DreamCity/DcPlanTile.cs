@@ -33,7 +33,7 @@ namespace Zensator.Game.DreamCity
             }
             set
             {
-                DcBase.ToWorldPosition(value, 0f);
+                base.transform.localPosition = DcBase.ToWorldPosition(value, 0f);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Zensator.Game.DreamCity
         // Token: 0x06000D41 RID: 3393 RVA: 0x00003ADC File Offset: 0x00001CDC
         public bool ConstructTileComplete(int tileAssetId)
         {
-            this._assigendTileAsset = AssetManager.FindTileAsset(tileAssetId);
+            this.AssigendTileAsset = AssetManager.FindTileAsset(tileAssetId);
             this.ConstructTile(1f, false);
             return false;
         }
