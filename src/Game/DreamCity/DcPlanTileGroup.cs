@@ -25,6 +25,7 @@ namespace Zensator.Game.DreamCity
 		public DcNetData_PlanTileGroup NetData { get { return _netdata; } }
 
         List<DcPlanTile> _planTiles = new List<DcPlanTile>();
+        List<GameObject> _previewTiles = new List<GameObject>();
 
         protected ePlanTileDrawingMethod _drawingMethod;
         protected bool _checkValidTile;
@@ -209,8 +210,8 @@ namespace Zensator.Game.DreamCity
                 {
                     for (var x = EndTilePosition.x; x <= sx; x++)
                     {
-                        // Tiles are always instantiated, but only kept in the list when up is
-                        // true.
+                        // Tiles are always instantiated; only with up true are they kept as plan
+                        // tiles, otherwise as preview tiles.
                         InstantiatePlanTile_MouseUp(x, y, up);
                     }
                 }
@@ -291,6 +292,10 @@ namespace Zensator.Game.DreamCity
             {
                 _planTiles.Add(planTile);
             }
+            else
+            {
+                _previewTiles.Add(go);
+            }
            
         }
 
@@ -304,6 +309,11 @@ namespace Zensator.Game.DreamCity
                 Destroy(planTile.gameObject);
             }
             _planTiles.Clear();
+            foreach (GameObject previewTile in _previewTiles)
+            {
+                if (previewTile != null) Destroy(previewTile);
+            }
+            _previewTiles.Clear();
 
         }
 
