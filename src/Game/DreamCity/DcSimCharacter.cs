@@ -259,6 +259,7 @@ namespace Zensator.Game.DreamCity
             }
 
             Position += velocity * Time.fixedDeltaTime;
+            _lastVelocity = velocity;
         }
 
         public Vector3 GetVelocity()
