@@ -14,8 +14,8 @@ namespace Zensator.Game.DinoAdventure
         public void                 Initialize(JNetData_Friend netdata)
         {
             _netdata = netdata;
-            // The icon uses UserAvatarKey while the name uses FriendNickname.
-            var key = netdata.UserAvatarKey;
+            // The icon uses FriendAvatarKey, as the name uses FriendNickname.
+            var key = netdata.FriendAvatarKey;
             // Leaves the previous sprite when no preloaded icon exists, which matters when items
             // are reused.
             Sprite pic = DaAssetManager.GetPreloadIcon(key);

@@ -19,9 +19,9 @@ namespace Zensator.Game.DreamFantasia
         {
             _netdata = netdata;
 
-            // The condition is the constant true, so the user avatar key is always the one used
+            // The friend's avatar key is the one used
             // here.
-            var tempSpr = DfAssetManager.GetPreloadIcon( true ? netdata.UserAvatarKey : netdata.FriendAvatarKey);
+            var tempSpr = DfAssetManager.GetPreloadIcon( netdata.FriendAvatarKey);
             // On a null icon the prefab's existing sprite is kept.
             if ( tempSpr != null )
                 Picture.sprite = tempSpr;

@@ -34,7 +34,7 @@ namespace Zensator.Game.MetaCampus
             _netdata = netdata;
 
             // If no preloaded icon exists, the prefab's picture is kept.
-            var sprite = McAssetManager.GetPreloadIcon(netdata.UserAvatarKey);
+            var sprite = McAssetManager.GetPreloadIcon(netdata.FriendAvatarKey);
             if (sprite != null)
             {
                 Picture.sprite = sprite;
