@@ -84,6 +84,7 @@ namespace Zensator.Game.DreamFantasia
             if (newAvatar == null)
             {
                 JWindow_MessageBox.Open(eMessageBoxType.OK, "Error New Avatar.");
+                Setting.CreateButton.interactable = true;
                 return;
             }
 
@@ -93,7 +94,11 @@ namespace Zensator.Game.DreamFantasia
             dataCenter.NetUser.ActiveAvatarID = newAvatar.AvatarID;
 
             var (errStr2, guardAvatarList) = await JGameNetClient.GuardAvatarListAsync(dataCenter.UserID);
-            if (errStr2 != "") return;
+            if (errStr2 != "")
+            {
+                JWindow_MessageBox.Open(eMessageBoxType.OK, errStr2);
+                return;
+            }
 
             dataCenter.NetGuardAvatars = guardAvatarList;
 
