@@ -73,6 +73,7 @@ namespace Zensator.Game.DreamFantasia
 		public eTab CurrentTab { get { return _currentTab; } }
 
 		private JNetData_AvatarDetail _selectedNetDinoDetail;
+		private bool _showingDinoInfo;
 
 		public override void Awake()
 		{
@@ -135,7 +136,8 @@ namespace Zensator.Game.DreamFantasia
 					RefreshDinoList();
 					break;
 				case eTab.DinoInfo:
-					RefreshDinoInfo(JNetDataCenter.ClientInstance.NetMyAvatarDetail);
+					if (!_showingDinoInfo)
+						RefreshDinoInfo(JNetDataCenter.ClientInstance.NetMyAvatarDetail);
 					break;
 				default:
 					break;
@@ -238,7 +240,9 @@ namespace Zensator.Game.DreamFantasia
 
 		public void ShowDinoInfo(JNetData_AvatarDetail netdata)
 		{
+			_showingDinoInfo = true;
 			OnTab(eTab.DinoInfo);
+			_showingDinoInfo = false;
 			RefreshDinoInfo(netdata);
 		}
 
