@@ -31,6 +31,12 @@ namespace Zensator.Game.DinoAdventure
             Instance = this;
         }
 
+        public override void OnEnable()
+        {
+            base.OnEnable();
+            _timer = 0f;
+        }
+
         public override void ShowQuizPopup(JNetData_Quiz netQuiz, System.Action<string> resultCallback)
         {
             base.ShowQuizPopup(netQuiz, resultCallback);
@@ -38,8 +44,7 @@ namespace Zensator.Game.DinoAdventure
 
         public void Update()
         {
-            // The timer counts from the window's creation and never resets, so a reopened window
-            // continues from the old time.
+            // The timer counts from the window's opening; a reopened window starts again at 0.
             _timer += Time.deltaTime;
 
             float limit = 60f;

@@ -32,6 +32,12 @@ namespace Zensator.Game.DinoAdventure
             Instance = this;
         }
 
+        public override void OnEnable()
+        {
+            base.OnEnable();
+            _timer = 0f;
+        }
+
         public override async void ShowQuizPopup(JNetData_Quiz netQuiz, System.Action<string> resultCallback)
         {
             base.ShowQuizPopup(netQuiz, resultCallback);
@@ -56,8 +62,8 @@ namespace Zensator.Game.DinoAdventure
             _timer += Time.deltaTime;
 
             float limit = 60f;
-            // The bar fills over 60 seconds and then stays full; the timer is never reset, so it
-            // carries over between quizzes.
+            // The bar fills over 60 seconds and then stays full; the timer starts again at each
+            // opening.
             float progress = Mathf.Clamp01(_timer/limit);
             ItemReinforceSetting.ProgressBar.fillAmount = progress;
             ItemReinforceSetting.ProgressText.text = $"진화중...({_timer:0}초)";

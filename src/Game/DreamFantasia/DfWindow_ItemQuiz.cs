@@ -35,7 +35,7 @@ namespace Zensator.Game.DreamFantasia
         public static DfWindow_ItemQuiz Instance;
 
         /// <summary>
-        /// The timer is never reset, so it keeps counting across reopenings and past the duration.
+        /// The timer is reset on each enable and keeps counting past the duration.
         /// </summary>
         private float _timer;
 
@@ -49,6 +49,7 @@ namespace Zensator.Game.DreamFantasia
         public override void OnEnable()
         {
             base.OnEnable();
+            _timer = 0.0f;
             ResultSetting.Root.SetActive(false);
         }
 
