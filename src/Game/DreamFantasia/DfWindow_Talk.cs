@@ -205,6 +205,7 @@ namespace Zensator.Game.DreamFantasia
         public void OnClick_CloseEmoticonPopup()
         {
             EmoticonPopup.Root.SetActive(false);
+            _currentMessageType = default(eTalkMessageType);
         }
         
         public void AddTalk(JNetData_Talk netTalk, Transform listViewRoot, GameObject listViewPrefab)
