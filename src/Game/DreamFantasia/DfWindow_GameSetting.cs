@@ -117,9 +117,9 @@ namespace Zensator.Game.DreamFantasia
             // LearningValues are fractions in the range 0 to 1 scaled to points. For example,
             // seven values of 1.0 give 700/700. The sum is printed unformatted.
             UserInfo.Infos[3].text          = string.Format("{0}/700", netLearning.LearningValues.Sum() * 100);
-            // Average throws InvalidOperationException on an empty CorrectRates array. A value of
+            // An empty CorrectRates array prints "0%". A value of
             // 0.85 prints as "85%", but float precision may add trailing digits.
-            UserInfo.Infos[4].text          = string.Format("{0}%", netLearning.CorrectRates.Average() * 100);
+            UserInfo.Infos[4].text          = string.Format("{0}%", netLearning.CorrectRates.DefaultIfEmpty().Average() * 100);
             // A MaxExp of 0 gives NaN or Infinity for fillAmount.
             UserInfo.ExpBar.fillAmount      = (float)netAvatarInfo.Exp / (float)netAvatarInfo.MaxExp;
         }

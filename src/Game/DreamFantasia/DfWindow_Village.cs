@@ -148,8 +148,8 @@ namespace Zensator.Game.DreamFantasia
             BaseInfo.Gold.text          = $"{netUser.Gold}";
             BaseInfo.Diamond.text       = $"{netUser.Diamond}";
             // The mail count field shows the average quiz correct rate as a percent, e.g. rates
-            // 0.5 and 1.0 show "75%". Average() throws on an empty sequence.
-            BaseInfo.NewMailCount.text  = $"{netLearningState.CorrectRates.Average() * 100}%";
+            // 0.5 and 1.0 show "75%". An empty sequence shows "0%".
+            BaseInfo.NewMailCount.text  = $"{netLearningState.CorrectRates.DefaultIfEmpty().Average() * 100}%";
 
             RefreshColleague(0, myGuardAvatar0);
             RefreshColleague(1, myGuardAvatar1);
