@@ -30,6 +30,7 @@ namespace Zensator.Game.DreamFantasia
 
         protected IDictionary<string, GameObject> _fieldPrefabs = new Dictionary<string, GameObject>();
         protected IDictionary<long, JFieldScene> _fields = new Dictionary<long, JFieldScene>();
+        private readonly Dictionary<(long, string), Task<JFieldScene>> _makingFields = new Dictionary<(long, string), Task<JFieldScene>>();
 
         public override void Awake()
         {
@@ -81,6 +82,26 @@ namespace Zensator.Game.DreamFantasia
             if (field != null)
                 return field;
 
+            var key = (schoolClassID, fieldName);
+            if (_makingFields.TryGetValue(key, out var making))
+                return await making;
+
+            making = makeField(schoolClassID, fieldName);
+            _makingFields[key] = making;
+            try
+            {
+                return await making;
+            }
+            finally
+            {
+                _makingFields.Remove(key);
+            }
+        }
+
+        private async Task<JFieldScene> makeField(long schoolClassID, string fieldName)
+        {
+            JFieldScene field;
+
             GameObject prefab = GetFieldPrefab(fieldName);
             if (null == prefab)
             {
@@ -111,8 +132,7 @@ namespace Zensator.Game.DreamFantasia
                 netInfo = result.Item2;
             }
 
-            // Two calls at once for the same name can both get past the lookup, because the await
-            // comes before the field is registered.
+            // Calls for the same group and name made while this one is pending wait for its result.
             var fieldObject = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity, ServerSetting.FieldRoot);
             fieldObject.SetActive(true);
             field = fieldObject.GetOrAddComponent<JFieldScene>();
