@@ -77,7 +77,7 @@ namespace Zensator.Game.DreamFantasia
 
 				JFieldScene field = my.CurrentField;
 				long avatar_guid = reader.ReadInt64();
-				JAvatar avatar = (avatar_guid == my.AvatarID) ? my : field.FindAvatar(avatar_guid);
+				JAvatar avatar = (avatar_guid == my.AvatarID) ? my : (ToUser(peer).NetData.GuardAvatarIDs.Contains(avatar_guid) ? field.FindAvatar(avatar_guid) : null);
 				if (null == avatar) return;
 
 				Vector3 pos = reader.ReadVector3();
@@ -105,7 +105,7 @@ namespace Zensator.Game.DreamFantasia
 
 				JFieldScene field = my.CurrentField;
 				long avatar_guid = reader.ReadInt64();
-				JAvatar avatar = (avatar_guid == my.AvatarID) ? my : field.FindAvatar(avatar_guid);
+				JAvatar avatar = (avatar_guid == my.AvatarID) ? my : (ToUser(peer).NetData.GuardAvatarIDs.Contains(avatar_guid) ? field.FindAvatar(avatar_guid) : null);
 				if (null == avatar) return;
 
 				Vector3 pos = reader.ReadVector3();
