@@ -253,9 +253,9 @@ namespace Zensator.Game
             string strProperty;
 
             strProperty = pXMLNode.GetAttr("Name");
-            // Hashed with string.GetHashCode, whereas CheckValue uses JGameUtil.ComputeHashCode
-            // for the same Name attribute.
-            NameCode = strProperty.GetHashCode();
+            // Hashed with JGameUtil.ComputeHashCode, as CheckValue does for the same Name
+            // attribute.
+            NameCode = JGameUtil.ComputeHashCode(strProperty);
             // A missing Value attribute defaults to 1, so Inc and Dec step by one when no amount
             // is given.
             if (!(pXMLNode.GetAttrInt("Value", ref Value)))
