@@ -296,11 +296,11 @@ namespace Zensator.Game
                 string str = "";
                 // Index 0 is the action name and index 1 is an optional skill type. The skill type
                 // is parsed only when a name was found.
-                if (GetStrParam(pStrTemp, 0, str))
+                if (GetStrParam(pStrTemp, 0, out str))
                 {
                     Attack.ShowCrossCheckAction = str;
                     Attack.ShowCrossCheckActionCode = JGameUtil.ComputeHashCode(str);
-                    if (GetStrParam(pStrTemp, 1, str))
+                    if (GetStrParam(pStrTemp, 1, out str))
                         int.TryParse(str, out Attack.ShowCrossCheckActionSkillType);
                 }
             }
@@ -438,12 +438,18 @@ namespace Zensator.Game
         /// <param name="pStrParam"> : 결과값</param>
         public bool GetStrParam(string pStrString, int iIndex, string pStrParam)
         {
+            return GetStrParam(pStrString, iIndex, out pStrParam);
+        }
+
+        private bool GetStrParam(string pStrString, int iIndex, out string pStrParam)
+        {
+            pStrParam = "";
             var p = pStrString;
             int count = 0;
             bool bQuotation = false;
             int i = 0;
 
-            for (int j = 0; p[j] != '\0' && count <= iIndex; j++)
+            for (int j = 0; j < p.Length && p[j] != '\0' && count <= iIndex; j++)
             {
                 if (p[j] == '\"') bQuotation = !bQuotation ? true : false;
                 else
@@ -456,12 +462,13 @@ namespace Zensator.Game
 
                     if (count == iIndex)
                     {
-                        pStrParam.Replace(pStrParam[i++], p[j]);
+                        pStrParam += p[j];
+                        i++;
                     }
                 }
             }
 
-            pStrParam.Replace(pStrParam[i], '\0');
+            pStrParam = pStrParam.Substring(0, i);
             if (i == 0)
                 return false;
             return true;
