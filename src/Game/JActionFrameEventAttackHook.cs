@@ -104,7 +104,7 @@ namespace Zensator.Game
             public float ShotRange;
         }
 
-        public C9CopyActionValue Copy_ActionValue;
+        public C9CopyActionValue Copy_ActionValue = new C9CopyActionValue();
 
         #region
         public override eActionScriptFrameEventType FrameEventType => eActionScriptFrameEventType.AttackHook;
