@@ -178,14 +178,14 @@ namespace Zensator.Game
         public override void LoadXMLCopyActionValue(XmlNode pXmlNode)
         {
             // Copy increments are read only when the event is copied more than once; EffectScale
-            // defaults to one, not zero, so scaling grows the effect by 1 per level unless set.
+            // defaults to zero like the others, so the effect keeps its scale unless set.
             if (CopyCount > 1)
             {
                 Copy_ActionValue.fAttackRange = pXmlNode.GetAttrFloat("CopyAddAttackRange", 0f);
                 Copy_ActionValue.DefenseCrashRate = pXmlNode.GetAttrFloat("CopyAddDefenseCrashRate", 0f);
                 Copy_ActionValue.StunValue = pXmlNode.GetAttrFloat("CopyAddStunValue", 0f);
                 Copy_ActionValue.StunTime = pXmlNode.GetAttrFloat("CopyAddStunTime", 0f);
-                Copy_ActionValue.EffectScale = pXmlNode.GetAttrVector3("CopyAddEffectScale", Vector3.one);
+                Copy_ActionValue.EffectScale = pXmlNode.GetAttrVector3("CopyAddEffectScale", Vector3.zero);
                 Copy_ActionValue.AttackDamageVelocity = pXmlNode.GetAttrFloat("CopyAddAttackDamageVelocity", 0f);
                 Copy_ActionValue.AttackFlyFinalHeight = pXmlNode.GetAttrFloat("CopyAddAttackFlyFinalHeight", 0f);
                 Copy_ActionValue.AttackFloatTime = pXmlNode.GetAttrFloat("CopyAddAttackFloatTime", 0f);
