@@ -148,10 +148,10 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// Only written when CopyCount is above 1, so it must be assigned before
+        /// Only written when CopyCount is above 1. It is created with the event, so it exists before
         /// LoadXMLCopyActionValue or CopyActionValue runs in that case.
         /// </summary>
-        public C9CopyActionValue Copy_ActionValue;
+        public C9CopyActionValue Copy_ActionValue = new C9CopyActionValue();
 
         #region
         public override eActionScriptFrameEventType FrameEventType => eActionScriptFrameEventType.AttackSingleShot;
