@@ -22,7 +22,7 @@ namespace Zensator.Game
 
 		public Vector3 PositionOffset;
 
-		public C9CopyActionValue Copy_ActionValue;
+		public C9CopyActionValue Copy_ActionValue = new C9CopyActionValue();
 
 		public override eActionScriptFrameEventType FrameEventType => eActionScriptFrameEventType.Decal;
 
