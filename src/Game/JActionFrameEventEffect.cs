@@ -37,7 +37,7 @@ namespace Zensator.Game
 
 		public bool CharAniSpeed;
 
-		public C9CopyActionValue Copy_ActionValue;
+		public C9CopyActionValue Copy_ActionValue = new C9CopyActionValue();
 
 		public override eActionScriptFrameEventType FrameEventType => eActionScriptFrameEventType.Effect;
 
@@ -88,7 +88,7 @@ namespace Zensator.Game
 		{
 			if (base.CopyCount > 1)
 			{
-				Scale = pXmlNode.GetAttrVector3("CopyAddScale", Vector3.one);
+				Copy_ActionValue.Scale = pXmlNode.GetAttrVector3("CopyAddScale", Vector3.zero);
 			}
 		}
 
