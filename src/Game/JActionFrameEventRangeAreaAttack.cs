@@ -58,7 +58,7 @@ namespace Zensator.Game
             public float MissileNum;
         }
 
-        public C9CopyActionValue Copy_ActionValue;
+        public C9CopyActionValue Copy_ActionValue = new C9CopyActionValue();
 
         #region
         public override eActionScriptFrameEventType FrameEventType => eActionScriptFrameEventType.RangeAreaAttack;
