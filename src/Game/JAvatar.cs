@@ -381,9 +381,9 @@ namespace Zensator.Game
             var controller = ActionScriptController;
             if (controller.ControllerType == eAvatarControllerType.Player)
             {
-                // The current chart is kept when there is one, and WAIT is used only when no chart
-                // is active. Controllers that are not players return false and change nothing.
-                var actionChart = controller.ActiveActionChart ?? controller.FindActionChart("WAIT");
+                // WAIT is used, and the current chart is kept only when no WAIT chart is found.
+                // Controllers that are not players return false and change nothing.
+                var actionChart = controller.FindActionChart("WAIT") ?? controller.ActiveActionChart;
                 AvatarAnimator.m_AnimationInfo.m_bAnimationEnd = true;
                 // Bow weapons get their string render state reset before the chart changes.
                 if (controller.ActionScript.Weapon.StrActiveWeaponType.Contains("BOW"))
@@ -496,10 +496,10 @@ namespace Zensator.Game
         public virtual float DistanceXZ(JAvatar target)
         {
             float distance = JUtil.DistanceXZ(Position, target.Position);
-            // This subtracts the difference of the widths, not their sum. Example: centres 5
-            // apart, target width 2, own width 1 gives 4. The result is clamped at 0 when this
+            // This subtracts the sum of the widths. Example: centres 5 apart, target width 2,
+            // own width 1 gives 2. The result is clamped at 0 when this
             // would go negative.
-            distance -= target.AvatarWidth - this.AvatarWidth;
+            distance -= target.AvatarWidth + this.AvatarWidth;
             if (distance < 0.0f)
             {
                 distance = 0.0f;
@@ -723,15 +723,15 @@ namespace Zensator.Game
             if (pendingInputs.Count <= 0)
                 return;
 
-            // Acknowledged inputs are the pending entries up to and including the first whose
-            // sequence number reaches the snapshot's LastProcessedInput. Example: pending
+            // Acknowledged inputs are the pending entries up to and including the last whose
+            // sequence number is at most the snapshot's LastProcessedInput. Example: pending
             // sequences 5,6,7,8 with LastProcessedInput 6 gives index 1, so 5 and 6 are dropped
             // and 7,8 stay.
-            var processedInputIndex = pendingInputs.FindIndex(input => input.InputSequenceNumber >= netSnapshot.LastProcessedInput);
+            var processedInputIndex = pendingInputs.FindLastIndex(input => input.InputSequenceNumber <= netSnapshot.LastProcessedInput);
             if (processedInputIndex >= 0)
             {
-                // The removed count is index + 1, so the first matching input is removed with the
-                // ones before it. If no input reaches LastProcessedInput, nothing is removed and
+                // The removed count is index + 1, so the last matching input is removed with the
+                // ones before it. If every input is newer than LastProcessedInput, nothing is removed and
                 // every pending input is replayed.
                 pendingInputs.RemoveRange(0, processedInputIndex + 1);
                 // NetSendingInputIndex points into the same list, so it moves back by the number
@@ -922,8 +922,8 @@ namespace Zensator.Game
                     return true;
                 }
 
-                // DataInfoMap is not null-checked here, unlike in TryUseQuickSlot.
-                if (IsVillageNPCCharacter && CurrentField != null && CurrentField.DataInfoMap.IsMapTypeNotAttackAction())
+                // DataInfoMap is null-checked here, as in TryUseQuickSlot.
+                if (IsVillageNPCCharacter && CurrentField != null && CurrentField.DataInfoMap != null && CurrentField.DataInfoMap.IsMapTypeNotAttackAction())
                 {
                     return true;
                 }
