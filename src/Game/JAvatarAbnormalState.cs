@@ -224,7 +224,7 @@ namespace Zensator.Game
                     break;
 
                 case eAbnormalStateType.DEC_ASP:
-                    AddTargetPercentValue1(ref netAvatar.PlusStat.ASP, netAvatar.BaseStat.ASP, -value1, 0);
+                    AddTargetPercentValue1(ref netAvatar.PlusStat.ASP, netAvatar.BaseStat.ASP, (((float)-value1) * .1f), 0);
                     break;
 
                 case eAbnormalStateType.INC_STR:
@@ -292,6 +292,8 @@ namespace Zensator.Game
                     {
                         // Heal is value1 percent of base HP, truncated, plus value2 flat, and HP
                         // is capped at base HP. Base 2000 with value1 10 and value2 50 heals 250.
+                        if (bDoApply == false)
+                            return;
                         var iUp = ((int)((netAvatar.BaseStat.HP * value1) * 0.01f)) + value2;
                         netAvatar.HP += iUp;
                         if (netAvatar.BaseStat.HP < netAvatar.HP)
@@ -304,6 +306,8 @@ namespace Zensator.Game
 
                 case eAbnormalStateType.RCV_MP:
                     {
+                        if (bDoApply == false)
+                            return;
                         var iUp = ((int)((netAvatar.BaseStat.MP * value1) * 0.01f)) + value2;
                         netAvatar.MP += iUp;
                         if (netAvatar.BaseStat.MP < netAvatar.MP)
@@ -388,6 +392,8 @@ namespace Zensator.Game
                         // value1 selects the scope: 0 removes everything, 1 and 2 pass true or
                         // false to RemoveBuffAbnormalStates, and any other value is passed with
                         // value2 to RemoveAbnormalState.
+                        if (bDoApply == false)
+                            return;
                         switch (value1)
                         {
                             case 0:
@@ -411,7 +417,7 @@ namespace Zensator.Game
 
                 case eAbnormalStateType.UBL_SKILL:
                     {
-                        netAvatar.InstanceInfo.DisableSkill = !bDoApply;
+                        netAvatar.InstanceInfo.DisableSkill = bDoApply;
                     }
                     break;
 
@@ -442,7 +448,7 @@ namespace Zensator.Game
                         // value1 0, 1 and 2 map to All, Buff and Debuff. Any other value1 takes
                         // the anti type from value2.
                         var eAntiType = eAbnormalStateAntiType.Debuff;
-                        switch (value1)
+                        switch (bDoApply ? value1 : -value1)
                         {
                             case 0:
                                 eAntiType = eAbnormalStateAntiType.All;
@@ -454,7 +460,7 @@ namespace Zensator.Game
                                 eAntiType = eAbnormalStateAntiType.Debuff;
                                 break;
                             default:
-                                eAntiType = (eAbnormalStateAntiType)value2;
+                                eAntiType = (eAbnormalStateAntiType)(bDoApply ? value2 : -value2);
                                 break;
                         }
 
