@@ -1258,10 +1258,15 @@ namespace Zensator.Game
                     int index;
                     if (AISkillState._activeSkillParams.TryGetValue(pExecute.SkillKey, out index))
                     {
-                        // RemoveAt shifts later slots down, while the indices stored in
-                        // _activeSkillParams for those later skills are left as they were.
+                        // RemoveAt shifts later slots down, so the indices stored in
+                        // _activeSkillParams for those later skills are shifted down with them.
                         AISkillState._activeSkillRemainTimeList.RemoveAt(index);
                         AISkillState._activeSkillParams.Remove(pExecute.SkillKey);
+                        foreach (var key in AISkillState._activeSkillParams.Keys.ToList())
+                        {
+                            if (AISkillState._activeSkillParams[key] > index)
+                                AISkillState._activeSkillParams[key]--;
+                        }
                     }
                     break;
                 case eActionScriptAISkillCoolTimeSetType.DELETE_ALL:
@@ -1877,7 +1882,7 @@ namespace Zensator.Game
                 // can restore them when the chart ends.
                 if (condition.SetTarget == true)
                 {
-                    if (ActionTarget._targetAvatarController.GetTeam() != GetTeam())
+                    if (ActionTarget._targetAvatarController != null && ActionTarget._targetAvatarController.GetTeam() != GetTeam())
                         ActionTarget._prevTargetAvatarID = ActionTarget._targetAvatarController.AvatarGuid;
 
                     ActionState.m_pMemorizedActionChartName = ActiveAIActionChart.Name;
@@ -2532,9 +2537,7 @@ namespace Zensator.Game
                 case eAIActionChartType.AttackWaitWalk: return startAIActionChart(pAIActionChart as C9AIActionChart_AttackWaitWalk, bIsProcessControl);
                 case eAIActionChartType.Damage: return startAIActionChart(pAIActionChart as C9AIActionChart_Damage, bIsProcessControl);
                 case eAIActionChartType.FlyTurning: return startAIActionChart(pAIActionChart as C9AIActionChart_FlyTurning, bIsProcessControl);
-                // FlyTarget starts with the Skill handler, so it gets skill status rather than the
-                // fly start.
-                case eAIActionChartType.FlyTarget: return startAIActionChart(pAIActionChart as C9AIActionChart_Skill, bIsProcessControl);
+                case eAIActionChartType.FlyTarget: return startAIActionChart(pAIActionChart as C9AIActionChart_FlyTarget, bIsProcessControl);
                 case eAIActionChartType.Skill: return startAIActionChart(pAIActionChart as C9AIActionChart_Skill, bIsProcessControl);
                 case eAIActionChartType.Order: return startAIActionChart(pAIActionChart as C9AIActionChart_Order, bIsProcessControl);
                 case eAIActionChartType.ToCelling: return startAIActionChart(pAIActionChart as C9AIActionChart_ToCelling, bIsProcessControl);
@@ -2688,9 +2691,10 @@ namespace Zensator.Game
 
                         AILocomotion.m_iNoFindPath++;
 
-                        // Records the current target as unreachable. This reads
-                        // TargetAvatarController, which may be null for non-target moves.
-                        AIActionTarget.SkipTargetControlID.AddUnique(TargetAvatarController.AvatarGuid);
+                        // Records the current target, if any, as unreachable.
+                        // TargetAvatarController may be null for non-target moves.
+                        if (null != TargetAvatarController)
+                            AIActionTarget.SkipTargetControlID.AddUnique(TargetAvatarController.AvatarGuid);
 
                         int dwMinCountToResetTarget = 5;
 
@@ -2722,8 +2726,9 @@ namespace Zensator.Game
             {
                 float distance = JUtil.RandomRange(aiActionChart.MinRange, aiActionChart.MaxRange);
                 float zdist;
-                // Loops until a random point lies at least 700 from the current position. The
-                // point is computed and then not used.
+                int tries = 0;
+                // When measured from the spawn point, tries up to 10 random points for one that lies
+                // at least 700 from the current position. The point is computed and then not used.
                 do
                 {
                     Vector3 dir;
@@ -2737,7 +2742,7 @@ namespace Zensator.Game
                     var targetPosition = Position;
 
                     zdist = Vector3.Distance(fromPosition, targetPosition);
-                } while (zdist < 700);
+                } while (zdist < 700 && aiActionChart.BasePosMove && ++tries < 10);
             }
             SetActionStatus(eAvatarActionState.CAS_FLY);
             ActionLocomotionState.Movement = aiActionChart.MoveSpeed;
@@ -2945,7 +2950,7 @@ namespace Zensator.Game
                         rotateY += JUtil.RandomRange(45 - OFFSET_ANGLE, 45 + OFFSET_ANGLE);
                         break;
                     case eActionScriptEvasionDirection.LEFT:
-                        rotateY += JUtil.RandomRange(-45 - OFFSET_ANGLE, -45 + OFFSET_ANGLE);
+                        rotateY += JUtil.RandomRange(-90 - OFFSET_ANGLE, -90 + OFFSET_ANGLE);
                         break;
                     case eActionScriptEvasionDirection.BACK_L:
                         rotateY += JUtil.RandomRange(225 - OFFSET_ANGLE, 225 + OFFSET_ANGLE);
@@ -3118,8 +3123,10 @@ namespace Zensator.Game
 
         private  bool startAIActionChart(C9AIActionChart_Order aiActionChart, bool bIsProcessControl)
         {
-            // target is used without a null check below.
+            // Without a target there is nothing to face, so the start fails.
             var target = CurrentField.FindAvatar(ActionTarget._targetAvatarID);
+            if (null == target)
+                return false;
 
             if (bIsProcessControl == true)
             {
