@@ -52,7 +52,7 @@ namespace Zensator.Game
                  }
 
                  // 찾아서 바인드 처리
-                 foreach (int key in AvatarRenderer.Effect.m_ActionC9ParticleList.Keys)
+                 foreach (int key in AvatarRenderer.Effect.m_ActionC9ParticleList.Keys.ToList())
                  {
                      JAvatarRenderer.ActionC9ParticleInfo actionC9ParticleInfo = AvatarRenderer.Effect.m_ActionC9ParticleList[key];
                      if (actionC9ParticleInfo.bFind)
@@ -61,10 +61,8 @@ namespace Zensator.Game
                      }
                      else
                      {
-                         // Removing inside a foreach over the Keys of the same dictionary changes
-                         // the collection while it is being enumerated; for a standard Dictionary
-                         // that throws on the next step, so this only completes when every entry
-                         // was marked found.
+                         // The keys are copied before the loop, so entries that were not marked
+                         // found can be removed while iterating.
                          AvatarRenderer.Effect.m_ActionC9ParticleList.Remove(key);
                      }
                  }
@@ -235,10 +233,9 @@ namespace Zensator.Game
                 bool defenceSuccues = false;
                 if (IsAttackable(target, frameEventAttackNormal.AttackValue.AttackTargetType, false, bChackAlreadyTarget))
                 {
-                    // Every attackable target in range is still processed; the executed flag only
-                    // records the first success, and only that first target is added to the
-                    // already-hit list.
-                    if (AttackCharacter(target, attackRange, fAttackAddDirection, collisionDetectType, frameEventAttackNormal, ref defenceSuccues) && !executed)
+                    // Every attackable target in range is processed, and each one that is hit is
+                    // added to the already-hit list.
+                    if (AttackCharacter(target, attackRange, fAttackAddDirection, collisionDetectType, frameEventAttackNormal, ref defenceSuccues))
                     {
                         if (bChackAlreadyTarget)
                         {
@@ -886,16 +883,15 @@ namespace Zensator.Game
                     int itemDDValue = Random.Range(pUseItemData.MinDD, pUseItemData.MaxDD);
                     if (itemDDValue > 0)
                     {
-                        // Damage is scaled by 2x / (x + defence) with integer division; a roll of
-                        // 50 against defence 50 gives 100 / 100 = 1, and any defence above the
-                        // roll gives 0.
-                        itemDDValue = ((itemDDValue + itemDDValue) / (itemDDValue + targetCharacter.NetData.BaseStat.DDV)); // 대상의 방어력에 따른 방어 감소.
+                        // Damage is scaled by x / (x + defence), as in the attack formula; a roll
+                        // of 50 against defence 50 gives 25.
+                        itemDDValue = (itemDDValue * itemDDValue / (itemDDValue + targetCharacter.NetData.BaseStat.DDV)); // 대상의 방어력에 따른 방어 감소.
                     }
 
                     int itemMDValue = Random.Range(pUseItemData.MinMD, pUseItemData.MaxMD);
                     if (itemMDValue > 0)
                     {
-                        itemMDValue = ((itemMDValue + itemMDValue) / (itemMDValue + targetCharacter.NetData.BaseStat.MDV)); // 대상의 방어력에 따른 방어 감소.
+                        itemMDValue = (itemMDValue * itemMDValue / (itemMDValue + targetCharacter.NetData.BaseStat.MDV)); // 대상의 방어력에 따른 방어 감소.
                     }
 
                     int iDamageValue = itemDDValue + itemMDValue;
