@@ -503,7 +503,8 @@ namespace Zensator.Game
 			// no status are removed.
 			for (int index = ActionState.m_lstSummonedCharacterID.Count - 1; index >= 0; index--)
 			{
-				JAvatarStatus summonedStatus = CurrentField.FindAvatarActionScriptController(ActionState.m_lstSummonedCharacterID[index]).AvatarStatus;
+				JAvatarActionScriptController summonedController = CurrentField.FindAvatarActionScriptController(ActionState.m_lstSummonedCharacterID[index]);
+				JAvatarStatus summonedStatus = summonedController == null ? null : summonedController.AvatarStatus;
 				if (summonedStatus == null || summonedStatus.IsDead)
 				{
 					ActionState.m_lstSummonedCharacterID.RemoveAt(index);
@@ -559,7 +560,7 @@ namespace Zensator.Game
 		{
 			// Full super armor always blocks. Semi super armor blocks only when bBreakSemi is
 			// false. SuperArmorVsAI blocks only AI attackers.
-			if (ActionSituation != eAvatarBodyState.SuperArmor && !NetData.InstanceInfo.SuperArmor && (!bBreakSemi || ActionSituation != eAvatarBodyState.SemiSuperArmor))
+			if (ActionSituation != eAvatarBodyState.SuperArmor && !NetData.InstanceInfo.SuperArmor && (bBreakSemi || ActionSituation != eAvatarBodyState.SemiSuperArmor))
 			{
 				return bAttackerIsAI && ActionSituation == eAvatarBodyState.SuperArmorVsAI;
 			}
