@@ -399,8 +399,10 @@ namespace Zensator.Game
                                         (CollisionDetector.MainBodyCollider.radius +
                                          SettingShortClimb.StartClimbOffset);
                 // The height is kept at the avatar's own y, so only the horizontal approach point
-                // is derived. This value is not stored in ClimbPosition.
+                // is derived. It is not stored in ClimbPosition, which keeps the ledge point
+                // that ConditionCheck_ShortClimb set for MatchTarget.
                 climbPosition.y = transform.position.y;
+                shortClimbInPosition();
             }
             else
             {
