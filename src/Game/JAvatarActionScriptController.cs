@@ -148,7 +148,12 @@ namespace Zensator.Game
             {
                 ActionManager.ActiveActionChart = ActionManager.BaseActionChart;
             }
-            ChangeActionChart(ActionManager.ActiveActionChart, true, 0);
+            JActionChart loadChart = ActionManager.ActiveActionChart;
+            ActionManager.ActiveActionChart = null;
+            if (!ChangeActionChart(loadChart, true, 0))
+            {
+                ActionManager.ActiveActionChart = loadChart;
+            }
             CreateCatchBoneInfo();
             JLogger.WriteFormat("[{0}]ResourceLoad and SetControlAction[{1}]\n", new object[]
             {
@@ -237,9 +242,8 @@ namespace Zensator.Game
                     holdMePositionBoneList[j].MakeIdent();
                 }
                 // The first hold-me bone falls back to "Bip01 CatchMe" when its name is not found
-                // in the skeleton. This indexes element 0, so it throws if the script lists no
-                // hold-me bones.
-                if (holdMeBoneIndexList[0] == -1)
+                // in the skeleton. This is skipped when the script lists no hold-me bones.
+                if (count > 0 && holdMeBoneIndexList[0] == -1)
                 {
                     holdMeBoneIndexList[0] = AvatarAnimator.GetBoneIndex("Bip01 CatchMe");
                 }
