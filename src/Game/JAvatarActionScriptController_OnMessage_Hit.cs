@@ -352,7 +352,7 @@ namespace Zensator.Game
                     NeedEventFrameProcessAttack = true,
                     NeedTargetActionUpdate = true
                 };
-                characterThrowed.OnMessage_Hit(attackState);
+                target.OnMessage_Hit(attackState);
                 // This runs once per collided character, so the object loses 1 HP for each
                 // character it knocks down.
                 characterThrowed.DamagePhysicsObject((int)pPhysicsSceneElement.m_pObjectScene.Guid, 0f);
