@@ -799,10 +799,10 @@ namespace Zensator.Game
 
             // 에너미 중에서 카메라 히트 표적 찾는다
             bool bHit = FieldPhysics.RaycastShotTarget(Avatar, ShotRay, eActionTargetType.Enemy, maxDistance: 100.0f, attackableGMK: false, exclusionInvinsibleCharacter: false, ref targetPoint, ref targetAvatar, ref targetGamePawn);
-            // With no hit, the shot target gets targetPoint as left by the raycast, not a point
-            // along the ray.
+            // With no hit, the shot target is 50 units along the aim ray.
             if (!bHit)
             {
+                targetPoint = ShotRay.GetPoint(50);
                 cam.ShotTarget = targetPoint;
             }
 
