@@ -111,7 +111,7 @@ namespace Zensator.Game
 
         /// <summary>
         /// A value of -1 means no custom input has been set. executeActionBranch_UseSkill
-        /// decrements it before using it as a slot index.
+        /// subtracts one from it to get a slot index.
         /// </summary>
         private int _customInputIndex = -1;
 
@@ -412,6 +412,10 @@ namespace Zensator.Game
                     {
                         ActionLocomotionState.FixedAddRotation = -45.0f;
                     }
+                    else
+                    {
+                        ActionLocomotionState.FixedAddRotation = 0;
+                    }
                 }
                 else if (JBitMask.IsMaskSet(NowInputState, (long)eInputState.IS_DOWN))
                 {
@@ -422,6 +426,10 @@ namespace Zensator.Game
                     else if (JBitMask.IsMaskSet(NowInputState, (long)eInputState.IS_RIGHT))
                     {
                         ActionLocomotionState.FixedAddRotation = 45.0f;
+                    }
+                    else
+                    {
+                        ActionLocomotionState.FixedAddRotation = 0;
                     }
                 }
                 else
@@ -789,11 +797,10 @@ namespace Zensator.Game
 
         private void executeActionBranch_UseSkill(JActionBranch actionBranch)
         {
-            // Converts the 1-based custom index to a 0-based slot and modifies the field itself.
-            // Each call decrements it again.
-            _customInputIndex--;
+            // Converts the 1-based custom index to a 0-based slot without modifying the field.
+            int slotIndex = _customInputIndex - 1;
 
-            Avatar.TryUseFixedSkillSlot(_customInputIndex);
+            Avatar.TryUseFixedSkillSlot(slotIndex);
         }
 
         private void executeActionBranch_Movement(JActionBranch actionBranch)
@@ -1099,6 +1106,7 @@ namespace Zensator.Game
                 PCActionState.m_fToggleTime = 0.0f;
                 BranchTempState.bInputCorrect = true;
                 BranchTempState.bSendNetwork = true;
+                return true;
             }
 
             if (PCActionState.m_iHitToggleCount > 0)
@@ -1130,7 +1138,7 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// Returns true when there is a grab target and false when there is none. The input flags
+        /// Returns true when there is no grab target and false when there is one. The input flags
         /// are only set in the no-target case.
         /// </summary>
         private bool checkScriptBranch_NoCatch(JActionBranch pActionBranch)
@@ -1141,7 +1149,7 @@ namespace Zensator.Game
                 if (ActionGrab.TargetAvatarIDs[i] != 0)
                 {
                     bValidBranch = false;
-                    return true;
+                    return false;
                 }
             }
 
@@ -1151,7 +1159,7 @@ namespace Zensator.Game
                 BranchTempState.bSendNetwork = true;
             }
 
-            return false;
+            return true;
         }
 
         private bool checkScriptBranch_Hook(JActionBranch pActionBranch)
