@@ -171,7 +171,7 @@ namespace Zensator.Game
 			var prevActionChart = ActionScriptController.PrevActionChart;
 
 			var actionName = activeActionChart.ActionName;
-			var previousName = prevActionChart.ActionName;
+			var previousName = prevActionChart?.ActionName;
 			
 
 			// These throw-damage actions cut in with no blend. The following if-chain does not
@@ -278,6 +278,7 @@ namespace Zensator.Game
 
             
             /*	프레임이벤트 처리	*/
+            SetTargetCheckAnimationStop(false);
             if (JEngineBase.IsNetClientSync) {
                 onActionChartChange_FrameEvents(activeActionChart);
                 onActionChartChange_Skeleton(activeActionChart);
@@ -286,7 +287,6 @@ namespace Zensator.Game
             
             /*	변수 초기화	*/
             FrameEventInfo.Reset(activeActionChart.FrameEvents);
-            SetTargetCheckAnimationStop(false);
             SetRegistStopAnimationTick(-1.0f);
             // Scripted extra movement from the previous chart must not carry over. An AttackMove
             // event turns it back on.
@@ -1545,10 +1545,10 @@ namespace Zensator.Game
 				toTarget.Normalize();
 				var forward = transform.forward;
 				forward.Normalize();
-				// This is the unsigned angle between facing and target, 0 to 180 degrees. It is
+				// This is the signed angle from target to facing, -180 to 180 degrees. It is
 				// compared with a fixed threshold to decide which way to step, and each step is
 				// capped by the rotation allowed per frame.
-				var angle = Mathf.Acos(Vector3.Dot(forward, toTarget)) * Mathf.Rad2Deg;
+				var angle = Vector3.SignedAngle(toTarget, forward, Vector3.up);
 
 				if (angle > 2.864789f) {
 					if (angle < rotation)
@@ -2048,7 +2048,7 @@ namespace Zensator.Game
 				targetIDs.Add(Avatar.m_ParentID);
 			} else if (pFrameEvent.TargetType == 3) {
 				foreach (var avatar in CurrentField.Avatars) {
-					if (avatar.GetTeam() == Avatar.GetTeam() && avatar != this && !avatar.AvatarStatus.IsObserverMode()) {
+					if (avatar.GetTeam() == Avatar.GetTeam() && avatar != Avatar && !avatar.AvatarStatus.IsObserverMode()) {
 						var offset = Position - avatar.Position;
 						if (offset.sqrMagnitude < pFrameEvent.Range * pFrameEvent.Range)
 							targetIDs.Add(avatar.AvatarID);
