@@ -28,7 +28,7 @@ namespace Zensator.Game
         /*-------------------
             프로퍼티
         -------------------*/
-        public virtual JGamePawn GamePawn => GamePawn;
+        public virtual JGamePawn GamePawn => Avatar;
         public virtual JAvatar Avatar => OwnerAvatar;
         public CapsuleCollider MainBodyCollider => _mainBodyCollider;
 
