@@ -60,9 +60,7 @@ namespace Zensator.Game
                 listRevMoney.Add(listMoney[i]);
             }
 
-            // The result ends with a '\0' character, so its Length is one more than the visible
-            // text.
-            listRevMoney.Add('\0');
+            // The result holds only the visible text.
             return string.Concat(listRevMoney);
         }
 
@@ -85,9 +83,7 @@ namespace Zensator.Game
                 }
             }
 
-            // Like GetAddCommaMoney, this appends a '\0', so "1,234" comes back as "1234" plus
-            // that character.
-            listMoney.Add('\0');
+            // The result holds only the visible text: "1,234" comes back as "1234".
             return string.Concat(listMoney);
         }
 
@@ -429,9 +425,8 @@ namespace Zensator.Game
 
         private void unequipItemImpl(eEquipItemSlot equipSlot)
         {
-            // GetEquipItem may return the two-hand RightHand item for LeftHand, yet only the slot
-            // passed in is nulled. After clearing both hands as equipItemImpl does, the right slot
-            // is nulled too.
+            // GetEquipItem may return the two-hand RightHand item for LeftHand, so the RightHand
+            // slot is nulled as well when it holds that item.
             var item = GetEquipItem(equipSlot);
             if (null != item)
             {
@@ -444,6 +439,10 @@ namespace Zensator.Game
                 }
                 AvatarRenderer.UnloadItem(item);
                 this._equipItems[(int)equipSlot] = null;
+                if (this._equipItems[(int)eEquipItemSlot.RightHand] == item)
+                {
+                    this._equipItems[(int)eEquipItemSlot.RightHand] = null;
+                }
             }
         }
 
