@@ -734,14 +734,14 @@ namespace Zensator.Game
             var nColorEye = JGameDataInfoManager.FindCustomEyeColor(characterCustomInfo.EyeColor);
 
 
-            // Channels are passed as shifted ints to Color's float constructor, which takes r, g,
-            // b, a in that order, so the values are not masked to one byte and not scaled to 0..1.
-            var new_clHairColor = new Color(255, nColorHair >> 16, (nColorHair >> 8), nColorHair);
-            var new_clHairSpecular = new Color(255, nColorHairSp >> 16, (nColorHairSp >> 8), nColorHairSp);
-            var new_clSkinColor = new Color(255, nColorSkin >> 16, (nColorSkin >> 8), nColorSkin);
-            var new_clTattooColor = new Color(255, nColorTattoo >> 16, (nColorTattoo >> 8), nColorTattoo);
-            var new_clLipColor = new Color(255, nColorLip >> 16, (nColorLip >> 8), nColorLip);
-            var new_clEyeColor = new Color(255, nColorEye >> 16, (nColorEye >> 8), nColorEye);
+            // Each channel byte is masked from the packed int and scaled to 0..1 for Color's float
+            // constructor, which takes r, g, b, a in that order; alpha is full.
+            var new_clHairColor = new Color(((nColorHair >> 16) & 0xFF) / 255f, ((nColorHair >> 8) & 0xFF) / 255f, (nColorHair & 0xFF) / 255f, 1f);
+            var new_clHairSpecular = new Color(((nColorHairSp >> 16) & 0xFF) / 255f, ((nColorHairSp >> 8) & 0xFF) / 255f, (nColorHairSp & 0xFF) / 255f, 1f);
+            var new_clSkinColor = new Color(((nColorSkin >> 16) & 0xFF) / 255f, ((nColorSkin >> 8) & 0xFF) / 255f, (nColorSkin & 0xFF) / 255f, 1f);
+            var new_clTattooColor = new Color(((nColorTattoo >> 16) & 0xFF) / 255f, ((nColorTattoo >> 8) & 0xFF) / 255f, (nColorTattoo & 0xFF) / 255f, 1f);
+            var new_clLipColor = new Color(((nColorLip >> 16) & 0xFF) / 255f, ((nColorLip >> 8) & 0xFF) / 255f, (nColorLip & 0xFF) / 255f, 1f);
+            var new_clEyeColor = new Color(((nColorEye >> 16) & 0xFF) / 255f, ((nColorEye >> 8) & 0xFF) / 255f, (nColorEye & 0xFF) / 255f, 1f);
 
             // Maps a byte 0..255 to -1..1: 0 gives -1, 255 gives 1, 127 gives about -0.004.
             var new_vecTattooPosition = new Vector2((float)characterCustomInfo.TattooPos1 / 255.0f * 2 - 1,
@@ -1332,8 +1332,8 @@ namespace Zensator.Game
                 // update loop never runs on a partly saved array.
                 if (false == Materials[i].HasColor("_Color"))
                 {
-                    // Slots before this index keep the colors already saved; the rest stay
-                    // default.
+                    // The partly saved array is dropped, so a later request saves again.
+                    Twinkle._originColors = null;
                     Twinkle._twinkleTimer = 0; // Cancel Twinkle
                     return;
                 }
