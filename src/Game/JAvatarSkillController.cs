@@ -139,7 +139,7 @@ namespace Zensator.Game
         public bool HaveLearnedCancelSkill(eActionChartSkillUsable useSkillType, int dwCancelSkillType)
         {
             if (useSkillType == eActionChartSkillUsable.CancelSkill && dwCancelSkillType != 0)
-                if (FindSkillByKey(dwCancelSkillType) != null) return true;
+                if (FindSkillByType(dwCancelSkillType) != null) return true;
             return false;
         }
 
