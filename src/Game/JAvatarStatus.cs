@@ -1090,7 +1090,7 @@ namespace Zensator.Game
 
 							if (this.NetData.MP > this.NetData.BaseStat.MP)
 							{
-								this.NetData.BaseStat.MP = this.NetData.MP;
+								this.NetData.MP = this.NetData.BaseStat.MP;
 							}
 						}
 					}
@@ -1103,7 +1103,7 @@ namespace Zensator.Game
 
 							if (this.NetData.HP > this.NetData.BaseStat.HP)
 							{
-								this.NetData.BaseStat.HP = this.NetData.HP;
+								this.NetData.HP = this.NetData.BaseStat.HP;
 							}
 						}
 					}
