@@ -538,10 +538,9 @@ namespace Zensator.Game
                     Vector3 vecTempAxis;
                     float fTempAngle;
                     qtTemp.ToAngleAxis(out fTempAngle, out vecTempAxis);
-                    // Asin of the axis y turns the slerped rotation back into a yaw angle in
-                    // radians. The angle returned by ToAngleAxis is not used, so only the axis
-                    // decides the result.
-                    m_MouseKeyboardData.m_fAddRotationXAxis = Mathf.Asin(vecTempAxis.y);
+                    // The angle, signed by the axis y, turns the slerped rotation back into a
+                    // yaw angle in radians.
+                    m_MouseKeyboardData.m_fAddRotationXAxis = Mathf.DeltaAngle(0.0f, fTempAngle * vecTempAxis.y) * Mathf.Deg2Rad;
                 }
             }
         }
@@ -833,7 +832,7 @@ namespace Zensator.Game
                         // The sphere cast runs from the look target outward along the camera
                         // direction. If it hits, the camera source is first moved to the hit
                         // point; the distance is then recomputed from that point.
-                        m_bCameraWallHit = Physics.SphereCast(m_vecCurrentTargetPosition, 40f, vecSourcePosition, out pHit, fRayDistance, CollisionLayerMask);
+                        m_bCameraWallHit = Physics.SphereCast(m_vecCurrentTargetPosition, 0.4f, vecSourcePosition, out pHit, fRayDistance, CollisionLayerMask);
 
                         if (m_bCameraWallHit)
                         {
@@ -872,16 +871,15 @@ namespace Zensator.Game
                         m_vecCurrentSourcePosition = vecFocusCharacterCenter + new Vector3(0.0f, fFocusCharacterHeight, 0.0f) + m_vFixMouseMoveDir * m_MouseKeyboardData.m_fDistance;
                         m_vecCurrentTargetPosition = vecFocusCharacterCenter + new Vector3(0.0f, fFocusCharacterHeight, 0.0f);
                         m_vecCurrentUp = new Vector3(0.0f, 1.0f, 0.0f);
-                        // This formula yields a negative value for any distance within 2.2 to 5,
-                        // so the clamp always sets 20 here.
-                        m_fCurrentFOV = Mathf.Clamp((m_MouseKeyboardData.m_fDistance - 150.0f) * 0.300f, 20.0f, CLIENT_CAMERA_FOV_MAX);
+                        // The field of view follows the zoom distance, as in Normal mode.
+                        m_fCurrentFOV = Mathf.Clamp((m_MouseKeyboardData.m_fDistance - 1.5f) * 30.0f, 20.0f, CLIENT_CAMERA_FOV_MAX);
                         float fRayDistance = m_MouseKeyboardData.m_fDistance;
 
 
                         //////////////////////////////////////////////////////////////////////////
                         // Player Control Collision Detection
                         RaycastHit pHit;
-                        m_bCameraWallHit = Physics.SphereCast(m_vecCurrentTargetPosition, 40f, m_vFixMouseMoveDir, out pHit, fRayDistance, CollisionLayerMask);
+                        m_bCameraWallHit = Physics.SphereCast(m_vecCurrentTargetPosition, 0.4f, m_vFixMouseMoveDir, out pHit, fRayDistance, CollisionLayerMask);
 
                         if (m_bCameraWallHit)
                         {
@@ -1168,10 +1166,12 @@ namespace Zensator.Game
                 {
                     transform.position = _smoothPositionTarget = hit.point;
                 }
-                // This target overwrites the hit point set just above, so only the snap of
-                // transform.position from the hit takes effect.
-                _smoothPositionTarget = new Vector3(FocusCharacterScene.Position.x, FocusCharacterScene.Position.y + QuarterViewSetting.Height, FocusCharacterScene.Position.z)
-                    - ForwardDirection * QuarterViewSetting.Distance;
+                // Without a hit, the target is the unobstructed position behind the character.
+                else
+                {
+                    _smoothPositionTarget = new Vector3(FocusCharacterScene.Position.x, FocusCharacterScene.Position.y + QuarterViewSetting.Height, FocusCharacterScene.Position.z)
+                        - ForwardDirection * QuarterViewSetting.Distance;
+                }
                 transform.position = useSmoothMove
                     ? Vector3.SmoothDamp(transform.position, _smoothPositionTarget, ref _cameraVelocity, QuarterViewSetting.SmoothTime)
                     : _smoothPositionTarget;

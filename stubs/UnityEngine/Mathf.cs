@@ -62,6 +62,13 @@ namespace UnityEngine
             return a + delta * Clamp01(t);
         }
 
+        /// <summary>The shortest difference between two angles in degrees, -180 to 180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Repeat(target - current, 360f);
+            return delta > 180f ? delta - 360f : delta;
+        }
+
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
     }
 
