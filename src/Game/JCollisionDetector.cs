@@ -352,9 +352,9 @@ namespace Zensator.Game
             }
             else
             {
-                // caster_avatar is null when the caster is not a JAvatar, and this line then
-                // throws. Callers should pass avatar casters only.
-                switch (JAvatarHelper.GetRelationship(caster_avatar.TeamId, target.TeamId))
+                // caster_avatar is null when the caster is not a JAvatar; such a caster is
+                // treated as neutral.
+                switch (null == caster_avatar ? eAvatarTeamRelationship.Neutrality : JAvatarHelper.GetRelationship(caster_avatar.TeamId, target.TeamId))
                 {
                     case eAvatarTeamRelationship.Alliance:
                         relationship = eTeamLayer.Alliance;
@@ -494,7 +494,7 @@ namespace Zensator.Game
                     return true;
                 }
             }
-            else if (fDistance >= fCapsuleHeight)
+            else if (fDistance >= (vec1 - vec0).magnitude)
             {
                 if ((vecSpherePosition - vec1).magnitude < fCapsuleRadius + fSphereRadius)
                 {
