@@ -186,14 +186,17 @@ namespace Zensator.Game
 				if (FindData == Effects[i])
 				{
 					num2++;
-				}
-				if (num2 == iCount)
-				{
-					break;
+					if (num2 >= iCount)
+					{
+						break;
+					}
 				}
 				num++;
 			}
-			Effects[num] = SetData;
+			if (num < FindCreateEffectCount())
+			{
+				Effects[num] = SetData;
+			}
 		}
 
 		// Replaces every occurrence of FindData. The list length stays the same.
@@ -379,14 +382,17 @@ namespace Zensator.Game
 				if (FindData == RemoveEffects[i])
 				{
 					num2++;
-				}
-				if (num2 == iCount)
-				{
-					break;
+					if (num2 >= iCount)
+					{
+						break;
+					}
 				}
 				num++;
 			}
-			RemoveEffects[num] = SetData;
+			if (num < FindRemoveEffectCount())
+			{
+				RemoveEffects[num] = SetData;
+			}
 		}
 
 		public void SetRemoveEffectAll(JDataInfo_AbnormalEffect FindData, JDataInfo_AbnormalEffect SetData)
@@ -567,14 +573,17 @@ namespace Zensator.Game
 				if (FindData == RemoveOnceEffects[i])
 				{
 					num2++;
-				}
-				if (num2 == iCount)
-				{
-					break;
+					if (num2 >= iCount)
+					{
+						break;
+					}
 				}
 				num++;
 			}
-			RemoveOnceEffects[num] = SetData;
+			if (num < FindRemoveEffectOnceCount())
+			{
+				RemoveOnceEffects[num] = SetData;
+			}
 		}
 
 		public void SetRemoveEffectOnceAll(JDataInfo_AbnormalEffect FindData, JDataInfo_AbnormalEffect SetData)
