@@ -324,7 +324,7 @@ namespace Zensator.Game
 		{
 			get
 			{
-				return this.LargeCategoryItem == eItemLargeCategory.Equip && this.MiddleCategory == 17 && this.MiddleCategory == 0;
+				return this.LargeCategoryItem == eItemLargeCategory.Equip && this.MiddleCategory == 17;
 			}
 		}
 
