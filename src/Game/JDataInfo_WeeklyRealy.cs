@@ -11,7 +11,7 @@ namespace Zensator.Game
         /// There are seven slots indexed by lvl, so every lvl passed to the methods below must be 0
         /// to 6.
         /// </summary>
-        public List<int>[] lstBuffKey = new List<int>[7];
+        public List<int>[] lstBuffKey = new List<int>[7] { new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>() };
 
         public string Desc;
 
