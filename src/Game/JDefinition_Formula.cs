@@ -136,13 +136,12 @@ namespace Zensator.Game
                         selfSky += realDamage;
                         break;
                 }
-                // The target resistance percent is truncated to an int multiplier before use, so
-                // values under 100 subtract nothing and 100 to 199 cancel the element fully:
-                // resistance 150 against 40 fire gives 40 - 40*1 = 0.
-                addElementDamage = (selfFire - selfFire * (int)(((float)attackParam.TargetAttr.Fire) * 0.01f));
-                addElementDamage += (selfWater - selfWater * (int)(((float)attackParam.TargetAttr.Water) * 0.01f));
-                addElementDamage += (selfEarth - selfEarth * (int)(((float)attackParam.TargetAttr.Earth) * 0.01f));
-                addElementDamage += (selfSky - selfSky * (int)(((float)attackParam.TargetAttr.Sky) * 0.01f));
+                // The target resistance percent reduces the element proportionally, truncated after
+                // scaling: resistance 50 against 40 fire gives 40 - 20 = 20.
+                addElementDamage = (selfFire - (int)(selfFire * ((float)attackParam.TargetAttr.Fire) * 0.01f));
+                addElementDamage += (selfWater - (int)(selfWater * ((float)attackParam.TargetAttr.Water) * 0.01f));
+                addElementDamage += (selfEarth - (int)(selfEarth * ((float)attackParam.TargetAttr.Earth) * 0.01f));
+                addElementDamage += (selfSky - (int)(selfSky * ((float)attackParam.TargetAttr.Sky) * 0.01f));
             }
 
             int totalDamage = realDamage + addElementDamage;
@@ -176,7 +175,7 @@ namespace Zensator.Game
                 totalDamage = CalculateCriticalDamage(totalDamage);
             }
 
-            // Final floor of 1 also covers negative sums from resistances above 199.
+            // Final floor of 1 also covers negative sums from resistances above 100.
             totalDamage = Math.Max(1, totalDamage);
 
             return totalDamage;
@@ -307,10 +306,10 @@ namespace Zensator.Game
         public JDataInfo_Skill AttackSkill = new JDataInfo_Skill();
         public JDataInfo_Item SubShootItem;
         /// <summary>
-        /// UseItem is never assigned by Make, so params built there always count as item attacks
-        /// and skip elemental damage.
+        /// UseItem is never assigned by Make, so params built there stay null and count as
+        /// non-item attacks that receive elemental damage.
         /// </summary>
-        public JDataInfo_Item UseItem = new JDataInfo_Item();
+        public JDataInfo_Item UseItem;
         public int SkillIndex;
         public bool RangeAttack;
         public bool PlayerObject;
