@@ -13,6 +13,7 @@ public class C9EventSceneElement
 
 	public C9EventSceneElement( JFieldObject pObjectScene )
 	{
+		m_pObjectScene = pObjectScene;
 	}
 }
 
