@@ -142,9 +142,9 @@ namespace Zensator.Game
         protected void requestCameraShaking()
         {
             JCameraController camCtl = JCameraController.Current;
-            JCameraShakeData shakeData = CameraShakeSetting.ShakeData;
-            // The strength is written back into the shared ShakeData instance. Every call with
-            // Use3DDecrement scales the value left by the previous call, not the configured one.
+            // The strength is written into a copy of ShakeData, which the shake reads every frame,
+            // so the configured strength stays for the next shake.
+            JCameraShakeData shakeData = CameraShakeSetting.ShakeData.Clone();
             if (CameraShakeSetting.Use3DDecrement)
             {
                 var cameraPosition = camCtl.transform.position;
