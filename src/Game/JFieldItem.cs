@@ -70,10 +70,11 @@ namespace Zensator.Game
                         {   
                             _ownerAvatar = JFieldScene.ClientInstance.FindAvatar(NetData.OwnerID);
 
-                            SpawnAcquisitionEffect();
+                            if (_ownerAvatar != null)
+                                SpawnAcquisitionEffect();
 
                             // 내가 컨트롤 할 수 있는 아바타의 아이템이라면, 최종결정권 갱신해줌.
-                            if (_ownerAvatar.HasControlAuthority)
+                            if (_ownerAvatar != null && _ownerAvatar.HasControlAuthority)
                             {
                                 // Storage is granted once, at the state switch, and only by the
                                 // client with control over the owner.
