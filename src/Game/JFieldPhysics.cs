@@ -137,8 +137,8 @@ namespace Zensator.Game
             Vector3 destPoint = startPoint;
             LayerMask layerMask = (LayerMask)(int)layerGroupMask;
 
-            // The filter runs lazily and writes destPoint as a side effect, so the reported
-            // hitPoint is from the last pawn the lambda evaluated, not necessarily foundPawn.
+            // The filter runs lazily and writes destPoint as a side effect, so destPoint holds
+            // the point from the last pawn the lambda evaluated.
             IEnumerable<T> list = this.ParentField.GamePawns.OfType<T>().Where((p) =>
             {
                 return layerMask.Contains(p.Layer) && p.Raycast(ray, maxDistance, out destPoint);
@@ -146,12 +146,17 @@ namespace Zensator.Game
 
             if (nearstPawn)
             {
-                // MinBy enumerates every matching pawn, so destPoint ends as the last pawn in list
-                // order that was hit.
+                // MinBy enumerates every matching pawn, so destPoint is taken again from foundPawn
+                // afterwards.
                 foundPawn = list.MinBy((pawn) =>
                 {
                     return (pawn.Position - startPoint).sqrMagnitude;
                 });
+
+                if (null == foundPawn || false == foundPawn.Raycast(ray, maxDistance, out destPoint))
+                {
+                    destPoint = startPoint;
+                }
             }
             else
             {
