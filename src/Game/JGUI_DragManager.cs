@@ -38,6 +38,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
 	public virtual void OnBeginDrag(PointerEventData eventData)
 	{
 		//1. rayCasting으로 RayCast에 최종 hit된 Object의 Collider와 최초 Object의 Collider와 일치한지 확인.
+		_select_target = null;
 		List<RaycastResult> results = new List<RaycastResult>();
 		_gr.Raycast(eventData, results);
 
@@ -54,7 +55,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
                         _select_target = result.gameObject;
                         // If the match is Move_HostKey, the loop goes on, and a later hit can
                         // replace _select_target.
-                        if(_select_target == Ray_Targets[(int)eDragTarget.Move_ChattingLog].gameObject)
+                        if(_select_target == Ray_Targets[(int)eDragTarget.Move_ChattingLog])
                         {
                             // Assumes a JWindow_InGame on this object; the chat component must
                             // exist or the drag is dropped.
@@ -66,7 +67,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
                             chattingLog.Set_MouseClickPos();
                             return;
                         }
-                        else if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_ChattingLog].gameObject)
+                        else if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_ChattingLog])
                         {
                             JSubWindow_Chat chattingLog = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.Chat].GetComponent<JSubWindow_Chat>();
                             if (chattingLog == null)
@@ -76,7 +77,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
                             chattingLog.Set_MouseClickPos();
                             return;
                         }
-                        else if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_MiniMap].gameObject)
+                        else if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_MiniMap])
                         {
                             JSubWindow_MiniMap minimap = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.MiniMap].GetComponent<JSubWindow_MiniMap>();
                             if (minimap == null)
@@ -101,7 +102,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
 
         // This is a separate if, not else-if, so the chat zoom branch is tested after a move as
         // well.
-        if(_select_target == Ray_Targets[(int)eDragTarget.Move_ChattingLog].gameObject)
+        if(_select_target == Ray_Targets[(int)eDragTarget.Move_ChattingLog])
         {
             JSubWindow_Chat chattingLog = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.Chat].GetComponent<JSubWindow_Chat>();
             if (chattingLog == null)
@@ -111,7 +112,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             chattingLog.MoveOnOff = true;
             chattingLog.MoveWindow();
         }
-        if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_ChattingLog].gameObject)
+        if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_ChattingLog])
         {
             JSubWindow_Chat chattingLog = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.Chat].GetComponent<JSubWindow_Chat>();
             if (chattingLog == null)
@@ -121,7 +122,7 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             chattingLog.ZoomOnOff = true;
             chattingLog.Zoom_InOut();
         }
-        else if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_MiniMap].gameObject)
+        else if(_select_target == Ray_Targets[(int)eDragTarget.Zoom_MiniMap])
         {
             JSubWindow_MiniMap minimap = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.MiniMap].GetComponent<JSubWindow_MiniMap>();
             if (minimap == null)
@@ -140,8 +141,8 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
 			return;
 		}
 
-        // Ending either chat drag clears only MoveOnOff; ZoomOnOff stays true.
-        if (_select_target == Ray_Targets[(int)eDragTarget.Zoom_ChattingLog].gameObject || _select_target == Ray_Targets[(int)eDragTarget.Move_ChattingLog].gameObject)
+        // Ending either chat drag clears both MoveOnOff and ZoomOnOff.
+        if (_select_target == Ray_Targets[(int)eDragTarget.Zoom_ChattingLog] || _select_target == Ray_Targets[(int)eDragTarget.Move_ChattingLog])
         {
             JSubWindow_Chat chattingLog = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.Chat].GetComponent<JSubWindow_Chat>();
             if (chattingLog == null)
@@ -149,8 +150,9 @@ public class JGUI_DragManager : MonoBehaviour, IBeginDragHandler, IDragHandler, 
                 return;
             }
             chattingLog.MoveOnOff = false;
+            chattingLog.ZoomOnOff = false;
         }
-        else if (_select_target == Ray_Targets[(int)eDragTarget.Zoom_MiniMap].gameObject)
+        else if (_select_target == Ray_Targets[(int)eDragTarget.Zoom_MiniMap])
         {
             JSubWindow_MiniMap minimap = gameObject.GetComponent<JWindow_InGame>().SubWindows[(int)JWindow_InGame.eSubWindow.MiniMap].GetComponent<JSubWindow_MiniMap>();
             if (minimap == null)
