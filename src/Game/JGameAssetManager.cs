@@ -43,6 +43,8 @@ namespace Zensator.Game
             // Either reuses an avatar already in the scene or instantiates a new one, and marks it
             // as Loading.
             JAvatar avatar = await loadAvatarImpl01_LoadAsset(creationOption);
+            if (null == avatar)
+                return null;
 
             // 기본 구성요소 부착
             if (!loadAvatarImpl02_AttachBaseComponents(avatar, creationOption))
@@ -58,7 +60,7 @@ namespace Zensator.Game
             else
                 loadAvatarImpl04_InitAvatarState(avatar, creationOption);
 
-            // This point is reached only on success; the early return above skips it.
+            // This point is reached only on success; the early returns above skip it.
             LoadingAvatarIds.Remove(creationOption.NetAvatar.AvatarID);
 
             // The completion event fires after the id leaves the loading set, so handlers already
@@ -321,8 +323,10 @@ namespace Zensator.Game
             JAvatar avatar = loadAvatarImpl_ReuseAssets(netAvatar, creationOption.ReuseAsset, creationOption.NetAvatar.MaskFlags);
             if (null == avatar)
             {
-                // A null from instantiation, such as a missing asset, makes go.SetActive throw.
+                // A null from instantiation, such as a missing asset, yields a null result.
                 GameObject go = await loadAvatarImpl_Instantiate(netAvatar, actionScript, creationOption.AssetLoadType, creationOption.OwnerUser, creationOption.ParentTM, true);
+                if (null == go)
+                    return null;
                 go.SetActive(true);
                 avatar = go.GetOrAddComponent<JAvatar>();
             }
