@@ -762,7 +762,7 @@ namespace Zensator.Game
             {
                 tmpItem = new JNetData_Item();
                 tmpItem.ItemKey = dwItemKey;
-                tmpItem.Guid = Guid;
+                tmpItem.Guid = UID;
                 tmpItem.CurStackCount = nCnt;
                 tmpItem.CurSealCount = 0;
                 tmpItem.CurDurability = 1;
