@@ -23,7 +23,8 @@ namespace Zensator.Game {
         
         /// <summary>
         /// Takes eight characters as pairs in the order A, R, G, B. Each pair is parsed as a
-        /// decimal number, so "10203040" gives a=10, r=20, g=30, b=40. A null string gives the
+        /// decimal number on a 0..255 scale, so "10203040" gives a=10/255, r=20/255, g=30/255,
+        /// b=40/255. A null string gives the
         /// default color with every channel set to 255. A string shorter than eight characters
         /// throws.
         /// </summary>
@@ -36,10 +37,10 @@ namespace Zensator.Game {
             int iR = Convert.ToInt32(strValue.Substring(2, 2));
             int iG = Convert.ToInt32(strValue.Substring(4, 2));
             int iB = Convert.ToInt32(strValue.Substring(6, 2));
-            col.a = iA;
-            col.r = iR;
-            col.g = iG;
-            col.b = iB;
+            col.a = iA / 255f;
+            col.r = iR / 255f;
+            col.g = iG / 255f;
+            col.b = iB / 255f;
             return col;
         }
         
