@@ -53,6 +53,8 @@ namespace Zensator.Game
         {
             _gamePawn = _hud.TargetTM.GetComponentInParent<JGamePawn>();
             JDebug.IsNotNull(_gamePawn, "");
+            if (null == _gamePawn)
+                return;
 
             JEventHandler.RegisterEvent<JAvatarAbnormalState>(_gamePawn.gameObject, "OnAbnormalStateAdd", OnAbnormalStateAdd);
             JEventHandler.RegisterEvent<JAvatarAbnormalState>(_gamePawn.gameObject, "OnAbnormalStateRemove", OnAbnormalStateRemove);
