@@ -109,13 +109,16 @@ namespace Zensator.Game
 
             _delay_timer += delta;
 
-            // A _life_time of 0 means no time limit. Stopping here does not return, so this frame
-            // can still spawn a ghost.
+            // A _life_time of 0 means no time limit. Stopping here returns, so this frame
+            // spawns no ghost.
             if (_life_time != 0)
             {
                 _life_timer += delta;
                 if (_life_timer >= _life_time)
+                {
                         StopTrail();
+                        return;
+                }
             }
 
             if (_delay_timer < _ghost_delay)
@@ -130,7 +133,7 @@ namespace Zensator.Game
             {
                 _ghost_count--;
                 if (_ghost_count == 0)
-                    StopTrail();
+                    _is_active = false;
             }
 
 
@@ -158,6 +161,7 @@ namespace Zensator.Game
             if (!is_making_trail && transform.childCount < 200)
             {
                 GameObject trail = GameObject.Instantiate(transform.GetChild(0).gameObject);
+                trail.SetActive(false);
                 trail.transform.parent = transform;
 
                 setting_ghost(trail);
