@@ -29,6 +29,7 @@ namespace Zensator.Game
         public override void Awake()
 		{
 			base.Awake();
+			_inst_impl = this;
 			// Defaults are read once from _mat. They are used for any colour or rim argument left
 			// null.
 			_color1 = _mat.GetColor("_Color");
