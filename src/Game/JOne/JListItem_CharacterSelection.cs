@@ -18,6 +18,7 @@ namespace Zensator.Game.JOne
         {
             if(netdata == null)
             {
+                NetData = null;
                 SelectedMark.SetActive(false);
                 SetDataUI();
                 return;
