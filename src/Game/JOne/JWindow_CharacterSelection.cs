@@ -36,7 +36,7 @@ namespace Zensator.Game.JOne
                 {
                     AvatarID = JUniqueID.NewID(),
                     AvatarKey = avatarKey,
-                    Name = "name"
+                    Name = name
                 };
                 if (NetHeros.Contains(netHero) == false)
                 {
