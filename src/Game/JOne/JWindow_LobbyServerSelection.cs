@@ -70,6 +70,7 @@ namespace Zensator.Game.JOne
             {
                 if(d.ServerNameText.text == name)
                 {
+                    ServerSlot.ForEach(s => s.MainServerImage.SetActive(false));
                     d.MainServerImage.SetActive(true);
                     MainServerNameText.text = name;
                     MainGameServer = d.gameObject;
