@@ -414,10 +414,10 @@ namespace Zensator.Game
                     return false;
                 }
             }
-            // The terrain ray starts at StartPosition along the launch direction, not from the
-            // previous frame's position, while the avatar sphere cast below uses the per-frame
-            // segment.
-            Ray ray = new Ray(StartPosition, MoveDirection);
+            // The terrain ray follows the per-frame segment from the previous position, like the
+            // avatar sphere cast below; instant shots cast from StartPosition along the launch
+            // direction.
+            Ray ray = IsInstantTargeting ? new Ray(StartPosition, MoveDirection) : new Ray(prevPosition, shotDirection);
 
             bHitTerrainOrObject = _fieldPhysics.RaycastObject(ray, shotDistance, eCollisionGroupMask.CCGM_RAY_TERRAIN_OBJECT, out GameObject hitObject, out terrainHitPos, out terrainHitNormal);
             hitAvatar = null;
