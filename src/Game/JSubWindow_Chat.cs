@@ -75,7 +75,7 @@ public class JSubWindow_Chat : JWindow_base
 
     public void MoveWindow()
     {
-        if (MoveOnOff == false || null == ChatLogBaackground)
+        if (_moveLock || MoveOnOff == false || null == ChatLogBaackground)
         {
             return;
         }
