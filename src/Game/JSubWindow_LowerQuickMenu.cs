@@ -233,10 +233,11 @@ namespace Zensator.Game
                             Count++;
                         }
 
-                        // The show flag clears as soon as any one icon snaps home, so the others
-                        // stop wherever they are.
-                        _quickMenuOnOffMovement[(int)eQuickMenuMoveState.ON] = false;
                     }
+
+                    // The show flag clears once every icon is back at its saved position.
+                    if (Count == (int)eLower_QuickMenu.Max)
+                        _quickMenuOnOffMovement[(int)eQuickMenuMoveState.ON] = false;
                 }
                 else
                 {
