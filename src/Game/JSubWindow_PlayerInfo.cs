@@ -253,8 +253,8 @@ namespace Zensator.Game
             if (JNetdata_PlayerInfomation.CurHp == JNetdata_PlayerInfomation.MaxHp)
                 return;
 
-            BarCalcultate(BarImages[(int)eKind_Bar.MpBar], 1, eKind_Bar.HpBar);
-            BarCalcultate(BarImages[(int)eKind_Bar.MpBar], 2, eKind_Bar.SecondHpBar);
+            BarCalcultate(BarImages[(int)eKind_Bar.HpBar], 1, eKind_Bar.HpBar);
+            BarCalcultate(BarImages[(int)eKind_Bar.SecondHpBar], 2, eKind_Bar.SecondHpBar);
         }
 
         public void Update_MpBar()
@@ -266,11 +266,11 @@ namespace Zensator.Game
                 return;
 
             BarCalcultate(BarImages[(int)eKind_Bar.MpBar], 1, eKind_Bar.MpBar);
-            BarCalcultate(BarImages[(int)eKind_Bar.MpBar], 2, eKind_Bar.SecondMpBar);
+            BarCalcultate(BarImages[(int)eKind_Bar.SecondMpBar], 2, eKind_Bar.SecondMpBar);
         }
 
         /// <summary>
-        /// Shrinks a bar's width each frame in proportion to the missing HP fraction.
+        /// Shrinks a bar's width each frame in proportion to the missing HP or MP fraction.
         /// </summary>
         private void BarCalcultate(GameObject go, float fSpeed, eKind_Bar eBar)
         {
@@ -282,8 +282,9 @@ namespace Zensator.Game
             if (null == rTransform)
                 return;
 
-            float Cur = JNetdata_PlayerInfomation.CurHp;
-            float Max = JNetdata_PlayerInfomation.MaxHp;
+            bool bMp = (eBar == eKind_Bar.MpBar || eBar == eKind_Bar.SecondMpBar);
+            float Cur = bMp ? JNetdata_PlayerInfomation.CurMp : JNetdata_PlayerInfomation.CurHp;
+            float Max = bMp ? JNetdata_PlayerInfomation.MaxMp : JNetdata_PlayerInfomation.MaxHp;
 
             // 반대로 Size 를 지정해줘야 한다
             float Percentage = Cur / Max;
