@@ -29,7 +29,7 @@ namespace Zensator.Game
         {
             var avatar = ToAvatar(netClient);
             var user = ToUser(netClient);
-            var defaultField = FieldServerRoot.DefaultOpenField;
+            var defaultField = (avatar ? avatar.CurrentField : null) ?? FieldServerRoot.DefaultOpenField;
             JLogger.Write("[OnClientDisconnected] {0}", avatar ? avatar.Name : "Unknown");
             if (avatar && defaultField)
             {
@@ -74,6 +74,8 @@ namespace Zensator.Game
                 var pos = reader.ReadVector3();
                 var rotY = reader.ReadSingle();
                 var actionCode = reader.ReadInt32();
+                var owner = ToUser(peer);
+                if (notiAvatar != avatar && avatarGuid != owner.NetData.GuardAvatarIDs[0] && avatarGuid != owner.NetData.GuardAvatarIDs[1]) return;
 
                 if (JEngineBase.NetSyncMode == eNetSyncMode.EventSync)
                 {
@@ -103,6 +105,8 @@ namespace Zensator.Game
                 var nextActionCode = reader.ReadInt32();
                 var blendTime = reader.ReadInt32();
                 var inputState = reader.ReadInt64();
+                var owner = ToUser(peer);
+                if (notiAvatar != avatar && avatarGuid != owner.NetData.GuardAvatarIDs[0] && avatarGuid != owner.NetData.GuardAvatarIDs[1]) return;
 
                 if (JEngineBase.NetSyncMode == eNetSyncMode.EventSync)
                 {
@@ -237,8 +241,8 @@ namespace Zensator.Game
                     {
                         var pawn = gamePawns[i];
                         var avator = pawn as JAvatar;
-                        pawn.NetData.Position = avator.Position;
-                        pawn.NetData.RotationY = avator.RotationY;
+                        if (avator != null) pawn.NetData.Position = avator.Position;
+                        if (avator != null) pawn.NetData.RotationY = avator.RotationY;
                         JSerialization.Serialize(writer, pawn.NetData);
                         if (avator != null)
                         {
