@@ -82,6 +82,7 @@ namespace Zensator.Game.MetaCampus
 			if (newAvatar == null)
 			{
 				JWindow_MessageBox.Open(eMessageBoxType.OK, "Error New Avatar.");
+				Setting.CreateButton.interactable = true;
 				return;
 			}
 
@@ -93,6 +94,7 @@ namespace Zensator.Game.MetaCampus
 			if (avatarListResult.Item1 != "")
 			{
 				// 에러
+				JWindow_MessageBox.Open(eMessageBoxType.OK, avatarListResult.Item1);
 				return;
 			}
 
