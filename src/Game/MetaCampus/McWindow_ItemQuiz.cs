@@ -59,8 +59,7 @@ namespace Zensator.Game.MetaCampus
         public static McWindow_ItemQuiz Instance;
 
         /// <summary>
-        /// Seconds counted up by Update. It starts at zero when the component is created, and
-        /// nothing shown here resets it.
+        /// Seconds counted up by Update. It is reset to zero each time the window is enabled.
         /// </summary>
         private float _timer;
         //--------------------------------------------------------------------------------
@@ -76,6 +75,7 @@ namespace Zensator.Game.MetaCampus
             // opening starts without it.
             base.OnEnable();
             ResultSetting.Root.SetActive(false);
+            _timer = 0f;
         }
         //--------------------------------------------------------------------------------
         public override async void ShowQuizPopup(JNetData_Quiz netQuiz, Action<string> resultCallback)
