@@ -93,7 +93,7 @@ namespace Zensator.Game.MetaCampus
             var tcs = new TaskCompletionSource<string>();
             ShowQuizPopup(netQuizzes[0], (r) =>
             {
-                tcs.SetResult(r);
+                tcs.TrySetResult(r);
                 if (autoCloseWindow)
                 {
                     // The result is set before the window closes, so the awaiting caller gets the
