@@ -215,8 +215,8 @@ namespace Zensator.Game.MetaCampus
                     break;
 
             }
-            // _currentMessageType is set to Emoticon when the emoticon popup opens and is not
-            // reset here, so later messages keep that type.
+            // _currentMessageType is set to Emoticon when the emoticon popup opens and is reset
+            // to its default when the popup closes.
             JGameNetClient.SendTalk(eTalkType, _currentMessageType, NormalWindow.InputMessage.text);
             // The input is cleared and the popup closed after sending, whatever the send result.
             NormalWindow.InputMessage.text = "";
@@ -236,6 +236,7 @@ namespace Zensator.Game.MetaCampus
         public void OnClick_CloseEmoticonPopup()
         {
             EmoticonPopup.Root.SetActive(false);
+            _currentMessageType = default(eTalkMessageType);
         }
         #endregion
 
