@@ -113,8 +113,8 @@ namespace Zensator.Game.MetaCampus
             // The sum of the learning values times 100 is shown out of 700. For example, values
             // adding up to 3.5 show "350/700".
             UserInfo.Infos[3].text = string.Format("{0}/700", netState.LearningValues.Sum() * 100);
-            // Average() on an empty CorrectRates array throws InvalidOperationException.
-            UserInfo.Infos[4].text = string.Format("{0}%", netState.CorrectRates.Average() * 100);
+            // An empty CorrectRates array shows "0%".
+            UserInfo.Infos[4].text = string.Format("{0}%", netState.CorrectRates.DefaultIfEmpty().Average() * 100);
             // If MaxExp is 0, float division gives infinity or NaN rather than throwing.
             UserInfo.ExpBar.fillAmount = (float)netAvatar.Exp / (float)netAvatar.MaxExp;
         }

@@ -91,8 +91,8 @@ namespace Zensator.Game.MetaCampus
             BaseInfo.Gold.text = string.Format("{0}", netUser.Gold);
             BaseInfo.Diamond.text = string.Format("{0}", netUser.Diamond);
             // This field shows the average correct rate as a percent, e.g. an average of 0.75
-            // shows "75%"; Average throws when CorrectRates is empty.
-            BaseInfo.NewMailCount.text = string.Format("{0}%", netLearning.CorrectRates.Average() * 100);
+            // shows "75%"; an empty CorrectRates shows "0%".
+            BaseInfo.NewMailCount.text = string.Format("{0}%", netLearning.CorrectRates.DefaultIfEmpty().Average() * 100);
 
             RefreshColleague(0, netColleague0);
             RefreshColleague(1, netColleague1);
