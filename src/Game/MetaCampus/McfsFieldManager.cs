@@ -25,6 +25,9 @@ namespace Zensator.Game.MetaCampus
 
         protected IDictionary<long, JFieldScene> _fields = new Dictionary<long, JFieldScene>();
 
+        // Fields still awaiting the content server reply, keyed by class ID and field name.
+        private readonly Dictionary<(long, string), Task<JFieldScene>> _pendingFields = new();
+
         public new McfsServerRoot ServerRoot => EngineRoot as McfsServerRoot;
 
         public override void Awake()
@@ -85,6 +88,13 @@ namespace Zensator.Game.MetaCampus
                 return fieldScene;
             }
 
+            var pendingKey = (schoolClassID, fieldName);
+            if (_pendingFields.TryGetValue(pendingKey, out var pendingTask))
+            {
+                return await pendingTask;
+            }
+            TaskCompletionSource<JFieldScene> pendingField = null;
+
             // 1. 필드 프리팹
             GameObject fieldPrefab = GetFieldPrefab(fieldName);
             if (fieldPrefab == null)
@@ -107,9 +117,24 @@ namespace Zensator.Game.MetaCampus
             {
                 // With a content server, the server's reply replaces the local field data,
                 // including the locally made ID.
-                var (result, json) = await JBestWebRequest.PostWebMessage<JNetData_Field>("Field/New", m_netField);
+                pendingField = new TaskCompletionSource<JFieldScene>();
+                _pendingFields[pendingKey] = pendingField.Task;
+                string result;
+                JNetData_Field json;
+                try
+                {
+                    (result, json) = await JBestWebRequest.PostWebMessage<JNetData_Field>("Field/New", m_netField);
+                }
+                catch
+                {
+                    _pendingFields.Remove(pendingKey);
+                    pendingField.SetResult(null);
+                    throw;
+                }
                 if (result != "")
                 {
+                    _pendingFields.Remove(pendingKey);
+                    pendingField.SetResult(null);
                     JLogger.WriteError($"[ERROR] InstantiateFieldAsync");
                     return null;
                 }
@@ -125,6 +150,12 @@ namespace Zensator.Game.MetaCampus
 
             // Field IDs are unique, so a second Add with the same ID would throw.
             _fields.Add(fieldScene.FieldID, fieldScene);
+
+            if (pendingField != null)
+            {
+                _pendingFields.Remove(pendingKey);
+                pendingField.SetResult(fieldScene);
+            }
 
             return fieldScene;
         }
