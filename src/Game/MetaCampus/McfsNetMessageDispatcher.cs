@@ -67,7 +67,7 @@ namespace Zensator.Game.MetaCampus
                 var avatar_guid = reader.ReadInt64();
                 var avatar = avatar_guid == myAvatar.AvatarID
                     ? myAvatar
-                    : action_avatar.FindAvatar(avatar_guid);
+                    : (ToUser(peer).NetData.GuardAvatarIDs.Contains(avatar_guid) ? action_avatar.FindAvatar(avatar_guid) : null);
                 if (null == avatar) { return; }
 
                 var pos = reader.ReadVector3();
@@ -99,7 +99,7 @@ namespace Zensator.Game.MetaCampus
                 var avatarGuid = reader.ReadInt64();
                 var avatar = avatarGuid == myAvatar.AvatarID
                     ? myAvatar
-                    : action_avatar.FindAvatar(avatarGuid);
+                    : (ToUser(peer).NetData.GuardAvatarIDs.Contains(avatarGuid) ? action_avatar.FindAvatar(avatarGuid) : null);
                 if (null == avatar) { return; }
 
                 var pos = reader.ReadVector3();
