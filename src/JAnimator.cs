@@ -225,7 +225,7 @@ namespace Zensator
 
         public virtual void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer)
         {
-            _unityAnimator.CrossFade(stateHashName, normalizedTransitionDuration);
+            _unityAnimator.CrossFade(stateHashName, normalizedTransitionDuration, layer);
         }
 
         public virtual void CrossFade(string stateName, float normalizedTransitionDuration, int layer)
@@ -245,12 +245,12 @@ namespace Zensator
 
         public virtual void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer)
         {
-            _unityAnimator.CrossFadeInFixedTime(stateName, fixedTransitionDuration);
+            _unityAnimator.CrossFadeInFixedTime(stateName, fixedTransitionDuration, layer);
         }
 
         public virtual void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer)
         {
-            _unityAnimator.CrossFadeInFixedTime(stateHashName, fixedTransitionDuration);
+            _unityAnimator.CrossFadeInFixedTime(stateHashName, fixedTransitionDuration, layer);
         }
 
         /// <summary>
