@@ -191,8 +191,12 @@ namespace Zensator
 
         public static bool AddressableResourceExists(object key)
         {
-            // Blocks on .Result until the location lookup completes.
-            return Addressables.LoadResourceLocationsAsync(key).Result.Count > 0;
+            // Blocks until the location lookup completes.
+            var handle = Addressables.LoadResourceLocationsAsync(key);
+            var locations = handle.WaitForCompletion();
+            bool exists = locations != null && locations.Count > 0;
+            Addressables.Release(handle);
+            return exists;
         }
         /// <summary>
         /// Addressable assets throw here. Unsupported types such as Text, and assets not yet
@@ -240,7 +244,7 @@ namespace Zensator
         /// </summary>
         public static void DownloadAllAssets(System.Collections.Generic.List<string> keys, System.Action OnCompleted)
         {
-            _download_handler = Addressables.DownloadDependenciesAsync(keys, Addressables.MergeMode.None, true);
+            _download_handler = Addressables.DownloadDependenciesAsync(keys, Addressables.MergeMode.Union, true);
             _download_handler.Completed += (_r) => { OnCompleted.Invoke(); };  
         }
         public static float GetDownloadPercent()

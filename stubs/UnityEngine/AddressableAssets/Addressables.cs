@@ -19,6 +19,7 @@ namespace UnityEngine.AddressableAssets
         public enum MergeMode
         {
             None,
+            Union,
         }
 
         class Location : IResourceLocation

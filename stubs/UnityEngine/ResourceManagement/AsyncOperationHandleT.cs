@@ -30,6 +30,9 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         public TObject Result => m_Operation?.Result is TObject result ? result : default;
 
+        /// <summary>Result once the operation is done; the stand-in's location lookups are done on return.</summary>
+        public TObject WaitForCompletion() => Result;
+
         /// <summary>Finishes with Result (default when the operation failed).</summary>
         public Task<TObject> Task
         {
