@@ -291,7 +291,7 @@ namespace Zensator {
           hz[i] += rand_hz[i] * Time.deltaTime;
           // Amplitude decays from Strength towards zero over Duration. With Pow 3, halfway through
           // it is 0.125 × Strength.
-          float value = Mathf.Sin(hz[i]) * info.Strength * Mathf.Pow((info.Duration - time) / info.Duration, info.Pow);
+          float value = Mathf.Sin(hz[i]) * info.Strength * Mathf.Pow(Mathf.Clamp01((info.Duration - time) / info.Duration), info.Pow);
           // The offset is value × (1 + axis). A zero axis component still shakes at the base
           // value, and 1 doubles it.
           CurrentPos._value[i] = value + value * info._axis[i];
