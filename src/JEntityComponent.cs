@@ -23,7 +23,7 @@ namespace Zensator
 				_entity = value;
 			}
 		}
-        public override long EntityGuid { get => _entity.Guid; set => _entity.Guid = value; }
+        public override long EntityGuid { get => LegacyEntity.Guid; set => LegacyEntity.Guid = value; }
         public override eNetRole NetRole { get { return LegacyEntity.NetRole; } set { LegacyEntity.NetRole = value; } }
 		public override JNetPeer NetPeer { get => LegacyEntity.NetPeer; set => LegacyEntity.NetPeer = value; }
 		public override JUser OwnerUser { get => LegacyEntity.OwnerUser; set => LegacyEntity.OwnerUser = value; }
