@@ -21,6 +21,22 @@ namespace Zensator
         private static Dictionary<GameObject, Dictionary<System.Type, object[]>> s_GameObjectComponentsMap = new Dictionary<GameObject, Dictionary<System.Type, object[]>>();
         private static Dictionary<GameObject, Dictionary<System.Type, object[]>> s_GameObjectParentComponentsMap = new Dictionary<GameObject, Dictionary<System.Type, object[]>>();
 
+        private static void RemoveDestroyedKeys<TValue>(Dictionary<GameObject, TValue> map)
+        {
+            var destroyed = new List<GameObject>();
+            foreach (var key in map.Keys)
+            {
+                if (key == null)
+                {
+                    destroyed.Add(key);
+                }
+            }
+            foreach (var key in destroyed)
+            {
+                map.Remove(key);
+            }
+        }
+
         //! @method
         //! @param this
         //! @brief 获取缓存的组件
@@ -41,6 +57,7 @@ namespace Zensator
             else
             {
                 componentMap = new Dictionary<System.Type, object>();
+                RemoveDestroyedKeys(s_GameObjectComponentMap);
                 s_GameObjectComponentMap.Add(gameObject, componentMap);
             }
 
@@ -75,6 +92,7 @@ namespace Zensator
             else
             {
                 componentMap = new Dictionary<System.Type, object>();
+                RemoveDestroyedKeys(s_GameObjectParentComponentMap);
                 s_GameObjectParentComponentMap.Add(gameObject, componentMap);
             }
 
@@ -109,6 +127,7 @@ namespace Zensator
             else
             {
                 componentMap = new Dictionary<System.Type, object[]>();
+                RemoveDestroyedKeys(s_GameObjectComponentsMap);
                 s_GameObjectComponentsMap.Add(gameObject, componentMap);
             }
 
@@ -140,6 +159,7 @@ namespace Zensator
             else
             {
                 componentMap = new Dictionary<System.Type, object[]>();
+                RemoveDestroyedKeys(s_GameObjectParentComponentsMap);
                 s_GameObjectParentComponentsMap.Add(gameObject, componentMap);
             }
 
@@ -169,6 +189,7 @@ namespace Zensator
             else
             {
                 componentMap = new Dictionary<System.Type, object>();
+                RemoveDestroyedKeys(s_GameObjectInactiveParentComponentMap);
                 s_GameObjectInactiveParentComponentMap.Add(gameObject, componentMap);
             }
 
