@@ -141,9 +141,17 @@ namespace Zensator
             // Removes only the first matching entry, so a canvas added twice stays in the list
             // after its GameObject is destroyed.
             _hudCanvas.Remove(hudCanvas);
-            // The whole GameObject is destroyed, including the parent Canvas when the canvas was
-            // made by MakeHudCanvas.
-            Destroy(hudCanvas.gameObject);
+            // When the component sits on a Canvas's GameObject (as MakeHudCanvas sets it up), only
+            // the component and its HUDs are destroyed; otherwise the whole GameObject is destroyed.
+            if (null != hudCanvas.GetComponent<Canvas>())
+            {
+                hudCanvas.Clear();
+                Destroy(hudCanvas);
+            }
+            else
+            {
+                Destroy(hudCanvas.gameObject);
+            }
         }
 
         /// <summary>
