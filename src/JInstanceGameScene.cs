@@ -53,6 +53,13 @@ namespace Zensator
 
         public override void ClearPawns(bool destroy = false)
         {
+            if (destroy)
+            {
+                foreach (var pawn in new List<JPawn>(_pawns))
+                {
+                    pawn.Destroy();
+                }
+            }
             _pawns.Clear();
         }
     }
