@@ -16,7 +16,7 @@ namespace Zensator
 
         public Quaternion Update(float deltaTime)
         {
-            if (_current.w == 0)
+            if (_current.Equals(default(Quaternion)))
                 return Quaternion.identity;
 
             // Sampled before time advances, so the first Update after Set returns start exactly.
