@@ -152,9 +152,9 @@ namespace Zensator
 
         public virtual Vector3 LocalForwardDirection
         {
-            // Forward is mapped into parent-independent local space by this object's own inverse
-            // matrix. The result therefore depends on the object's scale as well as its rotation.
-            get => transform.worldToLocalMatrix.MultiplyVector(transform.forward);
+            // Forward is expressed in the parent's space through the local rotation, matching
+            // what the setter writes.
+            get => transform.localRotation * Vector3.forward;
             set => transform.localRotation = Quaternion.LookRotation(value);
         }
 

@@ -23,7 +23,7 @@ namespace Zensator.Game.DinoEcosystem
 		public float LocalRotationY { get => LocalRotation.eulerAngles.y; set => LocalRotation = Quaternion.Euler(0, value, 0); }
 		public virtual Vector3 CenterPosition { get => Position; set => Position = value; }
 		public virtual Vector3 ForwardDirection { get => transform.forward; set => transform.rotation = Quaternion.LookRotation(value); }
-		public virtual Vector3 LocalForwardDirection { get => transform.worldToLocalMatrix.MultiplyVector(transform.forward); set => transform.localRotation = Quaternion.LookRotation(value); }
+		public virtual Vector3 LocalForwardDirection { get => transform.localRotation * Vector3.forward; set => transform.localRotation = Quaternion.LookRotation(value); }
 		public virtual Vector3 RightDirection { get => transform.right; }
 		public virtual Vector3 UpDirection { get => transform.up; }
 		public virtual Vector3Int TilePosition { get => DeBase.ToTilePosition(CenterPosition); set => CenterPosition = DeBase.ToWorldPosition(value); }
