@@ -285,14 +285,17 @@ namespace Zensator
                 /// </summary>
                 public void PauseMoment(float duration)
                 {
-                        float prevSpeed = 1;
+                        // A pause started during another keeps the speed from before the first.
+                        if (_unityAnimator.speed != 0)
+                                _speedBeforePause = _unityAnimator.speed;
                         _unityAnimator.speed = 0;
 
                         DelayRun(duration, () =>
                         {
-                            _unityAnimator.speed = prevSpeed;
+                            _unityAnimator.speed = _speedBeforePause;
                         });
                 }
+                protected float _speedBeforePause = 1;
                 
                 public void SetBlendTime(float fBlendTime)
                 {

@@ -385,15 +385,17 @@ namespace Zensator
         }
 
         /// <summary>
-        /// Playback resumes at speed 1 after the delay, regardless of the speed before the pause.
+        /// Playback resumes at the speed from before the pause (before the first, when pauses overlap).
         /// </summary>
         public void PauseMoment(float duration)
         {
-            const float prevSpeed = 1.0f;
+            if (_unityAnimator.speed != 0f)
+                _speedBeforePause = _unityAnimator.speed;
             _unityAnimator.speed = 0f;
 
-            DelayRun(duration, () => { _unityAnimator.speed = prevSpeed; });
+            DelayRun(duration, () => { _unityAnimator.speed = _speedBeforePause; });
         }
+        protected float _speedBeforePause = 1.0f;
 
         /// <summary>
         /// Per-hit data sent with OnAttackCollisionVolume. ActiveDuration is in time units,
