@@ -142,13 +142,17 @@ namespace Zensator
 			{
 				if (go.name == _objectReplicationHelper.Name)
 				{
-					_objectReplicationHelper.Tcs.SetResult(go);
+					var helper = _objectReplicationHelper;
+					_objectReplicationHelper = null;
+					helper.Tcs.SetResult(go);
 					return;
 				}
 
 				if (null != _objectReplicationHelper.ComponentType && null != go.GetComponent(_objectReplicationHelper.ComponentType))
 				{
-					_objectReplicationHelper.Tcs.SetResult(go);
+					var helper = _objectReplicationHelper;
+					_objectReplicationHelper = null;
+					helper.Tcs.SetResult(go);
 				}
 			}
 		}
