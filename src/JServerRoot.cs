@@ -111,6 +111,7 @@ namespace Zensator
 
         public virtual void StopServer()
         {
+            IsServerRunning = false;
             if (null != NetServer)
             {
                 NetServer.StopServer();
