@@ -103,7 +103,7 @@ namespace Zensator
             p.m33 = 1f;
         }
 
-        public static void MakeIdent(this Matrix4x4 p)
+        public static void MakeIdent(this ref Matrix4x4 p)
         {
             p.m00 = 1f;
             p.m01 = 0f;
@@ -117,6 +117,10 @@ namespace Zensator
             p.m21 = 0f;
             p.m22 = 1f;
             p.m23 = 0f;
+            p.m30 = 0f;
+            p.m31 = 0f;
+            p.m32 = 0f;
+            p.m33 = 1f;
         }
 
         public static Vector3 GetLoc(this ref Matrix4x4 p)

@@ -226,7 +226,7 @@ namespace Zensator.Game
                 {
                     ActionGrab.TargetAvatarIDs[i] = 0L;
                     catchBoneIndexList[i] = AvatarAnimator.GetBoneIndex(ActionScript.Catch.CatchBoneNames[i]);
-                    catchPositionBoneList[i].MakeIdent();
+                    catchPositionBoneList[i] = Matrix4x4.identity;
                 }
             }
             List<int> holdMeBoneIndexList = AvatarAnimator.GetHoldMeBoneIndexList();
@@ -239,7 +239,7 @@ namespace Zensator.Game
                 for (int j = 0; j < count; j++)
                 {
                     holdMeBoneIndexList[j] = AvatarAnimator.GetBoneIndex(ActionScript.Catch.HoldMeBoneNames[j]);
-                    holdMePositionBoneList[j].MakeIdent();
+                    holdMePositionBoneList[j] = Matrix4x4.identity;
                 }
                 // The first hold-me bone falls back to "Bip01 CatchMe" when its name is not found
                 // in the skeleton. This is skipped when the script lists no hold-me bones.
