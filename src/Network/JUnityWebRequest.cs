@@ -132,6 +132,11 @@ namespace Zensator.Network
                     return "";
             }
 
+            if (req == null)
+            {
+                return "";
+            }
+
             var response = await SendWebRequest(req);
             if (response != null){
                 return response.text;
