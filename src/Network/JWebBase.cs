@@ -38,7 +38,7 @@ namespace Zensator.Network
                         {
                             url += "&";
                         }
-                        url += string.Format("{0}={1}", segments[i], segments[i + 1]);
+                        url += string.Format("{0}={1}", Uri.EscapeDataString(segments[i]), Uri.EscapeDataString(segments[i + 1]));
                     }
                 }
             }
