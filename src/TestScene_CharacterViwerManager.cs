@@ -16,6 +16,7 @@ public class TestScene_CharacterViwerManager : MonoBehaviour
     public GameObject ViewerInfo;
 
     private List<GameObject> characterList = new List<GameObject>();
+    private HashSet<GameObject> shiftedPC_Ch = new HashSet<GameObject>();
 
     private void Awake()
     {
@@ -164,6 +165,9 @@ public class TestScene_CharacterViwerManager : MonoBehaviour
 
     void SetPC_Ch(GameObject go)
     {
+        if (!shiftedPC_Ch.Add(go))
+            return;
+
         var ch = go.transform.GetChild(1).gameObject;
         var skirt = go.transform.GetChild(0).GetChild(2).gameObject;
 
@@ -183,7 +187,7 @@ public class TestScene_CharacterViwerManager : MonoBehaviour
 
     public void OnClick_ChLstItem(Text text)
     {
-        // The shift is applied on every click of a PC_ entry, so repeated clicks add up.
+        // The shift is applied on the first click of each PC_ entry only, so repeated clicks do not add up.
         if (text.text.Contains("PC_"))
         {
             GameObject go = null;
