@@ -33,7 +33,7 @@ namespace Zensator
 
         private void OnRequestCompleted(UnityEngine.AsyncOperation obj)
         {
-            continuation();
+            continuation?.Invoke();
         }
     }
 
