@@ -140,8 +140,8 @@ namespace Start
         }
 
         // --job talk: in the village the talk window (the village's HUD holds it) shows its minimum view; in the normal
-        // view the player talks in each tab (all, whisper, guild, system), each tab listing its talks, and a bubble with
-        // the words stands over the player's avatar.
+        // view the player opens and closes the emoticon popup, then talks in each tab (all, whisper, guild, system; the
+        // words go as text), each tab listing its talks, and a bubble with the words stands over the player's avatar.
         static async Task daTalk(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -152,6 +152,8 @@ namespace Start
             window.OnClick_NormalMode();
             System.Func<Transform, string> list = root => string.Join(" | ", JWindow_base.GetListItems<DaListItem_Talk>(root).Select(t => t.Speaker.text + ": " + t.Message.text));
             var words = new[] { "Hello village", "psst", "Guild, gather", "Server notice" };
+            window.OnClick_OpenEmoticonPopup();
+            window.OnClick_CloseEmoticonPopup();
             for (int tab = 0; tab < words.Length; tab++)
             {
                 window.OnClick_NormalWindowTab(tab);
@@ -163,6 +165,7 @@ namespace Start
                 Log("[DinoAdventure] talk tab " + (DaWindow_Talk.eNormalWindowTab)tab + " (popup shown " + window.NormalWindow.InputPopup.activeSelf + "): " + list(window.NormalWindow.ListViewRoot)
                     + "; bubble \"" + bubble?.Message.text + "\" over my avatar " + (bubble != null && bubble.TargetTM == JGameNetClient.MyAvatar.transform));
             }
+            Log("[DinoAdventure] talks sent as " + string.Join(", ", JNetDataCenter.ClientInstance.NetTalks.Where(t => words.Contains(t.Message)).Select(t => t.MessageType).Distinct()));
             window.OnClick_CloseNormalMode();
             Log("[DinoAdventure] minimum view: " + list(window.MinimumWindow.ListViewRoot));
             await host.Until(() => UnityEngine.Object.FindObjectsOfType<DaHud_TalkBubble>().Length == 0, 10f);
@@ -198,7 +201,8 @@ namespace Start
         }
     
         // --job quiz: in the village the quiz window asks a random question (from the content server); the player picks
-        // a view, the server's verdict shows its popup and ends the question, and the player closes the popup.
+        // a view, the server's verdict shows its popup and ends the question (a second answer leaves that result), and
+        // the player closes the popup.
         static async Task daQuiz(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -209,6 +213,9 @@ namespace Start
             window.OnClick_Answer(2);
             await host.Until(() => asked.IsCompleted, 10f);
             Log("[DinoAdventure] answered view 2: " + asked.Result + ", correct popup " + window.Setting.CorrectPopup.activeSelf + ", wrong popup " + window.Setting.WrongPopup.activeSelf);
+            window.OnClick_Answer(3);
+            await host.Frames(10);
+            Log("[DinoAdventure] answered again view 3: " + asked.Result);
             window.OnClick_CloseAnswerPopup();
             Log("[DinoAdventure] popups closed: " + (window.Setting.CorrectPopup.activeSelf || window.Setting.WrongPopup.activeSelf));
         }

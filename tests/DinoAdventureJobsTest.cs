@@ -134,7 +134,8 @@ namespace Tests
             Assert.Contains("[DinoAdventure] requests: ; friends: TestFriend1, TestFriend2, TestFriend3, TestFriend5", output);
         }
 
-        // The talk window: talk in each tab of its normal view, the bubble over the speaker.
+        // The talk window: talk in each tab of its normal view (as text after the emoticon popup was closed), the bubble
+        // over the speaker.
         [Fact]
         public void TalkInEachTabShowsABubbleOverTheSpeaker()
         {
@@ -142,6 +143,7 @@ namespace Tests
             Assert.Contains("[DinoAdventure] talk window: Minimum shown True", output);
             foreach (var (tab, words) in new[] { ("All", "Hello village"), ("Whisper", "psst"), ("Guild", "Guild, gather"), ("System", "Server notice") })
                 Assert.Contains("[DinoAdventure] talk tab " + tab + " (popup shown False): dino: " + words + "; bubble \"" + words + "\" over my avatar True", output);
+            Assert.Contains("[DinoAdventure] talks sent as Text", output);
             Assert.Contains("[DinoAdventure] minimum view: dino: Hello village | dino: psst", output);
             Assert.Contains("[DinoAdventure] bubbles gone after 3 s", output);
         }
@@ -157,13 +159,15 @@ namespace Tests
             Assert.Contains("[DinoAdventure] learning shown True: 1 1 / 10 0 0 0, bars 0 0 0.75 0 0 0", output);
         }
     
-        // The quiz window: a random question from DaVirtualContentServer, answered (that server finds every answer correct).
+        // The quiz window: a random question from DaVirtualContentServer, answered (that server finds every answer correct),
+        // then answered again.
         [Fact]
         public void QuizWindowAsksARandomQuestionAndTakesTheAnswer()
         {
             var output = job("quiz");
             Assert.Contains("[DinoAdventure] quiz shown True: 수학 문제 보기1 / 보기2 / 보기3 / 보기4", output);
             Assert.Contains("[DinoAdventure] answered view 2: correct, correct popup True, wrong popup False", output);
+            Assert.Contains("[DinoAdventure] answered again view 3: correct", output);
             Assert.Contains("[DinoAdventure] popups closed: False", output);
         }
     
