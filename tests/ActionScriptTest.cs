@@ -39,7 +39,8 @@ namespace Tests
             Assert.IsType<JAvatarActionScriptAIController>(monster.ActionScriptController);
             Assert.Equal("ActionScripts/ActionTestMonster", monster.ActionScript.Filename);
 
-            // The player stands, runs 4 units a second forward for the second W is held, and stands again.
+            // The player stands, runs 4 units a second forward for the second W is held, and stands again. Its branch to RUN
+            // also asks that it holds no one (NOCATCH), which it doesn't: that check used to fail when nobody was held.
             string[] charts(string avatar) => Regex.Matches(run.Output, avatar + @" \(\w+\) chart (\w+)").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "WAIT", "RUN", "WAIT" }, charts("ActionTestPlayer"));
             Assert.InRange(player.Position.z, 3.8f, 4.3f);
@@ -64,7 +65,7 @@ namespace Tests
             var player = await import("ActionScripts/ActionTestPlayer");
             var wait = player.FindActionChart("WAIT");
             Assert.Equal("RUN", wait.ActionBranches.Single().TargetAction.ActionName);
-            Assert.Equal(JInputCheck.FORWARD, wait.ActionBranches.Single().InputCondition.Input);
+            Assert.Equal(JInputCheck.FORWARD | JInputCheck.NOCATCH, wait.ActionBranches.Single().InputCondition.Input);
             Assert.Equal("WAIT", player.FindActionChart("RUN").ActionProperty.EndActionName);
 
             var monster = await import("ActionScripts/ActionTestMonster");
