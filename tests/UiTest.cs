@@ -36,6 +36,13 @@ namespace Tests
             Assert.Equal(new[] { "10", "11", "12", "13", "14", "Miss" }, numbers.Select(n => n._text.text));
             Assert.Equal(new[] { 25, 25, 30, 30, 25, 25 }, numbers.Select(n => n._text.fontSize));
 
+            // Destroying the World3D canvas made on the root canvas leaves that canvas with the manager and the label.
+            var manager = JEntitySingleton<JHeadUpDisplayManager>.Instance;
+            manager.DestroyHudCanvas(manager.GetHudCanvas(eHudType.World3D));
+            int frame = Time.frameCount;
+            Frames.RunUntil(() => Time.frameCount > frame);
+            Assert.True(manager != null && label != null);
+
             Frames.RunUntil(() => EngineLoop.IsQuitting);
             Assert.Empty(label.GetComponentsInChildren<JDamageFont>(true));
         }
