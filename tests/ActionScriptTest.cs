@@ -54,6 +54,14 @@ namespace Tests
             Assert.Equal(attacks, Regex.Matches(run.Output, "ActionTestMonster hits ActionTestPlayer: 10 damage").Count);
             Assert.Equal(200 - 10 * attacks, player.AvatarStatus.HP);
             Assert.Equal(-1.5f, monster.Position.z, 3);
+
+            // Regeneration (every 3 seconds) fills HP up to its maximum and leaves the maximum as it is.
+            monster.NetData.BaseStat.HPR = 10;
+            monster.NetData.HP = 95;
+            float regenerated = Time.time + 3.5f;
+            Frames.RunUntil(() => Time.time > regenerated);
+            Assert.Equal(100, monster.AvatarStatus.HP);
+            Assert.Equal(100, monster.NetData.BaseStat.HP);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
