@@ -208,7 +208,7 @@ namespace Tests
         // plan size); construct all builds them. On both clients each road tile shows the model its road neighbours pick
         // (ends, straights, the corner, turned to fit; the lone road its base model), a car drives along the L road, and
         // the trees, rocks and billboards are placed; the mayor's right-drag pans the camera over the ground and the wheel
-        // zooms it in and out.
+        // zooms it in and out; turned out further than the size allows, the size stays above zero.
         [Fact]
         public void TheCityViewMatchesRoadsMovesCarsAndTheCamera()
         {
@@ -218,7 +218,7 @@ namespace Tests
             using var mayor = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login mayor1,pw", "--step", "pick 0",
                 "--step", "make City1,Default", "--step", "join City1", "--step", "users 2", "--step", "start", "--step", "role 1",
                 "--step", "plan 0,40,40", "--step", "plan 1,20,20", "--step", "plan 0,5,5", "--step", "wait 6", "--step", "view", "--step", "pan 100,0",
-                "--step", "zoom 1,1", "--step", "zoom -1,1");
+                "--step", "zoom 1,1", "--step", "zoom -1,1", "--step", "zoom -2,1");
             mayor.WaitFor("[DreamCity] joined City1: True", 60);
             using var builder = new StartProcess("DreamCity", "--server-port", port.ToString(), "--step", "login builder1,pw", "--step", "pick 1",
                 "--step", "join City1", "--step", "users 2", "--step", "city", "--step", "role 2", "--step", "wait 4", "--step", "construct", "--step", "view");
@@ -239,6 +239,8 @@ namespace Tests
             var zoomOut = Regex.Match(mayor.WaitFor("[DreamCity] zoomed -1,1: size ", 10), @"-> ([\d.]+)$");
             Assert.True(double.Parse(zoomIn.Groups[1].Value, CultureInfo.InvariantCulture) > 5);
             Assert.True(double.Parse(zoomOut.Groups[1].Value, CultureInfo.InvariantCulture) < double.Parse(zoomIn.Groups[1].Value, CultureInfo.InvariantCulture));
+            var zoomPast = Regex.Match(mayor.WaitFor("[DreamCity] zoomed -2,1: size ", 10), @"-> ([\d.]+)$");
+            Assert.True(zoomPast.Success && double.Parse(zoomPast.Groups[1].Value, CultureInfo.InvariantCulture) > 0, zoomPast.Value);
         }
     }
 }
