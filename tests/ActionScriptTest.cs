@@ -110,6 +110,30 @@ namespace Tests
             Assert.Equal(new[] { 15 }, framesOf(""));
         }
 
+        // A chart with a ShowCrossCheckAction used to throw at load (its parser indexed past the end of the text).
+        [Fact]
+        public async Task ChartWithAShowCrossCheckActionLoads()
+        {
+            var script = await importWritten("CrossCheck", "<Action AnimationName=\"Shot\" ShowCrossCheckAction=\"Shot 2\">SHOT</Action>");
+            var shot = script.FindActionChart("SHOT");
+            Assert.Equal("Shot", shot.Attack.ShowCrossCheckAction);
+            Assert.Equal(2, shot.Attack.ShowCrossCheckActionSkillType);
+        }
+
+        // A copied chart (CopyCount 2 or more) with an Effect or Decal event used to throw at load: the events' copy
+        // increments were never made, and the Effect read its CopyAddScale into its Scale.
+        [Fact]
+        public async Task CopiedChartWithEffectAndDecalEventsLoads()
+        {
+            var script = await importWritten("CopyCount",
+                "<Action AnimationName=\"Attack\" CopyCount=\"3\">ATTACK" +
+                "<FrameEvent Type=\"Effect\" Frame=\"5\" EffectFile=\"Slash\" CopyAddScale=\"0.5,0.5,0.5\" />" +
+                "<FrameEvent Type=\"Decal\" Frame=\"5\" Radius=\"2\" CopyAddRadius=\"1\" /></Action>");
+            var events = script.FindActionChart("ATTACK").FrameEvents;
+            Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), events.OfType<JActionFrameEventEffect>().Single().Copy_ActionValue.Scale);
+            Assert.Equal(1f, events.OfType<JActionFrameEventDecal>().Single().Copy_ActionValue.Radius);
+        }
+
         // A script whose load failed partway (here: no CollisionGroup) used to be cached and handed out half read.
         [Fact]
         public async Task ScriptThatFailsToLoadIsNeitherReturnedNorCached()
