@@ -41,7 +41,7 @@ namespace Start
             {
                 Input.SetKey(KeyCode.W, false);
             }
-            await host.Until(() => tutorial.DescText.text.StartsWith("캐릭터 점프"));
+            await host.Until(() => tutorial.DescText.text == "캐릭터 점프 버튼 입니다.");
             Log("[DinoEcosystem] tutorial page Jump: " + tutorial.DescText.text + " (walked over 5: " + (5f < (avatar.Position - from).magnitude) + "), time scale " + DeRoot.TimeScale);
 
             await DeTapUntil(host, () => shown(DeWindow_Tutorial.ePopupType.Object));

@@ -26,7 +26,7 @@ namespace Tests
         {
             using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial steps");
             client.WaitFor("[DinoEcosystem] tutorial page JoyStickMovement: time scale 1", 120);
-            client.WaitFor("[DinoEcosystem] tutorial page Jump: 캐릭터 점프 (walked over 5: True), time scale 0", 30);
+            client.WaitFor("[DinoEcosystem] tutorial page Jump: 캐릭터 점프 버튼 입니다. (walked over 5: True), time scale 0", 30);
             client.WaitFor("[DinoEcosystem] tutorial page Object2", 30);
             client.WaitFor("[DinoEcosystem] tutorial page Object3: inventory open True", 30);
             client.WaitFor("[DinoEcosystem] tutorial page Object4: description True, tooltip True", 30);
