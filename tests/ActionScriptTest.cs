@@ -39,7 +39,8 @@ namespace Tests
             Assert.IsType<JAvatarActionScriptAIController>(monster.ActionScriptController);
             Assert.Equal("ActionScripts/ActionTestMonster", monster.ActionScript.Filename);
 
-            // The player stands, runs 4 units a second forward for the second W is held, and stands again.
+            // The player stands, runs 4 units a second forward for the second W is held, and stands again. Its branch to RUN
+            // also asks that it holds no one (NOCATCH), which it doesn't: that check used to fail when nobody was held.
             string[] charts(string avatar) => Regex.Matches(run.Output, avatar + @" \(\w+\) chart (\w+)").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "WAIT", "RUN", "WAIT" }, charts("ActionTestPlayer"));
             Assert.InRange(player.Position.z, 3.8f, 4.3f);
@@ -53,6 +54,14 @@ namespace Tests
             Assert.Equal(attacks, Regex.Matches(run.Output, "ActionTestMonster hits ActionTestPlayer: 10 damage").Count);
             Assert.Equal(200 - 10 * attacks, player.AvatarStatus.HP);
             Assert.Equal(-1.5f, monster.Position.z, 3);
+
+            // Regeneration (every 3 seconds) fills HP up to its maximum and leaves the maximum as it is.
+            monster.NetData.BaseStat.HPR = 10;
+            monster.NetData.HP = 95;
+            float regenerated = Time.time + 3.5f;
+            Frames.RunUntil(() => Time.time > regenerated);
+            Assert.Equal(100, monster.AvatarStatus.HP);
+            Assert.Equal(100, monster.NetData.BaseStat.HP);
             Assert.DoesNotContain("Exception", run.Output);
         }
 
@@ -64,7 +73,7 @@ namespace Tests
             var player = await import("ActionScripts/ActionTestPlayer");
             var wait = player.FindActionChart("WAIT");
             Assert.Equal("RUN", wait.ActionBranches.Single().TargetAction.ActionName);
-            Assert.Equal(JInputCheck.FORWARD, wait.ActionBranches.Single().InputCondition.Input);
+            Assert.Equal(JInputCheck.FORWARD | JInputCheck.NOCATCH, wait.ActionBranches.Single().InputCondition.Input);
             Assert.Equal("WAIT", player.FindActionChart("RUN").ActionProperty.EndActionName);
 
             var monster = await import("ActionScripts/ActionTestMonster");
@@ -99,6 +108,30 @@ namespace Tests
             Assert.Equal(new[] { 5, 15 }, framesOf("Sword"));
             Assert.Equal(new[] { 10, 15 }, framesOf("Bow"));
             Assert.Equal(new[] { 15 }, framesOf(""));
+        }
+
+        // A chart with a ShowCrossCheckAction used to throw at load (its parser indexed past the end of the text).
+        [Fact]
+        public async Task ChartWithAShowCrossCheckActionLoads()
+        {
+            var script = await importWritten("CrossCheck", "<Action AnimationName=\"Shot\" ShowCrossCheckAction=\"Shot 2\">SHOT</Action>");
+            var shot = script.FindActionChart("SHOT");
+            Assert.Equal("Shot", shot.Attack.ShowCrossCheckAction);
+            Assert.Equal(2, shot.Attack.ShowCrossCheckActionSkillType);
+        }
+
+        // A copied chart (CopyCount 2 or more) with an Effect or Decal event used to throw at load: the events' copy
+        // increments were never made, and the Effect read its CopyAddScale into its Scale.
+        [Fact]
+        public async Task CopiedChartWithEffectAndDecalEventsLoads()
+        {
+            var script = await importWritten("CopyCount",
+                "<Action AnimationName=\"Attack\" CopyCount=\"3\">ATTACK" +
+                "<FrameEvent Type=\"Effect\" Frame=\"5\" EffectFile=\"Slash\" CopyAddScale=\"0.5,0.5,0.5\" />" +
+                "<FrameEvent Type=\"Decal\" Frame=\"5\" Radius=\"2\" CopyAddRadius=\"1\" /></Action>");
+            var events = script.FindActionChart("ATTACK").FrameEvents;
+            Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), events.OfType<JActionFrameEventEffect>().Single().Copy_ActionValue.Scale);
+            Assert.Equal(1f, events.OfType<JActionFrameEventDecal>().Single().Copy_ActionValue.Radius);
         }
 
         // A script whose load failed partway (here: no CollisionGroup) used to be cached and handed out half read.

@@ -148,7 +148,12 @@ namespace Zensator.Game
             {
                 ActionManager.ActiveActionChart = ActionManager.BaseActionChart;
             }
-            ChangeActionChart(ActionManager.ActiveActionChart, true, 0);
+            JActionChart loadChart = ActionManager.ActiveActionChart;
+            ActionManager.ActiveActionChart = null;
+            if (!ChangeActionChart(loadChart, true, 0))
+            {
+                ActionManager.ActiveActionChart = loadChart;
+            }
             CreateCatchBoneInfo();
             JLogger.WriteFormat("[{0}]ResourceLoad and SetControlAction[{1}]\n", new object[]
             {
@@ -221,7 +226,7 @@ namespace Zensator.Game
                 {
                     ActionGrab.TargetAvatarIDs[i] = 0L;
                     catchBoneIndexList[i] = AvatarAnimator.GetBoneIndex(ActionScript.Catch.CatchBoneNames[i]);
-                    catchPositionBoneList[i].MakeIdent();
+                    catchPositionBoneList[i] = Matrix4x4.identity;
                 }
             }
             List<int> holdMeBoneIndexList = AvatarAnimator.GetHoldMeBoneIndexList();
@@ -234,12 +239,11 @@ namespace Zensator.Game
                 for (int j = 0; j < count; j++)
                 {
                     holdMeBoneIndexList[j] = AvatarAnimator.GetBoneIndex(ActionScript.Catch.HoldMeBoneNames[j]);
-                    holdMePositionBoneList[j].MakeIdent();
+                    holdMePositionBoneList[j] = Matrix4x4.identity;
                 }
                 // The first hold-me bone falls back to "Bip01 CatchMe" when its name is not found
-                // in the skeleton. This indexes element 0, so it throws if the script lists no
-                // hold-me bones.
-                if (holdMeBoneIndexList[0] == -1)
+                // in the skeleton. This is skipped when the script lists no hold-me bones.
+                if (count > 0 && holdMeBoneIndexList[0] == -1)
                 {
                     holdMeBoneIndexList[0] = AvatarAnimator.GetBoneIndex("Bip01 CatchMe");
                 }
