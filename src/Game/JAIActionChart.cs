@@ -1,468 +1,215 @@
 using System.Xml;
-using UnityEngine;
+using System.Collections.Generic;
 
 namespace Zensator.Game
 {
-    /// <summary>
-    /// <Attack > // eAIActionChartType
-    ///   <SetTagetDirection>True</SetTagetDirection>
-    ///   <SetTargetFollow>True</SetTargetFollow>
-    ///   <SetTargetHold>True</SetTargetHold>
-    ///   <RotationType>Snap</RotationType>
-    ///   <LookAtTarget>True</LookAtTarget>  // 일정 시간 거리 유지를 하면서 타겟을 바라본다.
-    /// </Attack>
-    /// </summary>
-    public class C9AIActionChart_Attack : JAIActionChart
-    {
-        public bool SetTargetDirection;
-        public bool SetTargetFollow;
-        public bool SetTargetHold;
+	/// <summary>
+	/// Base class for one AI action chart step. LoadXML reads the fields shared by every chart, and
+	/// each subclass adds its own through ParseXmlNode.
+	/// </summary>
+	public abstract class JAIActionChart : JActionBaseNode
+	{		
+		public List<JAIActionExecute> Executes 	= new List<JAIActionExecute>();
+		public string	Name;
+		public int		Hashcode;
+		public string	RunActionName;
+		public int		RunActionChartCode;
+		public bool		Gravity;
+		public bool		CheckAllFrame;
+		public bool		NoteOnMinimap;
+		public bool		IgnoreThreat;
+		public bool LookAtTarget;
+		public eAIActionChartRotType	RotType;
+		public string 	EndAIActionName;
+		public int		EndAIActionCode;
+		public bool StartTimer = false;
+		public int 		EndBlendtime;
+		public bool ReturnPrevTarget = false;
+		public bool DisableRotateAtEvent = false;
+		
+		public abstract eAIActionChartType AIActionChartType
+		{
+			get;
+		}
+		
+		/// <summary>
+		/// Returns false on the first failure and leaves the chart partly filled. Callers should
+		/// throw away a chart whose load failed.
+		/// </summary>
+		public bool 	LoadXML( XmlNode pXMLNode, JActionScript pActionData )
+		{			
+			Name = pXMLNode.GetNodeValue();
+			// The hash is taken from the node value, so two charts with the same name get the same
+			// Hashcode.
+			Hashcode = JGameUtil.ComputeHashCode( Name );
 
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Attack; }
-        }
+			StartTimer = pXMLNode.GetAttrBool( "StartTimer", true );
+			RunActionName = pXMLNode.GetAttr( "RunActionName" );
+			// Damage is the only chart type allowed to have no RunActionName. Every other type
+			// fails to load when it is empty.
+			if ((AIActionChartType != eAIActionChartType.Damage) && (RunActionName == "")) {
+				JLogger.WriteError ("수행 액션 이름 정보가 없습니다.({0}) : RunActionName = \n", Name);
+				return false;
+			}
+			
+			// ParseXmlNode runs before the Execute children are loaded and before the AIActionEnd
+			// values are set, so subclass parsing cannot rely on those fields.
+			if ( !ParseXmlNode( pXMLNode, pActionData ) )
+			{
+				JLogger.WriteError("LoadAIAction error({0})\n", Name);
+				return false;
+			}
+		
+			// Execute children are appended to Executes in document order. Calling this a second
+			// time adds them again.
+			if (!LoadExecute( pXMLNode.SelectNodes("Execute"), pActionData ) )
+			{
+				JLogger.WriteError("LoadExecute error({0})\n", Name);
+				return false;
+			}
 
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            // The attribute is spelled "SetTagetDirection", so the XML must use that exact
-            // spelling.
-            SetTargetDirection = node.GetAttrBool("SetTagetDirection");
-            SetTargetFollow = node.GetAttrBool("SetTargetFollow");
-            SetTargetHold = node.GetAttrBool("SetTargetHold");
-            // RotType and LookAtTarget are members of the base chart class; Smooth is used when
-            // RotationType is missing or does not parse.
-            RotType = JUtil.ParseEnum<eAIActionChartRotType>(node.GetAttr("RotationType"), eAIActionChartRotType.Smooth);
-            LookAtTarget = node.GetAttrBool("LookAtTarget", false);
-            return true;
-        }
-    }
+			XmlNode AIActionEndNode = pXMLNode.GetChild( "AIActionEnd" );
+			// With no AIActionEnd child, EndAIActionName stays null and EndBlendtime stays 0.
+			if( AIActionEndNode != null ) 
+			{
+				EndAIActionName = AIActionEndNode.GetNodeValue();
+				EndBlendtime = AIActionEndNode.GetAttrInt("BlendTime", 0);
+				// The attribute read here is spelled "ReturnPreTarget". XML data has to use that
+				// exact spelling.
+				ReturnPrevTarget = AIActionEndNode.GetAttrBool("ReturnPreTarget", false);
+			}
+			
+			// The ref overload returns false when the attribute is missing. Gravity and the
+			// minimap flag are then set to true.
+			if (!pXMLNode.GetAttrBool( "Gravity", ref Gravity))
+			{
+				Gravity = true;
+			}
+			
+			if (!pXMLNode.GetAttrBool("OnMinimap", ref NoteOnMinimap))
+			{
+				NoteOnMinimap = true;
+			}
+			
+			CheckAllFrame = pXMLNode.GetAttrBool( "CheckAllFrame", false );
 
-    /// <summary>
-    /// <Skill > // eAIActionChartType
-    ///   <Type>Normal|Range|Critical|Alert</Type>
-    ///   <Range>50</Range>   // 최대 전투 범위 Type="Aleat" 만 해당
-    /// </Skill>
-    /// </summary>
-    public class C9AIActionChart_Skill : JAIActionChart
-    {
-        public eActionScriptAI_SkillType SkillType;
-        public float Range;
-        public int SummonLimit;
+			IgnoreThreat = pXMLNode.GetAttrBool("IgnoreThreat", false);
+			
+			DisableRotateAtEvent = pXMLNode.GetAttrBool( "DisableRotateAtEvent", false );
 
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Skill; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            SkillType = Parse_GetAISkillType(node.GetAttr("Type"));
-            // Range is read only for Alert and SummonLimit only for Summon; every other skill type
-            // leaves both at 0.
-            if (SkillType == eActionScriptAI_SkillType.Alert)
-                Range = name.FindAIBaseInfo(node.GetAttr("Range"), 0);
-            else if (SkillType == eActionScriptAI_SkillType.Summon)
-                SummonLimit = (int)(name.FindAIBaseInfo(node.GetAttr("SummonLimit"), 0));
-
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <Order > // eAIActionChartType
-    ///   <ForceAIActionChart>OrderWait</ForceAIActionChart> // OrderStart, OrderWait
-    ///   <ForceArray>True</ForceArray>   // ForceAIActionChart 으로 강제로 설정할 것인지 유무
-    ///   <ForceGroup>Midget</ForceGroup>   // 명령을 우선적으로 받기 위한 테이블의 GroupName 이름
-    /// </Order>
-    /// </summary>
-    public class C9AIActionChart_Order : JAIActionChart
-    {
-        public string ForceAIActionChart;
-        public int ForceArray;
-        public int ForceGroupHashCode;
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Order; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            ForceAIActionChart = node.GetAttr("ForceAIActionChart");
-            ForceArray = node.GetAttrInt("ForceArray");
-            // A missing ForceGroup still gives a hash: the hash of whatever GetAttr returns for an
-            // absent attribute.
-            ForceGroupHashCode = node.GetAttr("ForceGroup").GetHashCode();
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <Threat > // eAIActionChartType
-    ///   <ThreatValue>1000</ThreatValue>
-    ///   <Range>300</Range>  // 위협하기 위한 최대 체크할 거리
-    /// </Threat>
-    /// </summary>
-    public class C9AIActionChart_Threat : JAIActionChart
-    {
-        public int ThreatValue;
-        /// <summary>
-        /// Time is never set by ParseXmlNode.
-        /// </summary>
-        public float Time;
-        public float Range;
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Threat; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            ThreatValue = (int)name.FindAIBaseInfo(node.GetAttr("ThreatValue"), 0);
-            Range = name.FindAIBaseInfo(node.GetAttr("Range"), 0);
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <Defence > // eAIActionChartType
-    /// </Defence>
-    /// </summary>
-    public class C9AIActionChart_Defence : JAIActionChart
-    {
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Defence; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <Damage > // eAIActionChartType
-    /// </Damage>
-    /// </summary>
-    public class C9AIActionChart_Damage : JAIActionChart
-    {
-        /// <summary>
-        /// Does not override ParseXmlNode, so it uses the base class's version.
-        /// </summary>
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Damage; }
-        }
-    }
-
-    /// <summary>
-    /// <Move > // eAIActionChartType
-    ///   <RotationType>Snap</RotationType> // Snap|Direct|ToTargetAngle|BasePos
-    ///   <AIMoveType>Target</AIMoveType> // Target|Opposition|Left|Right|Forward|Back
-    ///   <LookAtTarget>True</LookAtTarget>  // 일정 시간 거리 유지를 하면서 타겟을 바라본다.
-    ///   <MinRange>50</MinRange>   // AIMoveType="Target" 최소 범위
-    ///   <MaxRange>300</MaxRange>  // 최대 범위
-    ///   <MoveSpeed>5</MoveSpeed>  // 비행체 강제 설정 값
-    ///   <CurvedPath>True</CurvedPath>  // 목표지점을 중간 지점을 만들어서 우회 한다.
-    ///   <RotationSpeed>100</RotationSpeed> : 타겟방향으로 회전시켜줄때 회전 시키는 속도
-    ///   <AreaIndex>1</AreaIndex>  // 적과 대치하고 있는 상황 아니라고 판단했을 때, 이동할 위치의 인덱스
-    /// </Move>
-    /// </summary>
-    public class JAIActionChart_Move : JAIActionChart
-    {
-        public eAIActionChartMoveType AIMoveType;
-        public float MinRange;
-        public float MaxRange;
-        public float MoveSpeed;
-        public bool CurvedPath;
-        /// <summary>
-        /// RotationSpeed keeps 100 when the attribute is absent, because the ref overload writes it
-        /// only when the attribute is found.
-        /// </summary>
-        public float RotationSpeed = 100.0f;
-        public int AreaIndex;
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Move; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            RotType = JUtil.ParseEnum<eAIActionChartRotType>(node.GetAttr("RotationType"), eAIActionChartRotType.Smooth);
-            // AIMoveType falls back to Target when the attribute is missing or does not parse.
-            AIMoveType = JUtil.ParseEnum<eAIActionChartMoveType>(node.GetAttr("AIMoveType"), eAIActionChartMoveType.Target);
-            LookAtTarget = node.GetAttrBool("LookAtTarget", false);
-            MinRange = name.FindAIBaseInfo(node.GetAttr("MinRange"), 0);
-            MaxRange = name.FindAIBaseInfo(node.GetAttr("MaxRange"), 0);
-            MoveSpeed = node.GetAttrFloat("MoveSpeed");
-            CurvedPath = node.GetAttrBool("CurvedPath", false);
-            node.GetAttrFloat("RotationSpeed", ref RotationSpeed);
-            AreaIndex = (int)name.FindAIBaseInfo(node.GetAttr("AreaIndex"), 0);
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// 공격후 제자리에 무빙하는 차트
-    /// </summary>
-    public class C9AIActionChart_AttackWaitWalk : JAIActionChart
-    {
-        public eActionScriptAIAttackWailWalkType MoveType; // 좌|우
-        public float MoveSpeed;
-        public float TargetDistance;
-        public bool CurvedPath;
-
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.AttackWaitWalk; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            var moveTypeStr = node.GetAttr("MoveType");
-            // An empty or missing MoveType means left; any other value that is not "Left" means
-            // right.
-            switch (moveTypeStr)
-            {
-                case "":
-                    MoveType = eActionScriptAIAttackWailWalkType.C9AIAWWT_LEFT;
-                    break;
-                case "Left":
-                    MoveType = eActionScriptAIAttackWailWalkType.C9AIAWWT_LEFT;
-                    break;
-                default:
-                    MoveType = eActionScriptAIAttackWailWalkType.C9AIAWWT_RIGHT;
-                    break;
-            }
-
-            RotType = JUtil.ParseEnum<eAIActionChartRotType>(node.GetAttr("RotationType"), eAIActionChartRotType.Smooth);
-            CurvedPath = node.GetAttrBool("CurvedPath", false);
-            MoveSpeed = node.GetAttrFloat("MoveSpeed");
-            TargetDistance = node.GetAttrFloat("TargetRange");
-            // RotType is parsed twice from the same attribute, so the second read gives the same
-            // result as the first.
-            RotType = JUtil.ParseEnum<eAIActionChartRotType>(node.GetAttr("RotationType"), eAIActionChartRotType.Smooth);
-            LookAtTarget = node.GetAttrBool("LookAtTarget", false);
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <LandTarget > // eAIActionChartType
-    ///   <MinRange>50</MinRange> // 최소 범위 0 이면 타겟 위치로
-    ///   <MaxRange>300</MaxRange>  // 최대 범위
-    ///   <MoveSpeed>5</MoveSpeed>  // 비행체 강제 설정 값
-    /// </LandTarget>
-    /// </summary>
-    public class C9AIActionChart_LandTarget : JAIActionChart
-    {
-        public float MinRange;
-        public float MaxRange;
-        public float MoveSpeed;
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.LandTarget; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            MinRange = name.FindAIBaseInfo(node.GetAttr("MinRange"), 0);
-            MaxRange = name.FindAIBaseInfo(node.GetAttr("MaxRange"), 0);
-            MoveSpeed = name.FindAIBaseInfo(node.GetAttr("MoveSpeed"), 0);
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <Teleport > // eAIActionChartType
-    ///   <MinRange>50</MinRange>   // MoveTarget 옵션이 있을 경우만
-    ///   <MaxRange>300</MaxRange>  // MoveTarget 옵션이 있을 경우만
-    ///   <MoveTarget>True</MoveTarget> // Target위치를 찾아서 이동한다.
-    /// </Teleport>
-    /// </summary>
-    public class C9AIActionChart_Teleport : JAIActionChart
-    {
-        public float MinRange;
-        public float MaxRange;
-        public bool ByTarget;
-        public bool ByParent;
-
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.Teleport; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            // Plain float reads, not FindAIBaseInfo lookups, so named base-info values do not work
-            // here.
-            MinRange = node.GetAttrFloat("MinRange", 0);
-            MaxRange = node.GetAttrFloat("MaxRange", 0);
-            ByTarget = node.GetAttrBool("MoveTarget");
-            ByParent = node.GetAttrBool("MoveParent");
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// 점프 하여 이동하는 기능
-    /// </summary>
-    public class C9AIActionChart_MoveJump : JAIActionChart
-    {
-        public float MinRange;
-        public float MaxRange;
-        public float FallVelocity;
-        public bool ByTarget;
-        public bool EndMove;
-        public string LandActionName;
-        /// <summary>
-        /// Filled in elsewhere from LandActionName; ParseXmlNode leaves it null.
-        /// </summary>
-        public JActionChart LandActionChart = null;
-        public string JumpActionName;
-        public JActionChart JumpActionChart = null;
-
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.MoveJump; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            // Only the action names and FallVelocity are read; MinRange, MaxRange, ByTarget and
-            // EndMove keep their defaults.
-            LandActionName = node.GetAttr("LandAction");
-            JumpActionName = node.GetAttr("AirAction");
-            FallVelocity = node.GetAttrFloat("FallVelocity", 0);
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <FlyTurning > // eAIActionChartType
-    ///   <AIMoveType>Target</AIMoveType> // 처음으로 회전할 방향 Target|Opposition|Left|Right|Forward|Back
-    ///   <DetectHeight>50</DetectHeight> // 바닥 또는 공중에서 충돌하지 않기 위한 비행고도 (DetectHeight보다 같거나 크면 비행체 모드)
-    ///   <Angle>90</Angle>   // 전진위주의 비행체에만 해당 (가로로 얼마만큼 움직이게 할껀지 각도, 반원)
-    ///   <AIMoveType>Target</AIMoveType> // Target|Opposition|Left|Right|Forward|Back
-    ///   <MinRange>50</MinRange>   // AIMoveType="Target" 최소 범위
-    ///   <MaxRange>300</MaxRange>  // 최대 범위
-    ///   <MoveSpeed>5</MoveSpeed>  // 비행체 강제 설정 값
-    /// </FlyTurning>
-    /// </summary>
-    public class C9AIActionChart_FlyTurning : JAIActionChart
-    {
-        /// <summary>
-        /// DetectHeight is never read by ParseXmlNode.
-        /// </summary>
-        public float DetectHeight;
-        public float AngleOfTurning;
-        public bool BasePosMove;
-        public float MinRange;
-        public float MaxRange;
-        public float MoveSpeed;
-        public bool LandingSpot;    // 지상으로 착륙
-        public bool TakingOff;      // 공중으로 이륙
-
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.FlyTurning; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            AngleOfTurning = node.GetAttrFloat("Angle", 0);
-            MinRange = name.FindAIBaseInfo(node.GetAttr("MinRange"), 0);
-            MaxRange = name.FindAIBaseInfo(node.GetAttr("MaxRange"), 0);
-            MoveSpeed = name.FindAIBaseInfo(node.GetAttr("MoveSpeed"), 0);
-
-            BasePosMove = node.GetAttrBool("BasePosMove", false);
-            // The attribute name is "Landing", not "LandingSpot".
-            LandingSpot = node.GetAttrBool("Landing");
-            TakingOff = node.GetAttrBool("TakingOff");
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <FlyTarget > // eAIActionChartType
-    ///   <DetectHeight>50</DetectHeight> // 바닥 또는 공중에서 충돌하지 않기 위한 비행고도 (DetectHeight보다 같거나 크면 비행체 모드)
-    ///   <Angle>90</Angle>   // 전진위주의 비행체에만 해당 (가로로 얼마만큼 움직이게 할껀지 각도, 반원)
-    ///   <MinRange>50</MinRange>   // 최소 범위
-    ///   <MaxRange>300</MaxRange>  // 최대 범위
-    ///   <MoveSpeed>5</MoveSpeed>  // 비행체 강제 설정 값
-    /// </FlyTarget>
-    /// </summary>
-    public class C9AIActionChart_FlyTarget : JAIActionChart
-    {
-        /// <summary>
-        /// DetectHeight is never read by ParseXmlNode.
-        /// </summary>
-        public float DetectHeight;
-        public float AngleOfTurning;
-        public float MinRange;
-        public float MaxRange;
-        public float MoveSpeed;
-
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.FlyTarget; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            AngleOfTurning = node.GetAttrFloat("Angle", 0);
-            MinRange = name.FindAIBaseInfo(node.GetAttr("MinRange"), 0);
-            MaxRange = name.FindAIBaseInfo(node.GetAttr("MaxRange"), 0);
-            MoveSpeed = name.FindAIBaseInfo(node.GetAttr("MoveSpeed"), 0);
-            return true;
-        }
-    }
-
-    /// <summary>
-    /// <ToCelling > // eAIActionChartType
-    ///   <MinRange>50</MinRange> // 최소 범위 0 이면 타겟 위치로
-    ///   <MaxRange>300</MaxRange>  // 최대 범위
-    ///   <MoveSpeed>5</MoveSpeed>  // 비행체 강제 설정 값
-    /// </ToCelling>
-    /// </summary>
-    public class C9AIActionChart_ToCelling : JAIActionChart
-    {
-        public float MinRange;
-        public float MaxRange;
-        public float MoveSpeed;
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.ToCelling; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            MinRange = name.FindAIBaseInfo(node.GetAttr("MinRange"), 0);
-            MaxRange = name.FindAIBaseInfo(node.GetAttr("MaxRange"), 0);
-            MoveSpeed = name.FindAIBaseInfo(node.GetAttr("MoveSpeed"), 0);
-
-            return true;
-        }
-    }
-
-    public class C9AIActionChart_AirMoving : JAIActionChart
-    {
-        public Vector3 AddMove;
-        public float MoveSpeed;
-        public override eAIActionChartType AIActionChartType
-        {
-            get { return eAIActionChartType.AirMoving; }
-        }
-
-        public override bool ParseXmlNode(XmlNode node, JActionScript name)
-        {
-            // The offset is read as a Vector3 from AddMovePosition, while MoveSpeed may be a
-            // base-info name.
-            AddMove = node.GetAttrVector3("AddMovePosition");
-            MoveSpeed = name.FindAIBaseInfo(node.GetAttr("MoveSpeed"), 0);
-
-            return true;
-        }
-    }
+			return true;
+		}
+		
+		/// <summary>
+		/// Returns null and logs an error for None or any type without a case here. Callers must
+		/// check for null.
+		/// </summary>
+		public static JAIActionChart 	Create_AIActionChart( eAIActionChartType type )
+		{
+			switch( type )
+			{
+				case eAIActionChartType.Wait: return new C9AIActionChart_Wait();
+				case eAIActionChartType.WaitOrder: return new C9AIActionChart_WaitOrder();
+				case eAIActionChartType.Move: return new JAIActionChart_Move();
+				case eAIActionChartType.Attack: return new C9AIActionChart_Attack();
+				case eAIActionChartType.AttackWaitWalk: return new C9AIActionChart_AttackWaitWalk();
+				case eAIActionChartType.Damage: return new C9AIActionChart_Damage();
+				case eAIActionChartType.FlyTurning: return new C9AIActionChart_FlyTurning();
+				case eAIActionChartType.FlyTarget: return new C9AIActionChart_FlyTarget();
+				case eAIActionChartType.Skill: return new C9AIActionChart_Skill();
+				case eAIActionChartType.Order: return new C9AIActionChart_Order();
+				case eAIActionChartType.ToCelling: return new C9AIActionChart_ToCelling();
+				case eAIActionChartType.AirMoving: return new C9AIActionChart_AirMoving();
+				case eAIActionChartType.Threat: return new C9AIActionChart_Threat();
+				case eAIActionChartType.LandTarget: return new C9AIActionChart_LandTarget();
+				case eAIActionChartType.Teleport: return new C9AIActionChart_Teleport();
+				case eAIActionChartType.MoveJump: return new C9AIActionChart_MoveJump();
+				case eAIActionChartType.Evasion: return new C9AIActionChart_Evasion(); 
+				case eAIActionChartType.Defence : return new C9AIActionChart_Defence();
+			}
+			
+			JLogger.WriteError( string.Format( "타입이 없습니다.. AIActionChartType" ) );
+			return null;
+		}
+		
+		/// <summary>
+		/// Only the first token of the parameter is compared. Empty or unknown input is logged and
+		/// returns None.
+		/// </summary>
+		public static eAIActionChartType 		Parse_GetAIActionChartType( string strParameter )
+		{	
+			if ( string.IsNullOrEmpty(strParameter) ) 
+			{
+				JLogger.WriteError( string.Format( "타입이 없습니다.. AIActionChartType" ) );
+			}
+			else 
+			{
+				string strToken = strParameter.GetToken( 0 );
+				if ( strToken == "Wait" ) return eAIActionChartType.Wait;
+				else if ( strToken == "WaitOrder" ) return eAIActionChartType.WaitOrder;
+				else if ( strToken == "Move" ) return eAIActionChartType.Move;
+				else if ( strToken == "Attack" ) return eAIActionChartType.Attack;
+				else if ( strToken == "AttackWaitWalk" ) return eAIActionChartType.AttackWaitWalk;
+				else if ( strToken == "Damage" ) return eAIActionChartType.Damage;
+				else if ( strToken == "FlyTurning" ) return eAIActionChartType.FlyTurning;
+				else if ( strToken == "FlyTarget" ) return eAIActionChartType.FlyTarget;
+				else if ( strToken == "Skill" ) return eAIActionChartType.Skill;
+				else if ( strToken == "Order" ) return eAIActionChartType.Order;
+				else if ( strToken == "ToCelling" ) return eAIActionChartType.ToCelling;
+				else if ( strToken == "AirMoving" ) return eAIActionChartType.AirMoving;
+				else if ( strToken == "Threat" ) return eAIActionChartType.Threat;
+				else if ( strToken == "LandTarget" ) return eAIActionChartType.LandTarget;
+				else if ( strToken == "Teleport" ) return eAIActionChartType.Teleport;
+				else if ( strToken == "MoveJump" ) return eAIActionChartType.MoveJump;
+				else if ( strToken == "EvasionDirection" ) return eAIActionChartType.Evasion;
+				else if ( strToken == "Defence") return eAIActionChartType.Defence;
+				
+				JLogger.WriteError( string.Format( "알수없는 타입({0}) . AIActionChartType", strParameter ) );
+			}
+			
+			return eAIActionChartType.None;
+		}
+		
+		/// <summary>
+		/// Unknown names and the empty string give None. A null argument would throw at the Length
+		/// check.
+		/// </summary>
+		public static eActionScriptAI_SkillType 	Parse_GetAISkillType( string strParameter )
+		{
+			if ( strParameter.Length > 0 ) 
+			{
+				if ( strParameter == "None" ) 			return eActionScriptAI_SkillType.None;
+				else if ( strParameter == "Alert" ) 	return eActionScriptAI_SkillType.Alert;
+				else if ( strParameter == "Summon" ) 	return eActionScriptAI_SkillType.Summon;
+			}
+			return eActionScriptAI_SkillType.None;
+		}
+		
+		public virtual bool		ParseXmlNode( XmlNode node, JActionScript name )
+		{
+			return true;
+		}
+		
+		public bool 		LoadExecute( XmlNodeList node, JActionScript name )
+		{
+			// Executes whose Type does not map to a class are skipped silently. Only a LoadXML
+			// failure stops the whole load.
+			for ( int i = 0; i < node.Count; i++ )
+			{
+				JAIActionExecute pTempAIActionExecute = JAIActionExecute.Create_AIExecute( JAIActionExecute.Parse_GetExecuteType( node[i].GetAttr( "Type" ) ) );
+				if ( pTempAIActionExecute != null ) 
+				{
+					if ( pTempAIActionExecute.LoadXML( node[i], name ) == false ) 
+					{
+						JLogger.WriteError( string.Format( "LoadExecute Failed.. AIActionChart" ) );
+						return false;
+					}
+					
+					Executes.Add( pTempAIActionExecute );
+				}
+			}
+			
+			return true;
+		}
+	}
 }
