@@ -1,327 +1,185 @@
-using DG.Tweening;
-using UnityEngine;
-using System.IO;
-using Zensator.Network;
-using TMPro;
-using UnityEngine.UI;
-using Newtonsoft.Json;
 using System;
+using Zensator;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+
 
 namespace Zensator.Game.DreamCity
 {
-    /// <summary>
-    /// Only one room item is selected at a time through the static Selected; clicking also makes
-    /// the room the current NetMyGameRoom.
-    /// </summary>
-    public class DcListItem_Room : JListItem_base
+    // Token: 0x02000092 RID: 146
+    public class DcWindow_Lobby : DcWindow_base
     {
-        public static DcListItem_Room Selected;
-        public Text Title;
-        public GameObject SelectedMark;
-        public DcNetData_GameRoom NetData { get; set; }
+        // Token: 0x04000288 RID: 648
+        public bool StartOnce = false;
+        // Token: 0x04000289 RID: 649
+        public bool UserSelect = false;
+        // Token: 0x0400028A RID: 650
+        public DcWindow_Lobby.NSetting Setting = new DcWindow_Lobby.NSetting();
 
-        internal void SetData(DcNetData_GameRoom netdata)
-        {
-            NetData = netdata;
-            // Shows the room as "[id](map)-state".
-            Title.text = $"[{netdata.GameRoomID}]({netdata.MapName})-{netdata.RoomState}";
-        }
 
-        public void OnClick()
-        {
-            if (Selected != null)
-            {
-                Selected.SelectedMark.SetActive(false);
-            }
+        public eUserCharacter usercharater = eUserCharacter.None;
 
-            DcClientInstance.NetMyGameRoom = NetData;
-            SelectedMark.SetActive(true);
-            Selected = this;
-        }
-    }
-    /// <summary>
-    /// Selecting a user only updates the mark; it changes no client state.
-    /// </summary>
-    public class DcListItem_RoomUser : JListItem_base
-    {
-        public static DcListItem_RoomUser Selected;
-        public Text Title;
-        public GameObject SelectedMark;
-        public DcNetData_GameRoomUser NetData { get; set; }
-
-        internal void SetData(DcNetData_GameRoomUser netdata)
-        {
-            NetData = netdata;
-            Title.text = $"{netdata.UserName}";
-        }
-
-        public void OnClick()
-        {
-            if (Selected != null)
-            {
-                Selected.SelectedMark.SetActive(false);
-            }
-
-            SelectedMark.SetActive(true);
-            Selected = this;
-        }
-    }
-
-    public class DcWindow_Room : JWindow_base
-    {
-        public GameObject ListItem_UserPrefab;
-        public Transform Listitem_UserRoot;
-        public GameObject ButtonStart;
-
-        public Text TextRoomName;
-        public Text TextMapName;
-        public GameObject SingleMode;
-        public GameObject MultiMode;
-        public GameObject UserImage_Single;
-        public GameObject UserImage_Multi;
-        public GameObject UI_Left;
-        bool ModeChange = false;
-        private float _updateTimer;
-
-        public GameObject Popup_RoomGenerate;
-        public GameObject ListItem_RoomPrefab;
-        public GameObject Popup_Warning;
-        public Transform ListItem_RoomRoot;
-        public GameObject Join;
-        public GameObject RoomGenerate;
-        public GameObject GameStart;
-        public bool GameReady = false;
-        /// <summary>
-        /// Without a current room the window keeps its previous UI state and registers no handlers.
-        /// </summary>
+        // Token: 0x06000560 RID: 1376 RVA: 0x000028F4 File Offset: 0x00000AF4
         public void OnEnable()
         {
-            var netRoom = DcClientInstance.NetMyGameRoom;
-            if (netRoom == null)
-            {
-                return;
-            }
-
-            TextRoomName.text = netRoom.RoomName;
-            TextMapName.text = netRoom.MapName;
-
-            UI_Left.SetActive(true);
-            SingleMode.SetActive(true);
-            MultiMode.SetActive(false);
-            UserImage_Single.SetActive(true);
-            UserImage_Multi.SetActive(false);
-            Popup_RoomGenerate.SetActive(false);
-            Popup_Warning.SetActive(false);
-            GameStart.SetActive(false);
-            RoomGenerate.SetActive(true);
-            ModeChange = false;
-            GameReady = false;
-            OnClick_RefreshUserList();
-            // Runs on every enable, so whether handlers pile up depends on how
-            // RegisterSimpleMessageHandler treats the same name.
-            registerMessageHandlers();
+            this.Setting.CloseAllPopups();
+        
+            this.Setting.PressToStart.SetActive(true);
+            this.Setting.LoginPage.SetActive(false);
+            this.Setting.ServerIpRoot.SetActive(false);
+            this.Setting.SelectPage.SetActive(false);
+            this.Setting.InputUserid.text = "";
+            this.Setting.InputPassword.text = "";
+            this.Setting.InputServerIp.text = PlayerPrefs.GetString("ServerIP", "127.0.0.1");
+            this.Setting.InputUserid.text = PlayerPrefs.GetString("UserId", "1");
+            this.Setting.InputPassword.text = PlayerPrefs.GetString("Password", "1");
         }
 
+        // Token: 0x06000561 RID: 1377 RVA: 0x000029AF File Offset: 0x00000BAF
         public void Update()
         {
-            // Refreshes the room list at most every five seconds while the window is active.
-            if (Time.time - _updateTimer > 5f)
-            {
-                _updateTimer = Time.time;
-                OnClick_RefreshRoomList();
-            }
-        }
-        
-        /// <summary>
-        /// Replaces NetMyGameRoom with a freshly fetched copy, so references to the old object no
-        /// longer see updates.
-        /// </summary>
-        public async void OnClick_RefreshUserList()
-        {
-            if (DcClientInstance.NetMyGameRoom == null)
+            if (!Input.GetKeyDown(KeyCode.F12))
             {
                 return;
             }
-
-            //같은 객체를 유지하며 정보가 바뀌므로 clone 객체를 다시 받아와야함.
-            DcClientInstance.NetMyGameRoom = await DcNetClient.GetGameRoomDetailAsync(DcClientInstance.NetMyGameRoom.GameRoomID);
-            UpdateRoomUserListUI();
+            this.Setting.ServerIpRoot.SetActive(!this.Setting.ServerIpRoot.activeSelf);
         }
 
-        /// <summary>
-        /// After a game is started the popup checks below still run, as there is no return.
-        /// </summary>
-        public async void OnClick_StartGame()
+        // Token: 0x06000562 RID: 1378 RVA: 0x00003DBC File Offset: 0x00001FBC
+        public async void OnClick_Login()
         {
-            if (GameReady == true)
+            if (string.IsNullOrEmpty(Setting.InputUserid.text))
             {
-                CloseWindow();
-                await DcNetClient.StartDreamCityAsync();
-            }
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "Please Enter Your Name.", null);
 
-            if (ModeChange == true)
-            {
-                Popup_RoomGenerate.SetActive(true);
             }
             else
             {
-                Popup_Warning.SetActive(true);
+                DcClientInstance.ClientRoot.NetSetting.FieldServerIP = this.Setting.InputServerIp.text;        
+                var text = await DcNetClient.LoginAsync(this.Setting.InputUserid.text, this.Setting.InputPassword.text);
+                if (text == "")
+                {
+                    Setting.LoginPage.SetActive(false);
+                    Setting.SelectPage.SetActive(true);
+                }
+                else
+                {
+                    JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "[ERROR]" + text, null);
+                }
             }
 
         }
 
-
-        /// <summary>
-        /// The room list window is shown before this one closes.
-        /// </summary>
-        public async void OnClick_LeaveRoom()
+        // Token: 0x06000563 RID: 1379 RVA: 0x000029D4 File Offset: 0x00000BD4
+        public void OnClick_Admin()
         {
-            if (DcClientInstance.NetMyGameRoom == null)
+            this.Setting.InputUserid.text = "admin";
+            this.Setting.ServerIpRoot.SetActive(true);
+        }
+
+        public void OnClickSetLoginPage()
+        {
+            if (StartOnce == false)
             {
+                StartOnce = true;
+                this.Setting.PressToStart.SetActive(false);
+                this.Setting.LoginPage.SetActive(true);
+            }
+        }
+
+        public void OnClickSelectCharacter(int num)
+        {
+            this.usercharater = (eUserCharacter)num;
+            for (int i = 0; i < 4; i++)
+            {
+                if (i == num)
+                {
+                    Setting.SelectCharacter[i].Glow.SetActive(true);
+                    continue;
+                }
+                Setting.SelectCharacter[i].Glow.SetActive(false);
+            }
+        }
+
+        public void OnClick_Check()
+        {
+            if (this.usercharater == eUserCharacter.None)
+            {
+                this.Setting.ChooseCharacterPopup.SetActive(true);
                 return;
             }
 
-            await DcNetClient.LeaveGameRoomAsync(DcClientInstance.NetMyGameRoom.GameRoomID);
-            DcClientInstance.Scene_Lobby.Setting.Window_RoomList.SetActive(true);
-            CloseWindow();
-
-
+            DcClientInstance.Scene_Lobby.Setting.Window_Room.SetActive(true);
+            PlayerPrefs.SetString("ServerIP", Setting.InputServerIp.text);
+            PlayerPrefs.SetString("UserId", Setting.InputUserid.text);
+            PlayerPrefs.SetString("Password", Setting.InputPassword.text);
+            this.CloseWindow();
         }
 
-        /// <summary>
-        /// Throws when NetMyGameRoom is null, since its Users list is read directly.
-        /// </summary>
-        public void UpdateRoomUserListUI()
+        public void OnClick_BackToCharaterSelect()
         {
-            var showRoom = DcClientInstance.NetMyGameRoom;
-            long showRoomId = showRoom != null ? showRoom.GameRoomID : 0;
-            
-            ClearListItem(Listitem_UserRoot);
-            foreach (var u in showRoom.Users)
+            Setting.ChooseCharacterPopup.SetActive(false);
+        }
+
+        // Token: 0x0200008A RID: 138
+        public enum ePopupType
+        {
+            // Token: 0x04000250 RID: 592
+            Enterance,
+            // Token: 0x04000251 RID: 593
+            Max
+        }
+
+        // Token: 0x02000093 RID: 147
+        [Serializable]
+        public class CharacterSelect
+        {
+            public GameObject Select;
+            public GameObject Glow;
+        }
+
+        // Token: 0x02000094 RID: 148
+        [Serializable]
+        public class NSetting
+        {
+            // Token: 0x06000565 RID: 1381 RVA: 0x00002A00 File Offset: 0x00000C00
+            public void SetActivePopup(ePopupType popup, bool active)
             {
-                AddListItem<DcListItem_RoomUser>(ListItem_UserPrefab, Listitem_UserRoot).SetData(u);
+                this.PopupRoots[(int)popup].SetActive(active);
             }
 
-        }
-        private void registerMessageHandlers()
-        {
-            //방에 입장 노티듣기(다른 유저가 방 입장 했을때 자신의 리스트에 출력되는 메세지)
-            DcNetClient.RegisterSimpleMessageHandler("FS2Noti_RoomEnter", delegate (JNetPeer peer, BinaryReader reader)
+            // Token: 0x06000566 RID: 1382 RVA: 0x00003E14 File Offset: 0x00002014
+            public void CloseAllPopups()
             {
-                var netUser = reader.Deserialize<DcNetData_GameRoomUser>();
-                DcClientInstance.NetMyGameRoom.AddUser(netUser);
-                OnClick_RefreshUserList();
-            });
-
-            DcNetClient.RegisterSimpleMessageHandler("FS2Noti_RoomLeave", delegate (JNetPeer peer, BinaryReader reader)
-            {
-                // The leave notice carries only the user's 64-bit guid.
-                var userGuid = reader.ReadInt64();
-                DcClientInstance.NetMyGameRoom.RemoveUser(userGuid);
-                OnClick_RefreshUserList();
-            });
-        }
-        /// <summary>
-        /// Toggles between single mode (false) and multi mode (true) and shows the panels for the
-        /// new mode.
-        /// </summary>
-        public void OnClick_GameModeChange()
-        {
-            //multi -> single
-            if (ModeChange == true)
-            {
-                ModeChange = false;
-            }
-            //single -> multi
-            else if (ModeChange == false)
-            {
-                ModeChange = true;
+                this.PopupRoots.ForEach(delegate (GameObject p)
+                {
+                    p.SetActive(false);
+                });
             }
 
-            if (ModeChange == true)
-            {
-                SingleMode.SetActive(false);
-                MultiMode.SetActive(true);
-                UserImage_Single.SetActive(false);
-                UserImage_Multi.SetActive(true);
-                UI_Left.SetActive(false);
-                return;
-            }
-            SingleMode.SetActive(true);
-            MultiMode.SetActive(false);
-            UserImage_Single.SetActive(true);
-            UserImage_Multi.SetActive(false);
-            UI_Left.SetActive(true);
-        }
-        /// <summary>
-        /// Every room made here has the name "Room1" and the map "Default".
-        /// </summary>
-        public async void OnClick_RoomGenrate()
-        {
-            await DcNetClient.NewRoomAsync("Room1", "Default");
-            OnClick_RefreshRoomList();
-        }
-        public async void OnClick_RefreshRoomList()
-        {
-            await DcNetClient.GetRoomListAsync();
-            UpdateRoomListUI();
-        }
+            // Token: 0x0400028E RID: 654
+            public GameObject[] PopupRoots;
+            // Token: 0x0400028F RID: 655
+            public InputField InputUserid;
+            // Token: 0x04000290 RID: 656
+            public InputField InputPassword;
+            // Token: 0x04000291 RID: 657
+            public InputField InputServerIp;
+            // Token: 0x04000292 RID: 658
+            public GameObject ServerIpRoot;
+            // Token: 0x04000293 RID: 659
+            public GameObject LoginPage;
+            // Token: 0x04000294 RID: 660
+            public GameObject PressToStart;
+            // Token: 0x04000295 RID: 661
+            public GameObject SelectPage;
+            // Token: 0x04000296 RID: 662
+            public GameObject ChooseCharacterPopup;
 
-        /// <summary>
-        /// The list shows NetRooms as filled by GetRoomListAsync.
-        /// </summary>
-        public void UpdateRoomListUI()
-        {
-            var showRoom = DcClientInstance.NetMyGameRoom;
-            long showRoomId = showRoom != null ? showRoom.GameRoomID : 0;
-            
-            ClearListItem(ListItem_RoomRoot);
-            foreach (var room in DcClientInstance.NetRooms)
-            {
-                AddListItem<DcListItem_Room>(ListItem_RoomPrefab, ListItem_RoomRoot).SetData(room);
-            }
-
-        }
-
-        public void OnClick_RoomGenBack()
-        {
-            Popup_RoomGenerate.SetActive(false);//rename창 끄기
-        }
-        /// <summary>
-        /// Joins the room last chosen in the list, which OnClick stores as NetMyGameRoom.
-        /// </summary>
-        public async void OnClick_JoinRoom()
-        {
-            DcNetData_GameRoom selectRoom = DcClientInstance.NetMyGameRoom;
-            if (selectRoom == null)
-            {
-                return;
-            }
-
-            string message = await DcNetClient.EnterGameRoomAsync(selectRoom.GameRoomID);
-            // These exact server reply strings mark a failed join; any other reply counts as
-            // success.
-            if (message == "NoRoom")
-            {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "There is not exist the room-", null);
-                return;
-            }
-            else if (message == "AlreadStarted")
-            {
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "The room is already started.", null);
-                return;
-            }
-
-            Popup_RoomGenerate.SetActive(false);
-            RoomGenerate.SetActive(false);
-            GameStart.SetActive(true);
-            // Makes the next press of start begin the game.
-            GameReady = true;
-        }
-
-        public void OnClick_Warning()
-        {
-            Popup_Warning.SetActive(false);
+            // Token: 0x04000298 RID: 664
+            public CharacterSelect[] SelectCharacter;
         }
     }
 
