@@ -32,7 +32,10 @@ namespace Start
             {
                 case "walk":
                 {
-                    // It looks for food when hungry (after about 15 s) and walks to the food it found until it can eat.
+                    // It looks for food when hungry (after about 15 s) and walks to the food it found until it can eat. The
+                    // frames keep pace with the fixed steps, one each, as on a device that holds its frame rate: the Eat
+                    // animation starts on the frame after the state, and a second step in that frame would end it at once.
+                    EngineLoop.FrameTime = Time.fixedDeltaTime;
                     await host.Until(() => DeStateName(unit) == "FindFood" && DeTarget(unit) != null, 60f);
                     var food = DeTarget(unit);
                     Vector3 from = unit.Position;
@@ -50,6 +53,7 @@ namespace Start
                     float left = DeFlatDistance(food.Position, unit.Position);
                     Log("[DinoEcosystem] " + arg + " reached " + food.Name + ": walked " + walked.ToString("0.0") + ", " + left.ToString("0.0") + " away (reach " + reach.ToString("0.0")
                         + "), out of reach at the start " + (away > reach) + ", within reach now " + (left <= reach) + ", " + DeStateName(unit));
+                    EngineLoop.FrameTime = 0f;
                     return DeStateName(unit) == "Eat";
                 }
                 case "drown":
