@@ -339,9 +339,9 @@ namespace Zensator
                 case eDFAnimation.Bottom: transform.DOLocalMove(cur_pos + new Vector3( 0f, -result,  0f), _visible_time); break;
                 case eDFAnimation.Right:  transform.DOLocalMove(cur_pos + new Vector3(result,  0f,  0f), _visible_time); break;
                 case eDFAnimation.Left: transform.DOLocalMove(cur_pos + new Vector3(-result,  0f,  0f), _visible_time); break;
-                // The jump end value is absolute, not offset from cur_pos. The jump power is
+                // The jump ends offset from cur_pos, like the moves above. The jump power is
                 // distance x JumpPower, e.g. 100 x 1.5 = 150.
-                case eDFAnimation.Jump: transform.DOLocalJump(new Vector3(0f, result*JumpPower, 0f), (result * JumpPower), 1, _visible_time); break;
+                case eDFAnimation.Jump: transform.DOLocalJump(cur_pos + new Vector3(0f, result*JumpPower, 0f), (result * JumpPower), 1, _visible_time); break;
             }
 
             yield return null;

@@ -71,6 +71,24 @@ namespace Tests
             Assert.Equal(1f, largestScale["Miss"]);
         }
 
+        // A jumping number used to land on the fixed point (0, 150, 0) of its label, whatever place it appeared at.
+        [Fact]
+        public void JumpingDamageNumberLandsAboveWhereItAppeared()
+        {
+            Scenes.Create(StartOptions.Parse(new[] { "Hud" }));
+            Frames.RunUntil(() => Time.time >= 0.1f);
+            var manager = JEntitySingleton<JHeadUpDisplayManager>.Instance;
+            var label = manager.GetHudCanvas(eHudType.Overlay2D).FindHud(GameObject.Find("Hero").transform);
+
+            manager.MakeDamageFont(label, eDFAppearPosition.None, eDFAnimationOption.Jump, "Jump", Color.white, 25);
+            var number = label.GetComponentsInChildren<JDamageFont>().Single(n => n._text.text == "Jump");
+            var appeared = number.transform.localPosition;
+            float landed = Time.time + number.VisibleTime + 0.1f;
+            Frames.RunUntil(() => Time.time >= landed);
+
+            Assert.True(appeared + new Vector3(0f, 150f, 0f) == number.transform.localPosition, "appeared at " + appeared + ", landed at " + number.transform.localPosition);
+        }
+
         [Fact]
         public void WindowsStartRunsPopupsLoadingFocusAndButtonLocks()
         {
