@@ -139,6 +139,31 @@ namespace Tests
             }
         }
 
+        // A handler that threw used to leave the request unanswered: the client waited until its own timeout.
+        [Fact]
+        public async Task WebListenerAnswersAHandlerThatThrowsWithAServerError()
+        {
+            int port = StartProcess.FreePort();
+            var listener = new FailingWebListener();
+            Assert.True(listener.StartHttpListener(port));
+            try
+            {
+                using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+                var get = await http.GetAsync("http://127.0.0.1:" + port + "/api/FieldServer/Get/Field1");
+                Assert.Equal(HttpStatusCode.InternalServerError, get.StatusCode);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        class FailingWebListener : JWebListener
+        {
+            protected override HttpStatusCode ReadDataGet(HttpListenerContext ctx) => throw new InvalidOperationException("no such field");
+            public void Stop() => _http_listener.Stop();
+        }
+
         // An in-process content server: the field server directory of ContentServer, without HTTP.
         class FieldServerDirectory : ICustomWebMessageHandler
         {

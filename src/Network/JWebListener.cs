@@ -42,14 +42,22 @@ namespace Zensator.Network
                     {
                         HttpStatusCode status_code;
                         // Every method other than POST, including PUT and DELETE, is handled as
-                        // GET.
-                        if (ctx.Request.HttpMethod == "POST")
+                        // GET. A handler that throws is logged and answered 500.
+                        try
                         {
-                            status_code = await ReadDataPost(ctx);
+                            if (ctx.Request.HttpMethod == "POST")
+                            {
+                                status_code = await ReadDataPost(ctx);
+                            }
+                            else
+                            {
+                                status_code = ReadDataGet(ctx);
+                            }
                         }
-                        else
+                        catch (Exception e)
                         {
-                            status_code = ReadDataGet(ctx);
+                            JLogger.Write("{0}", e);
+                            status_code = HttpStatusCode.InternalServerError;
                         }
                         // The body is the enum name, so 200 sends "OK" with ContentLength64 = 2.
                         byte[] buffer = Encoding.UTF8.GetBytes(status_code.ToString());
