@@ -38,7 +38,7 @@ namespace Zensator
         /// Reads Euler angles in radians from the upper 3x3 block. Each row is divided by its
         /// length, so uniform or per-axis scale does not skew the angles.
         /// </summary>
-        public static void GetRotationRadian(this ref Matrix4x4 p, Vector3 vRotationAngle)
+        public static void GetRotationRadian(this ref Matrix4x4 p, out Vector3 vRotationAngle)
         {
             var vAxisLens = new Vector3();
             var v = new Vector3(p.m00, p.m01, p.m02);
