@@ -54,5 +54,27 @@ namespace Tests
                 Assert.Equal("Knight", group.GetMonsterDataInfo(JUtil.RandomRange(0, group.MonsterKeys.Length))?.Name);
             }
         }
+
+        // An armor's force enchant cost used to be read from the socket attribute cost list of its row, here shorter
+        // than the force cost list, so the second level threw.
+        [Fact]
+        public void ForceEnchantCostIsReadFromTheForceCostList()
+        {
+            JGameDataInfoManager.LoadAll();
+            var costs = JGameDataInfoManager.Instance.lstItemEnchantForceCostMoneyInfo;
+            var loaded = costs[(int)eItemEnchantForceType.Armor];
+            costs[(int)eItemEnchantForceType.Armor] = new() { new JDataInfo_ItemEnchantForceCostMoneyInfo { EquipLevel = 10, ForceCostMoney = new() { 100, 200 }, AttrCostMoney = new() { 5 } } };
+            try
+            {
+                var armor = new JDataInfo_Item { UseLevel = 5 };
+                var stone = new JDataInfo_Item { MiddleCategory = 11 };
+                Assert.Equal(100, JGameDataInfoManager.FindEnchantCost(armor, stone, 0));
+                Assert.Equal(200, JGameDataInfoManager.FindEnchantCost(armor, stone, 1));
+            }
+            finally
+            {
+                costs[(int)eItemEnchantForceType.Armor] = loaded;
+            }
+        }
     }
 }

@@ -1418,7 +1418,7 @@ namespace Zensator.Game
                     var forceCostMoney = lstJDataInfo_ItemEnchantForceCostMoneyInfo[iItemCtr].ForceCostMoney;
                     if (forceCostMoney.Count > unEnchantLevel)
                     {
-                        return lstJDataInfo_ItemEnchantForceCostMoneyInfo[iItemCtr].AttrCostMoney[unEnchantLevel];
+                        return lstJDataInfo_ItemEnchantForceCostMoneyInfo[iItemCtr].ForceCostMoney[unEnchantLevel];
                     }
                 }
             }
