@@ -142,6 +142,28 @@ namespace Tests
             Assert.Null(JActionScriptManager.Find("ActionScripts/NoCollisionGroup"));
         }
 
+        // The arrows of a MultiShot or ArrayShot volley used to end 1 from where they start: the shot's length was read
+        // after the shot was normalized.
+        [Fact]
+        public async Task ArrayShotArrowsFlyAsFarAsTheShotIsAimed()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
+            var script = await importWritten("ArrayShot",
+                "<Action AnimationName=\"Shot\">SHOT<FrameEvent Type=\"AttackSingleShot\" Frame=\"5\" FireType=\"ArrayShot\" RayCount=\"3\" RandomAngle=\"2\" /></Action>");
+            monster.ActionScriptController.SetActionScript(script, false);
+            var projectiles = JFieldScene.ClientInstance.ProjectileManager;
+            projectiles.Projectiles.Clear();
+
+            projectiles.LaunchProjectile(monster.ActionScriptController, new JNetData_Projectile
+            {
+                FrameEventAttackSingleShotID = script.FindActionChart("SHOT").FrameEvents.Single().FrameEventID,
+                StartPosition = new Vector3(0f, 1f, 0f),
+                TargetPosition = new Vector3(0f, 1f, 10f),
+            });
+            Assert.Equal(new[] { 10f, 10f, 10f }, projectiles.Projectiles.Select(p => (float)Math.Round((p.EndPosition - p.StartPosition).magnitude, 3)));
+        }
+
         // Writes a script (a WAIT chart and the given charts) into the Resources of a scratch Assets folder and
         // imports it from there.
         static async Task<JActionScript> importWritten(string name, string charts, string collisionGroup = "Monster")

@@ -47,8 +47,8 @@ namespace Zensator.Game
             var vecStartPosition = netProjectile.StartPosition;
             var vecEndPosition = netProjectile.TargetPosition;
             var vecShootVector = vecEndPosition - vecStartPosition;
-            vecShootVector.Normalize();
             var fMaxFireDistance = vecShootVector.magnitude;
+            vecShootVector.Normalize();
 
             var projectile = new JProjectile(
                     frameEventAttackSingleShot, frameEventRangeAreaAttack,
