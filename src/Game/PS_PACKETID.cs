@@ -623,12 +623,7 @@ namespace Zensator.Game
         PS_MoveMap_Party_Ask_Req_TYPE = 6024,			// 파티 이동
         PS_MoveMap_Party_Ask_Ack_TYPE = 6025,
         PS_MoveMap_Party_Approval_Req_TYPE = 6026,
-        /// <summary>
-        /// This member has the same value, 6026, as the request above it. C# allows that, but the
-        /// two names are then the same value at runtime. A switch cannot hold both as case labels,
-        /// and turning the value back into a name yields only one of them.
-        /// </summary>
-        PS_MoveMap_Party_Approval_Ack_TYPE = 6026,
+        PS_MoveMap_Party_Approval_Ack_TYPE = 6027,
 
         // Interserver communication
         PS_USER_LIST_Req = 6101,			// 사용자 리스트를 요청 
