@@ -110,6 +110,36 @@ namespace Tests
             Assert.False(DeRoot.InGame);
         }
 
+        class CountingServer : DeVirtualContentServer
+        {
+            public int Logins;
+
+            public override string OnMessage(eWebRequestMethod httpMethod, string method_name, object json, string[] parameters)
+            {
+                if (method_name == "Authentication/Login") Logins++;
+                return base.OnMessage(httpMethod, method_name, json, parameters);
+            }
+        }
+
+        // Two taps on login in one frame send one login: the second finds the first's lock taken.
+        [Fact]
+        public void LoginTappedTwiceLogsInOnce()
+        {
+            using var run = new SceneRun("DinoEcosystem");
+            var client = (DeRoot)run.Root;
+            var lobby = client.Scene_Lobby.Setting.Window_Lobby;
+            until(run, () => lobby.gameObject.activeInHierarchy);
+            var server = new CountingServer();
+            Zensator.Network.JBestWebRequest.CustomWebMessageHandler = server;
+            lobby.Setting.InputUserid.text = "dino";
+            lobby.Setting.InputPassword.text = "rex";
+            lobby.OnClick_Login();
+            lobby.OnClick_Login();
+            until(run, () => DeRoot.InGame && DeSaveLoadManager.Instance.IsLoaded);
+
+            Assert.Equal(1, server.Logins);
+        }
+
         // Sign-up with school, grade, class and e-mail: DeVirtualContentServer gives the school's class and makes the
         // user; the login fields hold the new ID and password and the sign-up popup closes.
         [Fact]

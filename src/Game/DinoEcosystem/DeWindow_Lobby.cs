@@ -109,10 +109,8 @@ namespace Zensator.Game.DinoEcosystem
             {
                 return;
             }
-            // The click sound is awaited before the lock is taken, so fast repeated taps can pass
-            // the check during that await.
-            await JSoundManager.Instance.PlayEffectAsync("Click1.wav",0.6f);
             _lock = true;
+            await JSoundManager.Instance.PlayEffectAsync("Click1.wav",0.6f);
 
             if (string.IsNullOrEmpty(Setting.InputUserid.text))
             {
