@@ -194,6 +194,10 @@ namespace Zensator.Game.DinoAdventure
                     return;
                 }
                 var netItem = JSerialization.Deserialize<JNetData_Item>(reader);
+                if (netItem.DataInfo == null || netItem.DataInfo.BuyPrice <= 0) // only an item the store sells
+                {
+                    return;
+                }
                 avatar.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);
                 user.NetData.Gold -= netItem.DataInfo.BuyPrice;
                 return;

@@ -171,6 +171,7 @@ namespace Zensator.Game.DreamFantasia
 				if (null == avatar || null == avatar.CurrentField) return;
 
 				JNetData_Item net_item = JSerialization.Deserialize<JNetData_Item>(reader);
+				if (null == net_item.DataInfo || net_item.DataInfo.BuyPrice <= 0) return; // only an item the store sells
 				avatar.NetItemInventory.SetStorageItem(net_item, net_item.SlotIndex);
 				user.NetData.Gold -= net_item.DataInfo.BuyPrice;
 			}, true);

@@ -170,6 +170,10 @@ namespace Zensator.Game.MetaCampus
                 }
 
                 var netItem = reader.Deserialize<JNetData_Item>();
+                if (null == netItem.DataInfo || netItem.DataInfo.BuyPrice <= 0) // only an item the store sells
+                {
+                    return;
+                }
                 avatar.NetItemInventory.SetStorageItem(netItem, netItem.SlotIndex);
                 user.NetData.Gold -= netItem.DataInfo.BuyPrice;
             }, true);
