@@ -213,8 +213,12 @@ namespace Zensator.Game.DinoAdventure
                 }
                 var netItem = JSerialization.Deserialize<JNetData_Item>(reader);
                 var count = JSerialization.Deserialize<int>(reader);
+                if (count <= 0)
+                {
+                    return;
+                }
                 avatar.NetItemInventory.RemoveStorageItem(netItem, count);
-                user.NetData.Gold += netItem.DataInfo.SellPrice * count;
+                user.NetData.Gold += checked(netItem.DataInfo.SellPrice * count);
                 return;
             });
         }

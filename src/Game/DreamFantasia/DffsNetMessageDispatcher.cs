@@ -184,8 +184,9 @@ namespace Zensator.Game.DreamFantasia
 
 				JNetData_Item net_item = JSerialization.Deserialize<JNetData_Item>(reader);
 				int amount = JSerialization.Deserialize<int>(reader);
+				if (amount <= 0) return;
 				avatar.NetItemInventory.RemoveStorageItem(net_item, amount);
-				user.NetData.Gold += net_item.DataInfo.SellPrice * amount;
+				user.NetData.Gold += checked(net_item.DataInfo.SellPrice * amount);
 			}, true);
 		}
 

@@ -189,8 +189,12 @@ namespace Zensator.Game.MetaCampus
 
                 var netItem = reader.Deserialize<JNetData_Item>();
                 var sellCount = reader.Deserialize<int>();
+                if (sellCount <= 0)
+                {
+                    return;
+                }
                 avatar.NetItemInventory.RemoveStorageItem(netItem, sellCount);
-                user.NetData.Gold += (netItem.DataInfo.SellPrice * sellCount);
+                user.NetData.Gold += checked(netItem.DataInfo.SellPrice * sellCount);
             }, true);
         }
 
