@@ -65,6 +65,20 @@ namespace Tests
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // An avatar sunk into the ground is pushed back up onto it: the upward push-out used to be dropped and the
+        // downward one kept, so it sank on through the ground.
+        [Fact]
+        public void AvatarSunkIntoTheGroundIsPushedBackOntoIt()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
+
+            monster.Position = new Vector3(0f, 0.5f, -1.5f);
+            float end = Time.time + 1f;
+            Frames.RunUntil(() => Time.time > end);
+            Assert.InRange(monster.Position.y, 0.95f, 1.1f);
+        }
+
         // An Action, Execute or AIAction node's name used to be read with the text of its children (WAIT with its
         // branch to RUN read as "WAIT\n\t\tRUN"), so no chart was found by its name.
         [Fact]

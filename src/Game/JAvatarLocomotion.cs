@@ -2586,14 +2586,14 @@ namespace Zensator.Game
 					}
 
 					// Pushing the character out of the ground cancels the vertical external force.
-					if (localDirection.y < 0) {
+					if (localDirection.y > 0) {
 						// Being pushed out upward cancels the vertical external force, so it
 						// cannot drive the body back into the ground.
 						var localExternalForce = m_Transform.InverseTransformDirection(MovementInput.m_ExternalForce);
 						localExternalForce.y = 0;
 						MovementInput.m_ExternalForce = m_Transform.TransformDirection(localExternalForce);
 					}
-					if (localDirection.y > 0) {
+					if (localDirection.y < 0) {
 						// Push-outs that would move the character down are ignored. Only upward
 						// correction is applied.
 						localDirection.y = 0;
