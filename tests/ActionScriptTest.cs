@@ -65,6 +65,22 @@ namespace Tests
             Assert.DoesNotContain("Exception", run.Output);
         }
 
+        // A grab search leaves the grab distance (1) as it was: it used to keep the distance of the avatar it found, so
+        // the next search missed an avatar a little farther away.
+        [Fact]
+        public void GrabSearchLeavesTheGrabDistanceForTheNextSearch()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var player = JGameInstance.ClientInstance.MyAvatar;
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
+
+            player.Position = monster.Position + new Vector3(0f, 0f, 0.5f);
+            Assert.Same(monster.ActionScriptController, player.ActionScriptController.FindGrabbableAvatar(false, false));
+            player.Position = monster.Position + new Vector3(0f, 0f, 0.8f);
+            Assert.Same(monster.ActionScriptController, player.ActionScriptController.FindGrabbableAvatar(false, false));
+            Assert.Equal(1f, player.ActionScriptController.SettingGrab.GrabDistance);
+        }
+
         // An avatar sunk into the ground is pushed back up onto it: the upward push-out used to be dropped and the
         // downward one kept, so it sank on through the ground.
         [Fact]

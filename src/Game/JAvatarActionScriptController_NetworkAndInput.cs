@@ -685,6 +685,7 @@ namespace Zensator.Game
             var vecPC_postion = Position;
             var height = ActionScript.AvatarProperty.Height;
             var width = ActionScript.AvatarProperty.Width;
+            var grabDistance = SettingGrab.GrabDistance;
             var avatarActionScriptControls = CurrentField.AvatarActionScriptControls;
             foreach (var pController in avatarActionScriptControls)
             {
@@ -709,12 +710,12 @@ namespace Zensator.Game
                             continue;
                         var vecGap = pController.Position - vecPC_postion;
                         var lens = vecGap.magnitude;
-                        // SettingGrab.GrabDistance serves as the running minimum and is
-                        // overwritten with each closer hit. The nearest avatar inside the starting
-                        // distance wins, and the setting is left shrunk afterwards.
-                        if (SettingGrab.GrabDistance > lens)
+                        // grabDistance starts at SettingGrab.GrabDistance and serves as the running
+                        // minimum, overwritten with each closer hit. The nearest avatar inside the
+                        // starting distance wins, and the setting is left as it was.
+                        if (grabDistance > lens)
                         {
-                            SettingGrab.GrabDistance = lens;
+                            grabDistance = lens;
                             foundAvatar = pController;
                         }
                     }
