@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -93,6 +94,33 @@ namespace Tests
             float end = Time.time + 1f;
             Frames.RunUntil(() => Time.time > end);
             Assert.InRange(monster.Position.y, 0.95f, 1.1f);
+        }
+
+        // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
+        // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
+        [Fact]
+        public void ToggleSkillOnlineStartsItsCooldownWhenTurnedOff()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var skills = JGameInstance.ClientInstance.MyAvatar.SkillController;
+            var type = new JDataInfo_SkillType { LargeCategory = (int)eSkillType.OnOff };
+            var row = new JDataInfo_Skill { LargeCategory = (int)eSkillType.OnOff, CoolTime = 2f, SkillType = type };
+            type.Skills = new List<JDataInfo_Skill> { row };
+            var skill = skills.CreateSkillInfo(row, 1);
+            JMessageManager.SetNetwork(true);
+            try
+            {
+                skills.UseSkill(skill);
+                Assert.True(skill.IsFullCoolTime);
+                Assert.True(skill.IsOn);
+                skills.UseSkill(skill);
+                Assert.False(skill.IsFullCoolTime);
+                Assert.False(skill.IsOn);
+            }
+            finally
+            {
+                JMessageManager.SetNetwork(false);
+            }
         }
 
         // An Action, Execute or AIAction node's name used to be read with the text of its children (WAIT with its

@@ -422,10 +422,11 @@ namespace Zensator.Game
                         break;
 
                     case eSkillType.OnOff:
-                        // Asks the server for the opposite state but leaves IsOn unchanged here,
-                        // so the action clears while the skill is still on.
+                        // Asks the server for the opposite state and flips IsOn here too, so the
+                        // action clears and the cooldown starts once the skill is off.
                         JEventHandler.ExecuteNetworkEvent<int, bool>(JGameEvents.OnNetWorkSendServerType_SkillOnOff, dataInfo.Key, !skillInfo.IsOn);
-                        if(skillInfo.IsOn)
+                        skillInfo.IsOn = !skillInfo.IsOn;
+                        if(!skillInfo.IsOn)
                             AvatarAnimator.NextActionChartName = string.Empty;
                         break;
 
