@@ -289,6 +289,9 @@ namespace Zensator.Game.DinoAdventure
             JNetData_AvatarStat stat = diAvatar.DefaultStat;
             // Decides whether the set or the unset formation button is shown.
             bool isSelected = JNetDataCenter.ClientInstance.IsSelectedMyGuardAvatar(netAvatar.AvatarID);
+            // Saved before the loads, so formation and evolution actions target this dinosaur
+            // even while an await is running.
+            _selectedNetDinoDetail = netAvatarDetail;
 
             DinoInfo.Picture.sprite = await JAssetManager.LoadAsync<Sprite>(diAvatar.Icon);
             DinoInfo.DinoName.text = diAvatar.DisplayName;
@@ -302,10 +305,6 @@ namespace Zensator.Game.DinoAdventure
             DinoInfo.Buttons[0].gameObject.SetActive(true);
             DinoInfo.Buttons[1].gameObject.SetActive(!isSelected);
             DinoInfo.Buttons[2].gameObject.SetActive(isSelected);
-
-            // Saved before the model load, so formation and evolution actions target this dinosaur
-            // even while the await is running.
-            _selectedNetDinoDetail = netAvatarDetail;
 
             JUtil.DestroyAllChildren(DinoRoots[0], false);
             JUtil.DestroyAllChildren(DinoRoots[1], false);
