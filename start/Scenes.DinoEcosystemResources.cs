@@ -27,14 +27,21 @@ namespace Start
                     return true;
                 case "recover":
                 {
-                    // An energy recovery comes every 60 s of game time: the game's clock is run fast until it comes.
+                    // An energy recovery comes every 60 s of game time: the game's clock is run fast until it comes (the game
+                    // time it took is printed to the nearest 10 s).
                     var resources = DeResourceManager.Instance;
                     float before = resources.Energy;
+                    float gameTime = 0f;
                     DeRoot.TimeScale = 8f;
                     var deadline = System.DateTime.UtcNow.AddSeconds(30);
-                    while (resources.Energy == before && System.DateTime.UtcNow < deadline) await host.Frames(1);
+                    while (resources.Energy == before && System.DateTime.UtcNow < deadline)
+                    {
+                        await host.Frames(1);
+                        gameTime += DeRoot.DeltaTime;
+                    }
                     DeRoot.TimeScale = 1f;
-                    Log("[DinoEcosystem] recovered: energy " + before + " -> " + resources.Energy + " (recovery " + resources.RecoveryEnergy + " x level " + DeClientInstance.NetMyUser.Level + "), hud " + DeHud(main));
+                    Log("[DinoEcosystem] recovered: energy " + before + " -> " + resources.Energy + " (recovery " + resources.RecoveryEnergy + " x level " + DeClientInstance.NetMyUser.Level + "), hud " + DeHud(main)
+                        + ", after about " + Mathf.Round(gameTime / 10f) * 10f + " s of game time");
                     return resources.Energy != before;
                 }
                 case "quests":

@@ -26,15 +26,18 @@ namespace Tests
         }
 
         // With 96 experience gathered (as a restore gives it), the chick quest's 5 reach the level's goal of 100: level 2,
-        // the 1 left over is carried and the goal doubles to 200; the next energy recovery gives 10 x level 2.
+        // the 1 left over is carried and the goal doubles to 200; the next energy recovery gives 10 x level 2, and the one
+        // after it comes a minute of game time later, also with the game's clock run fast.
         [Fact]
         public void AQuestReachingTheGoalRaisesTheLevelAndTheRecovery()
         {
             using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip", "--step", "exp 96", "--step", "quests",
-                "--step", "pick 3101", "--step", "tap 0,3", "--step", "tap 2,3", "--step", "tap -2,3", "--step", "complete 3000", "--step", "recover");
+                "--step", "pick 3101", "--step", "tap 0,3", "--step", "tap 2,3", "--step", "tap -2,3", "--step", "complete 3000", "--step", "recover", "--step", "recover");
             client.WaitFor("[DinoEcosystem] experience: hud energy 50, plants 0, animals 0, level 1 exp 96 / 100", 90);
             client.WaitFor("[DinoEcosystem] completed quest 3000: button shown True, done True, active 1000 2000, hud energy 41, plants 0, animals 9, level 2 exp 1 / 200", 60);
             client.WaitFor("[DinoEcosystem] recovered: energy 41 -> 61 (recovery 10 x level 2), hud energy 61", 30);
+            var next = client.WaitFor("[DinoEcosystem] recovered: energy 61 -> 81 (recovery 10 x level 2), hud energy 81", 30);
+            Assert.EndsWith(", after about 60 s of game time", next);
         }
     }
 }

@@ -132,8 +132,9 @@ namespace Zensator.Game.DinoEcosystem {
         }
 
         public void Update() {
-            // The timer stops while a tutorial is in progress and runs at the game's time scale.
-            _delay += DeRoot.DeltaTime * (DeTutorialManager.Instance.IsProgress ? 0f : DeRoot.TimeScale);
+            // The timer stops while a tutorial is in progress and runs at the game's time scale, which DeltaTime
+            // already holds.
+            _delay += DeRoot.DeltaTime * (DeTutorialManager.Instance.IsProgress ? 0f : 1f);
             if(recoveryInterval <= _delay) {
                 // Same cap and floor as ReadDatas. The floor matters when recovery is negative.
                 Energy = Mathf.Max(Mathf.Min(Energy + _recoveryEnergy * DeClientInstance.NetMyUser.Level, Mathf.Min(maxStartEnergy + incLvUpEnergy * (DeClientInstance.NetMyUser.Level - 1)), _maxEnergy), 0f);
