@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Tests
@@ -182,7 +184,9 @@ namespace Tests
                 "--step", "join City1", "--step", "users 2", "--step", "leave");
             builder.WaitFor("[DreamCity] room City1 users: mayor1, builder1", 60);
             builder.WaitFor("[DreamCity] left City1: room list True, room window False", 30);
-            mayor.WaitFor("[DreamCity] room City1 users: mayor1", 30);
+            // The mayor's second list (users 1, refreshed after the builder left) holds only the mayor.
+            Assert.True(SpinWait.SpinUntil(() => mayor.Output.Count(l => l.Contains("[DreamCity] room City1 users:")) == 2, 30000));
+            Assert.EndsWith("[DreamCity] room City1 users: mayor1", mayor.Output.Last(l => l.Contains("[DreamCity] room City1 users:")));
         }
 
         // In the city, one player goes back to the lobby (its title window, the city scene closed); the other ends the
