@@ -23,8 +23,8 @@ namespace Zensator.Game {
         
         /// <summary>
         /// Takes eight characters as pairs in the order A, R, G, B. Each pair is parsed as a
-        /// decimal number on a 0..255 scale, so "10203040" gives a=10/255, r=20/255, g=30/255,
-        /// b=40/255. A null string gives the
+        /// hexadecimal number on a 0..255 scale, so "FF00AA80" gives a=1, r=0, g=170/255,
+        /// b=128/255. A null string gives the
         /// default color with every channel set to 255. A string shorter than eight characters
         /// throws.
         /// </summary>
@@ -33,10 +33,10 @@ namespace Zensator.Game {
             if ((strValue == null)) {
                 return col;
             }
-            int iA = Convert.ToInt32(strValue.Substring(0, 2));
-            int iR = Convert.ToInt32(strValue.Substring(2, 2));
-            int iG = Convert.ToInt32(strValue.Substring(4, 2));
-            int iB = Convert.ToInt32(strValue.Substring(6, 2));
+            int iA = Convert.ToInt32(strValue.Substring(0, 2), 16);
+            int iR = Convert.ToInt32(strValue.Substring(2, 2), 16);
+            int iG = Convert.ToInt32(strValue.Substring(4, 2), 16);
+            int iB = Convert.ToInt32(strValue.Substring(6, 2), 16);
             col.a = iA / 255f;
             col.r = iR / 255f;
             col.g = iG / 255f;
