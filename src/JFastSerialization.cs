@@ -329,10 +329,8 @@ namespace Zensator
         {
             var attr_serialize = class_type.
                 GetCustomAttributes().FirstOrDefault(attr => attr is JSerializable) as JSerializable;
-            if (attr_serialize == null)
-                return;
-            bool all_fields = attr_serialize.HasFlag(eSerializeFlags.AllFields);
-            bool all_properties = attr_serialize.HasFlag(eSerializeFlags.AllProperties);
+            bool all_fields = attr_serialize != null && attr_serialize.HasFlag(eSerializeFlags.AllFields);
+            bool all_properties = attr_serialize != null && attr_serialize.HasFlag(eSerializeFlags.AllProperties);
             //所有属性和字段，只是判断是否需要，顺序并不重要。
             JReflection.FindAllFields(obj).ForEach(mi =>
             {

@@ -68,5 +68,22 @@ namespace Tests
             Assert.Equal(eNetRoomState.InGame, JFastSerialization.Deserialize(stream, typeof(eNetRoomState)));
             Assert.Equal(new[] { eNetRoomType.PersistentScene, eNetRoomType.InstanceScene }, JFastSerialization.Deserialize<eNetRoomType[]>(stream));
         }
+
+        public class Score
+        {
+            [JSerializeField]
+            public int Points;
+        }
+
+        [Fact]
+        public void MarkedMembersOfAClassWithoutTheClassAttributeComeBack()
+        {
+            var stream = new MemoryStream();
+            JFastSerialization.Serialize(stream, new Score { Points = 42 }, "next");
+            stream.Position = 0;
+
+            Assert.Equal(42, JFastSerialization.Deserialize<Score>(stream).Points);
+            Assert.Equal("next", JFastSerialization.Deserialize<string>(stream));
+        }
     }
 }
