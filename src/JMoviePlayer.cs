@@ -254,13 +254,11 @@ namespace Zensator
 
             WaitForSeconds waitTime = new WaitForSeconds(1);
 
-            // The break leaves the loop after at most one one-second wait, even if preparation has
-            // not finished.
+            // Checked once a second until preparation has finished.
             while (!_unity_player.isPrepared)
             {
                 Debug.Log("Preparing Movie");
                 yield return waitTime;
-                break;
             }
 
             Debug.Log("Done Preparing Movie ");

@@ -115,5 +115,19 @@ namespace Tests
             Assert.True(player.Loop);
             Assert.Same(player._unity_player.targetTexture, player._output_image.texture);
         }
+
+        // A video that is not prepared (its file is missing) is neither played nor shown, however long it waits.
+        [Fact]
+        public void MoviePlayerWaitsForPreparation()
+        {
+            using var run = new SceneRun("MoviePlayer", "--video", "Test/Missing.mp4");
+            var player = (JMoviePlayer)run.Root;
+            var until = Time.time + 1.5f;
+            Frames.RunUntil(() => Time.time > until);
+
+            Assert.False(player.IsPlaying);
+            Assert.False(player._output_image.enabled);
+            Assert.DoesNotContain("[Movie] ready", run.Output);
+        }
     }
 }
