@@ -254,7 +254,7 @@ namespace Zensator
                             v = y * src_width + x;  // 0' 
                             break;
                         case eImageOrientationType.Angle90:
-                            v = x * src_height + y; // 90' 
+                            v = x * src_height + (src_height - y - 1); // 90' 
                             break;
                         case eImageOrientationType.Angle180:
                             v = ((src_height - y - 1) * src_width + (src_width - x - 1));

@@ -129,5 +129,17 @@ namespace Tests
             Assert.False(player._output_image.enabled);
             Assert.DoesNotContain("[Movie] ready", run.Output);
         }
+
+        [Fact]
+        public void RotatingByNinetyTwiceIsRotatingByOneEighty()
+        {
+            var image = Enumerable.Range(0, 6).Select(i => new Color32((byte)i, 0, 0, 255)).ToArray();
+            Color32[] once = new Color32[6], twice = new Color32[6], half = new Color32[6];
+            JImageHelper.RotateImage(image, once, 3, 2, eImageOrientationType.Angle90);
+            JImageHelper.RotateImage(once, twice, 2, 3, eImageOrientationType.Angle90);
+            JImageHelper.RotateImage(image, half, 3, 2, eImageOrientationType.Angle180);
+
+            Assert.Equal(half, twice);
+        }
     }
 }
