@@ -186,14 +186,14 @@ namespace Zensator {
     public void SetActive(bool active, JCameraController prev_camera_ctrl = null) {
       if (active) {
         Current = this;
-        if (_unityCamera != null) {
-          _unityCamera.gameObject.SetActive(active);
-        }
-        gameObject.SetActive(active);
       }
       else if (prev_camera_ctrl != null && prev_camera_ctrl._unityCamera != _unityCamera && prev_camera_ctrl._unityCamera != null) {
         prev_camera_ctrl._unityCamera.gameObject.SetActive(false);
       }
+      if (_unityCamera != null) {
+        _unityCamera.gameObject.SetActive(active);
+      }
+      gameObject.SetActive(active);
     }
 
     public virtual void LateUpdate() {

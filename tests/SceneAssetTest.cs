@@ -91,5 +91,16 @@ namespace Tests
             Assert.False(second.gameObject.activeSelf);
             Assert.Same(first, JCameraController.Current);
         }
+
+        [Fact]
+        public void CameraControllerSetActiveFalseTurnsOffItsCameraAndItself()
+        {
+            var controller = new GameObject("Controller").AddComponent<JCameraController>();
+            controller.UnityCamera = new GameObject("Camera").AddComponent<Camera>();
+            controller.SetActive(true);
+            controller.SetActive(false);
+            Assert.False(controller.gameObject.activeSelf);
+            Assert.False(controller.UnityCamera.gameObject.activeSelf);
+        }
     }
 }
