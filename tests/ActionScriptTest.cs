@@ -96,6 +96,27 @@ namespace Tests
             Assert.InRange(monster.Position.y, 0.95f, 1.1f);
         }
 
+        // A knocked-up avatar falls ever faster once its float time is over: its fall speed used to stay at what the rise
+        // left it (above 0), so it was pushed up, not down, all the way (only the locomotion's own gravity brought it down).
+        [Fact]
+        public void KnockedUpAvatarFallsFasterOnceItsFloatTimeIsOver()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
+
+            monster.Position = new Vector3(0f, 4f, -1.5f);
+            monster.AvatarStatus.SetFlyValues(monster.Position.y, 2f, 0.3f);
+            monster.AvatarStatus.DamageState = eAvatarDamageState.KNOCKDOWN;
+            float fall = 0f, end = Time.time + 1.5f;
+            Frames.RunUntil(() =>
+            {
+                if (!monster.AvatarLocomotion.IsGround) fall = Math.Min(fall, monster.AvatarLocomotion.JumpState.FallVelocity);
+                return Time.time > end;
+            });
+            Assert.True(fall < -10f, $"fall speed {fall}");
+            Assert.InRange(monster.Position.y, 0.95f, 1.1f);
+        }
+
         // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
         // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
         [Fact]

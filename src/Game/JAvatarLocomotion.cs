@@ -1754,6 +1754,7 @@ namespace Zensator.Game
                     // if normal falling(springup over)
                     velocity.y = JumpState.FallVelocity * deltaTime
                         + c_FallGravityAcceleration * deltaTime * deltaTime * 0.5f;
+                    JumpState.FallVelocity = (JumpState.FallVelocity + c_FallGravityAcceleration * deltaTime) > c_MaxFallingSpeed ? (JumpState.FallVelocity + c_FallGravityAcceleration * deltaTime) : c_MaxFallingSpeed;
 				} else if (AvatarStatus.FlyState.m_fFlyNowTime + deltaTime > AvatarStatus.FlyState.m_fFlyFloatTime) {
                     //if nearing the top
                     if (Avatar.Position.y > AvatarStatus.FlyState.m_fFlyFinalHeight) {
