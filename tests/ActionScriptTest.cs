@@ -213,6 +213,17 @@ namespace Tests
             Assert.Equal(1f, events.OfType<JActionFrameEventDecal>().Single().Copy_ActionValue.Radius);
         }
 
+        // An ice event without Range or Time used to read both as 0 (no reach, no time) instead of keeping 100 and 5.
+        [Fact]
+        public async Task IceEventWithoutRangeOrTimeKeepsItsDefaults()
+        {
+            var script = await importWritten("Ice", "<Action AnimationName=\"Cast\">CAST<FrameEvent Type=\"LocalOffsetEnvironmentIce\" Frame=\"5\" Distance=\"2\" /></Action>");
+            var ice = (JActionFrameEventLocalOffsetEnvironmentIce)script.FindActionChart("CAST").FrameEvents.Single();
+            Assert.Equal(2f, ice.Distance);
+            Assert.Equal(100f, ice.Range);
+            Assert.Equal(5f, ice.Time);
+        }
+
         // A script whose load failed partway (here: no CollisionGroup) used to be cached and handed out half read.
         [Fact]
         public async Task ScriptThatFailsToLoadIsNeitherReturnedNorCached()

@@ -49,9 +49,9 @@ namespace Zensator.Game
 			}
 			Direction = pXmlNode.GetAttrInt("Direction", 0);
 			Distance = pXmlNode.GetAttrFloat("Distance", 0f);
-			// Range and Time fall back to 0 when absent, not to the 100 and 5 initializers.
-			Range = pXmlNode.GetAttrFloat("Range", 0f);
-			Time = pXmlNode.GetAttrFloat("Time", 0f);
+			// Range and Time keep the 100 and 5 initializers when absent.
+			pXmlNode.GetAttrFloat("Range", ref Range);
+			pXmlNode.GetAttrFloat("Time", ref Time);
 			return true;
 		}
 	}
