@@ -91,7 +91,7 @@ namespace Zensator.Game
             public int m_iHitCount;
             public int m_iDamageCount;
 
-            public List<long> m_lstSummonedCharacterID;
+            public List<long> m_lstSummonedCharacterID = new List<long>();
 
             /// <summary>
             /// AttackBow 액션의 공격 범위 벗어 나는 거리.

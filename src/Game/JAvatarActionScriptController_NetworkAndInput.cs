@@ -404,12 +404,12 @@ namespace Zensator.Game
                 AvatarStatus.SetObjectEventID(dwEventID);
             }
 
-            // The owner is looked up with the creation ID itself, and that same ID is added to the
+            // The owner is looked up with the creation ID, and this summon's ID is added to the
             // owner's summoned list.
             var pOwner = CurrentField.FindAvatarActionScriptController(craateID);
             if (pOwner != null)
             {
-                pOwner.AddSummonedCharacterID(craateID);
+                pOwner.AddSummonedCharacterID(AvatarGuid);
             }
         }
         public string FindMeshStringSlot(int iIndex)
