@@ -258,6 +258,24 @@ namespace Tests
             Assert.Same(added, Center.NetItemInventory.GetStorageItem(added.SlotIndex));
             Assert.Equal(100061, Await(JGameNetClient.ReinforceItem(Center.NetItemInventory.CurrentWeapon)).ItemKey);
         }
+
+        // With every storage slot taken, a weapon that storage does not hold is not put on over the worn one, which no
+        // slot could take; a stored one, also as the copy an equip notice carries, leaves its slot to the worn one.
+        [Fact]
+        public void WornWeaponIsKeptWhenStorageIsFull()
+        {
+            LoggedIn();
+            var inventory = Center.NetItemInventory;
+            var worn = inventory.RightHandWeapon;
+            while (inventory.AddStorageItem(new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 100051 })) { }
+            var stored = inventory.GetStorageItem(24);
+
+            Assert.False(inventory.SetEquipItem(eEquipItemSlot.RightHand, new JNetData_Item { ItemID = JUniqueID.NewID(), ItemKey = 100051 }));
+            Assert.Same(worn, inventory.RightHandWeapon);
+            var copy = new JNetData_Item { ItemID = stored.ItemID, ItemKey = 100051, SlotLocation = eInvenSlotLocation.C9IL_ITEM_EQUIP };
+            Assert.True(inventory.SetEquipItem(eEquipItemSlot.RightHand, copy));
+            Assert.Equal((copy, worn), (inventory.RightHandWeapon, inventory.GetStorageItem(24)));
+        }
         #endregion
 
         #region Skills, quests, quiz

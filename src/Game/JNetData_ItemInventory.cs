@@ -436,11 +436,18 @@ namespace Zensator.Game
 
 			if (netItem != null)
 			{
-				if (netItem.SlotLocation == eInvenSlotLocation.C9IL_ITEM_INVEN)
+				// Clears the main-storage slot that holds the item (found by its ID, as an equip
+				// notice's copy says it is equipped and a field item names no slot) before equipping,
+				// so it is not held in both places and the worn item can take that slot.
+				int storageSlotIndex = FindStorageItemSlotIndex(netItem.ItemID);
+				if (storageSlotIndex >= 0)
 				{
-					// Clears the item's old main-storage slot before equipping, so it is not held
-					// in both places.
-					SetStorageItem(0, null, netItem.SlotIndex);
+					SetStorageItem(0, null, storageSlotIndex);
+				}
+				// An item from elsewhere is not put on over a worn one that no free slot can take.
+				else if (GetEquipItem(equipSlot) != null && FindEmptyStorageSlotIndex() < 0)
+				{
+					return false;
 				}
 			
 				// 무기를 교체하려고 할때는 기존 장비 부터 삭제 한다.
@@ -450,8 +457,8 @@ namespace Zensator.Game
 				// 방패의 경우~
 				if (JDataInfo_Item.IsWeaponItem(equipSlot) && dataInfo.WeaponType != eWeaponType.LArmor_Shield)
 				{
-					// Each unequip needs a free main-storage slot; when none is free the old item
-					// stays in the array and is overwritten at the assignment below.
+					// Each unequip needs a free main-storage slot; when none is left for the left hand,
+					// its item stays in the array (and is overwritten below when it is equipSlot).
 					UnequipItem(eEquipItemSlot.RightHand, onUpdateItem);
 					UnequipItem(eEquipItemSlot.LeftHand, onUpdateItem);
 				}
