@@ -149,6 +149,17 @@ namespace Zensator
         /// <summary>
         /// Removes one registration of the handler from the global event.
         /// </summary>
+        public static void UnregisterEvent(string eventName, Delegate handler)
+        {
+            lock (_sync)
+            {
+                remove(_globalEvents, eventName, handler);
+            }
+        }
+
+        /// <summary>
+        /// Removes one registration of the handler from the global event.
+        /// </summary>
         public static void UnregisterEvent<T1>(string eventName, Action<T1> handler)
         {
             lock (_sync)

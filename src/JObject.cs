@@ -18,11 +18,11 @@ namespace Zensator
         /// </summary>
         [JSerializeField] protected long _guid = JUtil.CreateUniqueId();
         /// <summary>
-        /// Each entry records the kind of event, the trigger that removes it, and the event name.
-        /// The list is created lazily on the first tracked registration and is null after
+        /// Each entry records the kind of event, the trigger that removes it, the event name and the
+        /// handler. The list is created lazily on the first tracked registration and is null after
         /// destruction.
         /// </summary>
-        protected List<(eEntityEventType, eEntityEventAutoRemove, string)> _autoRemoveEventNames;
+        protected List<(eEntityEventType, eEntityEventAutoRemove, string, Delegate)> _autoRemoveEventNames;
         protected bool _destroyed;
         protected JNetData _netdata_value;
         protected string _log_tag;
@@ -358,14 +358,13 @@ namespace Zensator
         public void RegisterEntityEvent(string eventName, Delegate handler,
             eEntityEventAutoRemove autoRemove = eEntityEventAutoRemove.Disable)
         {
-            // With the default tag, Disable, the event is not recorded in the list. OnDisable
-            // therefore has nothing to remove, and the handler stays registered until someone
-            // unregisters it explicitly. Only other tags are tracked for automatic removal.
-            if (autoRemove != eEntityEventAutoRemove.Disable)
+            // With None, the event is not recorded in the list, and the handler stays registered
+            // until someone unregisters it explicitly. Other tags are tracked for automatic removal.
+            if (autoRemove != eEntityEventAutoRemove.None)
             {
                 if (_autoRemoveEventNames == null)
-                    _autoRemoveEventNames = new List<(eEntityEventType, eEntityEventAutoRemove, string)>();
-                _autoRemoveEventNames.Add((eEntityEventType.Entity, autoRemove, eventName));
+                    _autoRemoveEventNames = new List<(eEntityEventType, eEntityEventAutoRemove, string, Delegate)>();
+                _autoRemoveEventNames.Add((eEntityEventType.Entity, autoRemove, eventName, handler));
             }
 
             JEventHandler.RegisterEvent(LegacyEntity, eventName, handler);
@@ -374,11 +373,11 @@ namespace Zensator
         public void RegisterGlobalEvent(string eventName, Delegate handler,
             eEntityEventAutoRemove autoRemove = eEntityEventAutoRemove.Disable)
         {
-            if (autoRemove != eEntityEventAutoRemove.Disable)
+            if (autoRemove != eEntityEventAutoRemove.None)
             {
                 if (_autoRemoveEventNames == null)
-                    _autoRemoveEventNames = new List<(eEntityEventType, eEntityEventAutoRemove, string)>();
-                _autoRemoveEventNames.Add((eEntityEventType.Global, autoRemove, eventName));
+                    _autoRemoveEventNames = new List<(eEntityEventType, eEntityEventAutoRemove, string, Delegate)>();
+                _autoRemoveEventNames.Add((eEntityEventType.Global, autoRemove, eventName, handler));
             }
 
             JEventHandler.RegisterEvent(eventName, handler);
@@ -387,11 +386,11 @@ namespace Zensator
         public void RegisterGameObjectEvent(string eventName, Delegate handler,
             eEntityEventAutoRemove autoRemove = eEntityEventAutoRemove.Disable)
         {
-            if (autoRemove != eEntityEventAutoRemove.Disable)
+            if (autoRemove != eEntityEventAutoRemove.None)
             {
                 if (_autoRemoveEventNames == null)
-                    _autoRemoveEventNames = new List<(eEntityEventType, eEntityEventAutoRemove, string)>();
-                _autoRemoveEventNames.Add((eEntityEventType.GameObject, autoRemove, eventName));
+                    _autoRemoveEventNames = new List<(eEntityEventType, eEntityEventAutoRemove, string, Delegate)>();
+                _autoRemoveEventNames.Add((eEntityEventType.GameObject, autoRemove, eventName, handler));
             }
 
             JEventHandler.RegisterEvent(gameObject, eventName, handler);
@@ -540,16 +539,16 @@ namespace Zensator
                     switch (ev.Item1)
                     {
                         case eEntityEventType.Global:
-                            JEventHandler.UnregisterEvent(ev.Item3);
+                            JEventHandler.UnregisterEvent(ev.Item3, ev.Item4);
                             break;
                         case eEntityEventType.Entity:
                             // Entity events are removed against the current LegacyEntity. If
                             // LegacyEntity changed after registration, the entity used here
                             // differs from the one used when registering.
-                            JEventHandler.UnregisterEvent(LegacyEntity, ev.Item3);
+                            JEventHandler.UnregisterEvent(LegacyEntity, ev.Item3, ev.Item4);
                             break;
                         case eEntityEventType.GameObject:
-                            JEventHandler.UnregisterEvent(gameObject, ev.Item3);
+                            JEventHandler.UnregisterEvent(gameObject, ev.Item3, ev.Item4);
                             break;
                     }
                 });

@@ -35,6 +35,22 @@ namespace Tests
             Assert.Same(appMode.MyPawn.gameObject, appMode.ActiveCameraController.Character);
         }
 
+        // A global event registered with the default autoRemove (Disable) used to stay after its object was disabled.
+        [Fact]
+        public void GlobalEventWithTheDefaultAutoRemoveGoesWhenItsObjectIsDisabledAndOnlyItsOwnHandler()
+        {
+            var first = Frames.CreateRoot<JObject>();
+            var second = Frames.CreateRoot<JObject>();
+            int firstCalls = 0, secondCalls = 0;
+            first.RegisterGlobalEvent("OnSceneAssetTestEvent", () => firstCalls++);
+            second.RegisterGlobalEvent("OnSceneAssetTestEvent", () => secondCalls++);
+
+            first.gameObject.SetActive(false);
+            JEventHandler.ExecuteEvent("OnSceneAssetTestEvent");
+            Assert.Equal(0, firstCalls);
+            Assert.Equal(1, secondCalls);
+        }
+
         // A scene name that no scene has used to be reported as changed.
         [Fact]
         public async Task ChangeSceneToAnUnknownSceneReportsNoChangeAndKeepsTheActiveScene()
