@@ -36,10 +36,6 @@ namespace Tests
             if (DaRoot.Instance != null)
                 Frames.RunUntil(() => DaAssetManager._icons.Count == 2);
             Frames.Reset();
-            // The village window's global events outlive it (the engine's RegisterGlobalEvent keeps a handler whose
-            // autoRemove is Disable); its objects are gone now, so the events' handlers go too.
-            JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
-            JEventHandler.UnregisterEvent(JGameEvents.OnFieldLoadComplete);
             reset();
             PlayerPrefs.filePath = null;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);

@@ -32,13 +32,6 @@ namespace Tests
         public void Dispose()
         {
             Frames.Reset();
-            // The village window registers its global events without an autoRemove, so they outlive it (the engine's
-            // RegisterGlobalEvent fault); its objects are gone now, so the events' handlers go too.
-            JEventHandler.UnregisterEvent(JGameEvents.OnUpdateFieldUI);
-            JEventHandler.UnregisterEvent(JGameEvents.OnFieldLoadComplete);
-            // So do the talk window's and the root's (registered with autoRemove Disable, which JObject never records).
-            JEventHandler.UnregisterEvent("OnNetEvent_Talk");
-            JEventHandler.UnregisterEvent(JGameEvents.OnAvatar_Dead);
             reset();
             File.Delete(_prefs);
             PlayerPrefs.filePath = null;

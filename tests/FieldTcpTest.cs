@@ -32,9 +32,8 @@ namespace Tests
             File.Delete(_prefs);
         }
 
-        // As the games' own tests: the virtual content server's static data, the kept prefabs and icons, the tables, what
-        // a root sets on the game layer and the global events the roots and windows register with no autoRemove (the
-        // engine's RegisterGlobalEvent fault) are let go or set back.
+        // As the games' own tests: the virtual content server's static data, the kept prefabs and icons, the tables, and what
+        // a root sets on the game layer are let go or set back.
         static void reset()
         {
             JGameBase.ProjectName = eProjectName.DreamFantasia;
@@ -46,8 +45,6 @@ namespace Tests
             Zensator.Game.DinoAdventure.DaAssetManager._icons.Clear();
             Zensator.Game.DreamFantasia.DfAssetManager._icons.Clear();
             Zensator.Game.MetaCampus.McAssetManager._icons.Clear();
-            foreach (var name in new[] { JGameEvents.OnAvatar_Dead, JGameEvents.OnFieldLoadComplete, JGameEvents.OnUpdateFieldUI, "OnNetEvent_Talk" })
-                JEventHandler.UnregisterEvent(name);
         }
 
         // The server and the first player (watching) in their own processes, the second in this one; both in the village

@@ -46,10 +46,6 @@ namespace Tests
             JAssetManager.ReleaseCachingAssets();
             Frames.ResetVirtualContentServer();
             McAssetManager._icons.Clear();
-            // The root and the village window register these with autoRemove Disable (or none), which JObject never
-            // records, so their handlers outlive the objects.
-            foreach (var name in new[] { JGameEvents.OnAvatar_Dead, JGameEvents.OnFieldLoadComplete, JGameEvents.OnUpdateFieldUI, "OnNetEvent_Talk" })
-                JEventHandler.UnregisterEvent(name);
         }
 
         static string run(params string[] args)
