@@ -389,13 +389,14 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
     }
 
 
-    public static void Download()
+    public static IEnumerator Download()
     {
-        // Only after a successful game/userInfo login. The result arrives later in binaryData, so
-        // callers must wait for it.
+        // Only after a successful game/userInfo login. The result is in binaryData once the
+        // returned routine has ended; it stays null when the download failed.
+        binaryData = null;
         if (isLogin)
         {
-            SingletonDonDestoryMono<NetworkManager>.Instance.StartCoroutine(DownloadWeb());
+            yield return SingletonDonDestoryMono<NetworkManager>.Instance.StartCoroutine(DownloadWeb());
         }
     }
     static IEnumerator DownloadWeb()
@@ -516,7 +517,7 @@ public class NetworkManager : SingletonDonDestoryMono<NetworkManager>
 
     /// <summary>
     /// action runs only on success. Errors are not retried and errorAction is never called, so on
-    /// failure binaryData keeps its previous value.
+    /// failure binaryData keeps the null that Download set.
     /// </summary>
     public static IEnumerator DownLoadConnect(string path, WWWForm data, Action<UnityWebRequest> action, Action<string> errorAction = null)
     {

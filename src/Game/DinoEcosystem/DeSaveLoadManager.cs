@@ -181,10 +181,8 @@ namespace Zensator.Game.DinoEcosystem {
             if (NetworkManager.isLogin) {
                 if(NetworkManager.isFirstLogin == false)
                 { 
-                    // binaryData is read after a fixed 2 s wait; nothing else here orders the
-                    // download before the read.
-                    NetworkManager.Download();
-                    await new WaitForSeconds(2f);
+                    // binaryData is read once the download has ended.
+                    await NetworkManager.Download();
                     // Set before any world change, so OnApplicationPause cannot save a
                     // half-restored world.
                     IsLoading = true;
