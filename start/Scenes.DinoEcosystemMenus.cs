@@ -40,8 +40,8 @@ namespace Start
 
         // One step of the player in the world's menus (--step "help open|next|prev", "settings Lower|Normal|Higher|lobby|
         // quit", "camera pan DX,DY|zoom N", "post open|read|remove|removeall", "friends list|find NAME|request|requests|
-        // accept"): the window's button pressed as a player would, and what it shows printed. Null for a step it does not
-        // know.
+        // accept|switch FROM,TO"): the window's button pressed as a player would, and what it shows printed. Null for a step
+        // it does not know.
         static async Task<bool?> DeMenuStep(HostScript host, DeRoot client, string step, string arg)
         {
             var main = client.Scene_DinoWorld.Window_DinoWorld;
@@ -162,7 +162,7 @@ namespace Start
         }
 
         // The friend window's tabs as the player works them: the list of friends, a search by name, a friend request to the
-        // first user found, the requests, accepting the first request received.
+        // first user found, the requests, accepting the first request received, a tab left before its rows are in.
         static async Task<bool> DeFriends(HostScript host, DeWindow_DinoWorld main, string arg)
         {
             var friend = await DeMenuWindow<DeWindow_Friend>(host, main.OnClick_FriendList);
@@ -223,6 +223,27 @@ namespace Start
                     received.OnClick_Accept();
                     Log("[DinoEcosystem] friends accept: requests " + tab.Custom2.GetComponent<Text>().text + ", friends " + count + " -> " + friends.Count
                         + ", befriended " + friends.Contains(user) + ", still requested " + requests.Any(r => r.user == user) + " (" + user.Name + ")");
+                    return true;
+                }
+                case "switch":
+                {
+                    // The player clicks a tab (with "find NAME", the search tab and a search for NAME) and the next frame,
+                    // before its rows are in, another tab; once the rows are in, the rows each tab holds are printed.
+                    var pair = words[1].Split(',');
+                    var from = pair[0].Split(' ', 2);
+                    DeWindow_Friend.eTab tabOf(string name) => name == "list" ? DeWindow_Friend.eTab.List : name == "find" ? DeWindow_Friend.eTab.Find : DeWindow_Friend.eTab.Request;
+                    friend.OnClick_Tab((int)tabOf(from[0]));
+                    if (from.Length > 1)
+                    {
+                        tabs[(int)DeWindow_Friend.eTab.Find].Custom3.GetComponent<InputField>().text = from[1];
+                        friend.OnClick_Find();
+                    }
+                    await host.Frames(1);
+                    friend.OnClick_Tab((int)tabOf(pair[1]));
+                    await host.Frames(90);
+                    var held = new[] { "list", "find", "requests" }.Select(name => (name, content: tabs[(int)tabOf(name)].Custom1.transform))
+                        .Select(t => t.name + " [" + string.Join(" ", Enumerable.Range(0, t.content.childCount).Select(i => System.IO.Path.GetFileNameWithoutExtension(t.content.GetChild(i).name)).OrderBy(n => n)) + "]");
+                    Log("[DinoEcosystem] friends switch " + words[1] + ": " + string.Join(", ", held));
                     return true;
                 }
             }

@@ -86,5 +86,14 @@ namespace Tests
             client.WaitFor("[DinoEcosystem] friends accept: requests 2 / 20, friends 1 -> 2, befriended True, still requested False");
             client.WaitFor("[DinoEcosystem] friends list: 2 / 20, rows are the friends True");
         }
+
+        // The requests tab clicked before the friend list's rows are in: the list still gets every friend's row, and the
+        // requests only theirs.
+        [Fact]
+        public void FriendRowsComeIntoTheListWhenTheRequestsAreClickedMeanwhile()
+        {
+            using var client = world("friends accept", "friends switch list,requests");
+            client.WaitFor("[DinoEcosystem] friends switch list,requests: list [DeListItem_FriendList DeListItem_FriendList], find [], requests [DeListItem_FriendRequest]", 60);
+        }
     }
 }

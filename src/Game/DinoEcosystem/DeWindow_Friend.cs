@@ -159,7 +159,7 @@ namespace Zensator.Game.DinoEcosystem
 
             for (int i = cellCount - 1; 0 <= i; i--)
             {
-                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendList.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)_currentTab].Custom1.transform)).GetComponent<DeListItem_FriendList>();
+                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendList.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)eTab.List].Custom1.transform)).GetComponent<DeListItem_FriendList>();
                 listItem.transform.localPosition = Vector3.zero;
                 listItem.RefreshData(netDatas[i]);
             }
@@ -177,7 +177,7 @@ namespace Zensator.Game.DinoEcosystem
 
             for (int i = cellCount - 1; 0 <= i; i--)
             {
-                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendRequest.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)_currentTab].Custom1.transform)).GetComponent<DeListItem_FriendRequest>();
+                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendRequest.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)eTab.Request].Custom1.transform)).GetComponent<DeListItem_FriendRequest>();
                 listItem.transform.localPosition = Vector3.zero;
                 listItem.RequestType = netDatas[i].isClientRequest ? DeListItem_FriendRequest.eReqType.Send : DeListItem_FriendRequest.eReqType.Recv;
                 listItem.RefreshData(netDatas[i].user);
