@@ -95,5 +95,14 @@ namespace Tests
             using var client = world("friends accept", "friends switch list,requests");
             client.WaitFor("[DinoEcosystem] friends switch list,requests: list [DeListItem_FriendList DeListItem_FriendList], find [], requests [DeListItem_FriendRequest]", 60);
         }
+
+        // The list clicked while a search waits for its results: the list keeps only the friends, and the search, left,
+        // puts nothing anywhere.
+        [Fact]
+        public void ASearchLeftForTheListPutsNoRowsIntoIt()
+        {
+            using var client = world("friends switch find 공룡,list");
+            client.WaitFor("[DinoEcosystem] friends switch find 공룡,list: list [DeListItem_FriendList], find [], requests []", 60);
+        }
     }
 }

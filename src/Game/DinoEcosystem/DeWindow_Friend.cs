@@ -230,6 +230,12 @@ namespace Zensator.Game.DinoEcosystem
             TabInfos[(int)_currentTab].Custom2.SetActive(false);
             clearContent();
             await new WaitForSeconds(0.5f);
+            // Left for another tab meanwhile: showing Find again clears its results anyway.
+            if (eTab.Find != _currentTab)
+            {
+                _findLock = false;
+                return;
+            }
 
             // The search is simulated: 1 to 4 users (the upper bound is exclusive) are made up
             // with the typed name and a random level and appended to AllNetUser.
@@ -248,7 +254,7 @@ namespace Zensator.Game.DinoEcosystem
 
             for (int i = count - 1; 0 <= i; i--)
             {
-                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendFind.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)_currentTab].Custom1.transform)).GetComponent<DeListItem_FriendFind>();
+                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendFind.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)eTab.Find].Custom1.transform)).GetComponent<DeListItem_FriendFind>();
                 listItem.transform.localPosition = Vector3.zero;
                 listItem.RefreshData(DeClientInstance.AllNetUser[DeClientInstance.AllNetUser.Count - count + i]);
             }
@@ -263,6 +269,11 @@ namespace Zensator.Game.DinoEcosystem
             TabInfos[(int)_currentTab].Custom2.SetActive(false);
             clearContent();
             await new WaitForSeconds(0.5f);
+            if (eTab.Find != _currentTab)
+            {
+                _findLock = false;
+                return;
+            }
 
             int maxCount = UnityEngine.Random.Range(1, 5);
 
@@ -321,7 +332,7 @@ namespace Zensator.Game.DinoEcosystem
 
             for (int i = maxCount - 1; 0 <= i; i--)
             {
-                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendFind.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)_currentTab].Custom1.transform)).GetComponent<DeListItem_FriendFind>();
+                var listItem = (await JAssetManager.InstantiateAsync("Assets/Data/15. Gui/Prefabs/DeListItem_FriendFind.prefab", Vector3.zero, Quaternion.identity, TabInfos[(int)eTab.Find].Custom1.transform)).GetComponent<DeListItem_FriendFind>();
                 listItem.transform.localPosition = Vector3.zero;
                 listItem.RefreshData(addedData[i]);
             }
