@@ -305,7 +305,8 @@ namespace Start
         // --job dinos (the player owns a Raptor: the content server's guard list holds one): from the village the player
         // opens the dino management window; the dino list shows the table's dinosaurs, the owned one unlocked; its info
         // shows; the player places it in a guard slot (the village's slot shows it); then opens the evolution popup (the
-        // next form, Raptor King) and its quiz, answers, and the new form joins the player's dinos.
+        // next form, Raptor King) and its quiz, answers, and the new form joins the player's dinos; the Raptor King's own
+        // evolution popup is refused.
         static async Task daDinos(HostScript host)
         {
             var windows = JSingleton<JWindowManager>.Instance;
@@ -349,6 +350,13 @@ namespace Start
             box.OnClick_OK();
             await host.Frames(5);
             Log("[DinoAdventure] dino list: " + string.Join(", ", rows().Select(r => r.DinoName.text + (r.LockPicture.activeSelf ? " (locked)" : ""))) + ", popup shown " + popup.PopupRoot.activeSelf);
+
+            // The Raptor King, now on the info tab, evolves no further: the player opens the evolution popup again.
+            window.OnClick_OpenEvolutionPopup();
+            await host.Until(() => windows.IsOpends<JWindow_MessageBox>(), 10f);
+            box = windows.FindWindow<JWindow_MessageBox>();
+            Log("[DinoAdventure] evolution of " + window.DinoInfo.DinoName.text + ": " + box.MessageText.text + ", popup shown " + popup.PopupRoot.activeSelf);
+            box.OnClick_OK();
         }
 
         // --job costume (an Explorer Hat, a costume, in the player's storage): from the village the player opens the

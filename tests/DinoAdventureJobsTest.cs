@@ -196,7 +196,8 @@ namespace Tests
         }
 
         // Dino management (the player owns a Raptor): the dino list, the dino's info, placing it in a guard slot (over REST
-        // and the virtual field server), the evolution quiz whose correct answer evolves it into Raptor King.
+        // and the virtual field server), the evolution quiz whose correct answer evolves it into Raptor King, which
+        // evolves no further.
         [Fact]
         public void DinoIsPlacedInAGuardSlotAndEvolvedByTheQuiz()
         {
@@ -209,6 +210,8 @@ namespace Tests
             Assert.Contains("[DinoAdventure] evolution quiz: 수학 문제", output);
             Assert.Contains("[DinoAdventure] evolved: 진화에 성공하였습니다., dinos Raptor, Raptor King", output);
             Assert.Contains("[DinoAdventure] dino list: Raptor King, popup shown False", output);
+            // A dino at its last form leaves the popup closed, so no quiz evolves it into the last popup's target.
+            Assert.Contains("[DinoAdventure] evolution of Raptor King: 더이상 진화할 수 없습니다., popup shown False", output);
         }
 
         // The battle window's quick slot 0 plays the skill the content server put in it, the sword's melee skill (the

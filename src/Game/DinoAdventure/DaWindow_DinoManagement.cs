@@ -412,12 +412,13 @@ namespace Zensator.Game.DinoAdventure
             JNetData_Avatar prevAvatar = prevDino.Avatar;
             JDataInfo_Avatar prevDiAvatar = prevAvatar.DataInfo_Avatar;
             // The evolution target is the first dinosaur whose PreAvatarKey is the current
-            // dinosaur's key; with none, the popup stays open and shows the message.
+            // dinosaur's key; with none, the popup closes again and the message shows.
             JDataInfo_Avatar nextDiAvatar = JGameDataInfoManager.GetDinosaurs()
                                                                 .FirstOrDefault(m => m.PreAvatarKey == prevDino.AvatarKey);
 
             if (nextDiAvatar == null)
             {                
+                EvolutionPopup.PopupRoot.SetActive(false);
                 JWindowManager.Instance.ShowMessageBox(eMessageBoxType.OK, "더이상 진화할 수 없습니다.");
                 return;
             }

@@ -383,10 +383,11 @@ namespace Zensator.Game.DreamFantasia
 			var avatar = prevDino.Avatar;
 			var prevDiAvatar = avatar.DataInfo_Avatar;
 			// The next form is the creature whose PreAvatarKey matches the current one; if there
-			// is none, a message is shown and the popup stays open.
+			// is none, the popup closes again and a message is shown.
 			var nextDiAvatar = JGameDataInfoManager.GetDinosaurs().FirstOrDefault(m => { return m.PreAvatarKey == prevDino.AvatarKey; });
 			if (nextDiAvatar == null)
 			{
+				EvolutionPopup.PopupRoot.SetActive(false);
 				// 진화할 수 없는 공룡입니다.
 				JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "더이상 진화할 수 없습니다.");
 				return;
