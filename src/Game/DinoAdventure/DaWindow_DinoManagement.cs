@@ -475,11 +475,16 @@ namespace Zensator.Game.DinoAdventure
             {
                 Debug.Log("Evolution Succeed");
                 var (resultMessage, nextAvatar) = await JGameNetClient.NewGuardAvatarAsync(userID, nextDiAvatar.Key);
-                // The new dinosaur is added to the local list only when the server returns an
-                // empty message, but the success box is shown either way.
+                // The new dinosaur is added to the local list and the success box shown only when
+                // the server returns an empty message; otherwise the failure box closes the popup.
                 if (resultMessage == string.Empty)
                 {
                     JNetDataCenter.ClientInstance.NetGuardAvatars.Add(nextAvatar);
+                }
+                else
+                {
+                    JWindowManager.Instance.ShowMessageBox(eMessageBoxType.OK, "진화에 실패하였습니다.", (r) => OnClick_CloseEvolutionPopup());
+                    return;
                 }
 
                 JWindowManager.Instance.ShowMessageBox(eMessageBoxType.OK, "진화에 성공하였습니다.",
