@@ -35,11 +35,11 @@ namespace Zensator.Game.DinoAdventure
 
         public async void               OnClick_AcceptFriend()
         {
-            // The error is only logged; the success message below shows even if the call failed.
+            // The success message shows only if the call succeeded; otherwise the server's error shows.
             var error = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, true);
             Debug.Log("AcceptFriend:" + error);
 
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "와 친구가 되었습니다.", null);
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, error.IsEmpty() ? UserName.text + "와 친구가 되었습니다." : error, null);
             DaWindow_Friend.Instance.RefreshMyFriends();
             DaWindow_Friend.Instance.RefreshRequestFriends();
         }
@@ -59,7 +59,7 @@ namespace Zensator.Game.DinoAdventure
                 var error = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
                 Debug.Log("RejectFriend:" + error);
 
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "의 친구 신청을 거절하였습니다.", null);
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, error.IsEmpty() ? UserName.text + "의 친구 신청을 거절하였습니다." : error, null);
                 DaWindow_Friend.Instance.RefreshMyFriends();
                 DaWindow_Friend.Instance.RefreshRequestFriends();
             });

@@ -39,13 +39,13 @@ namespace Zensator.Game.DreamFantasia
         }
         /// <summary>
         /// Accepting needs no confirmation. Both lists are rebuilt because the entry moves from
-        /// requests to friends.
+        /// requests to friends; a failed answer shows the server's error.
         /// </summary>
         public async void OnClick_AcceptFriend()
         {
             var msg = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, true);
             Debug.Log("AcceptFriend:" + msg);
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, $"{UserName.text}와 친구가 되었습니다.");
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, msg.IsEmpty() ? $"{UserName.text}와 친구가 되었습니다." : msg);
 
             DfWindow_Friend.Instance.RefreshMyFriends();
             DfWindow_Friend.Instance.RefreshRequestFriends();
@@ -60,7 +60,7 @@ namespace Zensator.Game.DreamFantasia
 
                 var msg = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
                 Debug.Log("RejectFriend:" + msg);
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, $"{UserName.text}의 친구 신청을 거절하였습니다.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, msg.IsEmpty() ? $"{UserName.text}의 친구 신청을 거절하였습니다." : msg);
 
                 DfWindow_Friend.Instance.RefreshMyFriends();
                 DfWindow_Friend.Instance.RefreshRequestFriends();

@@ -55,11 +55,11 @@ namespace Zensator.Game.MetaCampus
         public async void OnClick_AcceptFriend()
         {
             // The answer is sent by UserFriendID. The friend list and request list are both
-            // refreshed afterwards.
+            // refreshed afterwards; a failed answer shows the server's error instead.
             string message = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, true);
 
             Debug.Log("AcceptFriend:" + message);
-            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "와 친구가 되었습니다.", null);
+            JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, message.IsEmpty() ? UserName.text + "와 친구가 되었습니다." : message, null);
 
             McWindow_Friend.Instance.RefreshMyFriends();
             McWindow_Friend.Instance.RefreshRequestFriends();
@@ -73,7 +73,7 @@ namespace Zensator.Game.MetaCampus
                 string message = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
 
             Debug.Log("RejectFriend:" + message);
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, UserName.text + "의 친구 신청을 거절하였습니다.", null);
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, message.IsEmpty() ? UserName.text + "의 친구 신청을 거절하였습니다." : message, null);
 
                 McWindow_Friend.Instance.RefreshMyFriends();
                 McWindow_Friend.Instance.RefreshRequestFriends();
