@@ -73,13 +73,13 @@ namespace Zensator.Game.DinoAdventure
                 if (r == eMessageBoxButton.NO)
                     return;
 
-                // The result is only logged; the deleted message shows regardless.
+                // The deleted message shows only if the call succeeded; otherwise the server's error shows.
                 var error = await JGameNetClient.RemoveFriend(_netdata.UserFriendID);
                 Debug.Log("RemoveFriend:" + error);
                 DaWindow_Friend.Instance.RefreshMyFriends();
                 DaWindow_Friend.Instance.RefreshRequestFriends();
 
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "친구가 삭제 되었습니다.", null);
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, error.IsEmpty() ? "친구가 삭제 되었습니다." : error, null);
             });
         }
     }

@@ -76,11 +76,12 @@ namespace Zensator.Game.DreamFantasia
                 var msg = await JGameNetClient.RemoveFriend(_netdata.UserFriendID);
                 Debug.Log("RemoveFriend:" + msg);
 
-                // The lists are refreshed before the confirmation box appears.
+                // The lists are refreshed before the confirmation box appears, which shows the server's
+                // error if the removal failed.
                 DfWindow_Friend.Instance.RefreshMyFriends();
                 DfWindow_Friend.Instance.RefreshRequestFriends();
 
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "친구가 삭제 되었습니다.");
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, msg.IsEmpty() ? "친구가 삭제 되었습니다." : msg);
             });
         }
     }

@@ -83,7 +83,7 @@ namespace Zensator.Game.MetaCampus
         public void OnClick_RemoveFriend()
         {
             // The removal runs inside the message box callback. Both lists are refreshed before
-            // the OK box appears.
+            // the OK box appears, which shows the server's error if the removal failed.
             JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, _netdata.FriendNickname + "친구를 삭제 하시겠습니까?", async (r) =>
             {
                 string message = await JGameNetClient.RemoveFriend(_netdata.UserFriendID);
@@ -91,7 +91,7 @@ namespace Zensator.Game.MetaCampus
                 Debug.Log("RemoveFriend:" + message);
                 McWindow_Friend.Instance.RefreshMyFriends();
                 McWindow_Friend.Instance.RefreshRequestFriends();
-                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, "친구가 삭제 되었습니다.", null);
+                JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.OK, message.IsEmpty() ? "친구가 삭제 되었습니다." : message, null);
             });
         }
         //################################################################################
