@@ -67,9 +67,12 @@ namespace Zensator.Game.MetaCampus
         //--------------------------------------------------------------------------------
         public void OnClick_RejectFriend()
         {
-            // The rejection runs inside the message box callback.
+            // The rejection runs inside the message box callback; answering NO leaves the request.
             JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, UserName.text + "의 초대를 거절 하시겠습니까?", async (r) =>
             {
+                if (r == eMessageBoxButton.NO)
+                    return;
+
                 string message = await JGameNetClient.ResponseFriend(_netdata.UserFriendID, false);
 
             Debug.Log("RejectFriend:" + message);
@@ -82,10 +85,13 @@ namespace Zensator.Game.MetaCampus
         //--------------------------------------------------------------------------------
         public void OnClick_RemoveFriend()
         {
-            // The removal runs inside the message box callback. Both lists are refreshed before
-            // the OK box appears, which shows the server's error if the removal failed.
+            // The removal runs inside the message box callback, unless NO is answered. Both lists are
+            // refreshed before the OK box appears, which shows the server's error if the removal failed.
             JSingleton<JWindowManager>.Instance.ShowMessageBox(eMessageBoxType.YESNO, _netdata.FriendNickname + "친구를 삭제 하시겠습니까?", async (r) =>
             {
+                if (r == eMessageBoxButton.NO)
+                    return;
+
                 string message = await JGameNetClient.RemoveFriend(_netdata.UserFriendID);
 
                 Debug.Log("RemoveFriend:" + message);
