@@ -26,7 +26,7 @@ namespace Start
             await host.Until(() => hunter.FoodGauge <= 56f, 30f);
 
             // The prey tapped onto a tile beside the meat-eater (the first free one; not behind it, where the tap would
-            // touch the meat-eater).
+            // touch the meat-eater), and looked for on each frame after the tap, so the watch begins before the first bite.
             DeAnimal prey = null;
             var ground = DeClientInstance.Background.GroundLayer;
             foreach (var d in new[] { new Vector3Int(1, 0, 0), new Vector3Int(-1, 0, 0), new Vector3Int(0, 0, -1) })
@@ -35,8 +35,8 @@ namespace Start
                 var at = new Vector3Int(tile.x, 0, tile.z) + d;
                 if (ground.GetTile(at) == null) continue;
                 await DeClick(host, DeClientInstance.UnityCamera.WorldToScreenPoint(DeBase.ToWorldPosition(at) + Vector3.up * DeBase.TileHalfSize));
-                await host.Frames(10);
-                if ((prey = find(keys[1])) != null) break;
+                for (int frame = 0; frame < 10 && (prey = find(keys[1])) == null; frame++) await host.Frames(1);
+                if (prey != null) break;
             }
             Log("[DinoEcosystem] hunt: " + hunter.Name + " (food " + Mathf.RoundToInt(hunter.FoodGauge) + ") and " + (prey == null ? "no prey" : prey.Name + " placed "
                 + Vector3.Distance(prey.Position, hunter.Position).ToString("F1") + " away"));

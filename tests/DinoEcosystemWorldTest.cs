@@ -87,14 +87,15 @@ namespace Tests
         }
 
         // A meat-eater placed, and its prey beside it as it gets hungry: it goes for the prey and bites it; the bite moves
-        // 30 to 59 of the prey's food to the meat-eater, which is fed by it.
+        // 30 to 59 of the prey's food to the meat-eater, which is fed by it. On a slow frame the first bite falls in the
+        // first frame of eating, so the watch may first see it eating already fed.
         [Fact]
         public void AMeatEaterHuntsAnotherAnimal()
         {
             using var client = new StartProcess("DinoEcosystem", "--step", "world dino1", "--step", "tutorial skip", "--step", "hunt 3002,3101");
             Assert.Contains(" and Chick placed ", client.WaitFor("[DinoEcosystem] hunt: TRex (food ", 90));
             client.WaitFor("[DinoEcosystem] TRex: FindFood, hungry", 30);
-            client.WaitFor("[DinoEcosystem] TRex: Eat, hungry", 30);
+            client.WaitFor("[DinoEcosystem] TRex: Eat, ", 30);
             Assert.Contains("(the same True, 30 to 59 True)", client.WaitFor("[DinoEcosystem] TRex bit Chick: ", 30));
             client.WaitFor("[DinoEcosystem] hunt over: TRex ate True, fed True", 30);
         }
