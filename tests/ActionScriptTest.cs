@@ -224,6 +224,14 @@ namespace Tests
             Assert.Equal(5f, ice.Time);
         }
 
+        // A chart's FixRotation (in degrees) is kept in radians: 90 used to be cut to a whole 1.
+        [Fact]
+        public async Task FixRotationIsKeptInRadians()
+        {
+            var script = await importWritten("FixRotation", "<Action AnimationName=\"Turn\" FixRotation=\"90\">TURN</Action>");
+            Assert.Equal(Mathf.PI / 2f, script.FindActionChart("TURN").Movement.FixRotation, 4);
+        }
+
         // A script whose load failed partway (here: no CollisionGroup) used to be cached and handed out half read.
         [Fact]
         public async Task ScriptThatFailsToLoadIsNeitherReturnedNorCached()

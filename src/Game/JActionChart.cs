@@ -220,9 +220,8 @@ namespace Zensator.Game
             ActionProperty.UseSkillType = JGameUtil.StringToActionUseSkillType(pStrTemp);
             
             Movement.FixRotation = pXMLNode.GetAttrInt("FixRotation");
-            // The value is converted from degrees to radians and then cut to an int. For example,
-            // 90 degrees gives 1.5708, which is stored as 1.
-            Movement.FixRotation = (int)((float)Movement.FixRotation * Mathf.Deg2Rad);
+            // The value is converted from degrees to radians. For example, 90 degrees gives 1.5708.
+            Movement.FixRotation = Movement.FixRotation * Mathf.Deg2Rad;
             
             pStrTemp = pXMLNode.GetAttr("ChangeSpeed");
             if (pStrTemp != "")
@@ -551,7 +550,7 @@ namespace Zensator.Game
             public float FlyFallSpeed; // 궁극기용 공중 낙하속도
             public float Rotation;
             public bool MoveTargetRotation = false;
-            public int FixRotation = 0;
+            public float FixRotation = 0;
             /// <summary>
             /// Frame-range speed takes precedence over both acceleration and MoveSpeed. Outside its
             /// range, movement is left as the caller passed it. The result is always capped at 10
