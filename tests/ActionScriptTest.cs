@@ -262,6 +262,22 @@ namespace Tests
             Assert.Equal(new[] { 10f, 10f, 10f }, projectiles.Projectiles.Select(p => (float)Math.Round((p.EndPosition - p.StartPosition).magnitude, 3)));
         }
 
+        // A LandTarget chart lands the monster its range away from its target: the landing point used to be worked out and
+        // dropped, so it flew to where it was last headed.
+        [Fact]
+        public async Task LandTargetChartLandsItsRangeAwayFromTheTarget()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var player = JGameInstance.ClientInstance.MyAvatar;
+            var monster = (JAvatarActionScriptAIController)JFieldScene.ClientInstance.AIAvatars.Single().ActionScriptController;
+            var script = await importWritten("LandTarget", "<AIAction ActionType=\"LandTarget\" RunActionName=\"WAIT\" MinRange=\"5\" MaxRange=\"5\">LAND</AIAction>");
+            monster.SetActionScript(script, false);
+
+            Assert.Same(player.ActionScriptController, monster.TargetAvatarController);
+            Assert.True(monster.ChangeAIActionChart(script.AIActionCharts.Single(c => c.Name == "LAND")));
+            Assert.Equal(5f + player.AvatarWidth - 1f, Zensator.JUtil.DistanceXZ(monster.PathFinder.Destination, player.Position), 3);
+        }
+
         // Writes a script (a WAIT chart and the given charts) into the Resources of a scratch Assets folder and
         // imports it from there.
         static async Task<JActionScript> importWritten(string name, string charts, string collisionGroup = "Monster")

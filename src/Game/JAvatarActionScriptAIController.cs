@@ -2799,8 +2799,8 @@ namespace Zensator.Game
                 // The angle is in radians, ±π/2. GetTargetPositionCalcLens takes it as-is.
                 float randomAngle = JUtil.RandomRange(-(Mathf.PI / 2.0f), (Mathf.PI / 2.0f));
                 vecTargetPosition = GetTargetPositionCalcLens(Position, TargetAvatarController.Position, distance, randomAngle);
-                // The ground height is taken under the old destination, not the new point.
-                vecTargetPosition.y = CurrentField.GetGroundHeight(PathFinder.Destination);
+                vecTargetPosition.y = CurrentField.GetGroundHeight(vecTargetPosition);
+                PathFinder.FindPath(vecTargetPosition);
 
                 ActionLocomotionState.Movement = aiActionChart.MoveSpeed;
 
