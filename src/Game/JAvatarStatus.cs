@@ -1303,7 +1303,7 @@ namespace Zensator.Game
 						if (netItem.StoneSockets[_s] != 0)
 						{
 							var _item_attr_base_info = GameInstance.GetItemAttrBaseInfo(_s, netItem);
-							eItemEnchantAttrType _enchant_attr_type = eItemEnchantAttrType.None;
+							eItemEnchantAttrType _enchant_attr_type = (eItemEnchantAttrType)(netItem.StoneSockets[_s] & 0xFF);
 
 							if (dataInfo.IsWeapon)
 							{
