@@ -276,6 +276,19 @@ namespace Tests
             Assert.True(inventory.SetEquipItem(eEquipItemSlot.RightHand, copy));
             Assert.Equal((copy, worn), (inventory.RightHandWeapon, inventory.GetStorageItem(24)));
         }
+
+        // An item that main storage holds, added to a smaller group, is written back in its own slot and no other.
+        [Fact]
+        public void HeldItemAddedToAnotherGroupStaysInItsOwnSlot()
+        {
+            LoggedIn();
+            var inventory = Center.NetItemInventory;
+            var held = inventory.GetStorageItem(3);
+            inventory.ExtendStorageSlots(1, 2);
+
+            Assert.True(inventory.AddStorageItem(1, held));
+            Assert.Equal((held, 2), (inventory.GetStorageItem(3), inventory.GetEmptyStorageSlotCount(1)));
+        }
         #endregion
 
         #region Skills, quests, quiz

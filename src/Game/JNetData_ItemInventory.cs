@@ -217,10 +217,10 @@ namespace Zensator.Game
 			var storage_items = GetStorageItems(groupIndex);
 
 			// An item already held (searched across all groups) is written back at its own
-			// SlotIndex in this group, without a bounds check.
+			// SlotIndex in the group that holds it.
 			if (FindStorageItem(netItem.ItemID) != null)
 			{
-				storage_items[netItem.SlotIndex] = netItem;
+				GetStorageItems(FindStorageItemGroupIndex(netItem.ItemID))[netItem.SlotIndex] = netItem;
 				return true;
 			}
 
