@@ -443,7 +443,7 @@ namespace Zensator
                     foreach (DictionaryEntry kvp in dict)
                     {
                         Serialize(writer, kvp.Key, ags[0]);
-                        Serialize(writer, kvp.Value, ags[1]);
+                        Serialize(writer, kvp.Value, kvp.Value == null ? ags[1] : null);
                     }
                 }
                 else

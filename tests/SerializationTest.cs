@@ -85,5 +85,23 @@ namespace Tests
             Assert.Equal(42, JFastSerialization.Deserialize<Score>(stream).Points);
             Assert.Equal("next", JFastSerialization.Deserialize<string>(stream));
         }
+
+        public class Bonus : Score
+        {
+            [JSerializeField]
+            public string Label;
+        }
+
+        [Fact]
+        public void ADictionaryValueOfASubclassComesBackAsThatSubclass()
+        {
+            var stream = new MemoryStream();
+            JFastSerialization.Serialize(stream, new Dictionary<string, Score> { ["a"] = new Bonus { Points = 7, Label = "gold" } }, "next");
+            stream.Position = 0;
+
+            var bonus = Assert.IsType<Bonus>(JFastSerialization.Deserialize<Dictionary<string, Score>>(stream)["a"]);
+            Assert.Equal((7, "gold"), (bonus.Points, bonus.Label));
+            Assert.Equal("next", JFastSerialization.Deserialize<string>(stream));
+        }
     }
 }
