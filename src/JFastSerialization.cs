@@ -360,8 +360,9 @@ namespace Zensator
                 var trans = Deserialize<GameObject>(reader);
                 if (null == trans)
                     return null;
-                JDebug.Assert(trans != null && me_com != null, "");
-                trans.transform.parent = me_com.transform;
+                JDebug.Assert(trans != null, "");
+                if (null != me_com)
+                    trans.transform.parent = me_com.transform;
                 return trans.GetComponent(type);
             }
             return Deserialize(reader, type);

@@ -103,5 +103,23 @@ namespace Tests
             Assert.Equal((7, "gold"), (bonus.Points, bonus.Label));
             Assert.Equal("next", JFastSerialization.Deserialize<string>(stream));
         }
+
+        public class Holder
+        {
+            [JSerializeField]
+            public TestSerializationComponent Part;
+        }
+
+        [Fact]
+        public void AComponentMemberOfAPlainClassComesBack()
+        {
+            var part = new GameObject("Part").AddComponent<TestSerializationComponent>();
+            part._data1 = 5;
+            var stream = new MemoryStream();
+            JFastSerialization.Serialize(stream, new Holder { Part = part });
+            stream.Position = 0;
+
+            Assert.Equal(5, JFastSerialization.Deserialize<Holder>(stream).Part._data1);
+        }
     }
 }
