@@ -78,7 +78,7 @@ namespace Zensator
 		}
 		public static JRpcRequest MakeVariableReplication(JRpcObject caller, JRpcObject net_receiver, int variableReflectionType, string variableName, object value)
 		{
-			var valueType = value.GetType().Name;
+			var valueType = null == value ? "" : value.GetType().Name;
 			return new JRpcRequest
 			{
 				ReplicationType = eReplicationType.Variable,
@@ -115,7 +115,7 @@ namespace Zensator
 			{
 				JDebug.Assert(VariableName != null);
 				JDebug.Assert(VariableType != null);
-				JDebug.Assert(VariableValue != null);
+				JDebug.Assert(VariableValue != null || VariableType == "");
 
 				JFastSerialization.Serialize(writer, VariableReflectionType);
 				JFastSerialization.Serialize(writer, VariableName);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,24 @@ namespace Tests
             Assert.NotEqual(0, client.MyUser.NetData.UserID);
             server.WaitFor("[Server] OnNetClientConnected:");
             server.WaitFor("[Login] ID=tester");
+        }
+
+        public class Sign : JRpcObject
+        {
+            public string Text;
+        }
+
+        [Fact]
+        public void ANullFieldMarkedDirtyReachesTheReceiverAsNull()
+        {
+            var sign = new GameObject("Sign").AddComponent<Sign>();
+            var stream = new MemoryStream();
+            JRpcRequest.MakeVariableReplication(sign, sign, 0, "Text", null).Serialize(new BinaryWriter(stream));
+            sign.Text = "old";
+            stream.Position = 0;
+
+            Assert.Equal(eReplicationResult.Succeed, new JRpcRequest().DeserializeAsync(new BinaryReader(stream)).Result);
+            Assert.Null(sign.Text);
         }
     }
 }
