@@ -117,6 +117,21 @@ namespace Tests
             Assert.InRange(monster.Position.y, 0.95f, 1.1f);
         }
 
+        // Damage from a used item takes the item's damage: the item's row used to be left null, so no damage was applied.
+        [Fact]
+        public void DamageFromAUsedItemHurtsItsTarget()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var player = JGameInstance.ClientInstance.MyAvatar;
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single().ActionScriptController;
+            float hp = player.AvatarStatus.HP;
+
+            monster.SetUseItemUID(7);
+            monster.SetUseItemData(new JDataInfo_Item { MinDD = 50, MaxDD = 51 });
+            monster.NetSendAttackDamage(new List<long> { player.Guid }, 7, 0, false);
+            Assert.Equal(hp - 50 * 50 / (50 + player.NetData.BaseStat.DDV), player.AvatarStatus.HP);
+        }
+
         // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
         // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
         [Fact]

@@ -816,9 +816,7 @@ namespace Zensator.Game
             // 물약 사용일 경우.
             if (useItemID != 0)
             {
-                // itemData stays null here, and applyAttackDamage_UseItem returns false for a null
-                // item, so this branch always ends in false.
-                JDataInfo_Item itemData = null;
+                JDataInfo_Item itemData = GetUseItemData();
 
                 var totalApply = applyAttackDamage_UseItem(targetList, useItemID, itemData);
                 if (!totalApply)
