@@ -132,6 +132,22 @@ namespace Tests
             Assert.Equal(hp - 50 * 50 / (50 + player.NetData.BaseStat.DDV), player.AvatarStatus.HP);
         }
 
+        // A bow shot locked on a bone flies 100 along the bone's axis that FireAxis names (here forward, the avatar turned
+        // to face +x): the bone's matrix used to be left empty, so every such shot became the fake one, 10 ahead.
+        [Fact]
+        public void BoneLockedShotFliesAlongTheBone()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var player = JGameInstance.ClientInstance.MyAvatar;
+            var pc = (JAvatarActionScriptPCController)player.ActionScriptController;
+            player.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            player.AvatarLocomotion.SetTargetLocalRotation(90f);
+
+            var shot = new JActionFrameEventAttackSingleShot { LockOnType = eActionScriptArrowLockOnType.Bone, FireAxis = Vector3.forward };
+            pc.DecideShotStartEndPositionPC(shot, out var start, out var end);
+            Assert.True(Vector3.Distance(end - start, new Vector3(100f, 0f, 0f)) < 0.01f, $"shot {end - start}");
+        }
+
         // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
         // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
         [Fact]

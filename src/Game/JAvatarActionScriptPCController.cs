@@ -655,9 +655,9 @@ namespace Zensator.Game
         }
 
         /// <summary>
-        /// The bone matrix is never filled here, so in the Bone branch the axis terms come out
-        /// zero. The start and end then coincide and the distance check below turns it into a fake
-        /// shot.
+        /// In the Bone branch the fire bone's world matrix is read by rows, one axis a row, as
+        /// FireAxis weights them; the engine's transform matrix holds its axes in columns, so it is
+        /// transposed first.
         /// </summary>
         public void DecideShotStartEndPositionPC(JActionFrameEventAttackSingleShot pFrameEventAttackBow, out Vector3 vecOutShotStartPos, out Vector3 vecOutShotEndPos)
         {
@@ -681,6 +681,7 @@ namespace Zensator.Game
                     {
                         if (pFrameEventAttackBow.BowFireBoneIndex != -1)
                         {
+                            boneMatrix = AvatarAnimator.GetBoneMatrixResult(pFrameEventAttackBow.BowFireBoneIndex) * AvatarRenderer.transform.localToWorldMatrix.transpose;
                             Vector3 vPointX = new Vector3(boneMatrix.m00, boneMatrix.m01, boneMatrix.m02) * pFrameEventAttackBow.FireAxis.x;
                             Vector3 vPointY = new Vector3(boneMatrix.m10, boneMatrix.m11, boneMatrix.m12) * pFrameEventAttackBow.FireAxis.y;
                             Vector3 vPointZ = new Vector3(boneMatrix.m20, boneMatrix.m21, boneMatrix.m22) * pFrameEventAttackBow.FireAxis.z;

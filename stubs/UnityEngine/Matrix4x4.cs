@@ -94,6 +94,18 @@ namespace UnityEngine
             }
         }
 
+        public Matrix4x4 transpose
+        {
+            get
+            {
+                var r = new Matrix4x4();
+                for (int i = 0; i < 4; i++)
+                    for (int j = 0; j < 4; j++)
+                        r[i, j] = this[j, i];
+                return r;
+            }
+        }
+
         public Vector3 MultiplyPoint3x4(Vector3 p)
         {
             return new Vector3(
