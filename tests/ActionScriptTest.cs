@@ -148,6 +148,19 @@ namespace Tests
             Assert.True(Vector3.Distance(end - start, new Vector3(100f, 0f, 0f)) < 0.01f, $"shot {end - start}");
         }
 
+        // A character standing on a body that physics moves presses it down with its weight: the force used to push it up.
+        [Fact]
+        public void AvatarStandingOnABodyPressesItDown()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var ground = GameObject.Find("Ground").AddComponent<Rigidbody>();
+            ground.mass = 1000f;
+
+            float end = Time.time + 1f;
+            Frames.RunUntil(() => Time.time > end);
+            Assert.True(ground.velocity.y < 0f, $"ground velocity {ground.velocity}");
+        }
+
         // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
         // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
         [Fact]

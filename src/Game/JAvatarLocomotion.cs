@@ -2519,7 +2519,7 @@ namespace Zensator.Game
 			} else {
 				if (CollisionHelper.m_GroundRaycastHit.rigidbody != null) {
 					// Apply a force to the ground object.
-					CollisionHelper.m_GroundRaycastHit.rigidbody.AddForceAtPosition(PositionPhysics.m_Up * (SettingBody.Mass / CollisionHelper.m_GroundRaycastHit.rigidbody.mass + BodyState.m_GravityAmount) / m_DeltaTime,
+					CollisionHelper.m_GroundRaycastHit.rigidbody.AddForceAtPosition(-PositionPhysics.m_Up * (SettingBody.Mass / CollisionHelper.m_GroundRaycastHit.rigidbody.mass + BodyState.m_GravityAmount) / m_DeltaTime,
 						m_Transform.position + PositionPhysics.m_MoveDirection, ForceMode.Force);
 				}
 				// Landing clears the built-up gravity, so the next fall starts from rest.
