@@ -161,6 +161,22 @@ namespace Tests
             Assert.True(ground.velocity.y < 0f, $"ground velocity {ground.velocity}");
         }
 
+        // With no limit on repeated jumps (-1), a jump in the air is taken: it used to be refused, as the count 0 was over -1.
+        [Fact]
+        public void AvatarWithNoRepeatedJumpLimitJumpsAgainInTheAir()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var locomotion = JFieldScene.ClientInstance.AIAvatars.Single().AvatarLocomotion;
+
+            locomotion.SettingJump.MaxRepeatedJumpCount = -1;
+            locomotion.TryStartJump();
+            float end = Time.time + 0.25f;
+            Frames.RunUntil(() => Time.time > end);
+            Assert.False(locomotion.IsGround);
+            locomotion.TryStartJump();
+            Assert.Equal(1, locomotion.JumpState._repeatedJumpCount);
+        }
+
         // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
         // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
         [Fact]

@@ -1529,7 +1529,7 @@ namespace Zensator.Game
 				// but the player can't jump. The character may still be able to be spawned after a delay due to direction changes.
                 return false;
 			}
-            else if ((JumpState._repeatedJumpCount != -1 && JumpState._repeatedJumpCount > SettingJump.MaxRepeatedJumpCount) ||
+            else if ((SettingJump.MaxRepeatedJumpCount != -1 && JumpState._repeatedJumpCount > SettingJump.MaxRepeatedJumpCount) ||
                 (JumpState._jumpTime != -1 && JumpState._jumpTime + SettingJump.RecurrenceDelay > Time.time)) {
 				// The character can't jump in the air if the repeated jump count is over the max or the jump has recently occurred.
                 return false;
