@@ -177,6 +177,21 @@ namespace Tests
             Assert.Equal(1, locomotion.JumpState._repeatedJumpCount);
         }
 
+        // A relative force is given in the character's own axes: a forward push on a character turned to +x used to go to -x.
+        [Fact]
+        public void RelativeForceOnATurnedAvatarPushesAlongItsOwnAxes()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var locomotion = JFieldScene.ClientInstance.AIAvatars.Single().AvatarLocomotion;
+
+            locomotion.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            var force = locomotion.ExternalForce;
+            locomotion.AddRelativeForce(Vector3.forward, 1, false, false);
+            force = locomotion.ExternalForce - force;
+            Assert.Equal(1f, force.x, 3);
+            Assert.Equal(0f, force.z, 3);
+        }
+
         // Online, a toggle skill starts its cooldown when it is turned off, as offline: it used to start it when turned on
         // (its state was left for the server to flip), so it could not be turned off again before the cooldown was over.
         [Fact]

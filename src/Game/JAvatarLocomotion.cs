@@ -2901,7 +2901,7 @@ namespace Zensator.Game
 		/// <summary>
 		/// Applies a relative world force or impulse to the rigidbody based on the specified force.
 		/// </summary>
-		/// <param name="force">The relative amount of force to apply in the world space.</param>
+		/// <param name="force">The amount of force to apply, in the character's own axes.</param>
 		public void AddRelativeForce(Vector3 force)
 		{
 			AddRelativeForce(force, 1);
@@ -2910,7 +2910,7 @@ namespace Zensator.Game
 		/// <summary>
 		/// Applies a relative world force or impulse to the rigidbody based on the specified force.
 		/// </summary>
-		/// <param name="force">The relative amount of force to apply in the world space.</param>
+		/// <param name="force">The amount of force to apply, in the character's own axes.</param>
 		/// <param name="frames">Over how many frames should the force be applied (used for pushes).</param>
 		public void AddRelativeForce(Vector3 force, int frames)
 		{
@@ -2920,13 +2920,13 @@ namespace Zensator.Game
 		/// <summary>
 		/// Applies a relative world force or impulse to the rigidbody based on the specified force.
 		/// </summary>
-		/// <param name="force">The relative amount of force to apply in the world space.</param>
+		/// <param name="force">The amount of force to apply, in the character's own axes.</param>
 		/// <param name="frames">Over how many frames should the force be applied (used for pushes).</param>
 		/// <param name="scaleByMass">Should the force be scaled by the Character Mass?</param>
 		/// <param name="scaleByTime">Should the force be scaled by the Time.deltaTime and TimeScale?</param>
 		public void AddRelativeForce(Vector3 force, int frames, bool scaleByMass, bool scaleByTime)
 		{
-			force = m_Transform.InverseTransformVector(force);
+			force = m_Transform.TransformDirection(force);
 			AddForce(force, frames, scaleByMass, scaleByTime);
 		}
 
