@@ -27,6 +27,16 @@ namespace Tests
             return await load;
         }
 
+        // Knocks the scene's monster 2 up from the height, floating for the time, as a hit would.
+        static JAvatar knockUp(float height, float floatTime)
+        {
+            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
+            monster.Position = new Vector3(0f, height, -1.5f);
+            monster.AvatarStatus.SetFlyValues(height, 2f, floatTime);
+            monster.AvatarStatus.DamageState = eAvatarDamageState.KNOCKDOWN;
+            return monster;
+        }
+
         [Fact]
         public void MonsterAttacksThePlayerWhoStandsRunsWhileWIsHeldAndStandsAgain()
         {
@@ -102,11 +112,7 @@ namespace Tests
         public void KnockedUpAvatarFallsFasterOnceItsFloatTimeIsOver()
         {
             using var run = new SceneRun("ActionScript").UntilQuit();
-            var monster = JFieldScene.ClientInstance.AIAvatars.Single();
-
-            monster.Position = new Vector3(0f, 4f, -1.5f);
-            monster.AvatarStatus.SetFlyValues(monster.Position.y, 2f, 0.3f);
-            monster.AvatarStatus.DamageState = eAvatarDamageState.KNOCKDOWN;
+            var monster = knockUp(4f, 0.3f);
             float fall = 0f, end = Time.time + 1.5f;
             Frames.RunUntil(() =>
             {
@@ -146,6 +152,23 @@ namespace Tests
             var shot = new JActionFrameEventAttackSingleShot { LockOnType = eActionScriptArrowLockOnType.Bone, FireAxis = Vector3.forward };
             pc.DecideShotStartEndPositionPC(shot, out var start, out var end);
             Assert.True(Vector3.Distance(end - start, new Vector3(100f, 0f, 0f)) < 0.01f, $"shot {end - start}");
+        }
+
+        // A knock-up high above the ground moves as one low down does: the last step before its float time ended used to
+        // lift the avatar by a share of its height above 0 (0.14 in one frame at a height of 1000).
+        [Fact]
+        public void KnockedUpAvatarHighUpIsNotLiftedAtTheEndOfItsFloatTime()
+        {
+            using var run = new SceneRun("ActionScript").UntilQuit();
+            var monster = knockUp(1000f, 0.31f);
+            float lift = 0f, y = monster.Position.y, end = Time.time + 0.5f;
+            Frames.RunUntil(() =>
+            {
+                lift = Math.Max(lift, monster.Position.y - y);
+                y = monster.Position.y;
+                return Time.time > end;
+            });
+            Assert.InRange(lift, 0f, 0.05f);
         }
 
         // A character standing on a body that physics moves presses it down with its weight: the force used to push it up.

@@ -1762,7 +1762,7 @@ namespace Zensator.Game
                         // if it has overshot it.
                         velocity.y = AvatarStatus.FlyState.m_fFlyFinalHeight - Avatar.Position.y;
                     } else {
-                        velocity.y = AvatarStatus.FlyState.m_fFlyFinalHeight * (AvatarStatus.FlyState.m_fFlyFloatTime - AvatarStatus.FlyState.m_fFlyNowTime);
+                        velocity.y = (AvatarStatus.FlyState.m_fFlyFinalHeight - AvatarStatus.FlyState.m_fFlyFirstHeight) / AvatarStatus.FlyState.m_fFlyFloatTime * (AvatarStatus.FlyState.m_fFlyFloatTime - AvatarStatus.FlyState.m_fFlyNowTime);
                     }
 
 					JumpState.FallVelocity = 0;
