@@ -76,6 +76,28 @@ namespace Tests
             Assert.InRange(other.Position.y, -0.1f, 0.1f);
         }
 
+        // A second player enters and the first player's field goes (its scene no longer filled by the host) while the
+        // second's avatar loads there: the avatar goes with the field, none is left outside a field.
+        [Fact]
+        public void AnAvatarLoadedAfterTheFieldWentIsDestroyed()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("FieldServer", "--port", port.ToString());
+            server.WaitFor("[FieldServer] ready on port " + port, 60);
+            using var run = new SceneRun("FieldClient", "--server-port", port.ToString());
+            Frames.RunUntil(() => run.Output.Contains("[FieldClient] pawns around:"), 60);
+
+            using var second = new StartProcess("FieldClient", "--server-port", port.ToString());
+            Frames.RunUntil(() => JGameAssetManager.LoadingAvatarIds.Count > 0, 60);
+            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<Start.SceneContents>());
+            JFieldScene.ClientInstance.DestroyImmediate();
+            Frames.RunUntil(() => JGameAssetManager.LoadingAvatarIds.Count == 0);
+            for (int i = 0; i < 3; i++) EngineLoop.Step();
+
+            Assert.DoesNotContain("NullReferenceException", run.Output);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<JAvatar>());
+        }
+
         // With no field server at the port the entry ends at the failed connect: EnterFieldAsync answers false and the
         // client goes on (it quits), instead of sending the entry request on no connection.
         [Fact]

@@ -92,7 +92,13 @@ namespace Zensator.Game
                     var avatar = await JGameAssetManager.LoadAvatarAsync(new JAvatarCreationOption(netAvatar, netSkill, netInventory) { NetRole = eNetRole.SimulatedProxy});
 
                     // CurrentField is read again after the await; this reads ClientInstance at
-                    // that later moment, not the field checked earlier.
+                    // that later moment, not the field checked earlier. A field that unloaded
+                    // meanwhile takes the avatar with it.
+                    if (null == CurrentField)
+                    {
+                        avatar.Destroy();
+                        return;
+                    }
                     CurrentField.AddPawn(avatar);
                 }
             });
