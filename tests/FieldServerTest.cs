@@ -83,9 +83,7 @@ namespace Tests
         {
             int port = StartProcess.FreePort();
             using var server = new StartProcess("FieldServer", "--port", port.ToString());
-            server.WaitFor("[FieldServer] ready on port " + port, 60);
-            using var run = new SceneRun("FieldClient", "--server-port", port.ToString());
-            Frames.RunUntil(() => run.Output.Contains("[FieldClient] pawns around:"), 60);
+            using var run = enterField(server, port);
 
             using var second = new StartProcess("FieldClient", "--server-port", port.ToString());
             Frames.RunUntil(() => JGameAssetManager.LoadingAvatarIds.Count > 0, 60);
@@ -96,6 +94,35 @@ namespace Tests
 
             Assert.DoesNotContain("NullReferenceException", run.Output);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<JAvatar>());
+        }
+
+        // A player asks twice to start the battle (C2FS_StartBattle with its map), then ends it (C2FS_ForceEndBattle): the
+        // field made for the battle is kept as the main field, and the end clears it (the server changes to its clear scene).
+        [Fact]
+        public void TheBattleFieldIsKeptAndClearedAtTheEnd()
+        {
+            int port = StartProcess.FreePort();
+            using var server = new StartProcess("FieldServer", "--port", port.ToString());
+            using var run = enterField(server, port);
+
+            for (int i = 0; i < 2; i++)
+            {
+                JGameNetClient.NetSendMessage(eNetPeerType.Server, JNetMessage.MakeSimple("C2FS_StartBattle", "DinoAdventureVillage"));
+                float later = Time.time + 1f;
+                Frames.RunUntil(() => Time.time > later);
+            }
+            JGameNetClient.NetSendMessage(eNetPeerType.Server, JNetMessage.MakeSimple("C2FS_ForceEndBattle"));
+
+            Frames.RunUntil(() => server.Output.Any(l => l.Contains("[ChangeScene]DivergentServerClearField")));
+        }
+
+        // Once the FieldServer is ready on the port, a FieldClient runs here until it has entered the server's field.
+        static SceneRun enterField(StartProcess server, int port)
+        {
+            server.WaitFor("[FieldServer] ready on port " + port, 60);
+            var run = new SceneRun("FieldClient", "--server-port", port.ToString());
+            Frames.RunUntil(() => run.Output.Contains("[FieldClient] pawns around:"), 60);
+            return run;
         }
 
         // With no field server at the port the entry ends at the failed connect: EnterFieldAsync answers false and the

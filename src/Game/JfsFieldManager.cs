@@ -31,7 +31,7 @@ namespace Zensator.Game
         public JFieldScene    DefaultOpenField => _defaultOpenField;
 
         protected JFieldScene _mainField = null;
-        public JFieldScene    MainField => _mainField;
+        public JFieldScene    MainField { get => _mainField; set => _mainField = value; }
 
         protected IDictionary<string, GameObject> _scenePrefabs = new Dictionary<string, GameObject>();
         /// <summary>

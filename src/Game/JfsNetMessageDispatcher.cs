@@ -190,7 +190,7 @@ namespace Zensator.Game
                 var defaultMapName = JSerialization.Deserialize<string>(reader);
                 if (null == field)
                 {
-                    field = await FieldManager.InstantiateFieldAsync(defaultMapName);
+                    field = FieldManager.MainField = await FieldManager.InstantiateFieldAsync(defaultMapName);
                 }
                 if (FieldServerRoot.UsingContentServer)
                 {
