@@ -85,11 +85,13 @@ namespace Tests
             using var server = new StartProcess("FieldServer", "--port", port.ToString());
             using var run = enterField(server, port);
 
+            // Ids that earlier tests' loads left in the static set are not this load's.
+            var earlier = JGameAssetManager.LoadingAvatarIds.ToList();
             using var second = new StartProcess("FieldClient", "--server-port", port.ToString());
-            Frames.RunUntil(() => JGameAssetManager.LoadingAvatarIds.Count > 0, 60);
+            Frames.RunUntil(() => JGameAssetManager.LoadingAvatarIds.Except(earlier).Any(), 60);
             UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<Start.SceneContents>());
             JFieldScene.ClientInstance.DestroyImmediate();
-            Frames.RunUntil(() => JGameAssetManager.LoadingAvatarIds.Count == 0);
+            Frames.RunUntil(() => !JGameAssetManager.LoadingAvatarIds.Except(earlier).Any());
             for (int i = 0; i < 3; i++) EngineLoop.Step();
 
             Assert.DoesNotContain("NullReferenceException", run.Output);
